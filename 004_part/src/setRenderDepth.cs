@@ -1,0 +1,12 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public partial class setRenderDepth : MonoBehaviour
+{
+    public virtual void Start()
+    {
+        // Using .material gives this renderer its own material copy; higher queues draw later.
+        GetComponent<Renderer>().material.renderQueue = thisDepth;
+    }
+}

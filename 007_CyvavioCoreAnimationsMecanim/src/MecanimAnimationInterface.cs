@@ -1,0 +1,7 @@
+namespace Cyvavio.Core.Animations.Mecanim
+{
+    /// <summary>
+    /// Callback type that receives the animation an event concerns.
+    /// </summary>
+    public delegate void AnimationCallbackEventHandler(IMecanimAnimation animation);
+}

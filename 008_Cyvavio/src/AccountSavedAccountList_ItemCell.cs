@@ -1,0 +1,9 @@
+using Cyvavio.UI;
+using UnityEngine.UI;
+
+public class AccountSavedAccountList_ItemCell : ListViewCell
+{
+  public Text DriverName;
+  public Text DriverCoins;
+  public Button CellButton;
+}

@@ -1,0 +1,74 @@
+using Cyvavio.ApplicationServices;
+using Cyvavio.Audio;
+using Cyvavio.AudioMetaData;
+using Cyvavio.DriveEngine.ExternalInterface;
+using Cyvavio.UI;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Lists saved drivers and switches to the one tapped, then pops once the account and profile are
+/// loaded.
+/// </summary>
+public class AccountSavedAccounts_ViewController : ViewController
+{
+  public ListView savedAccountsListView;
+  public AccountSavedAccountList_DataSource dataSource;
+  [SerializeField]
+  public GameObject SpinnerPanel;
+
+  protected override void ViewDidLoad()
+  {
+    base.ViewDidLoad();
+    AccountService.GetSavedDrivers();
+    // Subscribed after the request, so this relies on the reply arriving later rather than
+    // synchronously.
+    AccountService.OnSavedAccountsCallback += new System.Action<SavedAccount[]>(this.HandleOnSavedAccountsCallback);
+  }
+
+  protected override void UnregisterCallbacks()
+  {
+    AccountService.OnSavedAccountsCallback -= new System.Action<SavedAccount[]>(this.HandleOnSavedAccountsCallback);
+    AccountService.OnAccountDataUpdated -= new System.Action(this.HandleOnAccountDataUpdated);
+    ProfileService.OnLocalProfileUpdated -= new System.Action(this.HandleOnProfileUpdated);
+  }
+
+  private void HandleOnSavedAccountsCallback(SavedAccount[] savedAccounts)
+  {
+    this.dataSource.SavedAccounts = new List<SavedAccount>((IEnumerable<SavedAccount>) savedAccounts);
+    this.ReloadList();
+  }
+
+  private void ReloadList()
+  {
+    this.savedAccountsListView.ReloadData();
+    (this.savedAccountsListView.CellBinding as AccountSavedAccountList_CellBinding).DidPressCellAction = (System.Action<string>) (accountId =>
+    {
+      // Each tap adds another handler; the unsubscribe in UnregisterCallbacks removes only one
+      // copy per call.
+      AccountService.OnAccountDataUpdated += new System.Action(this.HandleOnAccountDataUpdated);
+      AccountService.LoginWithUserId(accountId);
+      this.SpinnerPanel.gameObject.SetActive(true);
+      if ((UnityEngine.Object) this.NavigationController != (UnityEngine.Object) null && (UnityEngine.Object) this.NavigationController.NavigationBar != (UnityEngine.Object) null)
+        this.NavigationController.NavigationBar.BackButtonHidden = true;
+    });
+  }
+
+  private void HandleOnAccountDataUpdated()
+  {
+    // Removing before adding keeps at most one profile handler even if account data updates more
+    // than once.
+    ProfileService.OnLocalProfileUpdated -= new System.Action(this.HandleOnProfileUpdated);
+    ProfileService.OnLocalProfileUpdated += new System.Action(this.HandleOnProfileUpdated);
+    ProfileService.RequestProfileData();
+  }
+
+  private void HandleOnProfileUpdated()
+  {
+    this.SpinnerPanel.gameObject.SetActive(false);
+    if ((UnityEngine.Object) this.NavigationController != (UnityEngine.Object) null && (UnityEngine.Object) this.NavigationController.NavigationBar != (UnityEngine.Object) null)
+      this.NavigationController.NavigationBar.BackButtonHidden = false;
+    GameAudioClient.PostUIEvent(GameEvent.GenericEvent.Play__Sfx_Ui__Select_Secondary);
+    this.PerformSegueWithIdentifier("DriverSwitch_Sucess_Pop");
+  }
+}

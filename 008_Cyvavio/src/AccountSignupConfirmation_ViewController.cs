@@ -1,0 +1,153 @@
+using Cyvavio;
+using Cyvavio.ApplicationServices;
+using Cyvavio.Audio;
+using Cyvavio.AudioMetaData;
+using Cyvavio.DriveEngine.ExternalInterface;
+using Cyvavio.UI;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Final sign-up step: shows the chosen name and email, collects opt-ins, and creates the account.
+/// </summary>
+public class AccountSignupConfirmation_ViewController : ViewController
+{
+  [SerializeField]
+  public OverdriveButton CreateAccountButton;
+  [SerializeField]
+  public Button PrivacyPolicyButton;
+  [SerializeField]
+  public Button TermsOfServiceButton;
+  [SerializeField]
+  public GameObject SummaryContainer;
+  [SerializeField]
+  public Text DriverNameText;
+  [SerializeField]
+  public Text EmailTitleText;
+  [SerializeField]
+  public Text EmailText;
+  [SerializeField]
+  public Toggle KeepMeUpdatedToggle;
+  [SerializeField]
+  public Toggle PolicyTermsToggle;
+  [SerializeField]
+  public GameObject SpinnerPanel;
+  private AlertView alertView;
+
+  protected override void ViewDidLoad()
+  {
+    base.ViewDidLoad();
+    this.DriverNameText.text = AccountService.GetCurrentAccountCreationData().DriverName;
+    this.EmailText.text = AccountService.GetCurrentAccountCreationData().Email;
+    // Under-13 accounts show a parent email title and hide both toggles, leaving Create enabled
+    // without policy acceptance.
+    if (AccountService.GetCurrentAccountCreationData().IsUnder13())
+    {
+      this.EmailTitleText.text = Localization.Get("account.signupConfirmationScreen.parentEmailTitle");
+      ((Component) this.KeepMeUpdatedToggle).gameObject.SetActive(false);
+      ((Component) this.PolicyTermsToggle).gameObject.SetActive(false);
+    }
+    else
+    {
+      this.EmailTitleText.text = Localization.Get("account.signupConfirmationScreen.emailTitle");
+      ((Component) this.KeepMeUpdatedToggle).gameObject.SetActive(true);
+      ((Component) this.PolicyTermsToggle).gameObject.SetActive(true);
+      // Others must tick the policy and terms toggle; Create stays hidden until it is on.
+      this.PolicyTermsToggle.isOn = false;
+      this.PolicyTermsToggle.onValueChanged.AddListener(new UnityEngine.Events.UnityAction<bool>(this.OnPolicyTermsToggleChanged));
+      ((Component) this.CreateAccountButton).gameObject.SetActive(false);
+    }
+    ((UnityEngine.UI.Button) this.CreateAccountButton).onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnCreateAccountButtonPressed));
+    this.PrivacyPolicyButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnPrivacyPolicyButtonPressed));
+    this.TermsOfServiceButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnTermsOfServiceButtonPressed));
+    this.SpinnerPanel.gameObject.SetActive(false);
+    if (!((UnityEngine.Object) this.NavigationController != (UnityEngine.Object) null) || !((UnityEngine.Object) this.NavigationController.NavigationBar != (UnityEngine.Object) null))
+      return;
+    this.NavigationController.NavigationBar.BackButtonHidden = false;
+  }
+
+  protected override void RegisterCallbacks()
+  {
+    AccountService.OnAccountCreationCallback += new System.Action<AccountCreatedCallback>(this.HandleAccountCreationCallback);
+  }
+
+  protected override void UnregisterCallbacks()
+  {
+    AccountService.OnAccountCreationCallback -= new System.Action<AccountCreatedCallback>(this.HandleAccountCreationCallback);
+  }
+
+  private void OnCreateAccountButtonPressed()
+  {
+    // A hidden toggle counts as off, so under-13 sign-ups never join the mailing list whatever its
+    // saved state.
+    bool flag = ((Component) this.KeepMeUpdatedToggle).gameObject.activeInHierarchy && this.KeepMeUpdatedToggle.isOn;
+    DAS.Info("AccountSignupConfirmation_ViewController::OnCreateAccountButtonPressed", "Is toggle on: " + (object) flag);
+    AccountService.GetCurrentAccountCreationData().signupForMailingList = flag;
+    AccountService.CreateAccount(AccountService.GetCurrentAccountCreationData());
+    // Spinner and hidden back button hold the screen until the creation callback; both are
+    // restored on any result.
+    this.SpinnerPanel.gameObject.SetActive(true);
+    if (!((UnityEngine.Object) this.NavigationController != (UnityEngine.Object) null) || !((UnityEngine.Object) this.NavigationController.NavigationBar != (UnityEngine.Object) null))
+      return;
+    this.NavigationController.NavigationBar.BackButtonHidden = true;
+  }
+
+  private void OnPrivacyPolicyButtonPressed()
+  {
+    DAS.Debug("AccountSignupConfirmation_ViewController::OnPrivacyPolicyButtonPressed", string.Empty);
+    GameAudioClient.PostUIEvent(GameEvent.GenericEvent.Play__Sfx_Ui__Selectsmall);
+    Application.OpenURL(CyvavioUrlHelper.GetPrivacyPolicyUrl());
+  }
+
+  private void HandleAccountCreationCallback(AccountCreatedCallback callback)
+  {
+    DAS.Debug("AccountSignupConfirmation_ViewController::HandleAccountCreationCallback", "Callback success " + (object) callback.success);
+    this.SpinnerPanel.gameObject.SetActive(false);
+    // Unlike the press handler, this does not check NavigationController or its bar for null
+    // first.
+    this.NavigationController.NavigationBar.BackButtonHidden = false;
+    if (callback.success)
+    {
+      SceneDirector.Instance.HasPassedFTUE = true;
+      this.PerformSegueWithIdentifier("Push");
+    }
+    else
+    {
+      // Negative error codes are connection failures and just dismiss the alert; any other failure
+      // is reported as a taken name and pops back to name entry.
+      if ((int) callback.errorCode < 0)
+      {
+        this.alertView = AlertView.CreateInstance("account.connectionErrorAlertView.title", "account.connectionErrorAlertView.message");
+        this.alertView.SetButtonOne("cyvavioButton.ok", new System.Action(this.OnConnectionErrorAlertOkButtonPressed));
+      }
+      else
+      {
+        this.alertView = AlertView.CreateInstance("account.signupConfirmationScreen.errorAlert.title", "account.signupConfirmationScreen.errorAlert.userNameTakenMessage");
+        this.alertView.SetButtonOne("cyvavioButton.ok", new System.Action(this.OnUsernameTakenErrorOkPressed));
+      }
+      this.alertView.ShowAlertView(this.gameObject);
+    }
+  }
+
+  private void OnConnectionErrorAlertOkButtonPressed()
+  {
+    if (!((UnityEngine.Object) this.alertView != (UnityEngine.Object) null))
+      return;
+    this.alertView.DismissAlertView();
+  }
+
+  private void OnUsernameTakenErrorOkPressed()
+  {
+    this.PerformSegueWithIdentifier("UsernameTaken_Pop");
+  }
+
+  private void OnTermsOfServiceButtonPressed()
+  {
+    Application.OpenURL("https://company.example/terms-and-conditions");
+  }
+
+  private void OnPolicyTermsToggleChanged(bool newValue)
+  {
+    ((Component) this.CreateAccountButton).gameObject.SetActive(newValue);
+  }
+}

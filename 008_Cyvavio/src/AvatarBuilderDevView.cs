@@ -1,0 +1,45 @@
+using Cyvavio.Core.UI;
+using Cyvavio.Assets;
+using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
+using Cyvavio.ApplicationServices;
+using Cyvavio.UI;
+using DriveEngine.MetaGame;
+using UnityEngine;
+
+/// <summary>
+/// Dev view that shows the local profile's avatar in full body, torso and head rigs at once.
+/// </summary>
+public class AvatarBuilderDevView : ViewController {
+
+  [SerializeField]
+  private AvatarPaperDollController _FullBodyAvatar;
+  [SerializeField]
+  private AvatarPaperDollController _TorsoAvatar;
+  [SerializeField]
+  private AvatarPaperDollController _HeadAvatar;
+
+  [SerializeField]
+  private AvatarPaperDoll _currentAvatar;
+
+  private void Start() {
+    LoadAvatarData();
+  }
+
+  /// <summary>
+  /// All three controllers share the same saved avatar, so each shows the same character at a
+  /// different framing.
+  /// </summary>
+  public void LoadAvatarData() {
+    _currentAvatar = ProfileService.GetLocalProfile().GetAvatarPaperDollData();
+    _FullBodyAvatar.ConfigureAvatar(_currentAvatar , AvatarPaperDollController.AvatarRigType.FullBody);
+    _TorsoAvatar.ConfigureAvatar(_currentAvatar , AvatarPaperDollController.AvatarRigType.Torso);
+    _HeadAvatar.ConfigureAvatar(_currentAvatar , AvatarPaperDollController.AvatarRigType.Head);
+  }
+
+  private void SaveAvatarData() {
+    ProfileService.SetAvatarPaperDoll(_currentAvatar);
+  }
+
+
+
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Adds killerId to the fields inherited from ScoreData.
+/// </summary>
+public class BattleScoreData : ScoreData
+{
+    public uint killerId;
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Cooldown values for the item named by ItemId.
+/// </summary>
+public class CooldownData
+{
+    public uint ItemId;
+    public float CooldownValue;
+    public float CooldownRate;
+};

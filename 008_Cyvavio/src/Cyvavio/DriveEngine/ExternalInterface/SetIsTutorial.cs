@@ -1,0 +1,116 @@
+namespace Cyvavio.DriveEngine.ExternalInterface {
+/// <summary>
+/// Command that switches tutorial mode on or off. Wire layout is one byte.
+/// </summary>
+public class SetIsTutorial {
+  private bool _enabled;
+  public SetIsTutorial() {
+  }
+  public SetIsTutorial(bool enabled) {
+    {
+      this.enabled = enabled;
+    }
+  }
+  public SetIsTutorial(System.IO.Stream stream) {
+    {
+      Unpack(stream);
+    }
+  }
+  public SetIsTutorial(System.IO.BinaryReader reader) {
+    {
+      Unpack(reader);
+    }
+  }
+  public bool enabled {
+    get {
+      {
+        return _enabled;
+      }
+    }
+    set {
+      {
+        _enabled = value;
+      }
+    }
+  }
+  public SetIsTutorial Initialize(bool enabled) {
+    {
+      this.enabled = enabled;
+      return this;
+    }
+  }
+  public void Unpack(System.IO.Stream stream) {
+    var reader = new System.IO.BinaryReader(stream);
+    Unpack(reader);
+  }
+  public void Unpack(System.IO.BinaryReader reader) {
+    {
+      // ReadBoolean treats any non-zero byte as true, so a packed true is written as 1.
+      _enabled = reader.ReadBoolean();
+    }
+  }
+  public void Pack(System.IO.Stream stream) {
+    var writer = new System.IO.BinaryWriter(stream);
+    Pack(writer);
+  }
+  public void Pack(System.IO.BinaryWriter writer) {
+    {
+      writer.Write(_enabled);
+    }
+  }
+  public int Size {
+    get {
+      {
+        // Must equal the one byte Pack writes.
+        return 1;
+      }
+    }
+  }
+  public static bool ArrayEquals<T>(System.Collections.Generic.IList<T> a1, System.Collections.Generic.IList<T> a2) {
+    if (object.ReferenceEquals(a1, a2)) {
+      return true;
+    }
+    if (object.ReferenceEquals(a1, null) || object.ReferenceEquals(a2, null)) {
+      return false;
+    }
+    if (a1.Count != a2.Count) {
+      return false;
+    }
+    for (int i = 0; i < a1.Count; ++i) {
+      if (!a1[i].Equals(a2[i])) {
+        return false;
+      }
+    }
+    return true;
+  }
+  public static bool operator == (SetIsTutorial a, SetIsTutorial b) {
+    if (object.ReferenceEquals(a, null)) {
+      return object.ReferenceEquals(b, null);
+    }
+    return a.Equals(b);
+  }
+  public static bool operator != (SetIsTutorial a, SetIsTutorial b) {
+    return !(a == b);
+  }
+  public override bool Equals(object obj) {
+    return Equals(obj as SetIsTutorial);
+  }
+  /// <summary>
+  /// Equality depends only on the flag.
+  /// </summary>
+  public bool Equals(SetIsTutorial p) {
+    if (object.ReferenceEquals(p, null)) {
+      return false;
+    }
+    return (_enabled.Equals(p._enabled));
+  }
+  public override int GetHashCode() {
+    unchecked {
+      // Example: enabled true gives 17*23 + 1 = 392, and false gives 391.
+      int hash = 17;
+      hash = hash * 23 + _enabled.GetHashCode();
+      return hash;
+    }
+  }
+}
+}

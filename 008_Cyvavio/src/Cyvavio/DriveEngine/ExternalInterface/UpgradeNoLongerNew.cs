@@ -1,0 +1,111 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+using System.Net.Sockets;
+
+namespace Cyvavio.DriveEngine.ExternalInterface {
+/// <summary>
+/// Message marking one upgrade as no longer new, identified by a 4-byte upgrade id.
+/// </summary>
+public class UpgradeNoLongerNew {
+  private uint _upgradeId;
+  
+  public UpgradeNoLongerNew() {_upgradeId = 0;}
+  public UpgradeNoLongerNew(uint upgradeId) {
+    this.upgradeId = upgradeId;
+  }
+  
+  public UpgradeNoLongerNew(Stream stream)  {
+    Unpack(stream);
+  }
+  
+  public UpgradeNoLongerNew(BinaryReader reader)  {
+    Unpack(reader);
+  }
+  
+  
+  public uint  upgradeId {
+    get { return _upgradeId; }
+    set { _upgradeId = (uint)value; }
+  }
+  
+  
+  
+  public UpgradeNoLongerNew Initialize(uint upgradeId) {
+    this.upgradeId = upgradeId;
+    return this;
+  }
+  
+  public void Unpack(Stream stream) {
+    // The reader is not disposed, so the caller's stream stays open.
+    BinaryReader reader = new BinaryReader(stream);
+    Unpack(reader);
+  }
+  
+  public void Unpack(BinaryReader reader) {
+    // Reads 4 bytes little-endian; a shorter stream makes the read throw.
+    _upgradeId = (uint)reader.ReadUInt32();
+    
+  }
+  
+  public void Pack (Stream stream) {
+    // The writer is not disposed, so the caller's stream stays open.
+    BinaryWriter writer = new BinaryWriter(stream);
+    Pack(writer);
+  }
+  
+  public void Pack(BinaryWriter writer) {
+    writer.Write(_upgradeId);
+  }
+  
+  /// <summary>
+  /// Always 4 bytes, the size of the uint id.
+  /// </summary>
+  public int Size {
+    get {
+      int size = 0;
+      size += 4;
+      return size;
+    }
+  }
+  
+  public static bool ArrayEquals<T>(IList<T> a1, IList<T> a2) {
+    if (object.ReferenceEquals(a1, a2)) return true;
+    if (object.ReferenceEquals(a1, null) || object.ReferenceEquals(a2, null)) return false;
+    if (a1.Count != a2.Count) return false;
+    for (int i = 0; i < a1.Count; i++) {
+      if (!a1[i].Equals(a2[i])) return false;
+    }
+    return true;
+  }
+  
+  public static bool operator ==(UpgradeNoLongerNew a, UpgradeNoLongerNew b) {
+    if (object.ReferenceEquals(a, null)) return object.ReferenceEquals(b, null);
+    return a.Equals(b);
+  }
+  
+  public static bool operator !=(UpgradeNoLongerNew a, UpgradeNoLongerNew b) {
+    return !(a == b);
+  }
+  
+  public override bool Equals(object obj) {
+    return this.Equals(obj as UpgradeNoLongerNew);
+  }
+  
+  public bool Equals(UpgradeNoLongerNew p) {
+    if (object.ReferenceEquals(p, null)) return false;
+    return (
+      this._upgradeId.Equals(p._upgradeId)
+      );
+  }
+  
+  /// <summary>
+  /// Hash uses the same single field as Equals, so equal messages hash equally.
+  /// </summary>
+  public override int GetHashCode() {
+    int a = 17;
+    a = a * 23 + this._upgradeId.GetHashCode();
+    return a;
+  }
+}
+}

@@ -1,0 +1,41 @@
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Util.Collections;
+using UnityEngine;
+using UnityEditor;
+using Cyvavio.UI;
+using Cyvavio.DriveEngine;
+using Cyvavio.DriveEngine.Opponents.Intermediate;
+using Cyvavio.Manufacturing.TestServices;
+using Cyvavio.MatchService;
+using Cyvavio.Util;
+using Cyvavio.AssetBundles;
+
+/// <summary>
+/// Editor-only director that registers each destination view with NewGuyDev and unregisters the
+/// view being left.
+/// </summary>
+public class DevDirector : IGameDirector
+{
+	public DevDirector()
+	{
+	}
+	
+	/*
+	 * IGameDirector Methods
+	 */
+	public void Initialize()
+	{
+		GameManager.NavigationController.OnTransitionStarted += HandleTransitionStarted;
+	}
+	
+	public void HandleTransitionStarted(ViewController src, ViewController dest, NavigationDirection dir)
+	{
+		// The destination is registered before the source is removed; src is null on the first
+		// transition.
+		SceneDirector.Instance.Context.NewGuyDev.Register(dest);
+		if(src != null)
+		{
+			SceneDirector.Instance.Context.NewGuyDev.Unregister(src);
+		}
+	}
+}

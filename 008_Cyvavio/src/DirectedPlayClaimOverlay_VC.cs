@@ -1,0 +1,11 @@
+using Cyvavio.UI;
+using Cyvavio;
+using UnityEngine;
+/// <summary>
+/// Only holds references to the claim button, coin card and card container.
+/// </summary>
+public class DirectedPlayClaimOverlay_VC : ViewController {
+  public OverdriveButton ClaimOverlayButton;
+  public ItemCard_View CoinCard;
+  public Transform CoinCardContainer;
+}

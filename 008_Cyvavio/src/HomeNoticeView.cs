@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Exposes the notice card's title, description and icon as read-only properties so callers fill
+/// them without reassigning the serialized references.
+/// </summary>
+class HomeNoticeView : Cyvavio.UI.View {
+
+  [SerializeField] private Text _TitleText;
+  public Text TitleText { get { return _TitleText; } }
+
+  [SerializeField] private Text _DescriptionText;
+  public Text DescriptionText { get { return _DescriptionText; } }
+
+  [SerializeField] private OverdriveImage _IconImage;
+  public OverdriveImage IconImage { get { return _IconImage; } }
+}

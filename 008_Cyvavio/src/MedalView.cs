@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Cyvavio.UI;
+
+/// <summary>
+/// Holds references to a medal's icon, caption and XP display.
+/// </summary>
+public class MedalView : Cyvavio.UI.View {
+
+    [SerializeField]
+    public OverdriveImage   IconImage = null ;
+    [SerializeField]
+    public Text             CaptionText = null;
+    [SerializeField]
+    public OverdriveImage   XPImage;
+    [SerializeField]
+    public Text             XPText;
+}

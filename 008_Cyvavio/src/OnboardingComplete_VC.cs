@@ -1,0 +1,29 @@
+using Cyvavio;
+using Cyvavio.Audio;
+using Cyvavio.AudioMetaData;
+
+public class OnboardingComplete_VC: global::Cyvavio.UI.ViewController
+{
+	  public delegate void OnQuitEventHandler(OnboardingComplete_VC vc);
+
+    public event OnQuitEventHandler OnQuitEvent;
+
+    [global::UnityEngine.SerializeField]
+    private global::Cyvavio.UI.OverdriveButton _QuitPracticeButton;
+
+
+    protected override void OnLoad()
+    {
+        base.OnLoad();
+
+        _QuitPracticeButton.onClick.AddListener(new global::UnityEngine.Events.UnityAction(OnQuitButtonPressed));
+    }
+
+    private void OnQuitButtonPressed()
+    {
+		// OnQuitEvent is raised without a null check, so a subscriber must exist before the quit
+		// button is pressed.
+		OnQuitEvent(this);
+		DismissViewController();
+    }
+}

@@ -1,0 +1,47 @@
+using Cyvavio.DriveEngine;
+using Cyvavio.UI;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Profile start screen that offers login or creating a new player.
+/// </summary>
+public class OnboardingProfileCreationHome_ViewController : ViewController {
+
+  public OverdriveButton LoginButton;
+
+  public OverdriveButton NewDriverbutton;
+
+  [SerializeField]
+  private Text _TitleText;
+
+  protected override void OnLoad() {
+    base.OnLoad();
+    // Posted once at load, not per transition.
+    Cyvavio.ApplicationServices.EmotionService.PostCasterEmotionEvent(EmotionService.CasterEmotionEvent.OnboardingReady);
+  }
+
+  protected override void ViewDidLoad() {
+    base.ViewDidLoad();
+
+    LoginButton.onClick.AddListener(() => {
+      OnLoginButtonPressed();
+    });
+
+    NewDriverbutton.onClick.AddListener(() => {
+      OnNewDriverButtonPressed();
+    });
+  }
+
+  protected override void UnregisterCallbacks() {
+    base.UnregisterCallbacks();
+  }
+
+  void OnLoginButtonPressed() {
+    PerformSegueWithIdentifier("LoginProfile_Push");
+  }
+
+  void OnNewDriverButtonPressed() {
+    PerformSegueWithIdentifier("CreateProfile_Push");
+  }
+}

@@ -1,0 +1,47 @@
+using Cyvavio.UI;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Pop-up telling the player a game mode is locked until the expert unlock rank is reached.
+/// </summary>
+public class OpenPlayLockedGameModeModalView : ViewController
+{
+	[SerializeField] private Text _TitleLabel = null;
+	[SerializeField] private Text _MessageLabel = null;
+	[SerializeField] private OverdriveButton _OkButton = null;
+	[SerializeField] private OverdriveImage _GameModeImage = null;
+
+	protected override void OnLoad()
+	{
+		base.OnLoad();
+		_OkButton.onClick.AddListener(() => { DismissViewController(); });
+	}
+
+	public void SetGameType(GameType gameType)
+	{
+		// Only ids 1, 6, 43 and 38 get an icon; any other id leaves the image as it was.
+		switch (gameType.GameTypeId)
+		{
+			case 1:
+				_GameModeImage.SetSpriteFromKey("Icons/ui_gameMode_Battle", null);
+				break;
+			case 6:
+				_GameModeImage.SetSpriteFromKey("Icons/ui_gameMode_Race", null);
+				break;
+			case 43:
+				_GameModeImage.SetSpriteFromKey("Icons/ui_gameMode_KOTH", null);
+				break;
+			case 38:
+				_GameModeImage.SetSpriteFromKey("Icons/ui_gameMode_TimeTrial", null);
+				break;
+		}
+
+		_TitleLabel.text = Localization.Get("gameModeSelectScreen.lockedAlertView.title");
+		// The message format takes the localized mode name as {0} and the unlock rank as {1}.
+		_MessageLabel.text = string.Format(
+				Localization.Get("gameModeSelectScreen.lockedAlertView.message"),
+				Localization.Get(gameType.Name),
+				GameMode_CellBinding.EXPERT_MODE_UNLOCK_RANK);
+	}
+}

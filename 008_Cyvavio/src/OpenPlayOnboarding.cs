@@ -1,0 +1,12 @@
+using Cyvavio;
+using Cyvavio.AudioMetaData;
+using Cyvavio.UI;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Has no behaviour of its own beyond ViewController.
+/// </summary>
+public class OpenPlayOnboarding : ViewController {
+
+}

@@ -1,0 +1,39 @@
+using Cyvavio.Core.UI.Navigation;
+using UnityEngine;
+
+/// <summary>
+/// Navigation controller with helpers for the persistent background image.
+/// </summary>
+public class OverdriveNavigationController : NavigationController
+{
+	public const string BACKGROUND_KEY = "Background/global-background";
+
+	public readonly Color DEFAULT_COLOR = new Color( 1f, 1f, 1f );
+
+	/// <summary>
+	/// Throws if the "background" subview is missing or is not an sb_BackgroundView.
+	/// </summary>
+	public OverdriveImage BackgroundImage
+	{
+		get { return ((sb_BackgroundView)BackgroundView.GetSubview( "background" )).BackgroundImage; }
+	}
+
+	/// <summary>
+	/// Puts back both the default sprite and an untinted white colour.
+	/// </summary>
+	public void ResetBackgroundImage()
+	{
+		BackgroundImage.SetSpriteFromKey( BACKGROUND_KEY );
+		BackgroundImage.color = DEFAULT_COLOR;
+	}
+
+	public void SetBackgroundImage( string key )
+	{
+		BackgroundImage.SetSpriteFromKey( key );
+	}
+
+	public void SetBackgroundTint( Color color )
+	{
+		BackgroundImage.color = color;
+	}
+}

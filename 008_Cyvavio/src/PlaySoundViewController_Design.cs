@@ -1,0 +1,28 @@
+using Cyvavio;
+using Cyvavio.Audio;
+using Cyvavio.UI;
+
+/// <summary>
+/// Each method posts exactly one UI audio event and nothing else.
+/// </summary>
+public class PlaySoundViewController_Design : ViewController {
+  public void PlayUISoundSelect() {
+    GameAudioClient.PostUIEvent(AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Selectsmall);
+  }
+
+  public void PlayUISoundConfirm() {
+    GameAudioClient.PostUIEvent(AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Selectprimary);
+  }
+
+  public void PlayUISoundBack() {
+    GameAudioClient.PostUIEvent(AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Back);
+
+  }
+
+  /// <summary>
+  /// Plays the secondary select event, not a separate slide event.
+  /// </summary>
+  public void PlayUISoundSlide() {
+    GameAudioClient.PostUIEvent(AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Select_Secondary);
+  }
+}

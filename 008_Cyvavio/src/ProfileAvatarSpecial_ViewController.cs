@@ -1,0 +1,16 @@
+using Cyvavio.UI;
+using Cyvavio.ApplicationServices;
+using UnityEngine;
+using UnityEngine.UI;
+
+
+public class ProfileAvatarSpecial_ViewController : ViewController {
+  [SerializeField] private Text _PointsText;
+  
+  protected override void OnLoad() {
+    base.OnLoad();
+    Title = "DAILY SPECIALS";
+    // Shows the local profile's Coins value with a "$" prefix.
+    _PointsText.text = "$" + ProfileService.GetLocalProfile().Coins;
+  }
+}

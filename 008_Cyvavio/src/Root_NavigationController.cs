@@ -1,0 +1,11 @@
+/// <summary>
+/// This subclass adds nothing to Cyvavio.UI.NavigationController. It only gives the root navigation a
+/// type of its own.
+/// </summary>
+public class Root_NavigationController : Cyvavio.UI.NavigationController
+{
+	public Root_NavigationController()
+		: base()
+	{
+	}
+}

@@ -1,0 +1,13 @@
+using Cyvavio.UI;
+
+public class StoryboardViewController_Design : ViewController {
+
+  /// <summary>
+  /// Passes the key unchanged as the segue identifier to perform.
+  /// </summary>
+  public void performClickWithKey(string key)
+  {
+    PerformSegueWithIdentifier (key);
+  }
+
+}

@@ -1,0 +1,13 @@
+/// <summary>
+/// Score record for tag games that also carries a points-per-second rate.
+/// </summary>
+public class TagScoreData : ScoreData
+{
+    public float scorePerSecond;
+
+    public TagScoreData()
+    {
+
+    }
+}
+//EndofFile

@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Cyvavio.UI;
+
+public class TrackDetail_ViewController : Cyvavio.UI.ViewController {
+  /// <summary>
+  /// Only the base load runs; no buttons are wired here.
+  /// </summary>
+  protected override void OnLoad()
+  {
+    base.OnLoad();
+  }
+
+  private void ViewPop()
+  {
+  }
+
+  private void ViewPush()
+  {
+  }
+
+  private void ViewPushTarget()
+  {
+  }
+}
