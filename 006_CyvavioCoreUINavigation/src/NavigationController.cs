@@ -627,9 +627,9 @@ namespace Cyvavio.Core.UI.Navigation {
 			_CurrentAlert = view as AlertView;			
 			_CurrentAlert.InitializeAlertWithOptions(title,
 			                                         message,
-			                                         (AlertButtonFlag.One & buttonFlags) != 0,
-			                                         (AlertButtonFlag.Two & buttonFlags) != 0,
-			                                         (AlertButtonFlag.Three & buttonFlags) != 0);
+			                                         (AlertButtonFlag.OK & buttonFlags) != 0,
+			                                         (AlertButtonFlag.Cancel & buttonFlags) != 0,
+			                                         (AlertButtonFlag.Close & buttonFlags) != 0);
 
 			return _CurrentAlert;
 		}

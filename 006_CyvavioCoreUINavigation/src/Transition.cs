@@ -19,7 +19,7 @@ namespace Cyvavio.Core.UI.Navigation
       {
         // Forwards slides the old view out to the left and the new one in from the right;
         // backwards mirrors this.
-        if (direction == NavigationDirection.Forwards)
+        if (direction == NavigationDirection.Forward)
         {
           // A null src, the first screen, gets no outgoing animation, but dest must be non-null.
           animations[0] = (src == null) ? null : new TranslateAnimation(src.View.transform as RectTransform, MAIN_POSITION, LEFT_POSITION);
@@ -51,7 +51,7 @@ namespace Cyvavio.Core.UI.Navigation
 
       // A custom animation replaces the generated one for its slot and is bound to that view's
       // GameObject. A custom src animation needs a non-null src.
-      if (direction == NavigationDirection.Forwards)
+      if (direction == NavigationDirection.Forward)
       {
         if (transition.CustomSrcAnimationIn != null)
         {

@@ -1,0 +1,508 @@
+/*
+ * DriveEngine.c -- a stand-in for the native DriveEngine plug-in, so the app can be
+ * built and run without the real engine.
+ *
+ * It exports every function that a [DllImport("DriveEngine")] line in the C# code names,
+ * with the signature that the C# extern declares. It does not rebuild the engine, its
+ * cloud data or the cars. It keeps what it is given (console vars in a table, the vehicle
+ * filter, the message batches the app sends to the engine) and answers plain defaults
+ * (0, empty string, false). It sends no engine messages of its own.
+ *
+ * Build: gcc -shared -fPIC -o libDriveEngine.so DriveEngine.c
+ *
+ * Marshalling used below: C# bool is a 4-byte BOOL (int); string is const char*;
+ * StringBuilder is a char* buffer the caller owns; byte[]/ulong[]/ushort[] are pointers
+ * to the first element; ref/out are pointers; delegates are function pointers; the
+ * VehicleServices enums (OperationStatus, DesiredConnectionState, ...) are int.
+ */
+
+#include <stdint.h>
+#include <stdlib.h>
+#include <string.h>
+#include <strings.h>
+#include <errno.h>
+#include <pthread.h>
+
+#define EXPORT __attribute__((visibility("default")))
+
+/* The app may call in from more than one thread (e.g. tests run in parallel). */
+static pthread_mutex_t g_lock = PTHREAD_MUTEX_INITIALIZER;
+
+/* Copies src into a caller-owned buffer of bufLen bytes; returns the bytes written. */
+static uint32_t copy_out(char *buf, uint32_t bufLen, const char *src)
+{
+  if (buf == NULL || bufLen == 0)
+    return 0;
+  size_t n = strlen(src);
+  if (n > bufLen - 1)
+    n = bufLen - 1;
+  memcpy(buf, src, n);
+  buf[n] = '\0';
+  return (uint32_t)n;
+}
+
+/* ---------------------------------------------------------------------------------------
+ * Engine life cycle (Cyvavio/DriveEngine.cs, AppLoadingView.cs)
+ * ------------------------------------------------------------------------------------- */
+
+EXPORT void DriveEngineCreate(void) {}
+EXPORT void NativeDriveEngineReload(void) {}
+EXPORT void DriveEnginePluginDestroy(void) {}
+
+/* The app's IsPluginAvailable probe: the stand-in is always there. */
+EXPORT int DriveEnginePluginIsInstantiated(void) { return 1; }
+
+/* There is no cloud data to load. */
+EXPORT int DriveEngineLoadData(void) { return 0; }
+EXPORT int DriveEngineLoadDataAsync(void) { return 0; }
+
+/* No cars. */
+EXPORT int DriveEngineCanUseRealVehicles(void) { return 0; }
+EXPORT int NativeCyvavioUtilAreDevFeaturesEnabled(void) { return 0; }
+
+EXPORT void NativeSetUnityGLContextInitialized(void) {}
+
+/* ---------------------------------------------------------------------------------------
+ * Paths (Cyvavio/DriveEngine/Platform.cs, Cyvavio/Bridge/MetaGameServices.cs)
+ * All answer the empty string.
+ * ------------------------------------------------------------------------------------- */
+
+EXPORT uint32_t DriveEngineGetPathForPlatformResource(const char *resourceName, char *outResourcesPath, uint32_t resourcesPathLen)
+{
+  (void)resourceName;
+  return copy_out(outResourcesPath, resourcesPathLen, "");
+}
+
+EXPORT uint32_t DriveEngineGetInternalPathForResource(const char *resourceName, char *outResourcesPath, uint32_t resourcesPathLen)
+{
+  (void)resourceName;
+  return copy_out(outResourcesPath, resourcesPathLen, "");
+}
+
+EXPORT uint32_t DriveEngineGetExternalPathForResource(const char *resourceName, char *outResourcesPath, uint32_t resourcesPathLen)
+{
+  (void)resourceName;
+  return copy_out(outResourcesPath, resourcesPathLen, "");
+}
+
+EXPORT uint32_t DriveEngineGetCachesPathForResource(const char *resourceName, char *outResourcesPath, uint32_t resourcesPathLen)
+{
+  (void)resourceName;
+  return copy_out(outResourcesPath, resourcesPathLen, "");
+}
+
+EXPORT uint32_t NativeGetResourcesPath(char *resourcesPath, uint32_t arraySize)
+{
+  return copy_out(resourcesPath, arraySize, "");
+}
+
+/* ---------------------------------------------------------------------------------------
+ * Meta game (CommanderType.cs, Cyvavio/Bridge/MetaGameServices.cs)
+ * ------------------------------------------------------------------------------------- */
+
+/* 0 is CommanderType.CommanderDefinitionIdInvalid. */
+EXPORT uint32_t NativeMetaGameCommanderGetIntIdForStringId(const char *stringId)
+{
+  (void)stringId;
+  return 0;
+}
+
+/* name is a length-prefixed buffer (2-byte little-endian length, then UTF-8); no bays. */
+EXPORT int MetaGameServiceGetVehicleItemBayDescriptor(uint8_t vehicleType, uint8_t itemBayId, unsigned char *name, int32_t *capacity)
+{
+  (void)vehicleType; (void)itemBayId; (void)name;
+  if (capacity != NULL)
+    *capacity = 0;
+  return 0;
+}
+
+/* ---------------------------------------------------------------------------------------
+ * Message exchange (ExternalInterfaceMessageDispatcher.cs)
+ * ------------------------------------------------------------------------------------- */
+
+/* Engine -> app: the app's buffer and a pointer to its size. The stand-in sends nothing,
+ * so it writes no bytes and answers 0. */
+EXPORT uint32_t ExternalInterfaceSendMessages(unsigned char *bytes, const uint32_t *len)
+{
+  (void)bytes; (void)len;
+  return 0;
+}
+
+/* App -> engine: the packed ToEngineMessage batch. Kept: the last batch, how many batches
+ * came and how many bytes in all. */
+static unsigned char *g_lastBatch = NULL;
+static size_t g_lastBatchLen = 0;
+static uint64_t g_batchCount = 0;
+static uint64_t g_batchBytes = 0;
+
+EXPORT void ExternalInterfaceReceiveMessages(const unsigned char *bytes, size_t len)
+{
+  pthread_mutex_lock(&g_lock);
+  unsigned char *copy = len > 0 ? malloc(len) : NULL;
+  if (copy != NULL && bytes != NULL)
+    memcpy(copy, bytes, len);
+  free(g_lastBatch);
+  g_lastBatch = copy;
+  g_lastBatchLen = copy != NULL ? len : 0;
+  g_batchCount++;
+  g_batchBytes += len;
+  pthread_mutex_unlock(&g_lock);
+}
+
+/* ---------------------------------------------------------------------------------------
+ * Console vars and functions (ConsoleVarMenu.cs)
+ * Vars live in a table of name -> value string; numeric reads parse the string ("true" and
+ * "false" read as 1 and 0). A var that was never set, or was reset, is at its default:
+ * empty string, 0. The engine's own vars and functions are not rebuilt, so the menu lists
+ * none and calling a function writes no output.
+ * ------------------------------------------------------------------------------------- */
+
+typedef struct { char *name; char *value; } ConsoleVar;
+
+static ConsoleVar *g_vars = NULL;
+static size_t g_varCount = 0;
+static size_t g_varCap = 0;
+
+static ConsoleVar *find_var(const char *name)
+{
+  if (name == NULL)
+    return NULL;
+  for (size_t i = 0; i < g_varCount; ++i)
+    if (strcmp(g_vars[i].name, name) == 0)
+      return &g_vars[i];
+  return NULL;
+}
+
+static void set_var(const char *name, const char *value)
+{
+  if (name == NULL)
+    return;
+  char *v = strdup(value != NULL ? value : "");
+  if (v == NULL)
+    return;
+  ConsoleVar *var = find_var(name);
+  if (var != NULL) {
+    free(var->value);
+    var->value = v;
+    return;
+  }
+  if (g_varCount == g_varCap) {
+    size_t cap = g_varCap ? g_varCap * 2 : 16;
+    ConsoleVar *grown = realloc(g_vars, cap * sizeof *grown);
+    if (grown == NULL) { free(v); return; }
+    g_vars = grown;
+    g_varCap = cap;
+  }
+  char *n = strdup(name);
+  if (n == NULL) { free(v); return; }
+  g_vars[g_varCount].name = n;
+  g_vars[g_varCount].value = v;
+  g_varCount++;
+}
+
+static void remove_var(const char *name)
+{
+  ConsoleVar *var = find_var(name);
+  if (var == NULL)
+    return;
+  free(var->name);
+  free(var->value);
+  *var = g_vars[--g_varCount];
+}
+
+static const char *var_value(const char *name)
+{
+  ConsoleVar *var = find_var(name);
+  return var != NULL ? var->value : "";
+}
+
+/* Parses a var value: "true"/"false", an integer, or a floating-point number. */
+static void parse_value(const char *s, int64_t *asInt, uint64_t *asUInt, double *asDouble)
+{
+  while (*s == ' ' || *s == '\t')
+    ++s;
+  if (strcasecmp(s, "true") == 0) { *asInt = 1; *asUInt = 1; *asDouble = 1.0; return; }
+  if (strcasecmp(s, "false") == 0 || *s == '\0') { *asInt = 0; *asUInt = 0; *asDouble = 0.0; return; }
+
+  char *end;
+  errno = 0;
+  long long ll = strtoll(s, &end, 0);
+  if (end != s && *end == '\0' && errno == 0) {
+    *asInt = (int64_t)ll; *asUInt = (uint64_t)(int64_t)ll; *asDouble = (double)ll; return;
+  }
+  errno = 0;
+  unsigned long long ull = strtoull(s, &end, 0);
+  if (end != s && *end == '\0' && errno == 0 && *s != '-') {
+    *asInt = (int64_t)ull; *asUInt = (uint64_t)ull; *asDouble = (double)ull; return;
+  }
+  double d = strtod(s, &end);
+  if (end == s)
+    d = 0.0;
+  *asDouble = d;
+  *asInt = (int64_t)d;
+  *asUInt = d < 0 ? (uint64_t)(int64_t)d : (uint64_t)d;
+}
+
+EXPORT uint32_t NativeCyvavioUtilConsoleGetVarCount(void) { return 0; }
+EXPORT uint32_t NativeCyvavioUtilConsoleGetFunctionCount(void) { return 0; }
+EXPORT uint32_t NativeCyvavioUtilConsoleGetMaxVarNameLen(void) { return 0; }
+EXPORT uint32_t NativeCyvavioUtilConsoleGetMaxFunctionNameLen(void) { return 0; }
+EXPORT uint32_t NativeCyvavioUtilConsoleGetMaxCategoryNameLen(void) { return 0; }
+EXPORT uint32_t NativeCyvavioUtilConsoleGetMaxFunctionSignatureLen(void) { return 0; }
+
+static const char g_empty[1] = "";
+
+/* No engine vars are listed (count 0); any index answers an empty entry. */
+EXPORT uint8_t NativeCyvavioUtilConsoleGetVar(int32_t varIndex, int32_t *outNamesLength, const char **outName,
+                                              int32_t *outCategoriesLength, const char **outCategory,
+                                              double *outMinValue, double *outMaxValue,
+                                              uint8_t *outIsToggleable, uint8_t *outIsIntegerType, uint8_t *outIsSignedType)
+{
+  (void)varIndex;
+  if (outNamesLength) *outNamesLength = 0;
+  if (outName) *outName = g_empty;
+  if (outCategoriesLength) *outCategoriesLength = 0;
+  if (outCategory) *outCategory = g_empty;
+  if (outMinValue) *outMinValue = 0.0;
+  if (outMaxValue) *outMaxValue = 0.0;
+  if (outIsToggleable) *outIsToggleable = 0;
+  if (outIsIntegerType) *outIsIntegerType = 0;
+  if (outIsSignedType) *outIsSignedType = 0;
+  return 0;
+}
+
+/* No engine functions are listed (count 0); any index answers an empty entry. */
+EXPORT uint8_t NativeCyvavioUtilConsoleGetFunction(int32_t functIndex, int32_t *outNamesSize, const char **outName,
+                                                   int32_t *outCategoriesSize, const char **outCategory,
+                                                   int32_t *outSignaturesSize, const char **outSignature)
+{
+  (void)functIndex;
+  if (outNamesSize) *outNamesSize = 0;
+  if (outName) *outName = g_empty;
+  if (outCategoriesSize) *outCategoriesSize = 0;
+  if (outCategory) *outCategory = g_empty;
+  if (outSignaturesSize) *outSignaturesSize = 0;
+  if (outSignature) *outSignature = g_empty;
+  return 0;
+}
+
+/* Flips a var between zero and non-zero, keeping the "true"/"false" form if it had it. */
+EXPORT void NativeCyvavioUtilConsoleToggleValue(const char *varName)
+{
+  pthread_mutex_lock(&g_lock);
+  const char *cur = var_value(varName);
+  int64_t i; uint64_t u; double d;
+  parse_value(cur, &i, &u, &d);
+  int on = (u != 0 || d != 0.0);
+  int wordy = strcasecmp(cur, "true") == 0 || strcasecmp(cur, "false") == 0;
+  set_var(varName, wordy ? (on ? "false" : "true") : (on ? "0" : "1"));
+  pthread_mutex_unlock(&g_lock);
+}
+
+EXPORT void NativeCyvavioUtilConsoleResetAllToDefault(void)
+{
+  pthread_mutex_lock(&g_lock);
+  for (size_t i = 0; i < g_varCount; ++i) {
+    free(g_vars[i].name);
+    free(g_vars[i].value);
+  }
+  g_varCount = 0;
+  pthread_mutex_unlock(&g_lock);
+}
+
+EXPORT void NativeCyvavioUtilConsoleResetValueToDefault(const char *varName)
+{
+  pthread_mutex_lock(&g_lock);
+  remove_var(varName);
+  pthread_mutex_unlock(&g_lock);
+}
+
+EXPORT uint32_t NativeCyvavioUtilConsoleIsDefaultValue(const char *varName)
+{
+  pthread_mutex_lock(&g_lock);
+  uint32_t isDefault = find_var(varName) == NULL ? 1u : 0u;
+  pthread_mutex_unlock(&g_lock);
+  return isDefault;
+}
+
+EXPORT void NativeCyvavioUtilConsoleSetValueWithString(const char *varName, const char *inString)
+{
+  pthread_mutex_lock(&g_lock);
+  set_var(varName, inString);
+  pthread_mutex_unlock(&g_lock);
+}
+
+EXPORT uint32_t NativeCyvavioUtilConsoleGetVarValueString(const char *varName, char *outBuffer, uint32_t outBufferLen)
+{
+  pthread_mutex_lock(&g_lock);
+  uint32_t n = copy_out(outBuffer, outBufferLen, var_value(varName));
+  pthread_mutex_unlock(&g_lock);
+  return n;
+}
+
+EXPORT double NativeCyvavioUtilConsoleGetVarValueAsDouble(const char *varName)
+{
+  int64_t i; uint64_t u; double d;
+  pthread_mutex_lock(&g_lock);
+  parse_value(var_value(varName), &i, &u, &d);
+  pthread_mutex_unlock(&g_lock);
+  return d;
+}
+
+EXPORT int64_t NativeCyvavioUtilConsoleGetVarValueAsInt64(const char *varName)
+{
+  int64_t i; uint64_t u; double d;
+  pthread_mutex_lock(&g_lock);
+  parse_value(var_value(varName), &i, &u, &d);
+  pthread_mutex_unlock(&g_lock);
+  return i;
+}
+
+EXPORT uint64_t NativeCyvavioUtilConsoleGetVarValueAsUInt64(const char *varName)
+{
+  int64_t i; uint64_t u; double d;
+  pthread_mutex_lock(&g_lock);
+  parse_value(var_value(varName), &i, &u, &d);
+  pthread_mutex_unlock(&g_lock);
+  return u;
+}
+
+/* The engine's console functions are not rebuilt: no output (outBuffer may be NULL). */
+EXPORT uint32_t NativeCyvavioUtilConsoleCallFunction(const char *funcName, const char *funcArgs, uint32_t outBufferLen, char *outBuffer)
+{
+  (void)funcName; (void)funcArgs;
+  return copy_out(outBuffer, outBufferLen, "");
+}
+
+EXPORT void NativeCyvavioUtilConsoleLoadVars(void) {}
+EXPORT void NativeCyvavioUtilConsoleSaveVars(void) {}
+
+/* ---------------------------------------------------------------------------------------
+ * Vehicles (Cyvavio/Bridge/VehicleServices.cs)
+ * No cars: the handlers are never called. Status answers are 0 (OperationStatus's first
+ * value). The vehicle filter and its on/off switch are kept.
+ * ------------------------------------------------------------------------------------- */
+
+typedef void (*FirmwareUpdateProgressHandler)(uint64_t uuId, float progress);
+typedef void (*FirmwareUpdateCompletionHandler)(uint64_t uuId, int32_t status);
+typedef void (*DiscoveryHandler)(uint64_t uuId, int32_t updateType, void *advertisementData);
+typedef void (*AdvertisementUpdateHandler)(uint64_t uuId, void *advertisementData);
+typedef void (*ProximityUpdateHandler)(uint64_t uuId, int32_t rssi, int32_t proximity);
+typedef void (*ConnectionStateHandler)(uint64_t uuId, int32_t status);
+typedef void (*NameUpdateHandler)(uint64_t uuId, int32_t status);
+
+EXPORT int32_t VehicleServicesStartDiscovery(DiscoveryHandler handler) { (void)handler; return 0; }
+EXPORT int32_t VehicleServicesStopDiscovery(DiscoveryHandler handler) { (void)handler; return 0; }
+
+EXPORT int32_t VehicleServicesStartBroadcastingAdvertisementUpdates(uint64_t uuId, AdvertisementUpdateHandler advHandler, ProximityUpdateHandler proximityHandler)
+{
+  (void)uuId; (void)advHandler; (void)proximityHandler;
+  return 0;
+}
+
+EXPORT int32_t VehicleServicesStopBroadcastingAdvertisementUpdates(uint64_t uuId, AdvertisementUpdateHandler advHandler, ProximityUpdateHandler proximityHandler)
+{
+  (void)uuId; (void)advHandler; (void)proximityHandler;
+  return 0;
+}
+
+EXPORT int32_t VehicleServicesSetDesiredConnectionState(uint64_t uuId, int32_t connectionState, ConnectionStateHandler handler)
+{
+  (void)uuId; (void)connectionState; (void)handler;
+  return 0;
+}
+
+EXPORT int32_t VehicleServicesSetName(uint64_t uuId, const void *name, uint8_t len, NameUpdateHandler handler)
+{
+  (void)uuId; (void)name; (void)len; (void)handler;
+  return 0;
+}
+
+EXPORT int32_t VehicleServicesSetFirmwareUpdateHandlers(FirmwareUpdateProgressHandler progressHandler, FirmwareUpdateCompletionHandler completionHandler)
+{
+  (void)progressHandler; (void)completionHandler;
+  return 0;
+}
+
+EXPORT int32_t VehicleServicesRequestFirmwareUpdate(uint64_t uuId, uint16_t version, uint32_t options)
+{
+  (void)uuId; (void)version; (void)options;
+  return 0;
+}
+
+EXPORT uint16_t NativeVehicleServiceGetCurrentFirmware(void) { return 0; }
+
+EXPORT uint32_t NativeVehicleServiceGetAvailableFirmwareVersions(uint16_t *versions, uint32_t maxVersions)
+{
+  (void)versions; (void)maxVersions;
+  return 0;
+}
+
+static int g_filterEnabled = 0;
+static uint64_t *g_filter = NULL;
+static uint32_t g_filterLen = 0;
+
+EXPORT int32_t VehicleServicesSetVehicleFilterEnabled(int enabled)
+{
+  pthread_mutex_lock(&g_lock);
+  g_filterEnabled = enabled != 0;
+  pthread_mutex_unlock(&g_lock);
+  return 0;
+}
+
+EXPORT int32_t VehicleServicesSetVehicleFilter(const uint64_t *vehicleIds, uint32_t len)
+{
+  pthread_mutex_lock(&g_lock);
+  uint64_t *copy = (len > 0 && vehicleIds != NULL) ? malloc((size_t)len * sizeof *copy) : NULL;
+  if (copy != NULL)
+    memcpy(copy, vehicleIds, (size_t)len * sizeof *copy);
+  free(g_filter);
+  g_filter = copy;
+  g_filterLen = copy != NULL ? len : 0;
+  pthread_mutex_unlock(&g_lock);
+  return 0;
+}
+
+/* Answers the filter's length; copies up to len ids when a buffer is given. */
+EXPORT uint32_t VehicleServicesGetVehicleFilter(uint32_t len, uint64_t *outVehicleIds)
+{
+  pthread_mutex_lock(&g_lock);
+  uint32_t count = g_filterLen;
+  if (outVehicleIds != NULL && len > 0 && count > 0)
+    memcpy(outVehicleIds, g_filter, (size_t)(len < count ? len : count) * sizeof *g_filter);
+  pthread_mutex_unlock(&g_lock);
+  return count;
+}
+
+EXPORT void VehicleServicesRefreshExpiredVehicles(void) {}
+
+EXPORT void VehicleServicesDiscoverVirtualVehicles(const uint64_t *vehicleIds, uint32_t len, uint32_t setCount)
+{
+  (void)vehicleIds; (void)len; (void)setCount;
+}
+
+/* ---------------------------------------------------------------------------------------
+ * WorldViz debug view (WorldVizMain.cs, WorldVizCameraMode.cs, TouchInputHandler.cs,
+ * RewindNextFrame.cs, RewindPrevFrame.cs, RewindTime.cs)
+ * Nothing is drawn: init answers false and there is no render-event function.
+ * ------------------------------------------------------------------------------------- */
+
+EXPORT void UnitySetWorldVizCameraViewport(int32_t viewportWidth, int32_t viewportHeight) { (void)viewportWidth; (void)viewportHeight; }
+EXPORT void UnitySetTextViewport(float viewportWidth, float viewportHeight) { (void)viewportWidth; (void)viewportHeight; }
+EXPORT int UnityInitWorldViz(float textViewportWidth, float textViewportHeight) { (void)textViewportWidth; (void)textViewportHeight; return 0; }
+EXPORT void *UnityGetRenderEventFunc(void) { return NULL; }
+
+EXPORT void UnitySetWorldVizCamera2D(int32_t viewportWidth, int32_t viewportHeight) { (void)viewportWidth; (void)viewportHeight; }
+EXPORT void UnitySetWorldVizCamera3D(int32_t viewportWidth, int32_t viewportHeight, float fieldOfView) { (void)viewportWidth; (void)viewportHeight; (void)fieldOfView; }
+
+EXPORT void UnityWorldVizFreeCameraZoom(float zoom) { (void)zoom; }
+EXPORT void UnityWorldVizFreeCameraMove(float forwardBackward, float rightLeft, float upDown) { (void)forwardBackward; (void)rightLeft; (void)upDown; }
+EXPORT void UnityWorldVizFreeCameraRotate(float yaw, float pitch) { (void)yaw; (void)pitch; }
+
+EXPORT void UnityWorldVizRewindToNext(void) {}
+EXPORT int UnityWorldVizRewindCanGoToNext(void) { return 0; }
+EXPORT void UnityWorldVizRewindToPrev(void) {}
+EXPORT int UnityWorldVizRewindCanGoToPrev(void) { return 0; }
+EXPORT double UnityWorldVizRewindCurrentTime(void) { return 0.0; }
+EXPORT double UnityWorldVizRewindLatestTime(void) { return 0.0; }
+EXPORT double UnityWorldVizRewindOldestTime(void) { return 0.0; }

@@ -1,0 +1,196 @@
+// Stand-in for Unity's engine: UnityEngine.Object, the base of everything the engine owns.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+
+    public class Object
+    {
+        static int s_nextId = 1;
+        readonly int m_id = s_nextId++;
+        internal bool m_destroyed;
+        string m_name = "";
+
+        public string name { get { return m_name; } set { m_name = value ?? ""; } }
+        public HideFlags hideFlags { get; set; }
+        public int GetInstanceID() { return m_id; }
+        public override int GetHashCode() { return m_id; }
+        public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && m_destroyed); }
+        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
+        static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_destroyed; }
+        public static bool operator ==(Object a, Object b)
+        {
+            bool an = IsNull(a), bn = IsNull(b);
+            if (an || bn) return an && bn;
+            return ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public static implicit operator bool(Object o) { return !IsNull(o); }
+
+        public static void Destroy(Object obj) { Destroy(obj, 0f); }
+        public static void Destroy(Object obj, float t)
+        {
+            if (IsNull(obj)) return;
+            if (t > 0f) { FrameLoop.DestroyAt(obj, Time.time + t); return; }
+            FrameLoop.DestroyAtEndOfFrame(obj);
+        }
+        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        {
+            if (IsNull(obj)) return;
+            obj.DestroyNow();
+        }
+        internal virtual void DestroyNow() { m_destroyed = true; }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            var go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.m_dontDestroy = true;
+        }
+
+        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return Instantiate(original, parent, false); }
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
+        {
+            return (T)Instantiate((Object)original, parent, worldPositionStays);
+        }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return Instantiate(original, position, rotation, null);
+        }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+        {
+            var o = Instantiate((Object)original, parent, false);
+            var go = o as GameObject ?? (o as Component)?.gameObject;
+            if (go != null) { go.transform.position = position; go.transform.rotation = rotation; }
+            return (T)o;
+        }
+        public static Object Instantiate(Object original) { return Instantiate(original, null, false); }
+        public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
+        {
+            if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+            var go = original as GameObject;
+            var comp = original as Component;
+            if (go == null && comp == null)
+            {
+                var copy = (Object)CloneUtil.MemberwiseCopy(original);
+                copy.name = original.name + "(Clone)";
+                return copy;
+            }
+            var srcGo = go ?? comp.gameObject;
+            var map = new Dictionary<object, object>();
+            var clone = CloneUtil.CloneHierarchy(srcGo, map);
+            clone.name = srcGo.name + "(Clone)";
+            clone.transform.SetParent(parent, instantiateInWorldSpace);
+            clone.m_isAsset = false;
+            CloneUtil.RemapFields(map);
+            clone.ActivateNew();
+            return go != null ? (Object)clone : (Object)map[comp];
+        }
+
+        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
+        public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            var result = new List<Object>();
+            foreach (var go in GameObject.s_all.ToArray())
+            {
+                if (go.m_destroyed || go.m_isAsset || !go.activeInHierarchy) continue;
+                if (type.IsInstanceOfType(go)) { result.Add(go); continue; }
+                foreach (var c in go.m_components)
+                {
+                    if (!type.IsInstanceOfType(c)) continue;
+                    var b = c as Behaviour;
+                    if (b != null && !b.enabled) continue;
+                    result.Add(c);
+                }
+            }
+            return result.ToArray();
+        }
+    }
+
+    static class CloneUtil
+    {
+        public static object MemberwiseCopy(object o)
+        {
+            var m = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+            return m.Invoke(o, null);
+        }
+
+        internal static IEnumerable<FieldInfo> AllFields(Type t, Type stopAt)
+        {
+            for (; t != null && t != stopAt && t != typeof(object); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    yield return f;
+        }
+
+        public static GameObject CloneHierarchy(GameObject src, Dictionary<object, object> map)
+        {
+            var go = new GameObject(src.name, true);
+            go.m_isAsset = map.Count == 0; // the root keeps the clone dormant until it is whole
+            go.m_activeSelf = src.m_activeSelf;
+            go.tag = src.tag;
+            go.layer = src.layer;
+            map[src] = go;
+            go.transform.CopyLocalFrom(src.transform);
+            map[src.transform] = go.transform;
+            foreach (var c in src.m_components)
+            {
+                if (c is Transform) continue;
+                var copy = (Component)MemberwiseCopy(c);
+                copy.ResetIdentity(go);
+                go.m_components.Add(copy);
+                map[c] = copy;
+            }
+            foreach (var child in src.transform.m_children.ToArray())
+            {
+                var cc = CloneHierarchy(child.gameObject, map);
+                cc.transform.SetParent(go.transform, false);
+                cc.transform.CopyLocalFrom(child);
+            }
+            return go;
+        }
+
+        public static void RemapFields(Dictionary<object, object> map)
+        {
+            foreach (var kv in map.ToArray())
+            {
+                var copy = kv.Value as Component;
+                if (copy == null || copy is Transform) continue;
+                foreach (var f in AllFields(copy.GetType(), typeof(Component)))
+                {
+                    var v = f.GetValue(copy);
+                    if (v == null) continue;
+                    object mapped;
+                    if (map.TryGetValue(v, out mapped)) { f.SetValue(copy, mapped); continue; }
+                    var arr = v as Array;
+                    if (arr != null && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
+                    {
+                        var na = (Array)arr.Clone();
+                        for (int i = 0; i < na.Length; i++)
+                        {
+                            var e = na.GetValue(i);
+                            if (e != null && map.TryGetValue(e, out mapped)) na.SetValue(mapped, i);
+                        }
+                        f.SetValue(copy, na);
+                        continue;
+                    }
+                    var list = v as System.Collections.IList;
+                    if (list != null && v.GetType().IsGenericType && typeof(Object).IsAssignableFrom(v.GetType().GetGenericArguments()[0]))
+                    {
+                        var nl = (System.Collections.IList)Activator.CreateInstance(v.GetType());
+                        foreach (var e in list) nl.Add(e != null && map.TryGetValue(e, out mapped) ? mapped : e);
+                        f.SetValue(copy, nl);
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,216 @@
+// Stand-in for Unity's engine: Resources. Loads from the app's Resources folder copied beside the program
+// (Resources/ under AppContext.BaseDirectory, or the folder that UNITY_RESOURCES names):
+// - prefabs through its manifest prefabs.tsv: "path<TAB>root component class[es]" and, for a field that the
+//   code instantiates from, "field=prefab path". The prefab is built with those components; each serialized
+//   reference field still null gets a blank placeholder of its type, as a prefab wires them.
+// - ScriptableObject assets from "path.json", read into their serialized fields.
+// - text from "path.txt/.json/.bytes/.xml/.csv".
+// - art (Sprite, Texture2D, AudioClip, Font, Material, ...) as a blank placeholder.
+// Everything else, and a prefab or text that is not there, loads as null.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class ResourceRequest : AsyncOperation
+    {
+        internal Object m_asset;
+        public Object asset { get { return m_asset; } }
+    }
+
+    public static class Resources
+    {
+        static Dictionary<string, string[]> s_manifest;
+        static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
+        static readonly string[] s_textExt = { ".txt", ".json", ".bytes", ".xml", ".csv", ".tsv", ".html" };
+
+        public static string Root
+        {
+            get { return Environment.GetEnvironmentVariable("UNITY_RESOURCES") ?? Path.Combine(AppContext.BaseDirectory, "Resources"); }
+        }
+
+        static Dictionary<string, string[]> Manifest
+        {
+            get
+            {
+                if (s_manifest != null) return s_manifest;
+                s_manifest = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase);
+                var file = Path.Combine(Root, "prefabs.tsv");
+                if (File.Exists(file))
+                    foreach (var line in File.ReadAllLines(file))
+                    {
+                        if (line.Length == 0 || line.StartsWith("#")) continue;
+                        var cols = line.Split('\t');
+                        s_manifest[cols[0].Trim()] = cols.Skip(1).SelectMany(c => c.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries)).ToArray();
+                    }
+                return s_manifest;
+            }
+        }
+
+        internal static Type FindType(string name)
+        {
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                var t = asm.GetType(name, false);
+                if (t != null) return t;
+            }
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] types;
+                try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(x => x != null).ToArray(); }
+                var t = types.FirstOrDefault(x => x.Name == name || x.FullName == name);
+                if (t != null) return t;
+            }
+            return null;
+        }
+
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            if (path == null) return null;
+            path = path.Replace('\\', '/').Trim('/');
+            var key = systemTypeInstance.FullName + ":" + path;
+            Object cached;
+            if (s_cache.TryGetValue(key, out cached) && cached != null) return cached;
+            var o = LoadUncached(path, systemTypeInstance);
+            if (o != null) s_cache[key] = o;
+            return o;
+        }
+
+        static Object LoadUncached(string path, Type type)
+        {
+            string[] components;
+            bool wantsPrefab = type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type);
+            if (wantsPrefab && Manifest.TryGetValue(path, out components))
+            {
+                var go = BuildPrefab(path, components);
+                if (type == typeof(Object) || type == typeof(GameObject)) return go;
+                return go.GetComponent(type);
+            }
+            if (typeof(ScriptableObject).IsAssignableFrom(type) || type == typeof(Object))
+            {
+                var file = Path.Combine(Root, path + ".asset.json");
+                if (!File.Exists(file)) file = Path.Combine(Root, path + ".json");
+                if (File.Exists(file) && type != typeof(Object))
+                {
+                    var so = ScriptableObject.CreateInstance(type);
+                    JsonUtility.FromJsonOverwrite(File.ReadAllText(file), so);
+                    so.name = Path.GetFileName(path);
+                    return so;
+                }
+            }
+            if (type == typeof(TextAsset) || type == typeof(Object))
+            {
+                foreach (var ext in s_textExt)
+                {
+                    var file = Path.Combine(Root, path + ext);
+                    if (File.Exists(file)) return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
+                }
+                return null;
+            }
+            return Placeholder(type, Path.GetFileName(path));
+        }
+
+        /// <summary>A blank placeholder for missing art, or null for what has none.</summary>
+        internal static Object Placeholder(Type type, string name)
+        {
+            Object o = null;
+            if (type == typeof(Sprite)) o = Sprite.Blank(name);
+            else if (type == typeof(Texture2D) || type == typeof(Texture)) o = new Texture2D(1, 1);
+            else if (type == typeof(Material)) o = new Material(Shader.Find("UI/Default"));
+            else if (type == typeof(Font) || type == typeof(AudioClip) || type == typeof(AnimationClip) || type == typeof(Shader)
+                     || type == typeof(RuntimeAnimatorController) || type == typeof(AnimatorOverrideController))
+                o = (Object)Activator.CreateInstance(type, true);
+            if (o != null) o.name = name;
+            return o;
+        }
+
+        static GameObject BuildPrefab(string path, string[] entries)
+        {
+            var go = new GameObject(Path.GetFileName(path), true);
+            go.m_isAsset = true;
+            GameObject.s_all.Remove(go);
+            var links = new List<string[]>();
+            foreach (var e in entries)
+            {
+                var eq = e.IndexOf('=');
+                if (eq > 0) { links.Add(new[] { e.Substring(0, eq), e.Substring(eq + 1) }); continue; }
+                var t = FindType(e);
+                if (t == null) throw new InvalidOperationException("prefabs.tsv: no component class " + e + " for " + path);
+                go.AddComponent(t);
+            }
+            foreach (var c in go.m_components.ToArray())
+                foreach (var f in CloneUtil.AllFields(c.GetType(), typeof(Component)))
+                {
+                    if (!IsSerialized(f) || f.GetValue(c) != null) continue;
+                    var link = links.FirstOrDefault(l => l[0] == f.Name);
+                    if (link != null)
+                    {
+                        var linked = Load(link[1], typeof(GameObject)) as GameObject;
+                        f.SetValue(c, f.FieldType == typeof(GameObject) || linked == null ? (object)linked : linked.GetComponent(f.FieldType));
+                        continue;
+                    }
+                    var blank = Blank(f.FieldType, f.Name, go);
+                    if (blank != null) f.SetValue(c, blank);
+                }
+            return go;
+        }
+
+        internal static bool IsSerialized(FieldInfo f)
+        {
+            return !f.IsStatic && !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+        }
+
+        static object Blank(Type t, string name, GameObject owner)
+        {
+            if (t == typeof(GameObject) || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract))
+            {
+                var child = new GameObject(name, true);
+                GameObject.s_all.Remove(child);
+                child.transform.SetParent(owner.transform, false);
+                if (t == typeof(GameObject)) return child;
+                return t == typeof(Transform) ? child.transform : child.AddComponent(t);
+            }
+            if (typeof(Object).IsAssignableFrom(t)) return Placeholder(t, name);
+            return null;
+        }
+
+        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
+        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
+        public static Object[] LoadAll(string path, Type systemTypeInstance)
+        {
+            path = (path ?? "").Replace('\\', '/').Trim('/');
+            var prefix = path.Length == 0 ? "" : path + "/";
+            var names = new HashSet<string>(Manifest.Keys.Where(k => k.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)));
+            var dir = Path.Combine(Root, path);
+            if (Directory.Exists(dir))
+                foreach (var f in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
+                {
+                    var rel = Path.GetRelativePath(Root, f).Replace('\\', '/');
+                    if (rel == "prefabs.tsv") continue;
+                    if (rel.EndsWith(".asset.json")) rel = rel.Substring(0, rel.Length - 11);
+                    else rel = rel.Substring(0, rel.Length - Path.GetExtension(rel).Length);
+                    names.Add(rel);
+                }
+            return names.OrderBy(n => n).Select(n => Load(n, systemTypeInstance)).Where(o => o != null).ToArray();
+        }
+
+        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
+        public static ResourceRequest LoadAsync(string path, Type type)
+        {
+            var r = new ResourceRequest();
+            FrameLoop.RunNextFrame(() => { r.m_asset = Load(path, type); r.Complete(); });
+            return r;
+        }
+        public static void UnloadAsset(Object assetToUnload) { }
+        public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
+
+        /// <summary>Forgets the loaded prefabs and the manifest (a fresh player).</summary>
+        public static void ClearCache() { s_cache.Clear(); s_manifest = null; }
+    }
+}

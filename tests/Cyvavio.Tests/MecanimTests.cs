@@ -1,0 +1,36 @@
+using Cyvavio.Core.Animations.Mecanim;
+using UnityEngine;
+using Xunit;
+
+namespace Cyvavio.Tests
+{
+    public class MecanimTests : PlayerTest
+    {
+        class Recorder : StateMachineBehaviour
+        {
+            public readonly System.Collections.Generic.List<int> Entered = new System.Collections.Generic.List<int>();
+            public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { Entered.Add(stateInfo.fullPathHash); }
+        }
+
+        [Fact]
+        public void SequenceFiresEachTriggerOnceAfterItsDelay()
+        {
+            var go = new GameObject("seq");
+            go.SetActive(false);
+            var animator = go.AddComponent<Animator>();
+            animator.runtimeAnimatorController = new RuntimeAnimatorController();
+            var recorder = ScriptableObject.CreateInstance<Recorder>();
+            animator.AddBehaviour(recorder);
+            var seq = go.AddComponent<MecanimSequenceComponent>();
+            seq.SequenceObjs.Add(new MecanimSequenceComponent.SequenceObj { AnimatorTarget = animator, DelayInSeconds = 0f, TriggerToFire = "In" });
+            seq.SequenceObjs.Add(new MecanimSequenceComponent.SequenceObj { AnimatorTarget = animator, DelayInSeconds = 1f, TriggerToFire = "Out" });
+            go.SetActive(true); // OnEnable starts the sequence
+
+            FrameLoop.Step();
+            Assert.Equal(new[] { Animator.StringToHash("In") }, recorder.Entered);
+            FrameLoop.Run(40);
+            Assert.Equal(new[] { Animator.StringToHash("In"), Animator.StringToHash("Out") }, recorder.Entered);
+            Assert.True(seq.SequenceObjs[1].BeenTriggered);
+        }
+    }
+}
