@@ -103,7 +103,7 @@ namespace UnityEngine
             foreach (var go in GameObject.s_all.ToArray())
             {
                 if (go.m_destroyed || go.m_isAsset || !go.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(go)) { result.Add(go); continue; }
+                if (type.IsInstanceOfType(go)) result.Add(go);
                 foreach (var c in go.m_components)
                 {
                     if (!type.IsInstanceOfType(c)) continue;

@@ -214,7 +214,7 @@ namespace UnityEngine.UI
         }
 
         public virtual void Select() { if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject); }
-        public virtual void OnPointerDown(PointerEventData eventData) { if (IsInteractable()) { m_pointerDown = true; DoStateTransition(currentSelectionState, false); } }
+        public virtual void OnPointerDown(PointerEventData eventData) { if (IsInteractable()) { if (navigation.mode != Navigation.Mode.None && EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject, eventData); m_pointerDown = true; DoStateTransition(currentSelectionState, false); } }
         public virtual void OnPointerUp(PointerEventData eventData) { m_pointerDown = false; DoStateTransition(currentSelectionState, false); }
         public virtual void OnPointerEnter(PointerEventData eventData) { m_pointerInside = true; DoStateTransition(currentSelectionState, false); }
         public virtual void OnPointerExit(PointerEventData eventData) { m_pointerInside = false; DoStateTransition(currentSelectionState, false); }
