@@ -99,8 +99,8 @@ namespace UnityEngine
                 if (e.ValueKind == JsonValueKind.Array) foreach (var x in e.EnumerateArray()) l.Add(ReadValue(x, et, null));
                 return l;
             }
-            if (e.ValueKind == JsonValueKind.Null) return t.IsValueType ? Activator.CreateInstance(t) : Activator.CreateInstance(t, true);
-            var o = existing ?? Activator.CreateInstance(t, true);
+            if (e.ValueKind == JsonValueKind.Null) return t.IsValueType ? Activator.CreateInstance(t) : New(t);
+            var o = existing ?? New(t);
             FillObject(e, o);
             return o;
         }
@@ -149,7 +149,7 @@ namespace UnityEngine
                 sb.Append(']');
                 return;
             }
-            WriteObject(sb, v ?? Activator.CreateInstance(t, true), pretty, depth);
+            WriteObject(sb, v ?? New(t), pretty, depth);
         }
 
         static void WriteString(StringBuilder sb, string s)
@@ -168,6 +168,13 @@ namespace UnityEngine
                 }
             }
             sb.Append('"');
+        }
+
+        // As Unity does, a class without a parameterless constructor is made without running one.
+        static object New(Type t)
+        {
+            if (t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null) return Activator.CreateInstance(t, true);
+            return System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
         }
     }
 }

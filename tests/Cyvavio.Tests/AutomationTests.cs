@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using Cyvavio.Core.UI.Automation;
@@ -42,7 +41,7 @@ namespace Cyvavio.Tests
             sliderId.ValueBasedObj = slider;
             var label = new GameObject("Label").AddComponent<Text>();
             label.text = "Ready";
-            string file = Path.Combine(Path.GetTempPath(), "automation-" + Guid.NewGuid().ToString("N") + ".txt");
+            string file = TempFile("Login.txt");
 
             automation.RecordFile(file);
             Assert.True(automation.IsRecording);

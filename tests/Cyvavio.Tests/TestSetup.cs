@@ -1,3 +1,5 @@
+using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +15,27 @@ namespace Cyvavio.Tests
         {
             FrameLoop.Reset();
             Resources.ClearCache();
+        }
+
+        /// <summary>A fresh run of the app for these static classes: collections empty, every other static field unset.</summary>
+        protected static void FreshStatics(params System.Type[] types)
+        {
+            foreach (var t in types)
+                foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (f.IsLiteral || f.IsInitOnly) continue;
+                    var ft = f.FieldType;
+                    bool collection = ft.IsGenericType && typeof(System.Collections.IEnumerable).IsAssignableFrom(ft) && !ft.IsInterface;
+                    f.SetValue(null, ft.IsValueType || collection ? System.Activator.CreateInstance(ft) : null);
+                }
+        }
+
+        /// <summary>A file of its own for a test to hand the code.</summary>
+        protected static string TempFile(string name)
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "cyvavio-tests", System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return Path.Combine(dir, name);
         }
     }
 }

@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using Cyvavio.Core.EventScheduler;
+using UnityEngine;
+using Xunit;
+
+namespace Cyvavio.Tests
+{
+    public class EventSchedulerTests : PlayerTest
+    {
+        readonly List<string> _Fired = new List<string>();
+
+        public EventSchedulerTests()
+        {
+            FreshStatics(typeof(ScheduleController));
+            ScheduleController.OnScheduledEvent += e => { lock (_Fired) _Fired.Add(e.InstanceId); };
+        }
+
+        static DateTime Now { get { var n = DateTime.Now; return new DateTime(n.Year, n.Month, n.Day, n.Hour, n.Minute, n.Second); } }
+
+        static string Fired(List<string> fired) { lock (fired) return string.Join(",", fired); }
+
+        [Fact]
+        public void FiresOverdueEventsAtStartAndTheNextOneOnItsTimer()
+        {
+            // The schedule saved by the last session still holds one event that fell due while the app was closed.
+            string path = TempFile("schedule.json");
+            var saved = new ScheduleJson();
+            saved.Events.Add(new ScheduleJson.EventInstanceObj { EventId = "login_reward", InstanceId = "login_reward_0", Time = Now.AddHours(-1) });
+            File.WriteAllText(path, JsonUtility.ToJson(saved, true));
+
+            // Scheduled before the controller is ready (as the feedback controller does): hourly, two due, the third 2 s ahead.
+            var spec = new ScheduleJson.EventSpecObj { EventId = "reminder", Repeat = true, FrequencyInHours = 1 };
+            spec.StartTime = Now.AddSeconds(2).AddHours(-2);
+            spec.EndTime = spec.StartTime.AddHours(3);
+            ScheduleController.ScheduleEvents(spec);
+
+            ScheduleController.Initialize(path, false);
+            ScheduleController.Start();
+
+            Assert.Equal("login_reward_0,reminder_0,reminder_1", Fired(_Fired));
+            Assert.Equal(new[] { "reminder_2" }, ScheduleController.GetAllScheduledEvents().ConvertAll(e => e.InstanceId));
+            Assert.Contains("reminder_2", File.ReadAllText(path));
+
+            var deadline = DateTime.Now.AddSeconds(10);
+            while (!Fired(_Fired).EndsWith("reminder_2") && DateTime.Now < deadline) Thread.Sleep(50);
+            Assert.Equal("login_reward_0,reminder_0,reminder_1,reminder_2", Fired(_Fired));
+            Assert.Empty(ScheduleController.GetAllScheduledEvents());
+            Assert.DoesNotContain("reminder", File.ReadAllText(path));
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Cyvavio.Core.EventScheduler;
+using Cyvavio.Core.UI.UserFeedback;
+using Cyvavio.Core.UserFeedback;
+using UnityEngine;
+using Xunit;
+
+namespace Cyvavio.Tests
+{
+    public class UserFeedbackTests : PlayerTest
+    {
+        /// <summary>A feedback modal as the app's star modal derives it; it reads what Initialize kept.</summary>
+        class StarsModal : UserFeedbackModal
+        {
+            public Dictionary<string, string> Args { get { return _Args; } }
+            public string EventId { get { return _EventId; } }
+        }
+
+        static string Date(DateTime d)
+        {
+            return "{\"Year\":" + d.Year + ",\"Month\":" + d.Month + ",\"Day\":" + d.Day + ",\"Hour\":" + d.Hour + ",\"Minute\":" + d.Minute + ",\"Second\":" + d.Second + "}";
+        }
+
+        static string Feedback(string eventId, DateTime start, string modal, string args)
+        {
+            return "{\"EventSpec\":{\"EventId\":\"" + eventId + "\",\"StartTimeObj\":" + Date(start) + "},\"ModalResourceKey\":\"" + modal + "\",\"Args\":[" + args + "]}";
+        }
+
+        static void StartApp(string feedback, string pending, string schedule)
+        {
+            FreshStatics(typeof(ScheduleController), typeof(UserFeedbackController));
+            UserFeedbackController.Initialize(feedback, pending, false); // before the scheduler, as the controller requires
+            ScheduleController.Initialize(schedule, false);
+            ScheduleController.Start();
+        }
+
+        [Fact]
+        public void DueFeedbackIsOfferedOnceAndItsArgsReachTheModal()
+        {
+            string feedback = TempFile("user_feedback.json");
+            string pending = Path.Combine(Path.GetDirectoryName(feedback), "pending_user_feedback.json");
+            string schedule = Path.Combine(Path.GetDirectoryName(feedback), "schedule.json");
+            File.WriteAllText(feedback, "{\"FeedbackObjs\":[" +
+                Feedback("rate_us", DateTime.Now.AddMinutes(-5), "stars_user_feedback_modal", "{\"Key\":\"star_count\",\"Value\":\"5\"},{\"Key\":\"star_action_4\",\"Value\":\"review\"}") + "," +
+                Feedback("rate_us_later", DateTime.Now.AddDays(2), "stars_user_feedback_modal", "") + "]}");
+
+            StartApp(feedback, pending, schedule);
+
+            Assert.True(UserFeedbackController.ShouldShowFeedback());
+            var toShow = UserFeedbackController.GetFeedbackToShow();
+            Assert.Equal("stars_user_feedback_modal", toShow.ModalResourceKey);
+            Assert.False(UserFeedbackController.ShouldShowFeedback());
+            var modal = new GameObject("modal").AddComponent<StarsModal>();
+            modal.Initialize(toShow.Args, toShow.EventSpec.EventId);
+            Assert.Equal("rate_us", modal.EventId);
+            Assert.Equal("5", modal.Args["star_count"]);
+            Assert.Equal("review", modal.Args["star_action_4"]);
+
+            // The next run schedules neither prompt again, and the one shown is not offered again.
+            StartApp(feedback, pending, schedule);
+            Assert.False(UserFeedbackController.ShouldShowFeedback());
+            Assert.Equal(new[] { "rate_us_later_0" }, ScheduleController.GetAllScheduledEvents().ConvertAll(e => e.InstanceId));
+            Assert.Equal(new List<string> { "rate_us", "rate_us_later" }, UserFeedbackController.CurrentlyLoadedPendingFeedback.ScheduledFeedbackList);
+        }
+    }
+}
