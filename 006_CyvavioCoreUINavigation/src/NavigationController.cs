@@ -510,7 +510,7 @@ namespace Cyvavio.Core.UI.Navigation {
 				animationsToStart.Add(anims[1]);
 				
 				// Both animations are timed by the outgoing animation's duration.
-				_AnimationController.StartAnimations(animationsToStart, anims[0].DurationMilliseconds);
+				_AnimationController.StartAnimations(animationsToStart, animationsToStart[0].DurationMilliseconds);
 			} else {
 				callback(null);
 			}

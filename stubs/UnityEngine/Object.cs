@@ -139,6 +139,7 @@ namespace UnityEngine
             go.tag = src.tag;
             go.layer = src.layer;
             map[src] = go;
+            if (src.transform is RectTransform) go.AddComponent(typeof(RectTransform));
             go.transform.CopyLocalFrom(src.transform);
             map[src.transform] = go.transform;
             foreach (var c in src.m_components)

@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Cyvavio.Core.UI.Navigation;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Cyvavio.Tests
+{
+    /// <summary>
+    /// 006 as it stands: its own storyboard graph and screens, in a Resources folder of the test's own
+    /// (the app's graph and screens join it elsewhere).
+    /// </summary>
+    public class NavigationTests : PlayerTest, IDisposable
+    {
+        const string Graph = @"{
+  ""storyboards"": [
+    { ""identifier"": ""root"", ""initial"": ""home"", ""nodes"": [""home"", ""settings"", ""garage""], ""edges"": [{ ""src"": ""home"", ""dest"": ""settings"" }] },
+    { ""identifier"": ""garage"", ""initial"": ""garage_home"", ""nodes"": [""garage_home"", ""trucks""], ""edges"": [{ ""src"": ""garage_home"", ""dest"": ""trucks"" }] }
+  ],
+  ""pushable"": [""garage""],
+  ""modals"": [],
+  ""prefabs"": [
+    { ""identifier"": ""home"", ""prefab"": ""UIPrefabs/Home"" },
+    { ""identifier"": ""settings"", ""prefab"": ""UIPrefabs/Settings"" },
+    { ""identifier"": ""garage_home"", ""prefab"": ""UIPrefabs/GarageHome"" },
+    { ""identifier"": ""trucks"", ""prefab"": ""UIPrefabs/Trucks"" },
+    { ""identifier"": ""default_alert"", ""prefab"": ""UIPrefabs/Alert"" }
+  ]
+}";
+        readonly string _OldRoot = Environment.GetEnvironmentVariable("UNITY_RESOURCES");
+        readonly List<string> _Entered = new List<string>();
+
+        public NavigationTests()
+        {
+            string root = Path.GetDirectoryName(TempFile("x"));
+            Directory.CreateDirectory(Path.Combine(root, "data"));
+            File.WriteAllText(Path.Combine(root, "data", "navigation.json"), Graph);
+            File.WriteAllLines(Path.Combine(root, "prefabs.tsv"), new[] {
+                "UIPrefabs/Navigation\tNavigationController",
+                "UIPrefabs/Home\tRectTransform ViewController", "UIPrefabs/Settings\tRectTransform ViewController",
+                "UIPrefabs/GarageHome\tRectTransform ViewController", "UIPrefabs/Trucks\tRectTransform ViewController",
+                "UIPrefabs/Alert\tAlertView" });
+            Environment.SetEnvironmentVariable("UNITY_RESOURCES", root);
+            Resources.ClearCache();
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("UNITY_RESOURCES", _OldRoot);
+            Resources.ClearCache();
+        }
+
+        /// <summary>The navigation object as a scene holds it: its prefab, with the scene's serialized values.</summary>
+        NavigationController StartNavigation(TransitionType initialTransition)
+        {
+            var nav = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("UIPrefabs/Navigation"))).GetComponent<NavigationController>();
+            JsonUtility.FromJsonOverwrite("{\"_Initial\":\"root\",\"_JsonPath\":\"navigation\",\"_InitialTransition\":" + (int)initialTransition + "}", nav);
+            nav.OnTransitionEnded += (src, dest, dir) => _Entered.Add(dest.Identifier);
+            nav.Initialize();
+            return nav;
+        }
+
+        static string Screen(NavigationController nav) { return nav.NavigationView.ViewController.Identifier; }
+
+        [Fact]
+        public void WalksTheStoryboardGraphWithTransitions()
+        {
+            var nav = StartNavigation(TransitionType.Fade);
+            var home = nav.NavigationView;
+            Assert.True(FrameLoop.RunUntil(() => _Entered.Count == 1, 30));
+            Assert.Equal(1f, home.GetComponent<CanvasGroup>().alpha);
+
+            nav.Segue("trucks"); // no edge from home
+            nav.Segue("settings");
+            var settings = nav.NavigationView;
+            Assert.True(((RectTransform)settings.transform).anchoredPosition.x > 1800); // slides in from the right
+            nav.Pop(); // ignored while the slide is running
+            Assert.True(FrameLoop.RunUntil(() => _Entered.Count == 2, 30));
+            Assert.Equal(Vector2.zero, ((RectTransform)settings.transform).anchoredPosition);
+            FrameLoop.Step();
+            Assert.True(home == null); // the screen left is destroyed
+
+            nav.Pop();
+            Assert.True(FrameLoop.RunUntil(() => _Entered.Count == 3, 30));
+            nav.Goto("[root]:home/[garage]:garage_home/trucks?tab=monster", TransitionType.None);
+            Assert.Equal("trucks", Screen(nav));
+            Assert.Equal("monster", nav.Arguments["tab"]);
+            nav.Pop();
+            Assert.Equal("garage_home", Screen(nav));
+            nav.Goto("[root]:home/[garage]:garage_home/trucks", TransitionType.None);
+            nav.PopStoryboard();
+            Assert.Equal("home", Screen(nav));
+            nav.Pop(); // home is the floor
+            Assert.Equal(new[] { "home", "settings", "home", "trucks", "garage_home", "trucks", "home" }, _Entered);
+        }
+
+        static AlertDescription Alert(string title, AlertPriority priority)
+        {
+            return new AlertDescription { Title = title, Message = "", ButtonFlags = AlertButtonFlag.OK, PolicyFlags = AlertPolicyFlag.Queue, Priority = priority };
+        }
+
+        static string Shown(NavigationController nav)
+        {
+            var alert = nav.ForegroundView.GetSubviews().OfType<AlertView>().SingleOrDefault();
+            return alert == null ? null : alert.Title;
+        }
+
+        [Fact]
+        public void QueuedAlertsShowHighestPriorityFirstAndEachOkAnswersItsOwner()
+        {
+            var nav = StartNavigation(TransitionType.None);
+            var answers = new List<string>();
+            AlertActionDelegate answer = (view, button) => answers.Add(view.Title + ":" + button);
+
+            foreach (var alert in new[] { Alert("update", AlertPriority.Low), Alert("server down", AlertPriority.High), Alert("sale", AlertPriority.Medium) })
+            {
+                nav.ShowAlert(alert, answer);
+                FrameLoop.Run(10); // its fade in ends
+            }
+            Assert.Equal("server down", Shown(nav));
+
+            var order = new List<string>();
+            while (nav.IsAlertBeingShown)
+            {
+                order.Add(Shown(nav));
+                var alert = nav.ForegroundView.GetSubviews().OfType<AlertView>().Single();
+                alert.GetComponentsInChildren<Button>().Single(b => b.name == "_OKButton").onClick.Invoke();
+                FrameLoop.Run(10);
+            }
+            Assert.Equal(new[] { "server down", "sale", "update" }, order);
+            Assert.Equal(new[] { "server down:OK", "sale:OK", "update:OK" }, answers);
+        }
+    }
+}
