@@ -161,7 +161,7 @@ namespace Cyvavio.Core.EventScheduler
         public static void RemoveScheduledEventByInstanceId(string instanceId)
        {
             // Leaves the instance in the per-EventId lists, so a later RemoveAllEventsByEventId
-            // can look up an id already gone and throw.
+            // meets ids already gone; it removes those instances again without looking them up.
             _CurrentlyLoadedSchedule.Events.RemoveAll( e => e.InstanceId == instanceId );
             _EventInstanceIdToEventSpecDictionary.Remove( instanceId );
             ScheduleJson.SaveData();
@@ -183,7 +183,7 @@ namespace Cyvavio.Core.EventScheduler
             {
                 // Any timers already running for these instances stay active; OnEventTimer then
                 // finds no match and does nothing.
-                _CurrentlyLoadedSchedule.Events.Remove( _EventInstanceIdToEventSpecDictionary[allScheduledEvents[i].InstanceId] );
+                _CurrentlyLoadedSchedule.Events.Remove( allScheduledEvents[i] );
                 _EventInstanceIdToEventSpecDictionary.Remove( allScheduledEvents[i].InstanceId  );
             }
             _EventIdToEventSpecDictionary.Remove( eventId );

@@ -247,6 +247,7 @@ namespace Cyvavio.Core.UI.Components {
               namedThemeObj.Id = themeIdFromFile;
               ThemeSkinObj namedSkinObj = new ThemeSkinObj();
               namedSkinObj.Id = skinIdFromFile;
+              namedSkinObj.Components.Add(readSkinnableObj);
 
               // Add the skin placeholder object to the theme placeholder's list
               namedThemeObj.Skins.Add(namedSkinObj);
@@ -258,6 +259,7 @@ namespace Cyvavio.Core.UI.Components {
               // Create new objects to hold the ids we got from the filename
               ThemeSkinObj namedSkinObj = new ThemeSkinObj();
               namedSkinObj.Id = skinIdFromFile;
+              namedSkinObj.Components.Add(readSkinnableObj);
 
               // Add the skin placeholder object to the theme placeholder's list
               newJsonData.Themes[themeToInsertIn.Value].Skins.Add(namedSkinObj);

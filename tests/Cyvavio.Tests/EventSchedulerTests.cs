@@ -50,5 +50,23 @@ namespace Cyvavio.Tests
             Assert.Empty(ScheduleController.GetAllScheduledEvents());
             Assert.DoesNotContain("reminder", File.ReadAllText(path));
         }
+
+        [Fact]
+        public void ARepeatingEventCanBeCancelledAfterOneOfItsInstancesFired()
+        {
+            string path = TempFile("schedule.json");
+            ScheduleController.Initialize(path, false);
+            ScheduleController.Start();
+            var spec = new ScheduleJson.EventSpecObj { EventId = "daily_race", Repeat = true, FrequencyInHours = 24 };
+            spec.StartTime = Now.AddHours(-1);
+            spec.EndTime = spec.StartTime.AddDays(3);
+            ScheduleController.ScheduleEvents(spec); // the first is due at once, two wait for their timers
+            Assert.Equal("daily_race_0", Fired(_Fired));
+            ScheduleController.RemoveScheduledEventByInstanceId("daily_race_2");
+
+            ScheduleController.RemoveAllEventsByEventId("daily_race");
+            Assert.Empty(ScheduleController.GetAllScheduledEvents());
+            Assert.DoesNotContain("daily_race", File.ReadAllText(path));
+        }
     }
 }

@@ -36,5 +36,26 @@ namespace Cyvavio.Tests
             }
             finally { File.Delete(file); }
         }
+
+        [Fact]
+        public void AComponentSavedForASkinOrThemeNotInTheListsIsLoadedWithIt()
+        {
+            Directory.CreateDirectory(ThemesJson.GetComponentsJsonPath());
+            var files = new[] { "overdrive~night~night_button", "foxtrot~default~foxtrot_button" };
+            try
+            {
+                ThemesJson.SaveComponent(new ThemesJson.ThemeComponentObj { Id = "night_button", SkinImage = true, ImageResourceKey = "ui/night" }, "overdrive", "night");
+                ThemesJson.SaveComponent(new ThemesJson.ThemeComponentObj { Id = "foxtrot_button", SkinImage = true, ImageResourceKey = "ui/fox" }, "foxtrot", "default");
+                ThemeSystem.Create();
+
+                Assert.Equal(new[] { "overdrive", "foxtrot" }, ThemesJson.GetAllThemeIds());
+                Assert.Equal("ui/night", ThemesJson.GetComponentById("overdrive", "night", "night_button").ImageResourceKey);
+                Assert.Equal("ui/fox", ThemesJson.GetComponentById("foxtrot", "default", "foxtrot_button").ImageResourceKey);
+            }
+            finally
+            {
+                foreach (var f in files) File.Delete(ThemesJson.GetComponentsJsonPath() + "/" + f + ".json");
+            }
+        }
     }
 }
