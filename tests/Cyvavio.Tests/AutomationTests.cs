@@ -75,5 +75,46 @@ namespace Cyvavio.Tests
             Assert.Equal(4, results.Length);
             Assert.All(results, r => Assert.StartsWith("RanEvent: True", r));
         }
+
+        [Fact]
+        public void NightlySmokeTestPlaysTheListedScriptsAtStartRecordsFailuresAndCleansUp()
+        {
+            string data = Application.persistentDataPath;
+            string cfg = Path.Combine(data, AutomationPlayer.AUTOMATION_KICK_OFF_FILE);
+            string dir = Path.Combine(data, "smoke");
+            try
+            {
+                Directory.CreateDirectory(dir);
+                File.WriteAllLines(Path.Combine(dir, "Login.txt"), new[] { "# log in", "0.1:click:Missing:0", "0.1:click:Play:0" });
+                File.WriteAllLines(cfg, new[] { "smoke/Login.txt", "" });
+                new GameObject("EventSystem").AddComponent<EventSystem>();
+                var button = new GameObject("Play").AddComponent<Button>();
+                var buttonId = button.gameObject.AddComponent<AutomationIdComponent>();
+                buttonId.Id = "Play";
+                buttonId.InteractableObj = button;
+                int clicks = 0;
+                button.onClick.AddListener(() => clicks++);
+
+                var automation = new GameObject("Automation").AddComponent<Automation>(); // finds the kick-off file and starts
+                Assert.False(automation.IsIdle);
+                Assert.True(FrameLoop.RunUntil(() => automation.IsIdle, 100));
+                FrameLoop.Run(60); // the last step's screenshot
+
+                Assert.Equal(1, clicks);
+                var results = File.ReadAllLines(Path.Combine(dir, "Login_Results.log"));
+                Assert.Equal(2, results.Length);
+                Assert.StartsWith("RanEvent: False", results[0]);
+                Assert.StartsWith("RanEvent: True", results[1]);
+                Assert.True(File.Exists(Path.Combine(dir, "Login_Results", "StepNumber1.png")));
+                Assert.True(File.Exists(Path.Combine(dir, "Login_Results", "StepNumber2.png")));
+                Assert.False(File.Exists(cfg)); // the next launch does not start it again
+                Assert.True(Application.quitRequested);
+            }
+            finally
+            {
+                File.Delete(cfg);
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }

@@ -133,5 +133,34 @@ namespace Cyvavio.Tests
             Assert.Equal(new[] { "server down", "sale", "update" }, order);
             Assert.Equal(new[] { "server down:OK", "sale:OK", "update:OK" }, answers);
         }
+
+        [Fact]
+        public void OnlyPersistentAlertsOutliveAScreenChangeAndAnUnqueuedAlertClearsTheQueue()
+        {
+            var nav = StartNavigation(TransitionType.None);
+            AlertActionDelegate none = (view, button) => { };
+            var kept = Alert("kept", AlertPriority.Low);
+            kept.PolicyFlags |= AlertPolicyFlag.Persist;
+            nav.ShowAlert(kept, none);
+            FrameLoop.Run(10);
+            nav.ShowAlert(Alert("dropped", AlertPriority.Low), none);
+            FrameLoop.Run(10);
+
+            nav.Segue("settings", TransitionType.None);
+            FrameLoop.Run(10);
+            Assert.Equal("kept", Shown(nav));
+            nav.DismissAlert(nav.ForegroundView.GetSubviews().OfType<AlertView>().Single());
+            Assert.False(nav.IsAlertBeingShown); // the queued one went with the old screen
+
+            nav.ShowAlert(Alert("queued", AlertPriority.High), none);
+            FrameLoop.Run(10);
+            var urgent = Alert("urgent", AlertPriority.Low);
+            urgent.PolicyFlags = AlertPolicyFlag.Default;
+            nav.ShowAlert(urgent, none);
+            FrameLoop.Run(10);
+            Assert.Equal("urgent", Shown(nav));
+            nav.DismissAlert(nav.ForegroundView.GetSubviews().OfType<AlertView>().Single());
+            Assert.False(nav.IsAlertBeingShown);
+        }
     }
 }

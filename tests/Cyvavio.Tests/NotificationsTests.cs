@@ -55,5 +55,26 @@ namespace Cyvavio.Tests
             Assert.Equal(10, Assert.Single(onDisk.ReceivedNotifications).Id);
             Assert.Equal(10, Assert.Single(onDisk.RewardedNotifications).Id);
         }
+
+        [Fact]
+        public void NothingIsScheduledBeforeThePlayerAcceptsAndAJustFiredNotificationCountsAsAReaction()
+        {
+            string spec = TempFile("notifications_spec.json");
+            string scheduled = Path.Combine(Path.GetDirectoryName(spec), "scheduled_notifications.json");
+            var yesterday = DateTime.Now.AddDays(-1);
+            File.WriteAllText(spec, "{\"Notifications\":[" +
+                "{\"Id\":21,\"FireOnDate\":true,\"FireIfPastDate\":true,\"Date\":{\"DateYear\":" + yesterday.Year + ",\"DateMonth\":" + yesterday.Month + ",\"DateDay\":" + yesterday.Day + "},\"Title\":\"t\",\"Content\":\"c\"}," +
+                "{\"Id\":22,\"SecondsInTheFutureToFire\":0,\"Title\":\"t\",\"Content\":\"c\"}]}");
+
+            CyvavioNotificationsController.Initialize(spec, scheduled, key => key);
+            CyvavioNotificationsController.ScheduleLocalNotificationsFromJson();
+            Assert.Empty(_Activity);
+
+            CyvavioNotificationsController.SetIfUserHasAcceptedPrePrompt(true);
+            Assert.True(JsonUtility.FromJson<ScheduledNotificationsJson>(File.ReadAllText(scheduled)).HasUserAcceptedPrePrompt);
+            CyvavioNotificationsController.ScheduleLocalNotificationsFromJson();
+            CyvavioNotificationsController.CheckForReceivedLocalNotifications();
+            Assert.Equal(new[] { "21:NotificationScheduled", "22:NotificationScheduled", "21:NotificationReceived", "22:NotificationReceived", "22:NotificationReaction" }, _Activity);
+        }
     }
 }
