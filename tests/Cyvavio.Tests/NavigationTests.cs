@@ -63,7 +63,7 @@ namespace Cyvavio.Tests
             return nav;
         }
 
-        static string Screen(NavigationController nav) { return nav.NavigationView.ViewController.Identifier; }
+        static string CurrentScreen(NavigationController nav) { return nav.NavigationView.ViewController.Identifier; }
 
         [Fact]
         public void WalksTheStoryboardGraphWithTransitions()
@@ -86,13 +86,13 @@ namespace Cyvavio.Tests
             nav.Pop();
             Assert.True(FrameLoop.RunUntil(() => _Entered.Count == 3, 30));
             nav.Goto("[root]:home/[garage]:garage_home/trucks?tab=monster", TransitionType.None);
-            Assert.Equal("trucks", Screen(nav));
+            Assert.Equal("trucks", CurrentScreen(nav));
             Assert.Equal("monster", nav.Arguments["tab"]);
             nav.Pop();
-            Assert.Equal("garage_home", Screen(nav));
+            Assert.Equal("garage_home", CurrentScreen(nav));
             nav.Goto("[root]:home/[garage]:garage_home/trucks", TransitionType.None);
             nav.PopStoryboard();
-            Assert.Equal("home", Screen(nav));
+            Assert.Equal("home", CurrentScreen(nav));
             nav.Pop(); // home is the floor
             Assert.Equal(new[] { "home", "settings", "home", "trucks", "garage_home", "trucks", "home" }, _Entered);
         }
