@@ -509,7 +509,7 @@ namespace Cyvavio.Core.UI.Navigation {
 				anims[1].Easing = Easing.Smooth;
 				animationsToStart.Add(anims[1]);
 				
-				// Both animations are timed by the outgoing animation's duration.
+				// Both animations are timed by the first started animation's duration (the outgoing one, where there is one).
 				_AnimationController.StartAnimations(animationsToStart, animationsToStart[0].DurationMilliseconds);
 			} else {
 				callback(null);
