@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using Cyvavio.Cozmo.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface;
 
 

@@ -1,6 +1,4 @@
 using System;
-using Cyvavio.Cozmo;
-using Clad;
 
 namespace Cyvavio {
 namespace DriveEngine {

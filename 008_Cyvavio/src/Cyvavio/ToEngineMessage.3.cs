@@ -5,6 +5,7 @@
 
 using System;
 using CLAD;
+using Void = CLAD.Void;
 using BaseStation.Clad;
 using Cyvavio.DriveEngine.ExternalInterface.PlayerService;
 using Cyvavio.DriveEngine.EmotionService;

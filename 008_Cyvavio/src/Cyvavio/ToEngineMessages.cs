@@ -1,5 +1,4 @@
 using System;
-using Cyvavio.StoryBoard.Persistence;
 namespace Cyvavio {
   namespace DriveEngine {
     namespace ExternalInterface {

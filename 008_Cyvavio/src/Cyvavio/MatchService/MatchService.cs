@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.Core;
-using Cyvavio.DriveEngine.CubeService;
 using Cyvavio.DriveEngine.ExternalInterface.PlayerService;
 using Cyvavio.DriveEngine.GameService;
 using Cyvavio.Models;

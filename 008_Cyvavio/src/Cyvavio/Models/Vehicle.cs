@@ -47,7 +47,7 @@ namespace Cyvavio.Models
     // but when disconnected we still want to represent the latest known state of the
     // vehicle.  So we update the state from advertisement messages that the
     // vehicle continually broadcasts to his bay.
-    private void OnAdvertisementUpdate(Cyvavio.Bridge.VehicleServices.AdvertisementData advertisementData)
+    private void OnAdvertisementUpdate(Cyvavio.Bridge.AdvertisementData advertisementData)
     {
       // While another source such as the lobby owns this vehicle, advertisement data is dropped so
       // it cannot overwrite that source's values.
@@ -236,7 +236,7 @@ namespace Cyvavio.Models
       return string.Format("<{0}: [{1}] {2:X}>", GetType(), Model, UuId);
     }
 
-    public void UpdateWithAdvertisementData(Cyvavio.Bridge.VehicleServices.AdvertisementData advertisementData)
+    public void UpdateWithAdvertisementData(Cyvavio.Bridge.AdvertisementData advertisementData)
     {
       OnAdvertisementUpdate(advertisementData);
     }
@@ -647,7 +647,7 @@ namespace Cyvavio.Models
     {
       // The struct is copied out of native memory here, on the calling thread, so the queued
       // lambda holds a managed copy rather than the pointer.
-      var advertisementData = (Cyvavio.Bridge.VehicleServices.AdvertisementData)Marshal.PtrToStructure(advertisementDataPtr, typeof(Cyvavio.Bridge.VehicleServices.AdvertisementData));
+      var advertisementData = (Cyvavio.Bridge.AdvertisementData)Marshal.PtrToStructure(advertisementDataPtr, typeof(Cyvavio.Bridge.AdvertisementData));
         DispatchQueue.MainThreadDispatchQueue.Async(() =>
                                                     {
                                                       Vehicle vehicle = null;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cyvavio.Debug;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.GameService;

@@ -1,4 +1,4 @@
-using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine;
 using System;
 using System.Collections.Generic;
@@ -44,10 +44,10 @@ namespace Cyvavio.RequestService
     public class RequestSession
     {
 
-      private Cyvavio.UI.ViewController _ViewController;
+      private Cyvavio.Core.UI.Navigation.ViewController _ViewController;
       private List<Request> _requests = new List<Request>();
 
-      public RequestSession(Cyvavio.UI.ViewController view)
+      public RequestSession(Cyvavio.Core.UI.Navigation.ViewController view)
       {
         _ViewController = view;
       }
@@ -57,7 +57,7 @@ namespace Cyvavio.RequestService
 
       }
 
-      public Cyvavio.UI.ViewController ViewController { get { return _ViewController; } }
+      public Cyvavio.Core.UI.Navigation.ViewController ViewController { get { return _ViewController; } }
       public void SendRequest (Request r)
       {
         _requests.Add (r);

@@ -1,4 +1,3 @@
-using BaseStation = Cyvavio.DriveEngine.BaseStation;
 
 namespace Cyvavio.DriveEngine.ExternalInterface
 {

@@ -1,0 +1,11 @@
+// The state of a directed task, read from the engine as one byte (DirectedTasksGenerated.cs:
+// DirectedTaskContainer). No file of the project holds it; written from its callers.
+public enum DirectedTaskStatus : byte
+{
+  NotCompletedNotClaimed = 0,
+  CompletedNotClaimed,
+  Claimed,
+  Activatable,
+  Active,
+  Completed,
+}
