@@ -1,0 +1,56 @@
+using UnityEngine;
+
+namespace Cyvavio {
+  /// <summary>
+  /// Base of the app's behaviours. Start runs OnLoad once (subclasses use OnLoad instead of Start),
+  /// then callbacks are registered; they are registered again on each enable after that and
+  /// unregistered on each disable.
+  /// </summary>
+  public class BaseBehaviour : MonoBehaviour {
+    private bool _IsLoaded = false;
+    private bool _CallbacksRegistered = false;
+
+    public bool IsLoaded { get { return _IsLoaded; } }
+
+    protected virtual void Awake() {
+    }
+
+    protected virtual void Start() {
+      OnLoad();
+      _IsLoaded = true;
+      Register();
+    }
+
+    protected virtual void OnEnable() {
+      if (_IsLoaded) {
+        Register();
+      }
+    }
+
+    protected virtual void OnDisable() {
+      if (_CallbacksRegistered) {
+        _CallbacksRegistered = false;
+        UnregisterCallbacks();
+      }
+    }
+
+    protected virtual void OnDestroy() {
+    }
+
+    protected virtual void OnLoad() {
+    }
+
+    protected virtual void RegisterCallbacks() {
+    }
+
+    protected virtual void UnregisterCallbacks() {
+    }
+
+    private void Register() {
+      if (!_CallbacksRegistered) {
+        _CallbacksRegistered = true;
+        RegisterCallbacks();
+      }
+    }
+  }
+}
