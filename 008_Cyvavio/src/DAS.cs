@@ -18,6 +18,9 @@ public static class DAS {
   /// <summary>The funnel id the engine gave this session; EventWithFunnelIdAsGroup sends it as "$group".</summary>
   public static string FunnelId = string.Empty;
 
+  /// <summary>Off when the player opted out of data reporting: events are then dropped.</summary>
+  public static bool EventsEnabled = true;
+
   public static void Debug(object source, string message) { PrintLn(PriorityDebug, source, message); }
   public static void Info(object source, string message) { PrintLn(PriorityInfo, source, message); }
   public static void Warn(object source, string message) { PrintLn(PriorityWarn, source, message); }
@@ -37,6 +40,9 @@ public static class DAS {
   public static void Event(string eventName, string eventValue) { Event(eventName, eventValue, null); }
 
   public static void Event(string eventName, string eventValue, Dictionary<string, string> data) {
+    if (!EventsEnabled) {
+      return;
+    }
     var sb = new StringBuilder("[Event] ").Append(eventName).Append(" = ").Append(eventValue);
     foreach (var g in _Globals) {
       if (data == null || !data.ContainsKey(g.Key)) {
