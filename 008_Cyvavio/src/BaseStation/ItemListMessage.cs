@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using BaseStation.Util;
 using System.Collections.Generic;
 
 namespace BaseStation

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
-using BaseStation.Util;
 
 
 namespace BaseStation {
