@@ -34,6 +34,44 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void ScriptNotificationArrivesThroughBaseStationMessageAsTheSdkPanelReadsIt()
+        {
+            // The SDK panels send and receive SdkMessageContents inside a BsMessageContents.
+            var contents = new SdkMessageContents();
+            contents.notification = new SdkNotification { scriptNotification = new SdkScriptNotification(7, EScriptNotificationType.Completed, "lap done") };
+            var bs = new BsMessageContents { sdkMessage = new SdkMessage(contents) };
+            var sent = new BaseStation.Clad.BsMessage(2, 0, bs);
+
+            var stream = Packed(sent.Pack);
+            Assert.Equal(sent.Size, stream.Length);
+            var got = new BaseStation.Clad.BsMessage(stream);
+
+            Assert.Equal(2, got.source);
+            Assert.Equal(BsMessageContents.Tag.sdkMessage, got.msg.GetTag());
+            SdkMessageContents gotContents = got.msg.sdkMessage.messageContents;
+            Assert.Equal(SdkMessageContents.Tag.notification, gotContents.GetTag());
+            Assert.Equal(SdkNotification.Tag.scriptNotification, gotContents.notification.GetTag());
+            SdkScriptNotification note = gotContents.notification.scriptNotification;
+            Assert.Equal((ushort)7, note.scriptToken);
+            Assert.Equal(EScriptNotificationType.Completed, note.notificationType);
+            Assert.Equal("lap done", note.notification);
+        }
+
+        [Fact]
+        public void UnknownTagReadsOnlyItsByteSoTheNextMessageStillReads()
+        {
+            var stream = Packed(w => { w.Write((byte)200); new KillMessage(4, 9).Pack(w); });
+
+            var unknown = new BsMessageContents(new BinaryReader(stream));
+            Assert.Equal((BsMessageContents.Tag)200, unknown.GetTag());
+            Assert.Equal(1, unknown.Size);
+            Assert.Throws<InvalidOperationException>(() => unknown.sdkMessage);
+
+            var next = new KillMessage(stream);
+            Assert.Equal(new[] { 4, 9 }, new int[] { next.playerId, next.numKills });
+        }
+
+        [Fact]
         public void TrackersTakeAOneByteLengthAndMedalsATwoByteLength()
         {
             var state = new SavedPlayerGameState();
