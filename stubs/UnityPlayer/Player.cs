@@ -1,0 +1,135 @@
+// The start: does Unity's part for the app and no more. It builds the boot scene's objects as the boot scene
+// holds them (the loading screen: a canvas with AppLoadingView, its progress bar, background and logo), runs
+// the frame loop, and when the app loads a scene by name it creates that scene's root object. Unity finds a
+// scene's scripts by class name, and so does the player.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace UnityPlayer
+{
+    public static class Player
+    {
+        public const string BootScene = "Boot";
+
+        /// <summary>The scenes whose root holds the app's SceneLoader (the UI root that SceneDirector fills).</summary>
+        static readonly string[] s_uiScenes = { "RootUI_Scene", "CyvavioStoryboardScene" };
+
+        /// <summary>The scene loaded last, by name (null while in the boot scene).</summary>
+        public static string LoadedScene { get; private set; }
+
+        /// <summary>Sets up scene loading and builds the boot scene; the first frame starts it.</summary>
+        public static GameObject Boot()
+        {
+            LoadedScene = null;
+            SceneManager.sceneBuilder = BuildScene;
+            return BuildBootScene();
+        }
+
+        /// <summary>The boot scene: the loading view on a canvas, with the images it reads.</summary>
+        public static GameObject BuildBootScene()
+        {
+            var viewType = FindType("Cyvavio.AppLoadingView");
+            if (viewType == null)
+            {
+                Debug.LogError("UnityPlayer: the boot scene's script Cyvavio.AppLoadingView is not in the build");
+                return null;
+            }
+            var canvas = new GameObject("AppLoadingCanvas");
+            canvas.AddComponent<RectTransform>();
+            canvas.AddComponent<Canvas>();
+            var background = AddImage(canvas, "Background");
+            var logo = AddImage(canvas, "CyvavioLogo");
+            var progress = AddImage(canvas, "ProgressSlider");
+            progress.type = Image.Type.Filled;
+            var view = canvas.AddComponent(viewType);
+            SetField(view, "_Background", background);
+            SetField(view, "_CyvavioLogo", logo);
+            SetField(view, "_ProgressSliderImage", progress);
+            return canvas;
+        }
+
+        /// <summary>Creates the root object of the named scene, as that scene holds it.</summary>
+        public static void BuildScene(string sceneName)
+        {
+            LoadedScene = sceneName;
+            Debug.Log("UnityPlayer: loading scene " + sceneName);
+            var root = new GameObject(sceneName);
+            root.AddComponent<RectTransform>();
+            root.AddComponent<Canvas>();
+            if (s_uiScenes.Contains(sceneName))
+            {
+                var loader = FindType("SceneLoader");
+                if (loader == null) Debug.LogError("UnityPlayer: the scene's script SceneLoader is not in the build");
+                else root.AddComponent(loader);
+            }
+            else
+            {
+                Debug.LogWarning("UnityPlayer: no root is known for scene " + sceneName + "; it stays empty");
+            }
+        }
+
+        /// <summary>True once the Home screen's view controller is up and active.</summary>
+        public static bool HomeReached()
+        {
+            var home = FindType("Home_ViewController");
+            if (home == null) return false;
+            return UnityEngine.Object.FindObjectsOfType(home).OfType<Behaviour>().Any(b => b.isActiveAndEnabled);
+        }
+
+        static Image AddImage(GameObject parent, string name)
+        {
+            var go = new GameObject(name);
+            go.AddComponent<RectTransform>();
+            go.transform.SetParent(parent.transform, false);
+            return go.AddComponent<Image>();
+        }
+
+        static void SetField(object target, string name, object value)
+        {
+            var f = target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            if (f == null) throw new MissingFieldException(target.GetType().Name, name);
+            f.SetValue(target, value);
+        }
+
+        /// <summary>A script of the app by its full name.</summary>
+        public static Type FindType(string fullName)
+        {
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetName().Name == "Cyvavio"))
+            {
+                var t = asm.GetType(fullName);
+                if (t != null) return t;
+            }
+            return Assembly.Load("Cyvavio").GetType(fullName);
+        }
+    }
+
+    public static class Program
+    {
+        /// <summary>Frames at 30 a second: 2 minutes of play at most.</summary>
+        const int MaxFrames = 3600;
+
+        public static int Main(string[] args)
+        {
+            int maxFrames = args.Length > 0 ? int.Parse(args[0]) : MaxFrames;
+            Debug.Log("UnityPlayer: boot scene");
+            if (Player.Boot() == null) return 1;
+            string scene = null;
+            bool home = FrameLoop.RunUntil(() =>
+            {
+                if (Player.LoadedScene != scene) { scene = Player.LoadedScene; Debug.Log("UnityPlayer: frame " + FrameLoop.FrameCount + ", scene " + scene); }
+                return Player.HomeReached();
+            }, maxFrames);
+            if (home)
+            {
+                Debug.Log("UnityPlayer: Home reached at frame " + FrameLoop.FrameCount + " (" + Time.time.ToString("0.0") + " s)");
+                return 0;
+            }
+            Debug.Log("UnityPlayer: Home not reached after " + FrameLoop.FrameCount + " frames (" + Time.time.ToString("0.0") + " s); scene: " + (Player.LoadedScene ?? Player.BootScene));
+            return 2;
+        }
+    }
+}
