@@ -11,7 +11,7 @@ namespace Cyvavio.Core.UI.Navigation
   /// or dismissing the system navigator.
   /// </summary>
   [RequireComponent(typeof(Canvas))]
-  public class AlertView : View
+  public partial class AlertView : View
   {
     [SerializeField]
     private Button _OKButton;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 namespace Cyvavio.Core.UI.Navigation {
-	public class NavigationController : MonoBehaviour {
+	public partial class NavigationController : ViewController {
 		public delegate void NavigationEvent(ViewController src, ViewController dest, NavigationDirection dir);
 		
 		// Exposed to be set in Storyboard

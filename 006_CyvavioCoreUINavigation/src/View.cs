@@ -10,7 +10,7 @@ namespace Cyvavio.Core.UI.Navigation
   /// The base class for any screen in the navigation system.
   /// </summary>
   [RequireComponent(typeof(CanvasGroup), typeof(RectTransform))]
-  public class View : MonoBehaviour
+  public partial class View : Cyvavio.BaseBehaviour
   {
     /// <summary>
     /// Subviews currently in, in the order they were added; a view moves from here to
@@ -526,19 +526,19 @@ namespace Cyvavio.Core.UI.Navigation
     /// <summary>
     /// Called after transition in begins. If view is already in, called at controller creation.
     /// </summary>
-    protected internal virtual void WillTransitionIn() { }
+    protected virtual void WillTransitionIn() { }
     /// <summary>
     /// Called after transition in ends. If view is already in, called at controller creation.
     /// </summary>
-    protected internal virtual void DidTransitionIn() { }
+    protected virtual void DidTransitionIn() { }
     /// <summary>
     /// Called after transition out begins.
     /// </summary>
-    protected internal virtual void WillTransitionOut() { }
+    protected virtual void WillTransitionOut() { }
     /// <summary>
     /// Called after transition out ends.
     /// </summary>
-    protected internal virtual void DidTransitionOut() { }
+    protected virtual void DidTransitionOut() { }
     #endregion
   }
 }

@@ -6,7 +6,7 @@ namespace Cyvavio.Core.UI.Navigation
   /// <summary>
   /// View controller associated with a View.
   /// </summary>
-  public class ViewController : MonoBehaviour
+  public partial class ViewController : Cyvavio.BaseBehaviour
   {
     public delegate void NavigationBarBackPressedDelegate();
 
@@ -54,11 +54,11 @@ namespace Cyvavio.Core.UI.Navigation
     /// <summary>
     /// Gets the view associated with this controller.
     /// </summary>
-    public View View { get { return _View; } }
+    public View View { get { if (_View == null) { _View = GetComponent<View>(); } return _View; } }
     /// <summary>
     /// Gets the controller orchestrating this view's navigation.
     /// </summary>
-    public NavigationController NavigationController { get { return _View != null ? _View.NavigationController : null; } }
+    public NavigationController NavigationController { get { return _NavigationController != null ? _NavigationController : (_View != null ? _View.NavigationController : null); } }
 
     public DisplayMode DisplayMode { get { return _DisplayMode; }
                                      set { _DisplayMode = value; } }
@@ -162,24 +162,24 @@ namespace Cyvavio.Core.UI.Navigation
     /// <summary>
     /// Called after transition in begins. If view is already in, called at controller creation.
     /// </summary>
-    protected internal virtual void WillTransitionIn() { }
+    protected virtual void WillTransitionIn() { }
     /// <summary>
     /// Called after transition in ends. If view is already in, called at controller creation.
     /// </summary>
-    protected internal virtual void DidTransitionIn() { }
+    protected virtual void DidTransitionIn() { }
     /// <summary>
     /// Called after transition out begins.
     /// </summary>
-    protected internal virtual void WillTransitionOut() { }
+    protected virtual void WillTransitionOut() { }
     /// <summary>
     /// Called after transition out ends.
     /// </summary>
-    protected internal virtual void DidTransitionOut() { }
+    protected virtual void DidTransitionOut() { }
     /// <summary>
     /// Called when transition out begins, with the destination controller.
     /// </summary>
     /// <param name="dest"></param>
-    protected internal virtual void PrepareForTransitionTo(ViewController dest) { }
+    protected virtual void PrepareForTransitionTo(ViewController dest) { }
 
     public void SetData(object[] data) { _Data = data; }
 

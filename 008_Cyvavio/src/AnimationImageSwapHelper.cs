@@ -1,5 +1,4 @@
 using UnityEngine;
-using Cyvavio.Cozmo;
 
 public class AnimationImageSwapHelper : MonoBehaviour {
 

@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Cyvavio.ApplicationServices;
-using Cyvavio.Lobby;
 
 /// <summary>
 /// Header showing the game mode, the goal and the active mutator icons. It refreshes on every lobby

@@ -148,7 +148,7 @@ public class OverdriveTabSystem : MonoBehaviour
 	{
 		if( tab.Index == null )
 		{
-			DAS.Warn( "OverdriveTabSystem.OnTabClicked: Tab[" + tab.name + "] was never initialized!" );
+			DAS.Warn( "OverdriveTabSystem.OnTabClicked", "Tab[" + tab.name + "] was never initialized!" );
 			return;
 		}
 

@@ -1,4 +1,5 @@
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 
 public class StoryboardViewController_Design : ViewController {
 

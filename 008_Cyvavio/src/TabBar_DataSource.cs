@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 
 public class TabBar_DataSource : DataSource
 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Holds one tab's button, label and banner; nothing here binds them to a TabBarItem.

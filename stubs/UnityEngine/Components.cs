@@ -85,6 +85,8 @@ namespace UnityEngine
         public Vector3 ViewportToWorldPoint(Vector3 p) { return new Vector3(p.x * Screen.width, p.y * Screen.height, p.z); }
         public Vector3 ScreenToViewportPoint(Vector3 p) { return WorldToViewportPoint(p); }
         public void Render() { }
+        public int pixelWidth { get { return (int)(rect.width * Screen.width); } }
+        public int pixelHeight { get { return (int)(rect.height * Screen.height); } }
     }
 
     public class Light : Behaviour { public Color color { get; set; } = Color.white; public float intensity { get; set; } = 1f; }

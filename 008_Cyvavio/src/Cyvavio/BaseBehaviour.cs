@@ -16,6 +16,16 @@ namespace Cyvavio {
     }
 
     protected virtual void Start() {
+      Load();
+    }
+
+    /// <summary>
+    /// What Start does, once: the navigation calls it to load a screen before its first transition.
+    /// </summary>
+    public void Load() {
+      if (_IsLoaded) {
+        return;
+      }
       OnLoad();
       _IsLoaded = true;
       Register();
@@ -35,6 +45,12 @@ namespace Cyvavio {
     }
 
     protected virtual void OnDestroy() {
+      if (_IsLoaded) {
+        OnUnload();
+      }
+    }
+
+    protected virtual void OnUnload() {
     }
 
     protected virtual void OnLoad() {
@@ -51,6 +67,10 @@ namespace Cyvavio {
         _CallbacksRegistered = true;
         RegisterCallbacks();
       }
+    }
+
+    public string Name() {
+      return gameObject.name;
     }
   }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Cyvavio.Cozmo.ExternalInterface;
 
 namespace Cyvavio.UI {
   public class CyvavioBadgeCell : BaseBehaviour {

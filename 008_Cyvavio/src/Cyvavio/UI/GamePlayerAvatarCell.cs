@@ -1,5 +1,3 @@
-using Cyvavio.Cozmo;
-using Cyvavio.Cozmo.ExternalInterface;
 using UnityEngine;
 using UnityEngine.UI;
 

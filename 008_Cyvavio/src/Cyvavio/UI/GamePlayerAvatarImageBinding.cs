@@ -1,4 +1,3 @@
-using Cyvavio.Cozmo;
 using UnityEngine;
 using UnityEngine.UI;
 

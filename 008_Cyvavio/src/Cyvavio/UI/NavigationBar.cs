@@ -1,3 +1,4 @@
+using Cyvavio.Core.UI.Navigation;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
-using Cyvavio.Debug;
 using Cyvavio.DriveEngine;
 using UnityEngine;
 using Cyvavio.UI;
 using Cyvavio.DriveEngine.ScoreData;
-using Cyvavio.Services;
 
 namespace Cyvavio.UI
 {

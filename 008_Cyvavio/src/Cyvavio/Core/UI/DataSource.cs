@@ -6,7 +6,7 @@ namespace Cyvavio.Core.UI {
   /// <summary>
   /// Base list data; the size and snap delegates are optional and have defaults when not set.
   /// </summary>
-  public abstract class DataSource : MonoBehaviour {
+  public abstract class DataSource : Cyvavio.BaseBehaviour {
 
     private ListView _ListView;
 
@@ -18,9 +18,34 @@ namespace Cyvavio.Core.UI {
 
     private CellSnapDelegate _GetSnapForCell = null;
 
-    public abstract int GetNumberOfItems();
+    public virtual int GetNumberOfItems() {
+      return (int)NumberOfItems(0);
+    }
 
-    public abstract System.Object GetItemAtIndex(int i);
+    public virtual System.Object GetItemAtIndex(int i) {
+      return ObjectAtIndexPath(new IndexPath(0, (uint)i));
+    }
+
+    public virtual uint NumberOfSections() {
+      return 1;
+    }
+
+    public virtual uint NumberOfItems(uint section) {
+      return 0;
+    }
+
+    public virtual System.Object ObjectAtIndexPath(IndexPath indexPath) {
+      return null;
+    }
+
+    /// <summary>
+    /// Tells the list view that the items changed, so it rebuilds and binds its cells.
+    /// </summary>
+    public void DataDidUpdate() {
+      if (null != ListView) {
+        ListView.ReloadData();
+      }
+    }
 
     public bool HasCustomCellSize {
       get {
@@ -78,14 +103,12 @@ namespace Cyvavio.Core.UI {
       }
     }
 
-    void Awake() {
+    protected override void Awake() {
+      base.Awake();
       // Cached at Awake, before OnLoad, so subclasses can load items with the ListView already
       // found.
       _ListView = GetComponent<ListView>();
-      OnLoad();
-    }
-
-    public virtual void OnLoad(){
+      Load();
     }
 
     public void RefreshData() {

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Cyvavio.UI;
 
 namespace Cyvavio.Core.UI
 {
@@ -7,7 +8,7 @@ namespace Cyvavio.Core.UI
   /// Base for list view data binding: derived classes override OnBindCell and OnUnbindCell, and
   /// this class looks up the cell and its data item by index.
   /// </summary>
-  public abstract class ListViewCellBinding : MonoBehaviour
+  public abstract class ListViewCellBinding : Cyvavio.BaseBehaviour
   {
     protected DataSource _DataSource;
     protected ListView _ListView;
@@ -16,8 +17,9 @@ namespace Cyvavio.Core.UI
     /// DataSource and ListView are looked up on this same game object, so both must sit beside this
     /// behaviour or every bind call does nothing.
     /// </summary>
-    public void Awake()
+    protected override void Awake()
     {
+      base.Awake();
       _DataSource = GetComponent<DataSource>();
       _ListView = GetComponent<ListView>();
     }
@@ -43,6 +45,7 @@ namespace Cyvavio.Core.UI
       if (cell != null) {
         var data = _DataSource.GetItemAtIndex(i);
         OnBindCell(cell, i, data);
+        OnBindListViewCell(cell, new IndexPath(0, (uint)i));
       }
     }
 
@@ -60,6 +63,7 @@ namespace Cyvavio.Core.UI
       if (cell != null) {
         var data = _DataSource.GetItemAtIndex(i);
         OnUnbindCell(cell, i, data);
+        OnUnbindListViewCell(cell, new IndexPath(0, (uint)i));
       }
     }
 
@@ -69,6 +73,25 @@ namespace Cyvavio.Core.UI
 
     protected virtual void OnUnbindCell(ListViewCell cell, int index, System.Object dataForCell)
     {
+    }
+
+    public virtual void OnBindListViewCell(ListViewCell cell, IndexPath indexPath)
+    {
+    }
+
+    public virtual void OnUnbindListViewCell(ListViewCell cell, IndexPath indexPath)
+    {
+    }
+
+    /// <summary>
+    /// Makes the cell for an item; by default a copy of the list view's cell prefab.
+    /// </summary>
+    public virtual ListViewCell CreateCellInstanceForIndexPath(IndexPath indexPath)
+    {
+      if (_ListView == null || _ListView.CellPrefab == null)
+        return null;
+      GameObject instance = (GameObject)Instantiate(_ListView.CellPrefab);
+      return instance.GetComponent<ListViewCell>();
     }
   }
 }

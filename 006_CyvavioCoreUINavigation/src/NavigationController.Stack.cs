@@ -1,0 +1,162 @@
+namespace Cyvavio.Core.UI.Navigation
+{
+  using System.Collections.Generic;
+  using Cyvavio.UI;
+  using UnityEngine;
+
+  /// <summary>
+  /// The view controller stack: a navigation controller is itself a view controller that shows the
+  /// top of its stack. Push and pop run the transition callbacks of both sides (WillTransitionOut,
+  /// WillTransitionIn, then after the animation DidTransitionOut, DidTransitionIn).
+  /// </summary>
+  public partial class NavigationController
+  {
+    private readonly List<ViewController> _ViewControllers = new List<ViewController>();
+
+    /// <summary>
+    /// Whether the navigation bar is hidden; a storyboard sets it from each node it shows, on the
+    /// outermost navigation controller.
+    /// </summary>
+    public bool NavigationBarHidden { get; set; }
+
+    public ViewController VisibleViewController()
+    {
+      return _ViewControllers.Count > 0 ? _ViewControllers[_ViewControllers.Count - 1] : null;
+    }
+
+    public int ViewControllerCount()
+    {
+      return _ViewControllers.Count;
+    }
+
+    public ViewController ViewControllerAtIndex(int index)
+    {
+      return (index >= 0 && index < _ViewControllers.Count) ? _ViewControllers[index] : null;
+    }
+
+    public void PushViewController(ViewController vc, SegueAnimationTransition.AnimationType animationType,
+                                   float animationDuration = SegueAnimationTransition.DefaultAnimationDuration)
+    {
+      if (vc == null)
+      {
+        Debug.LogError("NavigationController.PushViewController: null view controller");
+        return;
+      }
+      ViewController src = VisibleViewController();
+      AttachViewController(vc);
+      _ViewControllers.Add(vc);
+      RunTransition(src, vc, NavigationSegueDirection.Forward, animationType, animationDuration, () => {
+        if (src != null) src.gameObject.SetActive(false);
+      });
+    }
+
+    /// <summary>Pops the top controller; the root of the stack is never popped.</summary>
+    public void PopViewController(SegueAnimationTransition.AnimationType animationType,
+                                  float animationDuration = SegueAnimationTransition.DefaultAnimationDuration, string reason = null)
+    {
+      if (_ViewControllers.Count < 2)
+      {
+        Debug.LogWarning("NavigationController.PopViewController: nothing to pop in " + name + (reason != null ? " (" + reason + ")" : ""));
+        return;
+      }
+      PopToViewController(_ViewControllers[_ViewControllers.Count - 2], animationType, animationDuration);
+    }
+
+    public void PopToRootViewController(SegueAnimationTransition.AnimationType animationType,
+                                        float animationDuration = SegueAnimationTransition.DefaultAnimationDuration)
+    {
+      if (_ViewControllers.Count < 2)
+      {
+        return;
+      }
+      PopToViewController(_ViewControllers[0], animationType, animationDuration);
+    }
+
+    /// <summary>
+    /// Goes back to vc, which must be in the stack: the controllers above it are removed, and only
+    /// the visible one animates out.
+    /// </summary>
+    public void PopToViewController(ViewController vc, SegueAnimationTransition.AnimationType animationType,
+                                    float animationDuration = SegueAnimationTransition.DefaultAnimationDuration)
+    {
+      int index = _ViewControllers.IndexOf(vc);
+      if (index < 0 || index == _ViewControllers.Count - 1)
+      {
+        return;
+      }
+      ViewController src = VisibleViewController();
+      for (int i = _ViewControllers.Count - 2; i > index; i--)
+      {
+        Destroy(_ViewControllers[i].gameObject);
+      }
+      _ViewControllers.RemoveRange(index + 1, _ViewControllers.Count - index - 1);
+      vc.gameObject.SetActive(true);
+      RunTransition(src, vc, NavigationSegueDirection.Reverse, animationType, animationDuration, () => {
+        Destroy(src.gameObject);
+      });
+    }
+
+    /// <summary>Puts vc in place of the visible controller, which is destroyed after the transition.</summary>
+    public void ReplaceVisibleViewController(ViewController vc, SegueAnimationTransition.AnimationType animationType,
+                                             float animationDuration = SegueAnimationTransition.DefaultAnimationDuration, string reason = null)
+    {
+      ViewController src = VisibleViewController();
+      if (src == null)
+      {
+        PushViewController(vc, animationType, animationDuration);
+        return;
+      }
+      AttachViewController(vc);
+      _ViewControllers[_ViewControllers.Count - 1] = vc;
+      RunTransition(src, vc, NavigationSegueDirection.Forward, animationType, animationDuration, () => {
+        Destroy(src.gameObject);
+      });
+    }
+
+    private void AttachViewController(ViewController vc)
+    {
+      vc.SetNavigationController(this);
+      if (vc.transform.parent != transform)
+      {
+        vc.transform.SetParent(transform, false);
+      }
+      vc.transform.SetAsLastSibling();
+      vc.gameObject.SetActive(true);
+      vc.LoadViewController();
+    }
+
+    private void ApplyNavigationBar(ViewController vc)
+    {
+      StoryboardNode node = vc.Storyboard != null ? vc.Storyboard.GetStoryboardNode(vc.StoryboardIdentifier) : null;
+      if (node == null)
+      {
+        return;
+      }
+      NavigationController owner = this;
+      while (owner.NavigationController != null && owner.NavigationController != owner)
+      {
+        owner = owner.NavigationController;
+      }
+      owner.NavigationBarHidden = node.NavigationBarHidden;
+    }
+
+    private void RunTransition(ViewController src, ViewController dest, NavigationSegueDirection direction,
+                               SegueAnimationTransition.AnimationType animationType, float animationDuration, System.Action after)
+    {
+      ApplyNavigationBar(dest);
+      if (src != null)
+      {
+        src.InternalWillTransitionOut(dest);
+      }
+      dest.InternalWillTransitionIn();
+      SegueAnimationTransition.Create(animationType, animationDuration).Begin(this, src, dest, direction, () => {
+        if (src != null)
+        {
+          src.InternalDidTransitionOut();
+        }
+        dest.InternalDidTransitionIn();
+        after();
+      });
+    }
+  }
+}

@@ -1,0 +1,213 @@
+using System.Collections.Generic;
+using Cyvavio.AppResources;
+using Cyvavio.Core.UI.Navigation;
+using UnityEngine;
+
+namespace Cyvavio.UI
+{
+  /// <summary>
+  /// A navigation controller whose screens and segues are described in code: subclasses add their
+  /// nodes in LoadStoryboard. On load it shows its initial node (or the node a
+  /// storyboard-to-storyboard segue entered it at); screens move with PerformSegueWithIdentifier.
+  /// </summary>
+  public class Storyboard : NavigationController
+  {
+    private static PrefabCache _PrefabCache;
+
+    private readonly Dictionary<string, StoryboardNode> _Nodes = new Dictionary<string, StoryboardNode>();
+    private StoryboardNode _InitialNode = null;
+    private bool _StoryboardLoaded = false;
+    private string _EntryNodeIdentifier = null;
+
+    public Storyboard() : base()
+    {
+    }
+
+    /// <summary>Subclasses describe their nodes here.</summary>
+    protected virtual void LoadStoryboard() { }
+
+    protected void SetInitialNode(StoryboardNode node)
+    {
+      _InitialNode = node;
+      AddStoryboardNode(node);
+    }
+
+    protected void AddStoryboardNode(StoryboardNode node)
+    {
+      _Nodes[node.Identifier] = node;
+    }
+
+    private void EnsureStoryboardLoaded()
+    {
+      if (!_StoryboardLoaded)
+      {
+        _StoryboardLoaded = true;
+        LoadStoryboard();
+      }
+    }
+
+    public StoryboardNode GetStoryboardNode(string identifier)
+    {
+      EnsureStoryboardLoaded();
+      StoryboardNode node = null;
+      if (identifier != null)
+      {
+        _Nodes.TryGetValue(identifier, out node);
+      }
+      return node;
+    }
+
+    protected override void OnLoad()
+    {
+      base.OnLoad();
+      EnsureStoryboardLoaded();
+      if (ViewControllerCount() == 0)
+      {
+        string identifier = _EntryNodeIdentifier != null ? _EntryNodeIdentifier : (_InitialNode != null ? _InitialNode.Identifier : null);
+        ViewController vc = identifier != null ? InstantiateViewControllerWithIdentifier(identifier) : null;
+        if (vc != null)
+        {
+          PushViewController(vc, SegueAnimationTransition.AnimationType.Fade, 0.0f);
+        }
+      }
+    }
+
+    /// <summary>
+    /// Makes the screen of the node with that identifier from its prefab; it belongs to this
+    /// storyboard but is not shown yet.
+    /// </summary>
+    public ViewController InstantiateViewControllerWithIdentifier(string identifier)
+    {
+      StoryboardNode node = GetStoryboardNode(identifier);
+      if (node == null)
+      {
+        Debug.LogError("Storyboard.InstantiateViewControllerWithIdentifier: " + GetType().Name + " has no node " + identifier);
+        return null;
+      }
+      GameObject prefab = LoadPrefab(node.PrefabName);
+      if (prefab == null)
+      {
+        Debug.LogError("Storyboard.InstantiateViewControllerWithIdentifier: no prefab " + node.PrefabName + " for node " + identifier);
+        return null;
+      }
+      GameObject instance = (GameObject)Instantiate(prefab);
+      ViewController vc = instance.GetComponent<ViewController>();
+      if (vc == null)
+      {
+        Debug.LogError("Storyboard.InstantiateViewControllerWithIdentifier: prefab " + node.PrefabName + " has no ViewController");
+        Destroy(instance);
+        return null;
+      }
+      vc.Storyboard = this;
+      vc.StoryboardIdentifier = identifier;
+      return vc;
+    }
+
+    private static GameObject LoadPrefab(string prefabName)
+    {
+      if (_PrefabCache == null)
+      {
+        _PrefabCache = new PrefabCache();
+      }
+      string path;
+      if (!_PrefabCache.TryGetPath(prefabName, out path))
+      {
+        path = prefabName;
+      }
+      return Resources.Load<GameObject>(path);
+    }
+
+    /// <summary>
+    /// Performs the segue with that identifier from source's node: an exit segue is handed to the
+    /// storyboard above, Forward pushes the destination and Reverse goes back to it.
+    /// </summary>
+    public void PerformSegue(ViewController source, string identifier)
+    {
+      StoryboardNode node = GetStoryboardNode(source.StoryboardIdentifier);
+      StoryboardSegueDescription description = node != null ? node.GetSegueDescription(identifier) : null;
+      if (description == null)
+      {
+        Debug.LogError("Storyboard.PerformSegue: node " + source.StoryboardIdentifier + " of " + GetType().Name + " has no segue " + identifier);
+        return;
+      }
+
+      if (description is StoryboardExitSegueDescription)
+      {
+        string exitIdentifier = ((StoryboardExitSegueDescription)description).ExitSegueIdentifier;
+        if (Storyboard == null)
+        {
+          Debug.LogWarning("Storyboard.PerformSegue: " + GetType().Name + " has no parent storyboard for exit " + exitIdentifier);
+          return;
+        }
+        PerformSegueWithIdentifier(exitIdentifier);
+        return;
+      }
+
+      string subNode = description is StoryboardToStoryboardSegueDescription
+        ? ((StoryboardToStoryboardSegueDescription)description).SubStoryboardInitialNodeIdentifier : null;
+      float duration = description.AnimationDuration.HasValue ? description.AnimationDuration.Value : SegueAnimationTransition.DefaultAnimationDuration;
+
+      ViewController dest = null;
+      if (description.Direction == NavigationSegueDirection.Reverse)
+      {
+        for (int i = ViewControllerCount() - 1; i >= 0 && dest == null; i--)
+        {
+          if (ViewControllerAtIndex(i).StoryboardIdentifier == description.DestinationStoryboardNodeIdentifier)
+          {
+            dest = ViewControllerAtIndex(i);
+          }
+        }
+      }
+      bool inStack = dest != null;
+      if (dest == null)
+      {
+        dest = InstantiateViewControllerWithIdentifier(description.DestinationStoryboardNodeIdentifier);
+        if (dest == null)
+        {
+          return;
+        }
+        if (subNode != null && dest is Storyboard)
+        {
+          ((Storyboard)dest)._EntryNodeIdentifier = subNode;
+        }
+      }
+      else if (subNode != null && dest is Storyboard)
+      {
+        ((Storyboard)dest).ShowNode(subNode, description.AnimationType, duration);
+      }
+
+      source.PrepareForSegue(new NavigationSegue(identifier, source, dest, description.Direction));
+
+      if (description.Direction == NavigationSegueDirection.Forward)
+      {
+        PushViewController(dest, description.AnimationType, duration);
+      }
+      else if (inStack)
+      {
+        PopToViewController(dest, description.AnimationType, duration);
+      }
+      else
+      {
+        ReplaceVisibleViewController(dest, description.AnimationType, duration);
+      }
+    }
+
+    /// <summary>Goes back to the node when it is in the stack, else pushes a new screen of it.</summary>
+    private void ShowNode(string identifier, SegueAnimationTransition.AnimationType animationType, float duration)
+    {
+      for (int i = ViewControllerCount() - 1; i >= 0; i--)
+      {
+        if (ViewControllerAtIndex(i).StoryboardIdentifier == identifier)
+        {
+          PopToViewController(ViewControllerAtIndex(i), animationType, duration);
+          return;
+        }
+      }
+      ViewController vc = InstantiateViewControllerWithIdentifier(identifier);
+      if (vc != null)
+      {
+        PushViewController(vc, animationType, duration);
+      }
+    }
+  }
+}
