@@ -13,6 +13,19 @@ namespace Cyvavio.Core.UI.Navigation
   {
     private readonly List<ViewController> _ViewControllers = new List<ViewController>();
 
+    /// <summary>Raised when a transition to a controller of the stack starts, with its duration.</summary>
+    public event System.Action<ViewController, float> OnNavigationTransition;
+    /// <summary>Raised when a storyboard performs a segue, after the source prepared for it.</summary>
+    public event System.Action<NavigationSegue> OnNavigationSegue;
+
+    protected void NotifyNavigationSegue(NavigationSegue segue)
+    {
+      if (OnNavigationSegue != null)
+      {
+        OnNavigationSegue(segue);
+      }
+    }
+
     /// <summary>
     /// Whether the navigation bar is hidden; a storyboard sets it from each node it shows, on the
     /// outermost navigation controller.
@@ -149,6 +162,10 @@ namespace Cyvavio.Core.UI.Navigation
         src.InternalWillTransitionOut(dest);
       }
       dest.InternalWillTransitionIn();
+      if (OnNavigationTransition != null)
+      {
+        OnNavigationTransition(dest, animationDuration);
+      }
       SegueAnimationTransition.Create(animationType, animationDuration).Begin(this, src, dest, direction, () => {
         if (src != null)
         {

@@ -17,7 +17,7 @@ public class ExDataSource : DataSource {
 
   bool growstate = true;
 
-  public override void OnLoad() {
+  protected override void OnLoad() {
     for (int i = 0; i < 20; i++) {
       _Items.Add("item: " + i);
     }

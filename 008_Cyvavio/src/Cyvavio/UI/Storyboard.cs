@@ -176,7 +176,9 @@ namespace Cyvavio.UI
         ((Storyboard)dest).ShowNode(subNode, description.AnimationType, duration);
       }
 
-      source.PrepareForSegue(new NavigationSegue(identifier, source, dest, description.Direction));
+      NavigationSegue segue = new NavigationSegue(identifier, source, dest, description.Direction);
+      source.PrepareForSegue(segue);
+      NotifyNavigationSegue(segue);
 
       if (description.Direction == NavigationSegueDirection.Forward)
       {
