@@ -4,6 +4,11 @@ public class PopUpComponent : MonoBehaviour
 {
   public string[] args = null;
 
+  /// <summary>Called once the popup's args are set, before it shows.</summary>
+  public virtual void Initialize()
+  {
+  }
+
   public virtual void Show()
   {
     this.gameObject.SetActive(true);

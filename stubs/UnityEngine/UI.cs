@@ -89,11 +89,16 @@ namespace UnityEngine.UI
         public bool alignByGeometry { get; set; }
         public HorizontalWrapMode horizontalOverflow { get; set; }
         public VerticalWrapMode verticalOverflow { get; set; }
-        public float preferredWidth { get { return text.Length * fontSize * 0.5f; } }
-        public float preferredHeight { get { return fontSize * Math.Max(1, text.Split('\n').Length); } }
+        public virtual float preferredWidth { get { return text.Length * fontSize * 0.5f; } }
+        public virtual float preferredHeight { get { return fontSize * Math.Max(1, text.Split('\n').Length); } }
         public TextGenerator cachedTextGenerator { get { return new TextGenerator(); } }
+        public TextGenerator cachedTextGeneratorForLayout { get { return new TextGenerator(); } }
+        public float pixelsPerUnit { get { return 1f; } }
+        public TextGenerationSettings GetGenerationSettings(Vector2 extents) { return new TextGenerationSettings { font = font, fontSize = fontSize, generationExtents = extents }; }
     }
-    public class TextGenerator { public int lineCount { get { return 1; } } public int characterCount { get { return 0; } } }
+    public class TextGenerator { public int lineCount { get { return 1; } } public int characterCount { get { return 0; } }
+        public float GetPreferredWidth(string str, TextGenerationSettings settings) { return str.Length * settings.fontSize * 0.5f; }
+        public float GetPreferredHeight(string str, TextGenerationSettings settings) { return settings.fontSize * Math.Max(1, str.Split('\n').Length); } }
 
     [Serializable]
     public struct ColorBlock : IEquatable<ColorBlock>

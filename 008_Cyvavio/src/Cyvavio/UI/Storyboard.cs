@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Cyvavio.AppResources;
 using Cyvavio.Core.UI.Navigation;
 using UnityEngine;
 
@@ -12,8 +11,6 @@ namespace Cyvavio.UI
   /// </summary>
   public class Storyboard : NavigationController
   {
-    private static PrefabCache _PrefabCache;
-
     private readonly Dictionary<string, StoryboardNode> _Nodes = new Dictionary<string, StoryboardNode>();
     private StoryboardNode _InitialNode = null;
     private bool _StoryboardLoaded = false;
@@ -84,13 +81,11 @@ namespace Cyvavio.UI
         Debug.LogError("Storyboard.InstantiateViewControllerWithIdentifier: " + GetType().Name + " has no node " + identifier);
         return null;
       }
-      GameObject prefab = LoadPrefab(node.PrefabName);
-      if (prefab == null)
+      GameObject instance = PrefabLoader.Instance.InstantiatePrefab(node.PrefabName);
+      if (instance == null)
       {
-        Debug.LogError("Storyboard.InstantiateViewControllerWithIdentifier: no prefab " + node.PrefabName + " for node " + identifier);
         return null;
       }
-      GameObject instance = (GameObject)Instantiate(prefab);
       ViewController vc = instance.GetComponent<ViewController>();
       if (vc == null)
       {
@@ -101,20 +96,6 @@ namespace Cyvavio.UI
       vc.Storyboard = this;
       vc.StoryboardIdentifier = identifier;
       return vc;
-    }
-
-    private static GameObject LoadPrefab(string prefabName)
-    {
-      if (_PrefabCache == null)
-      {
-        _PrefabCache = new PrefabCache();
-      }
-      string path;
-      if (!_PrefabCache.TryGetPath(prefabName, out path))
-      {
-        path = prefabName;
-      }
-      return Resources.Load<GameObject>(path);
     }
 
     /// <summary>
