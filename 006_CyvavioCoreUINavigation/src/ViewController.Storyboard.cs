@@ -175,6 +175,27 @@ namespace Cyvavio.Core.UI.Navigation
         });
     }
 
+    /// <summary>Shows this controller where it is, fading it in, with its in-transition callbacks.</summary>
+    public void TransitionIn()
+    {
+      gameObject.SetActive(true);
+      LoadViewController();
+      InternalWillTransitionIn();
+      SegueAnimationTransition.Create(SegueAnimationTransition.AnimationType.Fade, SegueAnimationTransition.DefaultAnimationDuration)
+        .Begin(this, null, this, NavigationSegueDirection.Forward, () => { InternalDidTransitionIn(); });
+    }
+
+    /// <summary>Fades this controller out with its out-transition callbacks, then hides it.</summary>
+    public void TransitionOut()
+    {
+      InternalWillTransitionOut(null);
+      SegueAnimationTransition.Create(SegueAnimationTransition.AnimationType.Fade, SegueAnimationTransition.DefaultAnimationDuration)
+        .Begin(this, this, null, NavigationSegueDirection.Reverse, () => {
+          InternalDidTransitionOut();
+          gameObject.SetActive(false);
+        });
+    }
+
     /// <summary>
     /// Dismisses every modal presented from this controller, and from the controllers of its
     /// navigation stack when it is a navigation controller.

@@ -79,6 +79,26 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void BackPressPerformsTheNodesUnwindSegueAndAnExitWithoutParentStays()
+        {
+            var storyboard = OpenDesignStoryboard();
+            var root = (StoryboardViewController_Design)storyboard.VisibleViewController();
+            root.performClickWithKey("Pop"); // exit segue, but this storyboard has no parent
+            Assert.Same(root, storyboard.VisibleViewController());
+
+            root.performClickWithKey("Push");
+            FrameLoop.Run(30);
+            var view1 = storyboard.VisibleViewController();
+            var segues = new List<string>();
+            storyboard.OnNavigationSegue += segue => segues.Add(segue.Identifier);
+            view1.NavigationControllerBackPressed(storyboard);
+            FrameLoop.Run(30);
+            Assert.Equal(new[] { "POP_A" }, segues); // the node's unwind segue, not a plain pop
+            Assert.Same(root, storyboard.VisibleViewController());
+            Assert.Equal(1, storyboard.ViewControllerCount());
+        }
+
+        [Fact]
         public void ModalIsPresentedOverAScreenAndDismissed()
         {
             var storyboard = OpenDesignStoryboard();
