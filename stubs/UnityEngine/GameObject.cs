@@ -127,7 +127,7 @@ namespace UnityEngine
             }
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
+                    if (t != null && typeof(Component).IsAssignableFrom(t) && GetComponent(t) == null) AddComponent(t);
             Component c;
             if (typeof(ScriptableObject).IsAssignableFrom(componentType) || componentType.IsAbstract)
                 throw new ArgumentException("Cannot add component of type " + componentType.Name);
