@@ -1,4 +1,4 @@
-using Cyvavio.Core.UI.Navigation;
+using Cyvavio.UI;
 using Cyvavio.DriveEngine;
 using System;
 using System.Collections.Generic;
