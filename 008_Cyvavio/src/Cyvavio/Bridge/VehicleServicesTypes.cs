@@ -30,29 +30,12 @@ namespace Cyvavio
     Connected = ConnectionState.Connected,
   }
 
-  /// <summary>
-  /// Read as flags (Vehicle.IsLowBattery, IsCharging).
-  /// </summary>
-  [Flags]
-  public enum BatteryState : int
-  {
-    None = 0,
-    LowBattery = 1 << 0,
-    Charging = 1 << 1,
-  }
-
   public enum Proximity : int
   {
     Unknown = 0,
     Immediate,
     Near,
     Far,
-  }
-
-  public enum UpdateType : int
-  {
-    Appeared = 0,
-    Disappeared,
   }
 
   public enum FirmwareUpdateStatus : int
