@@ -45,66 +45,66 @@ public class AudioController {
 
   // map between UIAudioEvent and GenericEvent
   private static Dictionary<UIAudioEventType, GenericEvent> uiEvents = new Dictionary<UIAudioEventType, GenericEvent>() {
-    { UIAudioEventType.Error, GenericEvent.Play__Sfx_Ui__Error },
-    { UIAudioEventType.Back, GenericEvent.Play__Sfx_Ui__Back },
-    { UIAudioEventType.Close, GenericEvent.Play__Sfx_Ui__Close },
-    { UIAudioEventType.ShowDetailView, GenericEvent.Play__Sfx_Ui__Detail_Page},
-    { UIAudioEventType.SelectPrimary, GenericEvent.Play__Sfx_Ui__Selectprimary },
-    { UIAudioEventType.SelectSmall, GenericEvent.Play__Sfx_Ui__Selectsmall },
-    { UIAudioEventType.SelectSecondary, GenericEvent.Play__Sfx_Ui__Select_Secondary },
-    { UIAudioEventType.SelectTiny, GenericEvent.Play__Sfx_Ui__Selecttiny },
-    { UIAudioEventType.Pause, GenericEvent.Play__Sfx_Ui__Gamepad_Pause_Select },
-    { UIAudioEventType.Quit, GenericEvent.Play__Sfx_Ui__Gamepad_Pause_End },
-    { UIAudioEventType.Resume, GenericEvent.Play__Sfx_Ui__Gamepad_Pause_Cont },
-    { UIAudioEventType.ApplePayBuy, GenericEvent.Play__Sfx_Ui__Store_Buy_With_Apple_Pay },
-    { UIAudioEventType.ApplePayContinue, GenericEvent.Play__Sfx_Ui__Apple_Pay_Continue },
-    { UIAudioEventType.AddToCart, GenericEvent.Play__Sfx_Ui__Store_Add_To_Cart },
-    { UIAudioEventType.CheckOutOnWeb, GenericEvent.Play__Sfx_Ui__Store_Checkout_On_Web },
-    { UIAudioEventType.AddItem, GenericEvent.Play__Sfx_Ui__Store_Revew_Card_Add_Item },
-    { UIAudioEventType.DeleteItem, GenericEvent.Play__Sfx_Ui__Store_Revew_Card_Delete_Item },
-    { UIAudioEventType.ReviewCart, GenericEvent.Play__Sfx_Ui__Store_Review_Cart },
-    { UIAudioEventType.StoreTab, GenericEvent.Play__Sfx_Ui__Store_Tab },
-    { UIAudioEventType.StoreTabCozmo, GenericEvent.Play__Sfx_Ui__Store_Tab_Cozmo },
-    { UIAudioEventType.ItemShopBuyNow, GenericEvent.Play__Sfx_Ui__Menu_Item_Shop_Buy_Now },
-    { UIAudioEventType.DirectedPlayClaim, GenericEvent.Play__Sfx_Ui__Menu_Directed_Play_Claim },
-    { UIAudioEventType.EquipUpgrade, GenericEvent.Play__Sfx_Ui__Equipupgrade },
-    { UIAudioEventType.UnequipUpgrade, GenericEvent.Play__Sfx_Ui__Unequipupgrade },
-    { UIAudioEventType.EquipItem, GenericEvent.Play__Sfx_Ui__Equipitem },
-    { UIAudioEventType.UnequipItem, GenericEvent.Play__Sfx_Ui__Unequipitem },
-    { UIAudioEventType.BoxAppear, GenericEvent.Play__Sfx_Ui__Boxappear },
-    { UIAudioEventType.BoxOpen, GenericEvent.Play__Sfx_Ui__Boxopen },
-    { UIAudioEventType.BoxTap, GenericEvent.Play__Sfx_Ui__Boxtap },
-    { UIAudioEventType.Medals, GenericEvent.Play__Sfx_Ui__Medals },
-    { UIAudioEventType.MedalsFlip, GenericEvent.Play__Sfx_Ui__Medalsflip },
-    { UIAudioEventType.PointsCounterLoop, GenericEvent.Play__Sfx_Ui__Pointscounterloop },
-    { UIAudioEventType.PointsCounterLoopStop, GenericEvent.Stop__Sfx_Ui__Pointscounterloopstop },
-    { UIAudioEventType.Star1Earned, GenericEvent.Play__Sfx_Ui__Star1Earned },
-    { UIAudioEventType.Star2Earned, GenericEvent.Play__Sfx_Ui__Star2Earned },
-    { UIAudioEventType.Star3Earned, GenericEvent.Play__Sfx_Ui__Star3Earned },
-    { UIAudioEventType.CarLevelUp, GenericEvent.Play__Sfx_Ui__Carlevelup },
+    { UIAudioEventType.UIError, GenericEvent.Play__Sfx_Ui__Error },
+    { UIAudioEventType.ButtonBack, GenericEvent.Play__Sfx_Ui__Back },
+    { UIAudioEventType.ButtonClose, GenericEvent.Play__Sfx_Ui__Close },
+    { UIAudioEventType.ButtonShowDetailView, GenericEvent.Play__Sfx_Ui__Detail_Page},
+    { UIAudioEventType.ButtonSelectPrimary, GenericEvent.Play__Sfx_Ui__Selectprimary },
+    { UIAudioEventType.ButtonSelectSmall, GenericEvent.Play__Sfx_Ui__Selectsmall },
+    { UIAudioEventType.ButtonSelectSecondary, GenericEvent.Play__Sfx_Ui__Select_Secondary },
+    { UIAudioEventType.ButtonSelectTiny, GenericEvent.Play__Sfx_Ui__Selecttiny },
+    { UIAudioEventType.ButtonPause, GenericEvent.Play__Sfx_Ui__Gamepad_Pause_Select },
+    { UIAudioEventType.ButtonQuit, GenericEvent.Play__Sfx_Ui__Gamepad_Pause_End },
+    { UIAudioEventType.ButtonResume, GenericEvent.Play__Sfx_Ui__Gamepad_Pause_Cont },
+    { UIAudioEventType.ButtonApplePayBuy, GenericEvent.Play__Sfx_Ui__Store_Buy_With_Apple_Pay },
+    { UIAudioEventType.ButtonApplePayContinue, GenericEvent.Play__Sfx_Ui__Apple_Pay_Continue },
+    { UIAudioEventType.ButtonAddToCart, GenericEvent.Play__Sfx_Ui__Store_Add_To_Cart },
+    { UIAudioEventType.ButtonCheckOutOnWeb, GenericEvent.Play__Sfx_Ui__Store_Checkout_On_Web },
+    { UIAudioEventType.ButtonAddItem, GenericEvent.Play__Sfx_Ui__Store_Revew_Card_Add_Item },
+    { UIAudioEventType.ButtonDeleteItem, GenericEvent.Play__Sfx_Ui__Store_Revew_Card_Delete_Item },
+    { UIAudioEventType.ButtonReviewCart, GenericEvent.Play__Sfx_Ui__Store_Review_Cart },
+    { UIAudioEventType.ButtonStoreTab, GenericEvent.Play__Sfx_Ui__Store_Tab },
+    { UIAudioEventType.ButtonStoreTabCozmo, GenericEvent.Play__Sfx_Ui__Store_Tab_Cozmo },
+    { UIAudioEventType.ButtonItemShopBuyNow, GenericEvent.Play__Sfx_Ui__Menu_Item_Shop_Buy_Now },
+    { UIAudioEventType.ButtonDirectedPlayClaim, GenericEvent.Play__Sfx_Ui__Menu_Directed_Play_Claim },
+    { UIAudioEventType.GarageEquipUpgrade, GenericEvent.Play__Sfx_Ui__Equipupgrade },
+    { UIAudioEventType.GarageUnequipUpgrade, GenericEvent.Play__Sfx_Ui__Unequipupgrade },
+    { UIAudioEventType.GarageEquipItem, GenericEvent.Play__Sfx_Ui__Equipitem },
+    { UIAudioEventType.GarageUnequipItem, GenericEvent.Play__Sfx_Ui__Unequipitem },
+    { UIAudioEventType.RewardBoxAppear, GenericEvent.Play__Sfx_Ui__Boxappear },
+    { UIAudioEventType.RewardBoxOpen, GenericEvent.Play__Sfx_Ui__Boxopen },
+    { UIAudioEventType.RewardBoxTap, GenericEvent.Play__Sfx_Ui__Boxtap },
+    { UIAudioEventType.RewardMedals, GenericEvent.Play__Sfx_Ui__Medals },
+    { UIAudioEventType.RewardMedalsFlip, GenericEvent.Play__Sfx_Ui__Medalsflip },
+    { UIAudioEventType.RewardPointsCounterStart, GenericEvent.Play__Sfx_Ui__Pointscounterloop },
+    { UIAudioEventType.RewardPointsCounterEnd, GenericEvent.Stop__Sfx_Ui__Pointscounterloopstop },
+    { UIAudioEventType.RewardEarnedStar1, GenericEvent.Play__Sfx_Ui__Star1Earned },
+    { UIAudioEventType.RewardEarnedStar2, GenericEvent.Play__Sfx_Ui__Star2Earned },
+    { UIAudioEventType.RewardEarnedStar3, GenericEvent.Play__Sfx_Ui__Star3Earned },
+    { UIAudioEventType.VehicleLevelUp, GenericEvent.Play__Sfx_Ui__Carlevelup },
     { UIAudioEventType.PlayerRankUp, GenericEvent.Play__Sfx_Ui__Playerrankup },
     { UIAudioEventType.PlayerStarsAdd, GenericEvent.Play__Sfx_Ui__Playerstarsadd},
-    { UIAudioEventType.StarEmpty, GenericEvent.Play__Sfx_Ui__Starempty },
-    { UIAudioEventType.Swish, GenericEvent.Play__Sfx_Ui__Swish },
+    { UIAudioEventType.PlayerStarEmpty, GenericEvent.Play__Sfx_Ui__Starempty },
+    { UIAudioEventType.ResultSwish, GenericEvent.Play__Sfx_Ui__Swish },
     { UIAudioEventType.BalanceCarEnable, GenericEvent.Play__Sfx_Ui__Balancecar_Enable },
     { UIAudioEventType.BalanceCarDisable, GenericEvent.Play__Sfx_Ui__Balancecar_Disable },
     { UIAudioEventType.WeaponInactive, GenericEvent.Play__Sfx_Ui__Weaponinactive },
     { UIAudioEventType.SpecialWeaponInactive, GenericEvent.Play__Sfx_Ui__Specialweaponinactive },
-    { UIAudioEventType.GetToCharger, GenericEvent.Play__Sfx_Vehicle__Gettocharger_Sequence },
-    { UIAudioEventType.GetToChargerInterrupt, GenericEvent.Play__Sfx_Vehicle__Gettocharger_Interrupt },
-    { UIAudioEventType.RaulLoopStart, GenericEvent.Play__Sfx__Raul_Loop },
-    { UIAudioEventType.RaulNewWeapon, GenericEvent.Play__Sfx__Raul_Newweapon },
-    { UIAudioEventType.DrillButtonTap, GenericEvent.Play__Sfx_Vehicle__Truck_Accelerator_Engage },
-    { UIAudioEventType.DrillButtonReleased, GenericEvent.Play__Sfx_Vehicle__Truck_Accelerator_Release },
-    { UIAudioEventType.TrucksHorn, GenericEvent.Play__Sfx__Trucks_Gamepad_Horn },
-    { UIAudioEventType.ApplePayOrderComplete, GenericEvent.Play__Sfx_Ui__Apple_Pay_Order_Complete },
-    { UIAudioEventType.ApplePayReturnToGame, GenericEvent.Play__Sfx_Ui__Apple_Pay_Return_To_Game },
-    { UIAudioEventType.AwardedAppearAnim, GenericEvent.Play__Sfx__Loot_Awarded_Appear_Anim },
-    { UIAudioEventType.DirectPlayClaimAnim, GenericEvent.Play__Sfx_Ui__Menu_Directed_Play_Claim_Anim },
-    { UIAudioEventType.TurnOnYourSound, GenericEvent.Play__Sfx__Turn_On_Your_Sound },
+    { UIAudioEventType.VehicleGetToChargerSequence, GenericEvent.Play__Sfx_Vehicle__Gettocharger_Sequence },
+    { UIAudioEventType.VehicleGetToChargerInterrupt, GenericEvent.Play__Sfx_Vehicle__Gettocharger_Interrupt },
+    { UIAudioEventType.ShuffleWeaponLoopStart, GenericEvent.Play__Sfx__Raul_Loop },
+    { UIAudioEventType.ShuffleWeaponLoopStop, GenericEvent.Play__Sfx__Raul_Newweapon },
+    { UIAudioEventType.AcceleratorEngage, GenericEvent.Play__Sfx_Vehicle__Truck_Accelerator_Engage },
+    { UIAudioEventType.AcceleratorRelease, GenericEvent.Play__Sfx_Vehicle__Truck_Accelerator_Release },
+    { UIAudioEventType.TruckHorn, GenericEvent.Play__Sfx__Trucks_Gamepad_Horn },
+    { UIAudioEventType.StoreApplePayOrderComplete, GenericEvent.Play__Sfx_Ui__Apple_Pay_Order_Complete },
+    { UIAudioEventType.StoreApplePayReturnToGame, GenericEvent.Play__Sfx_Ui__Apple_Pay_Return_To_Game },
+    { UIAudioEventType.LootAwardedAppearAnim, GenericEvent.Play__Sfx__Loot_Awarded_Appear_Anim },
+    { UIAudioEventType.DirectedPlayClaimAnim, GenericEvent.Play__Sfx_Ui__Menu_Directed_Play_Claim_Anim },
+    { UIAudioEventType.OnboardingTurnOnYourSound, GenericEvent.Play__Sfx__Turn_On_Your_Sound },
     { UIAudioEventType.OnboardingPopup, GenericEvent.Play__Sfx_Ui__Onboarding_Popup },
-    { UIAudioEventType.OnboardingSuccess, GenericEvent.Play__Sfx_Ui__Onboarding_Success },
-    { UIAudioEventType.OnboardingComplete, GenericEvent.Play__Mus__Overdrive_Onboarding_Complete }
+    { UIAudioEventType.Onboarding_Success, GenericEvent.Play__Sfx_Ui__Onboarding_Success },
+    { UIAudioEventType.OnboardingTruckPracticeComplete, GenericEvent.Play__Mus__Overdrive_Onboarding_Complete }
   };
 
   /// <summary>
@@ -180,70 +180,70 @@ public class AudioController {
 
     switch (uiButtonEvent) {
       case UIButtonAudioEvent.SelectSmall:
-      retVal = UIAudioEventType.SelectSmall;
+      retVal = UIAudioEventType.ButtonSelectSmall;
       break;
       case UIButtonAudioEvent.SelectSecondary:
-      retVal = UIAudioEventType.SelectSecondary;
+      retVal = UIAudioEventType.ButtonSelectSecondary;
       break;
       case UIButtonAudioEvent.SelectPrimary:
-      retVal = UIAudioEventType.SelectPrimary;
+      retVal = UIAudioEventType.ButtonSelectPrimary;
       break;
       case UIButtonAudioEvent.Back:
-      retVal = UIAudioEventType.Back;
+      retVal = UIAudioEventType.ButtonBack;
       break;
       case UIButtonAudioEvent.Error:
-      retVal = UIAudioEventType.Error;
+      retVal = UIAudioEventType.UIError;
       break;
       case UIButtonAudioEvent.SelectTiny:
-      retVal = UIAudioEventType.SelectTiny;
+      retVal = UIAudioEventType.ButtonSelectTiny;
       break;
       case UIButtonAudioEvent.Close:
-      retVal = UIAudioEventType.Close;
+      retVal = UIAudioEventType.ButtonClose;
       break;
       case UIButtonAudioEvent.ShowDetailView:
-      retVal = UIAudioEventType.ShowDetailView;
+      retVal = UIAudioEventType.ButtonShowDetailView;
       break;
       case UIButtonAudioEvent.Pause:
-      retVal = UIAudioEventType.Pause;
+      retVal = UIAudioEventType.ButtonPause;
       break;
       case UIButtonAudioEvent.Quit:
-      retVal = UIAudioEventType.Quit;
+      retVal = UIAudioEventType.ButtonQuit;
       break;
       case UIButtonAudioEvent.Resume:
-      retVal = UIAudioEventType.Resume;
+      retVal = UIAudioEventType.ButtonResume;
       break;
       case UIButtonAudioEvent.ApplePayBuy:
-      retVal = UIAudioEventType.ApplePayBuy;
+      retVal = UIAudioEventType.ButtonApplePayBuy;
       break;
       case UIButtonAudioEvent.ApplePayContinue:
-      retVal = UIAudioEventType.ApplePayContinue;
+      retVal = UIAudioEventType.ButtonApplePayContinue;
       break;
       case UIButtonAudioEvent.AddToCart:
-      retVal = UIAudioEventType.AddToCart;
+      retVal = UIAudioEventType.ButtonAddToCart;
       break;
       case UIButtonAudioEvent.CheckOutOnWeb:
-      retVal = UIAudioEventType.CheckOutOnWeb;
+      retVal = UIAudioEventType.ButtonCheckOutOnWeb;
       break;
       case UIButtonAudioEvent.AddItem:
-      retVal = UIAudioEventType.AddItem;
+      retVal = UIAudioEventType.ButtonAddItem;
       break;
       case UIButtonAudioEvent.DeleteItem:
-      retVal = UIAudioEventType.DeleteItem;
+      retVal = UIAudioEventType.ButtonDeleteItem;
       break;
       case UIButtonAudioEvent.ReviewCart:
-      retVal = UIAudioEventType.ReviewCart;
+      retVal = UIAudioEventType.ButtonReviewCart;
       break;
       case UIButtonAudioEvent.StoreTab:
-      retVal = UIAudioEventType.StoreTab;
+      retVal = UIAudioEventType.ButtonStoreTab;
       break;
       case UIButtonAudioEvent.StoreTabCozmo:
-      retVal = UIAudioEventType.StoreTabCozmo;
+      retVal = UIAudioEventType.ButtonStoreTabCozmo;
       break;
       case UIButtonAudioEvent.ItemShopBuyNow:
-      retVal = UIAudioEventType.ItemShopBuyNow;
+      retVal = UIAudioEventType.ButtonItemShopBuyNow;
       break;
       case UIButtonAudioEvent.DirectedPlayClaim:
-      retVal = UIAudioEventType.DirectedPlayClaim;
+      retVal = UIAudioEventType.ButtonDirectedPlayClaim;
       break;
     }
 

@@ -55,29 +55,29 @@ public class MusicDirector : IGameDirector
 	{
 		musicTransitions = new Dictionary<MusicTransitionType, Musicstate>();
 		// Both None and Original map to silence.
-		musicTransitions.Add( MusicTransitionType.None, Musicstate.Silent );
-		musicTransitions.Add( MusicTransitionType.Original, Musicstate.Silent );
+		musicTransitions.Add( MusicTransitionType.Stop, Musicstate.Silent );
+		musicTransitions.Add( MusicTransitionType.Silence, Musicstate.Silent );
 		musicTransitions.Add( MusicTransitionType.Lobby, Musicstate.Lobby );
 		musicTransitions.Add( MusicTransitionType.Garage, Musicstate.Garage );
 		musicTransitions.Add( MusicTransitionType.Options, Musicstate.Options );
-		musicTransitions.Add( MusicTransitionType.Pr_Apollo, Musicstate.Pr_Apollo );
-		musicTransitions.Add( MusicTransitionType.Pr_Breach, Musicstate.Pr_Breach );
-		musicTransitions.Add( MusicTransitionType.Pr_Gaston, Musicstate.Pr_Gaston );
-		musicTransitions.Add( MusicTransitionType.Pr_Oblivion, Musicstate.Pr_Oblivion );
-		musicTransitions.Add( MusicTransitionType.Pr_Sniper, Musicstate.Pr_Sniper );
-		musicTransitions.Add( MusicTransitionType.Pr_Vice, Musicstate.Pr_Vice );
-		musicTransitions.Add( MusicTransitionType.Prerace, Musicstate.Prerace );
-		musicTransitions.Add( MusicTransitionType.Preraceend, Musicstate.Preraceend );
-		musicTransitions.Add( MusicTransitionType.Race, Musicstate.Race );
-		musicTransitions.Add( MusicTransitionType.Race_Calm, Musicstate.Race_Calm );
-		musicTransitions.Add( MusicTransitionType.Turningpoint, Musicstate.Turningpoint );
-		musicTransitions.Add( MusicTransitionType.Turningpoint2, Musicstate.Turningpoint2 );
-		musicTransitions.Add( MusicTransitionType.Tp_Miniboss, Musicstate.Tp_Miniboss );
-		musicTransitions.Add( MusicTransitionType.Tp_Finalboss, Musicstate.Tp_Finalboss );
-		musicTransitions.Add( MusicTransitionType.Racewin, Musicstate.Racewin );
-		musicTransitions.Add( MusicTransitionType.Racelose, Musicstate.Racelose );
-		musicTransitions.Add( MusicTransitionType.Ragemode, Musicstate.Ragemode );
-		musicTransitions.Add( MusicTransitionType.Ragemode_Freewheel, Musicstate.Ragemode_Freewheel );
-		musicTransitions.Add( MusicTransitionType.Ragemode_X52, Musicstate.Ragemode_X52 );
+		musicTransitions.Add( MusicTransitionType.PreGame_Apollo, Musicstate.Pr_Apollo );
+		musicTransitions.Add( MusicTransitionType.PreGame_Breach, Musicstate.Pr_Breach );
+		musicTransitions.Add( MusicTransitionType.PreGame_Gaston, Musicstate.Pr_Gaston );
+		musicTransitions.Add( MusicTransitionType.PreGame_Oblivion, Musicstate.Pr_Oblivion );
+		musicTransitions.Add( MusicTransitionType.PreGame_Sniper, Musicstate.Pr_Sniper );
+		musicTransitions.Add( MusicTransitionType.PreGame_Vice, Musicstate.Pr_Vice );
+		musicTransitions.Add( MusicTransitionType.PreGame, Musicstate.Prerace );
+		musicTransitions.Add( MusicTransitionType.PreGameEnd, Musicstate.Preraceend );
+		musicTransitions.Add( MusicTransitionType.InGame, Musicstate.Race );
+		musicTransitions.Add( MusicTransitionType.InGame_Calm, Musicstate.Race_Calm );
+		musicTransitions.Add( MusicTransitionType.InGameTurningPoint, Musicstate.Turningpoint );
+		musicTransitions.Add( MusicTransitionType.InGameTurningPoint2, Musicstate.Turningpoint2 );
+		musicTransitions.Add( MusicTransitionType.InGameTurningPointMiniBoss, Musicstate.Tp_Miniboss );
+		musicTransitions.Add( MusicTransitionType.InGameTurningPointFinalBoss, Musicstate.Tp_Finalboss );
+		musicTransitions.Add( MusicTransitionType.PostRaceWin, Musicstate.Racewin );
+		musicTransitions.Add( MusicTransitionType.PostRaceLose, Musicstate.Racelose );
+		musicTransitions.Add( MusicTransitionType.RageMode, Musicstate.Ragemode );
+		musicTransitions.Add( MusicTransitionType.RageMode_Freewheel, Musicstate.Ragemode_Freewheel );
+		musicTransitions.Add( MusicTransitionType.RageMode_X52, Musicstate.Ragemode_X52 );
 	}
 }

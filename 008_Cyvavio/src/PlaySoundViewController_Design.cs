@@ -1,6 +1,8 @@
 using Cyvavio;
 using Cyvavio.Audio;
+using AudioMetaData = Cyvavio.AudioMetaData;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Each method posts exactly one UI audio event and nothing else.

@@ -3,16 +3,12 @@ using Cyvavio.Bridge;
 using Cyvavio.Dev;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.Audio;
-using Cyvavio.DriveEngine.Audio.Editor;
 using Cyvavio.DriveEngine.Audio.Soundboard;
 using Cyvavio.DriveEngine.ExternalInterface;
-using Cyvavio.DriveEngine.Models;
-using Cyvavio.Legacy.Messages;
 using Cyvavio.Models;
 using Cyvavio.UI;
-using CyvavioAutomation;
-using Mecanki;
-using Mecanki.Models;
+using Cyvavio.Core.UI;
+using Cyvavio.Core.UI.Navigation;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -94,7 +90,7 @@ public class Soundboard_EngineThrottle_VC : ViewController
     }
   }
 
-  public override void WillTransitionIn()
+  protected override void WillTransitionIn()
   {
     base.WillTransitionIn();
     // The soundboard is loaded before any throttle message is sent, and WillTransitionOut unloads
@@ -109,7 +105,7 @@ public class Soundboard_EngineThrottle_VC : ViewController
     ExternalInterfaceMessageDispatcher.Dispatcher.Subscribe(FromEngineMessage.Tag.devThrottleUpdateMessage, this, new MessageDispatcher<FromEngineMessage, ToEngineMessage, FromEngineMessage.Tag>.ReceiveMessageDelegate(HandleThrottleUpdateMessage));
   }
 
-  public override void WillTransitionOut()
+  protected override void WillTransitionOut()
   {
     base.WillTransitionOut();
     // Forces the engine to Off on leaving, but _mode and the Start/Stop label are left as they

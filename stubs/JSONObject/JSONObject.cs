@@ -260,4 +260,7 @@ public class JSONObject
             return o;
         }
     }
+
+    // Added for the audio area (AudioGameSyncDataLoader): an array or an object.
+    public bool isContainer { get { return type == Type.ARRAY || type == Type.OBJECT; } }
 }

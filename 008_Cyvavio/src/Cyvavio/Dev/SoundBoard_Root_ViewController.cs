@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using Cyvavio;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine.EmotionService;
 
 namespace Cyvavio.Dev {
@@ -22,19 +23,19 @@ namespace Cyvavio.Dev {
     private VolumeChannelPanel _VehicleThrottleVolumePanel;
 
     [SerializeField]
-    private Cyvavio.UI.ViewController _UI_Music_Audio_VC;
+    private Cyvavio.Core.UI.Navigation.ViewController _UI_Music_Audio_VC;
 
     [SerializeField]
-    private Cyvavio.UI.ViewController _CommanderVO_VC;
+    private Cyvavio.Core.UI.Navigation.ViewController _CommanderVO_VC;
 
     [SerializeField]
-    private Cyvavio.UI.ViewController _VehicleVO_VC;
+    private Cyvavio.Core.UI.Navigation.ViewController _VehicleVO_VC;
 
     [SerializeField]
-    private Cyvavio.UI.ViewController _VehicleItem_VC;
+    private Cyvavio.Core.UI.Navigation.ViewController _VehicleItem_VC;
 
     [SerializeField]
-    private Cyvavio.UI.ViewController _EngineThrottle_VC;
+    private Cyvavio.Core.UI.Navigation.ViewController _EngineThrottle_VC;
 
     [SerializeField]
     private Soundboard_VO_ViewController _GenericVO_VC;
@@ -252,7 +253,7 @@ namespace Cyvavio.Dev {
       Audio.GameAudioClient.VolumeVehicleThrottle = (byte)volume;
     }
 
-    public override void DidTransitionIn() {
+    protected override void DidTransitionIn() {
       base.DidTransitionIn();
 
       // EDIT-49473 - Force unhide the nav bar and back button

@@ -2,6 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
+using Cyvavio.Core.UI.Navigation;
 
 namespace Cyvavio.Dev {
   /// <summary>

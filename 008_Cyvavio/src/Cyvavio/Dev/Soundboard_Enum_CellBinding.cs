@@ -1,5 +1,6 @@
 using Cyvavio.AudioMetaData;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using System;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,4 +1,5 @@
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 
 namespace Cyvavio.Dev
 {

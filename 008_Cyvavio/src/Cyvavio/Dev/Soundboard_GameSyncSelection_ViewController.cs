@@ -1,5 +1,7 @@
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
+using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine.EmotionService;
 using Cyvavio.DriveEngine;
 
@@ -34,7 +36,7 @@ namespace Cyvavio.Dev
           string groupName = dataKVP.Key;
           int currState = dataSource.GetStateIdxForGameSyncGroup(groupName);
           string stateName = dataKVP.Value[currState];
-          var situation = new EmotionSituation(EmotionSituationType.GameSync, groupName, stateName);
+          var situation = new EmotionSituation(EmotionSituationType.AudioSwitchState, groupName, stateName);
 
           outSituations[idx++] = situation;
         }

@@ -2,8 +2,10 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
-using Cyvavio.AudioMetaData;
-using CyvavioAutomation;
+using Cyvavio.Core.UI;
+using Cyvavio.Core.UI.Navigation;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
+using GameState = Cyvavio.AudioMetaData.GameState;
 
 namespace Cyvavio.Dev
 {

@@ -2,6 +2,8 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
+using Cyvavio.Core.UI.Navigation;
 
 namespace Cyvavio.Dev
 {

@@ -1,6 +1,7 @@
 using Cyvavio.Bridge;
 using Cyvavio.Models;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using System;
 using UnityEngine;
 using UnityEngine.Events;

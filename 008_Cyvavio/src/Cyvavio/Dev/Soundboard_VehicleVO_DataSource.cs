@@ -1,5 +1,6 @@
 using Cyvavio.Models;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using System;
 using System.Collections;
 using System.Collections.Generic;
