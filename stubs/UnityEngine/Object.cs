@@ -171,6 +171,8 @@ namespace UnityEngine
                     if (v == null) continue;
                     object mapped;
                     if (map.TryGetValue(v, out mapped)) { f.SetValue(copy, mapped); continue; }
+                    // A clone gets its own event (as Unity's copy does): listeners added at run time stay with the original.
+                    if (v is UnityEngine.Events.UnityEventBase) { f.SetValue(copy, Activator.CreateInstance(v.GetType())); continue; }
                     var arr = v as Array;
                     if (arr != null && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
                     {

@@ -1,7 +1,8 @@
 // Stand-in for Unity's engine: Resources. Loads from the app's Resources folder copied beside the program
 // (Resources/ under AppContext.BaseDirectory, or the folder that UNITY_RESOURCES names):
 // - prefabs through its manifest prefabs.tsv: "path<TAB>root component class[es]" and, for a field that the
-//   code instantiates from, "field=prefab path". The prefab is built with those components; each serialized
+//   code instantiates from, "field=prefab path"; "field=>prefab path" makes that prefab a child part of this
+//   one (a list inside a screen). The prefab is built with those components; each serialized
 //   reference field still null gets a blank placeholder of its type, as a prefab wires them.
 // - ScriptableObject assets from "path.json", read into their serialized fields.
 // - text from "path.txt/.json/.bytes/.xml/.csv".
@@ -148,6 +149,15 @@ namespace UnityEngine
                 {
                     if (!IsSerialized(f) || f.GetValue(c) != null) continue;
                     var link = links.FirstOrDefault(l => l[0] == f.Name);
+                    if (link != null && link[1].StartsWith(">"))
+                    {
+                        // "field=>path": a part of this prefab (a child), built from that manifest line.
+                        string[] partEntries;
+                        var part = Manifest.TryGetValue(link[1].Substring(1), out partEntries) ? BuildPrefab(link[1].Substring(1), partEntries) : null;
+                        if (part != null) { part.m_isAsset = false; part.transform.SetParent(go.transform, false); }
+                        f.SetValue(c, part == null || f.FieldType == typeof(GameObject) ? (object)part : part.GetComponent(f.FieldType));
+                        continue;
+                    }
                     if (link != null)
                     {
                         var linked = Load(link[1], typeof(GameObject)) as GameObject;

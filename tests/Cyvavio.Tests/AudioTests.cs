@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Cyvavio.Audio;
+using Cyvavio.AudioEngine.Multiplexer;
+using Cyvavio.AudioMetaData;
+using Cyvavio.AudioMetaData.GameEvent;
+using Cyvavio.AudioMetaData.GameParameter;
+using Cyvavio.AudioMetaData.GameState;
+using Cyvavio.Core.UI;
+using Cyvavio.Dev;
+using Cyvavio.DriveEngine.ExternalInterface;
+using Cyvavio.UI;
+using UnityEngine;
+using Xunit;
+
+namespace Cyvavio.Tests
+{
+    public class AudioTests : PlayerTest, IDisposable
+    {
+        /// <summary>
+        /// The app's dispatcher as the engine sees it: what the app queued for the engine, and the
+        /// engine's replies handed in as its ReceiveMessages would.
+        /// </summary>
+        class EngineSide : ExternalInterfaceMessageDispatcher
+        {
+            public List<AudioMessageUnion> Audio
+            {
+                get { return _messages.Where(m => m.GetTag() == ToEngineMessage.Tag.audioMessageUnion).Select(m => m.audioMessageUnion).ToList(); }
+            }
+
+            public void Deliver(FromEngineMessage message)
+            {
+                var stream = new MemoryStream();
+                message.Pack(stream);
+                stream.Position = 0;
+                var received = new FromEngineMessage();
+                received.Unpack(stream);
+                DispatchMessage(received);
+            }
+        }
+
+        readonly ExternalInterfaceMessageDispatcher _appDispatcher = ExternalInterfaceMessageDispatcher.Dispatcher;
+        readonly EngineSide _engine = new EngineSide();
+
+        public AudioTests()
+        {
+            ExternalInterfaceMessageDispatcher.Dispatcher = _engine;
+            FreshStatics(typeof(UnityAudioClient));
+        }
+
+        public void Dispose()
+        {
+            ExternalInterfaceMessageDispatcher.Dispatcher = _appDispatcher;
+        }
+
+        [Fact]
+        public void ButtonSoundGoesToTheEngineAsAnEventOnTheUIObject()
+        {
+            AudioController.PostUIButtonAudioEvent(AudioController.UIButtonAudioEvent.SelectPrimary);
+            AudioController.PostUIButtonAudioEvent(AudioController.UIButtonAudioEvent.None);
+
+            var post = Assert.Single(_engine.Audio).postAudioEvent;
+            Assert.Equal(GenericEvent.Play__Sfx_Ui__Selectprimary, post.audioEvent);
+            Assert.Equal(GameObjectType.UI, post.gameObject);
+            Assert.Equal(AudioCallbackFlag.EventNone, post.callbackFlag);
+        }
+
+        [Fact]
+        public void EngineCallbacksReachTheEventsHandlerUntilItCompletes()
+        {
+            var got = new List<AudioCallbackInfo.Tag>();
+            ushort playId = GameAudioClient.PostAudioEvent(GenericEvent.Play__Vo__Pa_Onboarding_Complete_01, GameObjectType.UI,
+                AudioCallbackFlag.EventDuration | AudioCallbackFlag.EventComplete, info => got.Add(info.GetTag()));
+            Assert.Equal(playId, Assert.Single(_engine.Audio).postAudioEvent.callbackId);
+
+            var duration = new AudioCallbackInfo();
+            duration.callbackDuration = new AudioCallbackDuration(2.5f, 2.5f, 9, false);
+            var complete = new AudioCallbackInfo();
+            complete.callbackComplete = new AudioCallbackComplete(GenericEvent.Play__Vo__Pa_Onboarding_Complete_01);
+            _engine.Deliver(new FromEngineMessage { audioCallback = new AudioCallback(playId, duration) });
+            _engine.Deliver(new FromEngineMessage { audioCallback = new AudioCallback(playId, complete) });
+            _engine.Deliver(new FromEngineMessage { audioCallback = new AudioCallback(playId, complete) });
+
+            Assert.Equal(new[] { AudioCallbackInfo.Tag.callbackDuration, AudioCallbackInfo.Tag.callbackComplete }, got);
+        }
+
+        [Fact]
+        public void StoredVolumesGoToTheEngineWhenTheAppStarts()
+        {
+            CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.AudioVolumeMusic, 40);
+            CyvavioPrefs.DeleteKey(CyvavioPrefs.Prefs.AudioVolumeSfx);
+            CyvavioPrefs.DeleteKey(CyvavioPrefs.Prefs.AudioVolumeVoice);
+            CyvavioPrefs.DeleteKey(CyvavioPrefs.Prefs.AudioVolumeThrottle);
+
+            GameAudioClient.OnApplicationStarted();
+
+            var posted = _engine.Audio.Select(a => a.postAudioParameter).ToList();
+            Assert.Equal(new[] { ParameterType.Volume_Music, ParameterType.Volume_Sfx, ParameterType.Volume_Voice, ParameterType.Car_Throttlevolume },
+                posted.Select(p => p.parameter));
+            Assert.Equal(new[] { 40f, 100f, 100f, 100f }, posted.Select(p => p.parameterValue));
+            Assert.Equal(40, GameAudioClient.VolumeMusic);
+        }
+
+        [Fact]
+        public void SoundBoardListsTheEventsAndMusicStatesAndPostsThePickedOne()
+        {
+            var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/SoundBoard/SoundBoard_UI_Music_VC"));
+            FrameLoop.Step();
+            var lists = go.GetComponentsInChildren<ListView>();
+            ListView events = lists[0], music = lists[1];
+            Assert.Equal(Enum.GetValues(typeof(GenericEvent)).Length, events.Count);
+            Assert.Equal(Enum.GetValues(typeof(Musicstate)).Length, music.Count);
+
+            var eventCell = (ListViewDefaultCell)events.Get(3);
+            eventCell.CellButton.onClick.Invoke();
+            var musicCell = (ListViewDefaultCell)music.Get(2);
+            musicCell.CellButton.onClick.Invoke();
+
+            var sent = _engine.Audio;
+            Assert.Equal(2, sent.Count);
+            Assert.Equal(eventCell.Title, sent[0].postAudioEvent.audioEvent.ToString());
+            Assert.Equal(GameObjectType.UI, sent[0].postAudioEvent.gameObject);
+            Assert.Equal(musicCell.Title, ((Musicstate)(uint)sent[1].postAudioMusicState.gameState).ToString());
+            Assert.Equal(new IndexPath(0, 2), music.SelectedIndexPath());
+        }
+    }
+}
