@@ -103,7 +103,7 @@ namespace UnityEngine
             foreach (var go in GameObject.s_all.ToArray())
             {
                 if (go.m_destroyed || go.m_isAsset || !go.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(go)) { result.Add(go); continue; }
+                if (type.IsInstanceOfType(go)) result.Add(go);
                 foreach (var c in go.m_components)
                 {
                     if (!type.IsInstanceOfType(c)) continue;
@@ -139,6 +139,7 @@ namespace UnityEngine
             go.tag = src.tag;
             go.layer = src.layer;
             map[src] = go;
+            if (src.transform is RectTransform) go.AddComponent(typeof(RectTransform));
             go.transform.CopyLocalFrom(src.transform);
             map[src.transform] = go.transform;
             foreach (var c in src.m_components)
@@ -170,6 +171,8 @@ namespace UnityEngine
                     if (v == null) continue;
                     object mapped;
                     if (map.TryGetValue(v, out mapped)) { f.SetValue(copy, mapped); continue; }
+                    // A clone gets its own event (as Unity's copy does): listeners added at run time stay with the original.
+                    if (v is UnityEngine.Events.UnityEventBase) { f.SetValue(copy, Activator.CreateInstance(v.GetType())); continue; }
                     var arr = v as Array;
                     if (arr != null && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
                     {
