@@ -3,6 +3,7 @@ using Cyvavio.Core.UI.Navigation;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Builds single-OK alerts for account errors from localization keys.

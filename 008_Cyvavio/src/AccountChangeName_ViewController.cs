@@ -2,6 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
 using Cyvavio.ApplicationServices;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 public class AccountChangeName_ViewController : ViewController
 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Cyvavio.UI;
 using Cyvavio.ApplicationServices;
+using Cyvavio.Core.UI.Navigation;
 
 public class AccountDateOfBirth_ViewController : ViewController
 {
@@ -24,7 +25,7 @@ public class AccountDateOfBirth_ViewController : ViewController
 		ContinueButton.onClick.RemoveAllListeners();
 	}
 
-    public override void DidTransitionIn()
+    protected override void DidTransitionIn()
     {
         base.DidTransitionIn();
         _DatePickerDidChange = false;

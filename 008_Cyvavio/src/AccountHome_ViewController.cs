@@ -2,6 +2,7 @@ using Cyvavio.ApplicationServices;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Entry screen that sends the user either to sign-up or to login.

@@ -5,6 +5,8 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Login screen: sends driver name and password to AccountService, then waits for login, account
@@ -28,7 +30,7 @@ public class AccountLogin_ViewController : ViewController
   public GameObject SpinnerPanel;
   private AlertView LoginErrorAlertView;
 
-  public override void WillTransitionIn()
+  protected override void WillTransitionIn()
   {
     base.WillTransitionIn();
     // Onboarding storyboards hide the saved-drivers shortcut; every other storyboard shows it, so

@@ -2,6 +2,8 @@ using Cyvavio.ApplicationServices;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Driver name picker: validates length locally, asks the server about availability, and offers

@@ -3,6 +3,8 @@ using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Lets a guest either carry the current profile into a new account or start from a cleared one.

@@ -1,6 +1,8 @@
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
 using System;
+using Cyvavio.Core.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Binds one saved account to a row and reports the tapped account's user id.

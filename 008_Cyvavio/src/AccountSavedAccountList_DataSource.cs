@@ -1,6 +1,7 @@
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
 using System.Collections.Generic;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Single-section list; the section argument is ignored and items map straight to list indexes.

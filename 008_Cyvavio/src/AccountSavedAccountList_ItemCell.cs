@@ -1,5 +1,6 @@
 using Cyvavio.UI;
 using UnityEngine.UI;
+using Cyvavio.Core.UI;
 
 public class AccountSavedAccountList_ItemCell : ListViewCell
 {

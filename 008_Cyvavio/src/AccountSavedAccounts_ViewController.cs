@@ -5,6 +5,8 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
 using System.Collections.Generic;
 using UnityEngine;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Lists saved drivers and switches to the one tapped, then pops once the account and profile are

@@ -6,6 +6,8 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Final sign-up step: shows the chosen name and email, collects opt-ins, and creates the account.

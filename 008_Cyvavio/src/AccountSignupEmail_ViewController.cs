@@ -3,6 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData.GameEvent;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Sign-up screen that collects the account email, or a parent's email when the account being

@@ -1,6 +1,8 @@
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Sign-up screen that collects the password and stores it on the account creation data before

@@ -9,7 +9,7 @@ using UnityEngine.Events;
 /// <summary>
 /// Shows the acknowledgement texts one section at a time, with previous and next buttons.
 /// </summary>
-public class Acknowledgements_ViewController : Cyvavio.UI.ViewController
+public class Acknowledgements_ViewController : Cyvavio.Core.UI.Navigation.ViewController
 {
 	bool wasNavBarHidden;
 	int _currentArrayIndex;

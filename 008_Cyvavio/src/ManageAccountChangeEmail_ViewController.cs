@@ -4,6 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData.GameEvent;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Changes the email on an existing account and pops back once the server confirms the patch.

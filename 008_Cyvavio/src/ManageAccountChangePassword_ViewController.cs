@@ -2,6 +2,8 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Changes the password on an existing account and pops back once the server confirms the patch.

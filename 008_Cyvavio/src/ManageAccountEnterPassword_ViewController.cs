@@ -4,6 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData.GameEvent;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Asks the user to re-enter their password before account changes, checking it against the server

@@ -1,11 +1,10 @@
 using DG.Tweening;
 using UnityEngine;
 using System;
-using Cyvavio.Account.ViewControllers;
 using Cyvavio.UI;
-using Cyvavio.Content.ViewControllers;
 using Cyvavio.ApplicationServices;
 using UnityEngine.Events;
+using Cyvavio.Core.UI.Navigation;
 
 
 /// <summary>

@@ -2,6 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
 using System;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Asks the player to enable notifications. "Later" schedules the next prompt at growing day

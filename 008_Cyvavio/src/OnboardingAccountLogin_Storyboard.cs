@@ -1,7 +1,5 @@
 using Cyvavio.UI;
 using UnityEngine;
-using Cyvavio.Cozmo;
-using Cyvavio.Cozmo.UI;
 
 /// <summary>
 /// Login flow: username and password, with side trips to saved accounts and forgot password.

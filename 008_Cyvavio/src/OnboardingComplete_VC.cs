@@ -2,7 +2,7 @@ using Cyvavio;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 
-public class OnboardingComplete_VC: global::Cyvavio.UI.ViewController
+public class OnboardingComplete_VC: Cyvavio.Core.UI.Navigation.ViewController
 {
 	  public delegate void OnQuitEventHandler(OnboardingComplete_VC vc);
 

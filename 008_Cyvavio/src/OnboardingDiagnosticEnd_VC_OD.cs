@@ -3,6 +3,7 @@ using System.Collections;
 using Cyvavio.UI;
 using UnityEngine.UI;
 using Cyvavio.ApplicationServices;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Shows two progress bars filling one after the other, then reveals the primary button that segues
@@ -15,7 +16,7 @@ public class OnboardingDiagnosticEnd_VC_OD : ViewController {
   public GameObject GroundshockProgressbarText;
   public GameObject SkullProgressbarText;
 
-  public override void DidTransitionIn() {
+  protected override void DidTransitionIn() {
     base.DidTransitionIn();
     GroundshockProgressbar.value = 0;
     SkullProgressbar.value = 0;

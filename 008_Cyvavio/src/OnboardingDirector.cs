@@ -1,9 +1,5 @@
 using Cyvavio;
 using Cyvavio.ApplicationServices;
-using Cyvavio.ApplicationServices.Achievements;
-using Cyvavio.DataBlock;
-using Cyvavio.DataBlock.Services;
-using Cyvavio.DataBlock.SessionData.Data;
 using Cyvavio.DriveEngine;
 using System;
 using System.Collections.Generic;
@@ -195,10 +191,10 @@ public class OnboardingDirector : BaseBehaviour
 		{
 			_OnboardingEventHandlingEnabled = true;
 			DAS.Info("OnboardingDirector.Enable", string.Empty);
-			EventManager.Instance.ViewController_DidTransitionIn += new Action<Cyvavio.UI.ViewController>(Onboarding_EnterResultView);
-			EventManager.Instance.ViewController_DidTransitionIn += new Action<Cyvavio.UI.ViewController>(Onboarding_EnterVehicleSelect);
-			EventManager.Instance.ViewController_DidTransitionIn += new Action<Cyvavio.UI.ViewController>(Onboarding_EnterPlacePlusPush);
-			EventManager.Instance.ViewController_DidTransitionIn += new Action<Cyvavio.UI.ViewController>(Onboarding_BatteryCheck);
+			EventManager.Instance.ViewController_DidTransitionIn += new Action<Cyvavio.Core.UI.Navigation.ViewController>(Onboarding_EnterResultView);
+			EventManager.Instance.ViewController_DidTransitionIn += new Action<Cyvavio.Core.UI.Navigation.ViewController>(Onboarding_EnterVehicleSelect);
+			EventManager.Instance.ViewController_DidTransitionIn += new Action<Cyvavio.Core.UI.Navigation.ViewController>(Onboarding_EnterPlacePlusPush);
+			EventManager.Instance.ViewController_DidTransitionIn += new Action<Cyvavio.Core.UI.Navigation.ViewController>(Onboarding_BatteryCheck);
 		}
 	}
 
@@ -208,10 +204,10 @@ public class OnboardingDirector : BaseBehaviour
 		{
 			_OnboardingEventHandlingEnabled = false;
 			DAS.Info("OnboardingDirector.Disable", string.Empty);
-			EventManager.Instance.ViewController_DidTransitionIn -= new Action<Cyvavio.UI.ViewController>(Onboarding_EnterResultView);
-			EventManager.Instance.ViewController_DidTransitionIn -= new Action<Cyvavio.UI.ViewController>(Onboarding_EnterVehicleSelect);
-			EventManager.Instance.ViewController_DidTransitionIn -= new Action<Cyvavio.UI.ViewController>(Onboarding_EnterPlacePlusPush);
-			EventManager.Instance.ViewController_DidTransitionIn -= new Action<Cyvavio.UI.ViewController>(Onboarding_BatteryCheck);
+			EventManager.Instance.ViewController_DidTransitionIn -= new Action<Cyvavio.Core.UI.Navigation.ViewController>(Onboarding_EnterResultView);
+			EventManager.Instance.ViewController_DidTransitionIn -= new Action<Cyvavio.Core.UI.Navigation.ViewController>(Onboarding_EnterVehicleSelect);
+			EventManager.Instance.ViewController_DidTransitionIn -= new Action<Cyvavio.Core.UI.Navigation.ViewController>(Onboarding_EnterPlacePlusPush);
+			EventManager.Instance.ViewController_DidTransitionIn -= new Action<Cyvavio.Core.UI.Navigation.ViewController>(Onboarding_BatteryCheck);
 		}
 	}
 
@@ -284,7 +280,7 @@ public class OnboardingDirector : BaseBehaviour
 		DAS.Info("OnboardingDirector.SetOnboardingPhase", "Onboarding CURRENT PHASE : " + CurrentPhase.ToString());
 	}
 
-	private void Onboarding_EnterVehicleSelect(Cyvavio.UI.ViewController vc)
+	private void Onboarding_EnterVehicleSelect(Cyvavio.Core.UI.Navigation.ViewController vc)
 	{
 		if (!(vc is VehicleSelect_ViewController) || CurrentPhase == OnboardingPhase.Complete)
 		{
@@ -302,7 +298,7 @@ public class OnboardingDirector : BaseBehaviour
 		}
 	}
 
-	private void Onboarding_EnterPlacePlusPush(Cyvavio.UI.ViewController vc)
+	private void Onboarding_EnterPlacePlusPush(Cyvavio.Core.UI.Navigation.ViewController vc)
 	{
 		if (!(vc is PlacePlusPush_ViewController))
 		{
@@ -322,7 +318,7 @@ public class OnboardingDirector : BaseBehaviour
 		}
 	}
 
-	private void Onboarding_BatteryCheck(Cyvavio.UI.ViewController vc)
+	private void Onboarding_BatteryCheck(Cyvavio.Core.UI.Navigation.ViewController vc)
 	{
 		if (!(vc is ChapterSelectVC) && !(vc is ChapterMissionSelectVC))
 		{
@@ -339,7 +335,7 @@ public class OnboardingDirector : BaseBehaviour
 		}
 	}
 
-	private void Onboarding_EnterResultView(Cyvavio.UI.ViewController vc)
+	private void Onboarding_EnterResultView(Cyvavio.Core.UI.Navigation.ViewController vc)
 	{
 		// Runs only for tournament results with Training_Module off.
 		if (!(vc is Results_ViewController) || (!Context.Lobby.IsTournamentGame || FeatureGate.IsFeatureEnabled(FeatureType.Training_Module)))

@@ -6,8 +6,8 @@ using Cyvavio.UI;
 /// <summary>
 /// Plays the intro movie once the view is shown, then pushes the start screen.
 /// </summary>
-public class OnboardingIntroVideo_VC_OD : Cyvavio.UI.ViewController {
-  public override void DidTransitionIn() {
+public class OnboardingIntroVideo_VC_OD : Cyvavio.Core.UI.Navigation.ViewController {
+  protected override void DidTransitionIn() {
     base.DidTransitionIn();
     StartCoroutine(PlayIntroVideo("cyvavioLoading.mp4"));
   }

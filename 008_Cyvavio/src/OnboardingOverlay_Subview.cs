@@ -2,7 +2,6 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Audio;
 using Cyvavio.UI;
 using UnityEngine;
-using Cyvavio.TrackMap;
 using System;
 using UnityEngine.UI;
 

@@ -1,5 +1,6 @@
 using Cyvavio.UI;
 using UnityEngine;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Single continue button that pushes the welcome view.

@@ -2,6 +2,7 @@ using Cyvavio.DriveEngine;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Profile start screen that offers login or creating a new player.

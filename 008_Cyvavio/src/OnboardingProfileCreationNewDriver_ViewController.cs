@@ -3,6 +3,8 @@ using Cyvavio.DriveEngine;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// New-player form. It needs a valid name and a date that was actually picked before moving on.
@@ -57,7 +59,7 @@ public class OnboardingProfileCreationNewDriver_ViewController : ViewController 
     _DatePickerDidChange = true;
   }
 
-  public override void DidTransitionIn() {
+  protected override void DidTransitionIn() {
     base.DidTransitionIn();
     DriverNameInputField.ActivateInputField();
     _DatePickerDidChange = false;

@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio;
 using Cyvavio.ApplicationServices;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Finds the nearest Groundshock and Skull, waits until both are on their chargers, then checks or
@@ -57,7 +58,7 @@ public class OnboardingPromptCharge_VC_OD : ViewController {
     _VehiclePool = VehiclePool.CreateVehiclePool();
   }
 
-  public override void WillTransitionIn() {
+  protected override void WillTransitionIn() {
     base.WillTransitionIn();
 
     DAS.Debug("OnboardingPromptCharge_VC_OD.WillTransitionIn", "Setting up button listeners and Resetting View");
@@ -83,7 +84,7 @@ public class OnboardingPromptCharge_VC_OD : ViewController {
     ResetView();
   }
 
-  public override void DidTransitionIn() {
+  protected override void DidTransitionIn() {
     base.DidTransitionIn();
 
     DAS.Debug("OnboardingPromptCharge_VC_OD.DidTransitionIn", "Setting initial view state");

@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using Cyvavio;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// First onboarding screen. It leads to the sound check and shows the privacy link only when the

@@ -5,6 +5,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Sound check screen. The first play swaps the initial button set for try-again and continue.
@@ -52,12 +53,12 @@ public class OnboardingTurnonSound_VC_OD : ViewController {
     base.OnLoad();
   }
 
-  public override void WillTransitionIn() {
+  protected override void WillTransitionIn() {
     base.WillTransitionIn();
     initView();
   }
 
-  public override void DidTransitionIn() {
+  protected override void DidTransitionIn() {
     base.DidTransitionIn();
   }
 
@@ -138,7 +139,7 @@ public class OnboardingTurnonSound_VC_OD : ViewController {
   }
   #endregion
 
-  public override void WillTransitionOut() {
+  protected override void WillTransitionOut() {
     base.WillTransitionOut();
     // The sequence is only released here. initView recreates it on the next transition in.
     _playheadSequence = null;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Cyvavio.UI;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Welcome screen. Get started goes on to diagnostics, and learn more opens the guide.
@@ -29,7 +30,7 @@ public class OnboardingWelcome_VC_OD : ViewController {
     });
   }
 
-  public override void WillTransitionIn() {
+  protected override void WillTransitionIn() {
     base.WillTransitionIn();
   }
 

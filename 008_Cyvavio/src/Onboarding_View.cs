@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Linq;
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.TrackMap;
 using UnityEngine;
 
 /// <summary>

@@ -3,12 +3,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Cyvavio.UI;
-using Cyvavio.Debug;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using Cyvavio.ApplicationServices;
 using Cyvavio;
 using Cyvavio.DriveEngine;
+using Cyvavio.Core.UI.Navigation;
 
 public class WelcomeCommander_VC_OD : ViewController 
 {
@@ -29,7 +29,7 @@ public class WelcomeCommander_VC_OD : ViewController
 		return ApplicationServices.ToggleTrainingModule();
 	}
 
-	public override void WillTransitionIn()
+	protected override void WillTransitionIn()
 	{
 		base.WillTransitionIn();
 		ProfileService.RequestProfileData();
@@ -46,7 +46,7 @@ public class WelcomeCommander_VC_OD : ViewController
 		_PlayerAvatar.Flip();
 	}
 
-	public override void DidTransitionIn()
+	protected override void DidTransitionIn()
 	{
 		base.DidTransitionIn();
 

@@ -8,6 +8,7 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Confirmation step of sign-up: shows the collected driver name and e-mail, asks for consent when

@@ -4,6 +4,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using Cyvavio.UI;
 using Cyvavio.ApplicationServices;
+using Cyvavio.Core.Utilities;
 
 public class sb_AccountChangeName_ViewController : ViewController {
 

@@ -7,10 +7,10 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using AudioEventParameter = Cyvavio.Audio.GameAudioClient.AudioEventParameter;
-using Cyvavio.Cozmo.ExternalInterface;
 using Cyvavio.UI;
 using Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.ExternalInterface;
+using Cyvavio.Core.Utilities;
 
 public partial class sb_AccountFlow_ViewController : ViewController {
   [SerializeField] private View _ContentRootView = null;

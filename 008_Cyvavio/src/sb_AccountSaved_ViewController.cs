@@ -9,6 +9,7 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using System.Collections.Generic;
 using AudioE = Cyvavio.Audio;
 using AudioMetaData = Cyvavio.AudioMetaData;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Lists accounts saved on the device. Picking one logs in, and the screen pops to profile_home

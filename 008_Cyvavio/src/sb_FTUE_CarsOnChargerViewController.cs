@@ -5,7 +5,6 @@ using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Models;
 using Cyvavio.UI;
-using Cyvavio.UI.Themables;
 using DG.Tweening;
 using System.Collections.Generic;
 using System.Linq;

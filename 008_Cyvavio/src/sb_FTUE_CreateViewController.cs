@@ -2,9 +2,9 @@ using System;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
-using Cyvavio.UI.Themables;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 public class sb_FTUE_CreateViewController : ViewController {
   public OverdriveInputField DriverNameInputField;

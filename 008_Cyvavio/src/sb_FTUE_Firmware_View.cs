@@ -12,8 +12,8 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.ApplicationServices;
-using Cyvavio.Assets.AssetManagement;
-using Cyvavio.Start;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// FTUE screen for optimizing the players set of cars to the firmware

@@ -5,6 +5,7 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Login screen for the first-run flow. A successful login chains three async steps: account data,

@@ -4,6 +4,7 @@ using Cyvavio.Models;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Modal shown when a vehicle needs another app. The caller picks the outcome through the two

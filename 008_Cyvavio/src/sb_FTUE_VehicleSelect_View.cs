@@ -8,6 +8,7 @@ using Cyvavio.ApplicationServices;
 using Cyvavio.RequestService;
 using Cyvavio.Models;
 using Cyvavio.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Lets the player choose which of the two base kit cars to drive. The other car is assigned to the

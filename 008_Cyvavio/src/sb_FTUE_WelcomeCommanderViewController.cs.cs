@@ -6,6 +6,7 @@ using Cyvavio.UI;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Welcome screen after login or driver creation. It shows the profile name and avatar and

@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.Utilities;
 
 
 /// <summary>

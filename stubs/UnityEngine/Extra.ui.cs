@@ -4,6 +4,8 @@ namespace UnityEngine
     public static class Handheld
     {
         public static void Vibrate() { }
+        /// <summary>No screen to play on: the movie ends at once, as if the player tapped it away.</summary>
+        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode) { return true; }
     }
 }
 

@@ -12,7 +12,7 @@ namespace Cyvavio.UI
     public SegueAnimationTransition.AnimationType AnimationType;
     public float? AnimationDuration;
 
-    public StoryboardSegueDescription(string identifier, string destinationStoryboardNodeIdentifier, NavigationSegueDirection direction,
+    public StoryboardSegueDescription(string identifier, string destinationStoryboardNodeIdentifier, NavigationSegueDirection direction = NavigationSegueDirection.Forward,
       SegueAnimationTransition.AnimationType animationType = SegueAnimationTransition.AnimationType.Fade, float? animationDuration = null)
     {
       Identifier = identifier;

@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Cyvavio.Core.Utilities {
+  /// <summary>
+  /// The app's localized strings. Get looks a key up in the string table of the current language
+  /// (Resources/Localization/&lt;language&gt;, a JSON object of key: text); a key the table lacks, or
+  /// any key while no table ships, reads as the key itself.
+  /// </summary>
+  public static class Localization {
+    private const string kDefaultLanguage = "en-US";
+    private static Dictionary<string, string> _Strings;
+
+    public static string Get(string key) {
+      if (string.IsNullOrEmpty(key)) {
+        return key;
+      }
+      string text;
+      if (Strings.TryGetValue(key, out text)) {
+        return text;
+      }
+      return key;
+    }
+
+    private static Dictionary<string, string> Strings {
+      get {
+        if (_Strings == null) {
+          _Strings = new Dictionary<string, string>();
+          var table = Resources.Load<TextAsset>("Localization/" + kDefaultLanguage);
+          if (table != null && !string.IsNullOrEmpty(table.text)) {
+            _Strings = new JSONObject(table.text).ToDictionary();
+          }
+        }
+        return _Strings;
+      }
+    }
+  }
+}
