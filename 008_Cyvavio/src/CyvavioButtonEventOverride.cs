@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using DG.Tweening;
-using Cozmo.UI;
 
 public class CyvavioButtonEventOverride : MonoBehaviour {
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 namespace Cyvavio.Core.UI.UserFeedback {
   /// <summary>
