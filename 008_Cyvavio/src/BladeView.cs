@@ -2,7 +2,6 @@ using UnityEngine;
 using Cyvavio.UI;
 using Cyvavio.MatchService;
 using Cyvavio.Core.UI.Navigation;
-using Cozmo;
 
 /// <summary>
 /// Holds references to blade UI parts. It has no behaviour of its own.
