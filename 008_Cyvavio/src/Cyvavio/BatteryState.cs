@@ -6,7 +6,7 @@ namespace Cyvavio {
   /// low, full, on the charger. Low and Charging are the names some callers use for the same bits.
   /// </summary>
   [Flags]
-  public enum BatteryState : byte {
+  public enum BatteryState : int {
     Normal = 0x00,
     LowBattery = 0x01,
     Full = 0x02,
