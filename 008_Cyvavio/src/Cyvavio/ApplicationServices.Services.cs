@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+
+namespace Cyvavio {
+  /// <summary>The services, in the order LoadServices makes them.</summary>
+  public static partial class ApplicationServices {
+    private static EmotionService _EmotionService;
+    public static EmotionService EmotionService { get { return _EmotionService; } }
+
+    private static QuestService _QuestService;
+    public static QuestService QuestService { get { return _QuestService; } }
+
+    static partial void AddServiceSteps(List<Action> steps) {
+      steps.Add(() => InitializeService(ref _EmotionService, "EmotionService"));
+      steps.Add(() => InitializeService(ref _QuestService, "QuestService"));
+    }
+  }
+}
