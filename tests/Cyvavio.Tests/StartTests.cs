@@ -1,0 +1,70 @@
+using Cyvavio.Util.CyvavioLab;
+using UnityEngine;
+using Xunit;
+using Engine = Cyvavio.DriveEngine.DriveEngine;
+
+namespace Cyvavio.Tests
+{
+    /// <summary>
+    /// The start, as far as it builds: AppLoadingView's steps after the plug-in check — the engine comes up,
+    /// its data load settles when the engine leaves Loading, then LoadServices makes the services over
+    /// frames. (AppLoadingView and DriveEngineContext themselves wait for ProfileService and the audio
+    /// client to build.)
+    /// </summary>
+    public class StartTests : PlayerTest
+    {
+        [Fact]
+        public void EngineDataThenServicesLoad()
+        {
+            Assert.True(Engine.IsPluginAvailable());
+            Engine.Destroy();
+            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
+            Engine.Initialize();
+
+            var request = Engine.LoadDataAsync();
+            FrameLoop.Run(30);
+            // The engine stand-in reports no state of its own, so the load waits.
+            Assert.Equal(LoadDataAsyncRequest.States.Pending, request.State);
+
+            // The engine reports its state as it loads its data.
+            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.Loading);
+            Assert.Equal(LoadDataAsyncRequest.States.InProgress, request.State);
+            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.LoadInit);
+            Assert.Equal(LoadDataAsyncRequest.States.InProgress, request.State);
+            FrameLoop.Step();
+            Assert.Equal(LoadDataAsyncRequest.States.Success, request.State);
+
+            var context = new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>();
+            var services = new LoadDataAsyncRequest();
+            ApplicationServices.Initialize(context, services);
+            Assert.Equal(LoadDataAsyncRequest.States.InProgress, services.State);
+            Assert.True(FrameLoop.RunUntil(() => services.State == LoadDataAsyncRequest.States.Success, 100));
+            Assert.Equal(1.0f, services.Progress);
+            Assert.True(ApplicationServices.HasLoaded);
+            Assert.NotNull(ApplicationServices.EmotionService);
+            Assert.NotNull(ApplicationServices.QuestService);
+        }
+
+        [Fact]
+        public void EngineLeavingLoadingForALowerStateFailsTheLoad()
+        {
+            Engine.Destroy();
+            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
+            Engine.Initialize();
+            var request = Engine.LoadDataAsync();
+            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.Loading);
+            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.Error);
+            FrameLoop.Step();
+            Assert.Equal(LoadDataAsyncRequest.States.Fail, request.State);
+        }
+
+        [Fact]
+        public void ExperimentTheEngineNeverDefinedIsNotFound()
+        {
+            string variation;
+            Assert.Equal(AssignmentStatus.ExperimentNotFound, ApplicationServices.CyvavioLabActivateExperiment("report_test", "profile-1", out variation));
+            Assert.Null(variation);
+            Assert.Equal(AssignmentStatus.Invalid, ApplicationServices.CyvavioLabActivateExperiment("report_test", "", out variation));
+        }
+    }
+}
