@@ -5,11 +5,12 @@ using Cyvavio.UI;
 using Cyvavio.Audio;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// <para>Sets up the interactions for the settings view</para>
 /// </summary>
-public class AppSettings_ViewController : Cyvavio.UI.ViewController
+public class AppSettings_ViewController : Cyvavio.Core.UI.Navigation.ViewController
 {
   [SerializeField]
   private Slider _musicSlider;
@@ -165,7 +166,7 @@ public class AppSettings_ViewController : Cyvavio.UI.ViewController
   /// Refreshes controls from stored values each time the view appears, so changes made elsewhere
   /// show up; assigning values here also fires the change listeners.
   /// </summary>
-  public override void WillTransitionIn()
+  protected override void WillTransitionIn()
   {
     ProfileData profileData = ApplicationServices.ProfileService.GetLocalProfile();
     // Stored volumes are 0 to 100 and sliders are 0 to 1, so 75 becomes 0.75.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
-using Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Keeps the local profile's avatar paper doll and writes it back to the profile after each change.

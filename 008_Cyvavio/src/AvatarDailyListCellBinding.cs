@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
 using Cyvavio.DriveEngine.ExternalInterface;
+using Cyvavio.Core.UI;
 
 public class AvatarDailyListCellBinding : ListViewCellBinding {
   /// <summary>

@@ -1,6 +1,6 @@
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.ExternalInterface;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Adds nothing to DataSource.

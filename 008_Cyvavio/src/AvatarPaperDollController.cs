@@ -1,11 +1,8 @@
-using Cyvavio.Core.Util;
-using Cyvavio.Assets;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
-using Cyvavio.ApplicationServices;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
-using DriveEngine.MetaGame;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Builds and updates one avatar rig under this transform from profile avatar data.

@@ -1,10 +1,9 @@
-using Cyvavio.Core.Util;
-using Cyvavio.Assets;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// View holding the avatar image; the part image, color and gear members below accept values and do

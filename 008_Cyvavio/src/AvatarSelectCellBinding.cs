@@ -4,6 +4,7 @@ using System;
 using Cyvavio.UI;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
+using Cyvavio.Core.UI;
 
 
 /// <summary>

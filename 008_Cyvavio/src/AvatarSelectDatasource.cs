@@ -1,8 +1,8 @@
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.ExternalInterface;
 using System.Collections.Generic;
 using System.Linq;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Supplies every avatar character from AvatarData as one flat list.

@@ -1,12 +1,13 @@
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Row view for one content pack; it reads its state from the asset service's status map on
 /// Initialize and then polls it every 0.1 s.
 /// </summary>
-public class DynamicDownload_ElementView : Cyvavio.UI.View
+public class DynamicDownload_ElementView : Cyvavio.Core.UI.Navigation.View
 {
   [SerializeField] OverdriveText _TitleText;
   [SerializeField] OverdriveImage _DownloadedImage;

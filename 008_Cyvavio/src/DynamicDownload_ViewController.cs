@@ -6,14 +6,11 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Cyvavio;
-using Cyvavio.Assets;
 using Cyvavio.Audio;
 using Cyvavio.DynamicDownload;
 using Cyvavio.UI;
-using Cyvavio.Debug;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Confirmation dialog for downloading or deleting content packs. It keeps its own list of project

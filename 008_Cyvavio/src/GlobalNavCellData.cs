@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using Cyvavio.Core.UI;
+using Cyvavio.Core.UI.Navigation;
 
 [Serializable]
 public class GlobalNavCellData

@@ -3,8 +3,9 @@ using DG.Tweening;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
 
-public partial class Guide_ViewController : Cyvavio.UI.ViewController {
+public partial class Guide_ViewController : Cyvavio.Core.UI.Navigation.ViewController {
 
   /// <summary>
   /// Stored to LatestGuideSeen when the guide loads; raising it makes the stored value lower again
@@ -149,13 +150,13 @@ public partial class Guide_ViewController : Cyvavio.UI.ViewController {
     panelTappedInitial(toggleValue, _TrucksPanel, _TrucksToggle);
   }
 
-  public override void WillTransitionIn() {
+  protected override void WillTransitionIn() {
 
     base.WillTransitionIn();
     Cyvavio.ApplicationServices.DirectedTaskService.RequestRaiseTask(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.VIEW_GUIDE_SCREEN, 2), new DirectedTaskEventModifier[0]);
   }
 
-  public override void DidTransitionIn() {
+  protected override void DidTransitionIn() {
 
     base.DidTransitionIn();
 
@@ -167,7 +168,7 @@ public partial class Guide_ViewController : Cyvavio.UI.ViewController {
     NavigationController.NavigationBar.BackButtonHidden = false;
   }
 
-  public override void WillTransitionOut() {
+  protected override void WillTransitionOut() {
 
     base.WillTransitionOut();
 

@@ -4,11 +4,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData.GameEvent;
-using Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Home promo carousel. A logo cell comes first, then cells from quest rules and local config. It

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Row cell for the home carousel. RuleId and ViewCount are public fields hidden from the

@@ -1,11 +1,12 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Exposes the notice card's title, description and icon as read-only properties so callers fill
 /// them without reassigning the serialized references.
 /// </summary>
-class HomeNoticeView : Cyvavio.UI.View {
+class HomeNoticeView : Cyvavio.Core.UI.Navigation.View {
 
   [SerializeField] private Text _TitleText;
   public Text TitleText { get { return _TitleText; } }

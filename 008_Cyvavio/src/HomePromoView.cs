@@ -1,6 +1,4 @@
 using Cyvavio;
-using Cyvavio.ApplicationServices;
-using Cyvavio.Core.Store;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;

@@ -1,10 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Cyvavio.Cozmo;
-using Cyvavio.Sdk.DataServices;
 using Cyvavio.UI;
-using Cyvavio.AssetCatalog;
 using Cyvavio.Audio;
 using Cyvavio.DynamicDownload;
 using Cyvavio;
@@ -18,8 +15,9 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Models;
 using Cyvavio.RequestService;
 using Cyvavio.Util.CyvavioLab;
-using ConsoleSystem;
 using Toggle = UnityEngine.UI.Toggle;
+using Cyvavio.Core.UI;
+using Cyvavio.Core.UI.Navigation;
 
 public class Home_ViewController : ViewController {
 
@@ -303,7 +301,7 @@ public class Home_ViewController : ViewController {
     Application.OpenURL(CyvavioUrlHelper.GetPrivacyPolicyUrl());
   }
 
-  public override void WillTransitionIn() {
+  protected override void WillTransitionIn() {
     base.WillTransitionIn();
 
     var profileData = ApplicationServices.ProfileService.GetLocalProfile();
@@ -342,7 +340,7 @@ public class Home_ViewController : ViewController {
 
   }
 
-  public override void DidTransitionIn() {
+  protected override void DidTransitionIn() {
     base.DidTransitionIn();
     // This is set before the work below, so asset and notice callbacks fired by these calls act
     // instead of deferring.
@@ -472,7 +470,7 @@ public class Home_ViewController : ViewController {
     alert.ShowAlertView(gameObject);
   }
 
-  public override void WillTransitionOut() {
+  protected override void WillTransitionOut() {
     base.WillTransitionOut();
     DAS.Info("Home.WillTransitionOut", "");
     // This cancels pending notices, the welcome VO and image downloads. Clearing
@@ -481,7 +479,7 @@ public class Home_ViewController : ViewController {
     _HasTransitionedIn = false;
   }
 
-  public override void DidTransitionOut() {
+  protected override void DidTransitionOut() {
     base.DidTransitionOut();
     CyvavioBadgeManager.UnregisterBadgeSource("AppGuide");
   }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Cyvavio.Debug;
-using Uni2DAS;
 
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;

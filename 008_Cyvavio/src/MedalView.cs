@@ -1,11 +1,12 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Holds references to a medal's icon, caption and XP display.
 /// </summary>
-public class MedalView : Cyvavio.UI.View {
+public class MedalView : Cyvavio.Core.UI.Navigation.View {
 
     [SerializeField]
     public OverdriveImage   IconImage = null ;

@@ -7,14 +7,13 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Audio;
-using Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine;
 using Cyvavio.UI;
 using CyvavioAutomation;
-using Cyvavio.DriveEngine.Commands;
 using Cyvavio.DriveEngine.GameService;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
+using Cyvavio.Core.UI.Navigation;
 
 public partial class Medals_ViewController : ViewController {
 	[SerializeField]
@@ -74,7 +73,7 @@ public partial class Medals_ViewController : ViewController {
 		GetComponent<CanvasGroup>().interactable = false;
 	}
 
-	public override void WillTransitionIn ()
+	protected override void WillTransitionIn()
 	{
 		base.WillTransitionIn ();
 		// Fades icons, captions and XP to transparent before the transition finishes, so nothing
@@ -83,7 +82,7 @@ public partial class Medals_ViewController : ViewController {
 		_ProgressionView.ShowVehicle();
 	}
 
-	public override void DidTransitionIn ()
+	protected override void DidTransitionIn()
 	{
 		base.DidTransitionIn ();
 		

@@ -2,13 +2,12 @@ using UnityEngine;
 using System.Collections;
 using CyvavioAutomation;
 using UnityEngine.UI;
-using Cyvavio.BiDirectionalComms;
 using Cyvavio.DriveEngine;
 using Cyvavio.MatchService;
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using Cyvavio.Core.UI.Navigation;
 
-public class MessagingSurface_VC : Cyvavio.UI.ViewController 
+public class MessagingSurface_VC : Cyvavio.Core.UI.Navigation.ViewController 
 {
 	[SerializeField]
 	private GameObject _ContentContainer;
@@ -21,14 +20,14 @@ public class MessagingSurface_VC : Cyvavio.UI.ViewController
 	
 	private GameTip _CurrentGameTip;
 	
-	public override void WillTransitionIn ()
+	protected override void WillTransitionIn()
 	{
 		base.WillTransitionIn ();
 		
 		InitializeView();
 	}
 	
-	public override void DidTransitionIn ()
+	protected override void DidTransitionIn()
 	{
 		base.DidTransitionIn ();
 		

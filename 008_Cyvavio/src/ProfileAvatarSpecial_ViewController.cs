@@ -1,7 +1,7 @@
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
 
 
 public class ProfileAvatarSpecial_ViewController : ViewController {

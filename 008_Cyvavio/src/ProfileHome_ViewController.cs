@@ -1,8 +1,8 @@
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Profile home screen: shows points, rank, stars, medals and backup status, and routes to account,
@@ -51,7 +51,7 @@ public class ProfileHome_ViewController : ViewController {
 
   // ----------------------------------------------- Transitions  ------------------------------
 
-  public override void WillTransitionIn() {
+  protected override void WillTransitionIn() {
     base.WillTransitionIn();
     // Fills the UI from cached data first; the account request below refreshes it when
     // HandleAccountDataUpdated fires.
@@ -64,7 +64,7 @@ public class ProfileHome_ViewController : ViewController {
     AccountService.RequestAccountData(AccountService.GetCurrentAccount().UserId);
   }
 
-  public override void DidTransitionIn() {
+  protected override void DidTransitionIn() {
     base.DidTransitionIn();
   }
 
@@ -192,7 +192,7 @@ public class ProfileHome_ViewController : ViewController {
     PerformSegueWithIdentifier("ManageAccounts_Push");
   }
 
-  public override void NavigationControllerBackPressed(Cyvavio.UI.NavigationController navigationController) {
+  public override void NavigationControllerBackPressed(Cyvavio.Core.UI.Navigation.NavigationController navigationController) {
     ViewPop();
   }
 

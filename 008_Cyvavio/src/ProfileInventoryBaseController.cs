@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio;
 using System.Collections.Generic;
-using Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Shared data source: rows are items first, then upgrades, each group shown only when its toggle

@@ -1,6 +1,7 @@
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Modal popup showing one medal's image, name, description and XP reward.

@@ -1,10 +1,10 @@
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Builds one grid panel per medal type, in GetSortedMedalList order. Medals missing from the

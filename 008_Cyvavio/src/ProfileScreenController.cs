@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Cyvavio.ApplicationServices;
 using Cyvavio.Models;
 using Cyvavio;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using Cyvavio.ApplicationServices;
 using Cyvavio;
 
 /// <summary>

@@ -1,16 +1,13 @@
 using System.Collections;
 using DG.Tweening;
-using Cyvavio.BodyData;
-using Cyvavio.Contexts;
-using Cyvavio.Platform.Authentication;
-using Cyvavio.ApplicationServices;
 using Cyvavio.Bridge;
 using Cyvavio;
 using UnityEngine.UI;
 using UnityEngine;
 using System.Collections.Generic;
+using Cyvavio.Core.UI.Navigation;
 
-public partial class ProgressionOverlayView : Cyvavio.UI.View {
+public partial class ProgressionOverlayView : Cyvavio.Core.UI.Navigation.View {
   [SerializeField]
   public Cyvavio.UI.OverdriveButton ProfileButton;
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using Cyvavio.UI;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
+using Cyvavio.Core.UI.Navigation;
 
 public class SettingsView : ViewController {
 
@@ -64,7 +65,7 @@ public class SettingsView : ViewController {
   private void OnCarPoolButtonPressed() {
     // Each press creates a new instance of the car pool view and presents it modally.
     GameObject view = Instantiate(CarPoolView);
-    Cyvavio.UI.ViewController viewController = view.GetComponent<Cyvavio.UI.ViewController>();
+    Cyvavio.Core.UI.Navigation.ViewController viewController = view.GetComponent<Cyvavio.Core.UI.Navigation.ViewController>();
     PresentModalViewController(viewController);
   }
 

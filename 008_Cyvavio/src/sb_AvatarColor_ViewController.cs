@@ -2,9 +2,9 @@ using UnityEngine;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
-using Cyvavio.ApplicationServices;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
+using Cyvavio.Core.UI;
 
 public class sb_AvatarColor_ViewController : ViewController {
 

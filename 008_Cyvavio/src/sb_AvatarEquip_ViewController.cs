@@ -4,9 +4,9 @@ using System.Collections.Generic;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
-using Cyvavio.ApplicationServices;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
+using Cyvavio.Core.UI;
 
 public class sb_AvatarEquip_ViewController : ViewController {
 

@@ -6,7 +6,6 @@ using Cyvavio.UI;
 using MG;
 using UnityEngine.UI;
 using System.Linq;
-using Cyvavio.Core.Data;
 using AppServices = Cyvavio.ApplicationServices;
 
 /// <summary>

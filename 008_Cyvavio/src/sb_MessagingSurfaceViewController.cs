@@ -1,6 +1,5 @@
 using System.Collections;
 using Cyvavio;
-using Cyvavio.ApplicationServices;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;

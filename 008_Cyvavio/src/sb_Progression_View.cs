@@ -1,4 +1,3 @@
-using Cyvavio.ApplicationServices;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Bridge;
