@@ -9,7 +9,6 @@ using Cyvavio.AudioMetaData;
 using Cyvavio.Audio;
 using Cyvavio.DriveEngine;
 using Cyvavio.UI;
-using CyvavioAutomation;
 using Cyvavio.DriveEngine.GameService;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using CyvavioAutomation;
 using UnityEngine.UI;
 using Cyvavio.DriveEngine;
 using Cyvavio.MatchService;
