@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio;
 using System.Collections.Generic;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Read-only view listing every known item and upgrade with the local profile's count, including

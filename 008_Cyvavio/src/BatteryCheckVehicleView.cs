@@ -1,5 +1,6 @@
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Shows either the plain car image or the on-charger image, never both.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvavio;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Models;
 
 /// <summary>

@@ -7,11 +7,11 @@ using Cyvavio.DriveEngine.ExternalInterface;
 /// Binds shop items into reused cells. A card is created once per cell and reinitialized when the
 /// cell is bound again.
 /// </summary>
-public class CardItemCellBinding : Cyvavio.UI.ListViewCellBinding {
+public class CardItemCellBinding : Cyvavio.Core.UI.ListViewCellBinding {
 
   public ItemCard_View.CardSelectedEvent OnCardSelected;
 
-  public override void OnBindListViewCell(Cyvavio.UI.ListViewCell cell, Cyvavio.UI.IndexPath indexPath) {
+  public override void OnBindListViewCell(Cyvavio.Core.UI.ListViewCell cell, Cyvavio.UI.IndexPath indexPath) {
     ItemCard_View cardView;
     LootDropListViewCell cardCell = cell as LootDropListViewCell;
     ItemShopItem item = _DataSource.ObjectAtIndexPath(indexPath) as ItemShopItem;

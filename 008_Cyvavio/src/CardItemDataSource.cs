@@ -5,7 +5,7 @@ using Cyvavio.DriveEngine.ExternalInterface;
 /// <summary>
 /// Flat, single-section list; the section argument is ignored.
 /// </summary>
-public class CardItemDataSource : Cyvavio.UI.DataSource {
+public class CardItemDataSource : Cyvavio.Core.UI.DataSource {
   public List<ItemShopItem> Items = new List<ItemShopItem>();
 
   public override uint NumberOfItems(uint section) {

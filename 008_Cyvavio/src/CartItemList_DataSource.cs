@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Supplies cart items to a list view by index.

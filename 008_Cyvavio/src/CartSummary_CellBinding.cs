@@ -1,6 +1,7 @@
 using System;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using Cyvavio;
 
 public class CartSummary_CellBinding : ListViewCellBinding

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections;
 using Cyvavio.UI;
 using Cyvavio.DriveEngine.ExternalInterface;
-using Cozmo.UI;
 
 public class CoinLabel : Cyvavio.BaseBehaviour {
 

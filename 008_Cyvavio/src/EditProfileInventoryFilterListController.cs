@@ -6,7 +6,7 @@ using System;
 using Cyvavio;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Lists every item and upgrade with plus and minus buttons that change the local profile's counts.

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 using Component = UnityEngine.Component;
 
 /// <summary>

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using UnityEngine.UI;
 
 /// <summary>

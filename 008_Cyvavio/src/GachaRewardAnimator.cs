@@ -1,17 +1,17 @@
 using Cyvavio.Audio;
-using Cyvavio.BudgetController;
 using Cyvavio.AudioMetaData.GameEvent;
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using System.Linq;
 using System;
 
-public class ProfileAvatarColor_ViewController : Cyvavio.UI.ViewController
+public class ProfileAvatarColor_ViewController : Cyvavio.Core.UI.Navigation.ViewController
 {
-  [SerializeField] private Cyvavio.UI.ListView _BodyColorListView;
+  [SerializeField] private Cyvavio.Core.UI.ListView _BodyColorListView;
   [SerializeField] private AvatarPaperDollController _Paperdoll;
   
   private UnityEngine.Color _SelectedColor;
@@ -27,7 +27,7 @@ public class ProfileAvatarColor_ViewController : Cyvavio.UI.ViewController
     _Paperdoll.ConfigureAvatar(_CurrentAvatar, AvatarPaperDollController.AvatarRigType.FullBody);
   }
   
-  public override void WillTransitionIn()
+  protected override void WillTransitionIn()
   {
     ((AvatarColorListCellBinding)_BodyColorListView.CellBinding).DidSelectItemCell += ReceivedDidSelectBodyCell;
     ((AvatarColorListCellBinding)_BodyColorListView.CellBinding).profileColor = _CurrentAvatar.color1;
@@ -143,7 +143,7 @@ public class AvatarColorListCellBinding : ListViewCellBinding
 
 
 // Datasource for displaying the available colors that a player can color their robot.
-public class AvatarColorListDatasource : Cyvavio.UI.DataSource
+public class AvatarColorListDatasource : Cyvavio.Core.UI.DataSource
 {
 	private List<UnityEngine.Color> _AvailableColors = new List<UnityEngine.Color> ();
 
@@ -182,7 +182,7 @@ public class AvatarColorListDatasource : Cyvavio.UI.DataSource
 }
 
 // Main behaviors of the gear select.
-public class ProfileAvatarDetail_ViewController : Cyvavio.UI.ViewController
+public class ProfileAvatarDetail_ViewController : Cyvavio.Core.UI.Navigation.ViewController
 {
     [SerializeField] private Cyvavio.UI.OverdriveButton _ChangeCharacterButton;
     [SerializeField] private Cyvavio.UI.OverdriveButton _ColorsButton;
@@ -253,7 +253,7 @@ public class ProfileAvatarDetail_ViewController : Cyvavio.UI.ViewController
         });
     }
 
-	public override void NavigationControllerBackPressed (Cyvavio.UI.NavigationController navigationController)
+	public override void NavigationControllerBackPressed (Cyvavio.Core.UI.Navigation.NavigationController navigationController)
 	{
         // Edits from the colour, gear and character screens are written back only when the player
         // leaves this screen by pressing back.
@@ -513,7 +513,7 @@ public class AvatarEquipListCellBinding : ListViewCellBinding
 }
 
 // Datasource for an equipable item for an avatar. Head, armor, belt, etc.
-public class AvatarEquipListDatasource : Cyvavio.UI.DataSource
+public class AvatarEquipListDatasource : Cyvavio.Core.UI.DataSource
 {
   public Cyvavio.DriveEngine.ExternalInterface.MetaGame.AvatarPaperDoll Paperdoll;
 	public Cyvavio.DriveEngine.ExternalInterface.MetaGame.EAvatarBodyPartType TypeId;
@@ -580,9 +580,9 @@ public class AvatarEquipListDatasource : Cyvavio.UI.DataSource
 	}
 }
 
-public class ProfileAvatarEquip_ViewController : Cyvavio.UI.ViewController
+public class ProfileAvatarEquip_ViewController : Cyvavio.Core.UI.Navigation.ViewController
 {
-    [SerializeField] private Cyvavio.UI.ListView _GearListView;
+    [SerializeField] private Cyvavio.Core.UI.ListView _GearListView;
 
     [SerializeField] private AvatarPaperDollController _Paperdoll;
     public Cyvavio.DriveEngine.ExternalInterface.MetaGame.EAvatarBodyPartType bodyPartType;
@@ -592,7 +592,7 @@ public class ProfileAvatarEquip_ViewController : Cyvavio.UI.ViewController
 
     private AvatarEquipListCellBinding _Binding;
     
-    public override void WillTransitionIn()
+    protected override void WillTransitionIn()
     {
         // Re-read from the profile each time this screen opens, so edits here start from the saved
         // state.
@@ -729,7 +729,7 @@ public class ProfileAvatarEquip_ViewController : Cyvavio.UI.ViewController
 
 // Allows the player to select and toggle between the male and female prefabs.
 
-public class ProfileAvatarSelect_ViewController : Cyvavio.UI.ViewController
+public class ProfileAvatarSelect_ViewController : Cyvavio.Core.UI.Navigation.ViewController
 {
 	private Cyvavio.DriveEngine.ExternalInterface.MetaGame.AvatarPaperDoll _currentAvatar;
 	
@@ -812,7 +812,7 @@ public class ProfileAvatarSelect_ViewController : Cyvavio.UI.ViewController
 }
 
 // Cell for choosing a character. Male or Female.
-public class AvatarSelectCell : Cyvavio.UI.ListViewCell
+public class AvatarSelectCell : Cyvavio.Core.UI.ListViewCell
 {
   public AvatarPaperDollController paperDoll;
   public Button cellButton;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Cyvavio.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Table of equippable vehicle items keyed by vehicleAddOn.id; most properties read through

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using Cyvavio.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Read-only wrapper over one engine upgrade record, plus a static cache of all upgrades keyed by

@@ -2,7 +2,7 @@ using UnityEngine;
 using Cyvavio.UI;
 using System.Collections.Generic;
 using Cyvavio;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Models;
 using MG;
 

@@ -1,4 +1,5 @@
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// OnLoad defers to the base; the navigation hooks below do nothing.

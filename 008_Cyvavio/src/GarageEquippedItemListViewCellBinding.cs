@@ -1,6 +1,7 @@
 using UnityEngine;
 using Cyvavio;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using System;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System.Collections;
 using Cyvavio;
 using Cyvavio.Bridge;
 using Cyvavio.Core.UI;
-using Cyvavio.DataLayer.Profile;
 using Cyvavio.Models;
 using Cyvavio.UI;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using Cyvavio.Bridge;
 using Cyvavio.Core.UI;
-using Cyvavio.DataLayer.Profile;
 using Cyvavio.Models;
 using Cyvavio.UI;
 using UnityEngine;

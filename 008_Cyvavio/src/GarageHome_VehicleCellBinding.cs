@@ -3,9 +3,8 @@ using Cyvavio.Core.UI;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Audio;
 using UnityEngine.UI;
-using Cyvavio.DataLayer.Profile;
 using Cyvavio.Bridge;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Models;
 using UnityEngine;
 

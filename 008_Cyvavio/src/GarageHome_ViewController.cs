@@ -6,9 +6,11 @@ using Cyvavio.AudioMetaData.GameEvent;
 using Cyvavio.Models;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 
 using DriveEngine = Cyvavio.DriveEngine;
 using ApplicationServices = Cyvavio.ApplicationServices;
+using Vehicle = Cyvavio.Models.Vehicle;
 
 /// <summary>
 /// Garage home screen: logs inventory analytics on load, wires one vehicle list per tab and pushes
@@ -138,7 +140,7 @@ public class GarageHome_ViewController : ViewController
   /// <summary>
   /// Tabs are rebuilt on every transition-in so lists reflect profile changes made in pushed views.
   /// </summary>
-  public override void DidTransitionIn()
+  protected override void DidTransitionIn()
   {
     base.DidTransitionIn();
     

@@ -1,11 +1,13 @@
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 using UnityEngine.UI;
 using System.Linq;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData.GameEvent;
 using Cyvavio;
 using Cyvavio.Models;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Item detail modal: shows an item and equips, unequips or sells it for vehicleID; each action

@@ -1,7 +1,8 @@
 using System;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using Cyvavio.DriveEngine.ExternalInterface;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Binds one inventory item to a list cell, showing its name, image, bay colour, equipped mark and

@@ -3,13 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Bridge;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
-using Cyvavio.Bridge.Models.ProceduralModel;
 using Cyvavio.Models;
 
 /// <summary>
@@ -68,7 +69,7 @@ public class GarageItems_ViewController : ViewController
             VehicleName.color = value;
         }
     }
-    public override void WillTransitionIn()
+    protected override void WillTransitionIn()
     {
         base.WillTransitionIn();
         // VehicleID is taken from the assigned Vehicle, so Vehicle must be set before the screen

@@ -1,14 +1,15 @@
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Audio;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UI;
 using Cyvavio.Models;
 using Cyvavio.Bridge;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Modal detail panel for one upgrade on one vehicle. vehicleID and vehicleName must be set before

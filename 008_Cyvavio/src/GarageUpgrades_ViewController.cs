@@ -1,16 +1,17 @@
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Audio;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UI;
-using UI.States;
 using System.Linq;
 using Cyvavio.Models;
 using Cyvavio.Bridge;
 using Cyvavio.DriveEngine.ExternalInterface;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Garage screen listing the upgrades owned for one vehicle and the ones equipped on it, with slot
@@ -55,7 +56,7 @@ public class GarageUpgrades_ViewController : ViewController
         base.OnLoad();
     }
 
-    public override void WillTransitionIn()
+    protected override void WillTransitionIn()
     {
         base.WillTransitionIn();
         // VehicleID is taken from Vehicle on every transition in, so Vehicle must be assigned

@@ -1,5 +1,6 @@
 using Cyvavio.Models;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 using UnityEngine;
 using UnityEngine.UI;
 

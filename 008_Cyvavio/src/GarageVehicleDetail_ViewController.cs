@@ -4,16 +4,17 @@ using Cyvavio;
 using Cyvavio.Bridge;
 using Cyvavio.Models;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.EmotionService;
-using Cyvavio.CommonTypes;
 using MG;
 using System;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Detail screen for one vehicle; WillTransitionIn picks the car or truck view and fills it from
@@ -43,7 +44,7 @@ public class GarageVehicleDetail_ViewController : ViewController {
 
   public byte VehicleModelID;
 
-  public override void WillTransitionIn()
+  protected override void WillTransitionIn()
   {
     base.WillTransitionIn();
 
@@ -79,7 +80,7 @@ public class GarageVehicleDetail_ViewController : ViewController {
     }
   }
 
-  public override void DidTransitionIn()
+  protected override void DidTransitionIn()
   {
     base.DidTransitionIn();
 
@@ -104,7 +105,7 @@ public class GarageVehicleDetail_ViewController : ViewController {
     NavigationController.NavigationBar.BackButtonHidden = false;
   }
 
-  public override void WillTransitionOut()
+  protected override void WillTransitionOut()
   {
     base.WillTransitionOut();
 

@@ -1,7 +1,6 @@
 using Cyvavio.DriveEngine.ExternalInterface;
 using UnityEngine;
-using UI;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Models;
 
 /// <summary>

@@ -4,7 +4,7 @@ using Cyvavio.AudioMetaData;
 using Cyvavio.Audio;
 using System;
 using UnityEngine;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using System.Collections.Generic;
 using Cyvavio.DriveEngine.ExternalInterface;
 

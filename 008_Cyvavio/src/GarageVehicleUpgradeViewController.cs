@@ -1,12 +1,13 @@
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 using System.Linq;
 using System.Collections.Generic;
-using DataPersistence;
 using UnityEngine.UI;
 using System;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.EmotionService;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Detail and power-up pages for one truck item. MyItem, PointsAvailable and VehicleModelID must be

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Cyvavio.Bridge.Base;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Models;
 using UnityEngine;

@@ -1,17 +1,18 @@
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 
 public class Garage_ViewController : ViewController {
   bool wasNavBarHidden;
   /// <summary>
   /// The previous nav-bar state is saved here so that WillTransitionOut can restore it.
   /// </summary>
-  public override void WillTransitionIn() {
+  protected override void WillTransitionIn() {
     wasNavBarHidden = NavigationController.NavigationBarHidden;
     NavigationController.NavigationBarHidden = false;
   }
 
-  public override void WillTransitionOut() {
+  protected override void WillTransitionOut() {
     NavigationController.NavigationBarHidden = wasNavBarHidden;
   }
   

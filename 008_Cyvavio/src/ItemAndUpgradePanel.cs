@@ -1,3 +1,4 @@
+using Cyvavio;
 using Cyvavio.Bridge;
 using Cyvavio.Models;
 using UnityEngine;

@@ -2,12 +2,12 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
 using Cyvavio.DriveEngine.ExternalInterface;
-using Cozmo.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// One view for weapon, upgrade, consumable and coin cards; the prefab decides which fields exist.
 /// </summary>
-public class ItemCard_View : Cyvavio.UI.View {
+public class ItemCard_View : Cyvavio.Core.UI.Navigation.View {
 
   public delegate void CardSelectedEvent(ItemCard_View card);
   public CardSelectedEvent OnCardSelected;

@@ -4,11 +4,13 @@ using System;
 using Cyvavio.Audio;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Bridge;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Models;
 using System.Collections.Generic;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Detail view for one shop entry; Initialize decides whether it offers buying, equipping or
@@ -82,7 +84,7 @@ public class ItemDetailModal_VC : ViewController {
 	/// Listeners are added on every transition in and never removed here, so a repeated transition
 	/// adds more close and buy handlers to the same buttons.
 	/// </summary>
-	public override void WillTransitionIn() {
+	protected override void WillTransitionIn() {
 		base.WillTransitionIn();
 
 		_CloseButton.onClick.AddListener(() => {

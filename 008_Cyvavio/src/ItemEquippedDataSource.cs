@@ -1,6 +1,7 @@
 using System.Collections.Generic;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using UnityEngine;
 
 public class ItemEquippedDataSource : DataSource

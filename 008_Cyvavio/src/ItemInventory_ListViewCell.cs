@@ -1,4 +1,5 @@
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,8 +1,8 @@
 using UnityEngine;
 using Cyvavio.UI;
-using Cyvavio.Debug;
+using Cyvavio.Core.UI;
 using Cyvavio.Models;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using System.Collections.Generic;
 using Cyvavio.DriveEngine.ExternalInterface;
 

@@ -2,10 +2,11 @@ using UnityEngine;
 using System.Collections;
 using System;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using System.Collections.Generic;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Models;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using System.Linq;
 
 public class ItemSlot {

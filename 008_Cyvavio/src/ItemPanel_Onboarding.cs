@@ -1,9 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Cyvavio.UI;
-using Cyvavio.Debug;
 using Cyvavio.DriveEngine.ExternalInterface;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio;
 
 public class ItemPanel_Onboarding : global::Cyvavio.BaseBehaviour

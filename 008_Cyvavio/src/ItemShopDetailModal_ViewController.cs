@@ -1,7 +1,8 @@
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine.ExternalInterface;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Detail popup for a shop slot that holds a game item. It buys that slot and closes itself once
@@ -56,7 +57,7 @@ public class ItemShopDetailModal_ViewController : ViewController {
     return string.Empty;
   }
 
-  public override void WillTransitionIn() {
+  protected override void WillTransitionIn() {
     base.WillTransitionIn();
     _CloseButton.onClick.AddListener(() => {
       DismissViewController();

@@ -1,9 +1,11 @@
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine.ExternalInterface;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Models;
 using Cyvavio.Bridge;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Detail popup for a shop slot that holds an upgrade. It closes after a successful buy of that
@@ -33,7 +35,7 @@ public class ItemShopDetailUpgrade_ViewController : ViewController {
     return "¢" + cost.ToString();
   }
 
-  public override void WillTransitionIn() {
+  protected override void WillTransitionIn() {
     base.WillTransitionIn();
     _CloseButton.onClick.AddListener(() => {
       DismissViewController();

@@ -1,8 +1,10 @@
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using Cyvavio.DriveEngine.ExternalInterface;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 public class ItemShopItemCell : ListViewCell {
 

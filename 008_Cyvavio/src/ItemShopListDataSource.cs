@@ -1,8 +1,9 @@
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using System.Collections.Generic;
 using Cyvavio.DriveEngine.ExternalInterface;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
 public class ItemShopListDataSource : DataSource {
 

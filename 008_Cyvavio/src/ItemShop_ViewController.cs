@@ -1,7 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio.DriveEngine.ExternalInterface;
 using System.Linq;
 using System.Text;
@@ -100,7 +102,7 @@ public class ItemShop_ViewController : ViewController {
     ProfileService.OnLocalProfileDataUpdated -= RefreshUI;
   }
 
-  public override void WillTransitionIn() {
+  protected override void WillTransitionIn() {
     base.WillTransitionIn();
     // Ticks every second, starting immediately. CancelInvoke in WillTransitionOut stops it.
     InvokeRepeating("SetTimeText", 0, TIME_REFRESH_SECONDS);
@@ -114,7 +116,7 @@ public class ItemShop_ViewController : ViewController {
 
   }
 
-  public override void WillTransitionOut() {
+  protected override void WillTransitionOut() {
     base.WillTransitionOut();
     CancelInvoke();
   }

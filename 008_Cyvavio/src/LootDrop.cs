@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Cyvavio.Debug;
-using Uni2DAS;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 

@@ -1,7 +1,6 @@
 using System;
 using Cyvavio.Audio;
 using Cyvavio.UI;
-using CyvavioAutomation;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,7 +9,7 @@ using UnityEngine.UI;
 /// One loot cell: star reveal, loot container and a collect button enabled only after its animation
 /// finishes.
 /// </summary>
-public class LootDropCell : Cyvavio.UI.View
+public class LootDropCell : Cyvavio.Core.UI.Navigation.View
 {
   [SerializeField]
   private OverdriveImage _CollectButtonImage;

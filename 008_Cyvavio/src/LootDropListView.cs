@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using Cyvavio;

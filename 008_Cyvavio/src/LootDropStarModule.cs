@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Three stars start fully transparent and are faded in by index.
 /// </summary>
-public class LootDropStarModule : Cyvavio.UI.View
+public class LootDropStarModule : Cyvavio.Core.UI.Navigation.View
 {
 
   [SerializeField]

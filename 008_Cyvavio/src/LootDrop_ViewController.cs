@@ -1,11 +1,10 @@
 using Cyvavio.UI;
 using DG.Tweening;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Models;
 using Cyvavio.DriveEngine ;
 using Cyvavio.DriveEngine.ExternalInterface ;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame ;
-using Cyvavio.DriveEngine.ExternalInterface.Messaging ;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
@@ -13,8 +12,9 @@ using System;
 using System.Linq;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
+using Cyvavio.Core.Utilities;
 
-public class LootDrop_ViewController : Cyvavio.UI.ViewController {
+public class LootDrop_ViewController : Cyvavio.Core.UI.Navigation.ViewController {
 
 	[SerializeField]
 	private LootDropCell _Cell1 ;
@@ -162,7 +162,7 @@ public class LootDrop_ViewController : Cyvavio.UI.ViewController {
         ProfileService.OnLocalProfileUpdated -= HandleProfileUpdated;
     }
 
-    public override void WillTransitionIn()
+    protected override void WillTransitionIn()
     {
     	// Multi-touch is turned off so two boxes cannot be tapped at once while a single request
     	// index is tracked.
@@ -183,7 +183,7 @@ public class LootDrop_ViewController : Cyvavio.UI.ViewController {
     /// SetupView must run after LoadLobbyData because HandleProfileUpdated indexes the rewards by
     /// _CommanderId, which LoadLobbyData sets.
     /// </summary>
-    public override void DidTransitionIn()
+    protected override void DidTransitionIn()
     {
     	dlog("DidTransitionIn called");
         base.DidTransitionIn();

@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
-using Cyvavio.Cozmo.UI;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 
 /// <summary>
 /// Lists unopened loot crates from the local profile and also feeds the "LootStash" badge count
 /// through static hooks that work without an instance.
 /// </summary>
-public class LootStash_DataSource : Cyvavio.UI.DataSource {
+public class LootStash_DataSource : Cyvavio.Core.UI.DataSource {
 
   #region Badge Count Logic
 

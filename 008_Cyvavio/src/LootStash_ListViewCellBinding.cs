@@ -1,8 +1,9 @@
 using System;
 using Cyvavio.UI;
-using Cyvavio.Cozmo.UI;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Fills stash cells and opens the crate-opening screen when a cell's button is pressed.

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
 
-public class LootStash_ViewController : Cyvavio.UI.ViewController {
+public class LootStash_ViewController : Cyvavio.Core.UI.Navigation.ViewController {
   [SerializeField]
   private Cyvavio.UI.OverdriveButton _closeButton;
   [SerializeField]
@@ -16,7 +16,7 @@ public class LootStash_ViewController : Cyvavio.UI.ViewController {
   [SerializeField]
   private LootStash_ListViewCellBinding _lootBinding;
   [SerializeField]
-  private Cyvavio.UI.ListView _lootListView;
+  private Cyvavio.Core.UI.ListView _lootListView;
 
   /// <summary>
   /// Serialized references are optional; missing ones fall back to the first matching child
@@ -32,7 +32,7 @@ public class LootStash_ViewController : Cyvavio.UI.ViewController {
       _lootBinding = GetComponentInChildren<LootStash_ListViewCellBinding>();
     }
     if (_lootListView == null) {
-      _lootListView = GetComponentInChildren<Cyvavio.UI.ListView>();
+      _lootListView = GetComponentInChildren<Cyvavio.Core.UI.ListView>();
     }
 
     _closeButton.onClick.AddListener(CloseView);

@@ -3,7 +3,9 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using Cyvavio.Models;
 using Cyvavio.UI;
-using Cyvavio.UI.LootDropHelper;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
+using static Cyvavio.UI.LootDropHelper;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
@@ -12,7 +14,8 @@ using System.Linq;
 using Cyvavio.AudioMetaData;
 using Cyvavio.DriveEngine;
 using Random = UnityEngine.Random;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
+using Cyvavio.Core.Utilities;
 
 public partial class OpenPlayLootDrop_ViewController : ViewController {
     private const int kLootTypeItem = 1;

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using System;
 using Cyvavio;
 using System.Collections.Generic;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Lists only entries present in the profile's inventory dictionaries, skipping keys with no

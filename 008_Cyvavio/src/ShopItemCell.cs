@@ -1,9 +1,10 @@
 using UnityEngine;
+using Cyvavio;
 using Cyvavio.UI;
-using Cyvavio.BLL;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using UnityEngine.UI;
 using Cyvavio.DriveEngine.ExternalInterface;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Shows one shop slot's image, localized name and coin price.

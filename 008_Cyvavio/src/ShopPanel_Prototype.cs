@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio;
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
 public class ShopPanel_Prototype : BaseBehaviour {
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// This builds localized single-button alert descriptions for store errors and confirmations.

@@ -1,8 +1,10 @@
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 using Cyvavio;
 using UnityEngine.UI;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Checkout options screen: shows the cart item count and offers email or web checkout. The label

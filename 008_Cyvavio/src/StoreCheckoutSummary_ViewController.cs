@@ -1,9 +1,12 @@
 using UnityEngine;
 using System.Collections;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using System;
 using System.Collections.Generic;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Cart review screen. Local edits stay pending until sent, and checkout or leaving first sends
@@ -68,7 +71,7 @@ public class StoreCheckoutSummary_ViewController : ViewController {
 	/// Dismissing here stops an open alert from outliving the screen. The null clears the
 	/// single-alert guard.
 	/// </summary>
-	public override void WillTransitionOut() {
+	protected override void WillTransitionOut() {
 		if (_AlertView != null) {
 			_AlertView.DismissAlertView();
 			_AlertView = null;

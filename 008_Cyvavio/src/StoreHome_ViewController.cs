@@ -2,11 +2,14 @@ using Cyvavio;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.RequestService;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Shop screen controller. Catalogue tabs, cart badge, cart review, one-click Apple Pay and the
@@ -82,13 +85,13 @@ public class StoreHome_ViewController : ViewController
     DAS.Event("app.store.enter.apple_pay.status", eventValue);
   }
 
-  public override void WillTransitionIn()
+  protected override void WillTransitionIn()
   {
     base.WillTransitionIn();
     ApplicationServices.DirectedTaskService.RequestRaiseTask(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.Store, 1), new DirectedTaskEventModifier[0]);
   }
 
-  public override void DidTransitionIn()
+  protected override void DidTransitionIn()
   {
     base.DidTransitionIn();
     var storeService = ApplicationServices.StoreService;
@@ -128,7 +131,7 @@ public class StoreHome_ViewController : ViewController
     this.StopAllCoroutines();
   }
 
-  public override void WillTransitionOut()
+  protected override void WillTransitionOut()
   {
     base.WillTransitionOut();
     // Remembers the current tab so that UpdateStoreUI reopens it when the screen is shown again.

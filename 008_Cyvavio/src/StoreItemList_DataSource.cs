@@ -1,5 +1,6 @@
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using System.Collections.Generic;
 
 /// <summary>

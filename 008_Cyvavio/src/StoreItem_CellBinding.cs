@@ -1,6 +1,7 @@
 using Cyvavio;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

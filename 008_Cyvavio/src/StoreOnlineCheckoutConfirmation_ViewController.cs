@@ -2,6 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Audio;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 public class StoreOnlineCheckoutConfirmation_ViewController : ViewController
 {
@@ -26,7 +28,7 @@ public class StoreOnlineCheckoutConfirmation_ViewController : ViewController
     _BackButton.onClick.AddListener(OnBackButtonPressed);
   }
 
-  public override void WillTransitionIn()
+  protected override void WillTransitionIn()
   {
     base.WillTransitionIn();
 

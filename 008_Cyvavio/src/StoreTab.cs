@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using Cyvavio.DriveEngine.ExternalInterface;
 
 public class StoreTab_Cell : TabViewCell

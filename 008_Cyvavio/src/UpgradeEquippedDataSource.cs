@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 using System;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using UnityEngine;
 
 public class UpgradeEquippedDataSource : DataSource

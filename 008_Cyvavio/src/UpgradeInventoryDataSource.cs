@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using Cyvavio.Core.UI;
+using static Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Lists the upgrades in the local profile's inventory that the vehicle VehicleID may equip and has

@@ -2,7 +2,7 @@ using UnityEngine;
 using Cyvavio;
 using Cyvavio.UI;
 using UnityEngine.UI;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
 public class Upgrade_WeightCounter : BaseBehaviour {
 

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio;
 using System.Collections.Generic;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Bridge;
 
 /// <summary>

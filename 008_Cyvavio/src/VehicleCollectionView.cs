@@ -1,4 +1,5 @@
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using Cyvavio.Bridge;
 using System;
 using UnityEngine;
@@ -47,7 +48,7 @@ public class VehicleCollectionViewCell : ListViewCell {
 /// <summary>
 /// Implements the vehicle list cell binding protocol for configuring list cells.
 /// </summary>
-public class VehicleCollectionViewCellBinding : Cyvavio.UI.ListViewCellBinding {
+public class VehicleCollectionViewCellBinding : Cyvavio.Core.UI.ListViewCellBinding {
     /// <summary>
     /// Called when a cell is selected. 
     /// </summary>
@@ -57,7 +58,7 @@ public class VehicleCollectionViewCellBinding : Cyvavio.UI.ListViewCellBinding {
     /// Cells are reused, so every field and the click listener are set again on each bind;
     /// OnUnbindListViewCell must clear the listener or one tap would raise several events.
     /// </summary>
-    public override void OnBindListViewCell(Cyvavio.UI.ListViewCell cell, Cyvavio.UI.IndexPath indexPath) {
+    public override void OnBindListViewCell(Cyvavio.Core.UI.ListViewCell cell, Cyvavio.UI.IndexPath indexPath) {
     DAS.Debug("VehicleCollectionViewCellBinding", "OnBindListViewCell");
     
     
@@ -101,7 +102,7 @@ public class VehicleCollectionViewCellBinding : Cyvavio.UI.ListViewCellBinding {
   /// <summary>
   /// The as-cast yields null for a foreign cell type, and the next line would then throw.
   /// </summary>
-  public override void OnUnbindListViewCell(Cyvavio.UI.ListViewCell cell, Cyvavio.UI.IndexPath indexPath) {
+  public override void OnUnbindListViewCell(Cyvavio.Core.UI.ListViewCell cell, Cyvavio.UI.IndexPath indexPath) {
     VehicleCollectionViewCell vehicleCell = cell as VehicleCollectionViewCell;
     vehicleCell.Button.onClick.RemoveAllListeners();
   }

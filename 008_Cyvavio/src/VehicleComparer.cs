@@ -1,6 +1,5 @@
 using Cyvavio.Models;
 using Cyvavio.MatchService;
-using Cyvavio.Resources;
 using System.Collections.Generic;
 using Vehicle = Cyvavio.Models.Vehicle;
 

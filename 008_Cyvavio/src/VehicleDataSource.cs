@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using Cyvavio.Models;
 using Cyvavio.DriveEngine;
 using System.Linq;
 using Cyvavio.MatchService;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Table data source for the vehicle picker: one section, one row per vehicle type of the current

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Cyvavio.DriveEngine;
 using Cyvavio.Models;
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using System.Linq;
 
 /// <summary>

@@ -2,6 +2,7 @@ using System;
 using Cyvavio.Bridge;
 using Cyvavio.MatchService;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 using Cyvavio;
 using UnityEngine.UI;
 using UnityEngine;

@@ -7,7 +7,10 @@ using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Models;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
+using Cyvavio.Core.Utilities;
 
 public class VehicleSelect_ViewController  : ViewController
 {
@@ -197,7 +200,7 @@ public class VehicleSelect_ViewController  : ViewController
     /// Stops discovery and both popup coroutines so no prompt appears over the next screen, and
     /// dismisses any alert still shown.
     /// </summary>
-    public override void WillTransitionOut()
+    protected override void WillTransitionOut()
     {
         base.WillTransitionOut();
         _VehiclePool.StopDiscoveringVehicles();
@@ -212,7 +215,7 @@ public class VehicleSelect_ViewController  : ViewController
         }
     }
 
-    public override void WillTransitionIn()
+    protected override void WillTransitionIn()
     {
         base.WillTransitionIn();
         // The data source is refreshed only through UpdateVehicleList calls made by this
@@ -222,7 +225,7 @@ public class VehicleSelect_ViewController  : ViewController
         NavigationController.NavigationBar.BackButtonHidden = false;
     }
 
-    public override void DidTransitionIn()
+    protected override void DidTransitionIn()
     {
         base.DidTransitionIn();
 

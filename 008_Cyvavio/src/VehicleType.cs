@@ -1,6 +1,4 @@
 using UnityEngine;
-using Cyvavio.Debug;
-using Uni2DAS;
 
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;

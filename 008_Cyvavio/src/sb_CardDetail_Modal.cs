@@ -3,11 +3,12 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Bridge;
 using Cyvavio.Models;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.AudioMetaData.GameEvent;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Item detail modal: shows a shop item card and either a Buy button or an Equip/Unequip/Swap

@@ -7,7 +7,8 @@ using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using Cyvavio.Core.UI;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.ExternalInterface;
 
 /// <summary>

@@ -4,6 +4,7 @@ using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio;
 using Cyvavio.DriveEngine;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Modal for one truck weapon: a description page and a power-up page that spend or refund vehicle

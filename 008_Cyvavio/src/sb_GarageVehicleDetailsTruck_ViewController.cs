@@ -3,6 +3,7 @@ using UnityEngine;
 using Cyvavio;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Truck details screen: one element per equipped add-on style, grouped by bay, and the point total

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core;
-using Cyvavio.Core.View;
 
 /// <summary>
 /// Shows the current garage vehicle's picture, logo, name and level, and switches the detail tabs

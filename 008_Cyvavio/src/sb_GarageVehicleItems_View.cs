@@ -1,4 +1,5 @@
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,6 +9,7 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Audio;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Equip screen: lists the unequipped items that fit this vehicle, and draws weapon slots (bay 1)

@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using UnityEngine.UI;
 using Cyvavio;
-using Cyvavio.Assets;
 using Cyvavio.AudioMetaData.GameEvent;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
@@ -11,7 +10,9 @@ using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using DG.Tweening;
 using Cyvavio.Audio;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 public partial class sb_LootDrop_ViewController : ViewController {
   private const int kLootTypeItem = 1;

@@ -1,6 +1,7 @@
 using Cyvavio;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using UnityEngine;
 
 public class sb_LootStash_Modal : ViewController

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
+using Cyvavio.Core.Utilities;
 
 public class sb_StoreCheckoutOptions_ViewController : ViewController {
 

@@ -2,9 +2,9 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Assertions;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Audio;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Cart review screen. Before any checkout or back navigation it pushes pending quantity edits to
@@ -16,7 +16,7 @@ public class sb_StoreCheckoutSummary_ViewController : ViewController
   public Cyvavio.UI.OverdriveButton StoreButton;
 
   [SerializeField]
-  public Cyvavio.UI.ListView CartItemsListView;
+  public Cyvavio.Core.UI.ListView CartItemsListView;
 
   [SerializeField]
   public CartItemList_DataSource CartDataSource;

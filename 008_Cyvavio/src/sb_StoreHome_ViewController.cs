@@ -3,9 +3,11 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.RequestService;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Store catalog screen with category tabs, a review-cart button, one-click Apple Pay per item and

@@ -1,8 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Assertions;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Audio;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Shown after checkout. IsApplePay on the store service, set by the summary screen, picks the

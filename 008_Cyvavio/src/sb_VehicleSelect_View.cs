@@ -5,11 +5,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using Cyvavio.MatchService;
 using Cyvavio.DriveEngine;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Models;
-using Cyvavio.AssetBundles;
 
 /// <summary>
 /// Screen for choosing the vehicle of one match slot; every choice is reported through

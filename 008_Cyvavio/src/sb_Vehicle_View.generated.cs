@@ -6,10 +6,6 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using Cyvavio.Bridge;
 using Cyvavio.DriveEngine;
-using DriveEngine;
-using DriveEngine.ItemModule;
-using DriveEngine.Events;
-using DriveEngine.Observers;
 using MG;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Audio;
@@ -28,11 +24,11 @@ public class sb_Vehicle_View : View {
   public Cyvavio.UI.OverdriveButton ScoreButton;
   public GameObject ScoreboardDisplayContainer;
 
-  public Cyvavio.UI.OverdriveImage HealthBar;
+  public OverdriveImage HealthBar;
   public AnimatedHealthBarFillComponent HealBarComp;
-  public Cyvavio.UI.OverdriveImage HealthBarMask;
-  public Cyvavio.UI.OverdriveImage HealthBarShield;
-  public Cyvavio.UI.OverdriveImage HealthBarBase;
+  public OverdriveImage HealthBarMask;
+  public OverdriveImage HealthBarShield;
+  public OverdriveImage HealthBarBase;
   public OverdriveImage VehicleImage;
   public OverdriveImage VehicleLogo;
   public GamepadNotificationModuleView NotificationView;

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
-using Cozmo.UI;
 using Cyvavio.UI;
 
 public class sb_VirtualRewardsModal : ViewController {

@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using System;
 
 using Cyvavio.Core.UI.Components;
+using Cyvavio.Core.Utilities;
 
 namespace Cyvavio.UI
 {
