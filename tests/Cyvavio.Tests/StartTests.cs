@@ -41,6 +41,7 @@ namespace Cyvavio.Tests
             Assert.True(FrameLoop.RunUntil(() => services.State == LoadDataAsyncRequest.States.Success, 100));
             Assert.Equal(1.0f, services.Progress);
             Assert.True(ApplicationServices.HasLoaded);
+            Assert.NotNull(ApplicationServices.AccountService);
             Assert.NotNull(ApplicationServices.EmotionService);
             Assert.NotNull(ApplicationServices.QuestService);
         }

@@ -4,6 +4,9 @@ using System.Collections.Generic;
 namespace Cyvavio {
   /// <summary>The services, in the order LoadServices makes them.</summary>
   public static partial class ApplicationServices {
+    private static AccountService _AccountService;
+    public static AccountService AccountService { get { return _AccountService; } }
+
     private static EmotionService _EmotionService;
     public static EmotionService EmotionService { get { return _EmotionService; } }
 
@@ -11,6 +14,7 @@ namespace Cyvavio {
     public static QuestService QuestService { get { return _QuestService; } }
 
     static partial void AddServiceSteps(List<Action> steps) {
+      steps.Add(() => InitializeService(ref _AccountService, "AccountService"));
       steps.Add(() => InitializeService(ref _EmotionService, "EmotionService"));
       steps.Add(() => InitializeService(ref _QuestService, "QuestService"));
     }
