@@ -8,20 +8,21 @@ namespace Cyvavio.Tests
     /// <summary>
     /// The start, as far as it builds: AppLoadingView's steps after the plug-in check — the engine comes up,
     /// its data load settles when the engine leaves Loading, then LoadServices makes the services over
-    /// frames. (AppLoadingView and DriveEngineContext themselves wait for ProfileService and the audio
-    /// client to build.)
+    /// frames. (AppLoadingView itself waits for ProfileService to build.)
     /// </summary>
     public class StartTests : PlayerTest
     {
         [Fact]
-        public void EngineDataThenServicesLoad()
+        public void EngineDataThenServicesThenSettingsLoad()
         {
             Assert.True(Engine.IsPluginAvailable());
             Engine.Destroy();
             ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
-            Engine.Initialize();
+            DriveEngineContext.Initialize();
+            var context = DriveEngineContext.sInstance;
+            context.InitializeDriveEngine();
 
-            var request = Engine.LoadDataAsync();
+            var request = context.LoadDriveEngineDataAsync();
             FrameLoop.Run(30);
             // The engine stand-in reports no state of its own, so the load waits.
             Assert.Equal(LoadDataAsyncRequest.States.Pending, request.State);
@@ -33,10 +34,10 @@ namespace Cyvavio.Tests
             Assert.Equal(LoadDataAsyncRequest.States.InProgress, request.State);
             FrameLoop.Step();
             Assert.Equal(LoadDataAsyncRequest.States.Success, request.State);
+            FrameLoop.Step();
+            Assert.True(context.IsDriveEngineLoaded);
 
-            var context = new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>();
-            var services = new LoadDataAsyncRequest();
-            ApplicationServices.Initialize(context, services);
+            var services = context.LoadServices();
             Assert.Equal(LoadDataAsyncRequest.States.InProgress, services.State);
             Assert.True(FrameLoop.RunUntil(() => services.State == LoadDataAsyncRequest.States.Success, 100));
             Assert.Equal(1.0f, services.Progress);
@@ -44,6 +45,9 @@ namespace Cyvavio.Tests
             Assert.NotNull(ApplicationServices.AccountService);
             Assert.NotNull(ApplicationServices.EmotionService);
             Assert.NotNull(ApplicationServices.QuestService);
+
+            context.LoadAppSettings();
+            Assert.False(DriveEngineContext.CachedAreNativeDevFeaturesEnabled());
         }
 
         [Fact]
