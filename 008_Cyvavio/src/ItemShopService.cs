@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using Mono.Xml;
 using Cyvavio;
 using Cyvavio.DriveEngine.ExternalInterface;
-using Error = CLAD.Error;
 
 
 /// <summary>

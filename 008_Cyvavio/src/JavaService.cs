@@ -1,8 +1,6 @@
 using UnityEngine;
-using Mono.Xml;
 using Cyvavio;
 using Cyvavio.DriveEngine.ExternalInterface;
-using Error = CLAD.Error;
 
 
 /// <summary>

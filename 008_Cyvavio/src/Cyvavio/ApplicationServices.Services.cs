@@ -10,12 +10,16 @@ namespace Cyvavio {
     private static EmotionService _EmotionService;
     public static EmotionService EmotionService { get { return _EmotionService; } }
 
+    private static JavaService _JavaService;
+    public static JavaService JavaService { get { return _JavaService; } }
+
     private static QuestService _QuestService;
     public static QuestService QuestService { get { return _QuestService; } }
 
     static partial void AddServiceSteps(List<Action> steps) {
       steps.Add(() => InitializeService(ref _AccountService, "AccountService"));
       steps.Add(() => InitializeService(ref _EmotionService, "EmotionService"));
+      steps.Add(() => InitializeService(ref _JavaService, "JavaService"));
       steps.Add(() => InitializeService(ref _QuestService, "QuestService"));
     }
   }
