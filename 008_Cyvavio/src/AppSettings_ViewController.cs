@@ -6,6 +6,7 @@ using Cyvavio.Audio;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// <para>Sets up the interactions for the settings view</para>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Popup that confirms downloading or deleting a set of packs, driven by string args and polling
@@ -308,12 +309,12 @@ public class DynamicDownload_PopUp : PopUpComponent
     _StartDownloadButton.GetComponentInChildren<Text>().text = Localization.Get("dynamicDownload.startDownload");
   }
 
-  private void OnAssetsUpdated(string projectName, Cyvavio.DriveEngine.AssetService.ProjectStatus status)
+  private void OnAssetsUpdated(string projectName, AssetService.ProjectStatus status)
   {
     // Reacts only to fetch errors for this popup's own packs, and only while the shared flag
     // allows it.
     if (_ProjectNames.Contains(projectName)
-        && status == Cyvavio.DriveEngine.AssetService.ProjectStatus.ErrorFetchingAssets
+        && status == AssetService.ProjectStatus.ErrorFetchingAssets
         && Cyvavio.UI.PopUp.sInstance.CanShowNoInternetPopUp == true)
     {
       ShowNoInternetPopUp();

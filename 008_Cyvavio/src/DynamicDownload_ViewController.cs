@@ -11,6 +11,7 @@ using Cyvavio.DynamicDownload;
 using Cyvavio.UI;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Confirmation dialog for downloading or deleting content packs. It keeps its own list of project

@@ -9,6 +9,7 @@ using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Home promo carousel. A logo cell comes first, then cells from quest rules and local config. It

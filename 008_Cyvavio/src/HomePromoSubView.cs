@@ -5,6 +5,7 @@ using Cyvavio.UI;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 public class HomePromoSubView : View {
   public string Id { get; private set; }

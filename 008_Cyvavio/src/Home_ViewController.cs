@@ -18,6 +18,7 @@ using Cyvavio.Util.CyvavioLab;
 using Toggle = UnityEngine.UI.Toggle;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 public class Home_ViewController : ViewController {
 

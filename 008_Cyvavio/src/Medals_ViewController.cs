@@ -13,6 +13,7 @@ using Cyvavio.DriveEngine.GameService;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 public partial class Medals_ViewController : ViewController {
 	[SerializeField]

@@ -5,6 +5,7 @@ using Cyvavio.DriveEngine;
 using Cyvavio.MatchService;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 public class MessagingSurface_VC : Cyvavio.Core.UI.Navigation.ViewController 
 {

@@ -6,6 +6,7 @@ using System.Text;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using MetaGame;
+using Cyvavio.Core.Utilities;
 
 public class ProfileData
 {

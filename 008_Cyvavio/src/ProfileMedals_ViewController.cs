@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Builds one grid panel per medal type, in GetSortedMedalList order. Medals missing from the

@@ -6,6 +6,7 @@ using UnityEngine.UI;
 using UnityEngine;
 using System.Collections.Generic;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 public partial class ProgressionOverlayView : Cyvavio.Core.UI.Navigation.View {
   [SerializeField]

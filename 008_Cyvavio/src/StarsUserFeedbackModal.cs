@@ -5,6 +5,7 @@ using UnityEngine.EventSystems;
 using System;
 using Cyvavio.Core.UI.UserFeedback;
 using Cyvavio.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Star-rating popup: the user taps one of star_count stars, then confirms with the right button or

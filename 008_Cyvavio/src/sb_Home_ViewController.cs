@@ -7,6 +7,7 @@ using MG;
 using UnityEngine.UI;
 using System.Linq;
 using AppServices = Cyvavio.ApplicationServices;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Home screen controller. Button and service listeners are added in WillTransitionIn and removed

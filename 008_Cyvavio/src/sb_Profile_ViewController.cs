@@ -4,6 +4,7 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using PaperDollAvatar = Cyvavio.ApplicationServices.ProfileData.PaperDollAvatarData;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Profile screen: points, rank, stars, name, avatar and account status. It also drives sign-up or

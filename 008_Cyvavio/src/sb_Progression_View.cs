@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using Cyvavio;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 public partial class sb_Progression_View : View
 {

@@ -10,6 +10,7 @@ using Cyvavio.Audio;
 using System;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Settings screen with two pages: Home and the content pack list (DynamicDownload). The navbar
