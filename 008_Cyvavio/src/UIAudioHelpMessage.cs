@@ -1,4 +1,5 @@
 using UnityEngine;
+using Cyvavio.Core.Utilities;
 
 public class UIAudioHelpMessage : MonoBehaviour {
   public UnityEngine.UI.Text TextComponent;

@@ -34,5 +34,10 @@ namespace Cyvavio.Core.Utilities {
         return _Strings;
       }
     }
+
+    // Added for UIAudioHelpMessage (audio), which waits until its key is there.
+    public static bool HasKey(string key) {
+      return key != null && Strings.ContainsKey(key);
+    }
   }
 }
