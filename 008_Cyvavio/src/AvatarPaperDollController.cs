@@ -66,7 +66,7 @@ public class AvatarPaperDollController : ViewController {
   /// </summary>
   public void ConfigureCharacter(AvatarCharacter character) {
 
-    _CurrentAvatar = ProfileService.GetLocalProfile().GetAvatarPaperDollData();
+    _CurrentAvatar = ApplicationServices.ProfileService.GetLocalProfile().GetAvatarPaperDollData();
 
     AvatarColorData colorData = new AvatarColorData();
 
@@ -164,7 +164,7 @@ public class AvatarPaperDollController : ViewController {
   private void SetDefaultAvatar() {
     DAS.Debug("AvatarPaperDollController.SetDefaultAvatar" , "No character data found in profile");
     var testAvatarSave = new AvatarPaperDoll(1 , 1 , 1 , 1 , 1 , 0 , 0);
-    ProfileService.SetAvatarPaperDoll(testAvatarSave);
+    ApplicationServices.ProfileService.SetAvatarPaperDoll(testAvatarSave);
   }
 
 

@@ -29,11 +29,11 @@ public class AvatarSelectDatasource : DataSource {
   }
 
   protected override void RegisterCallbacks() {
-    ProfileService.OnLocalProfileUpdated += _UpdateData;
+    ApplicationServices.ProfileService.OnLocalProfileUpdated += _UpdateData;
   }
 
   protected override void UnregisterCallbacks() {
-    ProfileService.OnLocalProfileUpdated -= _UpdateData;
+    ApplicationServices.ProfileService.OnLocalProfileUpdated -= _UpdateData;
   }
 
   private void _UpdateData() {

@@ -91,7 +91,7 @@ public class HomeCarouselView : View {
     base.RegisterCallbacks();
     if (_QuestRulesEnabled)
     {
-      QuestService.OnRulesChanged += HandleRulesChanged;
+      ApplicationServices.QuestService.OnRulesChanged += HandleRulesChanged;
     }
   }
 
@@ -101,7 +101,7 @@ public class HomeCarouselView : View {
     base.UnregisterCallbacks();
     if (_QuestRulesEnabled)
     {
-      QuestService.OnRulesChanged -= HandleRulesChanged;
+      ApplicationServices.QuestService.OnRulesChanged -= HandleRulesChanged;
     }
   }
 
@@ -121,7 +121,7 @@ public class HomeCarouselView : View {
 
     if (_QuestRulesEnabled)
     {
-      _CarouselRules = QuestService.AvailableRules.Where(e => !string.IsNullOrEmpty(e.cellType)).ToList();
+      _CarouselRules = ApplicationServices.QuestService.AvailableRules.Where(e => !string.IsNullOrEmpty(e.cellType)).ToList();
       ProcessQuestCarouselRules();
     }
 

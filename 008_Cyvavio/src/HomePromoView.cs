@@ -264,7 +264,7 @@ public class HomePromoView : View {
       { 
         CreateLobbyRequest request = new CreateLobbyRequest(false, (Response res, bool success) => {
           if (success) {
-            CampaignService.SetCampaignGame(Cyvavio.ApplicationServices.CampaignService.CurrentCampaign.Identifier);
+            ApplicationServices.CampaignService.SetCampaignGame(Cyvavio.ApplicationServices.CampaignService.CurrentCampaign.Identifier);
             NavigationController.Goto("[root]:home/imf_playmode/[campaign_storyboard]:campaign");
           }
         });

@@ -110,7 +110,7 @@ public partial class Medals_ViewController : ViewController {
 		bool lootAvailable = false;
 
 		bool isWinner = false;
-		GameLobbyData lobby = GameService.CurrentLobbyData;
+		GameLobbyData lobby = ApplicationServices.GameService.CurrentLobbyData;
 		// Rank 0 is first place; loot is only shown to the winner.
 		isWinner = (ScoreHelper.GetResultRank(lobby, lobby.LocalPlayer) == 0);
 		
@@ -128,7 +128,7 @@ public partial class Medals_ViewController : ViewController {
 				
 				// Indexing the dictionary throws if the profile holds no entry for this commander
 				// id.
-				foreach(LootReceived drop in ProfileService.GetLocalProfile().CommanderRewardsDict[(ushort)CommanderId])
+				foreach(LootReceived drop in ApplicationServices.ProfileService.GetLocalProfile().CommanderRewardsDict[(ushort)CommanderId])
 				{
 					// Point rewards alone do not count as loot worth its own screen.
 					if (drop.eLootDropRewardType != LootDropRewardType.pts) {
@@ -197,7 +197,7 @@ public partial class Medals_ViewController : ViewController {
 	
 	private void LoadLobbyData()
 	{
-		GameLobbyData lobby = GameService.CurrentLobbyData;
+		GameLobbyData lobby = ApplicationServices.GameService.CurrentLobbyData;
 		
 		List<MedalData> medals = lobby.LocalPlayer.Result.Medals;
 		_DeltaXP = 0f;

@@ -11,6 +11,6 @@ public class ProfileAvatarSpecial_ViewController : ViewController {
     base.OnLoad();
     Title = "DAILY SPECIALS";
     // Shows the local profile's Coins value with a "$" prefix.
-    _PointsText.text = "$" + ProfileService.GetLocalProfile().Coins;
+    _PointsText.text = "$" + ApplicationServices.ProfileService.GetLocalProfile().Coins;
   }
 }

@@ -108,7 +108,7 @@ public class ProfileData
 
     // This reads the local profile from the service, not this instance, so on any other
     // ProfileData the result is the local player's.
-    ProfileEquippedAddons.AddonList items = ProfileService.GetLocalProfile().EquippedAddons.GetItemsForVehicle(vehicleModelID);
+    ProfileEquippedAddons.AddonList items = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemsForVehicle(vehicleModelID);
     if (items != null) {
       foreach (ProfileEquippedAddons.Addon item in items) {
         GameItem gameItem = GameItem.GetItem(item.id);
@@ -125,8 +125,8 @@ public class ProfileData
 
   // Returns how many Power Points are still available to equip to a vehicle (points available - points used)
   public uint GetPointsAvailable(byte vehicleModelID) {
-    uint pointsUsed = ProfileService.GetLocalProfile().GetPointsUsed(vehicleModelID);
-    uint pointsAvailable = ProfileService.GetLocalProfile().GetVehiclePowerPointsForCurrentLevel(vehicleModelID);
+    uint pointsUsed = ApplicationServices.ProfileService.GetLocalProfile().GetPointsUsed(vehicleModelID);
+    uint pointsAvailable = ApplicationServices.ProfileService.GetLocalProfile().GetVehiclePowerPointsForCurrentLevel(vehicleModelID);
 
     // The subtraction is unsigned, so if more points are used than available the result wraps to a
     // very large number instead of going negative.
@@ -186,7 +186,7 @@ public class ProfileData
     if (FeatureGate.IsFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor)) 
     {
       // This divides the stars earned by the stars in the campaign.
-      return CampaignService.TotalStarsEarned / (float)CampaignService.TotalStarsInCampaign;
+      return ApplicationServices.CampaignService.TotalStarsEarned / (float)ApplicationServices.CampaignService.TotalStarsInCampaign;
     }
     else 
     {
@@ -221,13 +221,13 @@ public class ProfileData
   }
 
   public int GetCurrentMission() {
-    return ProfileService.GetLocalProfile().MissionData.NextMissionIndex;
+    return ApplicationServices.ProfileService.GetLocalProfile().MissionData.NextMissionIndex;
   }
 
   public uint GetStarCount() {
     if (FeatureGate.IsFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor)) 
     {
-      return CampaignService.TotalStarsEarned;
+      return ApplicationServices.CampaignService.TotalStarsEarned;
     }
     else 
     {
@@ -252,7 +252,7 @@ public class ProfileData
   {
     if (FeatureGate.IsFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor)) 
     {
-      return CampaignService.TotalStarsInCampaign;
+      return ApplicationServices.CampaignService.TotalStarsInCampaign;
     }
     else 
     {
@@ -319,7 +319,7 @@ public class ProfileData
     bitArray.CopyTo(trainingResult, 0);
     HasSeenTraing = trainingResult[0];
     // The service gets the whole packed byte, not just the changed flag.
-    ProfileService.UpdateHasSeenTraining(HasSeenTraing);
+    ApplicationServices.ProfileService.UpdateHasSeenTraining(HasSeenTraing);
   }
 
   public bool IsTrainingModuleCompleted(uint trainingModuleID)

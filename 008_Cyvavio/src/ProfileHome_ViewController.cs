@@ -62,7 +62,7 @@ public class ProfileHome_ViewController : ViewController {
 
     _Paperdoll.gameObject.SetActive(false);
     // Its reply arrives through OnAccountDataUpdated, which then syncs or requests profile data.
-    AccountService.RequestAccountData(AccountService.GetCurrentAccount().UserId);
+    ApplicationServices.AccountService.RequestAccountData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
   }
 
   protected override void DidTransitionIn() {
@@ -72,30 +72,30 @@ public class ProfileHome_ViewController : ViewController {
   // ---------------------------------------------- Register Callbacks  ------------------------
 
   protected override void RegisterCallbacks() {
-    AccountService.OnAccountDataUpdated += HandleAccountDataUpdated;
-    AccountService.OnAccountLogoutCallback += HandleAccountLogoutCallback;
-    ProfileService.OnLocalProfileUpdated += HandleProfileUpdated;
+    ApplicationServices.AccountService.OnAccountDataUpdated += HandleAccountDataUpdated;
+    ApplicationServices.AccountService.OnAccountLogoutCallback += HandleAccountLogoutCallback;
+    ApplicationServices.ProfileService.OnLocalProfileUpdated += HandleProfileUpdated;
   }
 
   protected override void UnregisterCallbacks() {
-    AccountService.OnAccountDataUpdated -= HandleAccountDataUpdated;
-    AccountService.OnAccountLogoutCallback -= HandleAccountLogoutCallback;
-    ProfileService.OnLocalProfileUpdated -= HandleProfileUpdated;
+    ApplicationServices.AccountService.OnAccountDataUpdated -= HandleAccountDataUpdated;
+    ApplicationServices.AccountService.OnAccountLogoutCallback -= HandleAccountLogoutCallback;
+    ApplicationServices.ProfileService.OnLocalProfileUpdated -= HandleProfileUpdated;
   }
 
   // ------------------------------------------ Data --------------------
   private void UpdateProfileDataUI() {
-    _PointsText.text = ProfileService.GetLocalProfile().Coins.ToString();
-    _RankText.text = string.Format("{0}: {1}", Localization.Get("general.rank"), ProfileService.GetLocalProfile().GetRank());
-    _StarsText.text = string.Format("{0}: {1} / {2}", Localization.Get("general.stars"), ProfileService.GetLocalProfile().GetStarCount(),
-      ProfileService.GetLocalProfile().GetMaxStarCount());
-    _MedalsText.text = string.Format("{0}: {1}", Localization.Get("general.medals"), ProfileService.GetLocalProfile().MedalsDictionary.Values.Count);
-    _PlayerNameText.text = ProfileService.GetLocalProfile().GetName().ToUpper();
-    _TournamentProgressSlider.fillAmount = ProfileService.GetLocalProfile().GetTournamentProgress();
+    _PointsText.text = ApplicationServices.ProfileService.GetLocalProfile().Coins.ToString();
+    _RankText.text = string.Format("{0}: {1}", Localization.Get("general.rank"), ApplicationServices.ProfileService.GetLocalProfile().GetRank());
+    _StarsText.text = string.Format("{0}: {1} / {2}", Localization.Get("general.stars"), ApplicationServices.ProfileService.GetLocalProfile().GetStarCount(),
+      ApplicationServices.ProfileService.GetLocalProfile().GetMaxStarCount());
+    _MedalsText.text = string.Format("{0}: {1}", Localization.Get("general.medals"), ApplicationServices.ProfileService.GetLocalProfile().MedalsDictionary.Values.Count);
+    _PlayerNameText.text = ApplicationServices.ProfileService.GetLocalProfile().GetName().ToUpper();
+    _TournamentProgressSlider.fillAmount = ApplicationServices.ProfileService.GetLocalProfile().GetTournamentProgress();
   }
 
   private void UpdateAccountDataUI() {
-    AccountData accountData = AccountService.GetCurrentAccount();
+    AccountData accountData = ApplicationServices.AccountService.GetCurrentAccount();
     // Logged-out players can still rename locally; once logged in, the pencil and edit button are
     // turned off.
     if (!accountData.IsLoggedIn()) {
@@ -153,11 +153,11 @@ public class ProfileHome_ViewController : ViewController {
 
     // After account data arrives, a logged-in player syncs the profile with the account; otherwise
     // only the local profile is requested. Either path can then fire HandleProfileUpdated.
-    if (AccountService.GetCurrentAccount().IsLoggedIn()) {
-      AccountService.SyncProfileData(AccountService.GetCurrentAccount().UserId);
+    if (ApplicationServices.AccountService.GetCurrentAccount().IsLoggedIn()) {
+      ApplicationServices.AccountService.SyncProfileData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
     }
     else {
-      ProfileService.RequestProfileData();
+      ApplicationServices.ProfileService.RequestProfileData();
     }
   }
 
@@ -174,7 +174,7 @@ public class ProfileHome_ViewController : ViewController {
   }
 
   private void AccountsPush() {
-    AccountData accountData = AccountService.GetCurrentAccount();
+    AccountData accountData = ApplicationServices.AccountService.GetCurrentAccount();
     // A logged-out player goes to sign-up or login. A logged-in player gets a choice between
     // switching accounts and logging out.
     if (!accountData.IsLoggedIn()) {
@@ -206,7 +206,7 @@ public class ProfileHome_ViewController : ViewController {
     // ResendActivationEmail or DismissActivationPopup, so until then later taps do nothing.
     if (null == _ResendActivationEmailAlertView) {
       // The email goes into the message at the moment the alert is created.
-      _ResendActivationEmailAlertView = AlertView.CreateInstance("profileScreen.resendAlert.title", string.Format(Localization.Get("profileScreen.resendAlert.message"), AccountService.GetCurrentAccount().Email));
+      _ResendActivationEmailAlertView = AlertView.CreateInstance("profileScreen.resendAlert.title", string.Format(Localization.Get("profileScreen.resendAlert.message"), ApplicationServices.AccountService.GetCurrentAccount().Email));
       _ResendActivationEmailAlertView.SetButtonOne("profileScreen.resendAlert.button1", ResendActivationEmail);
       _ResendActivationEmailAlertView.SetCancelButton("profileScreen.resendAlert.button2", DismissViewController);
       _ResendActivationEmailAlertView.ShowAlertView(this.gameObject);
@@ -214,7 +214,7 @@ public class ProfileHome_ViewController : ViewController {
   }
 
   private void ResendActivationEmail() {
-    AccountService.ResendActivationEmail(AccountService.GetCurrentAccount().UserId);
+    ApplicationServices.AccountService.ResendActivationEmail(ApplicationServices.AccountService.GetCurrentAccount().UserId);
 
     if (null != _ResendActivationEmailAlertView) {
       // Clearing the reference lets the next tap open a fresh alert.
@@ -236,7 +236,7 @@ public class ProfileHome_ViewController : ViewController {
   private void HandleLogout() {
     // The spinner and hidden back button stay until HandleAccountLogoutCallback, so the user
     // cannot leave mid-logout.
-    AccountService.Logout(AccountService.GetCurrentAccount().UserId, false);
+    ApplicationServices.AccountService.Logout(ApplicationServices.AccountService.GetCurrentAccount().UserId, false);
     SpinnerPanel.gameObject.SetActive(true);
     NavigationController.NavigationBar.BackButtonHidden = true;
   }

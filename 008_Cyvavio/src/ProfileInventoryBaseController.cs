@@ -42,7 +42,7 @@ public class ProfileInventoryBaseController : MainThreadBehaviour, QualeLia.Qual
     });
 
     // Subscribe to Profile Event Changes
-    ProfileService.OnLocalProfileUpdated += ReceiveProfileUpdateEvent;
+    ApplicationServices.ProfileService.OnLocalProfileUpdated += ReceiveProfileUpdateEvent;
   }
 
   // De Init
@@ -50,7 +50,7 @@ public class ProfileInventoryBaseController : MainThreadBehaviour, QualeLia.Qual
   private void OnDisable() {
     // Unsubscribing on disable while subscribing only in Start means a re-enabled view no longer
     // receives profile updates.
-    ProfileService.OnLocalProfileUpdated -= ReceiveProfileUpdateEvent;
+    ApplicationServices.ProfileService.OnLocalProfileUpdated -= ReceiveProfileUpdateEvent;
   }
 
   private void ReceiveProfileUpdateEvent() {

@@ -23,7 +23,7 @@ public class ProfileMedals_ViewController : ViewController {
   protected override void OnLoad() {
     base.OnLoad();
     // Keys are medal ids; values are how many times each medal was earned.
-    Dictionary<ushort,  ushort> medals = ProfileService.GetLocalProfile().MedalsDictionary;
+    Dictionary<ushort,  ushort> medals = ApplicationServices.ProfileService.GetLocalProfile().MedalsDictionary;
     foreach (MedalType medalType in MedalType.GetSortedMedalList()) {
       GameObject panel = Instantiate(_PanelPrefab);
       panel.transform.SetParent(_GridContentPanel.transform);

@@ -100,7 +100,7 @@ public partial class ProgressionOverlayView : Cyvavio.Core.UI.Navigation.View {
 
   public void UpdateAvatar()
   {
-    _PlayerAvatar.ConfigureAvatar(ProfileService.GetLocalProfile().GetAvatarPaperDollData(), AvatarPaperDollController.AvatarRigType.Torso);
+    _PlayerAvatar.ConfigureAvatar(ApplicationServices.ProfileService.GetLocalProfile().GetAvatarPaperDollData(), AvatarPaperDollController.AvatarRigType.Torso);
     // The paper doll is mirrored after each configure, so every call to this method must keep the
     // flip right after ConfigureAvatar.
     _PlayerAvatar.Flip(); // hack because avatar photo is backwards
@@ -179,7 +179,7 @@ public partial class ProgressionOverlayView : Cyvavio.Core.UI.Navigation.View {
   {
     _RankUpgradeText.text = Localization.Get("general.rankUp");
 
-    ProfileData profile = ProfileService.GetLocalProfile();
+    ProfileData profile = ApplicationServices.ProfileService.GetLocalProfile();
     DAS.Event("game.end.driver_rank_up", string.Format("{0}", profile.GetRank()));
 
     AnimateUpgradePanel(_RankUpgradePanel, delay);
@@ -198,7 +198,7 @@ public partial class ProgressionOverlayView : Cyvavio.Core.UI.Navigation.View {
     });
     
 
-    ProfileData profile = ProfileService.GetLocalProfile();
+    ProfileData profile = ApplicationServices.ProfileService.GetLocalProfile();
     DAS.Event("game.end.star_count", string.Format("{0}", profile.GetStarCount()));
   }
 
@@ -235,7 +235,7 @@ public partial class ProgressionOverlayView : Cyvavio.Core.UI.Navigation.View {
   }
 
   public void ApplyVehicle(Cyvavio.Models.Vehicle vehicle) {
-    ProfileData profile = ProfileService.GetLocalProfile();
+    ProfileData profile = ApplicationServices.ProfileService.GetLocalProfile();
     _RankText.text = string.Format("{0} {1}", Localization.Get("general.rank"), profile.GetRank());
     
     _VehicleImage.SetSpriteFromKey(MetaGameServices.GetVehicleImageResourceKey(vehicle.ModelId, VehicleImageType.Right, VehicleImageSize.Small));
@@ -263,7 +263,7 @@ public partial class ProgressionOverlayView : Cyvavio.Core.UI.Navigation.View {
   IEnumerator ProfileTweenEnd(Tweener tween)
   {
     yield return tween.WaitForCompletion();
-    ProfileData newData = ProfileService.GetLocalProfile();
+    ProfileData newData = ApplicationServices.ProfileService.GetLocalProfile();
 
     ApplyProfile(newData);
   }
@@ -274,7 +274,7 @@ public partial class ProgressionOverlayView : Cyvavio.Core.UI.Navigation.View {
   IEnumerator VehicleTweenEnd(Tweener tween)
   {
     yield return tween.WaitForCompletion();
-    ProfileData newData = ProfileService.GetLocalProfile();
+    ProfileData newData = ApplicationServices.ProfileService.GetLocalProfile();
     _RankText.text = string.Format("{0} {1}", Localization.Get("general.rank"), newData.GetRank());
     byte vehicleTypeId = 0;
     vehicleTypeId = Context.Lobby.LocalPlayer.Vehicle.ModelId;
@@ -288,7 +288,7 @@ public partial class ProgressionOverlayView : Cyvavio.Core.UI.Navigation.View {
   IEnumerator VehicleXpUpgrade(float delay)
   {
     yield return new WaitForSeconds(delay);
-    ProfileData newData = ProfileService.GetLocalProfile();
+    ProfileData newData = ApplicationServices.ProfileService.GetLocalProfile();
     _RankText.text = string.Format("{0} {1}", Localization.Get("general.rank"), newData.GetRank());
     byte vehicleTypeId = 0;
     vehicleTypeId = Context.Lobby.LocalPlayer.Vehicle.ModelId;

@@ -22,7 +22,7 @@ public class sb_AvatarColor_ViewController : ViewController {
   /// visits add the handlers again.
   /// </summary>
   protected override void WillTransitionIn() {
-    _CurrentAvatar = ProfileService.GetLocalProfile().GetAvatarPaperDollData();
+    _CurrentAvatar = ApplicationServices.ProfileService.GetLocalProfile().GetAvatarPaperDollData();
     _Paperdoll.ConfigureAvatar(_CurrentAvatar, AvatarPaperDollController.AvatarRigType.FullBody);
 
     ((AvatarColorListCellBinding)_BodyColorListView.CellBinding).DidSelectItemCell += ReceivedDidSelectBodyCell;

@@ -44,7 +44,7 @@ public class sb_AvatarDetail_ViewController : ViewController {
 
   protected override void WillTransitionIn() {
 
-    _currentAvatar = ProfileService.GetLocalProfile().GetAvatarPaperDollData();
+    _currentAvatar = ApplicationServices.ProfileService.GetLocalProfile().GetAvatarPaperDollData();
     _Paperdoll.ConfigureAvatar(_currentAvatar, AvatarPaperDollController.AvatarRigType.FullBody);
 
     UpdateGearButtonImages();
@@ -91,9 +91,9 @@ public class sb_AvatarDetail_ViewController : ViewController {
   /// the only save point here.
   /// </summary>
   void OnNavigationBarBackPressed() {
-    ProfileService.SetAvatarPaperDoll(_currentAvatar);
-    if (AccountService.GetCurrentAccount().IsLoggedIn()) {
-      AccountService.SyncProfileData(AccountService.GetCurrentAccount().UserId);
+    ApplicationServices.ProfileService.SetAvatarPaperDoll(_currentAvatar);
+    if (ApplicationServices.AccountService.GetCurrentAccount().IsLoggedIn()) {
+      ApplicationServices.AccountService.SyncProfileData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
     }
     if (!PopBackToHome) {
       NavigationController.Pop();

@@ -33,7 +33,7 @@ public class sb_AvatarEquip_ViewController : ViewController {
       bodyPartType = EAvatarBodyPartType.Head;
     }
 
-    _CurrentAvatar = ProfileService.GetLocalProfile().GetAvatarPaperDollData();
+    _CurrentAvatar = ApplicationServices.ProfileService.GetLocalProfile().GetAvatarPaperDollData();
 
     AvatarCharacter currentCharacter = AvatarData.GetAvatarCharacter(_CurrentAvatar.character);
     _Binding = (AvatarEquipListCellBinding)_GearListView.CellBinding;

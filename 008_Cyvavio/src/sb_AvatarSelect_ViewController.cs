@@ -48,14 +48,14 @@ public class sb_AvatarSelect_ViewController : ViewController {
 
   private void OnMaleButton() {
     // The doll is set before the save request so the request includes it.
-    ProfileService.SetAvatarPaperDoll(_MaleAvatarPaperDoll);
-    ProfileService.SendRequestSaveProfile();
+    ApplicationServices.ProfileService.SetAvatarPaperDoll(_MaleAvatarPaperDoll);
+    ApplicationServices.ProfileService.SendRequestSaveProfile();
     NavigationController.Pop();
   }
 
   private void OnFemaleButton() {
-    ProfileService.SetAvatarPaperDoll(_FemaleAvatarPaperDoll);
-    ProfileService.SendRequestSaveProfile();
+    ApplicationServices.ProfileService.SetAvatarPaperDoll(_FemaleAvatarPaperDoll);
+    ApplicationServices.ProfileService.SendRequestSaveProfile();
     NavigationController.Pop();
   }
 }

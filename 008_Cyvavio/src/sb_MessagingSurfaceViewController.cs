@@ -42,7 +42,7 @@ public class sb_MessagingSurfaceViewController : ViewController
     private void ShowGameTip()
     {
         // 1) check if the current data has a specific mission tip with the current mission name
-        if (GameTipsJSONData.CurrentData.HasMissionSpecificTip() && CampaignService.IsCampaignGame && CampaignService.CurrentCampaign.CurrentMission != null)
+        if (GameTipsJSONData.CurrentData.HasMissionSpecificTip() && ApplicationServices.CampaignService.IsCampaignGame && ApplicationServices.CampaignService.CurrentCampaign.CurrentMission != null)
         {
             _CurrentGameTip = GameTipsJSONData.CurrentData.GetCurrentMissionTip();
         }

@@ -70,7 +70,7 @@ public class sb_Profile_ViewController : ViewController
 
         // The reply arrives through OnAccountDataUpdated, which RegisterCallbacks has just
         // subscribed.
-        AccountService.RequestAccountData(AccountService.GetCurrentAccount().UserId);
+        ApplicationServices.AccountService.RequestAccountData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
     }
 
 	/// <summary>
@@ -85,25 +85,25 @@ public class sb_Profile_ViewController : ViewController
     void RegisterCallbacks()
     {
         NavigationBarBackPressed += OnNavigationControllerBackPressed;
-        AccountService.OnAccountDataUpdated += HandleAccountDataUpdated;
-        AccountService.OnAccountLogoutCallback += HandleAccountLogoutCallback;
-        ProfileService.OnLocalProfileUpdated += HandleProfileUpdated;
+        ApplicationServices.AccountService.OnAccountDataUpdated += HandleAccountDataUpdated;
+        ApplicationServices.AccountService.OnAccountLogoutCallback += HandleAccountLogoutCallback;
+        ApplicationServices.ProfileService.OnLocalProfileUpdated += HandleProfileUpdated;
 
         // Campaign data feeds rank, stars and tournament progress, so it shares the profile
         // refresh.
-        ProfileService.OnLocalProfileCampaignDataUpdated += HandleProfileUpdated;
-        ProfileService.OnLocalProfileAvatarPaperDollUpdated += UpdateAvatar;
+        ApplicationServices.ProfileService.OnLocalProfileCampaignDataUpdated += HandleProfileUpdated;
+        ApplicationServices.ProfileService.OnLocalProfileAvatarPaperDollUpdated += UpdateAvatar;
     }
 
     void UnregisterCallbacks()
     {
         NavigationBarBackPressed -= OnNavigationControllerBackPressed;
-        AccountService.OnAccountDataUpdated -= HandleAccountDataUpdated;
-        AccountService.OnAccountLogoutCallback -= HandleAccountLogoutCallback;
-        ProfileService.OnLocalProfileUpdated -= HandleProfileUpdated;
+        ApplicationServices.AccountService.OnAccountDataUpdated -= HandleAccountDataUpdated;
+        ApplicationServices.AccountService.OnAccountLogoutCallback -= HandleAccountLogoutCallback;
+        ApplicationServices.ProfileService.OnLocalProfileUpdated -= HandleProfileUpdated;
 
-        ProfileService.OnLocalProfileCampaignDataUpdated -= HandleProfileUpdated;
-        ProfileService.OnLocalProfileAvatarPaperDollUpdated -= UpdateAvatar;
+        ApplicationServices.ProfileService.OnLocalProfileCampaignDataUpdated -= HandleProfileUpdated;
+        ApplicationServices.ProfileService.OnLocalProfileAvatarPaperDollUpdated -= UpdateAvatar;
     }
 
     void UpdateProfileDataUI()
@@ -122,7 +122,7 @@ public class sb_Profile_ViewController : ViewController
     /// </summary>
     void UpdateAccountDataUI()
     {
-        AccountData accountData = AccountService.GetCurrentAccount();
+        AccountData accountData = ApplicationServices.AccountService.GetCurrentAccount();
         
         if (!accountData.IsLoggedIn())
         {
@@ -187,16 +187,16 @@ public class sb_Profile_ViewController : ViewController
     void HandleAccountDataUpdated()
     {
         UpdateAccountDataUI();
-        if (AccountService.GetCurrentAccount().IsLoggedIn())
+        if (ApplicationServices.AccountService.GetCurrentAccount().IsLoggedIn())
         {
-            AccountService.SyncProfileData(AccountService.GetCurrentAccount().UserId);
+            ApplicationServices.AccountService.SyncProfileData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
         }
         else
         {
-            ProfileService.RequestProfileData();
+            ApplicationServices.ProfileService.RequestProfileData();
         }
 
-        ProfileService.RequestProfileCampaignData();
+        ApplicationServices.ProfileService.RequestProfileCampaignData();
     }
 
     void HandleProfileUpdated()
@@ -220,14 +220,14 @@ public class sb_Profile_ViewController : ViewController
     /// </summary>
     void AccountsPush()
     {
-        AccountData accountData = AccountService.GetCurrentAccount();
+        AccountData accountData = ApplicationServices.AccountService.GetCurrentAccount();
 
         if (!accountData.IsLoggedIn())
         {
             if (FeatureGate.IsFeatureEnabled(FeatureType.New_Account_Flow))
             {
                 // Tells the account flow it was entered from this screen.
-                AccountService.CameFromProfile = true;
+                ApplicationServices.AccountService.CameFromProfile = true;
                 this.NavigationController.Push("account_flow_storyboard");
             }
             else
@@ -282,7 +282,7 @@ public class sb_Profile_ViewController : ViewController
     {
         AlertDescription description = new AlertDescription();
         description.Title = Localization.Get("profileScreen.resendAlert.title");
-        description.Message = string.Format(Localization.Get("profileScreen.resendAlert.message"), AccountService.GetCurrentAccount().Email);
+        description.Message = string.Format(Localization.Get("profileScreen.resendAlert.message"), ApplicationServices.AccountService.GetCurrentAccount().Email);
         description.ButtonFlags = AlertButtonFlag.OKButton | AlertButtonFlag.CancelButton;
 
         // Only OK sends the mail; Cancel just closes the alert.
@@ -299,7 +299,7 @@ public class sb_Profile_ViewController : ViewController
 
     void ResendActivationEmail()
     {
-        AccountService.ResendActivationEmail(AccountService.GetCurrentAccount().UserId);
+        ApplicationServices.AccountService.ResendActivationEmail(ApplicationServices.AccountService.GetCurrentAccount().UserId);
     }
 
     void HandleSwitchAccounts()
@@ -313,7 +313,7 @@ public class sb_Profile_ViewController : ViewController
     /// </summary>
     void HandleLogout()
     {
-        AccountService.Logout(AccountService.GetCurrentAccount().UserId, false);
+        ApplicationServices.AccountService.Logout(ApplicationServices.AccountService.GetCurrentAccount().UserId, false);
         SpinnerPanel.gameObject.SetActive(true);
         _Navbar.HideBackButton();
     }
@@ -368,7 +368,7 @@ public class sb_Profile_ViewController : ViewController
     /// </summary>
     void UpdateAvatar()
     {
-        ProfileData profileData = ProfileService.GetLocalProfile ();
+        ProfileData profileData = ApplicationServices.ProfileService.GetLocalProfile ();
         if (profileData.GetAvatarPaperDollData ().character == PaperDollAvatar.Character.char_2)
         {
             _Avatar.SetSpriteFromKey("CommanderDriver2/CommanderDriver2_fullbody");

@@ -134,7 +134,7 @@ public partial class sb_Progression_View : View
 
     public void UpdateAvatar()
     {
-        ProfileData localProfile = ProfileService.GetLocalProfile();
+        ProfileData localProfile = ApplicationServices.ProfileService.GetLocalProfile();
         // Only the torso rig is drawn here; Flip mirrors it for this layout.
         _PlayerAvatar.ConfigureAvatar(localProfile.GetAvatarPaperDollData(), AvatarPaperDollController.AvatarRigType.Torso);
         _PlayerAvatar.Flip();
@@ -209,7 +209,7 @@ public partial class sb_Progression_View : View
         _RankUpgradeText.text = Localization.Get("general.rankUp");
 
         // The rank is read after the profile has changed, so the event reports the new rank.
-        ProfileData newData = ProfileService.GetLocalProfile();
+        ProfileData newData = ApplicationServices.ProfileService.GetLocalProfile();
 
         DAS.Event("game.end.driver_rank_up", string.Format("{0}", newData.GetRank()));
 
@@ -229,7 +229,7 @@ public partial class sb_Progression_View : View
             GameAudioClient.PostUIEvent(GameEvent.GenericEvent.Play__Sfx_Ui__Playerstarsadd);
         });
 
-        ProfileData newData = ProfileService.GetLocalProfile();
+        ProfileData newData = ApplicationServices.ProfileService.GetLocalProfile();
 
         DAS.Event("game.end.star_count", string.Format("{0}", newData.GetStarCount()));
     }
@@ -270,7 +270,7 @@ public partial class sb_Progression_View : View
 
     public void ApplyVehicle(Cyvavio.Models.Vehicle vehicle)
     {
-        ProfileData profile = ProfileService.GetLocalProfile();
+        ProfileData profile = ApplicationServices.ProfileService.GetLocalProfile();
         _RankText.text = string.Format("{0} {1}", Localization.Get("general.rank"), profile.GetRank());
         // The vehicle is shown in its small right-facing image; the logo comes from the same model
         // id.
