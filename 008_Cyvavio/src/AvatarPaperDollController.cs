@@ -1,11 +1,8 @@
-using Cyvavio.Core.Util;
-using Cyvavio.Assets;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
-using Cyvavio.ApplicationServices;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
-using DriveEngine.MetaGame;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Builds and updates one avatar rig under this transform from profile avatar data.
@@ -69,7 +66,7 @@ public class AvatarPaperDollController : ViewController {
   /// </summary>
   public void ConfigureCharacter(AvatarCharacter character) {
 
-    _CurrentAvatar = ProfileService.GetLocalProfile().GetAvatarPaperDollData();
+    _CurrentAvatar = ApplicationServices.ProfileService.GetLocalProfile().GetAvatarPaperDollData();
 
     AvatarColorData colorData = new AvatarColorData();
 
@@ -167,7 +164,7 @@ public class AvatarPaperDollController : ViewController {
   private void SetDefaultAvatar() {
     DAS.Debug("AvatarPaperDollController.SetDefaultAvatar" , "No character data found in profile");
     var testAvatarSave = new AvatarPaperDoll(1 , 1 , 1 , 1 , 1 , 0 , 0);
-    ProfileService.SetAvatarPaperDoll(testAvatarSave);
+    ApplicationServices.ProfileService.SetAvatarPaperDoll(testAvatarSave);
   }
 
 

@@ -1,8 +1,8 @@
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.ExternalInterface;
 using System.Collections.Generic;
 using System.Linq;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Supplies every avatar character from AvatarData as one flat list.
@@ -29,11 +29,11 @@ public class AvatarSelectDatasource : DataSource {
   }
 
   protected override void RegisterCallbacks() {
-    ProfileService.OnLocalProfileUpdated += _UpdateData;
+    ApplicationServices.ProfileService.OnLocalProfileUpdated += _UpdateData;
   }
 
   protected override void UnregisterCallbacks() {
-    ProfileService.OnLocalProfileUpdated -= _UpdateData;
+    ApplicationServices.ProfileService.OnLocalProfileUpdated -= _UpdateData;
   }
 
   private void _UpdateData() {

@@ -4,11 +4,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData.GameEvent;
-using Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Home promo carousel. A logo cell comes first, then cells from quest rules and local config. It
@@ -90,7 +91,7 @@ public class HomeCarouselView : View {
     base.RegisterCallbacks();
     if (_QuestRulesEnabled)
     {
-      QuestService.OnRulesChanged += HandleRulesChanged;
+      ApplicationServices.QuestService.OnRulesChanged += HandleRulesChanged;
     }
   }
 
@@ -100,7 +101,7 @@ public class HomeCarouselView : View {
     base.UnregisterCallbacks();
     if (_QuestRulesEnabled)
     {
-      QuestService.OnRulesChanged -= HandleRulesChanged;
+      ApplicationServices.QuestService.OnRulesChanged -= HandleRulesChanged;
     }
   }
 
@@ -120,7 +121,7 @@ public class HomeCarouselView : View {
 
     if (_QuestRulesEnabled)
     {
-      _CarouselRules = QuestService.AvailableRules.Where(e => !string.IsNullOrEmpty(e.cellType)).ToList();
+      _CarouselRules = ApplicationServices.QuestService.AvailableRules.Where(e => !string.IsNullOrEmpty(e.cellType)).ToList();
       ProcessQuestCarouselRules();
     }
 

@@ -1,6 +1,4 @@
 using Cyvavio;
-using Cyvavio.ApplicationServices;
-using Cyvavio.Core.Store;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
@@ -266,7 +264,7 @@ public class HomePromoView : View {
       { 
         CreateLobbyRequest request = new CreateLobbyRequest(false, (Response res, bool success) => {
           if (success) {
-            CampaignService.SetCampaignGame(Cyvavio.ApplicationServices.CampaignService.CurrentCampaign.Identifier);
+            ApplicationServices.CampaignService.SetCampaignGame(Cyvavio.ApplicationServices.CampaignService.CurrentCampaign.Identifier);
             NavigationController.Goto("[root]:home/imf_playmode/[campaign_storyboard]:campaign");
           }
         });

@@ -7,14 +7,13 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Audio;
-using Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine;
 using Cyvavio.UI;
-using CyvavioAutomation;
-using Cyvavio.DriveEngine.Commands;
 using Cyvavio.DriveEngine.GameService;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 public partial class Medals_ViewController : ViewController {
 	[SerializeField]
@@ -74,7 +73,7 @@ public partial class Medals_ViewController : ViewController {
 		GetComponent<CanvasGroup>().interactable = false;
 	}
 
-	public override void WillTransitionIn ()
+	protected override void WillTransitionIn()
 	{
 		base.WillTransitionIn ();
 		// Fades icons, captions and XP to transparent before the transition finishes, so nothing
@@ -83,7 +82,7 @@ public partial class Medals_ViewController : ViewController {
 		_ProgressionView.ShowVehicle();
 	}
 
-	public override void DidTransitionIn ()
+	protected override void DidTransitionIn()
 	{
 		base.DidTransitionIn ();
 		
@@ -111,7 +110,7 @@ public partial class Medals_ViewController : ViewController {
 		bool lootAvailable = false;
 
 		bool isWinner = false;
-		GameLobbyData lobby = GameService.CurrentLobbyData;
+		GameLobbyData lobby = ApplicationServices.GameService.CurrentLobbyData;
 		// Rank 0 is first place; loot is only shown to the winner.
 		isWinner = (ScoreHelper.GetResultRank(lobby, lobby.LocalPlayer) == 0);
 		
@@ -129,7 +128,7 @@ public partial class Medals_ViewController : ViewController {
 				
 				// Indexing the dictionary throws if the profile holds no entry for this commander
 				// id.
-				foreach(LootReceived drop in ProfileService.GetLocalProfile().CommanderRewardsDict[(ushort)CommanderId])
+				foreach(LootReceived drop in ApplicationServices.ProfileService.GetLocalProfile().CommanderRewardsDict[(ushort)CommanderId])
 				{
 					// Point rewards alone do not count as loot worth its own screen.
 					if (drop.eLootDropRewardType != LootDropRewardType.pts) {
@@ -198,7 +197,7 @@ public partial class Medals_ViewController : ViewController {
 	
 	private void LoadLobbyData()
 	{
-		GameLobbyData lobby = GameService.CurrentLobbyData;
+		GameLobbyData lobby = ApplicationServices.GameService.CurrentLobbyData;
 		
 		List<MedalData> medals = lobby.LocalPlayer.Result.Medals;
 		_DeltaXP = 0f;

@@ -1,7 +1,7 @@
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
 
 
 public class ProfileAvatarSpecial_ViewController : ViewController {
@@ -11,6 +11,6 @@ public class ProfileAvatarSpecial_ViewController : ViewController {
     base.OnLoad();
     Title = "DAILY SPECIALS";
     // Shows the local profile's Coins value with a "$" prefix.
-    _PointsText.text = "$" + ProfileService.GetLocalProfile().Coins;
+    _PointsText.text = "$" + ApplicationServices.ProfileService.GetLocalProfile().Coins;
   }
 }

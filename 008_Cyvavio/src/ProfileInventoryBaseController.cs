@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio;
 using System.Collections.Generic;
-using Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Shared data source: rows are items first, then upgrades, each group shown only when its toggle
@@ -43,7 +42,7 @@ public class ProfileInventoryBaseController : MainThreadBehaviour, QualeLia.Qual
     });
 
     // Subscribe to Profile Event Changes
-    ProfileService.OnLocalProfileUpdated += ReceiveProfileUpdateEvent;
+    ApplicationServices.ProfileService.OnLocalProfileUpdated += ReceiveProfileUpdateEvent;
   }
 
   // De Init
@@ -51,7 +50,7 @@ public class ProfileInventoryBaseController : MainThreadBehaviour, QualeLia.Qual
   private void OnDisable() {
     // Unsubscribing on disable while subscribing only in Start means a re-enabled view no longer
     // receives profile updates.
-    ProfileService.OnLocalProfileUpdated -= ReceiveProfileUpdateEvent;
+    ApplicationServices.ProfileService.OnLocalProfileUpdated -= ReceiveProfileUpdateEvent;
   }
 
   private void ReceiveProfileUpdateEvent() {

@@ -1,16 +1,14 @@
 using System.Collections;
 using DG.Tweening;
-using Cyvavio.BodyData;
-using Cyvavio.Contexts;
-using Cyvavio.Platform.Authentication;
-using Cyvavio.ApplicationServices;
 using Cyvavio.Bridge;
 using Cyvavio;
 using UnityEngine.UI;
 using UnityEngine;
 using System.Collections.Generic;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
-public partial class ProgressionOverlayView : Cyvavio.UI.View {
+public partial class ProgressionOverlayView : Cyvavio.Core.UI.Navigation.View {
   [SerializeField]
   public Cyvavio.UI.OverdriveButton ProfileButton;
 
@@ -102,7 +100,7 @@ public partial class ProgressionOverlayView : Cyvavio.UI.View {
 
   public void UpdateAvatar()
   {
-    _PlayerAvatar.ConfigureAvatar(ProfileService.GetLocalProfile().GetAvatarPaperDollData(), AvatarPaperDollController.AvatarRigType.Torso);
+    _PlayerAvatar.ConfigureAvatar(ApplicationServices.ProfileService.GetLocalProfile().GetAvatarPaperDollData(), AvatarPaperDollController.AvatarRigType.Torso);
     // The paper doll is mirrored after each configure, so every call to this method must keep the
     // flip right after ConfigureAvatar.
     _PlayerAvatar.Flip(); // hack because avatar photo is backwards
@@ -181,7 +179,7 @@ public partial class ProgressionOverlayView : Cyvavio.UI.View {
   {
     _RankUpgradeText.text = Localization.Get("general.rankUp");
 
-    ProfileData profile = ProfileService.GetLocalProfile();
+    ProfileData profile = ApplicationServices.ProfileService.GetLocalProfile();
     DAS.Event("game.end.driver_rank_up", string.Format("{0}", profile.GetRank()));
 
     AnimateUpgradePanel(_RankUpgradePanel, delay);
@@ -200,7 +198,7 @@ public partial class ProgressionOverlayView : Cyvavio.UI.View {
     });
     
 
-    ProfileData profile = ProfileService.GetLocalProfile();
+    ProfileData profile = ApplicationServices.ProfileService.GetLocalProfile();
     DAS.Event("game.end.star_count", string.Format("{0}", profile.GetStarCount()));
   }
 
@@ -237,7 +235,7 @@ public partial class ProgressionOverlayView : Cyvavio.UI.View {
   }
 
   public void ApplyVehicle(Cyvavio.Models.Vehicle vehicle) {
-    ProfileData profile = ProfileService.GetLocalProfile();
+    ProfileData profile = ApplicationServices.ProfileService.GetLocalProfile();
     _RankText.text = string.Format("{0} {1}", Localization.Get("general.rank"), profile.GetRank());
     
     _VehicleImage.SetSpriteFromKey(MetaGameServices.GetVehicleImageResourceKey(vehicle.ModelId, VehicleImageType.Right, VehicleImageSize.Small));
@@ -265,7 +263,7 @@ public partial class ProgressionOverlayView : Cyvavio.UI.View {
   IEnumerator ProfileTweenEnd(Tweener tween)
   {
     yield return tween.WaitForCompletion();
-    ProfileData newData = ProfileService.GetLocalProfile();
+    ProfileData newData = ApplicationServices.ProfileService.GetLocalProfile();
 
     ApplyProfile(newData);
   }
@@ -276,7 +274,7 @@ public partial class ProgressionOverlayView : Cyvavio.UI.View {
   IEnumerator VehicleTweenEnd(Tweener tween)
   {
     yield return tween.WaitForCompletion();
-    ProfileData newData = ProfileService.GetLocalProfile();
+    ProfileData newData = ApplicationServices.ProfileService.GetLocalProfile();
     _RankText.text = string.Format("{0} {1}", Localization.Get("general.rank"), newData.GetRank());
     byte vehicleTypeId = 0;
     vehicleTypeId = Context.Lobby.LocalPlayer.Vehicle.ModelId;
@@ -290,7 +288,7 @@ public partial class ProgressionOverlayView : Cyvavio.UI.View {
   IEnumerator VehicleXpUpgrade(float delay)
   {
     yield return new WaitForSeconds(delay);
-    ProfileData newData = ProfileService.GetLocalProfile();
+    ProfileData newData = ApplicationServices.ProfileService.GetLocalProfile();
     _RankText.text = string.Format("{0} {1}", Localization.Get("general.rank"), newData.GetRank());
     byte vehicleTypeId = 0;
     vehicleTypeId = Context.Lobby.LocalPlayer.Vehicle.ModelId;

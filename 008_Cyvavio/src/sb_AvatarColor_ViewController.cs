@@ -2,9 +2,9 @@ using UnityEngine;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
-using Cyvavio.ApplicationServices;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
+using Cyvavio.Core.UI;
 
 public class sb_AvatarColor_ViewController : ViewController {
 
@@ -22,7 +22,7 @@ public class sb_AvatarColor_ViewController : ViewController {
   /// visits add the handlers again.
   /// </summary>
   protected override void WillTransitionIn() {
-    _CurrentAvatar = ProfileService.GetLocalProfile().GetAvatarPaperDollData();
+    _CurrentAvatar = ApplicationServices.ProfileService.GetLocalProfile().GetAvatarPaperDollData();
     _Paperdoll.ConfigureAvatar(_CurrentAvatar, AvatarPaperDollController.AvatarRigType.FullBody);
 
     ((AvatarColorListCellBinding)_BodyColorListView.CellBinding).DidSelectItemCell += ReceivedDidSelectBodyCell;

@@ -2,7 +2,6 @@ using UnityEngine;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
-using Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Saves a fixed avatar, chosen by the button pressed, to the profile and then leaves the screen.
@@ -49,14 +48,14 @@ public class sb_AvatarSelect_ViewController : ViewController {
 
   private void OnMaleButton() {
     // The doll is set before the save request so the request includes it.
-    ProfileService.SetAvatarPaperDoll(_MaleAvatarPaperDoll);
-    ProfileService.SendRequestSaveProfile();
+    ApplicationServices.ProfileService.SetAvatarPaperDoll(_MaleAvatarPaperDoll);
+    ApplicationServices.ProfileService.SendRequestSaveProfile();
     NavigationController.Pop();
   }
 
   private void OnFemaleButton() {
-    ProfileService.SetAvatarPaperDoll(_FemaleAvatarPaperDoll);
-    ProfileService.SendRequestSaveProfile();
+    ApplicationServices.ProfileService.SetAvatarPaperDoll(_FemaleAvatarPaperDoll);
+    ApplicationServices.ProfileService.SendRequestSaveProfile();
     NavigationController.Pop();
   }
 }
