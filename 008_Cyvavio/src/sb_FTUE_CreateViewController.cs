@@ -128,7 +128,7 @@ public class sb_FTUE_CreateViewController : ViewController {
     string message = Localization.Get("ftue.newDriverNameDob.selectBirthdayDetail");
 
     AlertDescription alertDesc = new AlertDescription();
-    alertDesc.ButtonFlags = AlertButtonFlag.Okay;
+    alertDesc.ButtonFlags = AlertButtonFlag.OK;
     alertDesc.Title = title;
     alertDesc.Message = message;
 
