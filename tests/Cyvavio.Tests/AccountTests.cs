@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using Cyvavio.DriveEngine;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.Utilities;
 using Cyvavio.DriveEngine.ExternalInterface;
@@ -7,12 +10,80 @@ using Xunit;
 
 namespace Cyvavio.Tests
 {
-    public class AccountTests : PlayerTest
+    public class AccountTests : PlayerTest, IDisposable
     {
+        /// <summary>The app's dispatcher as the engine sees it: what the app sent, and the engine's replies handed in.</summary>
+        class EngineSide : ExternalInterfaceMessageDispatcher
+        {
+            public List<ToEngineMessage> Sent { get { return _messages; } }
+
+            public void Deliver(FromEngineMessage message)
+            {
+                var stream = new MemoryStream();
+                message.Pack(stream);
+                stream.Position = 0;
+                var received = new FromEngineMessage();
+                received.Unpack(stream);
+                DispatchMessage(received);
+            }
+        }
+
+        readonly ExternalInterfaceMessageDispatcher _appDispatcher = ExternalInterfaceMessageDispatcher.Dispatcher;
+        readonly EngineSide _engine = new EngineSide();
+
+        public AccountTests()
+        {
+            ExternalInterfaceMessageDispatcher.Dispatcher = _engine;
+        }
+
+        public void Dispose()
+        {
+            ExternalInterfaceMessageDispatcher.Dispatcher = _appDispatcher;
+        }
+
+        // The services made as the app's start makes them, on the drive engine context.
+        static AccountService LoadAccountService()
+        {
+            var context = new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>();
+            var request = new LoadDataAsyncRequest();
+            ApplicationServices.Initialize(context, request);
+            Assert.True(FrameLoop.RunUntil(() => request.State == LoadDataAsyncRequest.States.Success, 100));
+            return ApplicationServices.AccountService;
+        }
+
+        [Fact]
+        public void LoginGoesToTheEngineAndItsRepliesLogInAndFillTheAccount()
+        {
+            var accounts = LoadAccountService();
+            var logins = new List<AccountLoginCallback>();
+            int updates = 0;
+            accounts.OnAccountLoginCallback += logins.Add;
+            accounts.OnAccountDataUpdated += () => updates++;
+
+            accounts.LoginWithUsernameAndPassword("ACE", "s3cretpw");
+            var login = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.loginWithUsernamePassword).loginWithUsernamePassword;
+            Assert.Equal("ACE", login.driverName);
+            Assert.Equal("s3cretpw", login.password);
+
+            _engine.Deliver(new FromEngineMessage { accountLoginCallback = new AccountLoginCallback("u-2", true, 0) });
+            Assert.True(Assert.Single(logins).success);
+
+            accounts.RequestAccountData("u-2");
+            Assert.False(accounts.IsDataRequestCompleted);
+            var before = accounts.GetCurrentAccount();
+            _engine.Deliver(new FromEngineMessage { accountUpdatedCallback = new AccountUpdatedCallback("u-2", "p-9", "ACE", "ace@cars.com", true,
+                ProfileAccountConnectionState.ProfileAccountConnectionStateValidSession, "active", "2001-03-09", true) });
+            Assert.Equal(1, updates);
+            Assert.True(accounts.IsDataRequestCompleted);
+            Assert.Same(before, accounts.GetCurrentAccount()); // filled in place
+            Assert.Equal("ace@cars.com", before.Email);
+            Assert.Equal(new DateTime(2001, 3, 9), before.DateOfBirth);
+        }
+
         [Fact]
         public void SavedAccountListShowsTheEngineAccountsAndATapPicksTheUserId()
         {
-            var go = (GameObject)Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/AccountSavedAccountList"));
+            var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/AccountSavedAccountList"));
             FrameLoop.Step();
             var list = go.GetComponent<ListView>();
             var source = go.GetComponent<AccountSavedAccountList_DataSource>();
