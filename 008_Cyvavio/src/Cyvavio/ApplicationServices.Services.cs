@@ -13,14 +13,10 @@ namespace Cyvavio {
     private static QuestService _QuestService;
     public static QuestService QuestService { get { return _QuestService; } }
 
-    private static AccountService _AccountService;
-    public static AccountService AccountService { get { return _AccountService; } }
-
     static partial void AddServiceSteps(List<Action> steps) {
       steps.Add(() => InitializeService(ref _AccountService, "AccountService"));
       steps.Add(() => InitializeService(ref _EmotionService, "EmotionService"));
       steps.Add(() => InitializeService(ref _QuestService, "QuestService"));
-      steps.Add(() => InitializeService(ref _AccountService, "AccountService"));
     }
   }
 }
