@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.Utilities;
 
@@ -21,7 +21,7 @@ public class AccountChangeName_ViewController : ViewController
 	{
 		base.ViewDidLoad();
 
-		DriverNameInputField.text = ProfileService.GetLocalProfile().GetName();
+		DriverNameInputField.text = ApplicationServices.ProfileService.GetLocalProfile().GetName();
 
 		// Enter on the keyboard runs the same check as the OK button.
 		DriverNameInputField.onSubmit += (string value) => OnInputFieldSubmit(value);
@@ -33,7 +33,7 @@ public class AccountChangeName_ViewController : ViewController
     {
         if (IsValidDriverName(name))
         {
-            ProfileService.SetName(DriverNameInputField.text);
+            ApplicationServices.ProfileService.SetName(DriverNameInputField.text);
             PerformSegueWithIdentifier("Pop");
         }
         else
@@ -73,7 +73,7 @@ public class AccountChangeName_ViewController : ViewController
 	{
 		if (IsValidDriverName(DriverNameInputField.text))
 		{
-			ProfileService.SetName(DriverNameInputField.text);
+			ApplicationServices.ProfileService.SetName(DriverNameInputField.text);
 			PerformSegueWithIdentifier("Pop");
 		}
 		else

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Cyvavio.Core.UI.Navigation;
 
 public class AccountDateOfBirth_ViewController : ViewController
@@ -57,7 +57,7 @@ public class AccountDateOfBirth_ViewController : ViewController
             DAS.Debug("AccountDateOfBirth_ViewController::ContinueButtonPressed", "Date of birth selected: " + datePicker.date.ToShortDateString());
 			// The date is only stored once the picker has been moved; otherwise an alert asks for
 			// one.
-			AccountService.GetCurrentAccountCreationData().DOB = datePicker.date;
+			ApplicationServices.AccountService.GetCurrentAccountCreationData().DOB = datePicker.date;
 			PerformSegueWithIdentifier("Push");
 		}
 		else 

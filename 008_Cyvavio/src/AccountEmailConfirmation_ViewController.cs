@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.Utilities;
 
@@ -18,7 +18,7 @@ public class AccountEmailConfirmation_ViewController : ViewController
 
 		// Under-13 accounts get different wording; the creation data must already hold a date of
 		// birth.
-		if (AccountService.GetCurrentAccountCreationData().IsUnder13())
+		if (ApplicationServices.AccountService.GetCurrentAccountCreationData().IsUnder13())
 		{
 			ImportantText.text = Localization.Get("account.confirmationScreen.importantTextUnder13");
 		}

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.Utilities;
 
@@ -26,7 +26,7 @@ public class AccountForgotPassword : ViewController
 		SendButton.onClick.AddListener(OnSendPressed);
 
 		// Under-13 accounts are asked for a parent's email instead.
-		if (AccountService.GetCurrentAccount().IsUnder13()) 
+		if (ApplicationServices.AccountService.GetCurrentAccount().IsUnder13()) 
 		{
 			PasswordRecoveryEmailInputFieldPlaceholderText.text = Localization.Get("account.signupEmailScreen.parentsEmailPlaceholderText");
 			StatusText.text = Localization.Get("account.signupEmailScreen.parentsInstructionText");
@@ -40,12 +40,12 @@ public class AccountForgotPassword : ViewController
 
 	protected override void RegisterCallbacks()
 	{
-		AccountService.OnForgotPasswordCallback += HandleForgotPasswordCallback;
+		ApplicationServices.AccountService.OnForgotPasswordCallback += HandleForgotPasswordCallback;
 	}
 
 	protected override void UnregisterCallbacks()
 	{
-		AccountService.OnForgotPasswordCallback -= HandleForgotPasswordCallback;
+		ApplicationServices.AccountService.OnForgotPasswordCallback -= HandleForgotPasswordCallback;
 	}
 
 	private void OnSendPressed()
@@ -66,7 +66,7 @@ public class AccountForgotPassword : ViewController
             {
                 NavigationController.NavigationBar.BackButtonHidden = true;
             }
-			AccountService.ForgotPassword(PasswordRecoveryEmailInputField.text);
+			ApplicationServices.AccountService.ForgotPassword(PasswordRecoveryEmailInputField.text);
 		}
 	}
 

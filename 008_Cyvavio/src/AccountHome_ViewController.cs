@@ -1,4 +1,4 @@
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;

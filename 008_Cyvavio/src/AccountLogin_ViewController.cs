@@ -1,4 +1,4 @@
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using Cyvavio.DriveEngine.ExternalInterface;
@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.Utilities;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 /// <summary>
 /// Login screen: sends driver name and password to AccountService, then waits for login, account
@@ -55,12 +56,12 @@ public class AccountLogin_ViewController : ViewController
 
   protected override void RegisterCallbacks()
   {
-    AccountService.OnAccountLoginCallback += new System.Action<AccountLoginCallback>(this.HandleAccountLoginCallback);
+    ApplicationServices.AccountService.OnAccountLoginCallback += new System.Action<AccountLoginCallback>(this.HandleAccountLoginCallback);
   }
 
   protected override void UnregisterCallbacks()
   {
-    AccountService.OnAccountLoginCallback -= new System.Action<AccountLoginCallback>(this.HandleAccountLoginCallback);
+    ApplicationServices.AccountService.OnAccountLoginCallback -= new System.Action<AccountLoginCallback>(this.HandleAccountLoginCallback);
     ((UnityEngine.Events.UnityEventBase) this.DriverNameInputField.onValueChanged).RemoveAllListeners();
     ((UnityEngine.Events.UnityEventBase) this.PasswordInputField.onValueChanged).RemoveAllListeners();
     ((UnityEngine.Events.UnityEventBase) this.LoginButton.onClick).RemoveAllListeners();
@@ -96,7 +97,7 @@ public class AccountLogin_ViewController : ViewController
     }
     else
     {
-      AccountService.LoginWithUsernameAndPassword(accountName, password);
+      ApplicationServices.AccountService.LoginWithUsernameAndPassword(accountName, password);
       ((Component) this.LoginButton).gameObject.SetActive(false);
       this.SpinnerPanel.gameObject.SetActive(true);
       this.NavigationController.NavigationBar.BackButtonHidden = true;
@@ -121,10 +122,10 @@ public class AccountLogin_ViewController : ViewController
       // On success the chain continues: request account data, then sync the profile on
       // OnAccountDataUpdated, then pop on OnLocalProfileUpdated.
       SceneDirector.Instance.HasPassedFTUE = true;
-      AccountService.RequestAccountData(AccountService.GetCurrentAccount().UserId);
+      ApplicationServices.AccountService.RequestAccountData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
       // Subscribed only after the request is issued, so this relies on the data update arriving
       // asynchronously rather than inside RequestAccountData.
-      AccountService.OnAccountDataUpdated += new System.Action(this.HandleSuccessfulSync);
+      ApplicationServices.AccountService.OnAccountDataUpdated += new System.Action(this.HandleSuccessfulSync);
     }
     else
     {
@@ -151,15 +152,15 @@ public class AccountLogin_ViewController : ViewController
 
   private void HandleSuccessfulSync()
   {
-    AccountService.SyncProfileData(AccountService.GetCurrentAccount().UserId);
+    ApplicationServices.AccountService.SyncProfileData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
     // Each handler unsubscribes itself so repeated logins do not stack duplicate handlers.
-    AccountService.OnAccountDataUpdated -= new System.Action(this.HandleSuccessfulSync);
-    ProfileService.OnLocalProfileUpdated += new System.Action(this.HandleProfileUpdated);
+    ApplicationServices.AccountService.OnAccountDataUpdated -= new System.Action(this.HandleSuccessfulSync);
+    ApplicationServices.ProfileService.OnLocalProfileUpdated += new System.Action(this.HandleProfileUpdated);
   }
 
   private void HandleProfileUpdated()
   {
-    ProfileService.OnLocalProfileUpdated -= new System.Action(this.HandleProfileUpdated);
+    ApplicationServices.ProfileService.OnLocalProfileUpdated -= new System.Action(this.HandleProfileUpdated);
     this.PerformSegueWithIdentifier("Login_Success_Pop");
   }
 
@@ -167,7 +168,7 @@ public class AccountLogin_ViewController : ViewController
   {
     if ((UnityEngine.Object) this.LoginErrorAlertView != (UnityEngine.Object) null)
       this.LoginErrorAlertView = (AlertView) null;
-    AccountService.SyncProfileData(AccountService.GetCurrentAccount().UserId);
+    ApplicationServices.AccountService.SyncProfileData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
     ((Component) this.LoginButton).gameObject.SetActive(true);
   }
 }

@@ -1,4 +1,4 @@
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -40,14 +40,14 @@ public class AccountNameCheck : ViewController
 
   protected override void RegisterCallbacks()
   {
-    AccountService.OnNameAvailabilitycallback += new System.Action<string, bool, bool>(this.HandleNameAvailabilityCallback);
-    AccountService.OnNameSuggestionsCallback += new System.Action<string[]>(this.HandleOnNameSuggestionsCallback);
+    ApplicationServices.AccountService.OnNameAvailabilitycallback += new System.Action<string, bool, bool>(this.HandleNameAvailabilityCallback);
+    ApplicationServices.AccountService.OnNameSuggestionsCallback += new System.Action<string[]>(this.HandleOnNameSuggestionsCallback);
   }
 
   protected override void UnregisterCallbacks()
   {
-    AccountService.OnNameAvailabilitycallback -= new System.Action<string, bool, bool>(this.HandleNameAvailabilityCallback);
-    AccountService.OnNameSuggestionsCallback -= new System.Action<string[]>(this.HandleOnNameSuggestionsCallback);
+    ApplicationServices.AccountService.OnNameAvailabilitycallback -= new System.Action<string, bool, bool>(this.HandleNameAvailabilityCallback);
+    ApplicationServices.AccountService.OnNameSuggestionsCallback -= new System.Action<string[]>(this.HandleOnNameSuggestionsCallback);
   }
 
   protected override void ViewDidLoad()
@@ -63,9 +63,9 @@ public class AccountNameCheck : ViewController
     this.NameSuggestionButton4.onClick.AddListener((UnityEngine.Events.UnityAction) (() => this.OnSuggestionButtonPressed(3)));
     ((UnityEngine.UI.Button) this.ContinueButton).onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnContinueButtonPressed));
     // Coming back to this screen restores a name already stored in the creation data.
-    if (string.IsNullOrEmpty(AccountService.GetCurrentAccountCreationData().DriverName))
+    if (string.IsNullOrEmpty(ApplicationServices.AccountService.GetCurrentAccountCreationData().DriverName))
       return;
-    this.DriverNameInputField.text = AccountService.GetCurrentAccountCreationData().DriverName;
+    this.DriverNameInputField.text = ApplicationServices.AccountService.GetCurrentAccountCreationData().DriverName;
     this._LatestName = this.DriverNameInputField.text;
   }
 
@@ -90,7 +90,7 @@ public class AccountNameCheck : ViewController
       DAS.Info("AccountNameCheck::OnCheckNamePressed", "Checking name: " + name);
       ((Graphic) this.StatusText).color = AccountNameCheck.COLOR_SUCCESS;
       this.StatusText.text = Localization.Get("account.nameCheckScreen.checkingAvailabilityText");
-      AccountService.CheckNameAvailability(name);
+      ApplicationServices.AccountService.CheckNameAvailability(name);
     }
   }
 
@@ -185,7 +185,7 @@ public class AccountNameCheck : ViewController
 
   private void OnContinueButtonPressed()
   {
-    AccountCreationData currentAccountCreationData = AccountService.GetCurrentAccountCreationData();
+    AccountCreationData currentAccountCreationData = ApplicationServices.AccountService.GetCurrentAccountCreationData();
     currentAccountCreationData.DriverName = this.DriverNameInputField.text;
     // Age decides the next screen; creation data keeps the chosen name either way.
     if (currentAccountCreationData.IsUnder13())

@@ -1,4 +1,4 @@
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using Cyvavio.UI;
 using UnityEngine;
@@ -27,12 +27,12 @@ public class AccountNewOrExisting_ViewController : ViewController
   protected override void ViewDidLoad()
   {
     base.ViewDidLoad();
-    this._CurrentPaperDoll.ConfigureAvatar(ProfileService.GetLocalProfile().GetAvatarPaperDollData(), AvatarPaperDollController.AvatarRigType.FullBody);
+    this._CurrentPaperDoll.ConfigureAvatar(ApplicationServices.ProfileService.GetLocalProfile().GetAvatarPaperDollData(), AvatarPaperDollController.AvatarRigType.FullBody);
     // Fixed appearance values shown as the preview for a fresh account.
     this._NewDefaultPaperDoll.ConfigureAvatar(new AvatarPaperDoll((ushort) 28, (ushort) 3, (ushort) 3, (ushort) 1, (ushort) 1, (ushort) 15, (ushort) 15), AvatarPaperDollController.AvatarRigType.FullBody);
-    this.DescriptionText.text = string.Format(Localization.Get("account.newOrExistingScreen.descriptionText"), (object) ProfileService.GetLocalProfile().GetName());
-    this.CurrentDriverName.text = ProfileService.GetLocalProfile().GetName();
-    this.UseExistingButton.TextLabel = string.Format(Localization.Get("account.newOrExistingScreen.useGuestButtonText"), (object) ProfileService.GetLocalProfile().GetName());
+    this.DescriptionText.text = string.Format(Localization.Get("account.newOrExistingScreen.descriptionText"), (object) ApplicationServices.ProfileService.GetLocalProfile().GetName());
+    this.CurrentDriverName.text = ApplicationServices.ProfileService.GetLocalProfile().GetName();
+    this.UseExistingButton.TextLabel = string.Format(Localization.Get("account.newOrExistingScreen.useGuestButtonText"), (object) ApplicationServices.ProfileService.GetLocalProfile().GetName());
     ((UnityEngine.UI.Button) this.UseExistingButton).onClick.AddListener(new UnityEngine.Events.UnityAction(this.UseExistingButtonPressed));
     ((UnityEngine.UI.Button) this.NewAccountButton).onClick.AddListener(new UnityEngine.Events.UnityAction(this.NewAccountButtonPressed));
   }
@@ -45,9 +45,9 @@ public class AccountNewOrExisting_ViewController : ViewController
 
   private void UseExistingButtonPressed()
   {
-    AccountCreationData accountCreationData = AccountService.GetCurrentAccountCreationData();
-    AccountData currentAccount = AccountService.GetCurrentAccount();
-    ProfileData localProfile = ProfileService.GetLocalProfile();
+    AccountCreationData accountCreationData = ApplicationServices.AccountService.GetCurrentAccountCreationData();
+    AccountData currentAccount = ApplicationServices.AccountService.GetCurrentAccount();
+    ProfileData localProfile = ApplicationServices.ProfileService.GetLocalProfile();
     // Data is cleared first so fields from an earlier attempt do not leak in; the profile id and
     // guest name are then copied over.
     accountCreationData.ClearData();
@@ -61,8 +61,8 @@ public class AccountNewOrExisting_ViewController : ViewController
   private void NewAccountButtonPressed()
   {
     // Clearing alone is not relied on to reset the migrate flag; it is set false explicitly.
-    AccountService.GetCurrentAccountCreationData().ClearData();
-    AccountService.GetCurrentAccountCreationData().migrateGuestAccount = false;
+    ApplicationServices.AccountService.GetCurrentAccountCreationData().ClearData();
+    ApplicationServices.AccountService.GetCurrentAccountCreationData().migrateGuestAccount = false;
     this.PerformSegueWithIdentifier("CreateAccount_Push");
   }
 }

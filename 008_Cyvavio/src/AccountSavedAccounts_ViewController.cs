@@ -1,4 +1,4 @@
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using Cyvavio.DriveEngine.ExternalInterface;
@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 /// <summary>
 /// Lists saved drivers and switches to the one tapped, then pops once the account and profile are
@@ -22,17 +23,17 @@ public class AccountSavedAccounts_ViewController : ViewController
   protected override void ViewDidLoad()
   {
     base.ViewDidLoad();
-    AccountService.GetSavedDrivers();
+    ApplicationServices.AccountService.GetSavedDrivers();
     // Subscribed after the request, so this relies on the reply arriving later rather than
     // synchronously.
-    AccountService.OnSavedAccountsCallback += new System.Action<SavedAccount[]>(this.HandleOnSavedAccountsCallback);
+    ApplicationServices.AccountService.OnSavedAccountsCallback += new System.Action<SavedAccount[]>(this.HandleOnSavedAccountsCallback);
   }
 
   protected override void UnregisterCallbacks()
   {
-    AccountService.OnSavedAccountsCallback -= new System.Action<SavedAccount[]>(this.HandleOnSavedAccountsCallback);
-    AccountService.OnAccountDataUpdated -= new System.Action(this.HandleOnAccountDataUpdated);
-    ProfileService.OnLocalProfileUpdated -= new System.Action(this.HandleOnProfileUpdated);
+    ApplicationServices.AccountService.OnSavedAccountsCallback -= new System.Action<SavedAccount[]>(this.HandleOnSavedAccountsCallback);
+    ApplicationServices.AccountService.OnAccountDataUpdated -= new System.Action(this.HandleOnAccountDataUpdated);
+    ApplicationServices.ProfileService.OnLocalProfileUpdated -= new System.Action(this.HandleOnProfileUpdated);
   }
 
   private void HandleOnSavedAccountsCallback(SavedAccount[] savedAccounts)
@@ -48,8 +49,8 @@ public class AccountSavedAccounts_ViewController : ViewController
     {
       // Each tap adds another handler; the unsubscribe in UnregisterCallbacks removes only one
       // copy per call.
-      AccountService.OnAccountDataUpdated += new System.Action(this.HandleOnAccountDataUpdated);
-      AccountService.LoginWithUserId(accountId);
+      ApplicationServices.AccountService.OnAccountDataUpdated += new System.Action(this.HandleOnAccountDataUpdated);
+      ApplicationServices.AccountService.LoginWithUserId(accountId);
       this.SpinnerPanel.gameObject.SetActive(true);
       if ((UnityEngine.Object) this.NavigationController != (UnityEngine.Object) null && (UnityEngine.Object) this.NavigationController.NavigationBar != (UnityEngine.Object) null)
         this.NavigationController.NavigationBar.BackButtonHidden = true;
@@ -60,9 +61,9 @@ public class AccountSavedAccounts_ViewController : ViewController
   {
     // Removing before adding keeps at most one profile handler even if account data updates more
     // than once.
-    ProfileService.OnLocalProfileUpdated -= new System.Action(this.HandleOnProfileUpdated);
-    ProfileService.OnLocalProfileUpdated += new System.Action(this.HandleOnProfileUpdated);
-    ProfileService.RequestProfileData();
+    ApplicationServices.ProfileService.OnLocalProfileUpdated -= new System.Action(this.HandleOnProfileUpdated);
+    ApplicationServices.ProfileService.OnLocalProfileUpdated += new System.Action(this.HandleOnProfileUpdated);
+    ApplicationServices.ProfileService.RequestProfileData();
   }
 
   private void HandleOnProfileUpdated()

@@ -1,5 +1,4 @@
 using Cyvavio;
-using Cyvavio.ApplicationServices;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using Cyvavio.DriveEngine.ExternalInterface;
@@ -8,6 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.Utilities;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 /// <summary>
 /// Final sign-up step: shows the chosen name and email, collects opt-ins, and creates the account.
@@ -39,11 +39,11 @@ public class AccountSignupConfirmation_ViewController : ViewController
   protected override void ViewDidLoad()
   {
     base.ViewDidLoad();
-    this.DriverNameText.text = AccountService.GetCurrentAccountCreationData().DriverName;
-    this.EmailText.text = AccountService.GetCurrentAccountCreationData().Email;
+    this.DriverNameText.text = ApplicationServices.AccountService.GetCurrentAccountCreationData().DriverName;
+    this.EmailText.text = ApplicationServices.AccountService.GetCurrentAccountCreationData().Email;
     // Under-13 accounts show a parent email title and hide both toggles, leaving Create enabled
     // without policy acceptance.
-    if (AccountService.GetCurrentAccountCreationData().IsUnder13())
+    if (ApplicationServices.AccountService.GetCurrentAccountCreationData().IsUnder13())
     {
       this.EmailTitleText.text = Localization.Get("account.signupConfirmationScreen.parentEmailTitle");
       ((Component) this.KeepMeUpdatedToggle).gameObject.SetActive(false);
@@ -70,12 +70,12 @@ public class AccountSignupConfirmation_ViewController : ViewController
 
   protected override void RegisterCallbacks()
   {
-    AccountService.OnAccountCreationCallback += new System.Action<AccountCreatedCallback>(this.HandleAccountCreationCallback);
+    ApplicationServices.AccountService.OnAccountCreationCallback += new System.Action<AccountCreatedCallback>(this.HandleAccountCreationCallback);
   }
 
   protected override void UnregisterCallbacks()
   {
-    AccountService.OnAccountCreationCallback -= new System.Action<AccountCreatedCallback>(this.HandleAccountCreationCallback);
+    ApplicationServices.AccountService.OnAccountCreationCallback -= new System.Action<AccountCreatedCallback>(this.HandleAccountCreationCallback);
   }
 
   private void OnCreateAccountButtonPressed()
@@ -84,8 +84,8 @@ public class AccountSignupConfirmation_ViewController : ViewController
     // saved state.
     bool flag = ((Component) this.KeepMeUpdatedToggle).gameObject.activeInHierarchy && this.KeepMeUpdatedToggle.isOn;
     DAS.Info("AccountSignupConfirmation_ViewController::OnCreateAccountButtonPressed", "Is toggle on: " + (object) flag);
-    AccountService.GetCurrentAccountCreationData().signupForMailingList = flag;
-    AccountService.CreateAccount(AccountService.GetCurrentAccountCreationData());
+    ApplicationServices.AccountService.GetCurrentAccountCreationData().signupForMailingList = flag;
+    ApplicationServices.AccountService.CreateAccount(ApplicationServices.AccountService.GetCurrentAccountCreationData());
     // Spinner and hidden back button hold the screen until the creation callback; both are
     // restored on any result.
     this.SpinnerPanel.gameObject.SetActive(true);

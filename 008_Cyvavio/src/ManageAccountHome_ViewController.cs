@@ -2,7 +2,7 @@ using DG.Tweening;
 using UnityEngine;
 using System;
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using UnityEngine.Events;
 using Cyvavio.Core.UI.Navigation;
 
@@ -37,10 +37,10 @@ public class ManageAccountHome_ViewController : ViewController {
 
 		// The avatar comes from the local profile, not the account, so it shows even before any
 		// account data refresh.
-		CurrentPaperDoll.ConfigureAvatar(ProfileService.GetLocalProfile().GetAvatarPaperDollData(), AvatarPaperDollController.AvatarRigType.FullBody);
+		CurrentPaperDoll.ConfigureAvatar(ApplicationServices.ProfileService.GetLocalProfile().GetAvatarPaperDollData(), AvatarPaperDollController.AvatarRigType.FullBody);
 
     // Determine if our menu options are available or not based on player under13 status
-    if (AccountService.GetCurrentAccount().IsUnder13())
+    if (ApplicationServices.AccountService.GetCurrentAccount().IsUnder13())
     {
       // Under-13 accounts get a different label key, but the button still goes to the same
       // change-email segue.
@@ -64,14 +64,14 @@ public class ManageAccountHome_ViewController : ViewController {
   /// </summary>
   protected override void RegisterCallbacks()
   {
-    AccountService.OnAccountDataUpdated += HandleAccountDataUpdated;
-    AccountService.OnAccountLogoutCallback += HandleAccountLogoutCallback;
+    ApplicationServices.AccountService.OnAccountDataUpdated += HandleAccountDataUpdated;
+    ApplicationServices.AccountService.OnAccountLogoutCallback += HandleAccountLogoutCallback;
   }
 
   protected override void UnregisterCallbacks()
   {
-    AccountService.OnAccountDataUpdated -= HandleAccountDataUpdated;
-    AccountService.OnAccountLogoutCallback -= HandleAccountLogoutCallback;
+    ApplicationServices.AccountService.OnAccountDataUpdated -= HandleAccountDataUpdated;
+    ApplicationServices.AccountService.OnAccountLogoutCallback -= HandleAccountLogoutCallback;
 
     // Remove all button listeners from our account screen
     EmailButton.onClick.RemoveAllListeners();
@@ -134,7 +134,7 @@ public class ManageAccountHome_ViewController : ViewController {
       NavigationController.NavigationBar.BackButtonHidden = true;
     }
 
-    AccountService.Logout(AccountService.GetCurrentAccount().UserId, true);
+    ApplicationServices.AccountService.Logout(ApplicationServices.AccountService.GetCurrentAccount().UserId, true);
 
     // The alert is dismissed only after logout has started. The spinner stays up to cover the
     // wait.

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using Cyvavio.UI;
 using UnityEngine.UI;
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
@@ -62,11 +62,11 @@ public class OnboardingDiagnosticEnd_VC_OD : ViewController {
   IEnumerator fillOtaBars() {
     yield return StartCoroutine(fillGroundshockBar());
     yield return new WaitForSeconds(1f);
-    EmotionService.PostCasterEmotionEvent(Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.OnboardingGarageCarPersonality02, false, null, null);
+    ApplicationServices.EmotionService.PostCasterEmotionEvent(Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.OnboardingGarageCarPersonality02, false, null, null);
     GroundshockProgressbarText.SetActive(true);
     yield return StartCoroutine(fillSkullBar());
     yield return new WaitForSeconds(1f);
-    EmotionService.PostCasterEmotionEvent(Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.OnboardingGarageCarPersonality04,false, null, null);
+    ApplicationServices.EmotionService.PostCasterEmotionEvent(Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.OnboardingGarageCarPersonality04,false, null, null);
     SkullProgressbarText.SetActive(true);
     _PrimaryButton.gameObject.SetActive(true);
     // Adds a listener each time this runs; a second transition-in would add a second one.

@@ -1,5 +1,4 @@
 using Cyvavio;
-using Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine;
 using System;
 using System.Collections.Generic;
@@ -86,7 +85,7 @@ public class OnboardingDirector : BaseBehaviour
 	/// </summary>
 	public bool IsPastFinalRankOrFinalMission()
 	{
-		ProfileData localProfile = ProfileService.GetLocalProfile();
+		ProfileData localProfile = ApplicationServices.ProfileService.GetLocalProfile();
 		return localProfile.GetRank() >= 5u || localProfile.GetCurrentMission() >= 4;
 	}
 
@@ -176,7 +175,7 @@ public class OnboardingDirector : BaseBehaviour
 		uint vehicleConfigID = 14u;
 		// Any stars earned with vehicle config 14 mark the CrashBot win as already done, which
 		// stops the garage-visit prompt in the results handler.
-		_HaveBeatCrashbotInTournament = (ProfileService.GetLocalProfile().GetStarsEarned(vehicleConfigID) != 0u);
+		_HaveBeatCrashbotInTournament = (ApplicationServices.ProfileService.GetLocalProfile().GetStarsEarned(vehicleConfigID) != 0u);
 		SetOnboardingPhase();
 		DAS.Info("OnboardingDirector.OnLoad", "Onboarding CURRENT PHASE : " + CurrentPhase.ToString());
 	}
@@ -219,7 +218,7 @@ public class OnboardingDirector : BaseBehaviour
 		GarageDataBlock = false;
 
 		bool flag2 = Context.Lobby.DoesLobbyExist && (Context.Lobby.LocalPlayer == null || !Context.Lobby.LocalPlayer.IsHost());
-		uint rank = ProfileService.GetLocalProfile().GetRank();
+		uint rank = ApplicationServices.ProfileService.GetLocalProfile().GetRank();
 		// Strictly greater than 5, unlike IsPastFinalRankOrFinalMission, so a rank-5 profile still
 		// walks the mission switch below.
 		if (rank > 5u || flag2)
@@ -230,11 +229,11 @@ public class OnboardingDirector : BaseBehaviour
 			return;
 		}
 		int currentMission = 0;
-		currentMission = ProfileService.GetLocalProfile().MissionData.NextMissionIndex;
+		currentMission = ApplicationServices.ProfileService.GetLocalProfile().MissionData.NextMissionIndex;
 		DAS.Info("OnboardingDirector.SetOnboardingPhase", "Onboarding CURRENT MISSION : " + currentMission.ToString());
 		// The driving, shooting and support phases only apply when the Training_Module feature is
 		// off; with it on, missions 0 to 2 map straight to TutorialComplete.
-		bool drivingMissionComplete = (!FeatureGate.IsFeatureEnabled(FeatureType.Training_Module));
+		bool drivingMissionComplete = (!ApplicationServices.FeatureGate.IsFeatureEnabled(FeatureType.Training_Module));
 		switch (currentMission)
 		{
 		case 0:
@@ -338,14 +337,14 @@ public class OnboardingDirector : BaseBehaviour
 	private void Onboarding_EnterResultView(Cyvavio.Core.UI.Navigation.ViewController vc)
 	{
 		// Runs only for tournament results with Training_Module off.
-		if (!(vc is Results_ViewController) || (!Context.Lobby.IsTournamentGame || FeatureGate.IsFeatureEnabled(FeatureType.Training_Module)))
+		if (!(vc is Results_ViewController) || (!Context.Lobby.IsTournamentGame || ApplicationServices.FeatureGate.IsFeatureEnabled(FeatureType.Training_Module)))
 		{
 			return;
 		}
 		// Vehicle types 8 and 9 are the same IDs kept in RestrictedCarpool; a Rank of 0 is treated
 		// as the winning result.
 		bool flag = GameConfig.Match.LocalSlot.VehicleTypeID == 8 || GameConfig.Match.LocalSlot.VehicleTypeID == 9;
-		ResultsStats result = GameService.CurrentLobbyData.LocalPlayer.Result;
+		ResultsStats result = ApplicationServices.GameService.CurrentLobbyData.LocalPlayer.Result;
 		if (flag && result.Rank == 0)
 		{
 			DAS.Event("onboarding.results", "onboardingScene_GarageVisit_CrashBot_Player_Win");

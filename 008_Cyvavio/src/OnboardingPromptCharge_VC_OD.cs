@@ -7,7 +7,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio;
-using Cyvavio.ApplicationServices;
 using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
@@ -139,7 +138,7 @@ public class OnboardingPromptCharge_VC_OD : ViewController {
   private void InitPromptOnCharger() {
     _HeaderText.text = "#ftue.promptCharge.putCarsOnCharger";
     // Play Audio
-    EmotionService.PostCasterEmotionEvent(Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.OnboardingDiscoverHardwareStart01, false, null, TransitionInAudioCallback);
+    ApplicationServices.EmotionService.PostCasterEmotionEvent(Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.OnboardingDiscoverHardwareStart01, false, null, TransitionInAudioCallback);
   }
 
   private void InitWaitForCarsOnCharger() {
@@ -176,7 +175,7 @@ public class OnboardingPromptCharge_VC_OD : ViewController {
     _SkullView.ShowBar(false);
     _StatusText.gameObject.SetActive(false);
     _ContinueButton.gameObject.SetActive(true);
-    EmotionService.PostCasterEmotionEvent(Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.PaOnboardingTapContinueToProceed, false, null, null);
+    ApplicationServices.EmotionService.PostCasterEmotionEvent(Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.PaOnboardingTapContinueToProceed, false, null, null);
   }
 
   private void InitDiagnosticFailed() {
@@ -330,7 +329,7 @@ public class OnboardingPromptCharge_VC_OD : ViewController {
       _isOnChargerCheckComplete = true;
       // The id is stored so UnregisterCallbacks can cancel the callback if the view leaves before
       // the audio ends.
-      _ChargeCompleteAudioCallbackId = EmotionService.PostCasterEmotionEvent(Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.OnboardingDiscoverHardwareValid, false, null, ChargeCompleteAudioCallback);
+      _ChargeCompleteAudioCallbackId = ApplicationServices.EmotionService.PostCasterEmotionEvent(Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.OnboardingDiscoverHardwareValid, false, null, ChargeCompleteAudioCallback);
       _SkipSetupButton.gameObject.SetActive(false);
     }
     else {
@@ -392,7 +391,7 @@ public class OnboardingPromptCharge_VC_OD : ViewController {
     DAS.Debug("OnboardingPromptCharge_VC_OD.UnregisterCallbacks", "Unegistering Callbacks");
     _VehiclePool.ContentsChangedEvent -= ReceivedVehiclePoolContentsChangedEvent;
 
-    EmotionService.RemoveEmotionEventCallback(_ChargeCompleteAudioCallbackId);
+    ApplicationServices.EmotionService.RemoveEmotionEventCallback(_ChargeCompleteAudioCallbackId);
   }
   #endregion
 

@@ -5,6 +5,7 @@ using Cyvavio;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Core.UI.Navigation;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 /// <summary>
 /// First onboarding screen. It leads to the sound check and shows the privacy link only when the

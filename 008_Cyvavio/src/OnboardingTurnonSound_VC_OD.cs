@@ -6,6 +6,7 @@ using DG.Tweening;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Core.UI.Navigation;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 /// <summary>
 /// Sound check screen. The first play swaps the initial button set for try-again and continue.

@@ -5,6 +5,7 @@ using UnityEngine;
 using System.Collections;
 using Cyvavio.AudioEngine.Multiplexer;
 using Cyvavio.AudioMetaData;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 public class Onboarding_Driving_SubView : OnboardingOverlay_Subview
 {

@@ -4,6 +4,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Audio;
 using Cyvavio.UI;
 using UnityEngine;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 /// <summary>
 /// Has no Next step. The footer stays visible from the base class.

@@ -5,6 +5,7 @@ using Cyvavio.Audio;
 using Cyvavio.UI;
 using UnityEngine;
 using System.Collections;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 /// <summary>
 /// Same flow as driving onboarding, with the energy trigger and weapon voice lines.

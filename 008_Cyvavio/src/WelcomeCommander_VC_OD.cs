@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Cyvavio.UI;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
-using Cyvavio.ApplicationServices;
 using Cyvavio;
 using Cyvavio.DriveEngine;
 using Cyvavio.Core.UI.Navigation;
@@ -32,11 +31,11 @@ public class WelcomeCommander_VC_OD : ViewController
 	protected override void WillTransitionIn()
 	{
 		base.WillTransitionIn();
-		ProfileService.RequestProfileData();
+		ApplicationServices.ProfileService.RequestProfileData();
 		// Subscribes to profile updates for as long as this view is shown. ViewPush removes these
 		// handlers before leaving, so every exit should go through it.
-		ProfileService.OnLocalProfileUpdated += UpdateName;	
-		ProfileService.OnLocalProfileAvatarPaperDollUpdated += UpdateAvatar;
+		ApplicationServices.ProfileService.OnLocalProfileUpdated += UpdateName;	
+		ApplicationServices.ProfileService.OnLocalProfileAvatarPaperDollUpdated += UpdateAvatar;
 
 		// Updates run once right away so the name and avatar show cached data before the requested
 		// profile data arrives.
@@ -72,8 +71,8 @@ public class WelcomeCommander_VC_OD : ViewController
 
 	private void ViewPush(string identifier)
 	{	
-		ProfileService.OnLocalProfileUpdated -= UpdateName;	
-		ProfileService.OnLocalProfileAvatarPaperDollUpdated -= UpdateAvatar;
+		ApplicationServices.ProfileService.OnLocalProfileUpdated -= UpdateName;	
+		ApplicationServices.ProfileService.OnLocalProfileAvatarPaperDollUpdated -= UpdateAvatar;
 
 		// Logs an analytics event for each of the three known segues. Any other identifier still
 		// segues, but nothing is logged.
@@ -112,7 +111,7 @@ public class WelcomeCommander_VC_OD : ViewController
 
 	private void UpdateName()
 	{
-		ProfileData profile = ProfileService.GetLocalProfile();
+		ProfileData profile = ApplicationServices.ProfileService.GetLocalProfile();
 		if(profile.GetName() != String.Empty)
 		{
 			// For example, the name "Sam" is shown as "SAM!". An empty name leaves the label blank
@@ -127,7 +126,7 @@ public class WelcomeCommander_VC_OD : ViewController
 
 	private void UpdateAvatar()
 	{
-		ProfileData profile = ProfileService.GetLocalProfile();
+		ProfileData profile = ApplicationServices.ProfileService.GetLocalProfile();
 		_PlayerAvatar.ConfigureAvatar(profile.GetAvatarPaperDollData() , AvatarPaperDollController.AvatarRigType.FullBody);
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using Cyvavio;
-using Cyvavio.ApplicationServices;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Audio;
 using Cyvavio.Core.UI.Navigation;
@@ -9,6 +8,7 @@ using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.Utilities;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 /// <summary>
 /// Confirmation step of sign-up: shows the collected driver name and e-mail, asks for consent when
@@ -43,12 +43,12 @@ public class sb_AccountConfirmation_ViewController : ViewController
 
     protected override void WillTransitionIn()
     {
-        DriverNameText.text = AccountService.GetCurrentAccountCreationData().DriverName;
-        EmailText.text = AccountService.GetCurrentAccountCreationData().Email;
+        DriverNameText.text = ApplicationServices.AccountService.GetCurrentAccountCreationData().DriverName;
+        EmailText.text = ApplicationServices.AccountService.GetCurrentAccountCreationData().Email;
         // Under 13 the e-mail shown is the parent's, and the consent and mailing-list toggles are
         // hidden, so the create button stays as it was; at 13 or over the button is hidden until
         // the policy toggle is turned on.
-        if (AccountService.GetCurrentAccountCreationData().IsUnder13())
+        if (ApplicationServices.AccountService.GetCurrentAccountCreationData().IsUnder13())
         {
             EmailTitleText.text = Localization.Get("account.signupConfirmationScreen.parentEmailTitle");
             KeepMeUpdatedToggle.gameObject.SetActive(false);
@@ -87,12 +87,12 @@ public class sb_AccountConfirmation_ViewController : ViewController
 
     private void RegisterCallbacks()
     {
-        AccountService.OnAccountCreationCallback += HandleAccountCreationCallback;
+        ApplicationServices.AccountService.OnAccountCreationCallback += HandleAccountCreationCallback;
     }
 
     private void UnregisterCallbacks()
     {
-        AccountService.OnAccountCreationCallback -= HandleAccountCreationCallback;
+        ApplicationServices.AccountService.OnAccountCreationCallback -= HandleAccountCreationCallback;
     }
 
     private void OnCreateAccountButtonPressed()
@@ -101,8 +101,8 @@ public class sb_AccountConfirmation_ViewController : ViewController
         // toggle is hidden, so a leftover "on" state is ignored and the flag is false.
         bool flag = KeepMeUpdatedToggle.gameObject.activeInHierarchy && KeepMeUpdatedToggle.isOn;
         DAS.Info("AccountSignupConfirmation_ViewController::OnCreateAccountButtonPressed", "Is toggle on: " + flag);
-        AccountService.GetCurrentAccountCreationData().signupForMailingList = flag;
-        AccountService.CreateAccount(AccountService.GetCurrentAccountCreationData());
+        ApplicationServices.AccountService.GetCurrentAccountCreationData().signupForMailingList = flag;
+        ApplicationServices.AccountService.CreateAccount(ApplicationServices.AccountService.GetCurrentAccountCreationData());
         // The spinner and hidden back button block further taps until
         // HandleAccountCreationCallback restores them.
         SpinnerPanel.gameObject.SetActive(true);
@@ -232,7 +232,7 @@ public class sb_AccountDOB_ViewController : ViewController
 		{
 			DAS.Debug("AccountDateOfBirth_ViewController::ContinueButtonPressed", "Date of birth selected: " + datePicker.date.ToShortDateString());
 			// Stored DOB later decides the under-13 branch on the e-mail and confirmation screens.
-			AccountService.GetCurrentAccountCreationData().DOB = datePicker.date;
+			ApplicationServices.AccountService.GetCurrentAccountCreationData().DOB = datePicker.date;
 			NavigationController.Segue("account_email");
 		}
 		else
@@ -254,7 +254,7 @@ public class sb_AccountEmailConfirmation_ViewController : ViewController
 
 	protected override void WillTransitionIn()
 	{
-		if (AccountService.GetCurrentAccountCreationData().IsUnder13())
+		if (ApplicationServices.AccountService.GetCurrentAccountCreationData().IsUnder13())
 		{
 			ImportantText.text = Localization.Get("account.confirmationScreen.importantTextUnder13");
 		}
@@ -289,7 +289,7 @@ public class sb_AccountEmail_ViewController : ViewController
 
     protected override void WillTransitionIn()
     {
-        if (AccountService.GetCurrentAccountCreationData().IsUnder13())
+        if (ApplicationServices.AccountService.GetCurrentAccountCreationData().IsUnder13())
         {
             EmailAddressInputFieldPlaceHolderText.text = Localization.Get("account.signupEmailScreen.parentsEmailPlaceholderText");
             StatusText.text = Localization.Get("account.signupEmailScreen.parentsStatusText");
@@ -302,9 +302,9 @@ public class sb_AccountEmail_ViewController : ViewController
             InstructionText.text = Localization.Get("account.signupEmailScreen.instructionText");
         }
         // Pre-fills the field when coming back to this step, so an earlier entry is not lost.
-        if (AccountService.GetCurrentAccountCreationData().Email != null)
+        if (ApplicationServices.AccountService.GetCurrentAccountCreationData().Email != null)
         {
-            EmailAddressInputField.text = AccountService.GetCurrentAccountCreationData().Email;
+            EmailAddressInputField.text = ApplicationServices.AccountService.GetCurrentAccountCreationData().Email;
         }
         EmailAddressInputField.onSubmit += OnEmailSubmit;
         EmailAddressInputField.onValueChanged.AddListener(OnEmailAddressValueChanged);
@@ -334,7 +334,7 @@ public class sb_AccountEmail_ViewController : ViewController
         }
         else
         {
-            AccountService.GetCurrentAccountCreationData().Email = email;
+            ApplicationServices.AccountService.GetCurrentAccountCreationData().Email = email;
             NavigationController.Segue("account_password");
         }
     }
@@ -379,7 +379,7 @@ public class sb_AccountForgotPassword_ViewController : ViewController
         SendButton.onClick.AddListener(OnSendPressed);
         // Wording comes from the current account, not the sign-up data, so a remembered under-13
         // account sees the parent wording.
-        if (AccountService.GetCurrentAccount().IsUnder13())
+        if (ApplicationServices.AccountService.GetCurrentAccount().IsUnder13())
         {
             PasswordRecoveryEmailInputFieldPlaceholderText.text = Localization.Get("account.signupEmailScreen.parentsEmailPlaceholderText");
             StatusText.text = Localization.Get("account.signupEmailScreen.parentsInstructionText");
@@ -400,12 +400,12 @@ public class sb_AccountForgotPassword_ViewController : ViewController
 
     private void RegisterCallbacks()
     {
-        AccountService.OnForgotPasswordCallback += HandleForgotPasswordCallback;
+        ApplicationServices.AccountService.OnForgotPasswordCallback += HandleForgotPasswordCallback;
     }
 
     private void UnregisterCallbacks()
     {
-        AccountService.OnForgotPasswordCallback -= HandleForgotPasswordCallback;
+        ApplicationServices.AccountService.OnForgotPasswordCallback -= HandleForgotPasswordCallback;
     }
 
     private void OnSendPressed()
@@ -424,7 +424,7 @@ public class sb_AccountForgotPassword_ViewController : ViewController
         {
             SpinnerPanel.gameObject.SetActive(true);
             _Navbar.HideBackButton();
-            AccountService.ForgotPassword(PasswordRecoveryEmailInputField.text);
+            ApplicationServices.AccountService.ForgotPassword(PasswordRecoveryEmailInputField.text);
         }
     }
 
@@ -541,12 +541,12 @@ public class sb_AccountLogin_ViewController : ViewController
 
     private void RegisterCallbacks()
     {
-        AccountService.OnAccountLoginCallback += HandleAccountLoginCallback;
+        ApplicationServices.AccountService.OnAccountLoginCallback += HandleAccountLoginCallback;
     }
 
     private void UnregisterCallbacks()
     {
-        AccountService.OnAccountLoginCallback -= HandleAccountLoginCallback;
+        ApplicationServices.AccountService.OnAccountLoginCallback -= HandleAccountLoginCallback;
         DriverNameInputField.onValueChanged.RemoveAllListeners();
         PasswordInputField.onValueChanged.RemoveAllListeners();
         LoginButton.onClick.RemoveAllListeners();
@@ -586,7 +586,7 @@ public class sb_AccountLogin_ViewController : ViewController
         }
         else
         {
-            AccountService.LoginWithUsernameAndPassword(userName, password);
+            ApplicationServices.AccountService.LoginWithUsernameAndPassword(userName, password);
             // The button is hidden while the request runs so the same login cannot be sent twice.
             LoginButton.gameObject.SetActive(false);
             SpinnerPanel.gameObject.SetActive(true);
@@ -612,10 +612,10 @@ public class sb_AccountLogin_ViewController : ViewController
             SceneDirector.Instance.HasPassedFTUE = true;
             // Subscription comes after the request; a data update raised synchronously inside
             // RequestAccountData would be missed.
-            AccountService.RequestAccountData(AccountService.GetCurrentAccount().UserId);
+            ApplicationServices.AccountService.RequestAccountData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
             // This and the profile handler below are not removed in WillTransitionOut, so they
             // stay subscribed if the screen is left mid-sync.
-            AccountService.OnAccountDataUpdated += HandleSuccessfulSync;
+            ApplicationServices.AccountService.OnAccountDataUpdated += HandleSuccessfulSync;
         }
         else
         {
@@ -651,9 +651,9 @@ public class sb_AccountLogin_ViewController : ViewController
     /// </summary>
     private void HandleSuccessfulSync()
     {
-        AccountService.SyncProfileData(AccountService.GetCurrentAccount().UserId);
-        AccountService.OnAccountDataUpdated -= HandleSuccessfulSync;
-        ProfileService.OnLocalProfileUpdated += HandleProfileUpdated;
+        ApplicationServices.AccountService.SyncProfileData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
+        ApplicationServices.AccountService.OnAccountDataUpdated -= HandleSuccessfulSync;
+        ApplicationServices.ProfileService.OnLocalProfileUpdated += HandleProfileUpdated;
     }
 
     /// <summary>
@@ -661,7 +661,7 @@ public class sb_AccountLogin_ViewController : ViewController
     /// </summary>
     private void HandleProfileUpdated()
     {
-        ProfileService.OnLocalProfileUpdated -= HandleProfileUpdated;
+        ApplicationServices.ProfileService.OnLocalProfileUpdated -= HandleProfileUpdated;
         NavigationController.Pop("home");
     }
 
@@ -669,7 +669,7 @@ public class sb_AccountLogin_ViewController : ViewController
     {
         // Runs a profile sync even after a failed or empty login, using whatever account is
         // current.
-        AccountService.SyncProfileData(AccountService.GetCurrentAccount().UserId);
+        ApplicationServices.AccountService.SyncProfileData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
         LoginButton.gameObject.SetActive(true);
     }
 }

@@ -3,7 +3,7 @@ using Cyvavio.Core.UI.Navigation;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Cyvavio.Core.Utilities;
 
 public class sb_AccountChangeName_ViewController : ViewController {
@@ -22,7 +22,7 @@ public class sb_AccountChangeName_ViewController : ViewController {
     base.WillTransitionIn();
 
     // Since we got past the PIN, we know that this driver name is unique
-    _DriverNameInputField.text = ProfileService.GetLocalProfile().GetName();
+    _DriverNameInputField.text = ApplicationServices.ProfileService.GetLocalProfile().GetName();
 
     _CachedStatusTextColor = _StatusText.color;
     _CachedStatusText = _StatusText.text;
@@ -48,7 +48,7 @@ public class sb_AccountChangeName_ViewController : ViewController {
   /// </summary>
   private void AttemptToSetDriverNameAndProgress() {
     if (IsValidDriverName(_DriverNameInputField.text)) {
-      ProfileService.SetName(_DriverNameInputField.text);
+      ApplicationServices.ProfileService.SetName(_DriverNameInputField.text);
 
       NavigationController.Pop();
     }

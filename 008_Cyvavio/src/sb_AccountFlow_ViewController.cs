@@ -8,9 +8,9 @@ using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using AudioEventParameter = Cyvavio.Audio.GameAudioClient.AudioEventParameter;
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Core.Utilities;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 public partial class sb_AccountFlow_ViewController : ViewController {
   [SerializeField] private View _ContentRootView = null;
@@ -75,7 +75,7 @@ public partial class sb_AccountFlow_ViewController : ViewController {
     base.WillTransitionIn();
 
     // Make sure old account creation data is nuked before moving on (if it exists)
-    AccountCreationData accountCreationData = AccountService.GetCurrentAccountCreationData();
+    AccountCreationData accountCreationData = ApplicationServices.AccountService.GetCurrentAccountCreationData();
     accountCreationData.ClearData();
 
     switch (Identifier) {
@@ -93,12 +93,12 @@ public partial class sb_AccountFlow_ViewController : ViewController {
     _PrivacyPolicyButton.onClick.AddListener(OnPrivacyPolicyButtonPressed);
     _TermsOfServiceButton.onClick.AddListener(OnTermsOfServiceButtonPressed);
 
-    AccountService.OnNameAvailabilitycallback += HandleNameAvailabilityCallback;
-    AccountService.OnNameSuggestionsCallback += HandleOnNameSuggestionsCallback;
-    AccountService.OnAccountLoginCallback += HandleAccountLoginCallback;
-    AccountService.OnAccountCreationCallback += HandleAccountCreationCallback;
-    AccountService.OnAccountLogoutCallback += HandleAccountLogoutCallback;
-    AccountService.OnAccountPatchedCallback += HandleAccountPatchedCallback;
+    ApplicationServices.AccountService.OnNameAvailabilitycallback += HandleNameAvailabilityCallback;
+    ApplicationServices.AccountService.OnNameSuggestionsCallback += HandleOnNameSuggestionsCallback;
+    ApplicationServices.AccountService.OnAccountLoginCallback += HandleAccountLoginCallback;
+    ApplicationServices.AccountService.OnAccountCreationCallback += HandleAccountCreationCallback;
+    ApplicationServices.AccountService.OnAccountLogoutCallback += HandleAccountLogoutCallback;
+    ApplicationServices.AccountService.OnAccountPatchedCallback += HandleAccountPatchedCallback;
   }
 
   protected override void WillTransitionOut() {
@@ -106,17 +106,17 @@ public partial class sb_AccountFlow_ViewController : ViewController {
 
     // Resets the profile-entry flag so the next visit starts from the plain onboarding behaviour
     // unless the caller sets it again.
-    AccountService.CameFromProfile = false;
+    ApplicationServices.AccountService.CameFromProfile = false;
     _BackButton.onClick.RemoveListener(OnBackButton);
     _PrivacyPolicyButton.onClick.RemoveListener(OnPrivacyPolicyButtonPressed);
     _TermsOfServiceButton.onClick.RemoveListener(OnTermsOfServiceButtonPressed);
 
-    AccountService.OnNameAvailabilitycallback -= HandleNameAvailabilityCallback;
-    AccountService.OnNameSuggestionsCallback -= HandleOnNameSuggestionsCallback;
-    AccountService.OnAccountLoginCallback -= HandleAccountLoginCallback;
-    AccountService.OnAccountCreationCallback -= HandleAccountCreationCallback;
-    AccountService.OnAccountLogoutCallback -= HandleAccountLogoutCallback;
-    AccountService.OnAccountPatchedCallback -= HandleAccountPatchedCallback;
+    ApplicationServices.AccountService.OnNameAvailabilitycallback -= HandleNameAvailabilityCallback;
+    ApplicationServices.AccountService.OnNameSuggestionsCallback -= HandleOnNameSuggestionsCallback;
+    ApplicationServices.AccountService.OnAccountLoginCallback -= HandleAccountLoginCallback;
+    ApplicationServices.AccountService.OnAccountCreationCallback -= HandleAccountCreationCallback;
+    ApplicationServices.AccountService.OnAccountLogoutCallback -= HandleAccountLogoutCallback;
+    ApplicationServices.AccountService.OnAccountPatchedCallback -= HandleAccountPatchedCallback;
   }
 
   public void Initialize(States state) {
@@ -199,11 +199,11 @@ public partial class sb_AccountFlow_ViewController : ViewController {
       // A name already stored in the creation data wins; the local profile name is used only when
       // entering from the profile.
       string driverName = null;
-      if (!string.IsNullOrEmpty(AccountService.GetCurrentAccountCreationData().DriverName)) {
-        driverName = AccountService.GetCurrentAccountCreationData().DriverName;
+      if (!string.IsNullOrEmpty(ApplicationServices.AccountService.GetCurrentAccountCreationData().DriverName)) {
+        driverName = ApplicationServices.AccountService.GetCurrentAccountCreationData().DriverName;
       }
-      else if (!string.IsNullOrEmpty(ProfileService.GetLocalProfile().GetName()) && AccountService.CameFromProfile) {
-        driverName = ProfileService.GetLocalProfile().GetName();
+      else if (!string.IsNullOrEmpty(ApplicationServices.ProfileService.GetLocalProfile().GetName()) && ApplicationServices.AccountService.CameFromProfile) {
+        driverName = ApplicationServices.ProfileService.GetLocalProfile().GetName();
       }
       if (!string.IsNullOrEmpty(driverName)) {
         inputViewSignUpOfflineOrOnline.LeftInputField.text = driverName;
@@ -327,7 +327,7 @@ public partial class sb_AccountFlow_ViewController : ViewController {
 
     // The back button is hidden on StartAdult and StartChild, and on Home unless the flow was
     // opened from the profile.
-    _BackButton.gameObject.SetActive(((_State == States.Home && AccountService.CameFromProfile) || (_State == States.SignInGeneral || _State == States.ForgotPassword ||
+    _BackButton.gameObject.SetActive(((_State == States.Home && ApplicationServices.AccountService.CameFromProfile) || (_State == States.SignInGeneral || _State == States.ForgotPassword ||
       _State == States.SignUpOffline || _State == States.SignUpOnline || _State == States.CredentialsAdult || _State == States.CredentialsChild || _State == States.ToggleWithDataCollectionOptOut ||
       _State == States.ToggleWithoutDataCollectionOptOut || _State == States.CreateCyvavioAccountOption || _State == States.ChangeName || _State == States.EnterPassword || _State == States.AccountManagement || _State == States.ChangeEmail)
       || (_State == States.ChangePassword)));
@@ -418,28 +418,28 @@ public partial class sb_AccountFlow_ViewController : ViewController {
   }
 
   private void CreateOfflineAccount(string driverName, System.DateTime dob) {
-    ProfileService.GetLocalProfile().SetName(driverName);
-    ProfileService.SetName(driverName);
+    ApplicationServices.ProfileService.GetLocalProfile().SetName(driverName);
+    ApplicationServices.ProfileService.SetName(driverName);
 
-    AccountService.SetDateOfBirth(dob.ToString("yyyy-MM-dd"));
+    ApplicationServices.AccountService.SetDateOfBirth(dob.ToString("yyyy-MM-dd"));
     SceneDirector.Instance.HasPassedFTUE = true;
   }
 
   private void LoadFTUE() {
     // Requests account data before switching storyboards; it does not wait for the reply.
-    AccountService.RequestAccountData(AccountService.GetCurrentAccount().UserId);
+    ApplicationServices.AccountService.RequestAccountData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
     NavigationController.Segue("ftue_flow_storyboard");
   }
 
   private void CreateOnlineAccount() {
-    AccountCreationData creationData = AccountService.GetCurrentAccountCreationData();
-    AccountData accountData = AccountService.GetCurrentAccount();
+    AccountCreationData creationData = ApplicationServices.AccountService.GetCurrentAccountCreationData();
+    AccountData accountData = ApplicationServices.AccountService.GetCurrentAccount();
     creationData.ProfileId = accountData.ProfileId;
     // Links the new account to the current guest profile so existing guest progress can be moved
     // to it.
     creationData.migrateGuestAccount = true;
 
-    AccountService.CreateAccount(creationData);
+    ApplicationServices.AccountService.CreateAccount(creationData);
   }
 
   private void OnChangeEmailAddressButton() {
@@ -482,7 +482,7 @@ public partial class sb_AccountFlow_ViewController : ViewController {
   private void OnNewDriverButton() {
     Initialize(States.SignUpOnline);
 
-    if (!AccountService.CameFromProfile) {
+    if (!ApplicationServices.AccountService.CameFromProfile) {
       _ForcedOnlineFlow = true;
     }
   }
@@ -500,7 +500,7 @@ public partial class sb_AccountFlow_ViewController : ViewController {
     derivedView.ActionButton.interactable = false;
     // The back button stays disabled until HandleAccountLoginCallback reports a failure.
     _BackButton.interactable = false;
-    AccountService.LoginWithUsernameAndPassword(username, password);
+    ApplicationServices.AccountService.LoginWithUsernameAndPassword(username, password);
   }
 
   private void OnRecoverButton() {
@@ -511,7 +511,7 @@ public partial class sb_AccountFlow_ViewController : ViewController {
       // The screen always returns to sign-in with the same recovery message, even when the email
       // fails validation and no request is sent.
       if (InputValidator.IsValidEmail(email)) {
-        AccountService.ForgotPassword(email);
+        ApplicationServices.AccountService.ForgotPassword(email);
       }
 
       Initialize(States.SignInGeneral);
@@ -563,8 +563,8 @@ public partial class sb_AccountFlow_ViewController : ViewController {
     if (_State == States.SignUpOnline) {
       derivedView.ActionButton.interactable = false;
 
-      AccountService.GetCurrentAccountCreationData().DOB = dob;
-      AccountService.CheckNameAvailability(_DriverName);
+      ApplicationServices.AccountService.GetCurrentAccountCreationData().DOB = dob;
+      ApplicationServices.AccountService.CheckNameAvailability(_DriverName);
     }
   }
 
@@ -573,13 +573,13 @@ public partial class sb_AccountFlow_ViewController : ViewController {
     string email = derivedView.LeftInputField.text;
     string password = derivedView.RightInputField.text;
     derivedView.ActionButton.interactable = false;
-    AccountService.GetCurrentAccountCreationData().Email = email;
-    AccountService.GetCurrentAccountCreationData().Password = password;
+    ApplicationServices.AccountService.GetCurrentAccountCreationData().Email = email;
+    ApplicationServices.AccountService.GetCurrentAccountCreationData().Password = password;
 
     // A child account is created right away with the mailing list off; adults first go through the
     // consent toggles.
     if (_State == States.CredentialsChild) {
-      AccountService.GetCurrentAccountCreationData().signupForMailingList = false;
+      ApplicationServices.AccountService.GetCurrentAccountCreationData().signupForMailingList = false;
       CreateOnlineAccount();
     }
     else {
@@ -613,11 +613,11 @@ public partial class sb_AccountFlow_ViewController : ViewController {
 
     // Logged-in users get a name availability check, but Pop runs right away, so the callback
     // arrives after this screen has closed.
-    if (AccountService.GetCurrentAccount().IsLoggedIn()) {
-      AccountService.CheckNameAvailability(_DriverName);
+    if (ApplicationServices.AccountService.GetCurrentAccount().IsLoggedIn()) {
+      ApplicationServices.AccountService.CheckNameAvailability(_DriverName);
     }
     else {
-      ProfileService.SetName(_DriverName);
+      ApplicationServices.ProfileService.SetName(_DriverName);
     }
 
     NavigationController.Pop();
@@ -627,7 +627,7 @@ public partial class sb_AccountFlow_ViewController : ViewController {
     sb_AccountFlow_Input_View derivedView = (sb_AccountFlow_Input_View)_CurrentView;
     derivedView.ActionButton.interactable = false;
     string password = derivedView.LeftInputField.text;
-    AccountService.VerifyUsernameAndPassword(AccountService.GetCurrentAccount().UserName, password);
+    ApplicationServices.AccountService.VerifyUsernameAndPassword(ApplicationServices.AccountService.GetCurrentAccount().UserName, password);
   }
 
   private void OnSubmitChangeEmail() {
@@ -635,20 +635,20 @@ public partial class sb_AccountFlow_ViewController : ViewController {
     derivedView.ActionButton.interactable = false;
     string email = derivedView.LeftInputField.text;
     // An empty string marks a field this update leaves unchanged.
-    AccountService.UpdateAccountData(string.Empty, email, string.Empty);
+    ApplicationServices.AccountService.UpdateAccountData(string.Empty, email, string.Empty);
   }
 
   private void OnSubmitChangePassword() {
     sb_AccountFlow_Input_View derivedView = (sb_AccountFlow_Input_View)_CurrentView;
     derivedView.ActionButton.interactable = false;
     string password = derivedView.LeftInputField.text;
-    AccountService.UpdateAccountData(string.Empty, string.Empty, password);
+    ApplicationServices.AccountService.UpdateAccountData(string.Empty, string.Empty, password);
   }
 
   private void OnStartButtonClick() {
     SceneDirector.Instance.HasPassedFTUE = true;
 
-    if (AccountService.CameFromProfile) {
+    if (ApplicationServices.AccountService.CameFromProfile) {
       NavigationController.PopStoryboard();
     }
     else {
@@ -666,7 +666,7 @@ public partial class sb_AccountFlow_ViewController : ViewController {
     }
 
     // Since we are using aggregate signup, update your website profile info before sign up
-    AccountService.GetCurrentAccountCreationData().signupForMailingList = derivedView.Toggle0.isOn;
+    ApplicationServices.AccountService.GetCurrentAccountCreationData().signupForMailingList = derivedView.Toggle0.isOn;
     CreateOnlineAccount();
   }
 
@@ -684,11 +684,11 @@ public partial class sb_AccountFlow_ViewController : ViewController {
     // Closing the offline alert on sign-in or recovery simply closes it. Closing it during sign-up
     // falls back to an offline profile, using the DOB stored in OnSignUpButton.
     if (_State != States.ForgotPassword && _State != States.SignInGeneral) {
-      if (AccountService.CameFromProfile) {
+      if (ApplicationServices.AccountService.CameFromProfile) {
         NavigationController.PopStoryboard();
       }
       else {
-        CreateOfflineAccount(_DriverName, AccountService.GetCurrentAccountCreationData().DOB);
+        CreateOfflineAccount(_DriverName, ApplicationServices.AccountService.GetCurrentAccountCreationData().DOB);
         LoadFTUE();
       }
     }
@@ -701,7 +701,7 @@ public partial class sb_AccountFlow_ViewController : ViewController {
 
   private void OnLogoutAlertButtonPressed(AlertView alertView, AlertButtonFlag buttonFlag) {
     if (buttonFlag == AlertButtonFlag.OK) {
-      AccountService.Logout(AccountService.GetCurrentAccount().UserId, true);
+      ApplicationServices.AccountService.Logout(ApplicationServices.AccountService.GetCurrentAccount().UserId, true);
     }
     else {
       sb_AccountFlow_ThreeButton_View derivedView = (sb_AccountFlow_ThreeButton_View)_CurrentView;
@@ -971,14 +971,14 @@ public partial class sb_AccountFlow_ViewController : ViewController {
     if (success && available) {
       // Do flow for change name view
       if (_State == States.ChangeName) {
-        ProfileService.SetName(_DriverName);
+        ApplicationServices.ProfileService.SetName(_DriverName);
       }
       // Sign up flow
       else {
-        AccountService.GetCurrentAccountCreationData().DriverName = _DriverName;
+        ApplicationServices.AccountService.GetCurrentAccountCreationData().DriverName = _DriverName;
         // Age comes from the DOB stored in OnSignUpButton and decides between the parent email
         // screen and the adult email screen.
-        if (AccountService.GetCurrentAccountCreationData().IsUnder13()) {
+        if (ApplicationServices.AccountService.GetCurrentAccountCreationData().IsUnder13()) {
           Initialize(States.CredentialsChild);
         }
         else {
@@ -994,7 +994,7 @@ public partial class sb_AccountFlow_ViewController : ViewController {
     // Im Offline
     else {
       derivedView.ActionButton.interactable = true;
-      if (AccountService.CameFromProfile || !_ForcedOnlineFlow) {
+      if (ApplicationServices.AccountService.CameFromProfile || !_ForcedOnlineFlow) {
         ShowInternetConnectivityError(Localization.Get ("accounts.unified.error.offline") + "\n" + Localization.Get ("accounts.unified.error.createLater"));
       }
       else {
@@ -1026,10 +1026,10 @@ public partial class sb_AccountFlow_ViewController : ViewController {
       }
       else {
         SceneDirector.Instance.HasPassedFTUE = true;
-        AccountService.RequestAccountData(AccountService.GetCurrentAccount().UserId);
-        ProfileService.RequestProfileCampaignData();
+        ApplicationServices.AccountService.RequestAccountData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
+        ApplicationServices.ProfileService.RequestProfileCampaignData();
 
-        AccountService.OnAccountDataUpdated += HandleSuccessfulSync;
+        ApplicationServices.AccountService.OnAccountDataUpdated += HandleSuccessfulSync;
 
         DAS.Event("accountflow.login_success", string.Empty);
       }
@@ -1057,16 +1057,16 @@ public partial class sb_AccountFlow_ViewController : ViewController {
   }
 
   private void HandleSuccessfulSync() {
-    AccountService.SyncProfileData(AccountService.GetCurrentAccount().UserId);
-    AccountService.OnAccountDataUpdated -= HandleSuccessfulSync;
+    ApplicationServices.AccountService.SyncProfileData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
+    ApplicationServices.AccountService.OnAccountDataUpdated -= HandleSuccessfulSync;
 
-    ProfileService.OnLocalProfileUpdated += HandleProfileUpdated;
+    ApplicationServices.ProfileService.OnLocalProfileUpdated += HandleProfileUpdated;
   }
 
   private void HandleProfileUpdated() {
-    ProfileService.OnLocalProfileUpdated -= HandleProfileUpdated;
+    ApplicationServices.ProfileService.OnLocalProfileUpdated -= HandleProfileUpdated;
 
-    if (AccountService.CameFromProfile) {
+    if (ApplicationServices.AccountService.CameFromProfile) {
       NavigationController.PopStoryboard();
     }
     else {
@@ -1088,7 +1088,7 @@ public partial class sb_AccountFlow_ViewController : ViewController {
     }
     else {
       if (callback.errorCode < 0) {
-        if (AccountService.CameFromProfile || !_ForcedOnlineFlow) {
+        if (ApplicationServices.AccountService.CameFromProfile || !_ForcedOnlineFlow) {
           ShowInternetConnectivityError(Localization.Get ("accounts.unified.error.offline") + "\n" + Localization.Get ("accounts.unified.error.createLater"));
         }
         else {

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UI = Cyvavio.UI;
 using System;
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Object = UnityEngine.Object;
 
 /// <summary>
@@ -55,16 +55,16 @@ public class sb_AccountNameCheck_ViewController : ViewController
 
   private void RegisterCallbacks()
   {
-    AccountService.OnNameAvailabilitycallback += new Action<string, bool, bool>(
+    ApplicationServices.AccountService.OnNameAvailabilitycallback += new Action<string, bool, bool>(
       HandleNameAvailabilityCallback);
-    AccountService.OnNameSuggestionsCallback += HandleOnNameSuggestionsCallback;
+    ApplicationServices.AccountService.OnNameSuggestionsCallback += HandleOnNameSuggestionsCallback;
   }
 
   private void UnregisterCallbacks()
   {
-    AccountService.OnNameAvailabilitycallback -= new Action<string, bool, bool>(
+    ApplicationServices.AccountService.OnNameAvailabilitycallback -= new Action<string, bool, bool>(
       HandleNameAvailabilityCallback);
-    AccountService.OnNameSuggestionsCallback -= HandleOnNameSuggestionsCallback;
+    ApplicationServices.AccountService.OnNameSuggestionsCallback -= HandleOnNameSuggestionsCallback;
   }
 
   protected override void WillTransitionIn()
@@ -85,7 +85,7 @@ public class sb_AccountNameCheck_ViewController : ViewController
                                                 OnSuggestionButtonPressed(3));
     ContinueButton.onClick.AddListener(OnContinueButtonPressed);
 
-    var accountCreationData = AccountService.GetCurrentAccountCreationData();
+    var accountCreationData = ApplicationServices.AccountService.GetCurrentAccountCreationData();
     if (!string.IsNullOrEmpty(accountCreationData.DriverName)) {
       DriverNameInputField.text = accountCreationData.DriverName;
       _LatestName = DriverNameInputField.text;
@@ -116,7 +116,7 @@ public class sb_AccountNameCheck_ViewController : ViewController
       StatusText.text = Localization.Get(
         "account.nameCheckScreen.checkingAvailabilityText");
       // The result comes back through HandleNameAvailabilityCallback, not as a return value.
-      AccountService.CheckNameAvailability(name);
+      ApplicationServices.AccountService.CheckNameAvailability(name);
     }
   }
 
@@ -207,7 +207,7 @@ public class sb_AccountNameCheck_ViewController : ViewController
 
   private void OnContinueButtonPressed()
   {
-    var accountCreationData = AccountService.GetCurrentAccountCreationData();
+    var accountCreationData = ApplicationServices.AccountService.GetCurrentAccountCreationData();
     accountCreationData.DriverName = DriverNameInputField.text;
     // Under-13 accounts go straight to the email step; everyone else is asked for a date of birth
     // first.

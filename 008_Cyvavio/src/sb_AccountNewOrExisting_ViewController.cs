@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UI = Cyvavio.UI;
 using Object = UnityEngine.Object;
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 
 
@@ -31,7 +31,7 @@ public class sb_AccountNewOrExisting_ViewController : ViewController
   protected override void WillTransitionIn()
   {
     _CurrentPaperDoll.ConfigureAvatar(
-      ProfileService.GetLocalProfile().GetAvatarPaperDollData(),
+      ApplicationServices.ProfileService.GetLocalProfile().GetAvatarPaperDollData(),
       AvatarPaperDollController.AvatarRigType.FullBody);
     // Fixed look shown for the new-account choice, independent of the local profile.
     _NewDefaultPaperDoll.ConfigureAvatar(
@@ -39,11 +39,11 @@ public class sb_AccountNewOrExisting_ViewController : ViewController
       AvatarPaperDollController.AvatarRigType.FullBody);
     DescriptionText.text = string.Format(
       Localization.Get("account.newOrExistingScreen.descriptionText"),
-      ProfileService.GetLocalProfile().GetName());
-    CurrentDriverName.text = ProfileService.GetLocalProfile().GetName();
+      ApplicationServices.ProfileService.GetLocalProfile().GetName());
+    CurrentDriverName.text = ApplicationServices.ProfileService.GetLocalProfile().GetName();
     UseExistingButton.TextLabel = string.Format(
       Localization.Get("account.newOrExistingScreen.useGuestButtonText"),
-      ProfileService.GetLocalProfile().GetName());
+      ApplicationServices.ProfileService.GetLocalProfile().GetName());
     UseExistingButton.onClick.AddListener(UseExistingButtonPressed);
     NewAccountButton.onClick.AddListener(NewAccountButtonPressed);
   }
@@ -63,17 +63,17 @@ public class sb_AccountNewOrExisting_ViewController : ViewController
   {
     // Clearing comes first so data from an earlier attempt does not carry over. The fields set
     // below must follow it or they would be wiped.
-    AccountService.GetCurrentAccountCreationData().ClearData();
-    AccountService.GetCurrentAccountCreationData().DriverName =
-      ProfileService.GetLocalProfile().GetName();
-    AccountService.GetCurrentAccountCreationData().migrateGuestAccount = true;
+    ApplicationServices.AccountService.GetCurrentAccountCreationData().ClearData();
+    ApplicationServices.AccountService.GetCurrentAccountCreationData().DriverName =
+      ApplicationServices.ProfileService.GetLocalProfile().GetName();
+    ApplicationServices.AccountService.GetCurrentAccountCreationData().migrateGuestAccount = true;
     NavigationController.Segue("account_namecheck");
   }
 
   private void NewAccountButtonPressed()
   {
-    AccountService.GetCurrentAccountCreationData().ClearData();
-    AccountService.GetCurrentAccountCreationData().migrateGuestAccount = false;
+    ApplicationServices.AccountService.GetCurrentAccountCreationData().ClearData();
+    ApplicationServices.AccountService.GetCurrentAccountCreationData().migrateGuestAccount = false;
     NavigationController.Segue("account_namecheck");
   }
 }

@@ -4,7 +4,7 @@ using Localization = Cyvavio.Core.Utilities.Localization;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using UI = Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 
 /// <summary>
 /// Sign-up step that stores the password in the account creation data and moves on to confirmation.
@@ -43,12 +43,12 @@ public class sb_AccountPassword_ViewController : ViewController
     // is stored only when valid.
     if (!InputValidator.IsValidPassword(
           password,
-          AccountService.GetCurrentAccountCreationData().DriverName)) {
+          ApplicationServices.AccountService.GetCurrentAccountCreationData().DriverName)) {
       StatusText.text = Localization.Get(
         "account.signupPasswordScreen.statusText");
       StatusText.color = InputValidator.GetInvalidColor();
     } else {
-      AccountService.GetCurrentAccountCreationData().Password = password;
+      ApplicationServices.AccountService.GetCurrentAccountCreationData().Password = password;
       NavigationController.Segue("account_confirmation");
     }
   }

@@ -3,7 +3,7 @@ using Cyvavio.UI;
 using Localization = Cyvavio.Core.Utilities.Localization;
 using UnityEngine;
 using UnityEngine.UI;
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
 using System.Collections.Generic;
@@ -39,16 +39,16 @@ public class sb_AccountSaved_ViewController : ViewController
 
   private void RegisterCallbacks()
   {
-    AccountService.GetSavedDrivers();
-    AccountService.OnSavedAccountsCallback += HandleOnSavedAccountsCallback;
+    ApplicationServices.AccountService.GetSavedDrivers();
+    ApplicationServices.AccountService.OnSavedAccountsCallback += HandleOnSavedAccountsCallback;
   }
 
   private void UnregisterCallbacks()
   {
-    AccountService.OnSavedAccountsCallback -= HandleOnSavedAccountsCallback;
+    ApplicationServices.AccountService.OnSavedAccountsCallback -= HandleOnSavedAccountsCallback;
     // The data-updated handler is subscribed only when a cell is pressed. Removing it here also
     // covers leaving while a login is pending.
-    AccountService.OnAccountDataUpdated -= HandleOnAccountDataUpdated;
+    ApplicationServices.AccountService.OnAccountDataUpdated -= HandleOnAccountDataUpdated;
   }
 
   private void HandleOnSavedAccountsCallback(SavedAccount[] savedAccounts)
@@ -67,9 +67,9 @@ public class sb_AccountSaved_ViewController : ViewController
     // HandleOnAccountDataUpdated runs.
     cellBinding.DidPressCellAction = (accountId) =>
     {
-      AccountService.OnAccountDataUpdated +=
+      ApplicationServices.AccountService.OnAccountDataUpdated +=
           HandleOnAccountDataUpdated;
-      AccountService.LoginWithUserId(accountId);
+      ApplicationServices.AccountService.LoginWithUserId(accountId);
       SpinnerPanel.gameObject.SetActive(true);
       _Navbar.HideBackButton();
     };

@@ -11,9 +11,9 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using Cyvavio.ApplicationServices;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.Utilities;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 /// <summary>
 /// FTUE screen for optimizing the players set of cars to the firmware

@@ -1,4 +1,4 @@
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine.ExternalInterface;
@@ -46,11 +46,11 @@ public class sb_FTUE_LoginViewController : OverdriveViewController {
   }
   
   private void RegisterCallbacks() {
-    AccountService.OnAccountLoginCallback += HandleAccountLoginCallback;
+    ApplicationServices.AccountService.OnAccountLoginCallback += HandleAccountLoginCallback;
   }
   
   private void UnregisterCallbacks() {
-    AccountService.OnAccountLoginCallback -= HandleAccountLoginCallback;
+    ApplicationServices.AccountService.OnAccountLoginCallback -= HandleAccountLoginCallback;
     DriverNameInputField.onValueChanged.RemoveAllListeners();
     PasswordInputField.onValueChanged.RemoveAllListeners();
     LoginButton.onClick.RemoveAllListeners();
@@ -86,7 +86,7 @@ public class sb_FTUE_LoginViewController : OverdriveViewController {
     } else {
       // The login button and back button stay hidden until HandleAccountLoginCallback restores
       // them on failure, so the player can't send a second request while one is pending.
-      AccountService.LoginWithUsernameAndPassword(driverName, password);
+      ApplicationServices.AccountService.LoginWithUsernameAndPassword(driverName, password);
       LoginButton.gameObject.SetActive(false);
       SpinnerPanel.gameObject.SetActive(true);
       Navbar.HideBackButton();
@@ -101,10 +101,10 @@ public class sb_FTUE_LoginViewController : OverdriveViewController {
   private void HandleAccountLoginCallback(AccountLoginCallback callback) {
     if (callback.success) {
       SceneDirector.Instance.HasPassedFTUE = true;
-      AccountService.RequestAccountData(AccountService.GetCurrentAccount().UserId);
+      ApplicationServices.AccountService.RequestAccountData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
       // This subscribes only after a successful login. HandleSuccessfulSync removes itself, so
       // each login gets one sync step.
-      AccountService.OnAccountDataUpdated += HandleSuccessfulSync;
+      ApplicationServices.AccountService.OnAccountDataUpdated += HandleSuccessfulSync;
     } else {
       AlertDescription alertDescription = new AlertDescription();
       alertDescription.ButtonFlags = AlertButtonFlag.PositiveButton;
@@ -132,21 +132,21 @@ public class sb_FTUE_LoginViewController : OverdriveViewController {
   }
   
   private void HandleSuccessfulSync() {
-    AccountService.SyncProfileData(AccountService.GetCurrentAccount().UserId);
-    AccountService.OnAccountDataUpdated -= HandleSuccessfulSync;
+    ApplicationServices.AccountService.SyncProfileData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
+    ApplicationServices.AccountService.OnAccountDataUpdated -= HandleSuccessfulSync;
     // The handler is attached only after the account data has arrived, so the profile update that
     // triggers the segue belongs to this login.
-    ProfileService.OnLocalProfileUpdated += HandleProfileUpdated;
+    ApplicationServices.ProfileService.OnLocalProfileUpdated += HandleProfileUpdated;
   }
   
   private void HandleProfileUpdated() {
     // The handler detaches before segueing, so a later profile update can't fire the segue again.
-    ProfileService.OnLocalProfileUpdated -= HandleProfileUpdated;
+    ApplicationServices.ProfileService.OnLocalProfileUpdated -= HandleProfileUpdated;
     NavigationController.Segue("ftue_welcomecommander");
   }
   
   private void HandleLoginAlertCancelButtonPressed() {
-    AccountService.SyncProfileData(AccountService.GetCurrentAccount().UserId);
+    ApplicationServices.AccountService.SyncProfileData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
     LoginButton.gameObject.SetActive(true);
   }
 }

@@ -1,4 +1,4 @@
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData.GameEvent;
 using Cyvavio.Core.UI.Navigation;

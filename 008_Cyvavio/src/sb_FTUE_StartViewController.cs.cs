@@ -1,5 +1,4 @@
 using Cyvavio;
-using Cyvavio.ApplicationServices;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData.GameEvent;
 using Cyvavio.Core.UI.Navigation;

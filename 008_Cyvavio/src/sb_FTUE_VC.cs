@@ -5,7 +5,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine;
 using Cyvavio.Audio;
 using Cyvavio.Models;
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Cyvavio.RequestService;
 
 /// <summary>
@@ -239,7 +239,7 @@ public class sb_FTUE_VC : ViewController
 				if (success)
 				{
 					CampaignService.SetCampaignMission(mission);
-					GameService.SetGameLobbyType(GameService.GameLobbyType.Tournament);
+					ApplicationServices.GameService.SetGameLobbyType(GameService.GameLobbyType.Tournament);
 					_VehiclePool = VehiclePool.CreateVehiclePool();
 					_LobbyPool = new LobbyVehiclePool(_VehiclePool, _Lobby);
 					_LobbyPool.StartDiscoveringVehicles();
@@ -270,7 +270,7 @@ public class sb_FTUE_VC : ViewController
 			// is never moved back.
 			if (SceneDirector.Instance.Context.Lobby.LobbyData.HostState < Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.GameReady)
 			{
-				GameService.SetHostState(Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.GameReady);
+				ApplicationServices.GameService.SetHostState(Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.GameReady);
 			}
 		}
 

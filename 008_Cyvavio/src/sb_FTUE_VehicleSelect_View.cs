@@ -4,7 +4,7 @@ using Cyvavio.Core.UI;
 using System.Collections.Generic;
 using Cyvavio.Audio;
 using Cyvavio.Bridge;
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Cyvavio.RequestService;
 using Cyvavio.Models;
 using Cyvavio.UI;

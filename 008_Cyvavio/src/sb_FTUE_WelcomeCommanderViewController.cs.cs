@@ -1,4 +1,4 @@
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Cyvavio.Core.UI;
 using Cyvavio.DriveEngine.EmotionService;
 using Cyvavio.Models;

@@ -1,5 +1,4 @@
 using Cyvavio;
-using Cyvavio.ApplicationServices;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Models;

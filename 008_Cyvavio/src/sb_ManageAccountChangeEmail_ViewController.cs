@@ -4,11 +4,11 @@ using Localization = Cyvavio.Core.Utilities.Localization;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using UI = Cyvavio.UI;
-using Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.ExternalInterface;
 using AudioE = Cyvavio.Audio;
 using Cyvavio;
 using Cyvavio.AudioMetaData;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 /// <summary>
 /// Lets a signed-in player change the account email. The screen stays open until the service
@@ -31,7 +31,7 @@ public class sb_ManageAccountChangeEmail_ViewController : ViewController
   protected override void WillTransitionIn()
   {
     // Under-13 accounts get wording that asks for a parent's email instead of their own.
-    if (AccountService.GetCurrentAccount().IsUnder13()) {
+    if (ApplicationServices.AccountService.GetCurrentAccount().IsUnder13()) {
       EmailAddressInputFieldPlaceHolderText.text = Localization.Get(
         "account.signupEmailScreen.parentsEmailPlaceholderText");
       StatusText.text = Localization.Get(
@@ -56,13 +56,13 @@ public class sb_ManageAccountChangeEmail_ViewController : ViewController
 
   private void RegisterCallbacks()
   {
-    AccountService.OnAccountPatchedCallback +=
+    ApplicationServices.AccountService.OnAccountPatchedCallback +=
       HandleAccountPatchedCallback;
   }
 
   private void UnregisterCallbacks()
   {
-    AccountService.OnAccountPatchedCallback -=
+    ApplicationServices.AccountService.OnAccountPatchedCallback -=
       HandleAccountPatchedCallback;
     EmailAddressInputField.onSubmit -= OnEmailSubmit;
     EmailAddressInputField.onValueChanged.RemoveAllListeners();
@@ -80,7 +80,7 @@ public class sb_ManageAccountChangeEmail_ViewController : ViewController
       return;
     }
     // Only the email argument is filled. The outcome arrives through HandleAccountPatchedCallback.
-    AccountService.UpdateAccountData(string.Empty, email, string.Empty);
+    ApplicationServices.AccountService.UpdateAccountData(string.Empty, email, string.Empty);
   }
 
   private void OnEmailAddressValueChanged(string value)

@@ -4,7 +4,7 @@ using Localization = Cyvavio.Core.Utilities.Localization;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using UI = Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Cyvavio.DriveEngine.ExternalInterface;
 
 /// <summary>
@@ -34,13 +34,13 @@ public class sb_ManageAccountChangePassword_ViewController : ViewController
 
   private void RegisterCallbacks()
   {
-    AccountService.OnAccountPatchedCallback +=
+    ApplicationServices.AccountService.OnAccountPatchedCallback +=
       HandleAccountPatchedCallback;
   }
 
   private void UnregisterCallbacks()
   {
-    AccountService.OnAccountPatchedCallback -=
+    ApplicationServices.AccountService.OnAccountPatchedCallback -=
       HandleAccountPatchedCallback;
     PasswordInputField.onSubmit -= OnPasswordSubmit;
     PasswordInputField.onValueChanged.RemoveAllListeners();
@@ -54,14 +54,14 @@ public class sb_ManageAccountChangePassword_ViewController : ViewController
     // data.
     if (!InputValidator.IsValidPassword(
           password,
-          AccountService.GetCurrentAccount().UserName)) {
+          ApplicationServices.AccountService.GetCurrentAccount().UserName)) {
       StatusText.text = Localization.Get(
         "account.signupPasswordScreen.statusText"); // use signup error message
       StatusText.color = InputValidator.GetInvalidColor();
     } else {
       // Only the password argument is filled; the result comes back through
       // HandleAccountPatchedCallback.
-      AccountService.UpdateAccountData(string.Empty, string.Empty, password);
+      ApplicationServices.AccountService.UpdateAccountData(string.Empty, string.Empty, password);
     }
   }
 

@@ -4,11 +4,11 @@ using Localization = Cyvavio.Core.Utilities.Localization;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using UI = Cyvavio.UI;
-using Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.ExternalInterface;
 using AudioE = Cyvavio.Audio;
 using Cyvavio;
 using Cyvavio.AudioMetaData;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 /// <summary>
 /// Asks the signed-in player for their password before account management. Success moves on to
@@ -47,13 +47,13 @@ public class sb_ManageAccountEnterPassword_ViewController : ViewController
 
   private void RegisterCallbacks()
   {
-    AccountService.OnAccountLoginCallback +=
+    ApplicationServices.AccountService.OnAccountLoginCallback +=
       HandleAccountLoginCallback;
   }
 
   private void UnregisterCallbacks()
   {
-    AccountService.OnAccountLoginCallback -=
+    ApplicationServices.AccountService.OnAccountLoginCallback -=
       HandleAccountLoginCallback;
     PasswordInputField.onSubmit -= OnPasswordSubmit;
     PasswordInputField.onValueChanged.RemoveAllListeners();
@@ -66,8 +66,8 @@ public class sb_ManageAccountEnterPassword_ViewController : ViewController
               "password submitted");
     // Sign-in uses the current account's UserName with the typed password. No local validation is
     // done first.
-    AccountService.VerifyUsernameAndPassword(
-      AccountService.GetCurrentAccount().UserName,
+    ApplicationServices.AccountService.VerifyUsernameAndPassword(
+      ApplicationServices.AccountService.GetCurrentAccount().UserName,
       password);
     // The spinner and the hidden back button block leaving until HandleAccountLoginCallback runs.
     SpinnerPanel.gameObject.SetActive(true);

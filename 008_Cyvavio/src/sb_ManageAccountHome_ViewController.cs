@@ -1,7 +1,7 @@
 using Cyvavio.Core.UI.Navigation;
 using UnityEngine;
 using UnityEngine.UI;
-using Cyvavio.ApplicationServices;
+using Cyvavio;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
 using Cyvavio.Core.Utilities;
@@ -26,11 +26,11 @@ public class sb_ManageAccountHome_ViewController : ViewController
 
   protected override void WillTransitionIn()
   {
-    CurrentPaperDoll.ConfigureAvatar( ProfileService.GetLocalProfile().GetAvatarPaperDollData(), AvatarPaperDollController.AvatarRigType.FullBody );
+    CurrentPaperDoll.ConfigureAvatar( ApplicationServices.ProfileService.GetLocalProfile().GetAvatarPaperDollData(), AvatarPaperDollController.AvatarRigType.FullBody );
 
     // Under-13 accounts get a different email button label key; the "#" prefix is passed through
     // to the label as is.
-    if( AccountService.GetCurrentAccount().IsUnder13() )
+    if( ApplicationServices.AccountService.GetCurrentAccount().IsUnder13() )
     {
       EmailButton.TextLabel = "#account.manageAccountHomeScreen.changeEmailUnder13Button";
     }
@@ -61,14 +61,14 @@ public class sb_ManageAccountHome_ViewController : ViewController
 
   private void RegisterCallbacks()
   {
-    AccountService.OnAccountDataUpdated += HandleAccountDataUpdated;
-    AccountService.OnAccountLogoutCallback += HandleAccountLogoutCallback;
+    ApplicationServices.AccountService.OnAccountDataUpdated += HandleAccountDataUpdated;
+    ApplicationServices.AccountService.OnAccountLogoutCallback += HandleAccountLogoutCallback;
   }
 
   private void UnregisterCallbacks()
   {
-    AccountService.OnAccountDataUpdated -= HandleAccountDataUpdated;
-    AccountService.OnAccountLogoutCallback -= HandleAccountLogoutCallback;
+    ApplicationServices.AccountService.OnAccountDataUpdated -= HandleAccountDataUpdated;
+    ApplicationServices.AccountService.OnAccountLogoutCallback -= HandleAccountLogoutCallback;
     // RemoveAllListeners also drops any listener added to these buttons elsewhere, not just the
     // ones from WillTransitionIn.
     EmailButton.onClick.RemoveAllListeners();
@@ -127,7 +127,7 @@ public class sb_ManageAccountHome_ViewController : ViewController
 
     // Logs out the current account's UserId; the outcome arrives through OnAccountLogoutCallback,
     // not a return value.
-    AccountService.Logout( AccountService.GetCurrentAccount().UserId, true );
+    ApplicationServices.AccountService.Logout( ApplicationServices.AccountService.GetCurrentAccount().UserId, true );
   }
 
   /// <summary>
