@@ -146,7 +146,7 @@ public class AccountNameCheck : ViewController
     // by index.
     if (suggestions.Length < 4)
     {
-      DAS.Warn((object) "HandleOnNameSuggestionsCallback", (object) ("We should be getting at least 4 suggestions, but we got" + suggestions.Length));
+      DAS.Warn((object) "HandleOnNameSuggestionsCallback", ("We should be getting at least 4 suggestions, but we got" + suggestions.Length));
     }
     else
     {

@@ -19,7 +19,7 @@ public class OnboardingProfileCreationHome_ViewController : ViewController {
   protected override void OnLoad() {
     base.OnLoad();
     // Posted once at load, not per transition.
-    Cyvavio.ApplicationServices.EmotionService.PostCasterEmotionEvent(EmotionService.CasterEmotionEvent.OnboardingReady);
+    Cyvavio.ApplicationServices.EmotionService.PostCasterEmotionEvent(Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.OnboardingReady);
   }
 
   protected override void ViewDidLoad() {

@@ -32,7 +32,7 @@ public class OnboardingProfileCreationNewDriver_ViewController : ViewController 
 
   protected override void ViewDidLoad() {
     base.ViewDidLoad();
-    Cyvavio.ApplicationServices.EmotionService.PostCasterEmotionEvent(EmotionService.CasterEmotionEvent.OnboardingInfo);
+    Cyvavio.ApplicationServices.EmotionService.PostCasterEmotionEvent(Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.OnboardingInfo);
     _DoneButton.onClick.AddListener(() => {
       // The Done button and keyboard submit share one path: validate, then try to transition.
       if (ValidateName()) {
