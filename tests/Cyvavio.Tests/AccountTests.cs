@@ -81,6 +81,32 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void SignUpSendsTheCollectedAccountWithAPaddedBirthDateAndTheReplyReachesTheScreens()
+        {
+            var accounts = LoadAccountService();
+            var created = new List<AccountCreatedCallback>();
+            accounts.OnAccountCreationCallback += created.Add;
+            var data = accounts.GetCurrentAccountCreationData();
+            data.DriverName = "ACE";
+            data.Password = "s3cretpw";
+            data.Email = "ace@cars.com";
+            data.DOB = new DateTime(2001, 3, 9);
+            data.signupForMailingList = true;
+
+            accounts.CreateAccount(data);
+            var create = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.createAccount).createAccount;
+            Assert.Equal("2001-03-09", create.dateOfBirth);
+            Assert.Equal("ACE", create.driverName);
+            Assert.Equal("ace@cars.com", create.email);
+            Assert.True(create.signupForMailingList);
+
+            _engine.Deliver(new FromEngineMessage { accountCreatedCallback = new AccountCreatedCallback("u-3", false, 7) });
+            var reply = Assert.Single(created);
+            Assert.False(reply.success);
+            Assert.Equal(7, (int)reply.errorCode);
+        }
+
+        [Fact]
         public void SavedAccountListShowsTheEngineAccountsAndATapPicksTheUserId()
         {
             var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/AccountSavedAccountList"));
