@@ -484,25 +484,44 @@ EXPORT void VehicleServicesDiscoverVirtualVehicles(const uint64_t *vehicleIds, u
 /* ---------------------------------------------------------------------------------------
  * WorldViz debug view (WorldVizMain.cs, WorldVizCameraMode.cs, TouchInputHandler.cs,
  * RewindNextFrame.cs, RewindPrevFrame.cs, RewindTime.cs)
- * Nothing is drawn: init answers false and there is no render-event function.
+ * Nothing is drawn: init answers false and there is no render-event function. The camera
+ * the app sets (2D or 3D, its viewport and field of view) and the text viewport are kept.
+ * Rewind walks a recording of world frames; the engine records none here, so it is empty
+ * (every time 0, no step possible) until StandInWorldVizRecord hands it one, as the engine
+ * would have recorded: frames from oldest to latest, frameTime apart, the cursor at latest.
+ * StandInWorldVizCamera reads back the kept camera (mode 0 = never set, 2 = 2D, 3 = 3D).
  * ------------------------------------------------------------------------------------- */
 
-EXPORT void UnitySetWorldVizCameraViewport(int32_t viewportWidth, int32_t viewportHeight) { (void)viewportWidth; (void)viewportHeight; }
-EXPORT void UnitySetTextViewport(float viewportWidth, float viewportHeight) { (void)viewportWidth; (void)viewportHeight; }
+static int32_t g_vizMode = 0, g_vizWidth = 0, g_vizHeight = 0;
+static float g_vizFov = 0.0f, g_vizTextWidth = 0.0f, g_vizTextHeight = 0.0f;
+static double g_rewOldest = 0.0, g_rewLatest = 0.0, g_rewFrame = 0.0, g_rewCurrent = 0.0;
+
+EXPORT void UnitySetWorldVizCameraViewport(int32_t viewportWidth, int32_t viewportHeight) { g_vizWidth = viewportWidth; g_vizHeight = viewportHeight; }
+EXPORT void UnitySetTextViewport(float viewportWidth, float viewportHeight) { g_vizTextWidth = viewportWidth; g_vizTextHeight = viewportHeight; }
 EXPORT int UnityInitWorldViz(float textViewportWidth, float textViewportHeight) { (void)textViewportWidth; (void)textViewportHeight; return 0; }
 EXPORT void *UnityGetRenderEventFunc(void) { return NULL; }
 
-EXPORT void UnitySetWorldVizCamera2D(int32_t viewportWidth, int32_t viewportHeight) { (void)viewportWidth; (void)viewportHeight; }
-EXPORT void UnitySetWorldVizCamera3D(int32_t viewportWidth, int32_t viewportHeight, float fieldOfView) { (void)viewportWidth; (void)viewportHeight; (void)fieldOfView; }
+EXPORT void UnitySetWorldVizCamera2D(int32_t viewportWidth, int32_t viewportHeight) { g_vizMode = 2; g_vizWidth = viewportWidth; g_vizHeight = viewportHeight; }
+EXPORT void UnitySetWorldVizCamera3D(int32_t viewportWidth, int32_t viewportHeight, float fieldOfView) { g_vizMode = 3; g_vizWidth = viewportWidth; g_vizHeight = viewportHeight; g_vizFov = fieldOfView; }
+
+EXPORT void StandInWorldVizCamera(int32_t *mode, int32_t *width, int32_t *height, float *fieldOfView)
+{
+  *mode = g_vizMode; *width = g_vizWidth; *height = g_vizHeight; *fieldOfView = g_vizFov;
+}
 
 EXPORT void UnityWorldVizFreeCameraZoom(float zoom) { (void)zoom; }
 EXPORT void UnityWorldVizFreeCameraMove(float forwardBackward, float rightLeft, float upDown) { (void)forwardBackward; (void)rightLeft; (void)upDown; }
 EXPORT void UnityWorldVizFreeCameraRotate(float yaw, float pitch) { (void)yaw; (void)pitch; }
 
-EXPORT void UnityWorldVizRewindToNext(void) {}
-EXPORT int UnityWorldVizRewindCanGoToNext(void) { return 0; }
-EXPORT void UnityWorldVizRewindToPrev(void) {}
-EXPORT int UnityWorldVizRewindCanGoToPrev(void) { return 0; }
-EXPORT double UnityWorldVizRewindCurrentTime(void) { return 0.0; }
-EXPORT double UnityWorldVizRewindLatestTime(void) { return 0.0; }
-EXPORT double UnityWorldVizRewindOldestTime(void) { return 0.0; }
+EXPORT void StandInWorldVizRecord(double oldest, double latest, double frameTime)
+{
+  g_rewOldest = oldest; g_rewLatest = latest; g_rewFrame = frameTime; g_rewCurrent = latest;
+}
+
+EXPORT int UnityWorldVizRewindCanGoToNext(void) { return g_rewFrame > 0.0 && g_rewCurrent + g_rewFrame <= g_rewLatest + 1e-9; }
+EXPORT void UnityWorldVizRewindToNext(void) { if (UnityWorldVizRewindCanGoToNext()) g_rewCurrent += g_rewFrame; }
+EXPORT int UnityWorldVizRewindCanGoToPrev(void) { return g_rewFrame > 0.0 && g_rewCurrent - g_rewFrame >= g_rewOldest - 1e-9; }
+EXPORT void UnityWorldVizRewindToPrev(void) { if (UnityWorldVizRewindCanGoToPrev()) g_rewCurrent -= g_rewFrame; }
+EXPORT double UnityWorldVizRewindCurrentTime(void) { return g_rewCurrent; }
+EXPORT double UnityWorldVizRewindLatestTime(void) { return g_rewLatest; }
+EXPORT double UnityWorldVizRewindOldestTime(void) { return g_rewOldest; }

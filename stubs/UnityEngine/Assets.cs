@@ -107,6 +107,7 @@ namespace UnityEngine
         public bool HasProperty(string n) { return m_props.ContainsKey(n); }
         public void EnableKeyword(string k) { m_props["keyword:" + k] = true; }
         public void DisableKeyword(string k) { m_props.Remove("keyword:" + k); }
+        public bool SetPass(int pass) { return true; }
     }
 
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
