@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
 
-public class TrackDetail_ViewController : Cyvavio.UI.ViewController {
+public class TrackDetail_ViewController : Cyvavio.Core.UI.Navigation.ViewController {
   /// <summary>
   /// Only the base load runs; no buttons are wired here.
   /// </summary>
