@@ -1,15 +1,10 @@
 using System;
 using System.Linq;
 
-using Cyvavio.Debug;
-using Uni2DAS;
 
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
-using Cyvavio.DriveEngine.Profile;
-using Cyvavio.Utilities;
-using Multiplayer;
 
 /// <summary>
 /// Static access to the list of map files the engine reports as ready to start a game.

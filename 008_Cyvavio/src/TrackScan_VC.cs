@@ -2,7 +2,7 @@ using Cyvavio.UI;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.EmotionService;
 using Cyvavio.DriveEngine.ExternalInterface;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.GameService;
 using Cyvavio.MatchService;
 using Cyvavio.RequestService;

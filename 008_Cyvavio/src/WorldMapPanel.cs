@@ -1,5 +1,5 @@
 using UnityEngine;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using BaseStation;
 
 /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
-using Cyvavio.Core.Utilities;
 using DG.Tweening;
 
 public class sb_FTUE_TrackScan_Scanning : View, ITrackScanView {

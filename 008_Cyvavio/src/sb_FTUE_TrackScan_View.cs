@@ -1,17 +1,12 @@
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.Core.UI.Controllers.Modals;
-using Cyvavio.Debug;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
-using Cyvavio.Cozmo;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
-using Cyvavio.ApplicationServices;
-using Cyvavio.Core.Tasks;
-using Cyvavio.Assets;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
-using Localizer = Cyvavio.Core.Localization.Localization;
+using Localizer = Cyvavio.Core.Utilities.Localization;
 using UnityEngine.Events;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Panel that asks the base station for track and vehicle data, caches each reply, and forwards it

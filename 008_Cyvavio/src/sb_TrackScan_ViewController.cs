@@ -8,14 +8,13 @@ using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.GameService;
 using Cyvavio.DriveEngine.EmotionService;
 using Cyvavio.MatchService;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.RequestService;
 using Cyvavio.UI;
 using System;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Audio;
 using Cyvavio.AudioEngine.Multiplexer;
-using Cyvavio.LocalizationService;
 
 [DevFixture]
 public class sb_TrackScan_ViewController : ViewController {
