@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
 
-public class TracksHome_ViewController : Cyvavio.UI.ViewController {
+public class TracksHome_ViewController : Cyvavio.Core.UI.Navigation.ViewController {
   [SerializeField]
   private OverdriveButton _TrackDetailButton;
 
@@ -26,7 +26,7 @@ public class TracksHome_ViewController : Cyvavio.UI.ViewController {
   /// <summary>
   /// Back presses always fade this view out over 0.3 seconds, and the base handler is not called.
   /// </summary>
-  public override void NavigationControllerBackPressed(Cyvavio.UI.NavigationController navigationController)
+  public override void NavigationControllerBackPressed(Cyvavio.Core.UI.Navigation.NavigationController navigationController)
   {
     ViewPop();
   }
