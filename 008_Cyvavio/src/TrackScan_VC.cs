@@ -1,4 +1,5 @@
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.EmotionService;
 using Cyvavio.DriveEngine.ExternalInterface;
