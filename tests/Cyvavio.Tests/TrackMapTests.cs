@@ -1,4 +1,11 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
+using Cyvavio.AudioMetaData.GameEvent;
+using Cyvavio.DriveEngine.ExternalInterface;
+using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -6,8 +13,31 @@ using Xunit;
 
 namespace Cyvavio.Tests
 {
-    public class TrackMapTests : PlayerTest
+    public class TrackMapTests : PlayerTest, IDisposable
     {
+        /// <summary>The app's dispatcher as the engine sees it: what the app queued, and the engine's replies handed in.</summary>
+        class EngineSide : ExternalInterfaceMessageDispatcher
+        {
+            public List<ToEngineMessage> Sent { get { return _messages.ToList(); } }
+
+            public void Deliver(FromEngineMessage message)
+            {
+                var stream = new MemoryStream();
+                message.Pack(stream);
+                stream.Position = 0;
+                var received = new FromEngineMessage();
+                received.Unpack(stream);
+                DispatchMessage(received);
+            }
+        }
+
+        readonly ExternalInterfaceMessageDispatcher _appDispatcher = ExternalInterfaceMessageDispatcher.Dispatcher;
+        readonly EngineSide _engine = new EngineSide();
+
+        public TrackMapTests() { ExternalInterfaceMessageDispatcher.Dispatcher = _engine; }
+
+        public void Dispose() { ExternalInterfaceMessageDispatcher.Dispatcher = _appDispatcher; }
+
         // What the engine stand-in keeps of the world view camera, and the recording it rewinds through.
         [DllImport("DriveEngine")] static extern void StandInWorldVizCamera(out int mode, out int width, out int height, out float fieldOfView);
         [DllImport("DriveEngine")] static extern void StandInWorldVizRecord(double oldest, double latest, double frameTime);
@@ -85,6 +115,32 @@ namespace Cyvavio.Tests
             ExecuteEvents.Execute(next.gameObject, press, ExecuteEvents.pointerDownHandler);
             FrameLoop.Step();
             Assert.Equal("CurrentTime: 0.50\nTimeRange: 0.00~1.00", text.text);
+        }
+
+        [Fact]
+        public void MapFilesAreAskedOfTheEngineAndItsListIsWhatTheAppOffers()
+        {
+            // MapData listens on the app's dispatcher from its first use on.
+            int updates = 0;
+            MapData.MapFilesUpdated = () => updates++;
+            MapData.RefreshMapFileList();
+            Assert.Equal(ToEngineMessage.Tag.requestMapFileUpdateAll, Assert.Single(_engine.Sent).GetTag());
+
+            _engine.Deliver(new FromEngineMessage { updateMapFileList = new MapFileList(new[] { "oval", "figure-eight" }) });
+            Assert.Equal(1, updates);
+            Assert.Equal(new[] { "oval", "figure-eight" }, MapData.MapFileList);
+        }
+
+        [Fact]
+        public void TheBuildTrackPromptSpeaksOnlyWhenOnboarding()
+        {
+            var build = new GameObject("Build").AddComponent<sb_FTUE_Trackscan_Build>();
+            build.SetPhase(TrackScanPhase.ReadyToScan);
+            Assert.Empty(_engine.Sent);
+
+            build.SetPhase(TrackScanPhase.Onboarding);
+            var post = Assert.Single(_engine.Sent).audioMessageUnion.postAudioEvent;
+            Assert.Equal(GenericEvent.Play__Vo__Pa_Ftue_Build_Track_Start_Piece, post.audioEvent);
         }
     }
 }
