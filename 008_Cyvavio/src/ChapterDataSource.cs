@@ -5,6 +5,7 @@ using Cards;
 using System.Collections.Generic;
 using UnityEngine;
 using ApplicationServices = Cyvavio.ApplicationServices;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// List items are ChapterData objects, plus an int 0 at the end for champion profiles, so cells

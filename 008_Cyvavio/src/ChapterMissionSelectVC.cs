@@ -1,6 +1,6 @@
 using Cyvavio;
 using Cyvavio.Debug;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
 using Cyvavio.Models;
 using DataModels;
@@ -13,6 +13,7 @@ using System.Linq;
 using UnityEngine.Events;
 using DG.Tweening;
 using Animate;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Screen listing the selected chapter's missions as commander cells; one cell is always selected

@@ -2,6 +2,7 @@ using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// List cell for one chapter in the chapter select list.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Binds chapter data to list cells and swaps in a champion slot as the last item for champion

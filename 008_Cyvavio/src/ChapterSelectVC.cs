@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Cyvavio;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,6 +10,8 @@ using Cyvavio.Bridge;
 using DataModels;
 using Cyvavio.RequestService;
 using DG.Tweening;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 
 /// <summary>

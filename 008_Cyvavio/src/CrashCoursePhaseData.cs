@@ -2,7 +2,6 @@ using System;
 using Cyvavio.UI;
 using UnityEngine;
 using DG.Tweening;
-using Cyvavio.Cozmo.Audio;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 

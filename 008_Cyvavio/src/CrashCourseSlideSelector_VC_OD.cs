@@ -3,7 +3,7 @@ using Cyvavio;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 
-public class CrashCourseSlideSelector_VC_OD: global::Cyvavio.UI.ViewController
+public class CrashCourseSlideSelector_VC_OD: global::Cyvavio.Core.UI.Navigation.ViewController
 {
 	  public delegate void OnCloseOverlayEvent(CrashCourseSlideSelector_VC_OD vc);
 

@@ -1,6 +1,7 @@
 using Cyvavio.UI;
 using Cyvavio;
 using UnityEngine;
+using Cyvavio.Core.UI.Navigation;
 /// <summary>
 /// Only holds references to the claim button, coin card and card container.
 /// </summary>

@@ -7,7 +7,7 @@ using System;
 /// Screen listing the directed tasks; it rebuilds its rows whenever the task service reports new
 /// data and counts down to the next refresh.
 /// </summary>
-[DevFixture] public class DirectedPlay_VC : Cyvavio.UI.ViewController {
+[DevFixture] public class DirectedPlay_VC : Cyvavio.Core.UI.Navigation.ViewController {
 
   // PREFABS
   [SerializeField] private GameObject _DirectedTaskItemPrefab;

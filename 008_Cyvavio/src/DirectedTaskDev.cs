@@ -1,9 +1,9 @@
 using UnityEngine;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using UnityEngine.UI;
 
 [Cyvavio.UI.DevFixture]
-public class DirectedTaskDev : Cyvavio.UI.ViewController {
+public class DirectedTaskDev : Cyvavio.Core.UI.Navigation.ViewController {
 
   [SerializeField]
   private Cyvavio.UI.OverdriveButton _CloseButton;

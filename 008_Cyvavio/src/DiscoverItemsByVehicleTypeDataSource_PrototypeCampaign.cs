@@ -1,5 +1,6 @@
 using Cyvavio.UI;
 using System.Collections.Generic;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Data source that reports an update each time it is enabled so bound views refresh.

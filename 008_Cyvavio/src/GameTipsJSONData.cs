@@ -7,7 +7,7 @@ using System.Text;
 using CyvavioAutomation;
 using UI.Components;
 using Cyvavio.DriveEngine;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.MatchService;
 using Cyvavio.UI;
 

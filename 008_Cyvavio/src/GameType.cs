@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
-using Cyvavio.Debug;
-using Uni2DAS;
 
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;

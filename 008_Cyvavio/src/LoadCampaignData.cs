@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.IO;
 using Cyvavio;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine;
 
 //encapsulate the loading of campaign data into a ScriptableObject

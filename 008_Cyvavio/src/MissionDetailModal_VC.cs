@@ -3,10 +3,11 @@ using DataModels;
 using Cyvavio.Bridge;
 using Cyvavio.UI;
 using Cyvavio.ContentPipeline;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Debug;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Modal showing the selected mission's commander, preferred vehicle and description.

@@ -3,10 +3,11 @@ using System;
 using Cyvavio.UI;
 using Cyvavio.Models;
 using System.Linq;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using System.Collections.Generic;
 using Cyvavio.Bridge;
 using UnityEngine;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Shows the current mission's commander, goal, preferred vehicle and star tabs, and plays intro

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Cyvavio.UI;
 using System.Collections.Generic;
+using Cyvavio.Core.UI;
 
 public class MissionList_DataSource : DataSource {
 

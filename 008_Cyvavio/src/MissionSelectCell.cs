@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
 using Cyvavio.Audio;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Cell for one mission in the selection list; shows its game mode, commander image, up to three

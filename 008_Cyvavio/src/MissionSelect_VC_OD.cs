@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Mission selection screen: fills mission cells, shows the champion slot once the final mission

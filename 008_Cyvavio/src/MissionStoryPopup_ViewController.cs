@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// Popup that steps through the lines of the current mission's cutscene, one per Next press, and
 /// closes after the last.
 /// </summary>
-public class MissionStoryPopup_ViewController : Cyvavio.UI.ViewController {
+public class MissionStoryPopup_ViewController : Cyvavio.Core.UI.Navigation.ViewController {
 
 
   [SerializeField]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Cyvavio.DriveEngine.ExternalInterface;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Mission user data.
@@ -109,7 +109,7 @@ public class MissionUserData
     var starData = pLocalPlayerData.CommanderStarsDict[(ushort)mission.Commander.CommanderId];
 
     // Any entry other than NotFaced counts as completed, including zero stars earned.
-    if (starData.StarType == StarsType.NotFaced)
+    if (starData.StarType == ECommanderStarType.eCST_Invalid)
     {
       return false;
     }

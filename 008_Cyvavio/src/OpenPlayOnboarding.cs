@@ -3,6 +3,7 @@ using Cyvavio.AudioMetaData;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Has no behaviour of its own beyond ViewController.

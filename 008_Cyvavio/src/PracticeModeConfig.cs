@@ -1,5 +1,4 @@
 using UnityEngine;
-using Cyvavio.Cozmo;
 
 /// <summary>
 /// Practice play never announces a winner. The ID selects its game definition.

@@ -4,6 +4,7 @@ using UnityEngine.Events;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 
 public class Profile_PrototypeCampaign : ViewController
 { 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 
 public class ScenarioDataSource : DataSource {
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 
 public class ScenarioListCellBinding : ListViewCellBinding {
 

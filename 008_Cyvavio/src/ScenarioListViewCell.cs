@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Cell prefab for one scenario row; the three references are wired in the inspector.

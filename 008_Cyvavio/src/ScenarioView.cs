@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
 using System.Text.RegularExpressions;
-using Cozmo.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 public class ScenarioView : ViewController {
 

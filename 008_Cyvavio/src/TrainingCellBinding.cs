@@ -2,6 +2,7 @@ using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using Cyvavio.Core.UI;
 
 public class TrainingCellBinding : ListViewCellBinding
 {

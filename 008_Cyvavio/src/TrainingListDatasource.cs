@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Serves the training list to the ListView as a single flat list, and the section argument is

@@ -1,6 +1,7 @@
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI;
 
 
 public class TrainingModuleCell : ListViewCell {

@@ -5,6 +5,8 @@ using System.Collections.Generic;
 using Cyvavio.DriveEngine.EmotionService;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 
 public class TrainingModule_VC : ViewController {

@@ -1,12 +1,9 @@
 using Cyvavio;
-using Cyvavio.Cozmo;
 using UnityEngine;
-using Cozmo.UI;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using Cyvavio.Core.Utilities;
-using Cyvavio.Cozmo.ExternalInterface;
 using Cyvavio.Audio;
 
 using Cyvavio.DriveEngine;

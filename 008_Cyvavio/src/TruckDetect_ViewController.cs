@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 
 [DevFixture]
 public class TruckDetect_ViewController : ViewController {

@@ -2,7 +2,7 @@ using Cyvavio;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 
-public class TruckPracticeComplete: global::Cyvavio.UI.ViewController
+public class TruckPracticeComplete: global::Cyvavio.Core.UI.Navigation.ViewController
 {
 	  public delegate void OnQuitEventHandler(TruckPracticeComplete vc);
 

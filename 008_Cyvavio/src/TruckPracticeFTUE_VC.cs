@@ -3,7 +3,7 @@ using Cyvavio;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 
-public class TruckPracticeFTUE_VC: global::Cyvavio.UI.ViewController
+public class TruckPracticeFTUE_VC: global::Cyvavio.Core.UI.Navigation.ViewController
 {
 	  public delegate void OnCloseOverlayEvent(TruckPracticeFTUE_VC vc);
 

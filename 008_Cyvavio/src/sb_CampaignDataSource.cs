@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using UnityEngine;
 using Cyvavio.Core.UI.Navigation;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Core.UI.Navigation;
 
 /// <summary>

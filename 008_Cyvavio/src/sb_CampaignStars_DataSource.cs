@@ -13,7 +13,7 @@ public class sb_CampaignStars_DataSource : Cyvavio.Core.UI.DataSource {
   public void SetCurrentCommander(uint commander_id) {
   }
 
-  public override void OnLoad() {
+  protected override void OnLoad() {
     // Logs every mission's commander name on load.
     for (int i = 0; i < CampaignData.CurrentCampaign.GetAllMissions().Count; i++) {
       Debug.LogWarning(CampaignData.CurrentCampaign.GetAllMissions()[i].Commander.Name);

@@ -7,7 +7,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Audio;
 using Cyvavio.AssetBundles;
 using Cyvavio.DriveEngine;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Campaign screen: lists chapters and commanders, configures a lobby for the selected mission and

@@ -1,4 +1,4 @@
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Core.UI.Navigation;

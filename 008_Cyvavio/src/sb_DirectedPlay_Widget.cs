@@ -7,7 +7,7 @@ using Cyvavio;
 using Cyvavio.UI;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using System.Linq;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Cozmo.UI;
 using Cyvavio;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
