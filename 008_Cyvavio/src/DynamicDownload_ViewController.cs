@@ -6,14 +6,12 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Cyvavio;
-using Cyvavio.Assets;
 using Cyvavio.Audio;
 using Cyvavio.DynamicDownload;
 using Cyvavio.UI;
-using Cyvavio.Debug;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.ApplicationServices;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Confirmation dialog for downloading or deleting content packs. It keeps its own list of project

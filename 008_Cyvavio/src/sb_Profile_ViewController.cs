@@ -1,10 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using PaperDollAvatar = Cyvavio.ApplicationServices.ProfileData.PaperDollAvatarData;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Profile screen: points, rank, stars, name, avatar and account status. It also drives sign-up or
