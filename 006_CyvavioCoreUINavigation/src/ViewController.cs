@@ -184,5 +184,7 @@ namespace Cyvavio.Core.UI.Navigation
     public void SetData(object[] data) { _Data = data; }
 
     public object[] GetData() { return _Data; }
+
+    protected void DispatchMain(System.Action action) { MainThreadBehaviour.Dispatch(action); }
   }
 }
