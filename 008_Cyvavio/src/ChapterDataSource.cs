@@ -1,7 +1,6 @@
 using Cyvavio;
 using Cyvavio.Models;
 using Cyvavio.UI;
-using Cards;
 using System.Collections.Generic;
 using UnityEngine;
 using ApplicationServices = Cyvavio.ApplicationServices;

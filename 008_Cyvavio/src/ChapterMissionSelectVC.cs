@@ -1,10 +1,7 @@
 using Cyvavio;
-using Cyvavio.Debug;
 using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
 using Cyvavio.Models;
-using DataModels;
-using Cyvavio.ContentPipeline;
 using Cyvavio.Bridge;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,7 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Events;
 using DG.Tweening;
-using Animate;
 using Cyvavio.Core.UI.Navigation;
 
 /// <summary>

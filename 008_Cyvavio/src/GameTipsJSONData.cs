@@ -4,8 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 
-using CyvavioAutomation;
-using UI.Components;
 using Cyvavio.DriveEngine;
 using static Cyvavio.ApplicationServices;
 using Cyvavio.MatchService;

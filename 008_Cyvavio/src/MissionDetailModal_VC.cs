@@ -1,10 +1,7 @@
 using Cyvavio;
-using DataModels;
 using Cyvavio.Bridge;
 using Cyvavio.UI;
-using Cyvavio.ContentPipeline;
 using static Cyvavio.ApplicationServices;
-using Cyvavio.Debug;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.UI.Navigation;

@@ -1,10 +1,7 @@
 using Cyvavio.UI;
 using UnityEngine;
-using Cyvavio.Core.UI.Fonts;
 using Cyvavio.UI;
-using Cyvavio.Util.Logging;
 using UnityEngine.UI;
-using UnityEngine.Experimental.UIElements;
 
 /// <summary>
 /// Panel showing a mission's three star objectives: one button, highlight background and star icon

@@ -5,7 +5,6 @@ using Cyvavio.Core.UI;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Audio;
-using Cyvavio.AssetBundles;
 using Cyvavio.DriveEngine;
 using static Cyvavio.ApplicationServices;
 

@@ -6,8 +6,6 @@ using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Models;
 using Cyvavio.RequestService;
-using Cyvavio.WorkflowService;
-using Cyvavio.CubeRequirements;
 using DG.Tweening;
 
 /// <summary>

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.WorkflowService;
 using Cyvavio.RequestService;
 using DG.Tweening;
 using Cyvavio.Core.UI;
