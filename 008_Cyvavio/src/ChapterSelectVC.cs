@@ -1,15 +1,14 @@
 using System.Collections.Generic;
 using Cyvavio;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
-using Cyvavio.ContentPipeline;
-using Cyvavio.Debug;
 using Cyvavio.Bridge;
-using DataModels;
 using Cyvavio.RequestService;
 using DG.Tweening;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 
 /// <summary>

@@ -4,10 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Text;
 
-using CyvavioAutomation;
-using UI.Components;
 using Cyvavio.DriveEngine;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.MatchService;
 using Cyvavio.UI;
 

@@ -1,12 +1,10 @@
 using Cyvavio;
-using DataModels;
 using Cyvavio.Bridge;
 using Cyvavio.UI;
-using Cyvavio.ContentPipeline;
-using Cyvavio.ApplicationServices;
-using Cyvavio.Debug;
+using static Cyvavio.ApplicationServices;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Modal showing the selected mission's commander, preferred vehicle and description.

@@ -5,9 +5,8 @@ using Cyvavio.Core.UI;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Audio;
-using Cyvavio.AssetBundles;
 using Cyvavio.DriveEngine;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Campaign screen: lists chapters and commanders, configures a lobby for the selected mission and

@@ -3,9 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.WorkflowService;
 using Cyvavio.RequestService;
 using DG.Tweening;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Chapter list screen. Picking a chapter stores its index on the local profile and segues to
