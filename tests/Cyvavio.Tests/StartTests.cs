@@ -45,6 +45,7 @@ namespace Cyvavio.Tests
             Assert.NotNull(ApplicationServices.AccountService);
             Assert.NotNull(ApplicationServices.EmotionService);
             Assert.NotNull(ApplicationServices.QuestService);
+            Assert.NotNull(ApplicationServices.StoreService);
 
             context.LoadAppSettings();
             Assert.False(DriveEngineContext.CachedAreNativeDevFeaturesEnabled());

@@ -16,11 +16,15 @@ namespace Cyvavio {
     private static QuestService _QuestService;
     public static QuestService QuestService { get { return _QuestService; } }
 
+    private static StoreService _StoreService;
+    public static StoreService StoreService { get { return _StoreService; } }
+
     static partial void AddServiceSteps(List<Action> steps) {
       steps.Add(() => InitializeService(ref _AccountService, "AccountService"));
       steps.Add(() => InitializeService(ref _EmotionService, "EmotionService"));
       steps.Add(() => InitializeService(ref _JavaService, "JavaService"));
       steps.Add(() => InitializeService(ref _QuestService, "QuestService"));
+      steps.Add(() => InitializeService(ref _StoreService, "StoreService"));
     }
   }
 }
