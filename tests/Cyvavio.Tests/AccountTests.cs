@@ -10,35 +10,10 @@ using Xunit;
 
 namespace Cyvavio.Tests
 {
-    public class AccountTests : PlayerTest, IDisposable
+    public class AccountTests : EngineTest
     {
-        /// <summary>The app's dispatcher as the engine sees it: what the app sent, and the engine's replies handed in.</summary>
-        class EngineSide : ExternalInterfaceMessageDispatcher
-        {
-            public List<ToEngineMessage> Sent { get { return _messages; } }
-
-            public void Deliver(FromEngineMessage message)
-            {
-                var stream = new MemoryStream();
-                message.Pack(stream);
-                stream.Position = 0;
-                var received = new FromEngineMessage();
-                received.Unpack(stream);
-                DispatchMessage(received);
-            }
-        }
-
-        readonly ExternalInterfaceMessageDispatcher _appDispatcher = ExternalInterfaceMessageDispatcher.Dispatcher;
-        readonly EngineSide _engine = new EngineSide();
-
         public AccountTests()
         {
-            ExternalInterfaceMessageDispatcher.Dispatcher = _engine;
-        }
-
-        public void Dispose()
-        {
-            ExternalInterfaceMessageDispatcher.Dispatcher = _appDispatcher;
         }
 
         // The services made as the app's start makes them, on the drive engine context.

@@ -17,42 +17,17 @@ using Xunit;
 
 namespace Cyvavio.Tests
 {
-    public class AudioTests : PlayerTest, IDisposable
+    public class AudioTests : EngineTest
     {
-        /// <summary>
-        /// The app's dispatcher as the engine sees it: what the app queued for the engine, and the
-        /// engine's replies handed in as its ReceiveMessages would.
-        /// </summary>
-        class EngineSide : ExternalInterfaceMessageDispatcher
+        // What the app queued for the engine's audio.
+        List<AudioMessageUnion> Audio
         {
-            public List<AudioMessageUnion> Audio
-            {
-                get { return _messages.Where(m => m.GetTag() == ToEngineMessage.Tag.audioMessageUnion).Select(m => m.audioMessageUnion).ToList(); }
-            }
-
-            public void Deliver(FromEngineMessage message)
-            {
-                var stream = new MemoryStream();
-                message.Pack(stream);
-                stream.Position = 0;
-                var received = new FromEngineMessage();
-                received.Unpack(stream);
-                DispatchMessage(received);
-            }
+            get { return _engine.Sent.Where(m => m.GetTag() == ToEngineMessage.Tag.audioMessageUnion).Select(m => m.audioMessageUnion).ToList(); }
         }
-
-        readonly ExternalInterfaceMessageDispatcher _appDispatcher = ExternalInterfaceMessageDispatcher.Dispatcher;
-        readonly EngineSide _engine = new EngineSide();
 
         public AudioTests()
         {
-            ExternalInterfaceMessageDispatcher.Dispatcher = _engine;
             FreshStatics(typeof(UnityAudioClient));
-        }
-
-        public void Dispose()
-        {
-            ExternalInterfaceMessageDispatcher.Dispatcher = _appDispatcher;
         }
 
         [Fact]
@@ -61,7 +36,7 @@ namespace Cyvavio.Tests
             AudioController.PostUIButtonAudioEvent(AudioController.UIButtonAudioEvent.SelectPrimary);
             AudioController.PostUIButtonAudioEvent(AudioController.UIButtonAudioEvent.None);
 
-            var post = Assert.Single(_engine.Audio).postAudioEvent;
+            var post = Assert.Single(Audio).postAudioEvent;
             Assert.Equal(GenericEvent.Play__Sfx_Ui__Selectprimary, post.audioEvent);
             Assert.Equal(GameObjectType.UI, post.gameObject);
             Assert.Equal(AudioCallbackFlag.EventNone, post.callbackFlag);
@@ -73,7 +48,7 @@ namespace Cyvavio.Tests
             var got = new List<AudioCallbackInfo.Tag>();
             ushort playId = GameAudioClient.PostAudioEvent(GenericEvent.Play__Vo__Pa_Onboarding_Complete_01, GameObjectType.UI,
                 AudioCallbackFlag.EventDuration | AudioCallbackFlag.EventComplete, info => got.Add(info.GetTag()));
-            Assert.Equal(playId, Assert.Single(_engine.Audio).postAudioEvent.callbackId);
+            Assert.Equal(playId, Assert.Single(Audio).postAudioEvent.callbackId);
 
             var duration = new AudioCallbackInfo();
             duration.callbackDuration = new AudioCallbackDuration(2.5f, 2.5f, 9, false);
@@ -96,7 +71,7 @@ namespace Cyvavio.Tests
 
             GameAudioClient.OnApplicationStarted();
 
-            var posted = _engine.Audio.Select(a => a.postAudioParameter).ToList();
+            var posted = Audio.Select(a => a.postAudioParameter).ToList();
             Assert.Equal(new[] { ParameterType.Volume_Music, ParameterType.Volume_Sfx, ParameterType.Volume_Voice, ParameterType.Car_Throttlevolume },
                 posted.Select(p => p.parameter));
             Assert.Equal(new[] { 40f, 100f, 100f, 100f }, posted.Select(p => p.parameterValue));
@@ -118,7 +93,7 @@ namespace Cyvavio.Tests
             var musicCell = (ListViewDefaultCell)music.Get(2);
             musicCell.CellButton.onClick.Invoke();
 
-            var sent = _engine.Audio;
+            var sent = Audio;
             Assert.Equal(2, sent.Count);
             Assert.Equal(eventCell.Title, sent[0].postAudioEvent.audioEvent.ToString());
             Assert.Equal(GameObjectType.UI, sent[0].postAudioEvent.gameObject);

@@ -10,38 +10,13 @@ using Xunit;
 
 namespace Cyvavio.Tests
 {
-    public class CampaignTests : PlayerTest, IDisposable
+    public class CampaignTests : EngineTest
     {
-        /// <summary>The app's dispatcher as the engine sees it: what the app sent, and replies handed in.</summary>
-        class EngineSide : ExternalInterfaceMessageDispatcher
-        {
-            public List<ToEngineMessage> Sent { get { return _messages; } }
-
-            public void Deliver(FromEngineMessage message)
-            {
-                var stream = new MemoryStream();
-                message.Pack(stream);
-                stream.Position = 0;
-                var received = new FromEngineMessage();
-                received.Unpack(stream);
-                DispatchMessage(received);
-            }
-        }
-
-        readonly ExternalInterfaceMessageDispatcher _appDispatcher = ExternalInterfaceMessageDispatcher.Dispatcher;
-        readonly EngineSide _engine = new EngineSide();
-
         public CampaignTests()
         {
-            ExternalInterfaceMessageDispatcher.Dispatcher = _engine;
             // A fresh run of ScenarioService: its reply handler subscribes to this dispatcher.
             ScenarioService.ScenarioListUpdated = null;
             typeof(ScenarioService).TypeInitializer.Invoke(null, null);
-        }
-
-        public void Dispose()
-        {
-            ExternalInterfaceMessageDispatcher.Dispatcher = _appDispatcher;
         }
 
         ScenarioView OpenScenarioView()

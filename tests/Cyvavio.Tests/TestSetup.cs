@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using Cyvavio.DriveEngine.ExternalInterface;
 using UnityEngine;
 using Xunit;
 
@@ -37,5 +39,35 @@ namespace Cyvavio.Tests
             Directory.CreateDirectory(dir);
             return Path.Combine(dir, name);
         }
+    }
+
+    /// <summary>
+    /// The app's dispatcher as the engine sees it: what the app queued for the engine, and the
+    /// engine's replies handed in, packed and read back as its ReceiveMessages reads them.
+    /// </summary>
+    public class EngineSide : ExternalInterfaceMessageDispatcher
+    {
+        public List<ToEngineMessage> Sent { get { return _messages; } }
+
+        public void Deliver(FromEngineMessage message)
+        {
+            var stream = new MemoryStream();
+            message.Pack(stream);
+            stream.Position = 0;
+            var received = new FromEngineMessage();
+            received.Unpack(stream);
+            DispatchMessage(received);
+        }
+    }
+
+    /// <summary>A test whose app dispatcher is the engine's side, put back after the test.</summary>
+    public abstract class EngineTest : PlayerTest, System.IDisposable
+    {
+        readonly ExternalInterfaceMessageDispatcher _appDispatcher = ExternalInterfaceMessageDispatcher.Dispatcher;
+        protected readonly EngineSide _engine = new EngineSide();
+
+        protected EngineTest() { ExternalInterfaceMessageDispatcher.Dispatcher = _engine; }
+
+        public void Dispose() { ExternalInterfaceMessageDispatcher.Dispatcher = _appDispatcher; }
     }
 }

@@ -13,31 +13,8 @@ using Xunit;
 
 namespace Cyvavio.Tests
 {
-    public class TrackMapTests : PlayerTest, IDisposable
+    public class TrackMapTests : EngineTest
     {
-        /// <summary>The app's dispatcher as the engine sees it: what the app queued, and the engine's replies handed in.</summary>
-        class EngineSide : ExternalInterfaceMessageDispatcher
-        {
-            public List<ToEngineMessage> Sent { get { return _messages.ToList(); } }
-
-            public void Deliver(FromEngineMessage message)
-            {
-                var stream = new MemoryStream();
-                message.Pack(stream);
-                stream.Position = 0;
-                var received = new FromEngineMessage();
-                received.Unpack(stream);
-                DispatchMessage(received);
-            }
-        }
-
-        readonly ExternalInterfaceMessageDispatcher _appDispatcher = ExternalInterfaceMessageDispatcher.Dispatcher;
-        readonly EngineSide _engine = new EngineSide();
-
-        public TrackMapTests() { ExternalInterfaceMessageDispatcher.Dispatcher = _engine; }
-
-        public void Dispose() { ExternalInterfaceMessageDispatcher.Dispatcher = _appDispatcher; }
-
         // What the engine stand-in keeps of the world view camera, and the recording it rewinds through.
         [DllImport("DriveEngine")] static extern void StandInWorldVizCamera(out int mode, out int width, out int height, out float fieldOfView);
         [DllImport("DriveEngine")] static extern void StandInWorldVizRecord(double oldest, double latest, double frameTime);
