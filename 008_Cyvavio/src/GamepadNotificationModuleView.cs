@@ -5,7 +5,7 @@ using DG.Tweening;
 /// Rotates low-battery and autopilot notices with the scoreboard in one looping fade sequence; a
 /// ready rage mode suppresses both.
 /// </summary>
-public class GamepadNotificationModuleView : Cyvavio.UI.View
+public class GamepadNotificationModuleView : Cyvavio.Core.UI.Navigation.View
 {
   [SerializeField]
   private CanvasGroup _ScoreboardCg;

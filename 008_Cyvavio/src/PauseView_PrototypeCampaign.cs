@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class PauseView_PrototypeCampaign : Cyvavio.UI.View
+public class PauseView_PrototypeCampaign : Cyvavio.Core.UI.Navigation.View
 {
   [SerializeField]
   private Text _TitleText;

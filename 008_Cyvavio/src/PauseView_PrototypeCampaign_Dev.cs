@@ -2,6 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.DriveEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Pause view displays over top of the game

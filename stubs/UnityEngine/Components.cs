@@ -87,6 +87,7 @@ namespace UnityEngine
         public void Render() { }
         public int pixelWidth { get { return (int)(rect.width * Screen.width); } }
         public int pixelHeight { get { return (int)(rect.height * Screen.height); } }
+        public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, pixelWidth, pixelHeight); } }
     }
 
     public class Light : Behaviour { public Color color { get; set; } = Color.white; public float intensity { get; set; } = 1f; }
