@@ -1,12 +1,13 @@
 using Cyvavio.AudioMetaData;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Audio;
-using Cyvavio.EventService.ExternalInterface;
 
 /// <summary>
 /// Members shared by the car and truck views. Strategies reach them through GetGamepadView without

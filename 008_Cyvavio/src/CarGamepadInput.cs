@@ -2,9 +2,10 @@ using UnityEngine;
 using DG.Tweening;
 using System.Collections.Generic;
 using Cyvavio.AudioMetaData;
-using Cyvavio.AudioMetaData.Enums;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Car variant of the gamepad input strategy. GetTruckGamepadView always returns null here, so

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using Cyvavio.AudioMetaData;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio.DriveEngine;
 using UnityEngine;
 using UnityEngine.UI;

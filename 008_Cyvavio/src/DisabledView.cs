@@ -1,10 +1,12 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using System;
 
 /// <summary>
@@ -42,7 +44,7 @@ public class DisabledView : View
         DAS.Debug("DisabledView", "Setting up opponent you were killed by image");
 
         // The player lookup runs for every opponent, but only the non-commander path uses it.
-        PlayerData playerData = PlayerService.GetPlayer(opponent.GamePlayerId);
+        PlayerData playerData = ApplicationServices.PlayerService.GetPlayer(opponent.GamePlayerId);
 
         // Commanders show a fixed torso image. Players show their configured paper-doll avatar.
         if (opponent.IsCommander())
@@ -170,7 +172,7 @@ public class DisabledView : View
         uint gameType = 0;
         uint currentScore = 0;
 
-        gameType = GameService.CurrentLobbyData.GameDefinitionId;
+        gameType = ApplicationServices.GameService.CurrentLobbyData.GameDefinitionId;
         currentScore = gamepad.Rank;
         
         // Determine what to display in place of the score, since current score is a zero-based index

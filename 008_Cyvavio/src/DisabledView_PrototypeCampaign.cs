@@ -1,9 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.DriveEngine;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
-public class DisabledView_PrototypeCampaign : Cyvavio.UI.View
+public class DisabledView_PrototypeCampaign : Cyvavio.Core.UI.Navigation.View
 {
 
   public OverdriveImage AnimatedCircleImage;
@@ -38,7 +38,7 @@ public class DisabledView_PrototypeCampaign : Cyvavio.UI.View
   public void SetGamePlayerData(GamePlayerData opponent, GameType gameType, uint itemId)
   {
     DAS.Debug("DisabledView_PrototypeCampaign", "Setting up opponent you were killed by image");
-    PlayerData opponentPlayerData = PlayerService.GetPlayer(opponent.GamePlayerId);
+    PlayerData opponentPlayerData = ApplicationServices.PlayerService.GetPlayer(opponent.GamePlayerId);
 
     if (opponent.IsCommander())
     {
@@ -61,8 +61,8 @@ public class DisabledView_PrototypeCampaign : Cyvavio.UI.View
   public void AddScoreboardToDisabledView()
   {
     DAS.Debug("DisabledView_PrototypeCampaign", "Adding Scoreboard to DisabledView");
-    GameLobbyData gameLobby = GameService.CurrentLobbyData;
-    gamepad = GameService.LocalGamepad;
+    GameLobbyData gameLobby = ApplicationServices.GameService.CurrentLobbyData;
+    gamepad = ApplicationServices.GameService.LocalGamepad;
 
     GameObject scoreButtonGameObject;
     RectTransform scoreButtonRectTransform;
@@ -142,7 +142,7 @@ public class DisabledView_PrototypeCampaign : Cyvavio.UI.View
 
     // Rank is zero-based, so it is shifted to a one-based place, e.g. rank 0 shows as 1.
     uint statisticRank = gamepad.Rank + 1;
-    uint gameDefinitionId = GameService.CurrentLobbyData.GameDefinitionId;
+    uint gameDefinitionId = ApplicationServices.GameService.CurrentLobbyData.GameDefinitionId;
     // The casts below must match the prefab chosen in AddScoreboardToDisabledView for the same id.
     // Ids 14 and 15 get a battle board there but no rank update here.
     switch (gameDefinitionId)

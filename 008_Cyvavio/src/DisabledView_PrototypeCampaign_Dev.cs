@@ -2,6 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio.DriveEngine;
 
 /// <summary>

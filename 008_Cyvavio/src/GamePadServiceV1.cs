@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 using BaseStation;
 using Cyvavio.DriveEngine.ExternalInterface;
-using GameService = Cyvavio.ApplicationServices.GameService;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine;
 
 

@@ -4,6 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using BaseStation;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Gamepad component for accelerometer input.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Cyvavio.DriveEngine.ExternalInterface;
-using Cyvavio.Cozmo.ExternalInterface;
 
 public class GamepadBay
 {

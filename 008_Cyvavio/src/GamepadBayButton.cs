@@ -6,6 +6,8 @@ using System.Collections;
 using System.Collections.Generic;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using DG.Tweening;
 
 /// <summary>

@@ -1,6 +1,8 @@
 using System;
 using BaseStation;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 
 /// <summary>

@@ -12,7 +12,7 @@ public class GamepadForegroundView : View
     public GameObject PlayerDelocContainer;
     public CanvasGroup DamageFlash;
 
-    public Cyvavio.UI.ListView ScoreboardListView;
+    public Cyvavio.Core.UI.ListView ScoreboardListView;
     public ScoreboardPlayerDataSource ScoreboardDataSource;
     public sb_Gamepad_Disabled_View DisabledView;
     public sb_Gamepad_Hacked_View HackedView;

@@ -9,12 +9,14 @@ using Cyvavio;
 using Cyvavio.Audio;
 using DG.Tweening;
 using Cyvavio.Models;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.GameService;
 using Cyvavio.DriveEngine.EmotionService;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio.AudioMetaData.GameEvent;
 
 public class GamepadInputVC_OD_Dev : ViewController
@@ -300,7 +302,7 @@ public class GamepadInputVC_OD_Dev : ViewController
         RadialEnergyBar.fillAmount = 1;
 
         DAS.Info("GamepadInputVC_OD_Dev", "Send Start Game");
-        GameService.SendStartGame();
+        ApplicationServices.GameService.SendStartGame();
         // Sandbox games have no score, so the score button is hidden there.
         ScoreButton.gameObject.SetActive(_CurrLobbyData.GameDefinitionId != (int)GameType.Types.Sandbox);
 
@@ -319,7 +321,7 @@ public class GamepadInputVC_OD_Dev : ViewController
 
         // This handler is removed only in SegueToNext and in the no-completion-handler path of
         // SegueToHome.
-        GameService.OnLobbyFailedEvent += ReceiveLobbyFailedEvent;
+        ApplicationServices.GameService.OnLobbyFailedEvent += ReceiveLobbyFailedEvent;
     }
 
     // MARK: - UnityEngine
@@ -334,7 +336,7 @@ public class GamepadInputVC_OD_Dev : ViewController
         // this is None.
         _TransitionState = GamepadTransitionState.None;
 
-        _CurrLobbyData = GameService.CurrentLobbyData;
+        _CurrLobbyData = ApplicationServices.GameService.CurrentLobbyData;
 
         _PauseView = PauseViewPrefab.GetComponent<PauseView_PrototypeCampaign_Dev>();
         var disabledView = DisabledViewPrefab.GetComponent<DisabledView_PrototypeCampaign_Dev>();
@@ -345,14 +347,14 @@ public class GamepadInputVC_OD_Dev : ViewController
         {
             Context.prevProfData = new PreResultsProfileValues();
         }
-        _LocalGamePad = GameService.LocalGamepad;
+        _LocalGamePad = ApplicationServices.GameService.LocalGamepad;
         // This forces SetupUI to run again for this session.
         _InitializedUI = false;
         _RequestedQuit = false;
         
-        if(PlayerService.isLocalPlayerHost())
+        if(ApplicationServices.PlayerService.isLocalPlayerHost())
         {
-            PlayerService.SendStopScaningForGuests();   
+            ApplicationServices.PlayerService.SendStopScaningForGuests();   
         }
 
         RegisterEventCallbacks();
@@ -796,7 +798,7 @@ public class GamepadInputVC_OD_Dev : ViewController
         _CurrentScoreDisplay.UpdateScoreDisplay(secondaryText, " ", nameValue);
 
 		// Update the scoreboard
-        var gamepads = GameService.Gamepads;
+        var gamepads = ApplicationServices.GameService.Gamepads;
         var gps      = gamepads.Select(elem => elem.Value);
         var scoreDatas = gps.Select(gp => gp.ScoreData);
 
@@ -973,7 +975,7 @@ public class GamepadInputVC_OD_Dev : ViewController
 
     private void RegisterEventCallbacks()
     {
-        GameService.OnGameLobbyDataUpdated += ReceiveLobbyUpdateEvent;
+        ApplicationServices.GameService.OnGameLobbyDataUpdated += ReceiveLobbyUpdateEvent;
 
         // Callbacks on the local gamepad drive the controls, bays, pause and game flow.
         _LocalGamePad.OnEnergyUpdateEvent += ReceiveEnergyEvent;
@@ -1002,7 +1004,7 @@ public class GamepadInputVC_OD_Dev : ViewController
 
         // Score, rank and deloc callbacks go on every gamepad, so other players' changes refresh
         // the scoreboard and the AI deloc alert. The local gamepad's deloc handler is added twice.
-        var gamepads = GameService.Gamepads;
+        var gamepads = ApplicationServices.GameService.Gamepads;
         foreach (var gamepad in gamepads.Values)
         {
             gamepad.OnScoreUpdateEvent += ReceiveScoreUpdateEvent;
@@ -1013,7 +1015,7 @@ public class GamepadInputVC_OD_Dev : ViewController
 
     private void UnRegisterEventCallbacks()
     {
-        GameService.OnGameLobbyDataUpdated -= ReceiveLobbyUpdateEvent;
+        ApplicationServices.GameService.OnGameLobbyDataUpdated -= ReceiveLobbyUpdateEvent;
 
         if (_LocalGamePad != null)
         {
@@ -1039,7 +1041,7 @@ public class GamepadInputVC_OD_Dev : ViewController
             _LocalGamePad.OnRumbleEvent -= ReceiveRumbleEvent;
         }
 
-        var gamepads = GameService.Gamepads;
+        var gamepads = ApplicationServices.GameService.Gamepads;
         foreach (var gamepad in gamepads.Values)
         {
             gamepad.OnScoreUpdateEvent -= ReceiveScoreUpdateEvent;
@@ -1218,11 +1220,11 @@ public class GamepadInputVC_OD_Dev : ViewController
         var canResume = _LocalGamePad.PauseData.canResume;
 
         // If local player or disconnected vehicle has paused
-        // Within GameController.cs, this can be 0xff from the packet into the game, and then a different value (playerID) from GameService.cs
-        var IsOwner = PlayerService.MyPlayerId == _LocalGamePad.PauseData.ownerId;
+        // Within GameController.cs, this can be 0xff from the packet into the game, and then a different value (playerID) from ApplicationServices.GameService.cs
+        var IsOwner = ApplicationServices.PlayerService.MyPlayerId == _LocalGamePad.PauseData.ownerId;
 
         //If Local player is orginating pause
-        var IsDisconnectedVehicleOwner = PlayerService.MyPlayerId == _LocalGamePad.PauseData.originatorId;
+        var IsDisconnectedVehicleOwner = ApplicationServices.PlayerService.MyPlayerId == _LocalGamePad.PauseData.originatorId;
 
         // Dump pause data info
         DamageFlash.color = new Color32(0, 0, 0, 0);
@@ -1267,7 +1269,7 @@ public class GamepadInputVC_OD_Dev : ViewController
                 else
                 {
                     DAS.Info("GamepadInputVC_OD_Dev.PauseHandler", "Remote player paused the game");
-					_PauseView.SetText(Localization.Get("gamepad.alertTitle.pause"), string.Format(Localization.Get("gamepad.alertMessage.pauseRemote"), PlayerService.GetPlayerName((byte)_LocalGamePad.PauseData.originatorId)));
+					_PauseView.SetText(Localization.Get("gamepad.alertTitle.pause"), string.Format(Localization.Get("gamepad.alertMessage.pauseRemote"), ApplicationServices.PlayerService.GetPlayerName((byte)_LocalGamePad.PauseData.originatorId)));
 				}
                 break;
 
@@ -1281,7 +1283,7 @@ public class GamepadInputVC_OD_Dev : ViewController
                     break;
                 }
 
-				_PauseView.SetText(Localization.Get("gamepad.alertTitle.playerDisconnected"), string.Format(Localization.Get("gamepad.alertMessage.playerDisconnected"), PlayerService.GetPlayerName((byte)_LocalGamePad.PauseData.originatorId)));
+				_PauseView.SetText(Localization.Get("gamepad.alertTitle.playerDisconnected"), string.Format(Localization.Get("gamepad.alertMessage.playerDisconnected"), ApplicationServices.PlayerService.GetPlayerName((byte)_LocalGamePad.PauseData.originatorId)));
 
                 if(IsOwner)
                 {
@@ -1353,7 +1355,7 @@ public class GamepadInputVC_OD_Dev : ViewController
                 else
                 {
                     DAS.Info("GamepadInputVC_OD_Dev.PauseHandler", "AI vehicle disconnected, Local player is not host");
-					_PauseView.SetText(Localization.Get("gamepad.alertTitle.aiDisconnected"), string.Format(Localization.Get("gamepad.alertMessage.aiDisconnectedWaiting"), PlayerService.GetPlayerName((byte)_LocalGamePad.PauseData.originatorId)));
+					_PauseView.SetText(Localization.Get("gamepad.alertTitle.aiDisconnected"), string.Format(Localization.Get("gamepad.alertMessage.aiDisconnectedWaiting"), ApplicationServices.PlayerService.GetPlayerName((byte)_LocalGamePad.PauseData.originatorId)));
                 }
                 break;
             case GamePauseState.GamePauseStateUnrecognizedTrack:
@@ -1435,7 +1437,7 @@ public class GamepadInputVC_OD_Dev : ViewController
     private uint GetNumAIDelocalized()
     {
         uint count = 0;
-        foreach (var gp in GameService.Gamepads.Values)
+        foreach (var gp in ApplicationServices.GameService.Gamepads.Values)
         {
             var gpCurr = gp;
             // Commander players are the ones counted as AI here.
@@ -1585,7 +1587,7 @@ public class GamepadInputVC_OD_Dev : ViewController
     {
         DAS.Debug("GamepadInputVC_OD_Dev", "Received results event");
         // The lobby data is refreshed so ReadyToProceedToResults sees the latest player results.
-        _CurrLobbyData = GameService.CurrentLobbyData;
+        _CurrLobbyData = ApplicationServices.GameService.CurrentLobbyData;
         SegueToNext();
     }
 
@@ -1712,7 +1714,7 @@ public class GamepadInputVC_OD_Dev : ViewController
         bool nextIsLocal = (nextPlayerId == _LocalGamePad.Player.GamePlayerId);
         // Checked only for a remote player, because the indexer needs that player to be present in
         // Gamepads.
-        bool isCommander = !nextIsLocal && GameService.Gamepads[nextPlayerId].Player.IsCommander();
+        bool isCommander = !nextIsLocal && ApplicationServices.GameService.Gamepads[nextPlayerId].Player.IsCommander();
         DAS.Info("GamepadInputVC_OD_Dev", "Received intermission for player " + nextPlayerId + ", we do" + ((nextIsLocal || isCommander) ? "" : "n't") + " care");
         // The line-up overlay is shown for the local car or an AI car, since this device must
         // place it. Otherwise a wait overlay is shown unless one is already up.
@@ -1721,12 +1723,12 @@ public class GamepadInputVC_OD_Dev : ViewController
             DestroyTimeTrialOverlay();
             var overlayObj = PrefabLoader.Instance.InstantiatePrefab("TimeTrial_LineUpCar_VC_OD");
             var overlay = overlayObj.GetComponent<TimeTrialLineUpCar_ViewController>();
-            overlay.InitializeForPlayer(nextPlayerId, GameService.Gamepads[nextPlayerId]);
+            overlay.InitializeForPlayer(nextPlayerId, ApplicationServices.GameService.Gamepads[nextPlayerId]);
 
             _timeTrialOverlay = overlay;
             this.PresentModalViewController(_timeTrialOverlay);
 
-            var nextVehicle = GameService.Gamepads[nextPlayerId].Player.Vehicle;
+            var nextVehicle = ApplicationServices.GameService.Gamepads[nextPlayerId].Player.Vehicle;
             var gps = nextVehicle.GameSyncState;
             EmotionSituation[] readyNext = null;
             // The ready-vehicle event is posted with no situation if the vehicle has no sync
@@ -1773,7 +1775,7 @@ public class GamepadInputVC_OD_Dev : ViewController
 	/// </summary>
 	private bool ReadyToProceedToResults()
 	{
-		var players = GameService.CurrentLobbyData.SlotPlayers.Values;
+		var players = ApplicationServices.GameService.CurrentLobbyData.SlotPlayers.Values;
 
 		var result = true;
 		foreach(var _player in players)
@@ -1815,7 +1817,7 @@ public class GamepadInputVC_OD_Dev : ViewController
         // Callbacks are cleared before the handler runs, so late events cannot trigger a second
         // transition.
         UnRegisterEventCallbacks();
-        GameService.OnLobbyFailedEvent -= ReceiveLobbyFailedEvent;
+        ApplicationServices.GameService.OnLobbyFailedEvent -= ReceiveLobbyFailedEvent;
 
         DAS.Debug("GamepadInputVC_OD_Dev", "Ready for SegueToNext");
         if (CompletionHandler != null)
@@ -1959,9 +1961,9 @@ public class GamepadInputVC_OD_Dev : ViewController
         }
         else
         {
-            GameService.OnLobbyFailedEvent -= ReceiveLobbyFailedEvent;
+            ApplicationServices.GameService.OnLobbyFailedEvent -= ReceiveLobbyFailedEvent;
             // All lobbies are removed before returning home.
-            GameService.RemoveAllLobbies();
+            ApplicationServices.GameService.RemoveAllLobbies();
 
             if(NavigationController.VisibleViewController() == this)
             {

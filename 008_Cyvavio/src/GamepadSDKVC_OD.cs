@@ -6,13 +6,13 @@ using System;
 using Tweener = DG.Tweening.Tween;
 using DG.Tweening;
 using Cyvavio.Bridge;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Starts the game once on first enable and forwards base-station messages to its own listeners
 /// while enabled.
 /// </summary>
-public class GamepadSDKVC_OD : Cyvavio.UI.ViewController
+public class GamepadSDKVC_OD : Cyvavio.Core.UI.Navigation.ViewController
 {
     [SerializeField]
     private Button _QuitButton;
@@ -58,7 +58,7 @@ public class GamepadSDKVC_OD : Cyvavio.UI.ViewController
         if (!_InitializedUI)
         {
             DAS.Info("GamepadInputVC_OD", "Send Start Game");
-            GameService.SendStartGame();
+            ApplicationServices.GameService.SendStartGame();
             _StartGameButton.onClick.AddListener(() =>
             {
                 _Lobby.StartGame();
@@ -79,19 +79,19 @@ public class GamepadSDKVC_OD : Cyvavio.UI.ViewController
     {
         BaseStation.BsMessageContents bsMsg = new BaseStation.BsMessageContents();
         bsMsg.sdkMessage = sdkMsg;
-        GameService.SendBsMessage(bsMsg);
+        ApplicationServices.GameService.SendBsMessage(bsMsg);
     }
 
     private void RegisterEventCallbacks()
     {
         // Must stay paired with the removal in OnDisable so a disabled view never receives
         // messages.
-        GameService.OnBsMessageReceived += ReceiveBsMessageEvent;
+        ApplicationServices.GameService.OnBsMessageReceived += ReceiveBsMessageEvent;
     }
 
     private void UnRegisterEventCallbacks()
     {
-        GameService.OnBsMessageReceived -= ReceiveBsMessageEvent;
+        ApplicationServices.GameService.OnBsMessageReceived -= ReceiveBsMessageEvent;
     }
 
     private void ReceiveBsMessageEvent(BaseStation.BsMessageContents msgContents)

@@ -5,8 +5,9 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
-using Cyvavio.Cozmo.UI;
-using Cyvavio.ApplicationServices;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.GameService;
 using Cyvavio.DriveEngine.ExternalInterface;
@@ -126,7 +127,7 @@ public class NewGamePadBehaviour : ViewController
 
     // The start request is sent after all listeners and bays are set up, so early replies find the
     // UI ready.
-    GameService.SendStartGame();
+    ApplicationServices.GameService.SendStartGame();
 
     // The score button is hidden for game definition 17u.
     ScoreButton.gameObject.SetActive(_CurrLobbyData.GameDefinitionId != 17u);
@@ -140,15 +141,15 @@ public class NewGamePadBehaviour : ViewController
     base.OnEnable();
 
     DAS.Debug("NewGamePadBehvaiour", "OnEnable");
-    _CurrLobbyData = GameService.CurrentLobbyData;
+    _CurrLobbyData = ApplicationServices.GameService.CurrentLobbyData;
     _PauseView = PauseViewPrefab.GetComponent<PauseView_PrototypeCampaign>();
     _Lobby = Context.Lobby;
-    _LocalGamePad = GameService.LocalGamepad;
+    _LocalGamePad = ApplicationServices.GameService.LocalGamepad;
 
     // The host stops looking for guests once the race screen is up.
-    if (PlayerService.isLocalPlayerHost())
+    if (ApplicationServices.PlayerService.isLocalPlayerHost())
     {
-      PlayerService.SendStopScaningForGuests();
+      ApplicationServices.PlayerService.SendStopScaningForGuests();
     }
 
     // Callbacks are registered before SetupUI, which uses _LocalGamePad and starts the game.
@@ -240,7 +241,7 @@ public class NewGamePadBehaviour : ViewController
       float sleepTime = 0.039f;
       // The slider only moves while the lobby is Running. The regular throttle loop sends the
       // slider value, so this drives the car only while that loop is alive.
-      if (GameService.CurrentLobbyData.State == GameLobbyState.Running) { 
+      if (ApplicationServices.GameService.CurrentLobbyData.State == GameLobbyState.Running) { 
         currentThrottle = currentThrottle + throttleStep;
 
         // Push this data to the sliders and have them update themselves 
@@ -275,7 +276,7 @@ public class NewGamePadBehaviour : ViewController
     
     while (true) {
       float sleepTime = 0.049f;
-      if (GameService.CurrentLobbyData.State == GameLobbyState.Running) { 
+      if (ApplicationServices.GameService.CurrentLobbyData.State == GameLobbyState.Running) { 
         // This sends straight to the gamepad, alongside the tilt loop, so while autoplay runs both
         // loops send steering.
         currentSteering = currentSteering + steeringStep;
@@ -305,7 +306,7 @@ public class NewGamePadBehaviour : ViewController
 
     while (true) {
       float sleepTime = 0.5f; 
-      if (GameService.CurrentLobbyData.State == GameLobbyState.Running) { 
+      if (ApplicationServices.GameService.CurrentLobbyData.State == GameLobbyState.Running) { 
         sleepTime = UnityEngine.Random.Range(0.1f, 0.3f);
         // This toggles start and stop. A start holds the item for 0.8 to 1.2 s, and a stop waits
         // 0.1 to 0.3 s before the next start.
@@ -327,7 +328,7 @@ public class NewGamePadBehaviour : ViewController
 
     while (true) {
       float sleepTime = 0.5f;
-      if (GameService.CurrentLobbyData.State == GameLobbyState.Running) { 
+      if (ApplicationServices.GameService.CurrentLobbyData.State == GameLobbyState.Running) { 
         sleepTime = UnityEngine.Random.Range(0.1f, 0.3f);
         if (action == BayAction.BayActionItemStart) {
           action = BayAction.BayActionItemStop;
@@ -387,7 +388,7 @@ public class NewGamePadBehaviour : ViewController
           gameType.ScoreName);
       // Scores are ordered by each gamepad's Rank, lowest first, and shared with the scoreboard
       // list.
-      _Scores = GameService.Gamepads
+      _Scores = ApplicationServices.GameService.Gamepads
       .Select(elem => elem.Value) //Select the Gamepads in gamepads
       .OrderBy(gp => gp.Rank) //Order them by rank
       .Select(gp => gp.ScoreData) //Select their ScoreData
@@ -472,7 +473,7 @@ public class NewGamePadBehaviour : ViewController
 
   private void RegisterEventCallbacks()
   {
-    GameService.OnGameLobbyDataUpdated += ReceiveLobbyUpdateEvent;
+    ApplicationServices.GameService.OnGameLobbyDataUpdated += ReceiveLobbyUpdateEvent;
     _LocalGamePad.OnEnergyUpdateEvent += ReceiveEnergyEvent;
     _LocalGamePad.OnDisabledEvent += ReceiveDisabledEvent;
     _LocalGamePad.OnItemUpdateEvent += ReceiveItemUpdateEvent;
@@ -490,7 +491,7 @@ public class NewGamePadBehaviour : ViewController
     _LocalGamePad.OnUserPromptGameStartEvent += ReceivePromptUserStartGameEvent;
     _LocalGamePad.OnGameEndEvent += ReceiveGameEndEvent;
     _LocalGamePad.OnGameQuitEvent += ReceiveGameQuitEvent;
-    Dictionary<byte, Gamepad> gamepads = GameService.Gamepads;
+    Dictionary<byte, Gamepad> gamepads = ApplicationServices.GameService.Gamepads;
 
     // Score and rank come from every gamepad, not only the local one, so the board and place
     // follow other players too. Only gamepads present at registration are hooked.
@@ -503,7 +504,7 @@ public class NewGamePadBehaviour : ViewController
 
   private void UnRegisterEventCallbacks()
   {
-    GameService.OnGameLobbyDataUpdated -= ReceiveLobbyUpdateEvent;
+    ApplicationServices.GameService.OnGameLobbyDataUpdated -= ReceiveLobbyUpdateEvent;
     _LocalGamePad.OnEnergyUpdateEvent -= ReceiveEnergyEvent;
     _LocalGamePad.OnDisabledEvent -= ReceiveDisabledEvent;
     _LocalGamePad.OnItemUpdateEvent -= ReceiveItemUpdateEvent;
@@ -521,7 +522,7 @@ public class NewGamePadBehaviour : ViewController
     _LocalGamePad.OnUserPromptGameStartEvent -= ReceivePromptUserStartGameEvent;
     _LocalGamePad.OnGameEndEvent -= ReceiveGameEndEvent;
     _LocalGamePad.OnGameQuitEvent -= ReceiveGameQuitEvent;
-    Dictionary<byte, Gamepad> gamepads = GameService.Gamepads;
+    Dictionary<byte, Gamepad> gamepads = ApplicationServices.GameService.Gamepads;
 
     // The dictionary is read again here, so unregistering reaches only the gamepads present now.
     foreach (Gamepad gamepad in gamepads.Values)
@@ -547,7 +548,7 @@ public class NewGamePadBehaviour : ViewController
     StatusText.color = Color.black;
 
     DAS.Debug("NewGamePadBehaviour", "User Responded Ok sent");
-    GameService.UserRespondedOK();
+    ApplicationServices.GameService.UserRespondedOK();
   }
 
   private IEnumerator HandleDisable()
@@ -606,7 +607,7 @@ public class NewGamePadBehaviour : ViewController
         break;
       case GamePauseState.GamePauseStateUserDisconnected:
         _PauseView.SetText(Localization.Get("gamepad.alertMessage.playerDisconnected"), 
-            PlayerService.GetPlayerName((byte)_LocalGamePad.PauseData.originatorId));
+            ApplicationServices.PlayerService.GetPlayerName((byte)_LocalGamePad.PauseData.originatorId));
         _PauseView.ResumeButton.gameObject.SetActive(true);
         _PauseView.QuitButton.gameObject.SetActive(true);
         break;
@@ -734,7 +735,7 @@ public class NewGamePadBehaviour : ViewController
   private void ReceiveResultsEvent()
   {
     DAS.Debug("NewGamePadBehaviour", "Received results event");
-    _CurrLobbyData = GameService.CurrentLobbyData;
+    _CurrLobbyData = ApplicationServices.GameService.CurrentLobbyData;
     // Only a normal end moves on here. Other ends are handled by ReceiveGameEndEvent.
     if (_LocalGamePad.GameEndState == GameEndState.GameEndStateNormal)
     {
@@ -832,7 +833,7 @@ public class NewGamePadBehaviour : ViewController
 
     // Any slot player without a Result yet holds back the move to results. ReceiveResultsEvent
     // calls SegueToNext again, so the move happens once the last result arrives.
-    foreach (GamePlayerData playerdata in GameService.CurrentLobbyData.SlotPlayers.Values) { 
+    foreach (GamePlayerData playerdata in ApplicationServices.GameService.CurrentLobbyData.SlotPlayers.Values) { 
       GamePlayerData pd = playerdata;
       if (pd.Result == null) {
         res = false;
@@ -882,7 +883,7 @@ public class NewGamePadBehaviour : ViewController
       CompletionHandler();
       CompletionHandler = null;
     } else {
-      GameService.RemoveAllLobbies();
+      ApplicationServices.GameService.RemoveAllLobbies();
       // Pop only when this view is on top, so another screen shown above it is not torn off.
       if (NavigationController.VisibleViewController() == this)
       {

@@ -1,8 +1,10 @@
 using Cyvavio.AudioMetaData;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine;
 using Cyvavio.Audio;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -75,7 +77,7 @@ public class TruckGamepadView : BaseGamepadView {
 	    // A press during the release grace window cancels the pending release and sends no second
 	    // "on", so a quick lift and re-touch stays one throttle hold.
 	    if (_ExtraFrames == 0) {
-	      GameService.SendTruckThrottleChange(LocalGamepad.Player.GamePlayerId, true);
+	      ApplicationServices.GameService.SendTruckThrottleChange(LocalGamepad.Player.GamePlayerId, true);
       }
       else {
         _ExtraFrames = 0;
@@ -96,7 +98,7 @@ public class TruckGamepadView : BaseGamepadView {
       // When the countdown reaches zero, the "off" is sent and the drag threshold is restored, in
       // that order, exactly once.
       if (--_ExtraFrames == 0) {
-        GameService.SendTruckThrottleChange(LocalGamepad.Player.GamePlayerId, false);
+        ApplicationServices.GameService.SendTruckThrottleChange(LocalGamepad.Player.GamePlayerId, false);
 	    EventSystem.current.pixelDragThreshold = _SavedDragThreshold;
       }
     }

@@ -1,7 +1,9 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
+using static Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Sends throttle on and off for the local player's truck while enabled.
@@ -37,7 +39,7 @@ public class TruckThrottleButton : Cyvavio.BaseBehaviour {
   {
     if(_isEnabled)
     {
-      GameService.SendTruckThrottleChange(Context.Lobby.LocalPlayer.GamePlayerId, true);
+      ApplicationServices.GameService.SendTruckThrottleChange(Context.Lobby.LocalPlayer.GamePlayerId, true);
     }
   }
 
@@ -45,7 +47,7 @@ public class TruckThrottleButton : Cyvavio.BaseBehaviour {
   {
     if(_isEnabled)
     {
-      GameService.SendTruckThrottleChange(Context.Lobby.LocalPlayer.GamePlayerId, false);
+      ApplicationServices.GameService.SendTruckThrottleChange(Context.Lobby.LocalPlayer.GamePlayerId, false);
     }
   }
 }

@@ -8,12 +8,13 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using Cyvavio.MatchService;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.EmotionService;
 
 public abstract class sb_BaseGamepad_View : View {
@@ -123,8 +124,8 @@ public abstract class sb_BaseGamepad_View : View {
 		var scrollRect = ScoreboardView.gameObject.GetComponent<ScrollRect>();
 		scrollRect.vertical = false;
 		// The host stops looking for guests once the game screen opens.
-		if (PlayerService.isLocalPlayerHost ()) {
-			PlayerService.SendStopScaningForGuests ();
+		if (ApplicationServices.PlayerService.isLocalPlayerHost ()) {
+			ApplicationServices.PlayerService.SendStopScaningForGuests ();
 		}
 
 		PauseView.gameObject.SetActive(false);
@@ -486,7 +487,7 @@ public abstract class sb_BaseGamepad_View : View {
 		// _HasShownOnboarding is never set true in this class, so this ready message is always
 		// sent.
 		if (!_HasShownOnboarding) {
-			GameService.SendReadyForCountdown();
+			ApplicationServices.GameService.SendReadyForCountdown();
 		}
 		_TryStartCountdownCoroutine = StartAllCountdownsIfClientsReady();
 		StartCoroutine(_TryStartCountdownCoroutine);
@@ -555,10 +556,10 @@ public abstract class sb_BaseGamepad_View : View {
 			done = _CurrentTick >= numLights;
 		}
 
-		if (PlayerService.isLocalPlayerHost ()) {
+		if (ApplicationServices.PlayerService.isLocalPlayerHost ()) {
 			// Only the host broadcasts ticks. The casts to byte assume tick and light counts stay
 			// below 256.
-			GameService.SendCountdownTick((byte)_CurrentTick, (byte)numLights);
+			ApplicationServices.GameService.SendCountdownTick((byte)_CurrentTick, (byte)numLights);
 		}
 
 		_CurrentTick++;
@@ -1000,8 +1001,8 @@ public abstract class sb_BaseGamepad_View : View {
 	/// </summary>
 	protected virtual void PauseHandler() {
 		bool canResume = _LocalGamepad.PauseData.canResume;
-		bool isLocal = PlayerService.MyPlayerId == _LocalGamepad.PauseData.ownerId;
-		bool isCurrent = PlayerService.MyPlayerId == _LocalGamepad.PauseData.originatorId;
+		bool isLocal = ApplicationServices.PlayerService.MyPlayerId == _LocalGamepad.PauseData.ownerId;
+		bool isCurrent = ApplicationServices.PlayerService.MyPlayerId == _LocalGamepad.PauseData.originatorId;
 
 		// Clears any damage flash that was visible when the pause arrived.
 		DamageFlash.alpha = 0;
@@ -1031,7 +1032,7 @@ public abstract class sb_BaseGamepad_View : View {
 					PauseView.QuitButton.gameObject.SetActive(true);
 				} else {
 					DAS.Info("BaseGamepadVC.PauseHandler", "Remote player paused the game");
-					PauseView.SetText(Localization.Get("gamepad.alertTitle.pause"), string.Format(Localization.Get ("gamepad.alertMessage.pauseRemote"), PlayerService.GetPlayerName((byte)_LocalGamepad.PauseData.originatorId)));
+					PauseView.SetText(Localization.Get("gamepad.alertTitle.pause"), string.Format(Localization.Get ("gamepad.alertMessage.pauseRemote"), ApplicationServices.PlayerService.GetPlayerName((byte)_LocalGamepad.PauseData.originatorId)));
 				}
 				break;
 
@@ -1040,7 +1041,7 @@ public abstract class sb_BaseGamepad_View : View {
 					DAS.Info("BaseGamepadVC.PauseHandler", "Local player disconnected");
 					PauseView.gameObject.SetActive(false);
 				} else {
-					PauseView.SetText(Localization.Get("gamepad.alertTitle.playerDisconnected"), string.Format(Localization.Get ("gamepad.alertMessage.playerDisconnected"), PlayerService.GetPlayerName((byte)_LocalGamepad.PauseData.originatorId)));
+					PauseView.SetText(Localization.Get("gamepad.alertTitle.playerDisconnected"), string.Format(Localization.Get ("gamepad.alertMessage.playerDisconnected"), ApplicationServices.PlayerService.GetPlayerName((byte)_LocalGamepad.PauseData.originatorId)));
 					if (isLocal) {
 						DAS.Info("BaseGamepadVC.PauseHandler", "Local player is owner, show both buttons");
 						PauseView.ResumeButton.gameObject.SetActive(canResume);
@@ -1083,7 +1084,7 @@ public abstract class sb_BaseGamepad_View : View {
 					PauseView.QuitButton.gameObject.SetActive(true);
 				} else {
 					DAS.Info("BaseGamepadVC.PauseHandler", "AI vehicle disconnected, Local player is not host");
-					PauseView.SetText(Localization.Get("gamepad.alertTitle.aiDisconnected"), string.Format(Localization.Get ("gamepad.alertMessage.aiDisconnectedWaiting"), PlayerService.GetPlayerName((byte)_LocalGamepad.PauseData.originatorId)));
+					PauseView.SetText(Localization.Get("gamepad.alertTitle.aiDisconnected"), string.Format(Localization.Get ("gamepad.alertMessage.aiDisconnectedWaiting"), ApplicationServices.PlayerService.GetPlayerName((byte)_LocalGamepad.PauseData.originatorId)));
 				}
 				break;
 
@@ -1361,7 +1362,7 @@ public abstract class sb_BaseGamepad_View : View {
 		//can't early out if not ready yet because coroutine is waiting for end of sequence event
 		_CountdownStartMessageReceived = true;
 		if (!_HasShownOnboarding) {
-			if (PlayerService.isLocalPlayerHost() && PlayerService.GetNumRemotePlayers() > 0) {
+			if (ApplicationServices.PlayerService.isLocalPlayerHost() && ApplicationServices.PlayerService.GetNumRemotePlayers() > 0) {
 				// The host delays its own start by COUNTDOWN_SYNC_HOST_DELAY (0.25 s) when remote
 				// players exist. Invoke needs the method name as a string, so renaming
 				// StartCountDownPhase breaks this silently.

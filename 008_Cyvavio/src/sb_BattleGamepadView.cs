@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
@@ -129,7 +131,7 @@ public class sb_BattleGamepadView : sb_BaseGamepad_View
         List<ScoreData> scoreDataList;
 
         // Sort the Gamepads by their rank first, to get them in order for team sorting
-        var sortedGamepads = GameService.Gamepads.Select(elem => elem.Value);
+        var sortedGamepads = ApplicationServices.GameService.Gamepads.Select(elem => elem.Value);
         if (_Lobby.LobbyData.IsTeamSelectionEnabled)
         {   
             // LINQ OrderBy is stable, so the later sort by team keeps rank order inside each team.

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Bridge;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine;

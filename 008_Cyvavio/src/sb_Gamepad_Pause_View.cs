@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine;
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
 public class sb_Gamepad_Pause_View : View {
   [Header("Pause Main Content")]
@@ -75,7 +75,7 @@ public class sb_Gamepad_Pause_View : View {
 
   void SetupPowerZoneButtonArray() {
     //if this quick match contains an z, then is a power zone. otherwise will need to support other tracks.
-    string trackId = GameService.PreviousTrackString.ToUpper();
+    string trackId = ApplicationServices.GameService.PreviousTrackString.ToUpper();
     if(trackId.Contains("Z") || trackId.Contains("W")) {
       _FFPZButton.gameObject.SetActive(true);
       // The zone panel is instantiated only once per view instance, so reopening the pause menu

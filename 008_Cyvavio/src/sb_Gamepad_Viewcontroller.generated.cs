@@ -3,11 +3,9 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.Scenes;
 using Cyvavio.UI;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
-using CyvavioAutomation;
 
 [DevFixture()]
 public class sb_Gamepad_ViewController : OverdriveViewController {

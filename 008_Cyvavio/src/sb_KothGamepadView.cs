@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using System.Linq;
 
@@ -121,7 +123,7 @@ public class sb_KothGamepadView : sb_BaseGamepad_View
     protected override List<ScoreData> GetRankedScores()
     {
         // Sort the Gamepads by their rank first, to get them in order for team sorting
-        var sortedGamepads = GameService.Gamepads.Select(elem => elem.Value);
+        var sortedGamepads = ApplicationServices.GameService.Gamepads.Select(elem => elem.Value);
         if (_Lobby.LobbyData.IsTeamSelectionEnabled)
         {   
             sortedGamepads = sortedGamepads.OrderBy(gp => gp.Rank).OrderBy(gp => gp.Player.PlayerTeam.TeamId);

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using System.Linq;
 
@@ -76,7 +78,7 @@ public class sb_RaceGamepadView : sb_BaseGamepad_View
         valueToReach = _CurrLobbyData.ValueToReach;
 
         // Sort the Gamepads by their rank first, to get them in order for team sorting
-        var sortedGamepads = GameService.Gamepads.Select(elem => elem.Value);
+        var sortedGamepads = ApplicationServices.GameService.Gamepads.Select(elem => elem.Value);
         if (_Lobby.LobbyData.IsTeamSelectionEnabled)
         {   
             // LINQ OrderBy is stable, so sorting by team after rank keeps rank order inside each

@@ -1,7 +1,6 @@
 using Cyvavio;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Bridge;
-using Cyvavio.Core.GenericTypes;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.EmotionService;
@@ -131,7 +130,7 @@ public class sb_TakeoverGamepadView : sb_BaseGamepad_View
 		{
 			currentScoreValue = _LocalGamepad.ScoreData.score;
 		}
-		var gamepads = GameService.Gamepads.Select(elem => elem.Value);
+		var gamepads = ApplicationServices.GameService.Gamepads.Select(elem => elem.Value);
 		if (_Lobby.LobbyData.IsTeamSelectionEnabled)
 		{
 			// The second OrderBy replaces the first rather than adding to it, and the final

@@ -1,6 +1,5 @@
 using Cyvavio;
-using Cyvavio.ApplicationServices;
-using Cyvavio.Core.GenericTypes;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.EmotionService;
@@ -204,7 +203,7 @@ public class sb_TimeTrialGamepadView : sb_BaseGamepad_View
 		bool isLocalPlayer = nextPlayerId == _LocalGamepad.Player.GamePlayerId;
 		// A null situation leaves the announcer event with no round context. On this path,
 		// nextPlayerId must be present in Gamepads or the lookup throws.
-		bool isCommanderTransition = !isLocalPlayer && GameService.Gamepads[nextPlayerId].Player.IsCommander();
+		bool isCommanderTransition = !isLocalPlayer && ApplicationServices.GameService.Gamepads[nextPlayerId].Player.IsCommander();
 
 		DAS.Info("TimeTrialGamepadVC_OD", "Received intermission for player " + nextPlayerId + ", we do" + (isLocalPlayer || isCommanderTransition ? string.Empty : "n't" ) + " care");
 		if (isLocalPlayer || isCommanderTransition) {
@@ -212,8 +211,8 @@ public class sb_TimeTrialGamepadView : sb_BaseGamepad_View
 			DestroyTimeTrialOverlay();
 			var nextTimeTrialRound = NavigationController.PresentModal("timetrial_liningup_modal") as sb_TimeTrialLiningUpModal;
 			_ShowingModal = true;
-			nextTimeTrialRound.InitializeForPlayer(nextPlayerId, GameService.Gamepads[nextPlayerId]);
-			var vehicle = GameService.Gamepads[nextPlayerId].Player.Vehicle;
+			nextTimeTrialRound.InitializeForPlayer(nextPlayerId, ApplicationServices.GameService.Gamepads[nextPlayerId]);
+			var vehicle = ApplicationServices.GameService.Gamepads[nextPlayerId].Player.Vehicle;
 			string syntStateName = vehicle.GameSyncState;
 
 			// The vehicle situation is sent only when the vehicle has a sync state name.
@@ -283,7 +282,7 @@ public class sb_TimeTrialGamepadView : sb_BaseGamepad_View
 			_CurrentScoreDisplay.UpdateScoreDisplay(scoreValueString, outOfScoreStr, unitStr);
 		}
 
-		var gamepads = GameService.Gamepads.Select(elem => elem.Value);
+		var gamepads = ApplicationServices.GameService.Gamepads.Select(elem => elem.Value);
 		if (_Lobby.LobbyData.IsTeamSelectionEnabled)
 		{
 			gamepads = gamepads.OrderBy(gp => gp.Rank).OrderBy(gp => gp.Player.PlayerTeam.TeamId);

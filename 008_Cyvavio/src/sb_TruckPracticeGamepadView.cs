@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Audio;
@@ -175,7 +175,7 @@ public class sb_TruckPracticeGamepadView : sb_BaseGamepad_View {
   /// This records training module 15 in the profile before the completion modal is shown.
   /// </summary>
   private void Phase3Complete() {
-    ProfileService.AddTrainingModuleAsCompleted(15u);
+    ApplicationServices.ProfileService.AddTrainingModuleAsCompleted(15u);
     _CurrentTruckOnboardingPhase = TruckOnboardingPhase.Complete;
     ShowTrainingCompleteOverlay();
   }
