@@ -1220,7 +1220,7 @@ public class GamepadInputVC_OD_Dev : ViewController
         var canResume = _LocalGamePad.PauseData.canResume;
 
         // If local player or disconnected vehicle has paused
-        // Within GameController.cs, this can be 0xff from the packet into the game, and then a different value (playerID) from ApplicationServices.GameService.cs
+        // Within GameController.cs, this can be 0xff from the packet into the game, and then a different value (playerID) from GameService.cs
         var IsOwner = ApplicationServices.PlayerService.MyPlayerId == _LocalGamePad.PauseData.ownerId;
 
         //If Local player is orginating pause
