@@ -6,8 +6,8 @@ using Cyvavio.UI;
 using MG;
 using UnityEngine.UI;
 using System.Linq;
-using Cyvavio.Core.Data;
 using AppServices = Cyvavio.ApplicationServices;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Home screen controller. Button and service listeners are added in WillTransitionIn and removed

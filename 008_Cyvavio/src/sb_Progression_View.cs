@@ -1,4 +1,3 @@
-using Cyvavio.ApplicationServices;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Bridge;
@@ -10,6 +9,7 @@ using System.Collections.Generic;
 using Cyvavio;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 public partial class sb_Progression_View : View
 {
