@@ -3,6 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 public class ChampionSlotCell : ListViewCell {
   [SerializeField]

@@ -1,12 +1,14 @@
 using Cyvavio;
 using Cyvavio.Debug;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.GameService;
 using Cyvavio.MatchService;
 using DG.Tweening;
@@ -188,7 +190,7 @@ public class ClientWait_ViewController : ViewController, IPlayerListViewCell
 		ReceivedLobbyDataUpdate(); // Give one last update..
 	}
 
-	public override void WillTransitionOut(){
+	protected override void WillTransitionOut(){
 		// Stopping by name reaches only coroutines started by name; the ones here are started from
 		// an IEnumerator.
 		StopCoroutine("ResetClientStateAfterDelay");

@@ -1,5 +1,7 @@
 using Cyvavio.DriveEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio;
 using System;
 using UnityEngine.UI;

@@ -1,8 +1,10 @@
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using System.Collections;
 using System.Collections.Generic;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using PlayerConnectionState = Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerConnectionState;
 

@@ -3,6 +3,8 @@ using System;
 using Cyvavio;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 
 public class GameModeDataSource_PrototypeCasual : DataSource

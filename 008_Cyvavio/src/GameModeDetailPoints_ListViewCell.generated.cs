@@ -9,6 +9,8 @@ using Cyvavio.UI.Cozmo.PopupMenus;
 using Cyvavio.Core.UI.Events;
 using Cyvavio.Core.UI.Elements;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 public class GameModeDetailPoints_ListViewCell : ListViewCell {
 

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -84,7 +86,7 @@ public class GameModeDetailVC : ViewController
     }
   }
 
-  public override void WillTransitionIn()
+  protected override void WillTransitionIn()
   {
     base.WillTransitionIn();
 

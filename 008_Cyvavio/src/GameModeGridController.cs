@@ -1,10 +1,12 @@
 using Cyvavio;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using System;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using System.Collections.Generic;
 
 

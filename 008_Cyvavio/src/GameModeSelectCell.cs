@@ -1,5 +1,7 @@
 using Cyvavio;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

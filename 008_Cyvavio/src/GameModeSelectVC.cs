@@ -1,4 +1,6 @@
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using DataTypes;
 using DG.DemiLib;
 using DG.Tweening;
@@ -18,13 +20,13 @@ using Cyvavio.RequestService;
 using Cyvavio.UI;
 using MatchService;
 using System.Linq;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.MatchService;
 using Cyvavio.Bridge.Messages;
 using System;
 using Cyvavio;
 using Cyvavio.RequestService;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Bridge;
 using System.Collections.Generic;
 using System.Linq;
@@ -39,7 +41,7 @@ using SimpleJSONInternal;
 using Spine.Unity;
 using Spine;
 
-public partial class GameModeSelectVC : Cyvavio.UI.ViewController
+public partial class GameModeSelectVC : Cyvavio.Core.UI.Navigation.ViewController
 {
   /// <summary>
   /// Raises DidSelectGameType when a mode cell is tapped; this controller subscribes on transition
@@ -65,9 +67,9 @@ public partial class GameModeSelectVC : Cyvavio.UI.ViewController
 
   private Cyvavio.DriveEngine.ExternalInterface.StoreCategory _DeepLinkStoreCategory = Cyvavio.DriveEngine.ExternalInterface.StoreCategory.StoreCategoryExpansionCars;
 
-  private Cyvavio.UI.AlertView _AlertView;
+  private Cyvavio.Core.UI.Navigation.AlertView _AlertView;
 
-  public override void WillTransitionIn()
+  protected override void WillTransitionIn()
   {
     base.WillTransitionIn();
     if (GridController != null)
@@ -155,7 +157,7 @@ public partial class GameModeSelectVC : Cyvavio.UI.ViewController
     }
   }
 
-  public override void NavigationControllerBackPressed(Cyvavio.UI.NavigationController navigationController)
+  public override void NavigationControllerBackPressed(Cyvavio.Core.UI.Navigation.NavigationController navigationController)
   {
     Cyvavio.MatchService.Match match = new Cyvavio.MatchService.Match();
     // With remote players present, leaving needs confirmation; only the OK button runs the base
@@ -167,7 +169,7 @@ public partial class GameModeSelectVC : Cyvavio.UI.ViewController
       {
         _AlertView.DismissAlertView();
       }
-      _AlertView = Cyvavio.UI.AlertView.CreateInstance("carSelect.clientExitMatchAlert.title", "lobbyTeardown.hostDisband.message");
+      _AlertView = Cyvavio.Core.UI.Navigation.AlertView.CreateInstance("carSelect.clientExitMatchAlert.title", "lobbyTeardown.hostDisband.message");
       _AlertView.SetButtonOne("cyvavioButton.ok", () => base.NavigationControllerBackPressed(NavigationController));
       _AlertView.SetCancelButton("cyvavioButton.cancel", null);
       _AlertView.ShowAlertView(gameObject);
@@ -254,7 +256,7 @@ public partial class GameModeSelectVC : Cyvavio.UI.ViewController
   /// <summary>
   /// Marks the slides as seen, detaches this handler and goes straight on to Takeover details.
   /// </summary>
-  private void OnTakeoverSlidesClosed(Cyvavio.UI.ViewController viewController)
+  private void OnTakeoverSlidesClosed(Cyvavio.Core.UI.Navigation.ViewController viewController)
   {
     CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.HasSeenTakeoverNux, 1);
     viewController.OnDisabledEvent -= OnTakeoverSlidesClosed;

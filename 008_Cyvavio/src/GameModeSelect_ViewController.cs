@@ -1,4 +1,6 @@
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -21,7 +23,7 @@ public class GameModeSelect_ViewController : ViewController
 
   #region implemented abstract members of ViewController
 
-  public override void WillTransitionIn()
+  protected override void WillTransitionIn()
   {
     base.WillTransitionIn();
 

@@ -1,6 +1,8 @@
 using UnityEngine;
 using Cyvavio.DriveEngine.GameService;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 /**
  * General class for a selectable cell that displays information about a set player.

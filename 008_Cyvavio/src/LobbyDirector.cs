@@ -1,7 +1,7 @@
 using UnityEngine;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Util.Collections;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Audio;
 using Cyvavio.DriveEngine;
 using Cyvavio.MatchService;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Core.Navigation;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;

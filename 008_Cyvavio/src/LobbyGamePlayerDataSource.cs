@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 
 public class LobbyGamePlayerDataSource : DataSource {

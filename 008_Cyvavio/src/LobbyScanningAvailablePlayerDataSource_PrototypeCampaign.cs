@@ -1,7 +1,9 @@
 using System.Collections.Generic;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using PlayerConnectionState = Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerConnectionState;
 
 public class LobbyScanningAvailablePlayerDataSource_PrototypeCampaign : DataSource

@@ -2,6 +2,8 @@ using Cyvavio;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using Cyvavio.MatchService;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

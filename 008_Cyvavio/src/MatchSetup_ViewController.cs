@@ -2,6 +2,8 @@ using Cyvavio.Debug;
 using Cyvavio;
 using Cyvavio.Audio;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,7 +21,7 @@ using Cyvavio.Models;
 using MG;
 
 [DevFixture]
-public class MatchSetup_ViewController : global::Cyvavio.UI.ViewController
+public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.ViewController
 {
   private Match _Match = new Match();
   private bool _ShouldAutoConnectVehicle = true;
@@ -135,7 +137,7 @@ public class MatchSetup_ViewController : global::Cyvavio.UI.ViewController
 
   private bool _UIDirty = true;
 
-  private Cyvavio.UI.AlertView _AlertView = null;
+  private Cyvavio.Core.UI.Navigation.AlertView _AlertView = null;
 
   protected override void ViewDidLoad()
   {
@@ -449,7 +451,7 @@ public class MatchSetup_ViewController : global::Cyvavio.UI.ViewController
     _SlotPlayerSelect.OnDisabledEvent += _SlotPlayerSelect_OnDisabledEvent;
   }
 
-  private void _SlotPlayerSelect_OnDisabledEvent(Cyvavio.UI.ViewController disabledViewController)
+  private void _SlotPlayerSelect_OnDisabledEvent(Cyvavio.Core.UI.Navigation.ViewController disabledViewController)
   {
     disabledViewController.OnDisabledEvent -= _SlotPlayerSelect_OnDisabledEvent;
     Refresh();
@@ -513,7 +515,7 @@ public class MatchSetup_ViewController : global::Cyvavio.UI.ViewController
     _SlotVehicleSelect.OnDisabledEvent += _SlotVehicleSelect_OnDisabledEvent;
   }
 
-  private void _SlotVehicleSelect_OnDisabledEvent(Cyvavio.UI.ViewController disabledViewController)
+  private void _SlotVehicleSelect_OnDisabledEvent(Cyvavio.Core.UI.Navigation.ViewController disabledViewController)
   {
     disabledViewController.OnDisabledEvent -= _SlotVehicleSelect_OnDisabledEvent;
     // Pairs with the StartDiscovering call made when the vehicle picker opened.
@@ -688,7 +690,7 @@ public class MatchSetup_ViewController : global::Cyvavio.UI.ViewController
     _UIDirty = true;
   }
 
-  public override void WillTransitionIn()
+  protected override void WillTransitionIn()
   {
     base.WillTransitionIn();
 
@@ -718,7 +720,7 @@ public class MatchSetup_ViewController : global::Cyvavio.UI.ViewController
     base.NavigationControllerBackPressed(NavigationController);
   }
 
-  public override void DidTransitionIn()
+  protected override void DidTransitionIn()
   {
     base.DidTransitionIn();
     // Mode-explain overlays show only for specific tournament mission indices, and only when that
@@ -741,7 +743,7 @@ public class MatchSetup_ViewController : global::Cyvavio.UI.ViewController
     }
   }
 
-  public override void NavigationControllerBackPressed(global::Cyvavio.UI.NavigationController navigationController)
+  public override void NavigationControllerBackPressed(global::Cyvavio.Core.UI.Navigation.NavigationController navigationController)
   {
     if (_Match.IsHost)
     {

@@ -4,11 +4,13 @@ using System.Text;
 using System.Collections;
 using Cyvavio.DriveEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// View controller for the MultiPlayerConnectionView prefab
 /// </summary>
-public class MultiPlayerConnectionView : Cyvavio.UI.ViewController
+public class MultiPlayerConnectionView : Cyvavio.Core.UI.Navigation.ViewController
 {
   [SerializeField] private Button _ClientButton;
   [SerializeField] private Button _HostButton;

@@ -2,9 +2,11 @@ using System;
 using UnityEngine;
 using DG.Tweening;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
 public class MutatorModalViewController : ViewController {
   [SerializeField]
@@ -18,7 +20,7 @@ public class MutatorModalViewController : ViewController {
   /// The game mode comes from whichever controller presented this modal. Any other presenter leaves
   /// it null.
   /// </summary>
-  public override void DidTransitionIn() {
+  protected override void DidTransitionIn() {
     base.DidTransitionIn();
     GameType gameMode = null;
 

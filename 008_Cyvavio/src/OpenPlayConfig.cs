@@ -1,7 +1,7 @@
 using Cyvavio.RequestService;
 using Cyvavio.MatchService;
 using Cyvavio.Models;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
 public class OpenPlayConfig : GameConfig {
 

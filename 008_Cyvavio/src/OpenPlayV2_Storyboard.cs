@@ -1,5 +1,7 @@
 using Cyvavio;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Version two of the open play host flow, built on ViewName constants for the first two screens.

@@ -1,5 +1,7 @@
 using Cyvavio;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Post-match flow: versus, medals, loot, messages, then results with reward, share and garage

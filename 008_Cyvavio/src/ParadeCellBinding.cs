@@ -1,6 +1,8 @@
 using System;
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using UnityEngine.UI;

@@ -8,8 +8,10 @@ using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.EmotionService;
 using Cyvavio.DriveEngine.GameService;
 using Cyvavio.DriveEngine.VehicleService;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -206,7 +208,7 @@ public class PlacePlusPush_ViewController : ViewController
         _BeginMatchButton.onClick.AddListener( OnBeginMatchButton );
     }
 
-    public override void DidTransitionIn()
+    protected override void DidTransitionIn()
     {
         base.DidTransitionIn ();
 
@@ -235,7 +237,7 @@ public class PlacePlusPush_ViewController : ViewController
         }
     }
 
-    public override void WillTransitionOut()
+    protected override void WillTransitionOut()
     {
         base.WillTransitionOut ();
 

@@ -2,12 +2,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Menu screen that routes to tournament, free play or training, and drives the first-visit
 /// training highlight and the tournament progress bar.
 /// </summary>
-public class PlayModeSelectVC : Cyvavio.UI.ViewController
+public class PlayModeSelectVC : Cyvavio.Core.UI.Navigation.ViewController
 {
     [SerializeField] OverdriveButton _TournamentButton;
     [SerializeField] OverdriveButton _OpenPlayButton;
@@ -35,7 +37,7 @@ public class PlayModeSelectVC : Cyvavio.UI.ViewController
     /// Clears the training flag on every entry so a match started from here is never treated as
     /// training left over from an earlier visit.
     /// </summary>
-    public override void WillTransitionIn()
+    protected override void WillTransitionIn()
     {
         base.WillTransitionIn();
         if (Cyvavio.ApplicationServices.GameConfig != null)
@@ -158,8 +160,8 @@ public class PlayModeSelectVC : Cyvavio.UI.ViewController
             // ShouldShowOpenPlayOnboarding stops at a count of 2, the reprise shows at most once.
             string onboardingVCPrefabName = visitCount != 0 ?
                 "OpenPlayOnboardingReprise_VC_OD" : "OpenPlayOnboarding_VC_OD";
-            Cyvavio.UI.View onboardingOverlay = PrefabLoader.Instance.InstantiatePrefab(onboardingVCPrefabName).
-                    GetComponent<Cyvavio.UI.ViewController>().View;
+            Cyvavio.Core.UI.Navigation.View onboardingOverlay = PrefabLoader.Instance.InstantiatePrefab(onboardingVCPrefabName).
+                    GetComponent<Cyvavio.Core.UI.Navigation.ViewController>().View;
             SceneDirector.Instance.OverlayViewLayer = onboardingOverlay;
             visitCount++;
             CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.OpenPlayVisitCount, visitCount);

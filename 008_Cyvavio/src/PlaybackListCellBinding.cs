@@ -1,5 +1,7 @@
 using System;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 public class PlaybackListCellBinding : ListViewCellBinding {
 

@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Buttons and text are wired in the inspector; the binding fills the text and attaches click

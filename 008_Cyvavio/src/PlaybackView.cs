@@ -2,6 +2,8 @@ using G2U = Cyvavio.Cozmo.ExternalInterface;
 using U2G = Cyvavio.Cozmo.ExternalInterface;
 
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,7 +4,7 @@ using System;
 using Cyvavio.Audio;
 using ConnectionState = Cyvavio.ConnectionState;
 
-public partial class PlayerListController_ViewController : Cyvavio.UI.ViewController {
+public partial class PlayerListController_ViewController : Cyvavio.Core.UI.Navigation.ViewController {
   /// <summary>
   /// Kinds of request raised through OnPlayerListEvent; this view only reports them, and the
   /// listener carries out the lobby change.
@@ -74,15 +74,15 @@ public partial class PlayerListController_ViewController : Cyvavio.UI.ViewContro
   }
 
   [SerializeField]
-  private Cyvavio.UI.ListView       _JoinedPlayerListView;
+  private Cyvavio.Core.UI.ListView       _JoinedPlayerListView;
   [SerializeField]
   private GameObject             _SingleListContainer;
   [SerializeField]
   private GameObject             _VSListContainer;
   [SerializeField]
-  private Cyvavio.UI.ListView      _TeamOneJoinedPlayerListView;
+  private Cyvavio.Core.UI.ListView      _TeamOneJoinedPlayerListView;
   [SerializeField]
-  private Cyvavio.UI.ListView      _TeamTwoJoinedPlayerListView;
+  private Cyvavio.Core.UI.ListView      _TeamTwoJoinedPlayerListView;
   [SerializeField]
   private Cyvavio.UI.OverdriveButton  _AddPlayerButton;  
   [SerializeField]
@@ -373,7 +373,7 @@ public partial class PlayerListController_ViewController : Cyvavio.UI.ViewContro
   /// opposite list is cleared first so only one team list ever holds a selection.
   /// </summary>
   public bool SelectSpecificPlayer(GamePlayerData player) {
-    Cyvavio.UI.ListView list = null;
+    Cyvavio.Core.UI.ListView list = null;
 
     if (player == null ) {
       return false;
@@ -409,7 +409,7 @@ public partial class PlayerListController_ViewController : Cyvavio.UI.ViewContro
   /// Matches by GamePlayerId, not by reference, so a rebuilt data object for the same player is
   /// still found. Returns false on an empty or null list.
   /// </summary>
-  public bool selectPlayerInListView(Cyvavio.UI.ListView list, GamePlayerData player) {
+  public bool selectPlayerInListView(Cyvavio.Core.UI.ListView list, GamePlayerData player) {
     if (list != null && list.DataSource != null && list.DataSource.NumberOfItems(0) > 0) {
       for (uint idx = 0; idx < list.DataSource.NumberOfItems(0); ++idx) {
         Cyvavio.UI.IndexPath iPath = new Cyvavio.UI.IndexPath(0, idx);
@@ -495,7 +495,7 @@ public partial class PlayerListController_ViewController : Cyvavio.UI.ViewContro
   /// </summary>
   private void ReceivedDidSelectPlayerCell(GamePlayerData playerData, Cyvavio.UI.IndexPath indexPath) {
     var localPlayer = Context.Lobby.LocalPlayer;
-    Cyvavio.UI.ListView listView;
+    Cyvavio.Core.UI.ListView listView;
     if (_isSplitListView) {
       if (playerData.PlayerTeam.TeamId == 0) {
         listView = _TeamOneJoinedPlayerListView;

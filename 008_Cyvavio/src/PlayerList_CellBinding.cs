@@ -3,6 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Assets;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio.Cozmo;
 using Cozmo.UI;
 using Cyvavio.Cozmo.Audio;

@@ -1,6 +1,8 @@
 using System;
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using IndexPath = Cyvavio.UI.IndexPath;
 using Cyvavio.Audio;
 

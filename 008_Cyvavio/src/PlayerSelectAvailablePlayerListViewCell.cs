@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class PlayerSelectAvailablePlayerListViewCell : Cyvavio.UI.ListViewCell, Cyvavio.UI.IPlayerListViewCell
+public class PlayerSelectAvailablePlayerListViewCell : Cyvavio.Core.UI.ListViewCell, Cyvavio.UI.IPlayerListViewCell
 {	
 	public Button CellButton;
     [SerializeField] private OverdriveImage _LockedSprite;

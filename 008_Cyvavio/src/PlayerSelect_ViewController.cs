@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Lobby screen where the host fills up to four seats with nearby players or computer opponents
 /// before continuing.
 /// </summary>
-public class PlayerSelect_ViewController : Cyvavio.UI.ViewController
+public class PlayerSelect_ViewController : Cyvavio.Core.UI.Navigation.ViewController
 {
     /// <summary>
     /// 254 marks an empty player id. It stays below the byte maximum of 255.
@@ -16,11 +18,11 @@ public class PlayerSelect_ViewController : Cyvavio.UI.ViewController
     public const byte NO_PLAYER_ID = 254;
 
     [SerializeField]
-    private Cyvavio.UI.ListView _AvailablePlayerListView;
+    private Cyvavio.Core.UI.ListView _AvailablePlayerListView;
     [SerializeField]
-    private Cyvavio.UI.ListView _TournamentPlayerListView;
+    private Cyvavio.Core.UI.ListView _TournamentPlayerListView;
     [SerializeField]
-    private Cyvavio.UI.ListView _AvailableCommanderListView;
+    private Cyvavio.Core.UI.ListView _AvailableCommanderListView;
 	[SerializeField]
 	private Text wifiText;
 	[SerializeField]
@@ -60,7 +62,7 @@ public class PlayerSelect_ViewController : Cyvavio.UI.ViewController
 		});
 	}
 
-	public override void DidTransitionIn()
+	protected override void DidTransitionIn()
 	{
 		base.DidTransitionIn();
 		Cyvavio.ApplicationServices.GameService.SetHostState(Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.PlayerSelection);

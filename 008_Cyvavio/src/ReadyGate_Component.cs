@@ -1,6 +1,6 @@
 using UnityEngine;
 using Cyvavio.Core.Notifications;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
 public class ReadyGate_Component : MonoBehaviour {
 

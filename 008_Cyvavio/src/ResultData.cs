@@ -7,6 +7,8 @@ using Cyvavio.Audio;
 using Cyvavio.Cloud;
 using Cyvavio.AudioMetaData.GameParameter;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using System.Collections.Generic;
 using System.Linq;
 using Cyvavio.Assets;

@@ -7,7 +7,7 @@ using Cyvavio.Bridge;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class ResultVersus_ViewController : Cyvavio.UI.ViewController {
+public class ResultVersus_ViewController : Cyvavio.Core.UI.Navigation.ViewController {
 
   // ***********************
   // Serialzied Fields
@@ -79,7 +79,7 @@ public class ResultVersus_ViewController : Cyvavio.UI.ViewController {
     _ContinueButton.GetComponent<CanvasGroup>().DOFade(0f, 0);
   }
 
-  public override void WillTransitionIn() {
+  protected override void WillTransitionIn() {
     base.WillTransitionIn();
     (NavigationController.NavigationBar as OverDriveNavigationBar).BladeHidden = false;
     DAS.SetGlobal("$group", string.Empty);
@@ -213,7 +213,7 @@ public class ResultVersus_ViewController : Cyvavio.UI.ViewController {
   // ViewController Transition Lifecycle
   // ***********************
 
-  public override void DidTransitionIn() {
+  protected override void DidTransitionIn() {
     base.DidTransitionIn();
     DAS.Info("ResultVersus_ViewController.DidTransitionIn", string.Empty);
 

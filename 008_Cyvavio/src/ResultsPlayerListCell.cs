@@ -3,6 +3,8 @@ using UnityEngine.UI;
 using Cyvavio;
 using Cyvavio.Core.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio.Bridge;
 using Cyvavio.DriveEngine;
 

@@ -1,4 +1,6 @@
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 public class ResultsPlayerSlotCellBinding : ListViewCellBinding {
   public override void OnBindListViewCell(ListViewCell listCell, IndexPath indexPath) {

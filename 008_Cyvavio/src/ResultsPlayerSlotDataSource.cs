@@ -1,5 +1,7 @@
 using System;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using System.Collections.Generic;
 using System.Linq;
 

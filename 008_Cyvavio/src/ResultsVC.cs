@@ -36,7 +36,7 @@ public class ResultsVC : ViewController
 
 	private uint _LocalPlayerRank;
 
-	public override void WillTransitionIn()
+	protected override void WillTransitionIn()
 	{
 		base.WillTransitionIn();
 
@@ -47,7 +47,7 @@ public class ResultsVC : ViewController
 
 
 
-	public override void DidTransitionIn()
+	protected override void DidTransitionIn()
 	{
 		base.DidTransitionIn();
 
@@ -59,7 +59,7 @@ public class ResultsVC : ViewController
 		placeView.OnViewLoaded(_LocalPlayerRank, gameType, localPlayerData);
 	}
 
-	public override void WillTransitionOut()
+	protected override void WillTransitionOut()
 	{
 		base.WillTransitionOut();
 		_RewardsView.OnViewUnloaded();

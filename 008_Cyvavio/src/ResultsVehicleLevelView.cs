@@ -1,8 +1,10 @@
 using System;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Bridge;
 using Cyvavio.DriveEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;

@@ -2,6 +2,8 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio.RequestService;
 using Cyvavio.MatchService;
 
@@ -9,7 +11,7 @@ using Cyvavio.MatchService;
 /// Post-race results screen: ranking list, profile and vehicle progression overlay, and
 /// home/continue/rematch/share/garage/tracks actions.
 /// </summary>
-public class Results_ViewController : Cyvavio.UI.ViewController {
+public class Results_ViewController : Cyvavio.Core.UI.Navigation.ViewController {
   private const float RESULTS_BUTTON_Y_OFFSET = -300.0f;
 
   [SerializeField]
@@ -97,7 +99,7 @@ public class Results_ViewController : Cyvavio.UI.ViewController {
     });
   }
 
-  public override void DidTransitionIn() {
+  protected override void DidTransitionIn() {
     base.DidTransitionIn();
 
     var scrollRect = _PlayerSlotList.gameObject.GetComponent<ScrollRect>();
@@ -110,7 +112,7 @@ public class Results_ViewController : Cyvavio.UI.ViewController {
   /// Dismisses an open exit alert so it does not outlive the screen; the alert's own callbacks also
   /// clear _AlertView.
   /// </summary>
-  public override void WillTransitionOut() {
+  protected override void WillTransitionOut() {
     if (_AlertView != null) {
       _AlertView.DismissAlertView();
       _AlertView = null;

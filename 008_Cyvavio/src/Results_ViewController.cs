@@ -3,10 +3,12 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using DG.Tweening;
 using Cyvavio.Debug;
 
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Audio;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// Base score display; visibility is set through canvas group alpha, so hidden parts keep their
 /// layout.
 /// </summary>
-public class ScoreButtonDisplay : Cyvavio.UI.View{
+public class ScoreButtonDisplay : Cyvavio.Core.UI.Navigation.View{
   [SerializeField]
   protected Text _ScoreFieldText;
 

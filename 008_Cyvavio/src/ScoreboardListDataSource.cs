@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Single-section list; the section argument is ignored.

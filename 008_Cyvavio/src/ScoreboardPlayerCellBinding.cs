@@ -1,8 +1,10 @@
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using DataTypes;
 
-public class ScoreboardPlayerCellBinding : Cyvavio.UI.ListViewCellBinding
+public class ScoreboardPlayerCellBinding : Cyvavio.Core.UI.ListViewCellBinding
 {
   // Handles extracting data from the ScoreData.
   private uint GetScore(ScoreData scoreData)
@@ -14,7 +16,7 @@ public class ScoreboardPlayerCellBinding : Cyvavio.UI.ListViewCellBinding
     return scoreData.score;
   }
 
-  public override void OnBindListViewCell(Cyvavio.UI.ListViewCell listCell, Cyvavio.UI.IndexPath indexPath)
+  public override void OnBindListViewCell(Cyvavio.Core.UI.ListViewCell listCell, Cyvavio.UI.IndexPath indexPath)
   {
     ScoreboardPlayerDataSource dataSource = _DataSource as ScoreboardPlayerDataSource;
     GameLobbyData gameData = dataSource.GameLobbyData;

@@ -1,10 +1,12 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using DataTypes;
 using Cyvavio.MatchService;
 
-public class ScoreboardPlayerDataSource : Cyvavio.UI.DataSource
+public class ScoreboardPlayerDataSource : Cyvavio.Core.UI.DataSource
 {
   private List<ScoreData> _Scores = new List<ScoreData>();
   public GameLobbyData GameLobbyData;

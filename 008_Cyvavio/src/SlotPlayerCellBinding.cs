@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using System;
 using Cyvavio.Core.UI;
 using Cyvavio.DriveEngine.ExternalInterface.PlayerService;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using DG.Tweening;
 using DG.Tweening.Plugins.Options;
 using System.Linq;

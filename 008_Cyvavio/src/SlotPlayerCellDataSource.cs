@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System;
 using Cyvavio.Core.UI;
 using Cyvavio.MatchService;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.ExternalInterface.PlayerService;
 using System.Linq;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using Cyvavio.DriveEngine.Core;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 public class SlotPlayerCellDataSource : DataSource {
 	public enum PlayerState {
@@ -53,7 +55,7 @@ public class SlotPlayerCellDataSource : DataSource {
 
 	List<uint> _CommanderIds = new List<uint>();
 
-	public override void OnLoad() {
+	protected override void OnLoad() {
 		base.OnLoad();
 
 		_Match = new Match();

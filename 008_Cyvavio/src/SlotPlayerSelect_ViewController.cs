@@ -5,6 +5,8 @@ using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using Cyvavio.MatchService;
 using Cyvavio.RequestService;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cozmo.UI;
 using DG.Tweening;
 using System.Collections.Generic;
@@ -17,7 +19,7 @@ using Cyvavio.DriveEngine.GameService;
 /// Screen for filling one lobby slot (SlotId) with a nearby human or a computer-controlled
 /// commander, or emptying it. Every successful assignment or removal dismisses this view.
 /// </summary>
-public class SlotPlayerSelect_ViewController : global::Cyvavio.UI.ViewController {
+public class SlotPlayerSelect_ViewController : global::Cyvavio.Core.UI.Navigation.ViewController {
 
   // Constants
   private const float DISABLED_OPACITY = 0.392f;
@@ -151,7 +153,7 @@ public class SlotPlayerSelect_ViewController : global::Cyvavio.UI.ViewController
     Refresh();
   }
 
-  public override void WillTransitionIn() {
+  protected override void WillTransitionIn() {
     base.WillTransitionIn();
     ApplicationServices.PlayerService.SendStartScaningForGuests();
     Slot slot = _Match.GetSlot(SlotId);
@@ -181,7 +183,7 @@ public class SlotPlayerSelect_ViewController : global::Cyvavio.UI.ViewController
     UpdateFromLobbyData();
   }
 
-  public override void WillTransitionOut() {
+  protected override void WillTransitionOut() {
     base.WillTransitionOut();
     SetNetworkActivityIndicatorVisible(false);
 
@@ -191,7 +193,7 @@ public class SlotPlayerSelect_ViewController : global::Cyvavio.UI.ViewController
     ApplicationServices.PlayerService.SendStopScaningForGuests();
   }
 
-  public override void DidTransitionIn() {
+  protected override void DidTransitionIn() {
     base.DidTransitionIn();
     if (!ApplicationServices.GameConfig.IsHumansOnly) {
       SlotPlayerCellBinding cellBinding = _RemoteClientsListCellBinding;

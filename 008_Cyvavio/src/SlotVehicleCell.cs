@@ -1,7 +1,9 @@
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 
-public class SlotVehicleCell : global::Cyvavio.UI.ListViewCell {
+public class SlotVehicleCell : global::Cyvavio.Core.UI.ListViewCell {
 
   /// <summary>
   /// Sets the select button's DAS suffix to "select." plus the given text, for example "select.3"

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvavio.Models;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 
 public class SlotVehicleCellDataSource : DataSource

@@ -1,6 +1,8 @@
 using Cyvavio;
 using System;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using System.Collections.Generic;
 using UnityEngine;
 using AppServices = Cyvavio.ApplicationServices;
@@ -13,7 +15,7 @@ using System.Linq;
 /// Picks the vehicle for one match slot. Every outcome, including closing, is reported through
 /// OnSlotVehicleSelected as (slot id, previous vehicle id, new vehicle id).
 /// </summary>
-public class SlotVehicleSelect_ViewController : Cyvavio.UI.ViewController
+public class SlotVehicleSelect_ViewController : Cyvavio.Core.UI.Navigation.ViewController
 {
   [SerializeField] OverdriveButton _CloseButton;
   [SerializeField] OverdriveButton _DriveButton;
@@ -70,7 +72,7 @@ public class SlotVehicleSelect_ViewController : Cyvavio.UI.ViewController
     _TrucksButton.onClick.AddListener(OnTrucksButton);
   }
 
-  public override void WillTransitionIn()
+  protected override void WillTransitionIn()
   {
     base.WillTransitionIn();
 

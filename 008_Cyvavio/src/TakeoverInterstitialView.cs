@@ -1,6 +1,8 @@
 using UnityEngine;
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Bridge;
 
 /// <summary>

@@ -5,6 +5,8 @@ using Cyvavio;
 using Cyvavio.Bridge;
 using Cyvavio.MatchService;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 
 

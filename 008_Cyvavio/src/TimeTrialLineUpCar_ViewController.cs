@@ -1,7 +1,9 @@
 using System;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Bridge;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio;
 using UnityEngine.UI;
 using UnityEngine;

@@ -1,6 +1,8 @@
 using UnityEngine;
 using Cyvavio;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio.MatchService;
 using Cyvavio.Bridge;
 

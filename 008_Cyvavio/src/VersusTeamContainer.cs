@@ -5,6 +5,8 @@ using UnityEngine.UI;
 using Cyvavio;
 using Cyvavio.MatchService;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Panel for a three-player team. The lists follow slot order, so index i pairs slot i+1 with its

@@ -15,7 +15,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.MatchService;
 using Cyvavio.Models;
 using Cyvavio.RequestService;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
 using MG;
 

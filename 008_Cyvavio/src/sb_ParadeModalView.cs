@@ -6,7 +6,7 @@ using Cyvavio.DriveEngine.ExternalInterface;
 
 public class sb_ParadeModalView : ViewController
 {
-  [SerializeField] private Cyvavio.UI.ListView _paradeListView;
+  [SerializeField] private Cyvavio.Core.UI.ListView _paradeListView;
   [SerializeField] private Cyvavio.UI.OverdriveButton _closeButton;
   [SerializeField] private Cyvavio.UI.OverdriveText _gameModeText;
 

@@ -14,7 +14,7 @@ using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using Cyvavio.DriveEngine.NetworkService;
 using Cyvavio.DriveEngine.Core;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using DG.Tweening;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using Cyvavio;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using UnityEngine;

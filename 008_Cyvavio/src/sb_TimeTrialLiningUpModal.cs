@@ -1,4 +1,4 @@
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Bridge;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio;
