@@ -1,5 +1,4 @@
 using Cyvavio;
-using Cyvavio.Debug;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
@@ -12,6 +11,7 @@ using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.GameService;
 using Cyvavio.MatchService;
 using DG.Tweening;
+using Cyvavio.Core.Utilities;
 
 // This class ties the ClientWait screen display to the GameService.
 public class ClientWait_ViewController : ViewController, IPlayerListViewCell
@@ -88,7 +88,7 @@ public class ClientWait_ViewController : ViewController, IPlayerListViewCell
 		_Lobby = Context.Lobby;
 	}
 
-	public override void WillTransitionIn ()
+	protected override void WillTransitionIn ()
 	{
 		base.WillTransitionIn ();
 		// A fresh Match is queried only for its lobby state to pick which of the two views is
@@ -175,7 +175,7 @@ public class ClientWait_ViewController : ViewController, IPlayerListViewCell
 		yield return null;
 	}
 
-	public override void DidTransitionIn ()
+	protected override void DidTransitionIn ()
 	{
 		base.DidTransitionIn ();
 		StartCoroutine(ResetClientStateAfterDelay());

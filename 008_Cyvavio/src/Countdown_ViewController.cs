@@ -7,6 +7,7 @@ using System;
 using UnityEngine.UI;
 using UnityEngine;
 using System.Collections.Generic;
+using Cyvavio.Core.Utilities;
 
 public class Countdown_ViewController : ViewController {
   GameType _GameType;

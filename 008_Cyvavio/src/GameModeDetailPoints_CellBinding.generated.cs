@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.UI;
-using Cyvavio.Debug;
 using Cyvavio.UI.Cozmo.PopupMenus;
-using Cyvavio.Core.UI.Events;
-using Cyvavio.Core.UI.Elements;
 
 /// <summary>
 /// Binds score options to cells and keeps a single highlighted cell among the visible ones.

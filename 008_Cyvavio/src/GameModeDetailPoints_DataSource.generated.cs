@@ -1,10 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.UI;
-using Cyvavio.Debug;
 using Cyvavio.UI.Cozmo.PopupMenus;
-using Cyvavio.Core.UI.Events;
-using Cyvavio.Core.UI.Elements;
 
 /// <summary>
 /// Score options for one game type; empty until Initialize runs, so the list shows no items.

@@ -3,11 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Cyvavio.Core.UI;
-using Cyvavio.Debug;
-using Cyvavio.Cozmo;
 using Cyvavio.UI.Cozmo.PopupMenus;
-using Cyvavio.Core.UI.Events;
-using Cyvavio.Core.UI.Elements;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;

@@ -5,6 +5,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Detail screen for one game mode: title, description, score target, modifiers and the Takeover

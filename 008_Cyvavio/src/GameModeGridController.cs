@@ -8,6 +8,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using static Cyvavio.ApplicationServices;
 using System.Collections.Generic;
+using Cyvavio.Core.Utilities;
 
 
 /// <summary>

@@ -40,6 +40,7 @@ using OD.DataLayer;
 using SimpleJSONInternal;
 using Spine.Unity;
 using Spine;
+using Cyvavio.Core.Utilities;
 
 public partial class GameModeSelectVC : Cyvavio.Core.UI.Navigation.ViewController
 {

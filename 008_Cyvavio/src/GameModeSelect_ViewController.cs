@@ -3,6 +3,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Screen that lists game modes and opens either a detail popup or a locked-mode modal when one is

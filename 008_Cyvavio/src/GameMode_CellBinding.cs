@@ -3,6 +3,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
 using UnityEngine.UI;
 using System;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Binds list cells to GameType entries and raises DidSelectGameType with the mode and its lock

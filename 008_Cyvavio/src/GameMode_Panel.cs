@@ -4,6 +4,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Shows the lobby's game type, goal and mutator count. The mutator button can be Full, Inactive or

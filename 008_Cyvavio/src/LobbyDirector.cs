@@ -1,12 +1,9 @@
 using UnityEngine;
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.Util.Collections;
 using static Cyvavio.ApplicationServices;
 using Cyvavio.Audio;
 using Cyvavio.DriveEngine;
 using Cyvavio.MatchService;
-using Cyvavio.DriveEngine.Opponents;
-using Cyvavio.DriveEngine.Opponents.Intermediate;
 using Cyvavio.UI;
 using Cyvavio.DriveEngine.EmotionService;
 

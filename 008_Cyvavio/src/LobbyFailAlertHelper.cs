@@ -1,11 +1,11 @@
 using UnityEngine;
 using static Cyvavio.ApplicationServices;
-using Cyvavio.Core.Navigation;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.GameService;
+using Cyvavio.Core.Utilities;
 
 public class LobbyFailAlertHelper : MonoBehaviour {
   /// <summary>

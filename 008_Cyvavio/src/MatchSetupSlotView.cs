@@ -7,6 +7,7 @@ using Cyvavio.Core.UI;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Card for one match slot. Each state shows its own panel, and the button events report the slot

@@ -1,4 +1,3 @@
-using Cyvavio.Debug;
 using Cyvavio;
 using Cyvavio.Audio;
 using Cyvavio.UI;
@@ -19,6 +18,7 @@ using Cyvavio.DriveEngine.EmotionService;
 using Cyvavio.MatchService;
 using Cyvavio.Models;
 using MG;
+using Cyvavio.Core.Utilities;
 
 [DevFixture]
 public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.ViewController

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using MG;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Read-only view of one mutator, built from the shared config. Instances come only from

@@ -6,6 +6,7 @@ using Cyvavio.Core.UI;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Fills a MutatorListViewCell from a MutatorUIData and forwards button taps through

@@ -5,7 +5,6 @@ using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
-using Cyvavio.Lobby;
 
 /// <summary>
 /// Supplies the mutator rows for the modal list as a single section.

@@ -7,6 +7,7 @@ using Cyvavio.Core.UI;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using static Cyvavio.ApplicationServices;
+using Cyvavio.Core.Utilities;
 
 public class MutatorModalViewController : ViewController {
   [SerializeField]

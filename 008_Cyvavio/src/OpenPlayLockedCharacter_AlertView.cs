@@ -1,5 +1,6 @@
 using Cyvavio.Core.UI.Navigation;
 using UnityEngine;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Alert shown when a chosen commander is still locked in open play.

@@ -3,6 +3,7 @@ using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
 using Cyvavio;
+using Cyvavio.Core.Utilities;
 
 public class OpenPlayLockedCharacter_PopUp : PopUpComponent 
 {

@@ -3,6 +3,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Pop-up telling the player a game mode is locked until the expert unlock rank is reached.

@@ -1,7 +1,6 @@
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
-using Cozmo.UI;
 using System.Collections.Generic;
 
 /// <summary>

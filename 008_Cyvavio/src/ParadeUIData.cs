@@ -1,4 +1,3 @@
-using Cozmo.UI;
 using UnityEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
 

@@ -14,6 +14,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Pre-race screen that steps the host through building, scanning or reusing a track and lining up

@@ -5,11 +5,7 @@ using Cyvavio.Assets;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
-using Cyvavio.Cozmo;
-using Cozmo.UI;
-using Cyvavio.Cozmo.Audio;
 using Cyvavio.AudioMetaData;
-using Cyvavio.Cozmo.ExternalInterface;
 
 /// <summary>
 /// Binds lobby player data to rows and reports taps on joined players.

@@ -3,7 +3,6 @@ using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
 using DataPersistence;
-using Cyvavio.Cozmo.ExternalInterface;
 
 /// <summary>
 /// Foreground lobby panel whose player list follows lobby data updates.

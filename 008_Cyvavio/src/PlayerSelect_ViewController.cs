@@ -5,6 +5,7 @@ using UnityEngine.UI;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Lobby screen where the host fills up to four seats with nearby players or computer opponents

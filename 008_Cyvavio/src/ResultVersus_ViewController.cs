@@ -1,4 +1,3 @@
-using Cyvavio.Debug;
 using Cyvavio.DriveEngine.EmotionService;
 using DG.Tweening;
 using System.Collections.Generic;
@@ -6,6 +5,7 @@ using System.Linq;
 using Cyvavio.Bridge;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 public class ResultVersus_ViewController : Cyvavio.Core.UI.Navigation.ViewController {
 

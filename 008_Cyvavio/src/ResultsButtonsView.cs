@@ -9,6 +9,7 @@ using DataPersistence;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.RequestService;
 using Cyvavio.RequestService;
+using Cyvavio.Core.Utilities;
 public class ResultsButtonsView : View 
 {
 

@@ -3,7 +3,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine;
 using Cyvavio.UI;
 using UnityEngine;
-using UnityEngine.VR.WSA;
+using Cyvavio.Core.Utilities;
 
 public class ResultsPlaceView : View
 {

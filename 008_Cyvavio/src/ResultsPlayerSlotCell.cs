@@ -3,6 +3,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 public class ResultsPlayerSlotCell : ListViewCell, IPlayerListViewCell {
 

@@ -6,7 +6,6 @@ using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
-using Cyvavio.Debug;
 using Cyvavio.EntityComponent;
 using Cyvavio.DriveEngine.InstancedAssets;
 using Cyvavio.EntityContent;

@@ -6,7 +6,6 @@ using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
 using DG.Tweening;
-using Cyvavio.Debug;
 
 using static Cyvavio.ApplicationServices;
 using Cyvavio.AudioMetaData;

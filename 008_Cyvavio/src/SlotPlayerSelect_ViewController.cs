@@ -7,13 +7,13 @@ using Cyvavio.RequestService;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
-using Cozmo.UI;
 using DG.Tweening;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.DriveEngine.GameService;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Screen for filling one lobby slot (SlotId) with a nearby human or a computer-controlled

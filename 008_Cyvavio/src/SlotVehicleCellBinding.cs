@@ -8,6 +8,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
 using Cyvavio.Models;
 using Cyvavio.Bridge;
+using Cyvavio.Core.Utilities;
 
 public class SlotVehicleCellBinding : ListViewCellBinding
 {

@@ -10,6 +10,7 @@ using Cyvavio.Models;
 using Cyvavio.MatchService;
 using Cyvavio.DriveEngine;
 using System.Linq;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Picks the vehicle for one match slot. Every outcome, including closing, is reported through

@@ -8,6 +8,7 @@ using Cyvavio;
 using UnityEngine.UI;
 using UnityEngine;
 using Cyvavio.DriveEngine;
+using Cyvavio.Core.Utilities;
 
 public class TimeTrialLineUpCar_ViewController : ViewController {
   [SerializeField]

@@ -7,6 +7,7 @@ using Cyvavio;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
+using Cyvavio.Core.Utilities;
 
 public class TimeTrialWaitForPlayer_ViewController : ViewController {
   [SerializeField]

@@ -6,6 +6,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using MG;
+using Cyvavio.Core.Utilities;
 
 public class imf_GameModeListViewCell : ListViewCell
 {

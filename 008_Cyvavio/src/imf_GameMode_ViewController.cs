@@ -10,6 +10,7 @@ using MG;
 using System.Linq;
 using Cyvavio.Core.Data;
 using AppServices = Cyvavio.ApplicationServices;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Game mode picker. Checks hosting and lock rules, then configures a lobby for the chosen mode.

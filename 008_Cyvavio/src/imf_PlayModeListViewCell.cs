@@ -3,6 +3,7 @@ using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 public class imf_PlayModeListViewCell : View
 {

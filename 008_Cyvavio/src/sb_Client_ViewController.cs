@@ -8,6 +8,7 @@ using static Cyvavio.ApplicationServices;
 using System.Linq;
 using Cyvavio.MatchService;
 using Cyvavio.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Guest waiting screen: shows network status until a host is found, then shows the host and moves

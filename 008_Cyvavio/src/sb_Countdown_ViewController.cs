@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 // View Controller for game countdown 
 public class sb_Countdown_ViewController : Cyvavio.Core.UI.Navigation.ViewController

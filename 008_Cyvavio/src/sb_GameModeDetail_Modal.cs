@@ -7,6 +7,7 @@ using Cyvavio.UI;
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Detail modal for the current game type: shows its name, description and icon, and lets the

@@ -4,7 +4,6 @@ using Cyvavio.UI;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.Debug;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 using Cyvavio.UI.Views.MyCars;
@@ -18,6 +17,7 @@ using Cyvavio.AudioMetaData;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.Request;
 using Cyvavio.RequestService;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Detail screen for one game mode: score target, mutator badges, parade settings and the about

@@ -3,7 +3,6 @@ using Cyvavio;
 using Cyvavio.UI;
 using UnityEngine.Events;
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.Debug;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 using Cyvavio.UI.Views.MyCars;
@@ -17,6 +16,7 @@ using System.Linq;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using Cyvavio.DriveEngine.ExternalInterface.Request;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Game mode grid screen. It clears mutators on entry and routes selection through the lock, truck

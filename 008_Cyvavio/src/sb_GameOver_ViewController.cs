@@ -2,6 +2,7 @@ using System.Collections;
 using Cyvavio.Core.UI.Navigation;
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Shows which mode ended, then moves on to results after a delay.

@@ -18,6 +18,7 @@ using Cyvavio.RequestService;
 using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
 using MG;
+using Cyvavio.Core.Utilities;
 
 [DevFixture]
 public class sb_MatchSetup_ViewController : OverdriveViewController {

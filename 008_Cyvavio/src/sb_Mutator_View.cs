@@ -3,12 +3,12 @@ using UnityEngine.UI;
 using Cyvavio;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.Debug;
 using Cyvavio.Assets;
 using System.Collections.Generic;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Modal listing the mutators for the current game type; each toggle is sent to the game service

@@ -16,6 +16,7 @@ using Cyvavio.DriveEngine.NetworkService;
 using Cyvavio.DriveEngine.Core;
 using static Cyvavio.ApplicationServices;
 using DG.Tweening;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// This lets the host fill lobby slot SlotId with either an AI commander or a nearby human player.

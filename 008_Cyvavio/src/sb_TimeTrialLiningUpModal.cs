@@ -5,6 +5,7 @@ using Cyvavio;
 using Cyvavio.DriveEngine;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Time trial lining up modal.

@@ -5,6 +5,7 @@ using DG.Tweening;
 using Cyvavio.DriveEngine;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Time trial wait for player modal.
