@@ -1,15 +1,17 @@
 using Cyvavio;
-using Cyvavio.Debug;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.GameService;
 using Cyvavio.MatchService;
 using DG.Tweening;
+using Cyvavio.Core.Utilities;
 
 // This class ties the ClientWait screen display to the GameService.
 public class ClientWait_ViewController : ViewController, IPlayerListViewCell
@@ -86,7 +88,7 @@ public class ClientWait_ViewController : ViewController, IPlayerListViewCell
 		_Lobby = Context.Lobby;
 	}
 
-	public override void WillTransitionIn ()
+	protected override void WillTransitionIn ()
 	{
 		base.WillTransitionIn ();
 		// A fresh Match is queried only for its lobby state to pick which of the two views is
@@ -173,7 +175,7 @@ public class ClientWait_ViewController : ViewController, IPlayerListViewCell
 		yield return null;
 	}
 
-	public override void DidTransitionIn ()
+	protected override void DidTransitionIn ()
 	{
 		base.DidTransitionIn ();
 		StartCoroutine(ResetClientStateAfterDelay());
@@ -188,7 +190,7 @@ public class ClientWait_ViewController : ViewController, IPlayerListViewCell
 		ReceivedLobbyDataUpdate(); // Give one last update..
 	}
 
-	public override void WillTransitionOut(){
+	protected override void WillTransitionOut(){
 		// Stopping by name reaches only coroutines started by name; the ones here are started from
 		// an IEnumerator.
 		StopCoroutine("ResetClientStateAfterDelay");

@@ -1,10 +1,13 @@
 using Cyvavio.DriveEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio;
 using System;
 using UnityEngine.UI;
 using UnityEngine;
 using System.Collections.Generic;
+using Cyvavio.Core.Utilities;
 
 public class Countdown_ViewController : ViewController {
   GameType _GameType;

@@ -1,8 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Detail screen for one game mode: title, description, score target, modifiers and the Takeover
@@ -84,7 +87,7 @@ public class GameModeDetailVC : ViewController
     }
   }
 
-  public override void WillTransitionIn()
+  protected override void WillTransitionIn()
   {
     base.WillTransitionIn();
 

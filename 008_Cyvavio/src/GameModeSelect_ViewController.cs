@@ -1,6 +1,9 @@
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Screen that lists game modes and opens either a detail popup or a locked-mode modal when one is
@@ -21,7 +24,7 @@ public class GameModeSelect_ViewController : ViewController
 
   #region implemented abstract members of ViewController
 
-  public override void WillTransitionIn()
+  protected override void WillTransitionIn()
   {
     base.WillTransitionIn();
 

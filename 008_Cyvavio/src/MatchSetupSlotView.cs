@@ -2,9 +2,12 @@ using Cyvavio;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using Cyvavio.MatchService;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Card for one match slot. Each state shows its own panel, and the button events report the slot

@@ -1,9 +1,12 @@
 using System;
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Fills a MutatorListViewCell from a MutatorUIData and forwards button taps through

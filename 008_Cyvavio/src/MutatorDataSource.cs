@@ -1,9 +1,10 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
-using Cyvavio.Lobby;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Supplies the mutator rows for the modal list as a single section.

@@ -2,9 +2,12 @@ using System;
 using UnityEngine;
 using DG.Tweening;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
+using Cyvavio.Core.Utilities;
 
 public class MutatorModalViewController : ViewController {
   [SerializeField]
@@ -18,7 +21,7 @@ public class MutatorModalViewController : ViewController {
   /// The game mode comes from whichever controller presented this modal. Any other presenter leaves
   /// it null.
   /// </summary>
-  public override void DidTransitionIn() {
+  protected override void DidTransitionIn() {
     base.DidTransitionIn();
     GameType gameMode = null;
 

@@ -1,6 +1,9 @@
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio;
+using Cyvavio.Core.Utilities;
 
 public class OpenPlayLockedCharacter_PopUp : PopUpComponent 
 {

@@ -1,5 +1,6 @@
 using Cyvavio.UI;
-using Cozmo.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,7 +1,8 @@
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
-using Cozmo.UI;
 using DataPersistence;
 using Cyvavio.DriveEngine.ExternalInterface;
 

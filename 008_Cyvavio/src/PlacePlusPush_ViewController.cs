@@ -8,10 +8,13 @@ using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.EmotionService;
 using Cyvavio.DriveEngine.GameService;
 using Cyvavio.DriveEngine.VehicleService;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Pre-race screen that steps the host through building, scanning or reusing a track and lining up
@@ -206,7 +209,7 @@ public class PlacePlusPush_ViewController : ViewController
         _BeginMatchButton.onClick.AddListener( OnBeginMatchButton );
     }
 
-    public override void DidTransitionIn()
+    protected override void DidTransitionIn()
     {
         base.DidTransitionIn ();
 
@@ -235,7 +238,7 @@ public class PlacePlusPush_ViewController : ViewController
         }
     }
 
-    public override void WillTransitionOut()
+    protected override void WillTransitionOut()
     {
         base.WillTransitionOut ();
 

@@ -2,11 +2,12 @@ using G2U = Cyvavio.Cozmo.ExternalInterface;
 using U2G = Cyvavio.Cozmo.ExternalInterface;
 
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 using UnityEngine;
 using UnityEngine.UI;
 
-using Cyvavio.Cozmo;
 using LitJson;
 
 

@@ -3,11 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Assets;
 using Cyvavio.UI;
-using Cyvavio.Cozmo;
-using Cozmo.UI;
-using Cyvavio.Cozmo.Audio;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio.AudioMetaData;
-using Cyvavio.Cozmo.ExternalInterface;
 
 /// <summary>
 /// Binds lobby player data to rows and reports taps on joined players.

@@ -1,4 +1,3 @@
-using Cyvavio.Debug;
 using Cyvavio.DriveEngine.EmotionService;
 using DG.Tweening;
 using System.Collections.Generic;
@@ -6,8 +5,9 @@ using System.Linq;
 using Cyvavio.Bridge;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
-public class ResultVersus_ViewController : Cyvavio.UI.ViewController {
+public class ResultVersus_ViewController : Cyvavio.Core.UI.Navigation.ViewController {
 
   // ***********************
   // Serialzied Fields
@@ -79,7 +79,7 @@ public class ResultVersus_ViewController : Cyvavio.UI.ViewController {
     _ContinueButton.GetComponent<CanvasGroup>().DOFade(0f, 0);
   }
 
-  public override void WillTransitionIn() {
+  protected override void WillTransitionIn() {
     base.WillTransitionIn();
     (NavigationController.NavigationBar as OverDriveNavigationBar).BladeHidden = false;
     DAS.SetGlobal("$group", string.Empty);
@@ -213,7 +213,7 @@ public class ResultVersus_ViewController : Cyvavio.UI.ViewController {
   // ViewController Transition Lifecycle
   // ***********************
 
-  public override void DidTransitionIn() {
+  protected override void DidTransitionIn() {
     base.DidTransitionIn();
     DAS.Info("ResultVersus_ViewController.DidTransitionIn", string.Empty);
 

@@ -1,6 +1,9 @@
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 public class ResultsPlayerSlotCell : ListViewCell, IPlayerListViewCell {
 

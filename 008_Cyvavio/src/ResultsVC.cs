@@ -6,7 +6,6 @@ using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
-using Cyvavio.Debug;
 using Cyvavio.EntityComponent;
 using Cyvavio.DriveEngine.InstancedAssets;
 using Cyvavio.EntityContent;
@@ -36,7 +35,7 @@ public class ResultsVC : ViewController
 
 	private uint _LocalPlayerRank;
 
-	public override void WillTransitionIn()
+	protected override void WillTransitionIn()
 	{
 		base.WillTransitionIn();
 
@@ -47,7 +46,7 @@ public class ResultsVC : ViewController
 
 
 
-	public override void DidTransitionIn()
+	protected override void DidTransitionIn()
 	{
 		base.DidTransitionIn();
 
@@ -59,7 +58,7 @@ public class ResultsVC : ViewController
 		placeView.OnViewLoaded(_LocalPlayerRank, gameType, localPlayerData);
 	}
 
-	public override void WillTransitionOut()
+	protected override void WillTransitionOut()
 	{
 		base.WillTransitionOut();
 		_RewardsView.OnViewUnloaded();

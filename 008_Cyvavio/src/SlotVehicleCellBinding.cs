@@ -4,8 +4,11 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio.Models;
 using Cyvavio.Bridge;
+using Cyvavio.Core.Utilities;
 
 public class SlotVehicleCellBinding : ListViewCellBinding
 {

@@ -1,6 +1,8 @@
 using Cyvavio;
 using System;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using System.Collections.Generic;
 using UnityEngine;
 using AppServices = Cyvavio.ApplicationServices;
@@ -8,12 +10,13 @@ using Cyvavio.Models;
 using Cyvavio.MatchService;
 using Cyvavio.DriveEngine;
 using System.Linq;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Picks the vehicle for one match slot. Every outcome, including closing, is reported through
 /// OnSlotVehicleSelected as (slot id, previous vehicle id, new vehicle id).
 /// </summary>
-public class SlotVehicleSelect_ViewController : Cyvavio.UI.ViewController
+public class SlotVehicleSelect_ViewController : Cyvavio.Core.UI.Navigation.ViewController
 {
   [SerializeField] OverdriveButton _CloseButton;
   [SerializeField] OverdriveButton _DriveButton;
@@ -70,7 +73,7 @@ public class SlotVehicleSelect_ViewController : Cyvavio.UI.ViewController
     _TrucksButton.onClick.AddListener(OnTrucksButton);
   }
 
-  public override void WillTransitionIn()
+  protected override void WillTransitionIn()
   {
     base.WillTransitionIn();
 

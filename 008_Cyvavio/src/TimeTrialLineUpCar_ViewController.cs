@@ -1,11 +1,14 @@
 using System;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Bridge;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio;
 using UnityEngine.UI;
 using UnityEngine;
 using Cyvavio.DriveEngine;
+using Cyvavio.Core.Utilities;
 
 public class TimeTrialLineUpCar_ViewController : ViewController {
   [SerializeField]

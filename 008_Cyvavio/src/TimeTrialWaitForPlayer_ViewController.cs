@@ -1,10 +1,13 @@
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
+using Cyvavio.Core.Utilities;
 
 public class TimeTrialWaitForPlayer_ViewController : ViewController {
   [SerializeField]

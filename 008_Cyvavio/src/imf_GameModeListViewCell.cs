@@ -1,9 +1,12 @@
 using Cyvavio.Core.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
 using MG;
+using Cyvavio.Core.Utilities;
 
 public class imf_GameModeListViewCell : ListViewCell
 {

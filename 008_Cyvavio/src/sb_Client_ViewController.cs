@@ -4,10 +4,11 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using System.Linq;
 using Cyvavio.MatchService;
 using Cyvavio.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Guest waiting screen: shows network status until a host is found, then shows the host and moves

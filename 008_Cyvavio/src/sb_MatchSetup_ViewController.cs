@@ -15,9 +15,10 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.MatchService;
 using Cyvavio.Models;
 using Cyvavio.RequestService;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
 using MG;
+using Cyvavio.Core.Utilities;
 
 [DevFixture]
 public class sb_MatchSetup_ViewController : OverdriveViewController {

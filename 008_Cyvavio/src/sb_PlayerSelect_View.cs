@@ -14,8 +14,9 @@ using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using Cyvavio.DriveEngine.NetworkService;
 using Cyvavio.DriveEngine.Core;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using DG.Tweening;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// This lets the host fill lobby slot SlotId with either an AI commander or a nearby human player.

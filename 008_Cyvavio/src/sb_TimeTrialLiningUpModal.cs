@@ -1,10 +1,11 @@
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.Bridge;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio;
 using Cyvavio.DriveEngine;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Time trial lining up modal.
