@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Cyvavio.Debug;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.AssetService;
 using Cyvavio.DriveEngine.ExternalInterface;
@@ -236,7 +235,7 @@ public class AssetService : Cyvavio.IService {
 		// sets it.
 		var projectStatus = ProjectStatus.NotSynced;
 		if (updateMode == UpdateMode.Fetch) {
-			if (responseCode == ResponseCode.SUCCESS) {
+			if (responseCode == ResponseCode.Success) {
 				var ramsProjectStatus = _RamsProjectStatusMap[projectName];
 				if (ramsProjectStatus.updateStatus == RamsProjectUpdateStatus.PendingCommit) {
 					projectStatus = ProjectStatus.HasChanges;
@@ -247,7 +246,7 @@ public class AssetService : Cyvavio.IService {
 			}
 		}
 		else if (updateMode == UpdateMode.Commit) {
-			if (responseCode == ResponseCode.SUCCESS) {
+			if (responseCode == ResponseCode.Success) {
 				projectStatus = ProjectStatus.Ready;
 			}
 		}
@@ -256,7 +255,7 @@ public class AssetService : Cyvavio.IService {
 		// status also triggers it, so a pending fetch or delete always ends as Ready or as an
 		// error.
 		if (updateMode == UpdateMode.FetchAssets || previousProjectStatus == ProjectStatus.FetchingAssets) {
-			if (responseCode == ResponseCode.SUCCESS) {
+			if (responseCode == ResponseCode.Success) {
 				projectStatus = ProjectStatus.Ready;
 			}
 			else {
@@ -264,7 +263,7 @@ public class AssetService : Cyvavio.IService {
 			}
 		}
 		else if (updateMode == UpdateMode.DeleteAssets || previousProjectStatus == ProjectStatus.DeletingAssets) {
-			if (responseCode == ResponseCode.SUCCESS) {
+			if (responseCode == ResponseCode.Success) {
 				projectStatus = ProjectStatus.Ready;
 			}
 			else {

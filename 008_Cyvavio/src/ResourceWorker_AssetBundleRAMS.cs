@@ -212,12 +212,12 @@ public class ResourceWorker_AssetBundleRAMS : ResourceWorker
 		{
 			_NameToAssetBundleRefCountDictionary.Add(GetBundlePath(assetBundleName), 0);
 			_NameToAssetBundleDictionary.Add(GetBundlePath(assetBundleName), bundleLoadRequest.assetBundle);
-			responseCallback?.Invoke(state: true, requestID);
+			responseCallback?.Invoke(success: true, requestID);
 			DAS.Debug(this + ".ForceLoadAsync", "Bundle loaded: " + GetBundlePath(assetBundleName) + " from the AssetBundle API");
 		}
 		else
 		{
-			responseCallback?.Invoke(state: false, requestID);
+			responseCallback?.Invoke(success: false, requestID);
 			DAS.Debug(this + ".ForceLoadAsync", "Bundle failed to load: " + GetBundlePath(assetBundleName) + " from the AssetBundle API");
 		}
 	}

@@ -30,6 +30,7 @@ namespace UnityEngine
         }
 
         public void Unload(bool unloadAllLoadedObjects) { }
+        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
     }
 
     public class AssetBundleCreateRequest : AsyncOperation

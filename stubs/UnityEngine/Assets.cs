@@ -38,7 +38,7 @@ namespace UnityEngine
     {
         Color[] m_pixels;
         public Texture2D(int width, int height) { this.width = width; this.height = height; m_pixels = new Color[width * height]; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
         public static Texture2D whiteTexture { get { var t = new Texture2D(4, 4); for (int i = 0; i < 16; i++) t.m_pixels[i] = Color.white; return t; } }
         public static Texture2D blackTexture { get { return new Texture2D(4, 4); } }
         public Color GetPixel(int x, int y) { return m_pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
@@ -49,6 +49,7 @@ namespace UnityEngine
         public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
         public byte[] EncodeToPNG() { return new byte[0]; }
         public bool Resize(int w, int h) { width = w; height = h; m_pixels = new Color[w * h]; return true; }
+        public static Texture2D CreateExternalTexture(int width, int height, TextureFormat format, bool mipmap, bool linear, IntPtr nativeTex) { return new Texture2D(width, height); }
     }
     public class RenderTexture : Texture { public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; } }
 

@@ -19,12 +19,16 @@ namespace Cyvavio {
     private static StoreService _StoreService;
     public static StoreService StoreService { get { return _StoreService; } }
 
+    private static AssetService _AssetService;
+    public static AssetService AssetService { get { return _AssetService; } }
+
     static partial void AddServiceSteps(List<Action> steps) {
       steps.Add(() => InitializeService(ref _AccountService, "AccountService"));
       steps.Add(() => InitializeService(ref _EmotionService, "EmotionService"));
       steps.Add(() => InitializeService(ref _JavaService, "JavaService"));
       steps.Add(() => InitializeService(ref _QuestService, "QuestService"));
       steps.Add(() => InitializeService(ref _StoreService, "StoreService"));
+      steps.Add(() => InitializeService(ref _AssetService, "AssetService"));
     }
   }
 }
