@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: WWW (the old web request) and more of SystemInfo. No network here: a local
+// Stand-in for Unity's engine: WWW (the old web request), TouchScreenKeyboard and more of SystemInfo. No network here: a local
 // file (file:// URL or a plain path) is read for real; a remote URL fails with an error, as on a device offline.
 // The request completes when made, so `yield return www` resumes on the next frame.
 using System;
@@ -43,6 +43,13 @@ namespace UnityEngine
         public AudioClip GetAudioClip() { return new AudioClip(); }
 
         public void Dispose() { }
+    }
+
+    /// <summary>The device's on-screen keyboard. None opens under this stand-in (InputField keeps it null).</summary>
+    public class TouchScreenKeyboard
+    {
+        public bool done { get; internal set; }
+        public bool wasCanceled { get; internal set; }
     }
 
     public static partial class SystemInfo

@@ -394,6 +394,8 @@ namespace UnityEngine.UI
         public void MoveTextEnd(bool shift) { caretPosition = m_Text.Length; }
         public virtual void OnSubmit(BaseEventData eventData) { DeactivateInputField(); }
         public virtual void OnPointerClick(PointerEventData eventData) { ActivateInputField(); }
+        /// <summary>The on-screen keyboard while editing; none opens here, so it stays null.</summary>
+        protected TouchScreenKeyboard m_Keyboard;
     }
 
     public class Dropdown : Selectable
