@@ -1,5 +1,6 @@
 // The start: does Unity's part for the app and no more. It builds the boot scene's objects as the boot scene
-// holds them (the loading screen: a canvas with AppLoadingView, its progress bar, background and logo), runs
+// holds them (the loading screen: a canvas with AppLoadingView, its progress bar, background and logo; the
+// ResourceCache object), runs
 // the frame loop, and when the app loads a scene by name it creates that scene's root object. Unity finds a
 // scene's scripts by class name, and so does the player.
 using System;
@@ -49,6 +50,10 @@ namespace UnityPlayer
             SetField(view, "_Background", background);
             SetField(view, "_CyvavioLogo", logo);
             SetField(view, "_ProgressSliderImage", progress);
+            // The asset cache lives from the boot scene on (it keeps itself across scene loads).
+            var cacheType = FindType("ResourceCache");
+            if (cacheType == null) Debug.LogError("UnityPlayer: the boot scene's script ResourceCache is not in the build");
+            else new GameObject("ResourceCache").AddComponent(cacheType);
             return canvas;
         }
 
