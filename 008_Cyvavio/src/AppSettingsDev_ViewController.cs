@@ -1,8 +1,9 @@
 using Cyvavio;
-using Cyvavio.Assets;
-using Cyvavio.Cozmo;
 using Cyvavio.DriveEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
+using Cyvavio.Core.Utilities;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
@@ -206,10 +207,10 @@ public class AppSettingsDev_ViewController : ViewController {
     FTUEButton.interactable = enabled;
   }
 
-  public override void WillTransitionIn() {
+  protected override void WillTransitionIn() {
   }
 
-  public override void WillTransitionOut() {
+  protected override void WillTransitionOut() {
   }
     
   private ViewController LoadDevSettingsPrefab() {

@@ -1,8 +1,9 @@
 using Cyvavio.Core.UI;
 using Cyvavio.Assets;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 using DriveEngine.MetaGame;
 using UnityEngine;
 

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Cyvavio;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine.UI;
 
 /// <summary>

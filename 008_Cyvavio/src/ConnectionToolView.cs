@@ -1,12 +1,11 @@
 using Cyvavio;
-using Cyvavio.DeviceServices;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
 /// Controller for the vehicle connection tool view.
 /// </summary>
-public class ConnectionToolView : Cyvavio.UI.ViewController {
+public class ConnectionToolView : Cyvavio.Core.UI.Navigation.ViewController {
   public delegate void CompletionBlock();
   public CompletionBlock Done;
 
@@ -17,7 +16,7 @@ public class ConnectionToolView : Cyvavio.UI.ViewController {
   private Button _ConnectAllButton;
 
   [SerializeField]
-  private Cyvavio.UI.ListView _VehicleCollectionView;
+  private Cyvavio.Core.UI.ListView _VehicleCollectionView;
 
   /// <summary>
   /// Button listeners are added here once per load; OnUnload removes only the cell-selection

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Profiling;
 using Cyvavio;
 
 /// <summary>

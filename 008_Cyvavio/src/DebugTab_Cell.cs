@@ -1,6 +1,8 @@
 using UnityEngine;
 
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// A tab cell that keeps a reference to the debug page prefab bound to it.

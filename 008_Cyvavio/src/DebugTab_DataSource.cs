@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 public class DebugTab_DataSource : TabViewDataSource {
 	

@@ -3,6 +3,7 @@ using Cyvavio.Util.Collections;
 using UnityEngine;
 using UnityEditor;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.Opponents.Intermediate;
 using Cyvavio.Manufacturing.TestServices;

@@ -1,4 +1,3 @@
-using Cyvavio.Core.Util;
 using UnityEngine;
 using UnityEngine.UI;
 

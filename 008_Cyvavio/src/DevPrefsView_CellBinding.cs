@@ -1,5 +1,7 @@
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 public class DevPrefsView_CellBinding : ListViewCellBinding
 {

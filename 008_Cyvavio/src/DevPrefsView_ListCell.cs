@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 public class DevPrefsView_ListCell : ListViewCell
 {  

@@ -1,5 +1,7 @@
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 /// <summary> A view that displays the player's current score and current rank.</summary>
 public class KothScoreButtonDisplay_Dev : ScoreButtonDisplay

@@ -1,4 +1,6 @@
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine.UI;
 
 public class MissionSelectTestVC : ViewController {

@@ -1,5 +1,7 @@
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Holds a ViewController reference assigned in the Inspector.

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Cyvavio.Core.Notifications;
+using Cyvavio.Core.Utilities;
 using UnityEngine;
 using UnityEngine.UI;
 

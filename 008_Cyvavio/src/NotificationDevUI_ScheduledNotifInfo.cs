@@ -1,3 +1,4 @@
+using Cyvavio.Core.Utilities;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.Notifications;

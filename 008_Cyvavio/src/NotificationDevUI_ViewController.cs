@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using Cyvavio.Core.Utilities;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.UI.Navigation;

@@ -8,6 +8,8 @@ using Cyvavio;
 using Cyvavio.Bridge;
 using Cyvavio.Models;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using QualeLia;
 
 /// <summary>

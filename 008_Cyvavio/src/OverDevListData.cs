@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DataPersistence;
-using GameConstants;
 
 public class OverDevListData : MonoBehaviour {
 

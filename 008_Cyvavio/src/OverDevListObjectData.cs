@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DataPersistence;
-using GameConstants;
 
 /// <summary>
 /// Per-row data for the dev list; the fields are filled by whoever creates the row.

@@ -1,5 +1,6 @@
 using Cyvavio.Core.UI.Automation;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
@@ -41,7 +42,7 @@ public class OverDevPlayback : ViewController, IGlobalDevView {
   private Type _ShowType = null;
 
   private float durationThreshold = 1.0f;
-  private Cyvavio.UI.AlertView _DeleteFileAlertview;
+  private Cyvavio.Core.UI.Navigation.AlertView _DeleteFileAlertview;
   private bool isPointerDown = false;
   private float timePressStarted;
 
@@ -178,7 +179,7 @@ public class OverDevPlayback : ViewController, IGlobalDevView {
       loops = Convert.ToUInt32(_NumPlayTimes.GetComponentInChildren<Text>().text);
     }
     string path = Application.persistentDataPath + "/" + _CurrentPlaybackFileName;
-    Automation.Instance.PlayFile(path, string.Empty, loops);
+    Automation.Instance.PlayFile(path, loops);
   }
 
   private void AddPlaybackFile(string fileName) {
@@ -308,10 +309,10 @@ public class OverDevPlayback : ViewController, IGlobalDevView {
     var alertDescription = new AlertDescription();
     alertDescription.Message = DELETE_FILE_MESSAGE;
     alertDescription.Title = DELETE_FILE_TITLE;
-    alertDescription.ButtonFlags = AlertButtonFlag.Ok | AlertButtonFlag.Cancel;
+    alertDescription.ButtonFlags = AlertButtonFlag.OK | AlertButtonFlag.Cancel;
     Cyvavio.Core.UI.Navigation.AlertView alertView = GameManager.NavigationController.ShowAlert(alertDescription, 
       (aview, result) => {
-        if (result == AlertButtonFlag.Ok) {
+        if (result == AlertButtonFlag.OK) {
           HandleDeleteFile();
         }        
       });

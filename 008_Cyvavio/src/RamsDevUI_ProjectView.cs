@@ -1,5 +1,7 @@
 using Cyvavio.DriveEngine.AssetService;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

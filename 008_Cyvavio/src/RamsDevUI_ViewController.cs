@@ -11,6 +11,8 @@ using Cyvavio.DriveEngine.SceneProcessing;
 using Cyvavio.DriveEngine.Services;
 using Cyvavio.Physics;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

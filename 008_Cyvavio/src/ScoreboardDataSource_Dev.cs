@@ -4,6 +4,8 @@ using System;
 
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Scores always exclude players the lobby cannot find, so bindings can assume a player exists.

@@ -2,6 +2,8 @@ using UnityEngine;
 
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 public class ScoreboardPlayerCellBinding_Dev : ListViewCellBinding {
 

@@ -3,6 +3,8 @@ using UnityEngine.UI;
 
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 public class ScoreboardPlayerCell_Dev : ListViewCell {
 

@@ -1,6 +1,5 @@
 using System;
 using BaseStation;
-using BaseStation.SdkProxy;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -108,7 +107,7 @@ public class SdkWorldMapPanel : SdkPanel
         }
       case SdkMessageContents.Tag.notification: {
           switch (messageContents.notification.GetTag()) {
-            case SdkNotificationContents.Tag.scriptNotification:
+            case SdkNotification.Tag.scriptNotification:
               SdkScriptNotification notification = messageContents.notification.scriptNotification;
               switch (notification.notificationType) {
                 // A script is run as soon as its creation is notified, and deleted once it

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// Test screen for one fixed content project: fetches or deletes it and shows its three sample
 /// photos when present.
 /// </summary>
-public class TestRams_ViewController : Cyvavio.UI.ViewController
+public class TestRams_ViewController : Cyvavio.Core.UI.Navigation.ViewController
 {
 	// Serialized fields
 	[SerializeField]
@@ -137,7 +137,7 @@ public class TestRams_ViewController : Cyvavio.UI.ViewController
 		}
 	}
 
-	public override void DidTransitionIn()
+	protected override void DidTransitionIn()
 	{
 		base.DidTransitionIn();
 		UpdateImages();

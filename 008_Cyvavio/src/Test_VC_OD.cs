@@ -1,8 +1,10 @@
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using UnityEngine.UI;
 
 public class Test_VC_OD : ViewController {
-  public override void WillTransitionIn() {
+  protected override void WillTransitionIn() {
     base.WillTransitionIn();
     // Each button's label text is used as the segue identifier. Listeners are added on every
     // transition in, so repeated entries stack duplicate handlers.

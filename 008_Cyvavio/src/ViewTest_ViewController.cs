@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Test harness that loads a debug lobby scenario and shows chosen prefabs inside a container.

@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using Cyvavio.Core.UI;
+using static Cyvavio.ApplicationServices;
 using BaseStation;
 
 /// <summary>

@@ -1,9 +1,11 @@
 using System;
+using Cyvavio.Core.Utilities;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using ApplicationServices = Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine;
 
@@ -190,10 +192,10 @@ public class sb_DevSettings_ViewController : Cyvavio.Core.UI.Navigation.ViewCont
     FTUEButton.interactable = onboardingEnabled;
   }
 
-  private Cyvavio.UI.ViewController LoadDevSettingsPrefab()
+  private Cyvavio.Core.UI.Navigation.ViewController LoadDevSettingsPrefab()
   {
     GameObject pgo = PrefabLoader.Instance.InstantiatePrefab("DevSettings_VC_OD");
-    return pgo.GetComponent<Cyvavio.UI.ViewController>();
+    return pgo.GetComponent<Cyvavio.Core.UI.Navigation.ViewController>();
   }
 
   private enum DebugLanguage

@@ -2,6 +2,7 @@ using UnityEngine;
 using Cyvavio.Core.UI.Navigation;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 
 public class sb_GyroTest_ViewController : ViewController {
     [SerializeField]

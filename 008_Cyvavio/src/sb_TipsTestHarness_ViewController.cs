@@ -4,6 +4,7 @@ using Cyvavio.Core.UI.Navigation;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 
 /// <summary>
 /// Test screen for previewing tips and sampling weighted tip choices per game mode.

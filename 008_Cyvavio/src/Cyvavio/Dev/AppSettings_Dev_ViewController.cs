@@ -1,6 +1,8 @@
 using UnityEngine.UI;
 using UnityEngine;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio;
 
 /// <summary>
@@ -8,7 +10,7 @@ using Cyvavio;
 /// </summary>
 namespace Cyvavio.Dev
 {
-  public class AppSettings_Dev_ViewController : Cyvavio.UI.ViewController
+  public class AppSettings_Dev_ViewController : Cyvavio.Core.UI.Navigation.ViewController
   {
     [SerializeField]
     private Button BackButton;
@@ -58,7 +60,7 @@ namespace Cyvavio.Dev
     /// <summary>
     /// Runs on every entry, not once, so the bar is hidden again after returning from another view.
     /// </summary>
-    public override void DidTransitionIn()
+    protected override void DidTransitionIn()
     {
       // the top bar is disabled inside of the settings menu
       NavigationController.NavigationBarHidden = true;

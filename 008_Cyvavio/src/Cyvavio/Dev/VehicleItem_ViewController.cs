@@ -2,6 +2,8 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using Cyvavio.DriveEngine.Audio;
 using Cyvavio.DriveEngine.Audio.Soundboard;
 
@@ -14,10 +16,10 @@ namespace Cyvavio.Dev
   public class VehicleItem_ViewController : ViewController
   {
     [SerializeField]
-    private Cyvavio.UI.ListView _ItemList;
+    private Cyvavio.Core.UI.ListView _ItemList;
 
     [SerializeField]
-    private Cyvavio.UI.ListView _EventList;
+    private Cyvavio.Core.UI.ListView _EventList;
 
     [SerializeField]
     private Toggle _AiToggle;
