@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Cyvavio;
 using Cyvavio.Bridge;
+using Cyvavio.Core.Utilities;
 
 namespace Cyvavio.Models {
 

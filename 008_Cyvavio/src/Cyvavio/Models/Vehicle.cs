@@ -8,6 +8,7 @@ using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 
 namespace Cyvavio.Models
 {
+  using VehicleType = Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType;
   public class Vehicle
   {
     public enum EventSource
