@@ -1,10 +1,8 @@
 using Cyvavio.Core.UI;
-using Cyvavio.Assets;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
-using DriveEngine.MetaGame;
 using UnityEngine;
 
 /// <summary>

@@ -6,7 +6,6 @@ using Cyvavio.RequestService;
 using System.Linq;
 using System.Collections.Generic;
 using System.IO;
-using Cyvavio.AssetPipeline;
 
 public class CampaignService : IService {
 	private Dictionary<string, Campaign> _CampaignsDict = new Dictionary<string, Campaign>();

@@ -149,7 +149,7 @@ public class ChapterMissionSelectVC : ViewController
 		Title = (Localization.Get("missionSelect.chapter") + " " + currentChapter.Name).ToUpper();
     }
 
-    public override void WillTransitionIn()
+    protected override void WillTransitionIn()
     {
         base.WillTransitionIn();
 		
@@ -163,7 +163,7 @@ public class ChapterMissionSelectVC : ViewController
 		_LoadChapter();
     }
 
-    public override void DidTransitionIn()
+    protected override void DidTransitionIn()
     {
         base.DidTransitionIn();
         

@@ -22,7 +22,7 @@ public class ChapterSelectVC : ViewController
 
 	private bool _HighlightingButton = false;
 
-    public override void WillTransitionIn()
+    protected override void WillTransitionIn()
     {
         base.WillTransitionIn();
         
@@ -30,7 +30,7 @@ public class ChapterSelectVC : ViewController
         _ChapterList.OnLayoutListView += HandleDidLayoutListView;
     }
 
-    public override void DidTransitionIn()
+    protected override void DidTransitionIn()
     {
         base.DidTransitionIn();
         

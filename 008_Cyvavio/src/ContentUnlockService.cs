@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyvavio;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using System.IO;
 using Cyvavio.DriveEngine;
 using Cyvavio.Util;

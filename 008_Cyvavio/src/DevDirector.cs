@@ -1,15 +1,10 @@
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.Util.Collections;
 using UnityEngine;
-using UnityEditor;
 using Cyvavio.UI;
 using Cyvavio.Core.UI;
 using Cyvavio.DriveEngine;
-using Cyvavio.DriveEngine.Opponents.Intermediate;
-using Cyvavio.Manufacturing.TestServices;
 using Cyvavio.MatchService;
 using Cyvavio.Util;
-using Cyvavio.AssetBundles;
 
 /// <summary>
 /// Editor-only director that registers each destination view with NewGuyDev and unregisters the

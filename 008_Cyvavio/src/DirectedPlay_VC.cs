@@ -23,7 +23,7 @@ using System;
   private ulong _SecondsTilRefresh;
 
 
-  public override void WillTransitionIn() {
+  protected override void WillTransitionIn() {
     base.WillTransitionIn();
 
     GameModeDataSource dataSource = new GameModeDataSource();
@@ -37,7 +37,7 @@ using System;
     InvokeRepeating("SetTimeText", 0f, TIME_REFRESH_SECONDS);
   }
 
-  public override void WillTransitionOut() {
+  protected override void WillTransitionOut() {
     base.WillTransitionOut();
     CancelInvoke();
   }

@@ -33,7 +33,7 @@ public class DirectedTaskDev : Cyvavio.Core.UI.Navigation.ViewController {
   /// Listeners are added on every transition in without removal, so repeated transitions stack
   /// handlers.
   /// </summary>
-  public override void WillTransitionIn() {
+  protected override void WillTransitionIn() {
     base.WillTransitionIn();
 
     _CloseButton.onClick.AddListener(() => { Destroy(this.gameObject); });

@@ -5,7 +5,7 @@ using System.Linq;
 using Cyvavio.MatchService;
 using Cyvavio.Models;
 using System;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine;
 
 public abstract class GameConfig {

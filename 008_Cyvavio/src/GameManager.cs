@@ -1,7 +1,7 @@
 using Cyvavio.AudioMetaData.GameState;
 using Cyvavio.Audio;
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.RequestService.Request;
+using static Cyvavio.RequestService.Request;
 using Cyvavio.Bridge;
 
 /// <summary>

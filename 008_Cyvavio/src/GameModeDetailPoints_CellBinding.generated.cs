@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.UI;
-using Cyvavio.UI.Cozmo.PopupMenus;
 
 /// <summary>
 /// Binds score options to cells and keeps a single highlighted cell among the visible ones.

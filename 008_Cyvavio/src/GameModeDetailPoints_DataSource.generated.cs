@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.UI;
-using Cyvavio.UI.Cozmo.PopupMenus;
 
 /// <summary>
 /// Score options for one game type; empty until Initialize runs, so the list shows no items.

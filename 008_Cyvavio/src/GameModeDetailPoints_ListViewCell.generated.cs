@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Cyvavio.Core.UI;
-using Cyvavio.UI.Cozmo.PopupMenus;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;

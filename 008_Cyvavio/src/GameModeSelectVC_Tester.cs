@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using SimpleJSONInternal;
 using Cyvavio;
 using UnityEngine.Events;
 

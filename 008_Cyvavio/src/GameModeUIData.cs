@@ -4,7 +4,6 @@ using Cyvavio.Core.UI;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using SimpleJSONInternal;
 using Cyvavio;
 
 /// <summary>

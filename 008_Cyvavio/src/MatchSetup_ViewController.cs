@@ -9,7 +9,6 @@ using System.Linq;
 using UnityEngine.UI;
 using UnityEngine;
 using Cyvavio.RequestService;
-using DataPersistence;
 using Cyvavio.Bridge;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;

@@ -19,7 +19,7 @@ public class MissionDetailModal_VC : ViewController
 	private ChapterMissionSelectVC _Presenter;
     private CommanderType _currentCommander;
 
-    public override void WillTransitionIn()
+    protected override void WillTransitionIn()
     {
         base.WillTransitionIn();
         

@@ -71,7 +71,7 @@ public class MissionDetail_ViewController : ViewController
     StarTabButtons[2].onClick.AddListener(() => SetStarTab(2));
   }
 
-  public override void WillTransitionIn()
+  protected override void WillTransitionIn()
   {
     base.WillTransitionIn();
 
@@ -94,7 +94,7 @@ public class MissionDetail_ViewController : ViewController
     _CommanderDescription.text = Localization.Get(_commander.Description);
   }
 
-  public override void DidTransitionIn()
+  protected override void DidTransitionIn()
   {
     base.DidTransitionIn();
 

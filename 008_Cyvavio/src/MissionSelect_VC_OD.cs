@@ -47,7 +47,7 @@ public class MissionSelect_VC_OD : ViewController {
     });
   }
 
-  public override void WillTransitionIn() {
+  protected override void WillTransitionIn() {
     base.WillTransitionIn();
 
     _Lobby.RequestUpdate();
@@ -56,7 +56,7 @@ public class MissionSelect_VC_OD : ViewController {
   /// <summary>
   /// triggers the next scene if any in the onboardingScene.xml via SceneDirector
   /// </summary>
-  public override void DidTransitionIn() {
+  protected override void DidTransitionIn() {
     // Onboarding phase is set before the base transition so the popups queued below follow the
     // current phase.
     SceneDirector.Instance.OnboardingDirector.SetOnboardingPhase();

@@ -13,7 +13,6 @@ using Cyvavio.Models;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.GameService;
 using static Cyvavio.ApplicationServices;
-using Cyvavio.Debug;
 
 /// <summary>
 /// Over dev user interface.

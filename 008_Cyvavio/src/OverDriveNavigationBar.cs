@@ -2,7 +2,7 @@ using Cyvavio.UI;
 using System;
 using System.Linq;
 using UnityEngine;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Header showing the game mode, the goal and the active mutator icons. It refreshes on every lobby

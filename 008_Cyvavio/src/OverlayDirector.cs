@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Cyvavio.UI;
-using Cyvavio.ViewController;
 using BaseStation;
 using ExternalInterface = Cyvavio.DriveEngine.ExternalInterface;
 using EmotionService = Cyvavio.DriveEngine.EmotionService;

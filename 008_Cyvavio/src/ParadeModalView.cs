@@ -3,7 +3,6 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
-using DataPersistence;
 using Cyvavio.DriveEngine.ExternalInterface;
 
 /// <summary>

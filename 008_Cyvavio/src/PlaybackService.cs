@@ -1,5 +1,5 @@
 using Cyvavio.DriveEngine.ExternalInterface;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using System;
 using System.Text;
 

@@ -8,7 +8,6 @@ using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
 
-using LitJson;
 
 
 public class PlaybackView : ViewController {

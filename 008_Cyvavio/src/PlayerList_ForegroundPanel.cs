@@ -2,7 +2,6 @@ using UnityEngine;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
-using DataPersistence;
 
 /// <summary>
 /// Foreground lobby panel whose player list follows lobby data updates.

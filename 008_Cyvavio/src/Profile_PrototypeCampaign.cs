@@ -97,7 +97,7 @@ public class Profile_PrototypeCampaign : ViewController
 		}
 	}
 
-	public override void DidTransitionIn()
+	protected override void DidTransitionIn()
 	{
 		base.DidTransitionIn();
 

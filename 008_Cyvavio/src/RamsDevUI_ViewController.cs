@@ -1,15 +1,6 @@
 using Cyvavio;
-using Cyvavio.BLE110;
-using Cyvavio.BLE110.Extensions;
-using Cyvavio.Content;
 using Cyvavio.DriveEngine;
-using Cyvavio.DriveEngine.Dispatcher;
 using Cyvavio.DriveEngine.ExternalInterface;
-using Cyvavio.DriveEngine.InstancedAssets;
-using Cyvavio.DriveEngine.RequestService;
-using Cyvavio.DriveEngine.SceneProcessing;
-using Cyvavio.DriveEngine.Services;
-using Cyvavio.Physics;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;

@@ -1,4 +1,4 @@
-using Cyvavio.RequestService.Request;
+using static Cyvavio.RequestService.Request;
 using Cyvavio.Core.UI.Navigation;
 
 /// <summary>

@@ -2,16 +2,13 @@ using UnityEngine.Events;
 using System.Collections.Generic;
 using System.Linq;
 using Cyvavio;
-using Cyvavio.Assets;
 using Cyvavio.Audio;
-using Cyvavio.Cloud;
 using Cyvavio.AudioMetaData.GameParameter;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
 using System.Collections.Generic;
 using System.Linq;
-using Cyvavio.Assets;
 
 /// <summary>
 /// Snapshot of a finished match for the results screens.

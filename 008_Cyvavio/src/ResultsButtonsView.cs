@@ -5,9 +5,7 @@ using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.DriveEngine;
-using DataPersistence;
 using Cyvavio.DriveEngine.ExternalInterface;
-using Cyvavio.DriveEngine.RequestService;
 using Cyvavio.RequestService;
 using Cyvavio.Core.Utilities;
 public class ResultsButtonsView : View 

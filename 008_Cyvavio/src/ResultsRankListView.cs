@@ -1,13 +1,9 @@
 using Cyvavio;
-using Cyvavio.Core.Cozmo.UI;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using UnityEngine;
 using dlc=DataPersistence;
-using Cyvavio.Avatar.CyvavioTextLoader;
-using Cyvavio.Core.UI.GameTextLoader;
-using Cyvavio.EntityComponent;
 using Cyvavio.DriveEngine;
 public class ResultsRankListView : View
 {

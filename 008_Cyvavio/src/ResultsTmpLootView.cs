@@ -2,10 +2,7 @@ using static Cyvavio.ApplicationServices;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
-using Cyvavio.Modals;
 using Cyvavio.UI;
-using Bridge.TicketableEvents;
-using ProfileProgression;
 using UnityEngine;
 using UnityEngine.UI;
 

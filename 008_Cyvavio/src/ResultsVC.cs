@@ -5,10 +5,6 @@ using Cyvavio.DriveEngine;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
-using UniRx;
-using Cyvavio.EntityComponent;
-using Cyvavio.DriveEngine.InstancedAssets;
-using Cyvavio.EntityContent;
 
 /// <summary>
 /// Results screen controller; the rank is computed once on transition in and handed to the place

@@ -11,13 +11,7 @@ using static Cyvavio.ApplicationServices;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Audio;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
-using Cyvavio.DriveEngine.Commands;
 using Cyvavio.DriveEngine.GameService;
-using CyvavioAssets;
-using CyvavioAutomation;
-using Cyvavio.BiDirectionalComms;
-using Cyvavio.JibbleEditor;
-using Cyvavio.Data;
 using Cyvavio.DriveEngine;
 
 public class PreResultsProfileValues

@@ -5,7 +5,7 @@ using DG.Tweening;
 using Cyvavio;
 using Cyvavio.UI;
 using Cyvavio.Audio;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 using Cyvavio.AudioMetaData;
 using Cyvavio.AudioMetaData.GameState;
 

@@ -1,12 +1,8 @@
 using UnityEngine;
-using OD.DataRequest;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
 using UnityEngine.UI;
-using DataTypes;
-using Cyvavio.Bridge.Messages;
-using OD;
 
 public class ScoreboardPlayerCell : Cyvavio.Core.UI.ListViewCell
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
-using DataTypes;
 
 public class ScoreboardPlayerCellBinding : Cyvavio.Core.UI.ListViewCellBinding
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
-using DataTypes;
 using Cyvavio.MatchService;
 
 public class ScoreboardPlayerDataSource : Cyvavio.Core.UI.DataSource

@@ -5,7 +5,6 @@ using Cyvavio.Core.UI;
 using Cyvavio.DriveEngine.ExternalInterface.PlayerService;
 using static Cyvavio.ApplicationServices;
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
 using System.Linq;
 using Cyvavio.DriveEngine.Core;
 

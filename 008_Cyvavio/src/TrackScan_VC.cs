@@ -128,7 +128,7 @@ public class TrackScan_VC : ViewController
   }
 
   // Called before the view controller's view is about to transition into view.
-  public override void WillTransitionIn()
+  protected override void WillTransitionIn()
   {
     base.WillTransitionIn();
 
@@ -178,7 +178,7 @@ public class TrackScan_VC : ViewController
     }
   }
 
-  public override void DidTransitionIn()
+  protected override void DidTransitionIn()
   {
     base.DidTransitionIn();
     bool isOverlay = (SceneDirector.Instance.OverlayDirector.CurrentOverlay != null);
@@ -206,7 +206,7 @@ public class TrackScan_VC : ViewController
     _Lobby = Context.Lobby;
   }
 
-  public override void WillTransitionOut()
+  protected override void WillTransitionOut()
   {
     base.WillTransitionOut();
 

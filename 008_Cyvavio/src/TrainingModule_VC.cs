@@ -47,7 +47,7 @@ public class TrainingModule_VC : ViewController {
   /// </summary>
   public static uint? _sTrainingModulesCompletedCache;
 
-  public override void WillTransitionIn() {
+  protected override void WillTransitionIn() {
     base.WillTransitionIn();
 
     // Data binding 
@@ -71,7 +71,7 @@ public class TrainingModule_VC : ViewController {
     CheckShowPopUp();
   }
 
-  public override void WillTransitionOut() {
+  protected override void WillTransitionOut() {
     base.WillTransitionOut();
     ((TrainingCellBinding)_TrainingListView.CellBinding).DidSelectItemCell -= ReceivedDidSelectTrainingCell;
   }

@@ -3,9 +3,7 @@ using System.Linq;
 using System.Text;
 using System.IO;
 
-using Cyvavio.Autogen;
 using Cyvavio.MatchService;
-using Cyvavio.TrackMap;
 using Cyvavio.DriveEngine;
 
 /// <summary>

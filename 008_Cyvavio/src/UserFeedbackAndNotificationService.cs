@@ -1,7 +1,7 @@
 using Cyvavio.AudioMetaData;
 using Cyvavio.Core.Notifications;
 using Cyvavio.Core.UserFeedback;
-using Cyvavio.Core.UserFeedback.UserFeedbackJson;
+using static Cyvavio.Core.UserFeedback.UserFeedbackJson;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
 using System;

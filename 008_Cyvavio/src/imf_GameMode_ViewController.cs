@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using Cyvavio.Audio;
 using MG;
 using System.Linq;
-using Cyvavio.Core.Data;
 using AppServices = Cyvavio.ApplicationServices;
 using Cyvavio.Core.Utilities;
 

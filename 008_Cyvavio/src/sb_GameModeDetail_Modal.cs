@@ -2,7 +2,6 @@ using Cyvavio.AudioMetaData;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine.ExternalInterface;
-using Cyvavio.RequestService.Api;
 using Cyvavio.UI;
 using UnityEngine;
 using System.Collections.Generic;

@@ -6,8 +6,6 @@ using UnityEngine.Events;
 using Cyvavio.Core.UI.Navigation;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
-using Cyvavio.UI.Views.MyCars;
-using Cyvavio.Assets;
 using Cyvavio.MatchService;
 using MG;
 using System;
@@ -15,7 +13,6 @@ using System.Linq;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using Cyvavio.DriveEngine.ExternalInterface;
-using Cyvavio.DriveEngine.ExternalInterface.Request;
 using Cyvavio.RequestService;
 using Cyvavio.Core.Utilities;
 

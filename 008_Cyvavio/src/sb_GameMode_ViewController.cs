@@ -5,9 +5,6 @@ using UnityEngine.Events;
 using Cyvavio.Core.UI.Navigation;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
-using Cyvavio.UI.Views.MyCars;
-using Cyvavio.Assets;
-using Cyvavio.Autonomy.AudioMetaData;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.RequestService;
 using Cyvavio.MatchService;
@@ -15,7 +12,6 @@ using MG;
 using System.Linq;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
-using Cyvavio.DriveEngine.ExternalInterface.Request;
 using Cyvavio.Core.Utilities;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.RequestService.Request;
+using static Cyvavio.RequestService.Request;
 
 /// <summary>
 /// Keeps the shared lobby in step with navigation and starts a new request session on every

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using Cyvavio;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.Assets;
 using System.Collections.Generic;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Audio;

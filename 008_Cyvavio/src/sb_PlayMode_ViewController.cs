@@ -1,4 +1,3 @@
-using CyvavioHub;
 using Cyvavio;
 using UnityEngine;
 using UnityEngine.UI;
@@ -8,7 +7,6 @@ using Cyvavio.Core.Utilities;
 using MG;
 using DG.Tweening;
 using Cyvavio.RequestService;
-using Scripting;
 
 /// <summary>
 /// Play-mode menu: routes to tournament or campaign, free play, or training, and decides whether

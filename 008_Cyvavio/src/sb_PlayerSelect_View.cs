@@ -4,7 +4,6 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.MatchService;
 using Cyvavio.RequestService;
 using Cyvavio.UI;
-using Cyvavio.Core.Lua.UI.Components;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using Cyvavio.DriveEngine.GameService;
-using Cyvavio.DriveEngine.Application;
 using Cyvavio.UI;
 
 namespace Cyvavio

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Cyvavio.DriveEngine;
-using Cyvavio.DriveEngine.CubeService;
 namespace Cyvavio
 {
   /// <summary>

@@ -1,6 +1,5 @@
 using Cyvavio.DriveEngine;
 using Cyvavio.UI;
-using DataPersistence;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Cyvavio.DriveEngine;
 using UnityEngine;
 using Cyvavio.UI;
-using Cyvavio.DriveEngine.ScoreData;
 
 namespace Cyvavio.UI
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
-using Cyvavio.ApplicationServices;
+using static Cyvavio.ApplicationServices;
 
 namespace Cyvavio.Core.UI.Navigation {
   /// <summary>
