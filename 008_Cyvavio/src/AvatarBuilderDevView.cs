@@ -4,6 +4,7 @@ using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using UnityEngine;
+using Cyvavio;
 
 /// <summary>
 /// Dev view that shows the local profile's avatar in full body, torso and head rigs at once.
@@ -29,14 +30,14 @@ public class AvatarBuilderDevView : ViewController {
   /// different framing.
   /// </summary>
   public void LoadAvatarData() {
-    _currentAvatar = ProfileService.GetLocalProfile().GetAvatarPaperDollData();
+    _currentAvatar = ApplicationServices.ProfileService.GetLocalProfile().GetAvatarPaperDollData();
     _FullBodyAvatar.ConfigureAvatar(_currentAvatar , AvatarPaperDollController.AvatarRigType.FullBody);
     _TorsoAvatar.ConfigureAvatar(_currentAvatar , AvatarPaperDollController.AvatarRigType.Torso);
     _HeadAvatar.ConfigureAvatar(_currentAvatar , AvatarPaperDollController.AvatarRigType.Head);
   }
 
   private void SaveAvatarData() {
-    ProfileService.SetAvatarPaperDoll(_currentAvatar);
+    ApplicationServices.ProfileService.SetAvatarPaperDoll(_currentAvatar);
   }
 
 

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio;
 
 /// <summary>
 /// Builds and updates one avatar rig under this transform from profile avatar data.

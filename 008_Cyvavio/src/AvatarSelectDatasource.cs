@@ -3,6 +3,7 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using System.Collections.Generic;
 using System.Linq;
 using Cyvavio.Core.UI;
+using Cyvavio;
 
 /// <summary>
 /// Supplies every avatar character from AvatarData as one flat list.

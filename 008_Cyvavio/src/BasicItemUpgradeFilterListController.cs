@@ -37,7 +37,7 @@ public class BasicItemUpgradeFilterListController : ProfileInventoryBaseControll
     // TryGetValue leaves c at 0 for items the profile lacks, so unowned entries show as "0x -
     // name".
     int c = 0;
-    ProfileService.GetLocalProfile().ItemInventoryCountDict.TryGetValue(item.ItemType, out c);
+    ApplicationServices.ProfileService.GetLocalProfile().ItemInventoryCountDict.TryGetValue(item.ItemType, out c);
     cell.Title = c + "x - " +  itemName;
     cell.BackgroundColor   = new UnityEngine.Color(1, .6f, .6f,1);
 
@@ -50,7 +50,7 @@ public class BasicItemUpgradeFilterListController : ProfileInventoryBaseControll
     // Basic Config
     string name = upgrade.Name;
     int count = 0;
-    ProfileService.GetLocalProfile().UpgradeInventoryCountDict.TryGetValue(upgrade.UpgradeDefId, out count);
+    ApplicationServices.ProfileService.GetLocalProfile().UpgradeInventoryCountDict.TryGetValue(upgrade.UpgradeDefId, out count);
     cell.Title = count + "x - " + name;
     cell.BackgroundColor   = new UnityEngine.Color(.6f, .6f, 1f,1);
 

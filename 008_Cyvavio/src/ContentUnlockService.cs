@@ -45,7 +45,7 @@ public class ContentUnlockService : IService {
 			return true;
 		}
 		if (sku == BaseKitService.foxtrotSku) {
-			var vehicleDict = ProfileService.GetLocalProfile ().VehicleDataDict;
+			var vehicleDict = ApplicationServices.ProfileService.GetLocalProfile ().VehicleDataDict;
 			return BaseKitService.BasekitVehicles.Any(modelId => {
 				return vehicleDict.ContainsKey(modelId) && (vehicleDict[modelId]).timesSelected != 0;
 			});
@@ -78,10 +78,10 @@ public class ContentUnlockService : IService {
 	public CampaignMission GetCampaignToUnlockGameMode(uint gameModeId) {
 		foreach (uint commanderId in _CommanderIdToGameModeMap.Keys) {
 			if (_CommanderIdToGameModeMap[commanderId].Contains(gameModeId)) {
-				for (int chapterIndex = 0; chapterIndex < CampaignService.CurrentCampaign.Chapters.Length; chapterIndex ++) {
-					for (int missionIndex = 0; missionIndex < CampaignService.CurrentCampaign.Chapters[chapterIndex].Missions.Length; missionIndex ++)  {
-						if (CampaignService.CurrentCampaign.Chapters[chapterIndex].Missions[missionIndex].CommanderId == commanderId) {
-							return CampaignService.CurrentCampaign.Chapters[chapterIndex].Missions[missionIndex];
+				for (int chapterIndex = 0; chapterIndex < ApplicationServices.CampaignService.CurrentCampaign.Chapters.Length; chapterIndex ++) {
+					for (int missionIndex = 0; missionIndex < ApplicationServices.CampaignService.CurrentCampaign.Chapters[chapterIndex].Missions.Length; missionIndex ++)  {
+						if (ApplicationServices.CampaignService.CurrentCampaign.Chapters[chapterIndex].Missions[missionIndex].CommanderId == commanderId) {
+							return ApplicationServices.CampaignService.CurrentCampaign.Chapters[chapterIndex].Missions[missionIndex];
 						}
 					}
 				}
@@ -95,7 +95,7 @@ public class ContentUnlockService : IService {
 	/// locking and badging.
 	/// </summary>
 	public bool IsLegacyProfileExempt() {
-		return ProfileService.GetLocalProfile().GetLegacyTournamentAttempts() > 0 || ProfileService.GetLocalProfile().GetLegacyTournamentMissionsCompleted() != 0;
+		return ApplicationServices.ProfileService.GetLocalProfile().GetLegacyTournamentAttempts() > 0 || ApplicationServices.ProfileService.GetLocalProfile().GetLegacyTournamentMissionsCompleted() != 0;
 	}
 
 	/// <summary>
@@ -103,13 +103,13 @@ public class ContentUnlockService : IService {
 	/// indices ask for.
 	/// </summary>
 	private CampaignMission GetMissionForIndices(int chapterIndex, int missionIndex) {
-		if (CampaignService.CurrentCampaign.Chapters.Length <= chapterIndex) {
+		if (ApplicationServices.CampaignService.CurrentCampaign.Chapters.Length <= chapterIndex) {
 			return null;
 		}
-		if (CampaignService.CurrentCampaign.Chapters[chapterIndex].Missions.Length <= missionIndex) {
+		if (ApplicationServices.CampaignService.CurrentCampaign.Chapters[chapterIndex].Missions.Length <= missionIndex) {
 			return null;
 		}
-		return CampaignService.CurrentCampaign.Chapters[chapterIndex].Missions[missionIndex];
+		return ApplicationServices.CampaignService.CurrentCampaign.Chapters[chapterIndex].Missions[missionIndex];
 	}
 
 	public CampaignMission FXZUnlockMission { get {
@@ -155,9 +155,9 @@ public class ContentUnlockService : IService {
 		if (!_GameModesPotentiallyLocked.Contains(gameModeId)) {
 			return false;
 		}
-		for (int chapterIndex = 0; chapterIndex < CampaignService.CurrentCampaign.Chapters.Length; chapterIndex ++) {
-			for (int missionIndex = 0; missionIndex < CampaignService.CurrentCampaign.Chapters[chapterIndex].Missions.Length; missionIndex ++) {
-				CampaignMission mission = CampaignService.CurrentCampaign.Chapters[chapterIndex].Missions[missionIndex];
+		for (int chapterIndex = 0; chapterIndex < ApplicationServices.CampaignService.CurrentCampaign.Chapters.Length; chapterIndex ++) {
+			for (int missionIndex = 0; missionIndex < ApplicationServices.CampaignService.CurrentCampaign.Chapters[chapterIndex].Missions.Length; missionIndex ++) {
+				CampaignMission mission = ApplicationServices.CampaignService.CurrentCampaign.Chapters[chapterIndex].Missions[missionIndex];
 				uint commanderId = mission.CommanderId;
 				if (_CommanderIdToGameModeMap.ContainsKey(commanderId) && _CommanderIdToGameModeMap[commanderId].Contains(gameModeId)) {
 					if (mission.IsCompleted) {

@@ -8,6 +8,7 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using static Cyvavio.ApplicationServices;
 using System;
+using Cyvavio;
 
 /// <summary>
 /// Overlay shown while the player is knocked out, with the opponent who did it, the item used, and

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.DriveEngine;
 using static Cyvavio.ApplicationServices;
+using Cyvavio;
 
 public class DisabledView_PrototypeCampaign : Cyvavio.Core.UI.Navigation.View
 {

@@ -73,7 +73,7 @@ public class DynamicDownload_ViewController : View {
     _DeleteAllButton.onClick.AddListener(OnDeleteButton);
     _CancelAllButton.onClick.AddListener(OnCloseButton);
     _PauseDownloadButton.onClick.AddListener(OnPauseButton);
-    AssetService.OnAssetsUpdated += OnAssetsUpdated;
+    ApplicationServices.AssetService.OnAssetsUpdated += OnAssetsUpdated;
   }
   
   protected override void WillTransitionOut() {
@@ -82,7 +82,7 @@ public class DynamicDownload_ViewController : View {
     _DeleteAllButton.onClick.RemoveListener(OnDeleteButton);
     _CancelAllButton.onClick.RemoveListener(OnCloseButton);
     _PauseDownloadButton.onClick.RemoveListener(OnPauseButton);
-    AssetService.OnAssetsUpdated -= OnAssetsUpdated;
+    ApplicationServices.AssetService.OnAssetsUpdated -= OnAssetsUpdated;
   }
   
   /// <summary>
@@ -122,11 +122,11 @@ public class DynamicDownload_ViewController : View {
   IEnumerator UpdateTypeSpecificDisplayElements() {
     // register all of the projects
     for (int i = 0; i < _ProjectNames.Count; i++) {
-      AssetService.RegisterProject(_ProjectNames[i]);
+      ApplicationServices.AssetService.RegisterProject(_ProjectNames[i]);
     }
     
     // block the updating of the UI components until registering is finished
-    while (AssetService.RamsProjectTotalCount != AssetService.RamsProjectStatusMap.Count) {
+    while (ApplicationServices.AssetService.RamsProjectTotalCount != ApplicationServices.AssetService.RamsProjectStatusMap.Count) {
       yield return null;
     }
     
@@ -142,11 +142,11 @@ public class DynamicDownload_ViewController : View {
         // are committed, the list stays empty.
         string bulletPointedProjects = string.Empty;
         for (int i = 0; i < _ProjectNames.Count; i++) {
-          if (AssetService.RamsProjectStatusMap[_ProjectNames[i]].state == Cyvavio.DriveEngine.AssetService.RamsProjectState.Committed) {
+          if (ApplicationServices.AssetService.RamsProjectStatusMap[_ProjectNames[i]].state == Cyvavio.DriveEngine.AssetService.RamsProjectState.Committed) {
             if (bulletPointedProjects.Length > 0) {
               bulletPointedProjects += ", ";
             }
-            bulletPointedProjects += AssetService.RamsProjectStatusMap[_ProjectNames[i]].displayName;
+            bulletPointedProjects += ApplicationServices.AssetService.RamsProjectStatusMap[_ProjectNames[i]].displayName;
           }
         }
         
@@ -158,7 +158,7 @@ public class DynamicDownload_ViewController : View {
       case Types.Download:
         // If a download is already running when the dialog opens, it goes straight to the progress
         // and pause state instead of offering a new start.
-        if (AssetService.GetDownloadingCountForProjects(_ProjectNames) > 0) {
+        if (ApplicationServices.AssetService.GetDownloadingCountForProjects(_ProjectNames) > 0) {
           _DownloadProgressBar.Show(true);
           
           _StartDownloadButton.gameObject.SetActive(false);
@@ -175,7 +175,7 @@ public class DynamicDownload_ViewController : View {
           
           // The size shown is what is still missing: server size minus bytes already on disk. For
           // example, 500 MB on the server with 120 MB on disk shows 380 MB.
-          float diskSpace = AssetService.GetSizeOnServerForProjects(_ProjectNames) - AssetService.GetSizeOnDiskForProjects(_ProjectNames);
+          float diskSpace = ApplicationServices.AssetService.GetSizeOnServerForProjects(_ProjectNames) - ApplicationServices.AssetService.GetSizeOnDiskForProjects(_ProjectNames);
           _WarningText.text = "(" + Localization.Get("dynamicDownload.downloadWarning") + StringUtils.BytesToHumanReadableString(diskSpace) + ")";
           
           _StartDownloadButton.GetComponentInChildren<Text>().text = Localization.Get("dynamicDownload.startDownload");
@@ -187,7 +187,7 @@ public class DynamicDownload_ViewController : View {
     switch (_SenderType) {
       case SenderTypes.ChapterSelect:
       case SenderTypes.CommanderSelect:
-        _PackNameText.text = AssetService.RamsProjectStatusMap[_ProjectNames[0]].displayName;
+        _PackNameText.text = ApplicationServices.AssetService.RamsProjectStatusMap[_ProjectNames[0]].displayName;
         _TitleText.text = Localization.Get("dynamicDownload.downloadSingleTitle");
         break;
     }
@@ -195,12 +195,12 @@ public class DynamicDownload_ViewController : View {
   
   void SendRequest(Cyvavio.DriveEngine.AssetService.UpdateMode mode) {
     for (int i = 0; i < _ProjectNames.Count; i++) {
-      AssetService.SendRequestAssetUpdate(_ProjectNames[i], mode, _SenderType);
+      ApplicationServices.AssetService.SendRequestAssetUpdate(_ProjectNames[i], mode, _SenderType);
     }
   }
   
   void SendDeleteRequest() {
-    AssetService.SendRequestAssetDelete(_ProjectNames);
+    ApplicationServices.AssetService.SendRequestAssetDelete(_ProjectNames);
   }
   
   void ShowNoInternetPopUp() {
@@ -222,7 +222,7 @@ public class DynamicDownload_ViewController : View {
   /// request is sent.
   /// </summary>
   void OnStartDownloadButton() {
-    float bytesLeft = AssetService.GetSizeOnServerForProjects(_ProjectNames) - AssetService.GetSizeOnDiskForProjects(_ProjectNames);
+    float bytesLeft = ApplicationServices.AssetService.GetSizeOnServerForProjects(_ProjectNames) - ApplicationServices.AssetService.GetSizeOnDiskForProjects(_ProjectNames);
     if (Application.internetReachability == NetworkReachability.NotReachable) {
       ShowNoInternetPopUp();
       return;
@@ -281,7 +281,7 @@ public class DynamicDownload_ViewController : View {
     
     _DownloadInfoText1.text = Localization.Get("dynamicDownload.downloadInfo1");
     
-    float diskSpace = AssetService.GetSizeOnServerForProjects(_ProjectNames) - AssetService.GetSizeOnDiskForProjects(_ProjectNames);
+    float diskSpace = ApplicationServices.AssetService.GetSizeOnServerForProjects(_ProjectNames) - ApplicationServices.AssetService.GetSizeOnDiskForProjects(_ProjectNames);
     _WarningText.text = "(" + Localization.Get("dynamicDownload.downloadWarning") + StringUtils.BytesToHumanReadableString(diskSpace) + ")";
     
     _StartDownloadButton.GetComponentInChildren<Text>().text = Localization.Get("dynamicDownload.startDownload");

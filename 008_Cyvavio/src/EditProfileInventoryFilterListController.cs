@@ -43,7 +43,7 @@ public class EditProfileInventoryFilterListController : ProfileInventoryBaseCont
     // Basic Config
     string itemName = item.ItemName;
     int c = 0;
-    ProfileService.GetLocalProfile().ItemInventoryCountDict.TryGetValue(item.ItemType, out c);
+    ApplicationServices.ProfileService.GetLocalProfile().ItemInventoryCountDict.TryGetValue(item.ItemType, out c);
     cell.Title = c + "x - " +  itemName;
     cell.BackgroundColor   = new UnityEngine.Color(1, .6f, .6f,1);
     cell.SetThumbnailImage(item.ImageName);
@@ -66,7 +66,7 @@ public class EditProfileInventoryFilterListController : ProfileInventoryBaseCont
     // Basic Config
     string name = upgrade.Name;
     int count = 0;
-    ProfileService.GetLocalProfile().UpgradeInventoryCountDict.TryGetValue(upgrade.UpgradeDefId, out count);
+    ApplicationServices.ProfileService.GetLocalProfile().UpgradeInventoryCountDict.TryGetValue(upgrade.UpgradeDefId, out count);
     cell.Title = count + "x - " + name;
     cell.BackgroundColor   = new UnityEngine.Color(.6f, .6f, 1f,1);
     cell.SetThumbnailImage(upgrade.ImageName);
@@ -91,9 +91,9 @@ public class EditProfileInventoryFilterListController : ProfileInventoryBaseCont
     Debug.Log("Did Press Cell w/ item: " + item.ItemName + " - " + incString);
 
     if (increment) {
-      ProfileService.AddItemToInventory(item.ItemType);
+      ApplicationServices.ProfileService.AddItemToInventory(item.ItemType);
     }else {
-      ProfileService.RemoveItemFromInventory(item.ItemType);
+      ApplicationServices.ProfileService.RemoveItemFromInventory(item.ItemType);
     }
   }
 
@@ -102,9 +102,9 @@ public class EditProfileInventoryFilterListController : ProfileInventoryBaseCont
     Debug.Log("Did Press Cell w/ Upgrade: " + upgrade.Name + " - " + incString);
 
     if (increment) {
-      ProfileService.AddUpgradeToInventory(upgrade.UpgradeDefId);
+      ApplicationServices.ProfileService.AddUpgradeToInventory(upgrade.UpgradeDefId);
     }else {
-      ProfileService.RemoveUpgradeFromInventory(upgrade.UpgradeDefId);
+      ApplicationServices.ProfileService.RemoveUpgradeFromInventory(upgrade.UpgradeDefId);
     }
   }
 }

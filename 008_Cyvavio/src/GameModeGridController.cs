@@ -32,7 +32,7 @@ public class GameModeGridController : CyvavioGridController
     {
       // The featured cell uses the alternate prefab only when it is the expert mode and the local
       // profile has not finished that training module.
-      bool hasExpert        = ProfileService.GetLocalProfile().IsTrainingModuleCompleted(EXPERTS_TRAINING_MODULE_ID);
+      bool hasExpert        = ApplicationServices.ProfileService.GetLocalProfile().IsTrainingModuleCompleted(EXPERTS_TRAINING_MODULE_ID);
       bool featuredIsExpert = gameMode.FeaturedMode.GameTypeId  == EXPERTS_GAME_TYPE_ID && !hasExpert;
 
       gridCells.Add( GenerateGameModeCell( gameMode.FeaturedMode, gameMode.GameModeCellInfo, featuredIsExpert ));

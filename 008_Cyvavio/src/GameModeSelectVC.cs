@@ -165,7 +165,7 @@ public partial class GameModeSelectVC : Cyvavio.Core.UI.Navigation.ViewControlle
   {
     // Practice completion is read before branching so the Takeover checks below use the current
     // profile state.
-    bool isTakeDetectComplete = ProfileService.GetLocalProfile().IsTrainingModuleCompleted((uint)GameModeType.GAME_MODE_TRUCK_PRACTICE);
+    bool isTakeDetectComplete = ApplicationServices.ProfileService.GetLocalProfile().IsTrainingModuleCompleted((uint)GameModeType.GAME_MODE_TRUCK_PRACTICE);
     // A locked mode only logs; nothing is presented and no navigation happens.
     if (isLocked)
     {
@@ -278,17 +278,17 @@ public partial class GameModeSelectVC : Cyvavio.Core.UI.Navigation.ViewControlle
 
     // Opens the in-app store on the expansion car tab when allowed, otherwise opens an external
     // page.
-    if (StoreService.ShouldShowStore())
+    if (ApplicationServices.StoreService.ShouldShowStore())
     {
       // Enter store and show the store page
       RegionInfo ri = ApplicationServices.GetCurrentLocale();
       DAS.Event("app.store.enter.geo_error", ri.Locale);
 
-      StoreService.VisitStore();
+      ApplicationServices.StoreService.VisitStore();
       // The tab flag and starting category are set before the store prefab is pushed so it opens
       // on that tab.
-      StoreService.ShowSpecificTab = true;
-      StoreService.StartingStoreCategory = _DeepLinkStoreCategory;
+      ApplicationServices.StoreService.ShowSpecificTab = true;
+      ApplicationServices.StoreService.StartingStoreCategory = _DeepLinkStoreCategory;
       _PushViewControllerWithPrefabName("Store_Storyboard_OD");
     }
     else

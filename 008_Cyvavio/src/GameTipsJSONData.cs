@@ -8,6 +8,7 @@ using Cyvavio.DriveEngine;
 using static Cyvavio.ApplicationServices;
 using Cyvavio.MatchService;
 using Cyvavio.UI;
+using Cyvavio;
 
 public class GameTipsJSONData
 {
@@ -93,11 +94,11 @@ public class GameTipsJSONData
 	
 	public bool HasMissionSpecificTip()
 	{
-		CampaignMission currentMission = CampaignService.CurrentCampaign.CurrentMission;
+		CampaignMission currentMission = ApplicationServices.CampaignService.CurrentCampaign.CurrentMission;
 		
 		if (currentMission == null) return false;
 		
-		string currCommander = CampaignService.GetCommanderStringForId(currentMission.CommanderId);
+		string currCommander = ApplicationServices.CampaignService.GetCommanderStringForId(currentMission.CommanderId);
 		
 		Match match = new Match();
 		
@@ -109,9 +110,9 @@ public class GameTipsJSONData
 	
 	public GameTip GetCurrentMissionTip()
 	{
-		CampaignMission currentMission = CampaignService.CurrentCampaign.CurrentMission;
+		CampaignMission currentMission = ApplicationServices.CampaignService.CurrentCampaign.CurrentMission;
 		// Unlike HasMissionSpecificTip there is no null check here, so callers check first.
-		string currCommander = CampaignService.GetCommanderStringForId(currentMission.CommanderId);
+		string currCommander = ApplicationServices.CampaignService.GetCommanderStringForId(currentMission.CommanderId);
 		
 		GameTip ret = MissionTipList.FirstOrDefault ((GameTip t) => t.MissionId == currCommander);
 		return ret;

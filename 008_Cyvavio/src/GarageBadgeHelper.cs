@@ -31,8 +31,8 @@ public static class GarageBadgeHelper {
   public static void Initialize() {
     _vehicleDict = new Dictionary<byte, AddonCount>();
 
-    ProfileService.OnLocalProfileNewItemsUpdated += UpdateData;
-    ProfileService.OnLocalProfileNewUpgradesUpdated += UpdateData;
+    ApplicationServices.ProfileService.OnLocalProfileNewItemsUpdated += UpdateData;
+    ApplicationServices.ProfileService.OnLocalProfileNewUpgradesUpdated += UpdateData;
     CyvavioBadgeManager.RegisterBadgeSource("Garage", GetNumNewGarageAddons);
   }
 
@@ -41,7 +41,7 @@ public static class GarageBadgeHelper {
   }
 
   private static void UpdateData() {
-    ProfileData profile = ProfileService.GetLocalProfile();
+    ProfileData profile = ApplicationServices.ProfileService.GetLocalProfile();
     // The total is new items plus new upgrades plus the power points available on each truck.
     int newAddonCount = profile.NewItemSet.Count + profile.NewUpgradeSet.Count;
 
@@ -113,7 +113,7 @@ public static class GarageBadgeHelper {
   public static int GetNumNewAddonsForVehicle(byte modelId) {
     // A truck's badge shows its unspent power points instead of new add-on counts.
     if (Vehicle.GetVehicleType(modelId).vehicleClass == VehicleClass.Truck) {
-      return (int)ProfileService.GetLocalProfile().GetPointsAvailable(modelId);
+      return (int)ApplicationServices.ProfileService.GetLocalProfile().GetPointsAvailable(modelId);
     }
     else {
       AddonCount count;

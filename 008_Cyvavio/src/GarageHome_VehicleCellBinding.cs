@@ -7,6 +7,7 @@ using Cyvavio.Bridge;
 using static Cyvavio.ApplicationServices;
 using Cyvavio.Models;
 using UnityEngine;
+using Cyvavio;
 
 /// <summary>
 /// Fills a garage row for one vehicle and raises DidSelectVehicleCell when its select button is
@@ -23,7 +24,7 @@ public class GarageHome_VehicleCellBinding : ListViewCellBinding
     GarageHome_ListViewCell vehicleCell = (GarageHome_ListViewCell)cell;
     string vehicleName = Vehicle.GetVehicleDisplayName(vehicle.ModelId);
     vehicleCell.ModelId = vehicle.ModelId;
-    vehicleCell.VehicleLevelViewScript.SetVehicleLevel(ProfileService.GetLocalProfile(), vehicle.ModelId);
+    vehicleCell.VehicleLevelViewScript.SetVehicleLevel(ApplicationServices.ProfileService.GetLocalProfile(), vehicle.ModelId);
     vehicleCell.SetVehicleImage(MetaGameServices.GetVehicleImageResourceKey(vehicle.ModelId, VehicleImageType.Left, VehicleImageSize.Small));
     vehicleCell.SetVehicleNameAndImage(vehicleName, MetaGameServices.GetVehicleLogoResourceKey(vehicle.ModelId));
 

@@ -3,6 +3,7 @@ using Cyvavio.UI;
 using Cyvavio.Core.UI;
 using Cyvavio.DriveEngine.ExternalInterface;
 using static Cyvavio.ApplicationServices;
+using Cyvavio;
 
 /// <summary>
 /// Binds one inventory item to a list cell, showing its name, image, bay colour, equipped mark and
@@ -34,7 +35,7 @@ public class GarageItemInventoryListViewCellBinding : ListViewCellBinding
             itemName = gameItem.ItemName;
             // Bay type 1 marks a weapon item; any other bay type gets the support colour.
             isWeaponItem = gameItem.BayType == 1;
-            ProfileData profile = ProfileService.GetLocalProfile();
+            ProfileData profile = ApplicationServices.ProfileService.GetLocalProfile();
             isNewItem = profile.NewItemSet.Contains((int)gameItem.ItemType);
             // Equipped means the vehicle's addon list holds this item type with a count above
             // zero.

@@ -12,6 +12,7 @@ using static Cyvavio.ApplicationServices;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Models;
+using Cyvavio;
 
 /// <summary>
 /// Garage screen for one vehicle: unequipped item cards, four weapon and four support bays, and
@@ -76,7 +77,7 @@ public class GarageItems_ViewController : ViewController
         // transitions in.
         VehicleID = Vehicle.ModelId;
         string vehicleName = Vehicle.GetVehicleStringKey(VehicleID);
-        ProfileData profile = ProfileService.GetLocalProfile();
+        ProfileData profile = ApplicationServices.ProfileService.GetLocalProfile();
         DAS.Event("ui.garage.view_items", vehicleName, null);
         if (ItemListView != null)
         {
@@ -157,33 +158,33 @@ public class GarageItems_ViewController : ViewController
         base.OnEnable();
         // Saving is paused while the screen is open; OnDisable turns it back on and requests one
         // save.
-        ProfileService.SendSetAutosaveEnabled(false);
+        ApplicationServices.ProfileService.SendSetAutosaveEnabled(false);
     }
     protected override void OnDisable()
     {
         base.OnDisable();
-        ProfileService.SendSetAutosaveEnabled(true);
-        ProfileService.SendRequestSaveProfile();
+        ApplicationServices.ProfileService.SendSetAutosaveEnabled(true);
+        ApplicationServices.ProfileService.SendRequestSaveProfile();
         // Profile data is synced to the account only when a user is logged in.
-        if (AccountService.GetCurrentAccount().IsLoggedIn())
+        if (ApplicationServices.AccountService.GetCurrentAccount().IsLoggedIn())
         {
-            AccountService.SyncProfileData(AccountService.GetCurrentAccount().UserId);
+            AccountService.SyncProfileData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
         }
     }
     protected override void RegisterCallbacks()
     {
         // Unsubscribing with a new delegate of the same method works because delegate equality
         // compares target and method.
-        ProfileService.OnLocalProfileUpdated += new Action(ReceivedProfileDataUpdated);
-        ProfileService.OnLocalProfileVehicleItemsUpdated += new Action(UpdateInventoryData);
-        ProfileService.OnLocalProfileItemsInventoryUpdated += new Action(UpdateInventoryData);
+        ApplicationServices.ProfileService.OnLocalProfileUpdated += new Action(ReceivedProfileDataUpdated);
+        ApplicationServices.ProfileService.OnLocalProfileVehicleItemsUpdated += new Action(UpdateInventoryData);
+        ApplicationServices.ProfileService.OnLocalProfileItemsInventoryUpdated += new Action(UpdateInventoryData);
     }
     protected override void UnregisterCallbacks()
     {
-        ProfileService.OnLocalProfileVehicleItemsUpdated -= new Action(UpdateInventoryData);
-        ProfileService.OnLocalProfileItemsInventoryUpdated -= new Action(UpdateInventoryData);
+        ApplicationServices.ProfileService.OnLocalProfileVehicleItemsUpdated -= new Action(UpdateInventoryData);
+        ApplicationServices.ProfileService.OnLocalProfileItemsInventoryUpdated -= new Action(UpdateInventoryData);
         _EquippedData.OnDataDidUpdate -= new Action(UpdateEquipSlots);
-        ProfileService.OnLocalProfileUpdated -= new Action(ReceivedProfileDataUpdated);
+        ApplicationServices.ProfileService.OnLocalProfileUpdated -= new Action(ReceivedProfileDataUpdated);
         // Clears bay buttons so no listener keeps a reference to this controller.
         for (int i = 0; i < _EquippedWeaponsSlots.Count; i++)
         {
@@ -200,9 +201,9 @@ public class GarageItems_ViewController : ViewController
         if (view.Item != null)
         {
             // Opening an item that is marked new clears its new flag first.
-            if (ProfileService.GetLocalProfile().NewItemSet.Contains((int)view.Item.itemId))
+            if (ApplicationServices.ProfileService.GetLocalProfile().NewItemSet.Contains((int)view.Item.itemId))
             {
-                ProfileService.SendItemNoLongerNew(view.Item.itemId);
+                ApplicationServices.ProfileService.SendItemNoLongerNew(view.Item.itemId);
             }
             ItemDetailModal_VC detailModal = PresentModalViewController(_ItemDetailModalPrefab) as ItemDetailModal_VC;
             detailModal.Initialize(view.Item, ItemAction.Equip, Vehicle.ModelId, true);
@@ -228,7 +229,7 @@ public class GarageItems_ViewController : ViewController
             return;
         }
         List<uint> listEquipped = new List<uint>();
-        ProfileEquippedAddons.AddonList listForVehicle = ProfileService.GetLocalProfile().EquippedAddons.GetItemsForVehicle(VehicleID);
+        ProfileEquippedAddons.AddonList listForVehicle = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemsForVehicle(VehicleID);
         if (listForVehicle != null)
         {
             foreach (ProfileEquippedAddons.Addon addon in listForVehicle)
@@ -238,7 +239,7 @@ public class GarageItems_ViewController : ViewController
         }
         // Lists owned items that are not equipped on this vehicle and whose eligible vehicles
         // include this vehicle ID.
-        foreach (uint key in ProfileService.GetLocalProfile().ItemInventoryCountDict.Keys)
+        foreach (uint key in ApplicationServices.ProfileService.GetLocalProfile().ItemInventoryCountDict.Keys)
         {
             if (!listEquipped.Contains(key))
             {
@@ -278,8 +279,8 @@ public class GarageItems_ViewController : ViewController
     {
         // Capacity per bay type; slots at or past it are shown locked. With a capacity of 2, slots
         // 0 and 1 are open and 2 and 3 locked.
-        uint numWeaponWells = ProfileService.GetLocalProfile().EquippedAddons.GetItemBayCapacity(VehicleID, 1u);
-        uint numSpecialWells = ProfileService.GetLocalProfile().EquippedAddons.GetItemBayCapacity(VehicleID, 2u);
+        uint numWeaponWells = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemBayCapacity(VehicleID, 1u);
+        uint numSpecialWells = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemBayCapacity(VehicleID, 2u);
         for (int j = 0; j < _EquippedWeaponsSlots.Count; j++)
         {
             // The capacity is widened through long so the int index can be compared with the uint

@@ -10,6 +10,7 @@ using UnityEngine.UI;
 using Cyvavio.Models;
 using Cyvavio.Bridge;
 using Cyvavio.Core.Utilities;
+using Cyvavio;
 
 /// <summary>
 /// Modal detail panel for one upgrade on one vehicle. vehicleID and vehicleName must be set before
@@ -54,7 +55,7 @@ public class GarageUpgradeDetailView : ViewController
     {
         // Cleared first so a second tap during the close can't run the equip a second time.
         equipButton.onClick.RemoveAllListeners();
-        var profile = ProfileService.GetLocalProfile();
+        var profile = ApplicationServices.ProfileService.GetLocalProfile();
         GameUpgradeGen2 upgrade = (GameUpgradeGen2) _displayObject;
         string vehicle_name = Vehicle.GetVehicleStringKey(vehicleID);
         DAS.Event("ui.garage.equip_upgrade", vehicle_name, new Dictionary<string, string>() { { "$data", upgrade.Name } });
@@ -66,11 +67,11 @@ public class GarageUpgradeDetailView : ViewController
         GameUpgradeGen2 existingUpgrade = profile.EquippedAddons.GetSameTypeUpgradeIfEquipped(vehicleID, upgrade);
         if(existingUpgrade != null)
         {
-            ProfileService.SwapUpgradeToVehicle(vehicleID, (uint)upgrade.UpgradeDefId, (uint)existingUpgrade.UpgradeDefId);
+            ApplicationServices.ProfileService.SwapUpgradeToVehicle(vehicleID, (uint)upgrade.UpgradeDefId, (uint)existingUpgrade.UpgradeDefId);
         }
         else
         {
-            ProfileService.EquipUpgradeToVehicle(vehicleID, upgrade.UpgradeDefId);
+            ApplicationServices.ProfileService.EquipUpgradeToVehicle(vehicleID, upgrade.UpgradeDefId);
         }
         CloseView();
     }
@@ -85,7 +86,7 @@ public class GarageUpgradeDetailView : ViewController
 
         GameAudioClient.PostUIEvent(Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Unequipupgrade);
 
-        ProfileService.UnequipUpgradeFromVehicle(vehicleID, upgrade.UpgradeDefId);
+        ApplicationServices.ProfileService.UnequipUpgradeFromVehicle(vehicleID, upgrade.UpgradeDefId);
         CloseView();
     }
 
@@ -97,9 +98,9 @@ public class GarageUpgradeDetailView : ViewController
 
         // Removed from the vehicle's inventory before the general inventory, then the resale
         // points are added.
-        ProfileService.RemoveUpgradeFromVehicleInventory(vehicleID, upgrade.UpgradeDefId);
-        ProfileService.RemoveUpgradeFromInventory(upgrade.UpgradeDefId);
-        ProfileService.AddPoints(upgrade.ResalePrice);
+        ApplicationServices.ProfileService.RemoveUpgradeFromVehicleInventory(vehicleID, upgrade.UpgradeDefId);
+        ApplicationServices.ProfileService.RemoveUpgradeFromInventory(upgrade.UpgradeDefId);
+        ApplicationServices.ProfileService.AddPoints(upgrade.ResalePrice);
         UpdateUI();
         CloseView();
     }
@@ -127,9 +128,9 @@ public class GarageUpgradeDetailView : ViewController
         GameUpgradeGen2 upgrade = (GameUpgradeGen2)newObject;
         DAS.Event ("ui.garage.view_upgrade_detail", upgrade.Name);
 
-        if(ProfileService.GetLocalProfile().NewUpgradeSet.Contains((int)upgrade.Id))
+        if(ApplicationServices.ProfileService.GetLocalProfile().NewUpgradeSet.Contains((int)upgrade.Id))
         {
-            ProfileService.SendUpgradeNoLongerNew(upgrade.Id);
+            ApplicationServices.ProfileService.SendUpgradeNoLongerNew(upgrade.Id);
         }
 
         itemNameLabel.text = upgrade.Name.ToUpper();
@@ -141,12 +142,12 @@ public class GarageUpgradeDetailView : ViewController
 
     protected override void RegisterCallbacks()
     {
-        ProfileService.OnLocalProfileUpdated += this.ReceivedProfileDataUpdated;
+        ApplicationServices.ProfileService.OnLocalProfileUpdated += this.ReceivedProfileDataUpdated;
     }
 
     protected override void UnregisterCallbacks()
     {
-        ProfileService.OnLocalProfileUpdated -= this.ReceivedProfileDataUpdated;
+        ApplicationServices.ProfileService.OnLocalProfileUpdated -= this.ReceivedProfileDataUpdated;
     }
 
     void ReceivedProfileDataUpdated()
@@ -166,7 +167,7 @@ public class GarageUpgradeDetailView : ViewController
         equipButton.onClick.RemoveAllListeners();
         bool itemEquipped = false;
         bool canEquipUpgrade = true;
-        ProfileEquippedAddons equippedAddons = ProfileService.GetLocalProfile().EquippedAddons;
+        ProfileEquippedAddons equippedAddons = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons;
         GameUpgradeGen2 upgrade = (GameUpgradeGen2)_displayObject;
         var matchedUpgrade = equippedAddons.GetUpgradesForVehicle(vehicleID).Find(upgrade.UpgradeDefId);
 

@@ -12,6 +12,7 @@ using Cyvavio.Models;
 using Cyvavio.Bridge;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Core.Utilities;
+using Cyvavio;
 
 /// <summary>
 /// Garage screen listing the upgrades owned for one vehicle and the ones equipped on it, with slot
@@ -101,7 +102,7 @@ public class GarageUpgrades_ViewController : ViewController
         VehicleImage.SetSpriteFromKey(MetaGameServices.GetVehicleImageResourceKey(VehicleID, VehicleImageType.Left, VehicleImageSize.Small));
         _vehicleLogoImage.SetSpriteFromKey(MetaGameServices.GetVehicleLogoResourceKey(VehicleID));
 
-        ProfileData profile = ProfileService.GetLocalProfile();
+        ProfileData profile = ApplicationServices.ProfileService.GetLocalProfile();
         _VehicleLevelView.SetVehicleLevel(profile, VehicleID);
         uint vehicleLevel = profile.GetVehicleLevel(VehicleID);
         // At or above the maximum level the level-up hint is hidden. It is never turned back on
@@ -116,12 +117,12 @@ public class GarageUpgrades_ViewController : ViewController
 
     protected override void RegisterCallbacks()
     {
-        ProfileService.OnLocalProfileUpdated += this.ReceivedProfileDataUpdated;
+        ApplicationServices.ProfileService.OnLocalProfileUpdated += this.ReceivedProfileDataUpdated;
     }
 
     protected override void UnregisterCallbacks()
     {
-        ProfileService.OnLocalProfileUpdated -= this.ReceivedProfileDataUpdated;
+        ApplicationServices.ProfileService.OnLocalProfileUpdated -= this.ReceivedProfileDataUpdated;
         // These unsubscribes mirror the ones added in WillTransitionIn. The inventory one is
         // guarded by CellBinding, matching the condition under which it was added.
         if (EquippedUpgradeListView.DataSource != null)
@@ -139,18 +140,18 @@ public class GarageUpgrades_ViewController : ViewController
         base.OnEnable();
         // Autosave is off while the screen is enabled. OnDisable turns it back on and saves once,
         // so a run of equip changes is written together.
-        ProfileService.SendSetAutosaveEnabled(false);
+        ApplicationServices.ProfileService.SendSetAutosaveEnabled(false);
     }
 
     protected override void OnDisable()
     {
         base.OnDisable();
-        ProfileService.SendSetAutosaveEnabled(true);
-        ProfileService.SendRequestSaveProfile();
+        ApplicationServices.ProfileService.SendSetAutosaveEnabled(true);
+        ApplicationServices.ProfileService.SendRequestSaveProfile();
         // The profile is synced to the account only for a logged-in user.
-        if(AccountService.GetCurrentAccount().IsLoggedIn())
+        if(ApplicationServices.AccountService.GetCurrentAccount().IsLoggedIn())
         {
-            AccountService.SyncProfileData(AccountService.GetCurrentAccount().UserId);
+            AccountService.SyncProfileData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
         }        
     }
 
@@ -158,9 +159,9 @@ public class GarageUpgrades_ViewController : ViewController
     {
         if (view.Item != null)
         {
-            if(ProfileService.GetLocalProfile().NewUpgradeSet.Contains((int)view.Item.itemId))
+            if(ApplicationServices.ProfileService.GetLocalProfile().NewUpgradeSet.Contains((int)view.Item.itemId))
             {
-                ProfileService.SendUpgradeNoLongerNew(view.Item.itemId);
+                ApplicationServices.ProfileService.SendUpgradeNoLongerNew(view.Item.itemId);
             }
 
             // The modal is closed whether the close button or the action button is pressed. The
@@ -182,7 +183,7 @@ public class GarageUpgrades_ViewController : ViewController
     void UpdateEquippedData()
     {
         List<GameUpgradeGen2> upgrades = new List<GameUpgradeGen2>();
-        ProfileEquippedAddons.AddonList equippedUpgrades = ProfileService.GetLocalProfile().EquippedAddons.GetUpgradesForVehicle(VehicleID);
+        ProfileEquippedAddons.AddonList equippedUpgrades = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetUpgradesForVehicle(VehicleID);
         if (equippedUpgrades != null)
         {
             foreach (var upgradeId in equippedUpgrades)
@@ -207,7 +208,7 @@ public class GarageUpgrades_ViewController : ViewController
         }
 
         List<uint> equippedUpgrades = new List<uint>();
-        ProfileEquippedAddons.AddonList equippedAddons = ProfileService.GetLocalProfile().EquippedAddons.GetUpgradesForVehicle(VehicleID);
+        ProfileEquippedAddons.AddonList equippedAddons = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetUpgradesForVehicle(VehicleID);
         if (equippedAddons != null)
         {
             foreach (var upgrade in equippedAddons)
@@ -216,7 +217,7 @@ public class GarageUpgrades_ViewController : ViewController
             }
         }
 
-        foreach (uint id in ProfileService.GetLocalProfile().UpgradeInventoryCountDict.Keys)
+        foreach (uint id in ApplicationServices.ProfileService.GetLocalProfile().UpgradeInventoryCountDict.Keys)
         {
             GameUpgradeGen2 upgrade = GameUpgradeGen2.GetUpgrade((ushort)id);
             // Equipped upgrades are left out because they are shown in the equipped list.
@@ -267,7 +268,7 @@ public class GarageUpgrades_ViewController : ViewController
 
     void ReceivedEquippedUpgradesUpdated()
     {
-        ProfileEquippedAddons.AddonList equippedAddons = ProfileService.GetLocalProfile().EquippedAddons.GetUpgradesForVehicle(VehicleID);
+        ProfileEquippedAddons.AddonList equippedAddons = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetUpgradesForVehicle(VehicleID);
 
 
         // Sums the slots used by every equipped upgrade. For example, upgrades using 1 and 2 slots

@@ -49,7 +49,7 @@ public class GarageVehicleDetail_ViewController : ViewController {
     base.WillTransitionIn();
 
     // assign view to pass it to custom data
-    _Profile = ProfileService.GetLocalProfile();
+    _Profile = ApplicationServices.ProfileService.GetLocalProfile();
 
     if (Vehicle != null)
     {
@@ -203,8 +203,8 @@ public class GarageVehicleDetail_ViewController : ViewController {
 
     string modelName = Cyvavio.Models.Vehicle.GetVehicleStringKey(VehicleModelID);
 
-    bool shouldShowStore = StoreService.ShouldShowStore();
-    bool inCatalog = StoreService.IsVehicleInCatalog(VehicleModelID);
+    bool shouldShowStore = ApplicationServices.StoreService.ShouldShowStore();
+    bool inCatalog = ApplicationServices.StoreService.IsVehicleInCatalog(VehicleModelID);
 
     List<Vehicle> nearbyVehicles = new List<Vehicle>();
 
@@ -236,7 +236,7 @@ public class GarageVehicleDetail_ViewController : ViewController {
 
       detailView.NearbyVehicleImage.SetSpriteFromKey(MetaGameServices.GetVehicleImageResourceKey(Vehicle.ModelId, VehicleImageType.Right, VehicleImageSize.Large));
 
-      ProfileEquippedAddons.AddonList currentEquippedItemsList = ProfileService.GetLocalProfile().EquippedAddons.GetItemsForVehicle(VehicleModelID);
+      ProfileEquippedAddons.AddonList currentEquippedItemsList = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemsForVehicle(VehicleModelID);
 
       // During the driving tutorial the item count is forced to zero.
       if (currentEquippedItemsList != null && SceneDirector.Instance.OnboardingDirector.CurrentPhase != OnboardingDirector.OnboardingPhase.DrivingTutorial)
@@ -273,7 +273,7 @@ public class GarageVehicleDetail_ViewController : ViewController {
         detailView.EquippedItemsText.text = String.Format("{0} {1}", 0, Localization.Get("garage.carDetail.numberEquipped"));
       }
 
-      ProfileEquippedAddons.AddonList equippedUpgradeslist = ProfileService.GetLocalProfile().EquippedAddons.GetUpgradesForVehicle(VehicleModelID);
+      ProfileEquippedAddons.AddonList equippedUpgradeslist = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetUpgradesForVehicle(VehicleModelID);
 
       // GarageDataBlock hides the upgrade count the same way the driving tutorial hides items.
       if (equippedUpgradeslist != null && !SceneDirector.Instance.OnboardingDirector.GarageDataBlock)
@@ -406,7 +406,7 @@ public class GarageVehicleDetail_ViewController : ViewController {
     GarageVehicleDetailView_Trucks truckView = (GarageVehicleDetailView_Trucks)_ActiveView;
 
     // populate truck upgrades
-    ProfileEquippedAddons.AddonList upgradelist = ProfileService.GetLocalProfile().EquippedAddons.GetItemsForVehicle(VehicleModelID);
+    ProfileEquippedAddons.AddonList upgradelist = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemsForVehicle(VehicleModelID);
 
     if (upgradelist != null)
     {
@@ -476,7 +476,7 @@ public class GarageVehicleDetail_ViewController : ViewController {
       }
 
       // update points available
-      _PointsAvailable = ProfileService.GetLocalProfile().GetPointsAvailable(Vehicle.ModelId);
+      _PointsAvailable = ApplicationServices.ProfileService.GetLocalProfile().GetPointsAvailable(Vehicle.ModelId);
 
       truckView.NotificationIconImage.gameObject.SetActive(GarageBadgeHelper.GetNumNewAddonsForVehicle(Vehicle.ModelId) > 0);
       truckView.PointsAvailableText.text = _PointsAvailable.ToString();
@@ -504,7 +504,7 @@ public class GarageVehicleDetail_ViewController : ViewController {
 
       if (pointsAvailableEmotionEvent != PublicAddressEmotionEvent.InvalidEvent)
       {
-        EmotionService.PostPublicAddressEmotionEvent(pointsAvailableEmotionEvent, false);
+        ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(pointsAvailableEmotionEvent, false);
       }
     }
   }
@@ -532,14 +532,14 @@ public class GarageVehicleDetail_ViewController : ViewController {
     DAS.EventWithFunnelIdAsGroup("app.store.enter", "GarageVehicleDetail_ViewController");
     DAS.EventWithFunnelIdAsGroup("app.store.enter.geo_error", countryName);
 
-    StoreService.VisitStore();
+    ApplicationServices.StoreService.VisitStore();
 
     // These settings tell the store which tab and vehicle to open on, so they are set before
     // pushing it.
-    StoreService.ShowSpecificTab = true;
-    StoreService.StartingStoreCategory = StoreCategory.StoreCategoryExpansionCars;
-    StoreService.ShowSpecificVehicle = true;
-    StoreService.StartingVehicleId = Vehicle.ModelId;
+    ApplicationServices.StoreService.ShowSpecificTab = true;
+    ApplicationServices.StoreService.StartingStoreCategory = StoreCategory.StoreCategoryExpansionCars;
+    ApplicationServices.StoreService.ShowSpecificVehicle = true;
+    ApplicationServices.StoreService.StartingVehicleId = Vehicle.ModelId;
     _PushViewControllerWithPrefabName("Store_Storyboard_OD");
   }
 

@@ -2,6 +2,7 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using UnityEngine;
 using static Cyvavio.ApplicationServices;
 using Cyvavio.Models;
+using Cyvavio;
 
 /// <summary>
 /// List cell showing one upgrade card, tinted by the vehicle's skin colours and marked as equipped,
@@ -38,7 +39,7 @@ public class GarageVehicleUpgradeInventoryListViewCell : Cyvavio.Core.UI.ListVie
             CardView.transform.localScale = Vector3.one;
         }
         bool show_new_badge = false;
-        var profile = ProfileService.GetLocalProfile();
+        var profile = ApplicationServices.ProfileService.GetLocalProfile();
         // Items and upgrades keep separate new-flag sets, so the badge looks in the set that
         // matches the item type.
         if(item.itemType == ItemShopType.Item)

@@ -7,6 +7,7 @@ using UnityEngine;
 using static Cyvavio.ApplicationServices;
 using System.Collections.Generic;
 using Cyvavio.DriveEngine.ExternalInterface;
+using Cyvavio;
 
 /// <summary>
 /// Lists every upgrade eligible for one vehicle, whether owned or not. Ownership and equipped state
@@ -60,7 +61,7 @@ public class GarageVehicleUpgradeInventoryListViewDataSource : Cyvavio.Core.UI.D
         _UpgradesAvailable.Clear();
         _Upgrades.Clear();
         GameUpgradeGen2 upgrade;
-        ProfileEquippedAddons.AddonList equippedAddons = ProfileService.GetLocalProfile().EquippedAddons.GetUpgradesForVehicle(VehicleID);
+        ProfileEquippedAddons.AddonList equippedAddons = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetUpgradesForVehicle(VehicleID);
         if (equippedAddons != null)
         {
             foreach (var item in equippedAddons)
@@ -69,7 +70,7 @@ public class GarageVehicleUpgradeInventoryListViewDataSource : Cyvavio.Core.UI.D
             }
         }
 
-        var keys = ProfileService.GetLocalProfile().UpgradeInventoryCountDict.Keys;
+        var keys = ApplicationServices.ProfileService.GetLocalProfile().UpgradeInventoryCountDict.Keys;
         foreach (uint id in keys)
         {
             upgrade = GameUpgradeGen2.GetUpgrade((ushort)id);

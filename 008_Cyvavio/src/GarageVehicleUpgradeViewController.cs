@@ -8,6 +8,7 @@ using System;
 using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.EmotionService;
 using Cyvavio.Core.Utilities;
+using Cyvavio;
 
 /// <summary>
 /// Detail and power-up pages for one truck item. MyItem, PointsAvailable and VehicleModelID must be
@@ -75,7 +76,7 @@ public class GarageVehicleUpgradeViewController : ViewController {
     base.OnEnable();
 
     // If non active profile is loaded from SD card then we need to disable auto save.
-    ProfileService.SendSetAutosaveEnabled(false);
+    ApplicationServices.ProfileService.SendSetAutosaveEnabled(false);
   }
 
   /// <summary>
@@ -84,11 +85,11 @@ public class GarageVehicleUpgradeViewController : ViewController {
   /// </summary>
   protected override void OnDisable() {
     base.OnDisable();
-    ProfileService.SendSetAutosaveEnabled(true);
-    ProfileService.SendRequestSaveProfile();
+    ApplicationServices.ProfileService.SendSetAutosaveEnabled(true);
+    ApplicationServices.ProfileService.SendRequestSaveProfile();
     // Account Sync
-    if (AccountService.GetCurrentAccount().IsLoggedIn()) {
-      AccountService.SyncProfileData(AccountService.GetCurrentAccount().UserId);
+    if (ApplicationServices.AccountService.GetCurrentAccount().IsLoggedIn()) {
+      AccountService.SyncProfileData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
     }
   }
 
@@ -114,7 +115,7 @@ public class GarageVehicleUpgradeViewController : ViewController {
 
     // Opening the detail page records the truck's current level as viewed, and this also recounts
     // the garage badge.
-    GarageBadgeHelper.SetTruckLastViewedLevel(_VehicleModelID, (int)ProfileService.GetLocalProfile().GetVehicleLevel(_VehicleModelID));
+    GarageBadgeHelper.SetTruckLastViewedLevel(_VehicleModelID, (int)ApplicationServices.ProfileService.GetLocalProfile().GetVehicleLevel(_VehicleModelID));
 
   }
 
@@ -207,7 +208,7 @@ public class GarageVehicleUpgradeViewController : ViewController {
 
   private List<GameItem> GetItemsForBayType(uint bayType) {
     List<GameItem> items = new List<GameItem>();
-    ProfileEquippedAddons.AddonList addOns = ProfileService.GetLocalProfile().EquippedAddons.GetItemsForVehicle(_VehicleModelID);
+    ProfileEquippedAddons.AddonList addOns = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemsForVehicle(_VehicleModelID);
     foreach (var addOn in addOns) {
       GameItem gameItem = GameItem.GetItem(addOn.id);
       if (gameItem != null && gameItem.BayType == bayType) {
@@ -230,13 +231,13 @@ public class GarageVehicleUpgradeViewController : ViewController {
       for (int i = 0; i < items.Count; i++) {
         //Find first item
         if (items[i] == _MyItem) {
-          ProfileService.SwapItemToVehicle(_VehicleModelID, itemToAdd.ItemType, _MyItem.ItemType);
+          ApplicationServices.ProfileService.SwapItemToVehicle(_VehicleModelID, itemToAdd.ItemType, _MyItem.ItemType);
         } else {
-          ProfileService.SwapItemToVehicle(_VehicleModelID, items[i].ItemType, items[i].ItemType);
+          ApplicationServices.ProfileService.SwapItemToVehicle(_VehicleModelID, items[i].ItemType, items[i].ItemType);
         }
       }
     } else {
-      ProfileService.SwapItemToVehicle(_VehicleModelID, itemToAdd.ItemType, _MyItem.ItemType);
+      ApplicationServices.ProfileService.SwapItemToVehicle(_VehicleModelID, itemToAdd.ItemType, _MyItem.ItemType);
     }
   }
 
@@ -272,9 +273,9 @@ public class GarageVehicleUpgradeViewController : ViewController {
   /// </summary>
   void ResetPowerPoints() {
     _PointsAvailable = _PointsAvailable + (_MyItem.Level - 1);
-    ProfileService.AddItemToInventory(GetBaseUpgradeItem(_MyItem).ItemType);
+    ApplicationServices.ProfileService.AddItemToInventory(GetBaseUpgradeItem(_MyItem).ItemType);
     SwapWithCorrectOrder(GetBaseUpgradeItem(_MyItem));
-    ProfileService.RemoveItemFromInventory(_MyItem.ItemType);
+    ApplicationServices.ProfileService.RemoveItemFromInventory(_MyItem.ItemType);
     _MyItem = GetBaseUpgradeItem(_MyItem);
     UpdateItemPowerUpScreen();
   }

@@ -10,6 +10,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.Utilities;
+using Cyvavio;
 
 /// <summary>
 /// Home promo carousel. A logo cell comes first, then cells from quest rules and local config. It

@@ -144,7 +144,7 @@ public class ItemDetailModal_VC : ViewController {
 		OnButtonClicked();
 		_EquipButton.onClick.RemoveAllListeners();
 
-		ProfileData profileData = ProfileService.GetLocalProfile();
+		ProfileData profileData = ApplicationServices.ProfileService.GetLocalProfile();
 		GameItem item = GameItem.GetItem(Item.itemId);
 
 		// Equip item.
@@ -164,16 +164,16 @@ public class ItemDetailModal_VC : ViewController {
 		}
 
 		if (itemToUnequip != null) {
-			ProfileService.SwapItemToVehicle(GetVehicleIDForItem(item), item.ItemType, itemToUnequip.ItemType);
+			ApplicationServices.ProfileService.SwapItemToVehicle(GetVehicleIDForItem(item), item.ItemType, itemToUnequip.ItemType);
 		} else {
 			// Swap item to equipped vehicle 
 			GameItem lastItemEquippedIfBayIsFull = profileData.EquippedAddons.GetLastItemIfBayIsFull(GetVehicleIDForItem(item), item);
 			// If no style match exists, a full bay has its last item swapped out; otherwise the
 			// item is added outright.
 			if (lastItemEquippedIfBayIsFull != null) {
-				ProfileService.SwapItemToVehicle(GetVehicleIDForItem(item), item.ItemType, lastItemEquippedIfBayIsFull.ItemType);
+				ApplicationServices.ProfileService.SwapItemToVehicle(GetVehicleIDForItem(item), item.ItemType, lastItemEquippedIfBayIsFull.ItemType);
 			} else {
-				ProfileService.EquipItemToVehicle(GetVehicleIDForItem(item), item.ItemType);
+				ApplicationServices.ProfileService.EquipItemToVehicle(GetVehicleIDForItem(item), item.ItemType);
 			}
 		}
 	}
@@ -188,14 +188,14 @@ public class ItemDetailModal_VC : ViewController {
 		GameAudioClient.PostUIEvent(Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Unequipitem);
 				
 		_EquipButton.onClick.RemoveAllListeners();
-		ProfileService.UnequipItemFromVehicle(GetVehicleIDForItem(item), item.ItemType);
+		ApplicationServices.ProfileService.UnequipItemFromVehicle(GetVehicleIDForItem(item), item.ItemType);
 	}
 
 	private void EquipUpgrade() {
 		OnButtonClicked();
 		_EquipButton.onClick.RemoveAllListeners();
 
-		ProfileData profileData = ProfileService.GetLocalProfile();
+		ProfileData profileData = ApplicationServices.ProfileService.GetLocalProfile();
 		GameUpgradeGen2 gameUpgrade = GameUpgradeGen2.GetUpgrade(Item.itemId);
 
 		// Equip upgrade.
@@ -207,9 +207,9 @@ public class ItemDetailModal_VC : ViewController {
 		GameUpgradeGen2 upgradeToUnequip = profileData.EquippedAddons.GetSameTypeUpgradeIfEquipped(GetVehicleIDForUpgrade(gameUpgrade), gameUpgrade);
 		if (upgradeToUnequip != null) {
 			// Swap upgrade to equipped vehicle 
-			ProfileService.SwapUpgradeToVehicle(GetVehicleIDForUpgrade(gameUpgrade), (uint)gameUpgrade.UpgradeDefId, (uint)upgradeToUnequip.UpgradeDefId);
+			ApplicationServices.ProfileService.SwapUpgradeToVehicle(GetVehicleIDForUpgrade(gameUpgrade), (uint)gameUpgrade.UpgradeDefId, (uint)upgradeToUnequip.UpgradeDefId);
 		} else {
-			ProfileService.EquipUpgradeToVehicle(GetVehicleIDForUpgrade(gameUpgrade), gameUpgrade.UpgradeDefId);
+			ApplicationServices.ProfileService.EquipUpgradeToVehicle(GetVehicleIDForUpgrade(gameUpgrade), gameUpgrade.UpgradeDefId);
 		}
 	}
 
@@ -223,7 +223,7 @@ public class ItemDetailModal_VC : ViewController {
 		DAS.Event("ui.garage.unequip_upgrade", Cyvavio.Models.Vehicle.GetVehicleStringKey(GetVehicleIDForUpgrade(gameUpgrade)), new System.Collections.Generic.Dictionary<string, string>{{"$data", gameUpgrade.Name}});
 		GameAudioClient.PostUIEvent(Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Unequipupgrade);
 
-		ProfileService.UnequipUpgradeFromVehicle(GetVehicleIDForUpgrade(gameUpgrade), gameUpgrade.UpgradeDefId);
+		ApplicationServices.ProfileService.UnequipUpgradeFromVehicle(GetVehicleIDForUpgrade(gameUpgrade), gameUpgrade.UpgradeDefId);
 	}
 
 	/// <summary>
@@ -251,7 +251,7 @@ public class ItemDetailModal_VC : ViewController {
 
 		if (state == ItemAction.Buy) {
 			// Buying is enabled only when the coin balance covers the cost exactly or more.
-			if (ProfileService.GetLocalProfile().Coins >= item.cost) {
+			if (ApplicationServices.ProfileService.GetLocalProfile().Coins >= item.cost) {
 				_BuyButton.interactable = true;
 			}
 
@@ -270,7 +270,7 @@ public class ItemDetailModal_VC : ViewController {
 			_IsEquipped = false;
 			bool equipButtonActive = true;
 
-			ProfileEquippedAddons equippedAddons = ProfileService.GetLocalProfile().EquippedAddons;
+			ProfileEquippedAddons equippedAddons = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons;
 
 			if (Item.itemType == ItemShopType.Item) {
 				GameItem gameItem = GameItem.GetItem(Item.itemId);
@@ -380,7 +380,7 @@ public class ItemDetailModal_VC : ViewController {
 
 		// Slots remaining are read from a new instance built from the local profile, not from the
 		// profile's own EquippedAddons.
-		ProfileEquippedAddons equippedAddons = new ProfileEquippedAddons(ProfileService.GetLocalProfile());
+		ProfileEquippedAddons equippedAddons = new ProfileEquippedAddons(ApplicationServices.ProfileService.GetLocalProfile());
 
 		// Example: NumSlotsUsed 2 with 3 slots left gives the plural line, then " (3 " and the
 		// points text and ")".

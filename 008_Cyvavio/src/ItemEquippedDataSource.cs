@@ -3,6 +3,7 @@ using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
 using Cyvavio.Core.UI;
 using UnityEngine;
+using Cyvavio;
 
 public class ItemEquippedDataSource : DataSource
 {
@@ -34,12 +35,12 @@ public class ItemEquippedDataSource : DataSource
 
   protected override void RegisterCallbacks()
   {
-    ProfileService.OnLocalProfileVehicleItemsUpdated += _UpdateData;
+    ApplicationServices.ProfileService.OnLocalProfileVehicleItemsUpdated += _UpdateData;
   }
 
   protected override void UnregisterCallbacks()
   {
-    ProfileService.OnLocalProfileVehicleItemsUpdated -= _UpdateData;
+    ApplicationServices.ProfileService.OnLocalProfileVehicleItemsUpdated -= _UpdateData;
   }
 
 
@@ -54,7 +55,7 @@ public class ItemEquippedDataSource : DataSource
       DataDidUpdate();
       return;
     }
-    ProfileEquippedAddons.AddonList equipped = ProfileService.GetLocalProfile().EquippedAddons.GetItemsForVehicle(VehicleID);
+    ProfileEquippedAddons.AddonList equipped = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemsForVehicle(VehicleID);
     if (equipped != null)
     {
       foreach (ProfileEquippedAddons.Addon item in equipped)

@@ -4,6 +4,7 @@ using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
 using Cyvavio.Core.UI;
 using UnityEngine;
+using Cyvavio;
 
 public class ItemInventoryDataSource : DataSource
 {
@@ -28,14 +29,14 @@ public class ItemInventoryDataSource : DataSource
 
   protected override void RegisterCallbacks()
   {
-    ProfileService.OnLocalProfileVehicleItemsUpdated += _UpdateData;
-    ProfileService.OnLocalProfileItemsInventoryUpdated += _UpdateData;
+    ApplicationServices.ProfileService.OnLocalProfileVehicleItemsUpdated += _UpdateData;
+    ApplicationServices.ProfileService.OnLocalProfileItemsInventoryUpdated += _UpdateData;
   }
 
   protected override void UnregisterCallbacks()
   {
-    ProfileService.OnLocalProfileVehicleItemsUpdated -= _UpdateData;
-    ProfileService.OnLocalProfileItemsInventoryUpdated -= _UpdateData;
+    ApplicationServices.ProfileService.OnLocalProfileVehicleItemsUpdated -= _UpdateData;
+    ApplicationServices.ProfileService.OnLocalProfileItemsInventoryUpdated -= _UpdateData;
   }
 
   private void _UpdateData()
@@ -49,7 +50,7 @@ public class ItemInventoryDataSource : DataSource
     }
     // build list of items already equipped
     List<uint> _itemsEquipped = new List<uint>();
-    ProfileEquippedAddons.AddonList equipped = ProfileService.GetLocalProfile().EquippedAddons.GetItemsForVehicle(VehicleID);
+    ProfileEquippedAddons.AddonList equipped = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemsForVehicle(VehicleID);
     if (equipped != null)
     {
       foreach (ProfileEquippedAddons.Addon item in equipped)
@@ -59,7 +60,7 @@ public class ItemInventoryDataSource : DataSource
     }
 
     // build a list of items player has in inventory that aren't already equipped
-    foreach (uint itemId in ProfileService.GetLocalProfile().ItemInventoryCountDict.Keys)
+    foreach (uint itemId in ApplicationServices.ProfileService.GetLocalProfile().ItemInventoryCountDict.Keys)
     {
       if(_itemsEquipped.Contains(itemId))
       {

@@ -5,6 +5,7 @@ using Cyvavio.Models;
 using static Cyvavio.ApplicationServices;
 using System.Collections.Generic;
 using Cyvavio.DriveEngine.ExternalInterface;
+using Cyvavio;
 
 /// <summary>
 /// Puts item cards into list cells and forwards card selection through OnCardSelected.
@@ -34,7 +35,7 @@ public class ItemListViewCellBinding : ListViewCellBinding {
 	public ItemCard_View.CardSelectedEvent OnCardSelected = null;
 
 	protected override void Awake() {
-		_ProfileData = ProfileService.GetLocalProfile();
+		_ProfileData = ApplicationServices.ProfileService.GetLocalProfile();
 	}
 
 	private bool UserHasItem(uint itemId, ItemShopType itemType) {

@@ -8,6 +8,7 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Models;
 using static Cyvavio.ApplicationServices;
 using System.Linq;
+using Cyvavio;
 
 public class ItemSlot {
 	public List<ItemShopSlot> Items = new List<ItemShopSlot>();	
@@ -24,15 +25,15 @@ public class ItemListViewDataSource : DataSource {
 	{
 		base.RegisterCallbacks();
 
-		ItemShopService.OnCurrentShopItemsUpdated += HandleShopItemsUpdated;
-		ItemShopService.RequestCurrentShopItems();
+		ApplicationServices.ItemShopService.OnCurrentShopItemsUpdated += HandleShopItemsUpdated;
+		ApplicationServices.ItemShopService.RequestCurrentShopItems();
 	}
 
 	protected override void UnregisterCallbacks()
 	{
 		base.UnregisterCallbacks();
 
-		ItemShopService.OnCurrentShopItemsUpdated -= HandleShopItemsUpdated;
+		ApplicationServices.ItemShopService.OnCurrentShopItemsUpdated -= HandleShopItemsUpdated;
 	}
 
 	/// <summary>
@@ -117,13 +118,13 @@ public class ItemListViewDataSource : DataSource {
 			if (slot.item.itemType == ItemShopType.Item) {
 				GameItem item = GameItem.GetItem (slot.item.itemId);
 				if (item != null) {
-					float averageDistanceDriven = item.EligibleVehicles.Average (arg => (float)ProfileService.GetLocalProfile ().VehicleDataDict [arg].distanceDriven); 
+					float averageDistanceDriven = item.EligibleVehicles.Average (arg => (float)ApplicationServices.ProfileService.GetLocalProfile ().VehicleDataDict [arg].distanceDriven); 
 					return averageDistanceDriven;
 				}
 			} else if (slot.item.itemType == ItemShopType.Upgrade) {
 				GameUpgradeGen2 upgrade = GameUpgradeGen2.GetUpgrade (slot.item.itemId);
 				if (upgrade != null) {
-					float averageDistanceDriven = upgrade.EligibleVehicles.Average (arg => (float)ProfileService.GetLocalProfile ().VehicleDataDict [arg].distanceDriven); 
+					float averageDistanceDriven = upgrade.EligibleVehicles.Average (arg => (float)ApplicationServices.ProfileService.GetLocalProfile ().VehicleDataDict [arg].distanceDriven); 
 					return averageDistanceDriven;
 				}
 			}

@@ -10,20 +10,20 @@ public class ItemShopBadgeController : BaseBehaviour {
 	protected override void RegisterCallbacks() {
 		base.RegisterCallbacks();
 
-		ItemShopService.OnCheckNewItemsCallback += HandleCheckNewItems;
+		ApplicationServices.ItemShopService.OnCheckNewItemsCallback += HandleCheckNewItems;
 	}
 
 	protected override void UnregisterCallbacks() {
 		base.UnregisterCallbacks();
 
-		ItemShopService.OnCheckNewItemsCallback -= HandleCheckNewItems;
+		ApplicationServices.ItemShopService.OnCheckNewItemsCallback -= HandleCheckNewItems;
 	}
 
 	/// <summary>
 	/// The badge shows only when there are new items and the coin balance is not zero.
 	/// </summary>
 	private void HandleCheckNewItems(bool hasNewItems) {
-		bool hasCoins = ((ProfileService.GetLocalProfile().Coins != 0));
+		bool hasCoins = ((ApplicationServices.ProfileService.GetLocalProfile().Coins != 0));
 		_ItemShopBadge.SetActive(hasNewItems && hasCoins);
 	}
 }

@@ -3,6 +3,7 @@ using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine.ExternalInterface;
 using static Cyvavio.ApplicationServices;
+using Cyvavio;
 
 /// <summary>
 /// Detail popup for a shop slot that holds a game item. It buys that slot and closes itself once
@@ -64,19 +65,19 @@ public class ItemShopDetailModal_ViewController : ViewController {
     });
     _BuyItemButton.onClick.AddListener(() => {
 
-      ItemShopService.RequestBuyItem(_ItemShopSlot);
+      ApplicationServices.ItemShopService.RequestBuyItem(_ItemShopSlot);
     });
   }
 
   override protected void RegisterCallbacks() {
     base.RegisterCallbacks();
-    ItemShopService.OnBuyItemCallback += OnBuyCallback;
+    ApplicationServices.ItemShopService.OnBuyItemCallback += OnBuyCallback;
 
   }
 
   override protected void UnregisterCallbacks() {
     base.UnregisterCallbacks();
-    ItemShopService.OnBuyItemCallback -= OnBuyCallback;
+    ApplicationServices.ItemShopService.OnBuyItemCallback -= OnBuyCallback;
   }
 
   private void OnBuyCallback(bool success, string slotId) {

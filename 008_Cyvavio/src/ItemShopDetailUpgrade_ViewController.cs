@@ -6,6 +6,7 @@ using static Cyvavio.ApplicationServices;
 using Cyvavio.Models;
 using Cyvavio.Bridge;
 using Cyvavio.Core.Utilities;
+using Cyvavio;
 
 /// <summary>
 /// Detail popup for a shop slot that holds an upgrade. It closes after a successful buy of that
@@ -42,19 +43,19 @@ public class ItemShopDetailUpgrade_ViewController : ViewController {
     });
     _BuyItemButton.onClick.AddListener(() => {
 
-      ItemShopService.RequestBuyItem(_ItemShopSlot);
+      ApplicationServices.ItemShopService.RequestBuyItem(_ItemShopSlot);
     });
   }
 
   override protected void RegisterCallbacks() {
     base.RegisterCallbacks();
-    ItemShopService.OnBuyItemCallback += OnBuyCallback;
+    ApplicationServices.ItemShopService.OnBuyItemCallback += OnBuyCallback;
 
   }
 
   override protected void UnregisterCallbacks() {
     base.UnregisterCallbacks();
-    ItemShopService.OnBuyItemCallback -= OnBuyCallback;
+    ApplicationServices.ItemShopService.OnBuyItemCallback -= OnBuyCallback;
   }
 
   private void OnBuyCallback(bool success, string slotId) {

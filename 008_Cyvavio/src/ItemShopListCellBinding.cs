@@ -5,6 +5,7 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using static Cyvavio.ApplicationServices;
 using UnityEngine.UI;
 using Cyvavio.Core.Utilities;
+using Cyvavio;
 
 public class ItemShopItemCell : ListViewCell {
 
@@ -44,7 +45,7 @@ public class ItemShopListCellBinding : ListViewCellBinding {
         break;
     }
 	
-    shopCell.BuyButton.onClick.AddListener( () => { ItemShopService.RequestBuyItem(null); } );
+    shopCell.BuyButton.onClick.AddListener( () => { ApplicationServices.ItemShopService.RequestBuyItem(null); } );
 
   }
 }

@@ -8,6 +8,7 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using System.Linq;
 using System.Text;
 using System;
+using Cyvavio;
 
 /// <summary>
 /// Main coin shop screen. It lists the daily slots and the commander pick, counts down to the next
@@ -77,29 +78,29 @@ public class ItemShop_ViewController : ViewController {
 
   [DevButton]
   private void LoadYesterday() {
-    ItemShopService.RequestCurrentShopItems(DateTime.Now.Subtract(new TimeSpan(1, 0, 0, 0)));
+    ApplicationServices.ItemShopService.RequestCurrentShopItems(DateTime.Now.Subtract(new TimeSpan(1, 0, 0, 0)));
   }
 
 
   protected override void OnLoad() {
     base.OnLoad();
-    ItemShopService.RequestCurrentShopItems();
+    ApplicationServices.ItemShopService.RequestCurrentShopItems();
     RefreshUI();
     DAS.Event("itemshop.enter", string.Empty);
   }
 
   override protected void RegisterCallbacks() {
     base.RegisterCallbacks();
-    ItemShopService.OnBuyItemCallback += HandleOnBuyItemCallback;
-    ItemShopService.OnCurrentShopItemsUpdated += HandleShopItemsUpdated;
-    ProfileService.OnLocalProfileDataUpdated += RefreshUI;
+    ApplicationServices.ItemShopService.OnBuyItemCallback += HandleOnBuyItemCallback;
+    ApplicationServices.ItemShopService.OnCurrentShopItemsUpdated += HandleShopItemsUpdated;
+    ApplicationServices.ProfileService.OnLocalProfileDataUpdated += RefreshUI;
   }
 
   override protected void UnregisterCallbacks() {
     base.UnregisterCallbacks();
-    ItemShopService.OnBuyItemCallback -= HandleOnBuyItemCallback;
-    ItemShopService.OnCurrentShopItemsUpdated -= HandleShopItemsUpdated;
-    ProfileService.OnLocalProfileDataUpdated -= RefreshUI;
+    ApplicationServices.ItemShopService.OnBuyItemCallback -= HandleOnBuyItemCallback;
+    ApplicationServices.ItemShopService.OnCurrentShopItemsUpdated -= HandleShopItemsUpdated;
+    ApplicationServices.ProfileService.OnLocalProfileDataUpdated -= RefreshUI;
   }
 
   protected override void WillTransitionIn() {
@@ -109,10 +110,10 @@ public class ItemShop_ViewController : ViewController {
 
     //Initialize the list view of items
     _ItemListView.GetComponent<ItemListViewCellBinding>().OnCardSelected += OnCardSelected;
-    _CurrentCoinsLabel.SetCoinText((int)ProfileService.GetLocalProfile().Coins, false);
+    _CurrentCoinsLabel.SetCoinText((int)ApplicationServices.ProfileService.GetLocalProfile().Coins, false);
 
     DirectedTaskService.RequestRaiseTask(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.COIN_SHOP_UI_TOUR, 0));
-    ItemShopService.MarkItemsSeen();
+    ApplicationServices.ItemShopService.MarkItemsSeen();
 
   }
 
@@ -240,11 +241,11 @@ public class ItemShop_ViewController : ViewController {
         // Matches on item id and type, and the first match wins if two slots sell the same item.
         ItemShopSlot slot = _Slots.FirstOrDefault(s => s.item.itemId == detailModal.Item.itemId && s.item.itemType == detailModal.Item.itemType);
         if (slot.slotId == MetaGameConstants.ItemShop.COMMANDER_SLOT_ID) {
-          ItemShopService.RequestBuyCommanderItem(slot.item);
-          DAS.Event("itemshop.buy_commander", "item: " + slot.item.itemId + " type: " + slot.item.itemType + " cost: " + slot.item.cost + " previous coins balance: " + (int)ProfileService.GetLocalProfile().Coins);
+          ApplicationServices.ItemShopService.RequestBuyCommanderItem(slot.item);
+          DAS.Event("itemshop.buy_commander", "item: " + slot.item.itemId + " type: " + slot.item.itemType + " cost: " + slot.item.cost + " previous coins balance: " + (int)ApplicationServices.ProfileService.GetLocalProfile().Coins);
         } else {
-          ItemShopService.RequestBuyItem(slot);
-          DAS.Event("itemshop.buy_slot", "slot: " + slot.slotId + " item: " + slot.item.itemId + " type: " + slot.item.itemType + " cost: " + slot.item.cost + " previous coins balance: " + (int)ProfileService.GetLocalProfile().Coins);
+          ApplicationServices.ItemShopService.RequestBuyItem(slot);
+          DAS.Event("itemshop.buy_slot", "slot: " + slot.slotId + " item: " + slot.item.itemId + " type: " + slot.item.itemType + " cost: " + slot.item.cost + " previous coins balance: " + (int)ApplicationServices.ProfileService.GetLocalProfile().Coins);
         }
         detailModal.DismissViewController();
         _HasShownModal = false;
@@ -253,7 +254,7 @@ public class ItemShop_ViewController : ViewController {
   }
 
   private void RefreshUI() {
-    _CurrentCoinsLabel.SetCoinText((int)ProfileService.GetLocalProfile().Coins, true);
+    _CurrentCoinsLabel.SetCoinText((int)ApplicationServices.ProfileService.GetLocalProfile().Coins, true);
   }
 
 }

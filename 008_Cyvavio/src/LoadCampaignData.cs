@@ -37,10 +37,10 @@ public class LoadCampaignData : ScriptableObject
         Overlay_Data.ParseJson(j2);
 
         // Parse mission user data
-        ProfileService.GetLocalProfile().MissionData = new MissionUserData(CampaignData.CurrentCampaign.GetAllMissions());
+        ApplicationServices.ProfileService.GetLocalProfile().MissionData = new MissionUserData(CampaignData.CurrentCampaign.GetAllMissions());
 
         // Parse chapter user data
-        ProfileService.GetLocalProfile().Chapters = CampaignData.CurrentCampaign.GetAllChapters();
+        ApplicationServices.ProfileService.GetLocalProfile().Chapters = CampaignData.CurrentCampaign.GetAllChapters();
     }
 
     public static void LoadCampaign()

@@ -13,6 +13,7 @@ using System.Linq;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Core.Utilities;
+using Cyvavio;
 
 public class LootDrop_ViewController : Cyvavio.Core.UI.Navigation.ViewController {
 
@@ -153,13 +154,13 @@ public class LootDrop_ViewController : Cyvavio.Core.UI.Navigation.ViewController
     protected override void OnEnable()
     {
         base.OnEnable();
-        ProfileService.OnLocalProfileUpdated += HandleProfileUpdated;
+        ApplicationServices.ProfileService.OnLocalProfileUpdated += HandleProfileUpdated;
     }
 
     protected override void OnDisable()
     {
         base.OnDisable();
-        ProfileService.OnLocalProfileUpdated -= HandleProfileUpdated;
+        ApplicationServices.ProfileService.OnLocalProfileUpdated -= HandleProfileUpdated;
     }
 
     protected override void WillTransitionIn()
@@ -246,7 +247,7 @@ public class LootDrop_ViewController : Cyvavio.Core.UI.Navigation.ViewController
 		_LootRequested = true ;
 		_LootRequestIndex = index;
 		// Star types are 1-based: cell index 0 maps to eCST_1, so index 2 maps to eCST_3.
-		ProfileService.RequestOpenLootDrop( (ushort)_CommanderId, (ECommanderStarType)(index + 1), true ) ;
+		ApplicationServices.ProfileService.RequestOpenLootDrop( (ushort)_CommanderId, (ECommanderStarType)(index + 1), true ) ;
 	}
 
 	/// <summary>
@@ -368,7 +369,7 @@ public class LootDrop_ViewController : Cyvavio.Core.UI.Navigation.ViewController
 	private void HandleProfileUpdated()
 	{
 		// we got some response from the loot request, or we loaded the profile normally:
-		_LootReceived = ProfileService.GetLocalProfile().CommanderRewardsDict[ (ushort) _CommanderId ] ;
+		_LootReceived = ApplicationServices.ProfileService.GetLocalProfile().CommanderRewardsDict[ (ushort) _CommanderId ] ;
 
 		// we just made a loot request and the box has not been opened yet:
 		if ( _LootRequested && _LootReceived[ _LootRequestIndex ].eLootDropRewardType == ELootDropRewardType.LootBox )

@@ -14,6 +14,7 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.Utilities;
+using Cyvavio;
 
 public partial class Medals_ViewController : ViewController {
 	[SerializeField]

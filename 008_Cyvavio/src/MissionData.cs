@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyvavio.DriveEngine.ExternalInterface;
 using static Cyvavio.ApplicationServices;
+using Cyvavio;
 
 [System.Serializable]
 public class MissionData {
@@ -48,13 +49,13 @@ public class MissionData {
   /// <summary>
   /// Throws if Commander is null, even though ToString tolerates a null Commander.
   /// </summary>
-  public int StarsEarned { get { return (int)ProfileService.GetLocalProfile().GetStarsEarned(Commander.CommanderId); } }
+  public int StarsEarned { get { return (int)ApplicationServices.ProfileService.GetLocalProfile().GetStarsEarned(Commander.CommanderId); } }
 
   public bool IsAvailable { get { return _IsAvailable(this); } }
   /// <summary>
   /// A mission counts as defeated only at three or more stars.
   /// </summary>
-  public bool IsDefeated { get { return ProfileService.GetLocalProfile().GetStarsEarned(Commander.CommanderId) >= 3; } }
+  public bool IsDefeated { get { return ApplicationServices.ProfileService.GetLocalProfile().GetStarsEarned(Commander.CommanderId) >= 3; } }
 
   /// <summary>
   /// Chapter is used as an index into the campaign's chapter list, so it must be a valid position
@@ -95,7 +96,7 @@ public class MissionData {
   {
     bool available = false;
 
-    ProfileData profile = ProfileService.GetLocalProfile();
+    ProfileData profile = ApplicationServices.ProfileService.GetLocalProfile();
     bool isTournament = SceneDirector.Instance.Context.Lobby.IsTournamentGame;
 
     if (isTournament)

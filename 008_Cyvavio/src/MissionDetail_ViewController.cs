@@ -83,7 +83,7 @@ public class MissionDetail_ViewController : ViewController
     _CommanderName.text = _commander.Name.ToUpper();
 
     // Throws if the profile has no star entry for this commander.
-    var numStars = ProfileService.GetLocalProfile().CommanderStarsDict[(ushort)_commander.CommanderId].StarType;
+    var numStars = ApplicationServices.ProfileService.GetLocalProfile().CommanderStarsDict[(ushort)_commander.CommanderId].StarType;
     InitStarTabs((int)numStars);
 
     _PreferredVehicleImage.SetSpriteFromKey(MetaGameServices.GetVehicleImageResourceKey(_commander.PreferenceVehicleId, VehicleImageType.Left, VehicleImageSize.Small), null);
@@ -142,7 +142,7 @@ public class MissionDetail_ViewController : ViewController
     if (_mission != null && _mission.Commander != null && _mission.Commander != null)
     {
       ushort CommanderId = (ushort)_mission.Commander.CommanderId;
-      EmotionService.PostCommanderEmotionEvent(CommanderId, Cyvavio.DriveEngine.EmotionService.CommanderEmotionEvent.Highlighted, true);
+      ApplicationServices.EmotionService.PostCommanderEmotionEvent(CommanderId, Cyvavio.DriveEngine.EmotionService.CommanderEmotionEvent.Highlighted, true);
     }
   }
 
@@ -160,7 +160,7 @@ public class MissionDetail_ViewController : ViewController
     if (stars > 0)
     { 
       // Completion is never reverted, so setting 0 stars later leaves the mission completed.
-      ProfileService.GetLocalProfile().MissionData.UpdateCompletedMission(_mission.MissionId, CampaignData.CurrentCampaign);
+      ApplicationServices.ProfileService.GetLocalProfile().MissionData.UpdateCompletedMission(_mission.MissionId, CampaignData.CurrentCampaign);
     }
 
     PerformSegueWithIdentifier("Pop");
@@ -236,7 +236,7 @@ public class MissionDetail_ViewController : ViewController
   void ViewPop()
   {
     ushort commanderId = (ushort)_mission.Commander.CommanderId;
-    EmotionService.PostCommanderEmotionEvent(commanderId, Cyvavio.DriveEngine.EmotionService.CommanderEmotionEvent.Deselected);
+    ApplicationServices.EmotionService.PostCommanderEmotionEvent(commanderId, Cyvavio.DriveEngine.EmotionService.CommanderEmotionEvent.Deselected);
   }
 
   void ViewPush()

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Cyvavio.DriveEngine.ExternalInterface;
 using static Cyvavio.ApplicationServices;
+using Cyvavio;
 
 /// <summary>
 /// Mission user data.
@@ -36,7 +37,7 @@ public class MissionUserData
       MissionIdList.Add(md.MissionId);
     }
 
-    ProfileService.RequestMissions();
+    ApplicationServices.ProfileService.RequestMissions();
   }
 
   public MissionState GetMissionState(string missionId)
@@ -104,7 +105,7 @@ public class MissionUserData
 
   private bool _isMissionCompleted(MissionData mission)
   {
-    var pLocalPlayerData = ProfileService.GetLocalProfile();
+    var pLocalPlayerData = ApplicationServices.ProfileService.GetLocalProfile();
     // Indexing the dictionary throws if the profile has no star entry for this commander.
     var starData = pLocalPlayerData.CommanderStarsDict[(ushort)mission.Commander.CommanderId];
 

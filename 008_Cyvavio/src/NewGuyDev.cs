@@ -209,7 +209,7 @@ public class NewGuyDev : BaseBehaviour {
 
     _Fixtures = GetDevFixtures();
 
-    AssetService.OnAppMemoryUsageUpdated += UpdateAppMemoryUI;
+    ApplicationServices.AssetService.OnAppMemoryUsageUpdated += UpdateAppMemoryUI;
     // Memory usage is requested every 5 seconds starting now, and the reply arrives through the
     // OnAppMemoryUsageUpdated event.
     InvokeRepeating("CheckAppMemoryUsage", 0f, 5f);
@@ -219,7 +219,7 @@ public class NewGuyDev : BaseBehaviour {
   }
 
   private void CheckAppMemoryUsage() {
-    AssetService.RequestAppMemoryUsage();
+    ApplicationServices.AssetService.RequestAppMemoryUsage();
   }
 
   private void UpdateAppMemoryUI(uint memoryUsageMB) {

@@ -16,6 +16,7 @@ using Cyvavio.DriveEngine;
 using Random = UnityEngine.Random;
 using static Cyvavio.ApplicationServices;
 using Cyvavio.Core.Utilities;
+using Cyvavio;
 
 public partial class OpenPlayLootDrop_ViewController : ViewController {
     private const int kLootTypeItem = 1;
@@ -78,7 +79,7 @@ public partial class OpenPlayLootDrop_ViewController : ViewController {
         if (_LootUnion == null)
         {
             DAS.Info("OpenPlayLootDrop.OnLoad", "Using default loose drop from profile");
-            var unopenedLootDropIds = ProfileService.GetLocalProfile().LooseLootDropIds;
+            var unopenedLootDropIds = ApplicationServices.ProfileService.GetLocalProfile().LooseLootDropIds;
             // The index is the last entry of the loose loot drop list, so the newest drop is
             // shown. An empty list gives a length of zero, and the cast wraps to uint.MaxValue, so
             // the lookup below throws.

@@ -20,7 +20,7 @@ public class ProfileAvalableInventoryFilterListController : ProfileInventoryBase
     
     // Populate Sorted Cache
 
-    foreach (KeyValuePair<uint, int> itemPair in ProfileService.GetLocalProfile().ItemInventoryCountDict) {
+    foreach (KeyValuePair<uint, int> itemPair in ApplicationServices.ProfileService.GetLocalProfile().ItemInventoryCountDict) {
       GameItem item = null;
       if (GameItem.GetGameItemDict().TryGetValue(itemPair.Key, out item)){
         SortedItemList.Add(item);
@@ -29,7 +29,7 @@ public class ProfileAvalableInventoryFilterListController : ProfileInventoryBase
       }
     }
 
-    foreach (KeyValuePair<uint, int> upgradePair in ProfileService.GetLocalProfile().UpgradeInventoryCountDict) {
+    foreach (KeyValuePair<uint, int> upgradePair in ApplicationServices.ProfileService.GetLocalProfile().UpgradeInventoryCountDict) {
       GameUpgradeGen2 upgrade = null;
       // The key is cast to UInt16 because the catalogue is keyed by ushort; keys above 65535 wrap
       // to a different id.
@@ -50,7 +50,7 @@ public class ProfileAvalableInventoryFilterListController : ProfileInventoryBase
     string itemName = item.ItemName;
     // The indexer is used because the list was built from this dictionary's keys; a key dropped
     // since then throws here until the lists rebuild.
-    int count = ProfileService.GetLocalProfile().ItemInventoryCountDict[item.ItemType];
+    int count = ApplicationServices.ProfileService.GetLocalProfile().ItemInventoryCountDict[item.ItemType];
     cell.Title = count + "x " + itemName;
     cell.BackgroundColor   = new UnityEngine.Color(1, .6f, .6f,1);
     cell.SetThumbnailImage(item.ImageName);
@@ -62,7 +62,7 @@ public class ProfileAvalableInventoryFilterListController : ProfileInventoryBase
 
     // Basic Config
     string name = upgrade.Name;
-    int count = ProfileService.GetLocalProfile().UpgradeInventoryCountDict[upgrade.UpgradeDefId];
+    int count = ApplicationServices.ProfileService.GetLocalProfile().UpgradeInventoryCountDict[upgrade.UpgradeDefId];
     cell.Title = count + "x " + name;
     cell.BackgroundColor   = new UnityEngine.Color(.6f, .6f, 1f,1);
     cell.SetThumbnailImage(upgrade.ImageName);

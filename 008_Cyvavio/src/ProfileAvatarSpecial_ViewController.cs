@@ -2,6 +2,7 @@ using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio;
 
 
 public class ProfileAvatarSpecial_ViewController : ViewController {

@@ -7,6 +7,7 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using MetaGame;
 using Cyvavio.Core.Utilities;
+using Cyvavio;
 
 public class ProfileData
 {

@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.Utilities;
+using Cyvavio;
 
 /// <summary>
 /// Profile home screen: shows points, rank, stars, medals and backup status, and routes to account,

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using UnityEngine.Events;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.Utilities;
+using Cyvavio;
 
 /// <summary>
 /// Builds one grid panel per medal type, in GetSortedMedalList order. Medals missing from the

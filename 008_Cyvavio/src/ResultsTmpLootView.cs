@@ -5,6 +5,7 @@ using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio;
 
 /// <summary>
 /// Shows stars (tournament host only) and loot crates earned this match, choosing campaign or
@@ -35,14 +36,14 @@ public class ResultsTmpLootView : View
 
     if (FeatureGate.IsFeatureEnabled(FeatureType.Campaign_Refactor))
     {
-      isTournament = CampaignService.IsCampaignGame;
+      isTournament = ApplicationServices.CampaignService.IsCampaignGame;
 
       if (isTournament)
       {
         //Get amount of stars the player has earned in this tournament  and set text
         if (GameConfig.Match.IsHost)
         {
-          _StarText.text = CampaignService.StarsEarnedThisGame + "/3";
+          _StarText.text = ApplicationServices.CampaignService.StarsEarnedThisGame + "/3";
         }
       }
     }
@@ -91,7 +92,7 @@ public class ResultsTmpLootView : View
 
       // Indexing the dictionary throws if the commander id has no entry; only LootBox entries are
       // counted.
-      foreach (LootReceived loot in ProfileService.GetLocalProfile().CommanderRewardsDict[(ushort)commanderType])
+      foreach (LootReceived loot in ApplicationServices.ProfileService.GetLocalProfile().CommanderRewardsDict[(ushort)commanderType])
       {
         if (loot.eLootDropRewardType == ELootDropRewardType.LootBox)
         {
@@ -130,9 +131,9 @@ public class ResultsTmpLootView : View
     {
       // HOST - TOURNAMENT GAME:
       uint commanderType =
-        CampaignService.CurrentCampaign.CurrentMission.CommanderId;
+        ApplicationServices.CampaignService.CurrentCampaign.CurrentMission.CommanderId;
 
-      foreach (LootReceived loot in ProfileService.GetLocalProfile().CommanderRewardsDict[(ushort)commanderType])
+      foreach (LootReceived loot in ApplicationServices.ProfileService.GetLocalProfile().CommanderRewardsDict[(ushort)commanderType])
       {
         if (loot.eLootDropRewardType == ELootDropRewardType.LootBox)
         {

@@ -8,6 +8,7 @@ using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
+using Cyvavio;
 
 /// <summary>
 /// Shows the vehicle's level and animates the XP bar from pre-match values to current profile
@@ -44,7 +45,7 @@ public class ResultsVehicleLevelView : Cyvavio.Core.UI.Navigation.View
     // level at 1500 shows 200 of 500.
     InitializeXpFields(preData.vRank, preData.vXP - preData.currLvlXP, preData.nextLvlXP- preData.currLvlXP);
 
-    var profileData = ProfileService.GetLocalProfile();
+    var profileData = ApplicationServices.ProfileService.GetLocalProfile();
 
     uint currentXp = profileData.GetVehicleXP(vehicleTypeId);
     uint currentLevelXpMin = profileData.GetVehicleXPForCurrentLevel(vehicleTypeId);

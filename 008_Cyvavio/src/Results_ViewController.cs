@@ -13,6 +13,7 @@ using Cyvavio.Audio;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using Cyvavio.DriveEngine.GameService;
 using Cyvavio.DriveEngine;
+using Cyvavio;
 
 public class PreResultsProfileValues
 {		
@@ -25,7 +26,7 @@ public class PreResultsProfileValues
 	public bool WillLevelUP
 	{
 		get{
-			ProfileData pd = ProfileService.GetLocalProfile();
+			ProfileData pd = ApplicationServices.ProfileService.GetLocalProfile();
 			byte currentVehicleTypeId = GetVehicleTypeId();
 			// Stays false at vehicle level 20 or above, whatever the XP.
 			return (nextLvlXP <= pd.GetVehicleXP(currentVehicleTypeId)) && (pd.GetVehicleLevel(currentVehicleTypeId) < 20u);
@@ -53,7 +54,7 @@ public class PreResultsProfileValues
 		// vehicle.
 		vehicleTypeId = GetVehicleTypeId();
 		
-		ProfileData pd = ProfileService.GetLocalProfile();
+		ProfileData pd = ApplicationServices.ProfileService.GetLocalProfile();
 		
 		name = pd.GetName();
 		rank = (int)pd.GetRank();

@@ -17,15 +17,15 @@ public class ShopPanel_Prototype : BaseBehaviour {
 
   private void RefreshPoints() {
     // Shown with a "$" prefix and refreshed on every local profile update.
-    pointCount.text = "$" + ProfileService.GetLocalProfile().Coins;
+    pointCount.text = "$" + ApplicationServices.ProfileService.GetLocalProfile().Coins;
   }
 
   protected override void RegisterCallbacks() {
-    ProfileService.OnLocalProfileUpdated += ReceivedProfileDataUpdated;
+    ApplicationServices.ProfileService.OnLocalProfileUpdated += ReceivedProfileDataUpdated;
   }
 
   protected override void UnregisterCallbacks() {
-    ProfileService.OnLocalProfileUpdated -= ReceivedProfileDataUpdated;
+    ApplicationServices.ProfileService.OnLocalProfileUpdated -= ReceivedProfileDataUpdated;
   }
 
   private void ReceivedProfileDataUpdated() {

@@ -11,6 +11,7 @@ using Cyvavio.DriveEngine.Core;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
+using Cyvavio;
 
 public class SlotPlayerCellDataSource : DataSource {
 	public enum PlayerState {
@@ -153,7 +154,7 @@ public class SlotPlayerCellDataSource : DataSource {
 		bool showLastAsLocked = index < GetNumberOfItems() - 1;
 
 		// Commander should be remained unlocked in the quick match (show all the commanders)
-		var locked = !( CampaignService.DefeatedCommanders.Contains( CommanderType.GetCommanderType( commanderID ) ) || showLastAsLocked );
+		var locked = !( ApplicationServices.CampaignService.DefeatedCommanders.Contains( CommanderType.GetCommanderType( commanderID ) ) || showLastAsLocked );
 
 		// Computer opponents are always reported as available, so a locked row can still be
 		// selected.
@@ -168,11 +169,11 @@ public class SlotPlayerCellDataSource : DataSource {
 		// 4 player - 9 item list
 
 		// Start player list with enough defeateds to populate the list
-		var selectable = CampaignService.SelectableCommanders.ToList();
+		var selectable = ApplicationServices.CampaignService.SelectableCommanders.ToList();
 		selectable.Sort( new CommanderSorter() );
-		var defeated = CampaignService.DefeatedCommanders.ToList();
+		var defeated = ApplicationServices.CampaignService.DefeatedCommanders.ToList();
 		defeated.Sort( new CommanderSorter() );
-		var highestRanked = CampaignService.OutrankedCommanders.ToList();
+		var highestRanked = ApplicationServices.CampaignService.OutrankedCommanders.ToList();
 		highestRanked.Sort( new CommanderSorter() );
 
 		// Grab all the users that are selectable and defeated. Highest rank is one extra greater for the lock

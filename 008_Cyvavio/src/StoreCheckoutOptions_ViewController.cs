@@ -33,7 +33,7 @@ public class StoreCheckoutOptions_ViewController : ViewController {
 
 	private void OnBackButtonPressed() {
 		// An empty cart pops back to the store itself rather than only one screen back.
-		if (StoreService.GetCurrentCart().IsEmpty())
+		if (ApplicationServices.StoreService.GetCurrentCart().IsEmpty())
 			PerformSegueWithIdentifier("Store_Pop");
 		else
 			PerformSegueWithIdentifier("Pop");
@@ -47,18 +47,18 @@ public class StoreCheckoutOptions_ViewController : ViewController {
 	private void OnWebCheckoutButtonPressed() {
 		// When Apple Pay is offered, this button starts Apple Pay and does not open the web cart
 		// or push the online checkout screen.
-		if(StoreService.ShouldShowApplePay()) {
-			StoreService.StartApplePay();
+		if(ApplicationServices.StoreService.ShouldShowApplePay()) {
+			ApplicationServices.StoreService.StartApplePay();
 		}
 		else {
 			DAS.EventWithFunnelIdAsGroup("app.store.review.cyvavio_com", string.Empty);
-			Application.OpenURL(StoreService.GetCurrentCart().Url);
+			Application.OpenURL(ApplicationServices.StoreService.GetCurrentCart().Url);
 			PerformSegueWithIdentifier("OnlineCheckout_Push");
 		}
 	}
 
 	private void UpdateUI() {
-		CartData cart = StoreService.GetCurrentCart();
+		CartData cart = ApplicationServices.StoreService.GetCurrentCart();
 		int cartItemCount = cart.GetNumberItemsInCart();
 
 		// One item uses the singular string with no count. Zero and every other count use the

@@ -7,6 +7,7 @@ using Cyvavio.Core.UI;
 using System;
 using System.Collections.Generic;
 using Cyvavio.Core.Utilities;
+using Cyvavio;
 
 /// <summary>
 /// Cart review screen. Local edits stay pending until sent, and checkout or leaving first sends
@@ -41,7 +42,7 @@ public class StoreCheckoutSummary_ViewController : ViewController {
 		StoreButton.onClick.AddListener(OnStoreButtonPressed);
 		WebCheckoutButton.onClick.AddListener(OnWebCheckoutButtonPressed);
 		ApplePayButton.onClick.AddListener(OnApplePayButtonPressed);
-		ApplePayButton.gameObject.SetActive(StoreService.ShouldShowApplePay());
+		ApplePayButton.gameObject.SetActive(ApplicationServices.StoreService.ShouldShowApplePay());
 		UpdateUI();
 		// UpdateUI runs before the spinner is hidden, and both flags are reset on every load.
 		Spinner.SetActive(false);
@@ -50,21 +51,21 @@ public class StoreCheckoutSummary_ViewController : ViewController {
 	}
 
 	protected override void RegisterCallbacks() {
-		StoreService.OnCartDataUpdated			+= OnCartUpdated;
-		StoreService.OnRequestAddItemToCart		+= OnNetworkRequest;
-		StoreService.OnRequestSetCartItemQuantity += OnNetworkRequest;
-		StoreService.OnPendingCartChanges		+= UpdateUI;
-		StoreService.OnFetchCartUrlComplete		+= OnFetchCartUrlComplete;
-		StoreService.OnApplePayCompleted += OnApplePayCompleted;
+		ApplicationServices.StoreService.OnCartDataUpdated			+= OnCartUpdated;
+		ApplicationServices.StoreService.OnRequestAddItemToCart		+= OnNetworkRequest;
+		ApplicationServices.StoreService.OnRequestSetCartItemQuantity += OnNetworkRequest;
+		ApplicationServices.StoreService.OnPendingCartChanges		+= UpdateUI;
+		ApplicationServices.StoreService.OnFetchCartUrlComplete		+= OnFetchCartUrlComplete;
+		ApplicationServices.StoreService.OnApplePayCompleted += OnApplePayCompleted;
 	}
 
 	protected override void UnregisterCallbacks() {
-		StoreService.OnCartDataUpdated			-= OnCartUpdated;
-		StoreService.OnRequestAddItemToCart		-= OnNetworkRequest;
-		StoreService.OnRequestSetCartItemQuantity -= OnNetworkRequest;
-		StoreService.OnPendingCartChanges		-= UpdateUI;
-		StoreService.OnFetchCartUrlComplete		-= OnFetchCartUrlComplete;
-		StoreService.OnApplePayCompleted -= OnApplePayCompleted;
+		ApplicationServices.StoreService.OnCartDataUpdated			-= OnCartUpdated;
+		ApplicationServices.StoreService.OnRequestAddItemToCart		-= OnNetworkRequest;
+		ApplicationServices.StoreService.OnRequestSetCartItemQuantity -= OnNetworkRequest;
+		ApplicationServices.StoreService.OnPendingCartChanges		-= UpdateUI;
+		ApplicationServices.StoreService.OnFetchCartUrlComplete		-= OnFetchCartUrlComplete;
+		ApplicationServices.StoreService.OnApplePayCompleted -= OnApplePayCompleted;
 	}
 
 	/// <summary>
@@ -79,21 +80,21 @@ public class StoreCheckoutSummary_ViewController : ViewController {
 	}
 
 	private void OnStoreButtonPressed() {
-		CartData cart = StoreService.GetCurrentCart();
+		CartData cart = ApplicationServices.StoreService.GetCurrentCart();
 		// With no pending edits we can leave at once. Otherwise the edits are sent first and the
 		// pop waits for OnCartUpdated.
 		if (cart.PendingCartUpdates.Count == 0) {
 			PerformSegueWithIdentifier("Pop");
 		}
 		else {
-			StoreService.RequestUpdateCartWithPendingChanges();
+			ApplicationServices.StoreService.RequestUpdateCartWithPendingChanges();
 			backButtonPressed = true;
 		}
 	}
 
 	private void OnApplePayButtonPressed() {
 		applePayPressed = true;
-		CartData cart = StoreService.GetCurrentCart();
+		CartData cart = ApplicationServices.StoreService.GetCurrentCart();
 
 		string eventString = "app.store.review.apple_pay";
 		string data = String.Empty;
@@ -106,33 +107,33 @@ public class StoreCheckoutSummary_ViewController : ViewController {
 		// Pending edits that would empty the cart show the empty-cart alert instead of being sent.
 		// Other pending edits are sent, and checkout resumes after the update succeeds.
 		if (cart.PendingCartUpdates.Count == 0) {
-			StoreService.StartApplePay();
+			ApplicationServices.StoreService.StartApplePay();
 			Spinner.SetActive(true);
 		}
 
-		else if (StoreService.GetCurrentCart().GetNumberItemsInCartWithPendingUpdates() == 0) {
+		else if (ApplicationServices.StoreService.GetCurrentCart().GetNumberItemsInCartWithPendingUpdates() == 0) {
 			ShowEmptyCartPopup();
 		}
 
 		else {
-			StoreService.RequestUpdateCartWithPendingChanges();
+			ApplicationServices.StoreService.RequestUpdateCartWithPendingChanges();
 		}
 	}
 
 	private void OnWebCheckoutButtonPressed() {
 		applePayPressed = false;
-		CartData cart = StoreService.GetCurrentCart();
+		CartData cart = ApplicationServices.StoreService.GetCurrentCart();
 		DAS.EventWithFunnelIdAsGroup("app.store.review.update_cart", string.Empty);
 
 		if (cart.PendingCartUpdates.Count == 0) {
-			StoreService.FetchCartUrl();
+			ApplicationServices.StoreService.FetchCartUrl();
 			Spinner.SetActive(true);
 		}
-		else if (StoreService.GetCurrentCart().GetNumberItemsInCartWithPendingUpdates() == 0) {
+		else if (ApplicationServices.StoreService.GetCurrentCart().GetNumberItemsInCartWithPendingUpdates() == 0) {
 			ShowEmptyCartPopup();
 		}
 		else {
-			StoreService.RequestUpdateCartWithPendingChanges();
+			ApplicationServices.StoreService.RequestUpdateCartWithPendingChanges();
 		}
 	}
 
@@ -141,13 +142,13 @@ public class StoreCheckoutSummary_ViewController : ViewController {
 	/// the list redrawn, so the screen shows the server cart.
 	/// </summary>
 	private void OnCartUpdated(bool success, int errorCode, string errorMessage) {
-		DAS.Debug("StoreCheckoutSummaryViewController::OnCartUpdated", "Updated cart is: " + StoreService.GetCurrentCart().ToString());
+		DAS.Debug("StoreCheckoutSummaryViewController::OnCartUpdated", "Updated cart is: " + ApplicationServices.StoreService.GetCurrentCart().ToString());
 
 		UpdateUI();
 		Spinner.SetActive(false);
 		if(!success) {
-			StoreService.GetCurrentCart().ClearCartPendingUpdates();
-			StoreService.GetCurrentCart().ClearCartPendingAdditions();
+			ApplicationServices.StoreService.GetCurrentCart().ClearCartPendingUpdates();
+			ApplicationServices.StoreService.GetCurrentCart().ClearCartPendingAdditions();
 			UpdateUI();
 			// Only one alert at a time. If one is already open, no new alert is shown for this
 			// failure.
@@ -183,7 +184,7 @@ public class StoreCheckoutSummary_ViewController : ViewController {
 			StartCoroutine(WaitAndCheckout(1f));
 		}
 		// This runs after every branch above, so an emptied cart also pops the screen.
-		if (StoreService.GetCurrentCart().IsEmpty())
+		if (ApplicationServices.StoreService.GetCurrentCart().IsEmpty())
 			PerformSegueWithIdentifier("Pop");
 
 	}
@@ -194,9 +195,9 @@ public class StoreCheckoutSummary_ViewController : ViewController {
 	private IEnumerator WaitAndCheckout(float waitTimeSecs) {
 		yield return new WaitForSeconds (waitTimeSecs);
 		if (applePayPressed) {
-			StoreService.StartApplePay();
+			ApplicationServices.StoreService.StartApplePay();
 		} else {
-			StoreService.FetchCartUrl();
+			ApplicationServices.StoreService.FetchCartUrl();
 		}
 	}
 
@@ -205,7 +206,7 @@ public class StoreCheckoutSummary_ViewController : ViewController {
 	}
 
 	private void UpdateUI() {
-		CartData cart = StoreService.GetCurrentCart();
+		CartData cart = ApplicationServices.StoreService.GetCurrentCart();
 
 		//Update the cart list box
 		CartDataSource.CartItems = cart.CartItems;
@@ -238,7 +239,7 @@ public class StoreCheckoutSummary_ViewController : ViewController {
 		}
 		else {
 			DAS.EventWithFunnelIdAsGroup("app.store.review.cyvavio_com", string.Empty);
-			Application.OpenURL(StoreService.GetCurrentCart().Url);
+			Application.OpenURL(ApplicationServices.StoreService.GetCurrentCart().Url);
 			PerformSegueWithIdentifier("OnlineCheckout_Push");
 		}
 	}

@@ -4,6 +4,7 @@ using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
 using static Cyvavio.ApplicationServices;
+using Cyvavio;
 
 /// <summary>
 /// Sends throttle on and off for the local player's truck while enabled.

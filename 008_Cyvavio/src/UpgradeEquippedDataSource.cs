@@ -4,6 +4,7 @@ using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
 using Cyvavio.Core.UI;
 using UnityEngine;
+using Cyvavio;
 
 public class UpgradeEquippedDataSource : DataSource
 {
@@ -28,12 +29,12 @@ public class UpgradeEquippedDataSource : DataSource
 
   protected override void RegisterCallbacks()
   {
-    ProfileService.OnLocalProfileVehicleUpgradesUpdated += _UpdateData;
+    ApplicationServices.ProfileService.OnLocalProfileVehicleUpgradesUpdated += _UpdateData;
   }
 
   protected override void UnregisterCallbacks()
   {
-    ProfileService.OnLocalProfileVehicleUpgradesUpdated -= _UpdateData;
+    ApplicationServices.ProfileService.OnLocalProfileVehicleUpgradesUpdated -= _UpdateData;
   }
 
   private void _UpdateData()
@@ -46,7 +47,7 @@ public class UpgradeEquippedDataSource : DataSource
       DataDidUpdate();
       return;
     }
-    ProfileEquippedAddons.AddonList equipped = ProfileService.GetLocalProfile().EquippedAddons.GetUpgradesForVehicle(VehicleID);
+    ProfileEquippedAddons.AddonList equipped = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetUpgradesForVehicle(VehicleID);
     if (equipped != null)
     {
       foreach (ProfileEquippedAddons.Addon item in equipped)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Cyvavio.UI;
 using Cyvavio.Core.UI;
 using static Cyvavio.ApplicationServices;
+using Cyvavio;
 
 /// <summary>
 /// Lists the upgrades in the local profile's inventory that the vehicle VehicleID may equip and has
@@ -39,14 +40,14 @@ public class UpgradeInventoryDataSource : DataSource
 
   protected override void RegisterCallbacks()
   {
-    ProfileService.OnLocalProfileVehicleUpgradesUpdated += _UpdateData;
-    ProfileService.OnLocalProfileUpgradesInventoryUpdated += _UpdateData;
+    ApplicationServices.ProfileService.OnLocalProfileVehicleUpgradesUpdated += _UpdateData;
+    ApplicationServices.ProfileService.OnLocalProfileUpgradesInventoryUpdated += _UpdateData;
   }
 
   protected override void UnregisterCallbacks()
   {
-    ProfileService.OnLocalProfileVehicleUpgradesUpdated -= _UpdateData;
-    ProfileService.OnLocalProfileUpgradesInventoryUpdated -= _UpdateData;
+    ApplicationServices.ProfileService.OnLocalProfileVehicleUpgradesUpdated -= _UpdateData;
+    ApplicationServices.ProfileService.OnLocalProfileUpgradesInventoryUpdated -= _UpdateData;
   }
 
   private void _UpdateData()
@@ -65,7 +66,7 @@ public class UpgradeInventoryDataSource : DataSource
 
     // first get the upgrades we've already equipped so they're not double displayed
     List<uint> equippedUpgradeList = new List<uint>();
-    ProfileEquippedAddons.AddonList equippedAddons = (ProfileService.GetLocalProfile()).EquippedAddons.GetUpgradesForVehicle(VehicleID);
+    ProfileEquippedAddons.AddonList equippedAddons = (ApplicationServices.ProfileService.GetLocalProfile()).EquippedAddons.GetUpgradesForVehicle(VehicleID);
     if (null != equippedAddons)
     {
       foreach (ProfileEquippedAddons.Addon addon in (equippedAddons))
@@ -75,7 +76,7 @@ public class UpgradeInventoryDataSource : DataSource
     }
 
     // Each inventory key appears once. A held count above one still gives one row.
-    foreach (uint upgradeID in (ProfileService.GetLocalProfile()).UpgradeInventoryCountDict.Keys)
+    foreach (uint upgradeID in (ApplicationServices.ProfileService.GetLocalProfile()).UpgradeInventoryCountDict.Keys)
     {
       currentUpgrade = GameUpgradeGen2.GetUpgrade((ushort)upgradeID);
 

@@ -34,7 +34,7 @@ public class Upgrade_WeightCounter : BaseBehaviour {
   /// example 4/4. SetVehicleID must be called first.
   /// </summary>
   public void UpdateIconCount(uint count) {
-    uint maxUpgradeCount = ProfileService.GetLocalProfile().VehicleDataDict[_VehicleID].upgradeCapacity;
+    uint maxUpgradeCount = ApplicationServices.ProfileService.GetLocalProfile().VehicleDataDict[_VehicleID].upgradeCapacity;
     _UpgradeText.text = string.Format("{0}/{1}", count, maxUpgradeCount);
     _UpgradeText.color = count >= maxUpgradeCount ? _MaxedOutColor : _DefaultTextColor;
   }

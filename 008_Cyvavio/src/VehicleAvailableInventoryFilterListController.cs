@@ -37,14 +37,14 @@ public class VehicleAvailableInventoryFilterListController : ProfileInventoryBas
     // Populate Sorted Cache
     Dictionary<uint,GameItem> relatedItems = GameItem.GetGameItemsForVehicleType(VehicleTypeId);
 
-    foreach (KeyValuePair<uint, int> itemPair in ProfileService.GetLocalProfile().ItemInventoryCountDict) {
+    foreach (KeyValuePair<uint, int> itemPair in ApplicationServices.ProfileService.GetLocalProfile().ItemInventoryCountDict) {
       GameItem item = null;
       if (relatedItems.TryGetValue(itemPair.Key, out item)){
         SortedItemList.Add(item);
       }
     }
 
-    foreach (KeyValuePair<uint, int> upgradePair in ProfileService.GetLocalProfile().UpgradeInventoryCountDict) {
+    foreach (KeyValuePair<uint, int> upgradePair in ApplicationServices.ProfileService.GetLocalProfile().UpgradeInventoryCountDict) {
       GameUpgradeGen2 upgrade = GameUpgradeGen2.GetUpgrade((ushort)upgradePair.Key);
       // GetUpgrade may return null for unknown ids, which are skipped.
       if (upgrade != null &&
@@ -64,7 +64,7 @@ public class VehicleAvailableInventoryFilterListController : ProfileInventoryBas
     // Basic Config
     string itemName = item.ItemName;
     uint itemType = item.ItemType;
-    int count = ProfileService.GetLocalProfile().ItemInventoryCountDict[itemType];
+    int count = ApplicationServices.ProfileService.GetLocalProfile().ItemInventoryCountDict[itemType];
     cell.Title = count + "x " + itemName;
     cell.BackgroundColor   = new UnityEngine.Color(1, .6f, .99f,1);
     cell.SetThumbnailImage(item.ImageName);
@@ -73,8 +73,8 @@ public class VehicleAvailableInventoryFilterListController : ProfileInventoryBas
       Debug.Log("Did Press Cell w/ Item: " + item.ItemName);
       // The profile count drops only when the car accepted the item, so a refused add loses
       // nothing.
-      if (ProfileService.AddItemToVehicleInventory(VehicleTypeId, itemType)) {
-        ProfileService.RemoveItemFromInventory(itemType);
+      if (ApplicationServices.ProfileService.AddItemToVehicleInventory(VehicleTypeId, itemType)) {
+        ApplicationServices.ProfileService.RemoveItemFromInventory(itemType);
       }
 
     });
@@ -87,7 +87,7 @@ public class VehicleAvailableInventoryFilterListController : ProfileInventoryBas
     // Basic Config
     string name = upgrade.Name;
     uint upgradeType = upgrade.UpgradeDefId;
-    int count = ProfileService.GetLocalProfile().UpgradeInventoryCountDict[upgradeType];
+    int count = ApplicationServices.ProfileService.GetLocalProfile().UpgradeInventoryCountDict[upgradeType];
     cell.Title = count + "x " + name;
     cell.BackgroundColor   = new UnityEngine.Color(.6f, .6f, 1f,1);
     cell.SetThumbnailImage(upgrade.ImageName);
@@ -95,8 +95,8 @@ public class VehicleAvailableInventoryFilterListController : ProfileInventoryBas
     cell.CellButton.onClick.AddListener(() => {
       Debug.Log("Did Press Cell w/ Upgrade: " + upgrade.Name);
       // Same order as for items: remove from the profile only after the vehicle add succeeds.
-      if (ProfileService.AddUpgradeToVehicleInventory(VehicleTypeId, upgradeType)) {
-        ProfileService.RemoveUpgradeFromInventory(upgradeType);
+      if (ApplicationServices.ProfileService.AddUpgradeToVehicleInventory(VehicleTypeId, upgradeType)) {
+        ApplicationServices.ProfileService.RemoveUpgradeFromInventory(upgradeType);
       }
     });
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
+using Cyvavio;
 
 public class sb_AvatarDetail_ViewController : ViewController {
 

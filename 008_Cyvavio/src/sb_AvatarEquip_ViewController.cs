@@ -7,6 +7,7 @@ using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Core.UI;
+using Cyvavio;
 
 public class sb_AvatarEquip_ViewController : ViewController {
 

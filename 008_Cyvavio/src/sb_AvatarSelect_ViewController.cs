@@ -2,6 +2,7 @@ using UnityEngine;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
+using Cyvavio;
 
 /// <summary>
 /// Saves a fixed avatar, chosen by the button pressed, to the profile and then leaves the screen.

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using static Cyvavio.ApplicationServices;
 using UnityEngine;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio;
 
 /// <summary>
 /// Backs the campaign list view: a flat list of separators (null), missions and at most one locked
@@ -39,19 +40,19 @@ public class sb_CampaignDataSource : Cyvavio.Core.UI.DataSource {
     // Index 0 is always a leading separator row; the size delegate gives it mission height instead
     // of separator height.
     _CampaignObjects.Add (null);
-    for (int i = 0; i < CampaignService.CurrentCampaign.Chapters.Length; i++) {
-      _Missions.AddRange (CampaignService.CurrentCampaign.Chapters [i].Missions);
+    for (int i = 0; i < ApplicationServices.CampaignService.CurrentCampaign.Chapters.Length; i++) {
+      _Missions.AddRange (ApplicationServices.CampaignService.CurrentCampaign.Chapters [i].Missions);
 
-      if (CampaignService.CurrentCampaign.Chapters [i].IsUnlocked) {
-        _CampaignObjects.AddRange (CampaignService.CurrentCampaign.Chapters [i].Missions);
+      if (ApplicationServices.CampaignService.CurrentCampaign.Chapters [i].IsUnlocked) {
+        _CampaignObjects.AddRange (ApplicationServices.CampaignService.CurrentCampaign.Chapters [i].Missions);
       } else {
-        _CampaignObjects.Add(CampaignService.CurrentCampaign.Chapters [i]);
+        _CampaignObjects.Add(ApplicationServices.CampaignService.CurrentCampaign.Chapters [i]);
         break;
       }
 
       // Separators go only between chapters, so a fully unlocked campaign ends on a mission, not a
       // trailing separator.
-      if (i < CampaignService.CurrentCampaign.Chapters.Length - 1) {
+      if (i < ApplicationServices.CampaignService.CurrentCampaign.Chapters.Length - 1) {
         _CampaignObjects.Add (null);
       }
     }

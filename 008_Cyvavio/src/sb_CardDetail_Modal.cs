@@ -9,6 +9,7 @@ using Cyvavio.Models;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.AudioMetaData.GameEvent;
 using Cyvavio.Core.Utilities;
+using Cyvavio;
 
 /// <summary>
 /// Item detail modal: shows a shop item card and either a Buy button or an Equip/Unequip/Swap
@@ -131,11 +132,11 @@ public class sb_CardDetail_Modal : ViewController
     CampaignMission mission;
     if ( isWeapon )
     {
-      mission = ContentUnlockService.WeaponsMission;
+      mission = ApplicationServices.ContentUnlockService.WeaponsMission;
     }
     else
     {
-      mission = ContentUnlockService.SpecialMission;
+      mission = ApplicationServices.ContentUnlockService.SpecialMission;
     }
 
     return !mission.IsCompleted;
@@ -147,12 +148,12 @@ public class sb_CardDetail_Modal : ViewController
     string lockedMessage;
     if ( isWeapon )
     {
-      mission = ContentUnlockService.WeaponsMission;
+      mission = ApplicationServices.ContentUnlockService.WeaponsMission;
       lockedMessage = string.Format( Localization.Get( "weapons.unequippable" ), CommanderType.GetCommanderType( mission.CommanderId ).Name );
     }
     else
     {
-      mission = ContentUnlockService.SpecialMission;
+      mission = ApplicationServices.ContentUnlockService.SpecialMission;
       lockedMessage = string.Format( Localization.Get( "specials.unequippable" ), CommanderType.GetCommanderType( mission.CommanderId ).Name );
     }
 
@@ -163,7 +164,7 @@ public class sb_CardDetail_Modal : ViewController
     _ContentLockedView.Initialize( lockedMessage );
     _ContentLockedView.OnButtonClicked += () =>
     {
-      CampaignService.LoadCampaignView( _ContentLockedView );
+      ApplicationServices.CampaignService.LoadCampaignView( _ContentLockedView );
     };
   }
 
@@ -187,7 +188,7 @@ public class sb_CardDetail_Modal : ViewController
     // rebuilt.
     _EquipButton.onClick.RemoveAllListeners();
 
-    ProfileData profile = ProfileService.GetLocalProfile();
+    ProfileData profile = ApplicationServices.ProfileService.GetLocalProfile();
 
     string model = Vehicle.GetVehicleStringKey( GetVehicleIDForItem( item ) );
     DAS.Event( "ui.garage.equip_item", model, new System.Collections.Generic.Dictionary<string, string>() { { "$data", item.ItemName } } );
@@ -212,7 +213,7 @@ public class sb_CardDetail_Modal : ViewController
 
     if( swapWithItem != null )
     {
-      ProfileService.SwapItemToVehicle( GetVehicleIDForItem( item ), item.ItemType, swapWithItem.ItemType );
+      ApplicationServices.ProfileService.SwapItemToVehicle( GetVehicleIDForItem( item ), item.ItemType, swapWithItem.ItemType );
     }
     else
     {
@@ -222,11 +223,11 @@ public class sb_CardDetail_Modal : ViewController
 
       if( possibleFullBayItem != null )
       {
-        ProfileService.SwapItemToVehicle( GetVehicleIDForItem( item ), item.ItemType, possibleFullBayItem.ItemType );
+        ApplicationServices.ProfileService.SwapItemToVehicle( GetVehicleIDForItem( item ), item.ItemType, possibleFullBayItem.ItemType );
       }
       else
       {
-        ProfileService.EquipItemToVehicle( GetVehicleIDForItem( item ), item.ItemType );
+        ApplicationServices.ProfileService.EquipItemToVehicle( GetVehicleIDForItem( item ), item.ItemType );
       }
     }
   }
@@ -249,7 +250,7 @@ public class sb_CardDetail_Modal : ViewController
     DAS.Event( "ui.garage.unequip_item", model, new System.Collections.Generic.Dictionary<string, string>() { { "$data", item.ItemName } } );
     Cyvavio.Audio.GameAudioClient.PostUIEvent( GenericEvent.Play__Sfx_Ui__Unequipitem );
     _EquipButton.onClick.RemoveAllListeners();
-    ProfileService.UnequipItemFromVehicle( GetVehicleIDForItem( item ), item.ItemType );
+    ApplicationServices.ProfileService.UnequipItemFromVehicle( GetVehicleIDForItem( item ), item.ItemType );
   }
 
   /// <summary>
@@ -259,7 +260,7 @@ public class sb_CardDetail_Modal : ViewController
   {
     OnButtonClicked();
     _EquipButton.onClick.RemoveAllListeners();
-    ProfileData profile = ProfileService.GetLocalProfile();
+    ProfileData profile = ApplicationServices.ProfileService.GetLocalProfile();
 
     GameUpgradeGen2 upgrade = GameUpgradeGen2.GetUpgrade(Item.itemId);
     string model = Vehicle.GetVehicleStringKey( GetVehicleIDForUpgrade( upgrade ) );
@@ -273,12 +274,12 @@ public class sb_CardDetail_Modal : ViewController
 
     if( existingUpgrade != null )
     {
-      ProfileService.SwapUpgradeToVehicle(GetVehicleIDForUpgrade( upgrade ),
+      ApplicationServices.ProfileService.SwapUpgradeToVehicle(GetVehicleIDForUpgrade( upgrade ),
           (uint) upgrade.UpgradeDefId, (uint) existingUpgrade.UpgradeDefId );
     }
     else
     {
-      ProfileService.EquipUpgradeToVehicle( GetVehicleIDForUpgrade( upgrade ), upgrade.UpgradeDefId );
+      ApplicationServices.ProfileService.EquipUpgradeToVehicle( GetVehicleIDForUpgrade( upgrade ), upgrade.UpgradeDefId );
     }
   }
 
@@ -290,7 +291,7 @@ public class sb_CardDetail_Modal : ViewController
     string model = Vehicle.GetVehicleStringKey( GetVehicleIDForUpgrade( upgrade ) );
     DAS.Event( "ui.garage.unequip_upgrade", model, new System.Collections.Generic.Dictionary<string, string>() { { "$data", upgrade.Name } } );
     Cyvavio.Audio.GameAudioClient.PostUIEvent( GenericEvent.Play__Sfx_Ui__Unequipupgrade );
-    ProfileService.UnequipUpgradeFromVehicle( GetVehicleIDForUpgrade( upgrade ), upgrade.UpgradeDefId );
+    ApplicationServices.ProfileService.UnequipUpgradeFromVehicle( GetVehicleIDForUpgrade( upgrade ), upgrade.UpgradeDefId );
   }
   
   /// <summary>
@@ -323,7 +324,7 @@ public class sb_CardDetail_Modal : ViewController
     if( state == ItemAction.Buy )
     {
       // Buy is enabled only when coins cover the cost; with equal amounts it is still allowed.
-      if( ProfileService.GetLocalProfile().Coins >= item.cost )
+      if( ApplicationServices.ProfileService.GetLocalProfile().Coins >= item.cost )
       {
         _BuyButton.interactable = true;
       }
@@ -341,7 +342,7 @@ public class sb_CardDetail_Modal : ViewController
 
       bool canEquip = true;
 
-      ProfileEquippedAddons profile = ProfileService.GetLocalProfile().EquippedAddons;
+      ProfileEquippedAddons profile = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons;
       if( Item.itemType == ItemShopType.Item )
       {
         //if its a weapon/special/addon we set the button as equipped/unequipped based on that item only being equipped in that vehicle
@@ -467,7 +468,7 @@ public class sb_CardDetail_Modal : ViewController
 
     // Any count other than 1 uses the plural key, including 0.
     string numSlotsString = "garage.upgradeDetailView.slotsRequired." + ( upgrade.NumSlotsUsed != 1 ? "multiple" : "single" );
-    ProfileEquippedAddons profile = ProfileService.GetLocalProfile().EquippedAddons;
+    ProfileEquippedAddons profile = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons;
 
     byte vehicleId = GetVehicleIDForUpgrade( upgrade );
     string requiresString = string.Format( Localization.Get( numSlotsString ), upgrade.NumSlotsUsed ) + "\n ";

@@ -10,6 +10,7 @@ using Cyvavio.UI;
 using Cyvavio.Core.UI;
 using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.ExternalInterface;
+using Cyvavio;
 
 /// <summary>
 /// Coin shop screen: shows daily slot items plus an optional featured pick, counts down to the next
@@ -48,7 +49,7 @@ public class sb_CoinShop_ViewController : ViewController
   [DevButton()]
   private void LoadYesterday()
   {
-    ItemShopService.RequestCurrentShopItems(DateTime.Now.Subtract(new TimeSpan(1,0,0,0)));
+    ApplicationServices.ItemShopService.RequestCurrentShopItems(DateTime.Now.Subtract(new TimeSpan(1,0,0,0)));
   }
 
   /// <summary>
@@ -57,23 +58,23 @@ public class sb_CoinShop_ViewController : ViewController
   /// </summary>
   private void RegisterCallbacks()
   {
-    ItemShopService.OnBuyItemCallback += HandleOnBuyItemCallback;
-    ItemShopService.OnCurrentShopItemsUpdated += HandleShopItemsUpdated;
-    ProfileService.OnLocalProfileDataUpdated += RefreshUI;
-    DirectedTaskService.OnDirectedTaskComplete += OnDirectedTaskComplete;
+    ApplicationServices.ItemShopService.OnBuyItemCallback += HandleOnBuyItemCallback;
+    ApplicationServices.ItemShopService.OnCurrentShopItemsUpdated += HandleShopItemsUpdated;
+    ApplicationServices.ProfileService.OnLocalProfileDataUpdated += RefreshUI;
+    ApplicationServices.DirectedTaskService.OnDirectedTaskComplete += OnDirectedTaskComplete;
   }
 
   private void UnregisterCallbacks()
   {
-    ItemShopService.OnBuyItemCallback -= HandleOnBuyItemCallback;
-    ItemShopService.OnCurrentShopItemsUpdated -= HandleShopItemsUpdated;
-    ProfileService.OnLocalProfileDataUpdated -= RefreshUI;
-    DirectedTaskService.OnDirectedTaskComplete -= OnDirectedTaskComplete;
+    ApplicationServices.ItemShopService.OnBuyItemCallback -= HandleOnBuyItemCallback;
+    ApplicationServices.ItemShopService.OnCurrentShopItemsUpdated -= HandleShopItemsUpdated;
+    ApplicationServices.ProfileService.OnLocalProfileDataUpdated -= RefreshUI;
+    ApplicationServices.DirectedTaskService.OnDirectedTaskComplete -= OnDirectedTaskComplete;
   }
 
   protected override void WillTransitionIn()
   {
-    ItemShopService.RequestCurrentShopItems();
+    ApplicationServices.ItemShopService.RequestCurrentShopItems();
     RefreshUI();
 
     DAS.Event("itemshop.enter", string.Empty);
@@ -83,11 +84,11 @@ public class sb_CoinShop_ViewController : ViewController
     InvokeRepeating("SetTimeText", 0, TIME_REFRESH_SECONDS);
 
     _ItemListView.GetComponent<ItemListViewCellBinding>().OnCardSelected += OnCardSelected;
-    _CurrentCoinsLabel.SetCoinText((int)ProfileService.GetLocalProfile().Coins, false);
+    _CurrentCoinsLabel.SetCoinText((int)ApplicationServices.ProfileService.GetLocalProfile().Coins, false);
 
     DirectedTaskService.RequestRaiseTask(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.Navigation__ItemShop));
 
-    ItemShopService.MarkItemsSeen();
+    ApplicationServices.ItemShopService.MarkItemsSeen();
 
     // Set the initial enabled state from the current balance before any reroll click.
     UnlockRefreshButton();
@@ -97,7 +98,7 @@ public class sb_CoinShop_ViewController : ViewController
       // the balance.
       _RefreshButton.interactable = false;
       Invoke("UnlockRefreshButton", 2f);
-      ItemShopService.Reroll();
+      ApplicationServices.ItemShopService.Reroll();
     });
 
     RegisterCallbacks();
@@ -105,7 +106,7 @@ public class sb_CoinShop_ViewController : ViewController
 
   private void OnDirectedTaskComplete(ulong directedTask)
   {
-    DirectedTaskService.ShowCelebrationModal(NavigationController, directedTask);
+    ApplicationServices.DirectedTaskService.ShowCelebrationModal(NavigationController, directedTask);
   }
 
   protected override void WillTransitionOut()
@@ -119,7 +120,7 @@ public class sb_CoinShop_ViewController : ViewController
   /// </summary>
   private void UnlockRefreshButton()
   {
-    if(ProfileService.GetLocalProfile().Coins < ItemShopService.ReRollCost)
+    if(ApplicationServices.ProfileService.GetLocalProfile().Coins < ApplicationServices.ItemShopService.ReRollCost)
     {
       _RefreshButton.interactable = false;
     }
@@ -234,7 +235,7 @@ public class sb_CoinShop_ViewController : ViewController
     // With no slots, All returns true, so the sold-out panel shows.
     _SlotItems.SetActive(!slotsSoldOut);
     _SlotItemsSoldOut.SetActive(slotsSoldOut);
-    _RefreshAmount.text = ItemShopService.ReRollCost.ToString();
+    _RefreshAmount.text = ApplicationServices.ItemShopService.ReRollCost.ToString();
     _CommanderItemSoldOut.SetActive(hasCommanderItem && commanderPickItem.slot.hasBeenPurchased);
 
     if(hasCommanderItem)
@@ -285,18 +286,18 @@ public class sb_CoinShop_ViewController : ViewController
         var slot = _Slots.FirstOrDefault(x => { return x.item.itemId == detailModal.Item.itemId && x.item.itemType == detailModal.Item.itemType; });
         if(slot.slotId == "commanderSlot")
         {
-          ItemShopService.RequestBuyCommanderItem(slot.item);
+          ApplicationServices.ItemShopService.RequestBuyCommanderItem(slot.item);
 
           // analytics about commander item
-          string analyticsString = "item: " + slot.item.itemId + " type: " + slot.item.itemType + " cost: " + slot.item.cost + " previous coins balance: " + (int)ProfileService.GetLocalProfile().Coins;
+          string analyticsString = "item: " + slot.item.itemId + " type: " + slot.item.itemType + " cost: " + slot.item.cost + " previous coins balance: " + (int)ApplicationServices.ProfileService.GetLocalProfile().Coins;
           DAS.Event("itemshop.buy_commander", analyticsString);
         }
         else
         {
-          ItemShopService.RequestBuyItem(slot);
+          ApplicationServices.ItemShopService.RequestBuyItem(slot);
 
           // analytics about slot item
-          string analyticsString = "slot: " + slot.slotId + " item: " + slot.item.itemId + " type: " + slot.item.itemType + " cost: " + slot.item.cost + " previous coins balance: " + (int)ProfileService.GetLocalProfile().Coins;
+          string analyticsString = "slot: " + slot.slotId + " item: " + slot.item.itemId + " type: " + slot.item.itemType + " cost: " + slot.item.cost + " previous coins balance: " + (int)ApplicationServices.ProfileService.GetLocalProfile().Coins;
           DAS.Event("itemshop.buy_slot", analyticsString);
         }
 
@@ -308,6 +309,6 @@ public class sb_CoinShop_ViewController : ViewController
 
   private void RefreshUI()
   {
-    _CurrentCoinsLabel.SetCoinText((int)ProfileService.GetLocalProfile().Coins, true);
+    _CurrentCoinsLabel.SetCoinText((int)ApplicationServices.ProfileService.GetLocalProfile().Coins, true);
   }
 }

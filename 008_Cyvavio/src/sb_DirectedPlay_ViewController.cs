@@ -5,6 +5,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using System;
 using UnityEngine;
+using Cyvavio;
 
 [DevFixture]
 public class sb_DirectedPlay_ViewController : ViewController
@@ -28,7 +29,7 @@ public class sb_DirectedPlay_ViewController : ViewController
     var gameModeFactory = new GameModeDataSource();
     gameModeFactory.LoadData();
 
-    DirectedTaskService.RequestDirectedTasks();
+    ApplicationServices.DirectedTaskService.RequestDirectedTasks();
 
     _CloseButton.onClick.AddListener(() => NavigationController.Pop());
     // SetTimeText starts right away, before any task data arrives, so it shows 00:00:00 and then
@@ -46,12 +47,12 @@ public class sb_DirectedPlay_ViewController : ViewController
 
   private void RegisterCallbacks()
   {
-    DirectedTaskService.OnReceiveDirectedTaskData += HandleReceiveDirectedTaskData;
+    ApplicationServices.DirectedTaskService.OnReceiveDirectedTaskData += HandleReceiveDirectedTaskData;
   }
 
   private void UnregisterCallbacks()
   {
-    DirectedTaskService.OnReceiveDirectedTaskData -= HandleReceiveDirectedTaskData;
+    ApplicationServices.DirectedTaskService.OnReceiveDirectedTaskData -= HandleReceiveDirectedTaskData;
   }
 
   private void SetTimeText()
@@ -80,7 +81,7 @@ public class sb_DirectedPlay_ViewController : ViewController
 
   public void HandleReceiveDirectedTaskData()
   {
-    _SecondsTilRefresh = DirectedTaskService.RefreshTime;
+    _SecondsTilRefresh = ApplicationServices.DirectedTaskService.RefreshTime;
 
     SetTimeText();
 
@@ -91,7 +92,7 @@ public class sb_DirectedPlay_ViewController : ViewController
       Destroy(_DirectedTaskContainer.GetChild(i).gameObject);
     }
 
-    DirectedTaskContainer[] containers = DirectedTaskService.DirectedTasks;
+    DirectedTaskContainer[] containers = ApplicationServices.DirectedTaskService.DirectedTasks;
 
     //Get a string of all the recently seen tasks
     string t = "";
@@ -129,9 +130,9 @@ public class sb_DirectedPlay_ViewController : ViewController
         // claims would fire too.
         claimModal.ClaimOverlayButton.onClick.AddListener(delegate ()
         {
-          DirectedTaskService.RequestClaimTask(container.eventId);
+          ApplicationServices.DirectedTaskService.RequestClaimTask(container.eventId);
           // Asks for the task list again so the claimed task and its countdown refresh.
-          DirectedTaskService.RequestDirectedTasks();
+          ApplicationServices.DirectedTaskService.RequestDirectedTasks();
           GameAudioClient.PostUIEvent(GameEvent.GenericEvent.Play__Sfx_Ui__Menu_Directed_Play_Claim_Anim);
           NavigationController.DismissModal();
         });

@@ -43,11 +43,11 @@ public class sb_DirectedPlay_Widget : View {
   }
   
   private void RegisterCallbacks() {
-    DirectedTaskService.OnReceiveDirectedTaskData += this.HandleDirectedTaskSync;
+    ApplicationServices.DirectedTaskService.OnReceiveDirectedTaskData += this.HandleDirectedTaskSync;
   }
   
   private void UnregisterCallbacks() {
-    DirectedTaskService.OnReceiveDirectedTaskData -= this.HandleDirectedTaskSync;
+    ApplicationServices.DirectedTaskService.OnReceiveDirectedTaskData -= this.HandleDirectedTaskSync;
   }
   
   
@@ -73,7 +73,7 @@ public class sb_DirectedPlay_Widget : View {
     _ButtonClaim.gameObject.SetActive(false);
     _ButtonLocked.transform.parent.gameObject.SetActive(false);
     
-    if(!ContentUnlockService.IsDirectedTaskViewUnlocked()) {
+    if(!ApplicationServices.ContentUnlockService.IsDirectedTaskViewUnlocked()) {
       _ButtonLocked.transform.parent.gameObject.SetActive(true);
     } else {
       // update text
@@ -110,14 +110,14 @@ public class sb_DirectedPlay_Widget : View {
     
     // The unlock hint names the commander of mission index 3 in the first chapter; this assumes
     // that chapter has at least four missions.
-    CampaignMission firstMission = CampaignService.CurrentCampaign.Chapters[0].Missions[3];
+    CampaignMission firstMission = ApplicationServices.CampaignService.CurrentCampaign.Chapters[0].Missions[3];
     CommanderType missionCommander = CommanderType.GetCommanderType(firstMission.CommanderId);
     
     // Tier is treated as 1-based: tier 1 reads BADGE_STRING_KEYS[0].
     string formattedString = string.Format(Localization.Get("goals.locked.details"), Localization.Get("tier." + CommanderType.BADGE_STRING_KEYS[missionCommander.Tier - 1]) + " " + missionCommander.Name);
     _ContentLockedView.Initialize(formattedString);
     
-    _ContentLockedView.OnButtonClicked += () => CampaignService.LoadCampaignView(_ContentLockedView);
+    _ContentLockedView.OnButtonClicked += () => ApplicationServices.CampaignService.LoadCampaignView(_ContentLockedView);
   }
   
   /// <summary>
@@ -127,7 +127,7 @@ public class sb_DirectedPlay_Widget : View {
   /// </summary>
   public uint NumTasksNew {
     get {
-      int newCnt = DirectedTaskService.DirectedTasks.Length;
+      int newCnt = ApplicationServices.DirectedTaskService.DirectedTasks.Length;
       if (CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.SeenDirectedTaskItems)) {
         string[] seenIdsRaw = 
           CyvavioPrefs.GetString(CyvavioPrefs.Prefs.SeenDirectedTaskItems, string.Empty).
@@ -138,13 +138,13 @@ public class sb_DirectedPlay_Widget : View {
           ulong.TryParse(seenIdsRaw[i], out id);
           seenIds[i] = id;
         }
-        ulong[] taskIds = DirectedTaskService.DirectedTasks.Select(dt => dt.eventId).ToArray();
+        ulong[] taskIds = ApplicationServices.DirectedTaskService.DirectedTasks.Select(dt => dt.eventId).ToArray();
         newCnt = taskIds.Count(id => !seenIds.Contains(id));
       }
       return (uint)newCnt;
     }
   }
-  public uint NumTasksComplete {get{return (uint)DirectedTaskService.DirectedTasks.Count(d => d.status == DirectedTaskStatus.CompletedNotClaimed);}}
-  public uint NumTasksClaimed  {get{return (uint)DirectedTaskService.DirectedTasks.Count(d => d.status == DirectedTaskStatus.Claimed);}}
-  public uint NumTasksTotal    {get{return (uint)DirectedTaskService.DirectedTasks.Length;}}
+  public uint NumTasksComplete {get{return (uint)ApplicationServices.DirectedTaskService.DirectedTasks.Count(d => d.status == DirectedTaskStatus.CompletedNotClaimed);}}
+  public uint NumTasksClaimed  {get{return (uint)ApplicationServices.DirectedTaskService.DirectedTasks.Count(d => d.status == DirectedTaskStatus.Claimed);}}
+  public uint NumTasksTotal    {get{return (uint)ApplicationServices.DirectedTaskService.DirectedTasks.Length;}}
 }

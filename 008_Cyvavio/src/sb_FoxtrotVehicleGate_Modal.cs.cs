@@ -75,7 +75,7 @@ public class sb_FoxtrotVehicleGate_Modal : ViewController {
     // Vehicles that aren't in the base kit are ignored. Several matches just repeat the same
     // unlock.
     if (BaseKitService.BasekitVehicles.Contains(modelId)) {
-      ContentUnlockService.MarkHasPassedVehicleGate();
+      ApplicationServices.ContentUnlockService.MarkHasPassedVehicleGate();
       SpinnerObj.gameObject.SetActive(false);
       ContinueButton.interactable = true;
     }

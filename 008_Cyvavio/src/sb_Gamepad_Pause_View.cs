@@ -4,6 +4,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine;
 using Cyvavio.UI;
 using static Cyvavio.ApplicationServices;
+using Cyvavio;
 
 public class sb_Gamepad_Pause_View : View {
   [Header("Pause Main Content")]

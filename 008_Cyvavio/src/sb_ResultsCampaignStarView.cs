@@ -20,12 +20,12 @@ public class sb_ResultsCampaignStarView : View
 
     protected override void WillTransitionIn()
     {
-        if (CampaignService.IsCampaignGame)
+        if (ApplicationServices.CampaignService.IsCampaignGame)
         {
             _Container.SetActive(true);
 
             // Each index picks one of the three icons, so it must be 0, 1 or 2.
-            int[] completedStarsIndicies = CampaignService.StarIndicesCompletedThisGame;
+            int[] completedStarsIndicies = ApplicationServices.CampaignService.StarIndicesCompletedThisGame;
             OverdriveImage[] starObjects = new OverdriveImage[] { _StarIcon1, _StarIcon2, _StarIcon3 };
             // All stars are reset to unearned first so a reused view keeps no stars from an
             // earlier game.

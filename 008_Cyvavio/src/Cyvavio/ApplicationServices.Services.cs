@@ -22,6 +22,33 @@ namespace Cyvavio {
     private static AssetService _AssetService;
     public static AssetService AssetService { get { return _AssetService; } }
 
+    private static GameService _GameService;
+    public static GameService GameService { get { return _GameService; } }
+
+    private static PlayerService _PlayerService;
+    public static PlayerService PlayerService { get { return _PlayerService; } }
+
+    private static ProfileService _ProfileService;
+    public static ProfileService ProfileService { get { return _ProfileService; } }
+
+    private static CampaignService _CampaignService;
+    public static CampaignService CampaignService { get { return _CampaignService; } }
+
+    private static ContentUnlockService _ContentUnlockService;
+    public static ContentUnlockService ContentUnlockService { get { return _ContentUnlockService; } }
+
+    private static DirectedTaskService _DirectedTaskService;
+    public static DirectedTaskService DirectedTaskService { get { return _DirectedTaskService; } }
+
+    private static ItemShopService _ItemShopService;
+    public static ItemShopService ItemShopService { get { return _ItemShopService; } }
+
+    private static TrainingOverlayService _TrainingOverlayService;
+    public static TrainingOverlayService TrainingOverlayService { get { return _TrainingOverlayService; } }
+
+    /// <summary>The configuration of the game being set up; the screens that pick a mode set it.</summary>
+    public static GameConfig GameConfig { get; set; }
+
     static partial void AddServiceSteps(List<Action> steps) {
       steps.Add(() => InitializeService(ref _AccountService, "AccountService"));
       steps.Add(() => InitializeService(ref _EmotionService, "EmotionService"));
@@ -29,6 +56,14 @@ namespace Cyvavio {
       steps.Add(() => InitializeService(ref _QuestService, "QuestService"));
       steps.Add(() => InitializeService(ref _StoreService, "StoreService"));
       steps.Add(() => InitializeService(ref _AssetService, "AssetService"));
+      steps.Add(() => InitializeService(ref _GameService, "GameService"));
+      steps.Add(() => InitializeService(ref _PlayerService, "PlayerService"));
+      steps.Add(() => InitializeService(ref _ProfileService, "ProfileService"));
+      steps.Add(() => InitializeService(ref _CampaignService, "CampaignService"));
+      steps.Add(() => InitializeService(ref _ContentUnlockService, "ContentUnlockService"));
+      steps.Add(() => InitializeService(ref _DirectedTaskService, "DirectedTaskService"));
+      steps.Add(() => InitializeService(ref _ItemShopService, "ItemShopService"));
+      steps.Add(() => InitializeService(ref _TrainingOverlayService, "TrainingOverlayService"));
     }
   }
 }

@@ -209,12 +209,12 @@ namespace Cyvavio.RequestService
     
     protected virtual void RegisterServerEvent()
     {
-      Cyvavio.DriveEngine.ApplicationServices.GameService.OnGameLobbyDataUpdated += HandleServerEvent;
+      Cyvavio.ApplicationServices.GameService.OnGameLobbyDataUpdated += HandleServerEvent;
     }
 
     protected virtual void UnregisterServerEvent()
     {
-      Cyvavio.DriveEngine.ApplicationServices.GameService.OnGameLobbyDataUpdated -= HandleServerEvent;
+      Cyvavio.ApplicationServices.GameService.OnGameLobbyDataUpdated -= HandleServerEvent;
     }
 
     // Stick this inside a timer for event raise.

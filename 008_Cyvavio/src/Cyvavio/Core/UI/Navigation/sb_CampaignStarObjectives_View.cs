@@ -90,7 +90,7 @@ namespace Cyvavio.Core.UI.Navigation {
 
     public void SetMission(CampaignMission mission) {
       for (int i = 0; i < 3; i++) {
-        _Texts[i].text = Localization.Get(DirectedTaskService.GetDirectedTaskByName(mission.DirectedTaskNames[i]).bodyKey);
+        _Texts[i].text = Localization.Get(ApplicationServices.DirectedTaskService.GetDirectedTaskByName(mission.DirectedTaskNames[i]).bodyKey);
         _Images[i].SetSpriteFromKey(RESOURCE_KEY_SMALL_STAR_UNEARNED, null);
       }
       // Completed indices must lie in 0 to 2.
