@@ -114,6 +114,7 @@ namespace Cyvavio.Core.UI.Navigation
         OnViewEntered(this);
       }
       DidTransitionIn();
+      EventManager.Instance.VC_DidTransitionIn(this);
 
       List<View> views = GetAllChildViews();
       foreach (var v in views)

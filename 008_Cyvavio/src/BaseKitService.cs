@@ -12,7 +12,7 @@ public class BaseKitService
   /// <summary>
   /// An unknown type id falls back to the overdrive sku.
   /// </summary>
-  public string GetSkuForBasekitVehicle(byte typeId)
+  public static string GetSkuForBasekitVehicle(byte typeId)
   {
     if (OverdriveVehicles.Contains(typeId))
     {
@@ -26,12 +26,12 @@ public class BaseKitService
     return overdriveSku;
   }
 
-  public string CurrentSku { get { return ApplicationServices.Sku; } }
+  public static string CurrentSku { get { return ApplicationServices.Sku; } }
 
   /// <summary>
   /// A new list is built on each get. An unrecognised sku gives an empty list.
   /// </summary>
-  public List<byte> BasekitVehicles
+  public static List<byte> BasekitVehicles
   {
     get
     {

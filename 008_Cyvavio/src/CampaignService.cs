@@ -1,4 +1,5 @@
 using System;
+using Cyvavio.Core.Utilities;
 using Cyvavio;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine;

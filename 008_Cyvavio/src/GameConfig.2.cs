@@ -22,9 +22,9 @@ public class TournamentConfig  : GameConfig
 
   public override bool IsHumansOnly { get { return true; } }
 
-  public override HashSet<VehicleType> GetAllowedClassesForSlot(Slot slot)
+  public override HashSet<Cyvavio.MatchService.VehicleType> GetAllowedClassesForSlot(Slot slot)
   {
-    return new HashSet<VehicleType>() { VehicleType.OverDrive };
+    return new HashSet<Cyvavio.MatchService.VehicleType>() { Cyvavio.MatchService.VehicleType.OverDrive };
   }
 
   public override bool CanModifyPlayerForSlot(byte slotid)
@@ -107,7 +107,7 @@ public class OnboardingTournamentConfig : TournamentConfig
   { 
     // Checked once at construction, so a phase change afterwards does not affect an existing
     // config.
-    _HasCompletedOnboarding = SceneDirector.Instance.OnboardingDirector.CurrentPhase >= OnboardingPhase.DemoComplete;
+    _HasCompletedOnboarding = SceneDirector.Instance.OnboardingDirector.CurrentPhase >= OnboardingDirector.OnboardingPhase.DemoComplete;
   }
   public override Dictionary<byte, RestrictionTypes> RestrictedVehicles {
     get { 
@@ -123,7 +123,7 @@ public class OnboardingTournamentConfig : TournamentConfig
       foreach(byte key in keys)
       {
         if(key == (byte)9 || key == (byte)8) retDict[key] = RestrictionTypes.None;
-        else if (retDict[key] == RestrictionTypes.Restricted) retDict[key] = RestrictionTypes.Hide;
+        else if (retDict[key] == RestrictionTypes.Disable) retDict[key] = RestrictionTypes.Hide;
       }
 
       return retDict; 
@@ -247,11 +247,11 @@ public class TakeoverConfig : OpenPlayConfig
     }
     return vehicles;
   }
-  public override HashSet<VehicleType> GetAllowedClassesForSlot(Slot slot)
+  public override HashSet<Cyvavio.MatchService.VehicleType> GetAllowedClassesForSlot(Slot slot)
   {
     if(slot.IsDrone)
-      return new HashSet<VehicleType>() { VehicleType.Truck };
-    return new HashSet<VehicleType>() { VehicleType.Drive, VehicleType.OverDrive };
+      return new HashSet<Cyvavio.MatchService.VehicleType>() { Cyvavio.MatchService.VehicleType.Truck };
+    return new HashSet<Cyvavio.MatchService.VehicleType>() { Cyvavio.MatchService.VehicleType.Drive, Cyvavio.MatchService.VehicleType.OverDrive };
   }
 
   public override Slot GetNextSlotToAutoConnect()
@@ -356,11 +356,11 @@ public class TruckPracticeConfig : OpenPlayConfig
     }
     return vehicles;
   }
-  public override HashSet<VehicleType> GetAllowedClassesForSlot(Slot slot)
+  public override HashSet<Cyvavio.MatchService.VehicleType> GetAllowedClassesForSlot(Slot slot)
   {
     if(slot.IsHost)
-      return new HashSet<VehicleType>() { VehicleType.Truck };
-    return new HashSet<VehicleType>() { VehicleType.Drive, VehicleType.OverDrive };
+      return new HashSet<Cyvavio.MatchService.VehicleType>() { Cyvavio.MatchService.VehicleType.Truck };
+    return new HashSet<Cyvavio.MatchService.VehicleType>() { Cyvavio.MatchService.VehicleType.Drive, Cyvavio.MatchService.VehicleType.OverDrive };
   }
 
   public override Slot GetNextSlotToAutoConnect()

@@ -96,16 +96,16 @@ public abstract class GameConfig {
 		}
 	}
 
-	public virtual HashSet<VehicleType> GetAllowedClassesForSlot(Slot slot) {
-		HashSet<VehicleType> types = new HashSet<VehicleType>() {
-			VehicleType.Drive,
-			VehicleType.OverDrive
+	public virtual HashSet<Cyvavio.MatchService.VehicleType> GetAllowedClassesForSlot(Slot slot) {
+		HashSet<Cyvavio.MatchService.VehicleType> types = new HashSet<Cyvavio.MatchService.VehicleType>() {
+			Cyvavio.MatchService.VehicleType.Drive,
+			Cyvavio.MatchService.VehicleType.OverDrive
 		};
 
 		// Trucks go only to truck commanders, players and drones. Ordinary commanders get Drive
 		// and OverDrive only.
 		if ((slot.IsCommander && CommanderType.GetCommanderType(slot.CommanderID).IsTruckCommander) || slot.IsPlayer || slot.IsDrone) {
-			types.Add(VehicleType.Truck);
+			types.Add(Cyvavio.MatchService.VehicleType.Truck);
 		}
 
 		return types;
@@ -182,7 +182,7 @@ public abstract class GameConfig {
 			return;
 		}
 
-		var validVehs = vehs.Where(v => v.ConnectionState == ConnectionState.Disconnected).ToList();
+		var validVehs = vehs.Where(v => v.ConnectionState == Cyvavio.ConnectionState.Disconnected).ToList();
 
 		// Expire blacklisted vehicles 
 		foreach (ulong uuid in _VehicleBlackList.Keys.ToList()) {
@@ -252,7 +252,7 @@ public abstract class GameConfig {
 			List<Slot> slots = Match.Slots;
 			// Index of the first slot with a team. With no teams the index is past the end, which
 			// puts every slot on one side.
-			Slot firstTeamSlot = slots.FirstOrDefault(s => s.TeamID != TeamType.Unselected);
+			Slot firstTeamSlot = slots.FirstOrDefault(s => s.TeamID != Team.TeamIdInvalid);
 			int index = 0;
 			if (firstTeamSlot == null) {
 				index = slots.Count + 1;

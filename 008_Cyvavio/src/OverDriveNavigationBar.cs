@@ -1,4 +1,5 @@
 using Cyvavio.UI;
+using Cyvavio.Core.Utilities;
 using System;
 using System.Linq;
 using UnityEngine;

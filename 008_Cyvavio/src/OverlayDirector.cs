@@ -1,10 +1,10 @@
 using UnityEngine;
+using Cyvavio.Core.Utilities;
 using System;
 using System.Collections.Generic;
 using Cyvavio.UI;
 using BaseStation;
 using ExternalInterface = Cyvavio.DriveEngine.ExternalInterface;
-using EmotionService = Cyvavio.DriveEngine.EmotionService;
 
 // Stores all data for display and timing of narratives in a scene.
 
@@ -131,7 +131,7 @@ public class OverlayDirector : Cyvavio.BaseBehaviour
 
 			// Killing a scene silences the caster voice but sends no finished-cutscene message and
 			// raises neither end event.
-			Cyvavio.ApplicationServices.EmotionService.PostSilenceCharacterEvent(EmotionService.CharacterEmotionType.Caster, 0);
+			Cyvavio.ApplicationServices.EmotionService.PostSilenceCharacterEvent(Cyvavio.DriveEngine.EmotionService.CharacterEmotionType.Caster, 0);
 		}
 	}
 
@@ -144,7 +144,7 @@ public class OverlayDirector : Cyvavio.BaseBehaviour
 		_currentSceneIndex++;
 		// The caster voice is silenced before each screen change, so a voice line from the
 		// previous screen does not overlap the next one.
-		Cyvavio.ApplicationServices.EmotionService.PostSilenceCharacterEvent(EmotionService.CharacterEmotionType.Caster, 0);
+		Cyvavio.ApplicationServices.EmotionService.PostSilenceCharacterEvent(Cyvavio.DriveEngine.EmotionService.CharacterEmotionType.Caster, 0);
 		if (!_CurrentScene.HasValue || !_CurrentScene.HasValue || (_CurrentScene.Value.OverlayList.Count <= _currentSceneIndex))
 		{
 			DAS.Info("OverlayDirector", "Scene ended");
@@ -153,7 +153,7 @@ public class OverlayDirector : Cyvavio.BaseBehaviour
 			Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage message = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
 			// The finished-cutscene message is sent every time a scene runs out of screens,
 			// including when a queued scene follows straight after.
-			Cyvavio.DriveEngine.ExternalInterface.CutsceneEventFinished m_message = new Cyvavio.DriveEngine.ExternalInterface.CutsceneEventFinished(BaseStation.CutsceneResponseType.NotSkipped, 0);
+			Cyvavio.DriveEngine.ExternalInterface.CutsceneEventFinished m_message = new Cyvavio.DriveEngine.ExternalInterface.CutsceneEventFinished(BaseStation.CutsceneResponseType.CutseneEventEnded, 0);
 			message.cutsceneEventFinished = m_message;
 			ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(message);
 
@@ -222,8 +222,8 @@ public class OverlayDirector : Cyvavio.BaseBehaviour
 		// prefab screens.
 		if (overlayData.audioId != string.Empty)
 		{
-			EmotionService.CasterEmotionEvent overlay = Cyvavio.ApplicationServices.EmotionService.GetOverlayEmotionEvent(overlayData.audioId);
-			if (Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.None != overlay)
+			Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent overlay = Cyvavio.ApplicationServices.EmotionService.GetOverlayEmotionEvent(overlayData.audioId);
+			if (Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.InvalidEvent != overlay)
 			{
 				Cyvavio.DriveEngine.EmotionService.EmotionSituation[] situationTags = null;
 
@@ -236,7 +236,7 @@ public class OverlayDirector : Cyvavio.BaseBehaviour
 					for (int i = 0; i < count; i++)
 					{
 						Overlay_Data.OverlayEmotionSituation situation = scene.EmotionSituationList[i];
-						Cyvavio.DriveEngine.EmotionService.EmotionSituation tag = new Cyvavio.DriveEngine.EmotionService.EmotionSituation(Cyvavio.DriveEngine.EmotionService.EmotionSituationType.Overlay, situation.GroupName, situation.StateName);
+						Cyvavio.DriveEngine.EmotionService.EmotionSituation tag = new Cyvavio.DriveEngine.EmotionService.EmotionSituation(Cyvavio.DriveEngine.EmotionService.EmotionSituationType.AudioSwitchState, situation.GroupName, situation.StateName);
 						situationTags[i] = tag;
 					}
 				}

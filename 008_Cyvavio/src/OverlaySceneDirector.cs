@@ -1,4 +1,5 @@
 using Cyvavio.DriveEngine;
+using Cyvavio.Core.Utilities;
 
 using System.Collections.Generic;
 using System.IO;

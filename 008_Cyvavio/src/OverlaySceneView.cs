@@ -30,7 +30,7 @@ public class OverlaySceneView : View {
 
     if (chapter.AudioKey != string.Empty) {
       Debug.LogWarning("play audio: " + chapter.AudioKey);
-      EmotionService.CasterEmotionEvent storyEvent = Cyvavio.ApplicationServices.EmotionService.GetOverlayEmotionEvent(chapter.AudioKey);
+      Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent storyEvent = Cyvavio.ApplicationServices.EmotionService.GetOverlayEmotionEvent(chapter.AudioKey);
       // OnVoiceOverEnded is raised when the voice-over event ends; OverlayView uses it to advance
       // Audio chapters.
       Cyvavio.ApplicationServices.EmotionService.PostCasterEmotionEvent(storyEvent, true, null, delegate {
@@ -55,7 +55,7 @@ public class OverlaySceneView : View {
   /// </summary>
   protected override void WillTransitionOut() {
     // stop playing audio
-    Cyvavio.ApplicationServices.EmotionService.PostSilenceCharacterEvent(EmotionService.CharacterEmotionType.Caster);
+    Cyvavio.ApplicationServices.EmotionService.PostSilenceCharacterEvent(Cyvavio.DriveEngine.EmotionService.CharacterEmotionType.Caster);
   }
 
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 using UnityEngine.UI;
 
 public class Overlay_ViewController : ViewController {

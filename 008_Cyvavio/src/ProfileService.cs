@@ -4,6 +4,7 @@ using System.Linq;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using CLAD;
+using Void = CLAD.Void;
 
 // local copy of profile data version 2 on the Unity side
 // keeping up to date by sending messages to the engine to handle

@@ -4,6 +4,7 @@ using System.IO;
 using DG.Tweening;
 using Cyvavio;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Audio;
 using static Cyvavio.ApplicationServices;
 using Cyvavio.AudioMetaData;
@@ -75,7 +76,7 @@ public class SceneDirector : MonoBehaviour {
     _OnboardingDirector.enabled = OnboardingDirector.IsOnboardingEnabled();
     _OnboardingDirector.OnPhaseChanged += (phase) => {
       if (phase == OnboardingDirector.OnboardingPhase.Complete) {
-        QuestService.SendFireEvent("onboarding.complete");
+        ApplicationServices.QuestService.SendFireEvent("onboarding.complete");
       }
     };
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Cyvavio.UI;
+using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
 /// Passes a NavigationController's transitions and segues on to the SceneDirector singleton.

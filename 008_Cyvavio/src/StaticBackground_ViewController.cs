@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Full-screen background the SceneDirector gives to the root navigation controller.
 /// </summary>
-public class StaticBackground_ViewController : Cyvavio.UI.ViewController {
+public class StaticBackground_ViewController : Cyvavio.Core.UI.Navigation.ViewController {
   private static readonly string DEFAULT_BG_IMAGE_KEY = "background/global-background";
   private static readonly Color DEFAULT_BG_COLOR = Color.white;
 

@@ -77,6 +77,24 @@ namespace UnityPlayer
             }
         }
 
+        /// <summary>
+        /// What the native engine does once the app has started it: it reports its state to the app as it
+        /// loads its data, Loading, then LoadInit on the next frame (the plug-in stand-in sends nothing of its
+        /// own). Called after each frame.
+        /// </summary>
+        public static void ReportEngineState()
+        {
+            var engine = FindType("Cyvavio.DriveEngine.DriveEngine");
+            var services = FindType("Cyvavio.ApplicationServices");
+            if (engine == null || services == null) return;
+            if (!(bool)engine.GetMethod("IsInitialized").Invoke(null, null)) return;
+            var state = services.GetProperty("DriveEngineState").GetValue(null).ToString();
+            string next = state == "None" ? "Loading" : state == "Loading" ? "LoadInit" : null;
+            if (next == null) return;
+            var stateType = services.GetNestedType("RushHourState");
+            services.GetMethod("SetDriveEngineState").Invoke(null, new[] { Enum.Parse(stateType, next) });
+        }
+
         /// <summary>True once the Home screen's view controller is up and active.</summary>
         public static bool HomeReached()
         {
@@ -125,6 +143,7 @@ namespace UnityPlayer
             string scene = null;
             bool home = FrameLoop.RunUntil(() =>
             {
+                Player.ReportEngineState();
                 if (Player.LoadedScene != scene) { scene = Player.LoadedScene; Debug.Log("UnityPlayer: frame " + FrameLoop.FrameCount + ", scene " + scene); }
                 return Player.HomeReached();
             }, maxFrames);

@@ -27,6 +27,12 @@ namespace Cyvavio {
       return ExistingPath(Path.Combine(RAMSAssetRoot, projectName, relativePath));
     }
 
+    /// <summary>Free bytes on the disk that holds the downloaded RAMS projects.</summary>
+    public static long GetFreeDiskSpaceForRAMSAssets() {
+      string root = Path.GetFullPath(Application.persistentDataPath);
+      return new DriveInfo(Path.GetPathRoot(root)).AvailableFreeSpace;
+    }
+
     private static string ExistingPath(string path) {
       return File.Exists(path) ? path : null;
     }

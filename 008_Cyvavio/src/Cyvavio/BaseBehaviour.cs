@@ -6,7 +6,7 @@ namespace Cyvavio {
   /// then callbacks are registered; they are registered again on each enable after that and
   /// unregistered on each disable.
   /// </summary>
-  public class BaseBehaviour : MonoBehaviour {
+  public partial class BaseBehaviour : MonoBehaviour {
     private bool _IsLoaded = false;
     private bool _CallbacksRegistered = false;
 

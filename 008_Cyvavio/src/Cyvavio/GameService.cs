@@ -379,25 +379,25 @@ namespace Cyvavio {
     public void SendCreateLocalGame() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.createLocalGame = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     public void SendCreateHostGame() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.createHostGame = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     public void SendCreateClientGame() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.createClientGame = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     public void ClearAllLobbies() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.clearAllLobbies = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     ///
@@ -409,7 +409,7 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.SetRoadMapFileName setFilename = new Cyvavio.DriveEngine.ExternalInterface.SetRoadMapFileName();
       setFilename.filename = filename;
       toSend.setRoadMapFileName = setFilename;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     ///
@@ -427,14 +427,14 @@ namespace Cyvavio {
       // afterwards.
       selectGameType.allowPowerZones = true;
       toSend.selectGameType = selectGameType;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     public void SendSetMutatorState(MG.MutatorData mutatorData, bool enabled) {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       Cyvavio.DriveEngine.ExternalInterface.SetMutatorState setMutatorState = new Cyvavio.DriveEngine.ExternalInterface.SetMutatorState(mutatorData, enabled);
       toSend.setMutatorState = setMutatorState;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     public void SendParadeConfig(float primarySpeed, float secondarySpeed, float vertAccel, float primaryLane, float secondaryLane, float horzSpeed, float secondaryTrigger, float secondaryDist) {
@@ -449,7 +449,7 @@ namespace Cyvavio {
       paradeConfig.secondaryDist = secondaryDist;
       paradeConfig.secondaryTrigger = secondaryTrigger;
       toSend.paradeConfig = paradeConfig;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     /// <summary>
@@ -459,28 +459,28 @@ namespace Cyvavio {
     public void SendSetLootInsteadOfCoins() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.setLootInsteadOfCoins = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     public void SendSetIsTutorial(bool isTutorial) {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       Cyvavio.DriveEngine.ExternalInterface.SetIsTutorial setIsTutorial = new Cyvavio.DriveEngine.ExternalInterface.SetIsTutorial(isTutorial);
       toSend.setIsTutorial = setIsTutorial;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     public void SendSetPowerZonesActive(bool active) {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       Cyvavio.DriveEngine.ExternalInterface.SetPowerZonesActive setPowerZonesActive = new Cyvavio.DriveEngine.ExternalInterface.SetPowerZonesActive(active);
       toSend.setPowerZonesActive = setPowerZonesActive;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     public void SendSetSupportItemsEnabled(bool enabled) {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       Cyvavio.DriveEngine.ExternalInterface.SetSupportItemsEnabled setSupportItemsEnabled = new Cyvavio.DriveEngine.ExternalInterface.SetSupportItemsEnabled(enabled);
       toSend.setSupportItemsEnabled = setSupportItemsEnabled;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     public void SetPrototypeVehicleLineupEnabled(bool lineupEnabled) {
@@ -488,7 +488,7 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.SetPrototypeVehicleLineupEnabled toSetWhere = new Cyvavio.DriveEngine.ExternalInterface.SetPrototypeVehicleLineupEnabled();
       toSetWhere.vehicleLineupEnabled = lineupEnabled;
       toSend.setPrototypeVehicleLineupEnabled = toSetWhere;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     ///
@@ -506,7 +506,7 @@ namespace Cyvavio {
       playerVehicleRequest.gamePlayerId = CurrentLobbyData.LocalPlayer.GamePlayerId;
       playerVehicleRequest.command = command;
       toSend.vehicleSelectRequest = playerVehicleRequest;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     ///
@@ -519,7 +519,7 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.ConnectVehicleForLocalPlayer connectVehicleForLocalPlayer = new Cyvavio.DriveEngine.ExternalInterface.ConnectVehicleForLocalPlayer();
       connectVehicleForLocalPlayer.vehicleConnectionUUID = vehicleConnectionUUID;
       toSend.connectVehicleForLocalPlayer = connectVehicleForLocalPlayer;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     ///
@@ -534,7 +534,7 @@ namespace Cyvavio {
       connectVehicleForPlayer.gamePlayerId = gamePlayerId;
       connectVehicleForPlayer.vehicleConnectionUUID = vehicleConnectionUUID;
       toSend.connectVehicleForPlayer = connectVehicleForPlayer;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     public void SendConnectVehicleForSlot(byte slotId, ulong vehicleConnectionUUID) {
@@ -543,7 +543,7 @@ namespace Cyvavio {
       connectVehicleForPlayerSlotId.slotId = slotId;
       connectVehicleForPlayerSlotId.vehicleConnectionUUID = vehicleConnectionUUID;
       toSend.connectVehicleForSlot = connectVehicleForPlayerSlotId;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     ///
@@ -555,7 +555,7 @@ namespace Cyvavio {
     public void SendDisconnectVehicleForLocalPlayer() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.disconnectVehicleForLocalPlayer = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     ///
@@ -570,7 +570,7 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.DisconnectVehicleForPlayer disconnectVehicleForPlayer = new Cyvavio.DriveEngine.ExternalInterface.DisconnectVehicleForPlayer();
       disconnectVehicleForPlayer.gamePlayerId = gamePlayerId;
       toSend.disconnectVehicleForPlayer = disconnectVehicleForPlayer;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     public void SendDisconnectVehicleForSlot(byte slotId) {
@@ -578,7 +578,7 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.DisconnectVehicleForSlot disconnectVehicleForPlayerSlotId = new Cyvavio.DriveEngine.ExternalInterface.DisconnectVehicleForSlot();
       disconnectVehicleForPlayerSlotId.slotId = slotId;
       toSend.disconnectVehicleForSlot = disconnectVehicleForPlayerSlotId;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     ///
@@ -587,7 +587,7 @@ namespace Cyvavio {
     public void ToggleTeamSelectionEnabled() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.toggleTeamSelectionEnabled = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     public void SetTeamSelectionEnabled(bool teamSelectionEnabled) {
@@ -602,13 +602,13 @@ namespace Cyvavio {
 
       // A null list sends a null assignment array, which leaves team assignment to the engine.
       toSend.enableTeams = new Cyvavio.DriveEngine.ExternalInterface.EnableTeams(teamAssignments == null ? null : teamAssignments.ToArray());
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     public void SendDisableTeams() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.disableTeams = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     ///
@@ -623,7 +623,7 @@ namespace Cyvavio {
       teamAssignment.gamePlayerId = gamePlayerId;
       teamAssignment.teamId = teamId;
       toSend.changePlayerTeamAssignment = teamAssignment;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     public void MovePlayerToNextTeam(byte gamePlayerId) {
@@ -631,7 +631,7 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.MovePlayerToNextTeam changePlayerToNextTeam = new Cyvavio.DriveEngine.ExternalInterface.MovePlayerToNextTeam();
       changePlayerToNextTeam.gamePlayerId = gamePlayerId;
       toSend.movePlayerToNextTeam = changePlayerToNextTeam;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     ///
@@ -647,7 +647,7 @@ namespace Cyvavio {
       addAI.vehicleConnectionUUID = vehicleConnectionUUID;
       addAI.playerType = playerType;
       toSend.addAI = addAI;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     
@@ -658,7 +658,7 @@ namespace Cyvavio {
       setAI.gamePlayerId = gamePlayerId;
       setAI.playerType = playerType;
       toSend.setAI = setAI;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     public void SendSetSlotAI(uint commanderId, Cyvavio.DriveEngine.GamePlayerType playerType = Cyvavio.DriveEngine.GamePlayerType.Ai) {
@@ -676,7 +676,7 @@ namespace Cyvavio {
       setSlotAI.slotId = slotId;
       setSlotAI.playerType = playerType;
       toSend.setSlotAI = setSlotAI;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     ///
@@ -688,7 +688,7 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.RemoveAI removeAI = new Cyvavio.DriveEngine.ExternalInterface.RemoveAI();
       removeAI.gamePlayerId = gamePlayerId;
       toSend.removeAI = removeAI;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     public void SendRemoveSlotAI(byte slotId) {
@@ -696,13 +696,13 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.RemoveSlotAI removeAI = new Cyvavio.DriveEngine.ExternalInterface.RemoveSlotAI();
       removeAI.slotId = slotId;
       toSend.removeSlotAI = removeAI;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     public void SendRemoveAllAi() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.removeAllAI = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     ///
@@ -713,7 +713,7 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.SetHostState setHostState = new Cyvavio.DriveEngine.ExternalInterface.SetHostState();
       setHostState.hostState = hostState;
       toSend.setHostState = setHostState;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     public void SetClientState(Cyvavio.DriveEngine.GameService.ClientLobbyState clientState) {
@@ -721,14 +721,14 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.SetClientState setClientState = new Cyvavio.DriveEngine.ExternalInterface.SetClientState();
       setClientState.clientState = clientState;
       toSend.setClientState = setClientState;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     public void SetGameLobbyType(Cyvavio.DriveEngine.GameService.GameLobbyType lobbyType) {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       Cyvavio.DriveEngine.ExternalInterface.SetGameLobbyType setGameLobbyType = new Cyvavio.DriveEngine.ExternalInterface.SetGameLobbyType(lobbyType);
       toSend.setGameLobbyType = setGameLobbyType;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
   
     ///
@@ -739,13 +739,13 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.RequestLobbyUpdate lobbyUpdate = new Cyvavio.DriveEngine.ExternalInterface.RequestLobbyUpdate();
       lobbyUpdate.gamePlayerId = gamePlayerId;
       toSend.requestLobbyUpdate = lobbyUpdate;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     public void BackToLobby() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.backToLobby = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
         
     public void LoadScenario(string filename) {
@@ -753,7 +753,7 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.LoadScenario loadScenario = new Cyvavio.DriveEngine.ExternalInterface.LoadScenario();
       loadScenario.filename = filename;
       toSend.loadScenario = loadScenario;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     public void SaveScenario(string filename) {
@@ -761,7 +761,7 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.SaveScenario saveScenario = new Cyvavio.DriveEngine.ExternalInterface.SaveScenario();
       saveScenario.filename = filename;
       toSend.saveScenario = saveScenario;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     public void DeleteScenario(string filename) {
@@ -769,7 +769,7 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.DeleteScenario deleteScenario = new Cyvavio.DriveEngine.ExternalInterface.DeleteScenario();
       deleteScenario.filename = filename;
       toSend.deleteScenario = deleteScenario;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     public void DeletePlayback(string filename) {
@@ -777,7 +777,7 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.DeletePlayback deletePlayback = new Cyvavio.DriveEngine.ExternalInterface.DeletePlayback();
       deletePlayback.folder = filename;
       toSend.deletePlayback = deletePlayback;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     ///
@@ -788,7 +788,7 @@ namespace Cyvavio {
     public void ReadyForGameStart() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.readyForGameStart = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     /// 
@@ -800,7 +800,7 @@ namespace Cyvavio {
     public void SendSkipScanRequest(bool skip) {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.skipScanRequest = new Cyvavio.DriveEngine.ExternalInterface.SkipScanRequest(skip);
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     ///
@@ -810,7 +810,7 @@ namespace Cyvavio {
     public void SendInvalidatePreviousTrack() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.invalidatePreviousTrack = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     ///
@@ -820,7 +820,7 @@ namespace Cyvavio {
     public void SendStartGame() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.startGame = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     ///
@@ -830,7 +830,7 @@ namespace Cyvavio {
     public void SendStopGame() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.stopGame = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     ///
@@ -839,7 +839,7 @@ namespace Cyvavio {
     public void SendRematch() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.rematch = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     ///
@@ -849,7 +849,7 @@ namespace Cyvavio {
     public void SendResetGame() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.resetGame = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     public void SendStartPlaybackGame(System.Text.StringBuilder sb) {
@@ -857,7 +857,7 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.StartPlaybackGame playbackGame = new Cyvavio.DriveEngine.ExternalInterface.StartPlaybackGame();
       playbackGame.filename = sb.ToString();
       toSend.startPlaybackGame = playbackGame;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     // Send the Bay Action (throw, clear, etc) to the drive engine
@@ -867,7 +867,7 @@ namespace Cyvavio {
       // ushort 4464, so ids must fit byte and ushort.
       Cyvavio.DriveEngine.ExternalInterface.BayActionMessage bayActionMessage = new Cyvavio.DriveEngine.ExternalInterface.BayActionMessage((byte)playerId, (byte)bayType, (ushort)itemType, action);
       toSend.bayActionMessage = bayActionMessage;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     // Send the steering decision to the drive engine
@@ -875,7 +875,7 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       Cyvavio.DriveEngine.ExternalInterface.SteeringChange steeringChange = new Cyvavio.DriveEngine.ExternalInterface.SteeringChange((byte)playerId,steeringDecision, absSteeringValue);
       toSend.steeringChange = steeringChange;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     // Send the throttle-is-down decision to the drive engine
@@ -884,14 +884,14 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       Cyvavio.DriveEngine.ExternalInterface.ThrottleChange throttleChange = new Cyvavio.DriveEngine.ExternalInterface.ThrottleChange((byte)playerId, throttle);
       toSend.throttleChange = throttleChange;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     public void SendRageModeActivated(uint playerId, bool isRageModeActivated) {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       Cyvavio.DriveEngine.ExternalInterface.RageModeActivated rageModeActivated = new Cyvavio.DriveEngine.ExternalInterface.RageModeActivated((byte)playerId, isRageModeActivated);
       toSend.rageModeActivated = rageModeActivated;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     public void SendCountdownTick(byte tick, byte totalTicks) {
@@ -919,7 +919,7 @@ namespace Cyvavio {
       // Readiness is always sent for the local player id, never for another player.
       toSend.lobbySyncPlayerReady  = new Cyvavio.DriveEngine.ExternalInterface.LobbySyncPlayerReady(
         syncType, ApplicationServices.PlayerService.MyPlayerId);
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     ///
@@ -930,14 +930,14 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       Cyvavio.DriveEngine.ExternalInterface.TruckThrottleChange truckThrottleChange = new Cyvavio.DriveEngine.ExternalInterface.TruckThrottleChange((byte)playerId, isAccelerating);
       toSend.truckThrottleChange = truckThrottleChange;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     /// <summary> Send a user request to takeover control of the car </summary>
     public void SendRequestDevTakeover(byte playerId) {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.requestDevTakeover = new Cyvavio.DriveEngine.ExternalInterface.RequestDevTakeover(playerId);
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     /// <summary> Send a user request to fill the rage meter </summary>
@@ -957,7 +957,7 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       Cyvavio.DriveEngine.ExternalInterface.PauseGame pauseGame = new Cyvavio.DriveEngine.ExternalInterface.PauseGame((byte)playerId);
       toSend.pauseGame = pauseGame;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     ///
@@ -968,7 +968,7 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       Cyvavio.DriveEngine.ExternalInterface.ResumeGame resumeGame = new Cyvavio.DriveEngine.ExternalInterface.ResumeGame((byte)playerId);
       toSend.resumeGame = resumeGame;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     ///
@@ -979,7 +979,7 @@ namespace Cyvavio {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       Cyvavio.DriveEngine.ExternalInterface.ExitGame exitGame = new Cyvavio.DriveEngine.ExternalInterface.ExitGame((byte)playerId);
       toSend.exitGame = exitGame;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     /// <summary>
@@ -991,7 +991,7 @@ namespace Cyvavio {
       BaseStation.Clad.BsMessage clad = new BaseStation.Clad.BsMessage();
       clad.msg = messageContents;
       toSend.bsMessage = clad;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     public void SendBsMessageWithPlayerId(byte playerId, BaseStation.BsMessageContents messageContents) {
@@ -1002,49 +1002,49 @@ namespace Cyvavio {
       // its default.
       clad.source = playerId;
       toSend.bsMessage = clad;
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     /// <summary> The User has responded via touch </summary>
     public void UserRespondedOK() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.userResponded = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     /// <summary> Request the game to end after a certain number of seconds appropriate to the game mode </summary>
     public void RequestNormalGameEnd() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.endGameNormal = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     /// <summary> End by request with one star </summary>
     public void RequestGameEndOneStar() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.endGameOneStar = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     /// <summary> End by request with three stars </summary>
     public void RequestGameEndThreeStars() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.endGameThreeStars = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
     /// <summary> End by request with fake data </summary>
     public void RequestGameEndFakeData() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.endGameFakeData = new CLAD.Void();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     /// <summary> Sends a message to the engine indicating that it can try to start the game. This method is intended to be called by a host, after the end game drive up game to tell it is ready to start. </summary>
     public void HostIsReadyToStartGame() {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
       toSend.gamePadReadyForStart = new Cyvavio.DriveEngine.ExternalInterface.GamePadReadyForStart();
-      Cyvavio.ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
+      ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
 
     /// <summary> A Method to set (some) of the player's vehicle state </summary>
@@ -1305,7 +1305,7 @@ namespace Cyvavio {
         // This relies on the declaration order of GameLobbyState. Before Connecting, a vanished
         // slot is dropped outright. From Connecting on, the slot is kept and marked
         // IsDisconnected, so its player data is not lost.
-        if (newGameData.State < Cyvavio.DriveEngine.GameService.GameLobbyState.Connecting) {
+        if (newGameData.State < Cyvavio.DriveEngine.GameService.GameLobbyState.Initializing) {
           DAS.Debug("GameServiceDataReceiver", "lobbyData.SlotPlayers.Remove " + slotId);
           newGameData.SlotPlayers.Remove(slotId);
         }
