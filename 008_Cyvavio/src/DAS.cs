@@ -80,4 +80,6 @@ public static class DAS {
       default: return "Error";
     }
   }
+
+  public static void EventWithFunnelIdAsGroup(string eventName, string eventValue) { EventWithFunnelIdAsGroup(eventName, eventValue, null); }
 }

@@ -14,6 +14,10 @@ public class GameItem {
     public const uint SUPPORT_BAY_TYPE      = 2;
     public const uint SPECIAL_ABILITY_TYPE  = 3;
 
+    // Bay type values by the names the garage screens use: cars name them by role, trucks by bay.
+    public enum eBayType : uint { Weapon = ATTACK_BAY_TYPE, Utility = SUPPORT_BAY_TYPE, Bumper = SPECIAL_ABILITY_TYPE }
+    public enum ItemBay : uint { FrontBumper = ATTACK_BAY_TYPE, RearBumper = SUPPORT_BAY_TYPE, Special = SPECIAL_ABILITY_TYPE }
+
     public bool IsAvailableInLoadOut
     {
         get { return _gameItem.isAvailableInLoadout; }

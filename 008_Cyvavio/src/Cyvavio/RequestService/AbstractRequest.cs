@@ -192,7 +192,7 @@ namespace Cyvavio.RequestService
 
     protected override void ServerRequest()
     {
-      ApplicationServices.GameService.SendSetSlotAI(_CommanderID, _SlotID, GamePlayerType.Player);
+      ApplicationServices.GameService.SendSetSlotAI(_CommanderID, _SlotID, GamePlayerType.Ai);
     }
 
     protected void HandleServerEvent(uint commanderid, byte slotid, bool success)
@@ -520,7 +520,7 @@ namespace Cyvavio.RequestService
     
     protected override void ServerRequest() 
     {
-      ApplicationServices.GameService.SendSetSlotAI(_CommanderId, _SlotId, GamePlayerType.Player);
+      ApplicationServices.GameService.SendSetSlotAI(_CommanderId, _SlotId, GamePlayerType.Ai);
     }
 
     protected override void RegisterServerEvent()

@@ -473,11 +473,11 @@ namespace Cyvavio.RequestService
       {
         // Succeeds when the lobby type matches the requested mode: Public for Singular, Tournament
         // for Tournament. The server call only re-sends the current game type and score.
-        if (DriveEngine.ApplicationServices.GameService.CurrentLobbyData != null)
+        if (Cyvavio.ApplicationServices.GameService.CurrentLobbyData != null)
         {
-          return  (DriveEngine.ApplicationServices.GameService.CurrentLobbyData.LobbyType == Cyvavio.DriveEngine.GameService.GameLobbyType.Public   && 
-                    _PlayMode == DriveEngine.Core.PlayMode.Singular) || 
-                  (  DriveEngine.ApplicationServices.GameService.CurrentLobbyData.LobbyType == Cyvavio.DriveEngine.GameService.GameLobbyType.Tournament   && 
+          return  (Cyvavio.ApplicationServices.GameService.CurrentLobbyData.LobbyType == Cyvavio.DriveEngine.GameService.GameLobbyType.OpenPlay   && 
+                    _PlayMode == DriveEngine.Core.PlayMode.OpenPlay) || 
+                  (  Cyvavio.ApplicationServices.GameService.CurrentLobbyData.LobbyType == Cyvavio.DriveEngine.GameService.GameLobbyType.Tournament   && 
                     _PlayMode == DriveEngine.Core.PlayMode.Tournament);
         }
         return false;
@@ -486,7 +486,7 @@ namespace Cyvavio.RequestService
 
     protected override void ServerRequest()
     {
-      DriveEngine.ApplicationServices.GameService.SendSelectGameType(DriveEngine.ApplicationServices.GameService.CurrentLobbyData.GameDefinitionId, (int)DriveEngine.ApplicationServices.GameService.CurrentLobbyData.ValueToReach);
+      Cyvavio.ApplicationServices.GameService.SendSelectGameType(Cyvavio.ApplicationServices.GameService.CurrentLobbyData.GameDefinitionId, (int)Cyvavio.ApplicationServices.GameService.CurrentLobbyData.ValueToReach);
     }
   }
 
@@ -558,10 +558,10 @@ namespace Cyvavio.RequestService
     {
       get
       {
-        if (DriveEngine.ApplicationServices.GameService.CurrentLobbyData != null)
+        if (Cyvavio.ApplicationServices.GameService.CurrentLobbyData != null)
         {
-          return  (DriveEngine.ApplicationServices.GameService.CurrentLobbyData.GameDefinitionId == _GameType.GameTypeId || !_CheckGameType) &&
-                  ((long)DriveEngine.ApplicationServices.GameService.CurrentLobbyData.ValueToReach == _Score || !_CheckScore);
+          return  (Cyvavio.ApplicationServices.GameService.CurrentLobbyData.GameDefinitionId == _GameType.GameTypeId || !_CheckGameType) &&
+                  ((long)Cyvavio.ApplicationServices.GameService.CurrentLobbyData.ValueToReach == _Score || !_CheckScore);
         }
         return false;
       }
@@ -569,9 +569,9 @@ namespace Cyvavio.RequestService
 
     protected override void ServerRequest()
     {
-      if (DriveEngine.ApplicationServices.GameService.CurrentLobbyData != null)
+      if (Cyvavio.ApplicationServices.GameService.CurrentLobbyData != null)
       {
-        DriveEngine.ApplicationServices.GameService.SendSelectGameType(_GameType.GameTypeId, _Score);
+        Cyvavio.ApplicationServices.GameService.SendSelectGameType(_GameType.GameTypeId, _Score);
       }
     }
   }
@@ -611,11 +611,11 @@ namespace Cyvavio.RequestService
     {
       get
       {
-        if (DriveEngine.ApplicationServices.GameService.CurrentLobbyData != null)
+        if (Cyvavio.ApplicationServices.GameService.CurrentLobbyData != null)
         {
           // Succeeds when the mutator's presence in the lobby equals the requested state, so a
           // deactivate request succeeds once the mutator is absent.
-          return DriveEngine.ApplicationServices.GameService.CurrentLobbyData.ActiveMutators.Any(m => m.mutatorType == _ModifierData.mutatorType) == _Active;
+          return Cyvavio.ApplicationServices.GameService.CurrentLobbyData.ActiveMutators.Any(m => m.mutatorType == _ModifierData.mutatorType) == _Active;
         }
         return false;
       }
@@ -623,7 +623,7 @@ namespace Cyvavio.RequestService
 
     protected override void ServerRequest()
     {
-      DriveEngine.ApplicationServices.GameService.SendSetMutatorState(_ModifierData, _Active);
+      Cyvavio.ApplicationServices.GameService.SendSetMutatorState(_ModifierData, _Active);
     }
   }
 
@@ -654,16 +654,16 @@ namespace Cyvavio.RequestService
     {
       get
       {
-        if (DriveEngine.ApplicationServices.GameService.CurrentLobbyData == null)
+        if (Cyvavio.ApplicationServices.GameService.CurrentLobbyData == null)
         {
           return false;
         }
 
         // Also records the slot where the commander landed, so the callback can report it.
-        bool success = DriveEngine.ApplicationServices.GameService.CurrentLobbyData.SlotPlayers.Select(g => g.Value).Any(data => data.IsCommander() && data.GetCommander().CommanderId == _CommanderID);
+        bool success = Cyvavio.ApplicationServices.GameService.CurrentLobbyData.SlotPlayers.Select(g => g.Value).Any(data => data.IsCommander() && data.GetCommander().CommanderId == _CommanderID);
         if (success)
         {
-          _SlotID = DriveEngine.ApplicationServices.GameService.CurrentLobbyData.SlotPlayers.Select(g => g.Value).First (data => data.IsCommander() && data.GetCommander().CommanderId == _CommanderID).SlotId;
+          _SlotID = Cyvavio.ApplicationServices.GameService.CurrentLobbyData.SlotPlayers.Select(g => g.Value).First (data => data.IsCommander() && data.GetCommander().CommanderId == _CommanderID).SlotId;
         }
         return success;
       }
@@ -671,7 +671,7 @@ namespace Cyvavio.RequestService
 
     protected override void ServerRequest()
     {
-      DriveEngine.ApplicationServices.GameService.SendSetSlotAI(_CommanderID, GrabOpenSlot(), DriveEngine.GamePlayerType.Commander);
+      Cyvavio.ApplicationServices.GameService.SendSetSlotAI(_CommanderID, GrabOpenSlot(), DriveEngine.GamePlayerType.Ai);
     }
 
     /// <summary>
@@ -683,7 +683,7 @@ namespace Cyvavio.RequestService
 
       for (byte i = 0; i < 4; i++)
       {
-        if (!DriveEngine.ApplicationServices.GameService.CurrentLobbyData.SlotPlayers.TryGetValue(i, out playerPlaceholder))
+        if (!Cyvavio.ApplicationServices.GameService.CurrentLobbyData.SlotPlayers.TryGetValue(i, out playerPlaceholder))
         {
           return i;
         }
@@ -720,12 +720,12 @@ namespace Cyvavio.RequestService
     /// </summary>
     protected override void RegisterServerEvent()
     {
-      DriveEngine.ApplicationServices.GameService.OnGameLobbyDataUpdated += HandleServerEvent;
+      Cyvavio.ApplicationServices.GameService.OnGameLobbyDataUpdated += HandleServerEvent;
     }
 
     protected override void UnregisterServerEvent()
     {
-      DriveEngine.ApplicationServices.GameService.OnGameLobbyDataUpdated -= HandleServerEvent;
+      Cyvavio.ApplicationServices.GameService.OnGameLobbyDataUpdated -= HandleServerEvent;
     }
   }
 
