@@ -33,10 +33,10 @@ public class CardItemCellBinding : Cyvavio.Core.UI.ListViewCellBinding {
     ProfileData profile = Cyvavio.ApplicationServices.ProfileService.GetLocalProfile();
     // Weapons check the new-item set; upgrades and anything else check the new-upgrade set.
     if (item.itemType == ItemShopType.Item) {
-      showBadge = profile.NewItemSet.Contains(item.itemId);
+      showBadge = profile.NewItemSet.Contains((int)item.itemId);
     }
     else {
-      showBadge = profile.NewUpgradeSet.Contains(item.itemId);
+      showBadge = profile.NewUpgradeSet.Contains((int)item.itemId);
     }
 
     cardView.ShouldShowBadge(showBadge);

@@ -8,6 +8,7 @@ using static Cyvavio.ApplicationServices;
 using Cyvavio.Models;
 using UnityEngine;
 using Cyvavio;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 /// <summary>
 /// Fills a garage row for one vehicle and raises DidSelectVehicleCell when its select button is

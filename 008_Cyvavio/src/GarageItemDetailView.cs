@@ -4,7 +4,7 @@ using Cyvavio.Core.UI.Navigation;
 using UnityEngine.UI;
 using System.Linq;
 using Cyvavio.Audio;
-using Cyvavio.AudioMetaData.GameEvent;
+using GenericEvent = Cyvavio.AudioMetaData.GameEvent.GenericEvent;
 using Cyvavio;
 using Cyvavio.Models;
 using Cyvavio.Core.Utilities;

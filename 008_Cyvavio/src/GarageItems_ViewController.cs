@@ -13,6 +13,7 @@ using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Models;
 using Cyvavio;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 /// <summary>
 /// Garage screen for one vehicle: unequipped item cards, four weapon and four support bays, and

@@ -13,8 +13,8 @@ public class GarageOnboardingItemDetailHelper : MonoBehaviour {
     if (items != null) {
       if (items.Count > 0) {
 
-        DriveEngine.ExternalInterface.ItemShopItem shopItem = new DriveEngine.ExternalInterface.ItemShopItem(items[0].ItemType, items[0].ItemName,
-                                                 DriveEngine.ExternalInterface.ItemShopType.ItemShopTypeTreasure, 0);
+        Cyvavio.DriveEngine.ExternalInterface.ItemShopItem shopItem = new Cyvavio.DriveEngine.ExternalInterface.ItemShopItem(items[0].ItemType, items[0].ItemName,
+                                                 Cyvavio.DriveEngine.ExternalInterface.ItemShopType.Item, 0);
 
         var itemModalVC = GetComponent<ItemDetailModal_VC>();
 

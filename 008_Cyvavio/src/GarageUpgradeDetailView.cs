@@ -174,7 +174,7 @@ public class GarageUpgradeDetailView : ViewController
         itemEquipped = (matchedUpgrade != null);
         // An equipped upgrade always counts as equippable, so its Unequip button stays enabled
         // even when capacity is full.
-        canEquipUpgrade = itemEquipped || equippedAddons.CanEquipUpgrade(vehicleID, upgrade);
+        canEquipUpgrade = itemEquipped || equippedAddons.CanEquipUpgrade(vehicleID, upgrade, 1);
 
         GameUpgradeGen2 existingUpgrade = equippedAddons.GetSameTypeUpgradeIfEquipped(vehicleID, upgrade);
         weightPanel.SetActive(true);

@@ -113,13 +113,13 @@ public class GarageVehicleDataSource : DataSource
   /// </summary>
   public void UpdateData()
   {
-    Dictionary<byte, DriveEngine.ExternalInterface.VehicleDataUpdated> vehicleDataDict = ApplicationServices.ProfileService.GetLocalProfile().VehicleDataDict;
+    Dictionary<byte, Cyvavio.DriveEngine.ExternalInterface.VehicleDataUpdated> vehicleDataDict = ApplicationServices.ProfileService.GetLocalProfile().VehicleDataDict;
 
     _VehicleList.Clear();
 
     foreach (var modelId in VehiclePool.ModelIds)
     {
-      DriveEngine.ExternalInterface.VehicleDataUpdated vehicleData = null;
+      Cyvavio.DriveEngine.ExternalInterface.VehicleDataUpdated vehicleData = null;
       bool isValid = false;
       Vehicle vehicle;
       ulong distanceDriven = 0;
@@ -144,12 +144,12 @@ public class GarageVehicleDataSource : DataSource
           isValid = Vehicle.IsOverDriveModelId(modelId) && !(vehicle.VehicleClass == MG.VehicleClass.Truck);
           // foxtrot
           if (modelId == 19 || modelId == 18) {
-            if (!ApplicationServices.FeatureGate.IsFeatureEnabled(DriveEngine.FeatureType.Foxtrot)) {
+            if (!ApplicationServices.FeatureGate.IsFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Foxtrot)) {
               isValid = false;
             }
           }
           // nuke ghost
-          if (modelId == 20 && !ApplicationServices.FeatureGate.IsFeatureEnabled(DriveEngine.FeatureType.Nuke_Ghost)) {
+          if (modelId == 20 && !ApplicationServices.FeatureGate.IsFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Nuke_Ghost)) {
             isValid = false;
           }
           break;

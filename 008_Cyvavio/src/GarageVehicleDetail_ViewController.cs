@@ -468,7 +468,7 @@ public class GarageVehicleDetail_ViewController : ViewController {
 
           // Adds level minus one per item, so levels 1, 2 and 3 give 0, 1 and 2. Unsigned, so a
           // level of 0 would wrap.
-          pointsEarned += (upgrade.Level - 1);
+          pointsEarned += (uint)(upgrade.Level - 1);
 
           truckItemElement.ParentViewController = this;
           truckItemElement.MyItem = upgrade;

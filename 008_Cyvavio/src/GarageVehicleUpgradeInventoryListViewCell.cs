@@ -28,7 +28,7 @@ public class GarageVehicleUpgradeInventoryListViewCell : Cyvavio.Core.UI.ListVie
         if (_CardContainer.childCount > 0)
         {
             CardView = _CardContainer.GetComponentInChildren<ItemCard_View>();
-            CardView.Initialize(item);
+            CardView.Initialize(item, false, false);
         }
         else
         {

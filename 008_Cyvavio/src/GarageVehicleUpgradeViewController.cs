@@ -272,7 +272,7 @@ public class GarageVehicleUpgradeViewController : ViewController {
   /// swap always has both.
   /// </summary>
   void ResetPowerPoints() {
-    _PointsAvailable = _PointsAvailable + (_MyItem.Level - 1);
+    _PointsAvailable = _PointsAvailable + (uint)(_MyItem.Level - 1);
     ApplicationServices.ProfileService.AddItemToInventory(GetBaseUpgradeItem(_MyItem).ItemType);
     SwapWithCorrectOrder(GetBaseUpgradeItem(_MyItem));
     ApplicationServices.ProfileService.RemoveItemFromInventory(_MyItem.ItemType);
@@ -285,8 +285,8 @@ public class GarageVehicleUpgradeViewController : ViewController {
   /// item. _MyItem is replaced before the page is redrawn.
   /// </summary>
   void ConfirmPowerPoint() {
-    DataPersistence.GameItem currentItem = _MyItem;
-    DataPersistence.GameItem nextItem = GetNextUpgradedGameItem(currentItem);
+    GameItem currentItem = _MyItem;
+    GameItem nextItem = GetNextUpgradedGameItem(currentItem);
     ProfileService.AddItemToInventory(nextItem.ItemType);
     SwapWithCorrectOrder(nextItem);
     ProfileService.RemoveItemFromInventory(currentItem.ItemType);

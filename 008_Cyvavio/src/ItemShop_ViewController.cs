@@ -112,7 +112,7 @@ public class ItemShop_ViewController : ViewController {
     _ItemListView.GetComponent<ItemListViewCellBinding>().OnCardSelected += OnCardSelected;
     _CurrentCoinsLabel.SetCoinText((int)ApplicationServices.ProfileService.GetLocalProfile().Coins, false);
 
-    DirectedTaskService.RequestRaiseTask(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.COIN_SHOP_UI_TOUR, 0));
+    Cyvavio.ApplicationServices.DirectedTaskService.RequestRaiseTask(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.COIN_SHOP_UI_TOUR, 0), new DirectedTaskEventModifier[0]);
     ApplicationServices.ItemShopService.MarkItemsSeen();
 
   }
@@ -126,7 +126,7 @@ public class ItemShop_ViewController : ViewController {
     if (success) {
 
       // The commander pick is not in the item list, so only daily slots are marked bought there.
-      if (slotId != MetaGameConstants.ItemShop.COMMANDER_SLOT_ID) {
+      if (slotId != ItemShopService.COMMANDER_SLOT) {
         _ItemListView.GetComponent<ItemListViewCellBinding>().SetItemBought(slotId, true);
       }
     }
@@ -240,7 +240,7 @@ public class ItemShop_ViewController : ViewController {
       detailModal.OnActionButtonPressed += (item, mode) => {
         // Matches on item id and type, and the first match wins if two slots sell the same item.
         ItemShopSlot slot = _Slots.FirstOrDefault(s => s.item.itemId == detailModal.Item.itemId && s.item.itemType == detailModal.Item.itemType);
-        if (slot.slotId == MetaGameConstants.ItemShop.COMMANDER_SLOT_ID) {
+        if (slot.slotId == ItemShopService.COMMANDER_SLOT) {
           ApplicationServices.ItemShopService.RequestBuyCommanderItem(slot.item);
           DAS.Event("itemshop.buy_commander", "item: " + slot.item.itemId + " type: " + slot.item.itemType + " cost: " + slot.item.cost + " previous coins balance: " + (int)ApplicationServices.ProfileService.GetLocalProfile().Coins);
         } else {

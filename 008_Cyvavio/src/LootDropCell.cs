@@ -181,6 +181,23 @@ public class LootDropCell : Cyvavio.Core.UI.Navigation.View
     }
   }
 
+  /// <summary>
+  /// The star gives way to the loot box: an earned star shrinks away while the loot container,
+  /// set up at scale 0 by CellTransitionInStar, grows to full size. A null sequence does nothing.
+  /// </summary>
+  public void CellTransitionStarToBox(Sequence _seq)
+  {
+    if (_seq == null)
+    {
+      return;
+    }
+    if (hasEarnedStarThisMatch)
+    {
+      _seq.Append(starImage.transform.DOScale(0, 0.25f).SetEase(Ease.InCubic));
+    }
+    _seq.Append(lootContainer.transform.DOScale(1, 0.25f).SetEase(Ease.OutCubic));
+  }
+
   protected override void OnUnload()
   {
     cellButton.onClick.RemoveAllListeners();

@@ -14,6 +14,7 @@ using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Core.Utilities;
 using Cyvavio;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 public class LootDrop_ViewController : Cyvavio.Core.UI.Navigation.ViewController {
 
@@ -237,7 +238,7 @@ public class LootDrop_ViewController : Cyvavio.Core.UI.Navigation.ViewController
 
         resultsRewardData.StarsAwarded = numStars;
         resultsRewardData.PointsAwarded = numCoins;
-        GameConfig.Match.RewardData = resultsRewardData;
+        Cyvavio.ApplicationServices.GameConfig.Match.RewardData = resultsRewardData;
     }
 
 	private void RequestLootDrop(int index)
@@ -449,7 +450,7 @@ public class LootDrop_ViewController : Cyvavio.Core.UI.Navigation.ViewController
 	    		cells[i].lootBoxImage.SetSpriteFromKey("LootCrateImages/" + loot.ImageName);
 	    		
 	    		DAS.Info("LootDrop","HandleProfileUpdated.Star" + (i+1) + "Available");
-	    	} else if (_LootReceived[i].eLootDropRewardType == ELootDropRewardType.None) {
+	    	} else if (_LootReceived[i].eLootDropRewardType == ELootDropRewardType.Invalid) {
 	    		DAS.Info("LootDrop","HandleProfileUpdated.Star" + (i+1) + "Unavailable");
 	    	} else {
 	    		cells[i].shouldShowCollectButton = false;

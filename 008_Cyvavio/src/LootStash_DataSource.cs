@@ -46,6 +46,12 @@ public class LootStash_DataSource : Cyvavio.Core.UI.DataSource {
     return lootDrops.Count;
   }
 
+  /// <summary>
+  /// The loot for the next loot drop screen that opens without one of its own; that screen takes
+  /// it and clears it.
+  /// </summary>
+  public static Cyvavio.UI.LootDropHelper.LootUnion LootUnionToBeOpened;
+
   #endregion
 
   private List<Cyvavio.UI.LootDropHelper.LootUnion> _lootList = new List<Cyvavio.UI.LootDropHelper.LootUnion>();

@@ -17,6 +17,7 @@ using Random = UnityEngine.Random;
 using static Cyvavio.ApplicationServices;
 using Cyvavio.Core.Utilities;
 using Cyvavio;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 public partial class OpenPlayLootDrop_ViewController : ViewController {
     private const int kLootTypeItem = 1;
@@ -204,13 +205,29 @@ public partial class OpenPlayLootDrop_ViewController : ViewController {
             rewards.PointsAwarded = coins;
 
             // Without a GameConfig instance the rewards are built but then dropped.
-            if (null != GameConfig.Instance)
+            if (null != Cyvavio.ApplicationServices.GameConfig)
             {
-                GameConfig.Instance.Match.RewardData = rewards;
+                Cyvavio.ApplicationServices.GameConfig.Match.RewardData = rewards;
             }
         }
     }
     
+    /// <summary>
+    /// The box is tapped open once: the engine is asked, through the loot union, to open this drop,
+    /// and when its contents come back HandleLootOpened shows them and the continue button appears.
+    /// </summary>
+    private void OnBoxClicked()
+    {
+        GameAudioClient.PostUIEvent(GameEvent.GenericEvent.Play__Sfx_Ui__Boxtap);
+        _BoxButton.onClick.RemoveAllListeners();
+        _LootRequested = true;
+        _LootUnion.OpenLoot((lootReceived) =>
+        {
+            HandleLootOpened(lootReceived);
+            LootShakeComplete();
+        });
+    }
+
     private void LootShakeComplete()
     {
         GameAudioClient.PostUIEvent(GameEvent.GenericEvent.Play__Sfx_Ui__Boxopen);

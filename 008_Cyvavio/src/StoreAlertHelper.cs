@@ -62,7 +62,7 @@ public class StoreAlertHelper : MonoBehaviour
     {
         return new AlertDescription
         {
-            ButtonFlags = AlertButtonFlag.Right,
+            ButtonFlags = AlertButtonFlag.OK,
 
             Title = Localization.Get(title),
             Message = Localization.Get(message)

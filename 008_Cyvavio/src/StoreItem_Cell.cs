@@ -50,4 +50,7 @@ public class StoreItem_Cell : ListViewCell
 
   [SerializeField]
   public OverdriveButton ApplePayButton;
+
+  [SerializeField]
+  public LayoutElement LayoutElement;
 }

@@ -43,6 +43,9 @@ public class VehicleCollectionViewCell : ListViewCell {
   public Button Button {
     get { return _Button; }
   }
+  public OverdriveImage BackgroundImage {
+    get { return _BackgroundImage; }
+  }
 }
 
 /// <summary>

@@ -17,8 +17,8 @@ public class VehicleComparer : IComparer<Vehicle>
 
   private int CompareBatteryState(Vehicle a, Vehicle b)
   {
-    bool aLow = ((a.BatteryState & BatteryLevel.LOW) == BatteryLevel.LOW);
-    bool bLow = ((b.BatteryState & BatteryLevel.LOW) == BatteryLevel.LOW);
+    bool aLow = ((a.BatteryState & Cyvavio.BatteryState.LowBattery) == Cyvavio.BatteryState.LowBattery);
+    bool bLow = ((b.BatteryState & Cyvavio.BatteryState.LowBattery) == Cyvavio.BatteryState.LowBattery);
     // Since false sorts before true, vehicles that are not low on battery come first.
     return aLow.CompareTo(bLow);
   }

@@ -7,7 +7,7 @@ using static Cyvavio.ApplicationServices;
 using Cyvavio.Bridge;
 using Cyvavio.Models;
 using Cyvavio.DriveEngine.ExternalInterface;
-using Cyvavio.AudioMetaData.GameEvent;
+using GenericEvent = Cyvavio.AudioMetaData.GameEvent.GenericEvent;
 using Cyvavio.Core.Utilities;
 using Cyvavio;
 
@@ -171,7 +171,7 @@ public class sb_CardDetail_Modal : ViewController
   private void EquipItem()
   {
     GameItem item = GameItem.GetItem(Item.itemId);
-    bool isWeapon = item.BayType == BayType.Weapon;
+    bool isWeapon = item.BayType == (uint)GameItem.eBayType.Weapon;
     bool isLocked = IsBayTypeLocked( isWeapon );
 
     // Even when locked, the action callback still fires, so the owner sees the press before the
@@ -198,7 +198,7 @@ public class sb_CardDetail_Modal : ViewController
 
     // Only weapons swap by matching AddOnStyle; other bay types fall through to the full-bay
     // check.
-    if( item.BayType == BayType.Weapon )
+    if( item.BayType == (uint)GameItem.eBayType.Weapon )
     {
       //if this is a weapon we check if there is a weapon that has the same slot info already equipped
 		foreach( GameItem equippedItem in profile.EquippedAddons.GetItemsForBay( GetVehicleIDForItem( item ), item.BayType ) )
@@ -235,7 +235,7 @@ public class sb_CardDetail_Modal : ViewController
   private void UnequipItem()
   {
     GameItem item = GameItem.GetItem(Item.itemId);
-    bool isWeapon = item.BayType == BayType.Weapon;
+    bool isWeapon = item.BayType == (uint)GameItem.eBayType.Weapon;
     bool isLocked = IsBayTypeLocked( isWeapon );
 
     if( isLocked )

@@ -86,7 +86,7 @@ public class sb_CoinShop_ViewController : ViewController
     _ItemListView.GetComponent<ItemListViewCellBinding>().OnCardSelected += OnCardSelected;
     _CurrentCoinsLabel.SetCoinText((int)ApplicationServices.ProfileService.GetLocalProfile().Coins, false);
 
-    DirectedTaskService.RequestRaiseTask(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.Navigation__ItemShop));
+    Cyvavio.ApplicationServices.DirectedTaskService.RequestRaiseTask(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.Navigation__ItemShop, 0), new DirectedTaskEventModifier[0]);
 
     ApplicationServices.ItemShopService.MarkItemsSeen();
 
@@ -271,7 +271,7 @@ public class sb_CoinShop_ViewController : ViewController
       _HasShownModal = true;
       var detailModal = NavigationController.PresentModal("carddetail_modal") as sb_CardDetail_Modal;
 
-      detailModal.Initialize(view.Item, ItemAction.Buy);
+      detailModal.Initialize(view.Item, ItemAction.Buy, 0);
 
       detailModal.OnCloseButtonPressed += () =>
       {

@@ -9,6 +9,7 @@ using MG;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 /// <summary>
 /// Garage home: logs inventory analytics, then shows vehicles filtered by the tab for each vehicle

@@ -236,7 +236,7 @@ public class sb_GarageTruckUpgrade_ViewController : ViewController {
 
   private void PlayPowerUpAvailableAudio() {
     if (_MyItem.Level < 3 && _PointsAvailable > 0) {
-      var emotion = DriveEngine.EmotionService.PublicAddressEmotionEvent.Garage_PowerUp_Ready;
+      var emotion = Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent.Garage_PowerUp_Ready;
       ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(emotion);
     }
   }
@@ -261,7 +261,7 @@ public class sb_GarageTruckUpgrade_ViewController : ViewController {
 
   private void ResetPowerPoints() {
     // Refunds one point per level above 1; level 3 gives back 2 points.
-    _PointsAvailable += (_MyItem.Level - 1);
+    _PointsAvailable += (uint)(_MyItem.Level - 1);
 
     // The new item is added to inventory before the swap and the old one removed after, so the
     // vehicle never points at an item missing from inventory.

@@ -88,7 +88,7 @@ public class sb_GarageVehicleDetailsTruck_ViewController : sb_GarageVehicleDetai
           }
 
           // Summed but not used; the shown points come from the profile.
-          totalLevels += gameItem.Level - 1;
+          totalLevels += (uint)(gameItem.Level - 1);
 
           itemElement.ParentViewController = this;
           itemElement.MyItem = gameItem;
@@ -107,7 +107,7 @@ public class sb_GarageVehicleDetailsTruck_ViewController : sb_GarageVehicleDetai
 
   private void PlayPointsAvailableAudio(uint pointsAvailable, MG.VehicleClass vehicleClass) {
     if (pointsAvailable > 0 && vehicleClass == MG.VehicleClass.Truck) {
-      ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(DriveEngine.EmotionService.PublicAddressEmotionEvent.Garage_PointsAvailable_Truck);
+      ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent.Garage_PointsAvailable_Truck);
     }
   }
 

@@ -10,6 +10,7 @@ using Cyvavio.AudioMetaData;
 using Cyvavio.Audio;
 using UnityEngine.UI;
 using Cyvavio.Core.Utilities;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 /// <summary>
 /// Equip screen: lists the unequipped items that fit this vehicle, and draws weapon slots (bay 1)
@@ -250,7 +251,7 @@ public class sb_GarageVehicleItems_View : View
     });
     var itemShop = allItems.Select(gItem => new ItemShopItem(  gItem.ItemType,
                                                                gItem.ItemName,
-                                                               ItemShopType.Bogus,
+                                                               ItemShopType.Item,
                                                                0)).ToList();
     
     CardItemDataSource cardItemDataSource = ItemListView.DataSource as CardItemDataSource;
@@ -431,7 +432,7 @@ public class sb_GarageVehicleItems_View : View
   private void PlayerSelectedCellForItem(object item)
   {
     GameItem gameItem = (GameItem)item;
-    ItemShopItem shopItem = new ItemShopItem(gameItem.ItemType, gameItem.ItemName, ItemShopType.Bogus, 0);
+    ItemShopItem shopItem = new ItemShopItem(gameItem.ItemType, gameItem.ItemName, ItemShopType.Item, 0);
     sb_CardDetail_Modal itemDetail = NavigationController.PresentModal("carddetail_modal") as sb_CardDetail_Modal;
     itemDetail.Initialize(shopItem, ItemAction.Equip, GameManager.CurrentGarageVehicle.ModelId, true);
     itemDetail.OnCloseButtonPressed += () =>

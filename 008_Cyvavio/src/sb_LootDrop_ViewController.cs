@@ -193,6 +193,20 @@ public partial class sb_LootDrop_ViewController : ViewController {
     }
   }
 
+  /// <summary>
+  /// The box is tapped open once: the engine is asked, through the loot union, to open this drop,
+  /// and when its contents come back HandleLootOpened shows them and the continue button appears.
+  /// </summary>
+  private void OnBoxClicked() {
+    GameAudioClient.PostUIEvent(GenericEvent.Play__Sfx_Ui__Boxtap);
+    _BoxButton.onClick.RemoveAllListeners();
+    _LootRequested = true;
+    _LootUnion.OpenLoot((lootReceived) => {
+      HandleLootOpened(lootReceived);
+      LootShakeComplete();
+    });
+  }
+
   private void LootShakeComplete() {
     GameAudioClient.PostUIEvent(GenericEvent.Play__Sfx_Ui__Boxopen);
     _LootImage.transform.DOKill();
@@ -212,7 +226,7 @@ public partial class sb_LootDrop_ViewController : ViewController {
       if (eligibleVehicles.Length > 1) {
         DAS.Warn("LootDrop_ViewController.GetVehicleNameFromEligibleVehicles", "Multiple (" + eligibleVehicles.Length + ") Eligible Vehicles - using first one!");
       }
-      return (Models.Vehicle.GetVehicleDisplayName (eligibleVehicles [0]));
+      return (Cyvavio.Models.Vehicle.GetVehicleDisplayName (eligibleVehicles [0]));
     } else {
       DAS.Error("LootDrop_ViewController.VehicleName", "No Eligible Vehicles!");
       return ("None");

@@ -302,7 +302,7 @@ public class sb_StoreCheckoutSummary_ViewController : ViewController
       {
         alertDescription = _StoreAlertHelper.GetApplePayErrorAlertDescription(errorCode);
       }
-      NavigationController.ShowAlert(alertDescription);
+      NavigationController.ShowAlert(alertDescription, null);
     }
   }
 

@@ -164,7 +164,7 @@ public class sb_StoreHome_ViewController : ViewController
       {
         alertDescription = _StoreAlertHelper.GetAvailabilityAlertDescription();
       }
-      NavigationController.ShowAlert(alertDescription);
+      NavigationController.ShowAlert(alertDescription, null);
     }
     else
     {
@@ -347,7 +347,7 @@ public class sb_StoreHome_ViewController : ViewController
           // do nothing; alert is already triggered
           return;
         }
-        AlertView resultAlert = NavigationController.ShowAlert(_StoreAlertHelper.GetApplePayConfirmationAlertDescription());
+        AlertView resultAlert = NavigationController.ShowAlert(_StoreAlertHelper.GetApplePayConfirmationAlertDescription(), null);
         resultAlert.SetOKText(Localization.Get("cyvavioButton.continue"));
       }
     }
@@ -372,7 +372,7 @@ public class sb_StoreHome_ViewController : ViewController
       {
         alertDescription = _StoreAlertHelper.GetApplePayErrorAlertDescription(errorCode);
       }
-      NavigationController.ShowAlert(alertDescription);
+      NavigationController.ShowAlert(alertDescription, null);
     }
   }
 

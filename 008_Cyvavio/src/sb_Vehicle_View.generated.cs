@@ -10,6 +10,7 @@ using MG;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 /// <summary>
 /// Driving controls, weapon bays, health and rage UI for the local player's vehicle.

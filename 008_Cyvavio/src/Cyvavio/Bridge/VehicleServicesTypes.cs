@@ -39,6 +39,11 @@ namespace Cyvavio
     None = 0,
     LowBattery = 1 << 0,
     Charging = 1 << 1,
+    Full = 1 << 2,
+    // The names the screens read the same flags by.
+    Low = LowBattery,
+    OnCharger = Charging,
+    IsCharging = Charging,
   }
 
   public enum Proximity : int
@@ -53,6 +58,8 @@ namespace Cyvavio
   {
     Appeared = 0,
     Disappeared,
+    // The name BatteryCheck_VehicleHandler reads an appearance by.
+    Add = Appeared,
   }
 
   public enum FirmwareUpdateStatus : int

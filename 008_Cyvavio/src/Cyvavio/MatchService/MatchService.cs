@@ -257,7 +257,7 @@ namespace Cyvavio.MatchService
         {
           var data = slot.GamePlayerData;
 
-          bool isLowBattery = (((BatteryCacheValue)data.BatteryState & BatteryCacheValue.BATTERY_LOW) != 0);
+          bool isLowBattery = ((data.BatteryState & Cyvavio.BatteryState.LowBattery) != 0);
           bool isVehicleConnected = data.VehicleConnectionUUID == 0;
           bool isConnected = data.ConnectionState != Cyvavio.ConnectionState.Connected;
 

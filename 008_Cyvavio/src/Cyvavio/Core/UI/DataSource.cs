@@ -45,6 +45,9 @@ namespace Cyvavio.Core.UI {
       if (null != ListView) {
         ListView.ReloadData();
       }
+      if (OnDataDidUpdate != null) {
+        OnDataDidUpdate();
+      }
     }
 
     public bool HasCustomCellSize {
@@ -120,5 +123,8 @@ namespace Cyvavio.Core.UI {
     public void RefreshDataAtIndex(int i) {
       _ListView.RefreshDataAtIndex(i);
     }
+
+    /// <summary>Raised by DataDidUpdate, after the list view reloaded.</summary>
+    public event Action OnDataDidUpdate;
   }
 }
