@@ -287,9 +287,9 @@ public class GarageVehicleUpgradeViewController : ViewController {
   void ConfirmPowerPoint() {
     GameItem currentItem = _MyItem;
     GameItem nextItem = GetNextUpgradedGameItem(currentItem);
-    ProfileService.AddItemToInventory(nextItem.ItemType);
+    Cyvavio.ApplicationServices.ProfileService.AddItemToInventory(nextItem.ItemType);
     SwapWithCorrectOrder(nextItem);
-    ProfileService.RemoveItemFromInventory(currentItem.ItemType);
+    Cyvavio.ApplicationServices.ProfileService.RemoveItemFromInventory(currentItem.ItemType);
     _MyItem = nextItem;
     _PointsAvailable = _PointsAvailable - 1;
     UpdateItemPowerUpScreen();
