@@ -16,6 +16,7 @@ using Cyvavio.DriveEngine.GameService;
 using Cyvavio.DriveEngine.EmotionService;
 using Cyvavio.MatchService;
 using Cyvavio.Models;
+using Vehicle = Cyvavio.Models.Vehicle;
 using MG;
 using Cyvavio.Core.Utilities;
 

@@ -117,7 +117,7 @@ public class MultiPlayerConnectionView : Cyvavio.Core.UI.Navigation.ViewControll
     UpdateLobbyStateText();
   }
 
-  private void LobbyEventReceived(ulong gameId, GameService.GameServiceEventType eventType)
+  private void LobbyEventReceived(ulong gameId, Cyvavio.DriveEngine.GameService.GameServiceEventType eventType)
   {
     DAS.Debug("MultiPlayerConnectionView", "LobbyEventReceived");
     UpdateLobbyStateText();

@@ -1,6 +1,3 @@
-using G2U = Cyvavio.Cozmo.ExternalInterface;
-using U2G = Cyvavio.Cozmo.ExternalInterface;
-
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;

@@ -6,6 +6,7 @@ using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using NetworkService = Cyvavio.DriveEngine.NetworkService;
+using PlayerService = Cyvavio.DriveEngine.ExternalInterface.PlayerService;
 
 //instance of players
 //1 player = IGamePlayer in engine

@@ -3,7 +3,6 @@ using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using UnityEngine;
-using dlc=DataPersistence;
 using Cyvavio.DriveEngine;
 public class ResultsRankListView : View
 {

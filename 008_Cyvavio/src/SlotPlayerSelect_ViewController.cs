@@ -13,6 +13,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.DriveEngine.GameService;
+using NetworkService = Cyvavio.DriveEngine.NetworkService;
 using Cyvavio.Core.Utilities;
 
 /// <summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio;
 using Cyvavio.Bridge;
 using Cyvavio.AudioMetaData;
 using Cyvavio.Audio;

@@ -286,17 +286,17 @@ public class sb_Client_ViewController : ViewController {
       DAS.Error("ClientWait_ViewController.NotClientLobby", "Clients only. This is a bug");
       return;
     }
-    if (_Lobby.GetFailedReason() != GameService.PlayerLobbyFailedState.NotFailed) {
+    if (_Lobby.GetFailedReason() != Cyvavio.DriveEngine.GameService.PlayerLobbyFailedState.NotFailed) {
       return;
     }
     // Host closing or further along means setup is under way; skipped while an alert is up so the
     // alert's answer decides.
-    if (_Lobby.LobbyData.HostState >= GameService.HostPreGameLobbyState.Closing) {
+    if (_Lobby.LobbyData.HostState >= Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.Closing) {
       if (!NavigationController.IsAlertBeingShown) {
         NavigationController.Segue(GAME_CONFIG_KEY);
       }
     }
-    else if (_Lobby.LobbyData.HostState == GameService.HostPreGameLobbyState.PlayerSelection && PlayerService.isConnected(_Lobby.LobbyData.LocalPlayer.GamePlayerId)
+    else if (_Lobby.LobbyData.HostState == Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.PlayerSelection && PlayerService.isConnected(_Lobby.LobbyData.LocalPlayer.GamePlayerId)
              && _Lobby.LobbyData.LocalPlayer.ClientLobbyState != ClientLobbyState.InLobby) {
       GameService.SetClientState(ClientLobbyState.InLobby);
     }
@@ -304,15 +304,15 @@ public class sb_Client_ViewController : ViewController {
     UpdateUI();
   }
 
-  private void ReceivedLobbyEvent(ulong gameId, GameService.GameServiceEventType eventType) {
+  private void ReceivedLobbyEvent(ulong gameId, Cyvavio.DriveEngine.GameService.GameServiceEventType eventType) {
     switch (eventType) {
-    case GameService.GameServiceEventType.LobbyCreated:
+    case Cyvavio.DriveEngine.GameService.GameServiceEventType.LobbyCreated:
       DAS.Info("ClientWait_ViewController.ReceivedLobbyUpdate", "event: " + eventType + " (" + gameId + ")");
       break;
-    case GameService.GameServiceEventType.LobbyDestroyed:
+    case Cyvavio.DriveEngine.GameService.GameServiceEventType.LobbyDestroyed:
       DAS.Info("ClientWait_ViewController.ReceivedLobbyUpdate", "event: " + eventType + " (" + gameId + ")");
       break;
-    case GameService.GameServiceEventType.LobbyJoined:
+    case Cyvavio.DriveEngine.GameService.GameServiceEventType.LobbyJoined:
       DAS.Info("ClientWait_ViewController.ReceivedLobbyUpdate", "event: " + eventType + " (" + gameId + ")");
       break;
     }
@@ -336,7 +336,7 @@ public class sb_Client_ViewController : ViewController {
       }
       else if (result == AlertButtonFlag.Cancel) {
         // Cancel still moves on to game setup if the host started it while the alert was open.
-        if (_Lobby.DoesLobbyExist && _Lobby.LobbyData.HostState >= GameService.HostPreGameLobbyState.Closing) {
+        if (_Lobby.DoesLobbyExist && _Lobby.LobbyData.HostState >= Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.Closing) {
           NavigationController.Segue(GAME_CONFIG_KEY);
         }
       }

@@ -14,6 +14,7 @@ using Cyvavio.Bridge;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.MatchService;
 using Cyvavio.Models;
+using Vehicle = Cyvavio.Models.Vehicle;
 using Cyvavio.RequestService;
 using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;

@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using Cyvavio;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using System.Collections.Generic;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Audio;

@@ -29,7 +29,7 @@ public class sb_PlayMode_ViewController : ViewController {
   public sb_PlayMode_ViewController() {
   }
 
-  [Scripting.DevButton]
+  [DevButton]
   public void TrainingMode() {
     DidClickTrainingButton();
   }
