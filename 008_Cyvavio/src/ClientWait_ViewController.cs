@@ -68,18 +68,18 @@ public class ClientWait_ViewController : ViewController, IPlayerListViewCell
 	{
 		base.RegisterCallbacks();
 
-		GameService.OnGameLobbyDataUpdated += ReceivedLobbyDataUpdate;
-		GameService.OnGameLobbyEventReceived += ReceivedLobbyEvent;
-		GameService.OnLobbyFailedEvent += ReceivedLobbyFailedEvent;
+		ApplicationServices.GameService.OnGameLobbyDataUpdated += ReceivedLobbyDataUpdate;
+		ApplicationServices.GameService.OnGameLobbyEventReceived += ReceivedLobbyEvent;
+		ApplicationServices.GameService.OnLobbyFailedEvent += ReceivedLobbyFailedEvent;
 	}
 
 	protected override void UnregisterCallbacks()
 	{
 		base.UnregisterCallbacks();
 
-		GameService.OnGameLobbyDataUpdated -= ReceivedLobbyDataUpdate;
-		GameService.OnGameLobbyEventReceived -= ReceivedLobbyEvent;
-		GameService.OnLobbyFailedEvent -= ReceivedLobbyFailedEvent;
+		ApplicationServices.GameService.OnGameLobbyDataUpdated -= ReceivedLobbyDataUpdate;
+		ApplicationServices.GameService.OnGameLobbyEventReceived -= ReceivedLobbyEvent;
+		ApplicationServices.GameService.OnLobbyFailedEvent -= ReceivedLobbyFailedEvent;
 	}
 
 	protected override void OnLoad()
@@ -106,12 +106,12 @@ public class ClientWait_ViewController : ViewController, IPlayerListViewCell
 		_ReadyState.SetActive(false);
 		_NotReadyState.SetActive(false);
 		_IsTransitioning = false;
-		_Avatar.ConfigureAvatar(PlayerService.LocalPlayer.avatarPaperDoll, AvatarPaperDollController.AvatarRigType.FullBody);
+		_Avatar.ConfigureAvatar(ApplicationServices.PlayerService.LocalPlayer.avatarPaperDoll, AvatarPaperDollController.AvatarRigType.FullBody);
 		_Avatar.Flip();
 		SceneDirector.Instance.OverlayDirector.KillCurrentScene();
 		// Every entry starts the client at PreLobby; ReceivedLobbyDataUpdate moves it to InLobby
 		// only when the host reaches PlayerSelection.
-		GameService.SetClientState(ClientLobbyState.PreLobby);
+		ApplicationServices.GameService.SetClientState(ClientLobbyState.PreLobby);
 	}
 
 	private void HandleNetworkUpdate(bool wifi, bool ble){
@@ -216,7 +216,7 @@ public class ClientWait_ViewController : ViewController, IPlayerListViewCell
 			DAS.Debug("ClientWait_ViewController","ResetClientStateAfterDelay");
 			_Lobby.DestroyGame ();
 			_Lobby.CreateClientGame ();
-			GameService.SetClientState(ClientLobbyState.PreLobby);
+			ApplicationServices.GameService.SetClientState(ClientLobbyState.PreLobby);
 		}
 
 		UpdateUI ();
@@ -238,15 +238,15 @@ public class ClientWait_ViewController : ViewController, IPlayerListViewCell
 	}
 	
 	private void UpdateUI() {
-		var localPlayer = PlayerService.LocalPlayer;
-		var localPlayerIsConnected = localPlayer != null && PlayerService.isConnected(localPlayer.GamePlayerId);
-		Dictionary<byte, PlayerData> dict = PlayerService.GetPlayerDataDict ();
+		var localPlayer = ApplicationServices.PlayerService.LocalPlayer;
+		var localPlayerIsConnected = localPlayer != null && ApplicationServices.PlayerService.isConnected(localPlayer.GamePlayerId);
+		Dictionary<byte, PlayerData> dict = ApplicationServices.PlayerService.GetPlayerDataDict ();
 		// Host is the first player flagged as host; with none, FirstOrDefault yields a null value
 		// and the wait view is shown.
 		PlayerData hostPlayerData = dict.FirstOrDefault(p => p.Value.IsHost()).Value;
 
 		if (hostPlayerData != null && localPlayerIsConnected != false && !localPlayer.IsHost()) {
-			string hostName = PlayerService.GetPlayerName(hostPlayerData.GamePlayerId);
+			string hostName = ApplicationServices.PlayerService.GetPlayerName(hostPlayerData.GamePlayerId);
 			_HostName.text = string.Format("{0}:\n{1}", Localization.Get("clientWaitScreen.host"), hostName);
 			Avatar.Avatar = hostPlayerData.avatarPaperDoll;
 			this.configureGameView.SetActive (true);
@@ -295,11 +295,11 @@ public class ClientWait_ViewController : ViewController, IPlayerListViewCell
 			}
 		}
 		else if(_Lobby.LobbyData.HostState == HostPreGameLobbyState.PlayerSelection 
-			&& PlayerService.isConnected(_Lobby.LobbyData.LocalPlayer.GamePlayerId) 
+			&& ApplicationServices.PlayerService.isConnected(_Lobby.LobbyData.LocalPlayer.GamePlayerId) 
 			&& _Lobby.LobbyData.LocalPlayer.ClientLobbyState != ClientLobbyState.InLobby)
 		{ 
 			// Don't allow us to move to "Ready" state until the host is ready to receive that state.
-			GameService.SetClientState(ClientLobbyState.InLobby);
+			ApplicationServices.GameService.SetClientState(ClientLobbyState.InLobby);
 		}
 		UpdateUI();
 	}

@@ -220,7 +220,7 @@ public class DiscoverPlayersAndCommandersDataSource : DataSource
 			return;
 		}
 		
-		ProfileData localProfile = ProfileService.GetLocalProfile();
+		ProfileData localProfile = Cyvavio.ApplicationServices.ProfileService.GetLocalProfile();
 
 		_AllCommanderTypes = new List<CommanderType>();
 		_UnlockedCommanderTypes = new List<CommanderType>();

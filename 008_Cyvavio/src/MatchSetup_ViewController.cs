@@ -43,7 +43,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
   private void InvitePlayer()
   {
     byte id = ApplicationServices.PlayerService.GetPlayerDataDict().ToList()[1].Value.GamePlayerId;
-    RequestSession.SendRequest(new InvitePlayerRequest(id, (res, suc, c, s) =>
+    GameManager.RequestSession.SendRequest(new InvitePlayerRequest(id, (res, suc, c, s) =>
     {
       foreach (GamePlayerData p in ApplicationServices.GameService.CurrentLobbyData.SlotPlayers.Values)
       {
@@ -56,7 +56,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
   private void AddDrone()
   {
     uint commanderId = CommanderType.COMMANDER_ID_AUTOPILOT;
-    RequestSession.SendRequest(new AddDroneRequest(commanderId, (res, slotId, success) =>
+    GameManager.RequestSession.SendRequest(new AddDroneRequest(commanderId, (res, slotId, success) =>
       {
         Debug.LogWarning(string.Format("MatchSetup.AddDroneRequest : {0} slotId:{1}", success, slotId));
       }));
@@ -67,7 +67,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
   {
     byte slotId = (byte)(0);
     byte playerId = (byte)(0);
-    RequestSession.SendRequest(new SelectVehicleRequest(slotId, playerId, (res, suc) =>
+    GameManager.RequestSession.SendRequest(new SelectVehicleRequest(slotId, playerId, (res, suc) =>
     {
       foreach (GamePlayerData p in ApplicationServices.GameService.CurrentLobbyData.SlotPlayers.Values)
       {
@@ -79,7 +79,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
   [DevButton]
   private void RemovePlayer(byte id)
   {
-    RequestSession.SendRequest(new RemoveSlotRequest(id, (res, suc, s) =>
+    GameManager.RequestSession.SendRequest(new RemoveSlotRequest(id, (res, suc, s) =>
       {
         foreach (GamePlayerData p in ApplicationServices.GameService.CurrentLobbyData.SlotPlayers.Values)
         {
@@ -541,7 +541,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
 
   private void OnSlotRemovePlayerButton(byte slotId)
   {
-    RequestSession.SendRequest(new RemoveSlotRequest(slotId, null));
+    GameManager.RequestSession.SendRequest(new RemoveSlotRequest(slotId, null));
   }
 
   private void OnSlotVehicleSelected(byte slotId, ulong oldVehicleId, ulong newVehicleId)
@@ -597,7 +597,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
         DAS.Info("MatchSetup.OnSlotVehicleSelected", String.Format("RequestDisonnect({0}, {1:X})", slotId, oldVehicleId));
 
         ApplicationServices.GameConfig.BlackListSlot(ApplicationServices.GameConfig.Match.GetSlot(slotId).ClientID);
-        RequestSession.SendRequest(new RemoveVehicleRequest(slotId, oldVehicleId, null));
+        GameManager.RequestSession.SendRequest(new RemoveVehicleRequest(slotId, oldVehicleId, null));
       }
       else if (oldVehicleId != newVehicleId)
       {
@@ -610,7 +610,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
 
         // The new vehicle connects only after the old one's removal succeeds. If removal fails,
         // the slot keeps its old vehicle.
-        RequestSession.SendRequest(new RemoveVehicleRequest(slotId, oldVehicleId, new Action<Response, bool>((res, suc) =>
+        GameManager.RequestSession.SendRequest(new RemoveVehicleRequest(slotId, oldVehicleId, new Action<Response, bool>((res, suc) =>
           {
             if (suc)
             {
@@ -650,7 +650,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
 
   private void ConnectToVehicle(byte slotid, ulong uuid)
   {
-    RequestSession.SendRequest(new SelectVehicleRequest(slotid, uuid, new Action<Response, bool>((res, suc) =>
+    GameManager.RequestSession.SendRequest(new SelectVehicleRequest(slotid, uuid, new Action<Response, bool>((res, suc) =>
       {
         // Only the host observes the vehicle and starts firmware updates; clients just follow the
         // host's progress.
@@ -872,7 +872,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
       {
         if (_Match.IsTeamsEnabled)
         {
-          RequestSession.SendRequest(new SetTeamModeRequest(false, null));
+          GameManager.RequestSession.SendRequest(new SetTeamModeRequest(false, null));
         }
       }
     }
@@ -1060,7 +1060,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
             // slot. This is re-sent on every refresh until the slot's vehicle changes.
             if (_Match.IsHost && !ApplicationServices.GameConfig.GetAllowedVehiclesForSlot(slot).Contains(slot.VehicleTypeID))
             {
-              RequestSession.SendRequest(new RemoveVehicleRequest(slot.SlotID, slot.VehicleUUID, null));
+              GameManager.RequestSession.SendRequest(new RemoveVehicleRequest(slot.SlotID, slot.VehicleUUID, null));
             }
           }
           else if (slot.HasVehicle && slot.Vehicle.ConnectionState != ConnectionState.Connected)

@@ -128,7 +128,7 @@ public class PlacePlusPush_ViewController : ViewController
 
         DAS.Debug( "PlacePlusPush_ViewController", "Is Game Ready: " + _Lobby.IsGameReadyToStart() );
 
-        _LocalGamePad = GameService.LocalGamepad;
+        _LocalGamePad = ApplicationServices.GameService.LocalGamepad;
         _Mission = MissionData.CurrentMission;
 
         if (_Mission != null) {
@@ -146,13 +146,13 @@ public class PlacePlusPush_ViewController : ViewController
             _StopLineUpButton.gameObject.SetActive( false );
             // Guests stop scanning before the host picks a path; starting is left to the buttons
             // or the skip-scan prompt.
-            PlayerService.SendStopScaningForGuests();
+            ApplicationServices.PlayerService.SendStopScaningForGuests();
 
             // Only move the host state forward to GameReady. A host already past it is never set
             // back.
             if( _Lobby.LobbyData.HostState < HostPreGameLobbyState.GameReady )
             {
-                GameService.SetHostState( HostPreGameLobbyState.GameReady );
+                ApplicationServices.GameService.SetHostState( HostPreGameLobbyState.GameReady );
             }
         }
         else
@@ -176,15 +176,15 @@ public class PlacePlusPush_ViewController : ViewController
             else if (_IsPreviousTrackAvailable()) {
                 // An Invalid Gen1 code means the previous track was custom, so its layout is drawn
                 // from the stored track string; otherwise its fixed picture is shown.
-                if (GameService.PreviousGen1TrackCode == BaseStation.Gen1TrackCode.Invalid) {
+                if (ApplicationServices.GameService.PreviousGen1TrackCode == BaseStation.Gen1TrackCode.Invalid) {
                     _ScannedTrack.gameObject.SetActive (true);
                     _PreviousGen1TrackImage.gameObject.SetActive (false);
-                    _ScannedTrack.SetTrackString (GameService.PreviousTrackString);
+                    _ScannedTrack.SetTrackString (ApplicationServices.GameService.PreviousTrackString);
                 } else {
                     _ScannedTrack.gameObject.SetActive (false);
                     _PreviousGen1TrackImage.gameObject.SetActive (true);
 
-                    string spriteKey = GetGen1TrackSpriteKey (GameService.PreviousGen1TrackCode);
+                    string spriteKey = GetGen1TrackSpriteKey (ApplicationServices.GameService.PreviousGen1TrackCode);
                     // A null key (Invalid or an unlisted code) leaves the image's current sprite
                     // in place.
                     if (!string.IsNullOrEmpty (spriteKey)) {
@@ -293,11 +293,11 @@ public class PlacePlusPush_ViewController : ViewController
     {
         base.RegisterCallbacks();
 
-        GameService.OnLobbyFailedEvent += ReceivedLobbyFailedEvent;
-        GameService.OnGameLobbyDataUpdated += ReceivedLobbyDataUpdate;
-        GameService.OnPreGameStateEvent += OnPreGameStateEvent;
-        GameService.OnTrackDiscoveredEvent += OnTrackDiscoveredEvent;
-        GameService.OnTrackDiscoveryErrorEvent += OnTrackDiscoveryErrorEvent;
+        ApplicationServices.GameService.OnLobbyFailedEvent += ReceivedLobbyFailedEvent;
+        ApplicationServices.GameService.OnGameLobbyDataUpdated += ReceivedLobbyDataUpdate;
+        ApplicationServices.GameService.OnPreGameStateEvent += OnPreGameStateEvent;
+        ApplicationServices.GameService.OnTrackDiscoveredEvent += OnTrackDiscoveredEvent;
+        ApplicationServices.GameService.OnTrackDiscoveryErrorEvent += OnTrackDiscoveryErrorEvent;
 
         if( _LocalGamePad != null )
         {
@@ -312,11 +312,11 @@ public class PlacePlusPush_ViewController : ViewController
     {
         base.UnregisterCallbacks();
 
-        GameService.OnLobbyFailedEvent -= ReceivedLobbyFailedEvent;
-        GameService.OnGameLobbyDataUpdated -= ReceivedLobbyDataUpdate;
-        GameService.OnPreGameStateEvent -= OnPreGameStateEvent;
-        GameService.OnTrackDiscoveredEvent -= OnTrackDiscoveredEvent;
-        GameService.OnTrackDiscoveryErrorEvent -= OnTrackDiscoveryErrorEvent;
+        ApplicationServices.GameService.OnLobbyFailedEvent -= ReceivedLobbyFailedEvent;
+        ApplicationServices.GameService.OnGameLobbyDataUpdated -= ReceivedLobbyDataUpdate;
+        ApplicationServices.GameService.OnPreGameStateEvent -= OnPreGameStateEvent;
+        ApplicationServices.GameService.OnTrackDiscoveredEvent -= OnTrackDiscoveredEvent;
+        ApplicationServices.GameService.OnTrackDiscoveryErrorEvent -= OnTrackDiscoveryErrorEvent;
 
         if( _LocalGamePad != null )
         {
@@ -418,7 +418,7 @@ public class PlacePlusPush_ViewController : ViewController
             _SetWorldVizCameraVisibility( false );
             // this is required when requesting a new track while in onboarding
             if (!_Lobby.LobbyData.IsLocalGame) {
-               GameService.SendStartGame ();
+               ApplicationServices.GameService.SendStartGame ();
             }
             break;
         case ViewState.LiningUpVehicles:
@@ -476,20 +476,20 @@ public class PlacePlusPush_ViewController : ViewController
         // Don't play when the skip_scan VO is on the screen.
         if (!_IsPlayingVO && !_HasPlayedTrackScanningPromptVO) {
             _HasPlayedTrackScanningPromptVO = true;
-            EmotionService.PostPublicAddressEmotionEvent (PublicAddressEmotionEvent.TrackCalibration);
+            ApplicationServices.EmotionService.PostPublicAddressEmotionEvent (PublicAddressEmotionEvent.TrackCalibration);
         }
     }
 
     private void _SilencePublicAddressSound()
     {
-        EmotionService.PostSilenceCharacterEvent(CharacterEmotionType.PublicAddress);
+        ApplicationServices.EmotionService.PostSilenceCharacterEvent(CharacterEmotionType.PublicAddress);
         _IsPlayingVO = false;
     }
 
     private bool _IsPreviousTrackAvailable()
     {
         return (_ShouldShowSkipScan() &&
-                GameService.PreviousTrackAvailable);
+                ApplicationServices.GameService.PreviousTrackAvailable);
     }
 
     private bool _ShouldShowSkipScan()
@@ -690,7 +690,7 @@ public class PlacePlusPush_ViewController : ViewController
         DAS.Event("ui.scan.cancel_lineup", string.Empty);
         _StopScanningSoundEffect();
         _StopLineUpButton.gameObject.SetActive( false );
-        GameService.SendResetGame();
+        ApplicationServices.GameService.SendResetGame();
         var count = 0;
         // Polls once a second until the reset lowers the lobby state to WaitingForStart or below;
         // the count only feeds the analytics event. There is no timeout, so it waits as long as
@@ -712,7 +712,7 @@ public class PlacePlusPush_ViewController : ViewController
         DAS.Event("ui.scan.cancel_scan", string.Empty);
         _StopScanningSoundEffect();
         _StopScanButton.gameObject.SetActive( false );
-        GameService.SendResetGame();
+        ApplicationServices.GameService.SendResetGame();
         var count = 0;
         while( _Lobby.LobbyData.State > GameLobbyState.WaitingForStart )
         {
@@ -732,7 +732,7 @@ public class PlacePlusPush_ViewController : ViewController
         _StopScanningSoundEffect();
         _BeginMatchButton.interactable = false;
         _RescanButton.gameObject.SetActive( false );
-        GameService.SendResetGame();
+        ApplicationServices.GameService.SendResetGame();
         var count = 0;
         while( _Lobby.LobbyData.State > GameLobbyState.WaitingForStart )
         {
@@ -750,7 +750,7 @@ public class PlacePlusPush_ViewController : ViewController
         // Cancel buttons reappear after 3 seconds so a stop is not sent right after a start.
         _ShowCancelCoroutine = StartCoroutine( ShowCancelScanAfterDelay( 3.0f ) );
 
-        GameService.SendStartGame();
+        ApplicationServices.GameService.SendStartGame();
     }
 
     /// <summary>
@@ -779,7 +779,7 @@ public class PlacePlusPush_ViewController : ViewController
 
     private void OnScanNewTrackButton()
     {
-        GameService.SendSkipScanRequest(false);
+        ApplicationServices.GameService.SendSkipScanRequest(false);
 
         _ViewState = ViewState.WaitingToScanTrack;
 
@@ -790,7 +790,7 @@ public class PlacePlusPush_ViewController : ViewController
     {
         // true asks the base station to reuse the stored track without scanning; the screen then
         // waits for the host to line the cars up.
-        GameService.SendSkipScanRequest(true);
+        ApplicationServices.GameService.SendSkipScanRequest(true);
 
         _ViewState = ViewState.WaitingToConfirmPreviousTrack;
 
@@ -799,7 +799,7 @@ public class PlacePlusPush_ViewController : ViewController
 
     private void OnLineUpCarsButton()
     {
-        GameService.SendStartGame();
+        ApplicationServices.GameService.SendStartGame();
         // Only disabled here; _UpdateButtonStates sets it back on the next lobby update or state
         // refresh.
         _LineUpCarsButton.interactable = false;
@@ -823,8 +823,8 @@ public class PlacePlusPush_ViewController : ViewController
         _ShowCancelCoroutine = StartCoroutine( ShowCancelScanAfterDelay( 3.0f ) );
         // A fresh scan is requested explicitly (skip = false) before starting, so a reuse request
         // sent earlier does not carry over.
-        GameService.SendSkipScanRequest(false);
-        GameService.SendStartGame();
+        ApplicationServices.GameService.SendSkipScanRequest(false);
+        ApplicationServices.GameService.SendStartGame();
 
         if( NavigationController != null && NavigationController.NavigationBar != null )
         {
@@ -832,15 +832,15 @@ public class PlacePlusPush_ViewController : ViewController
         }
 
         if (_Lobby.IsTournamentGame &&
-            GameService.CurrentLobbyData != null &&
-            GameService.CurrentLobbyData.CurrentMission != null &&
-            GameService.CurrentLobbyData.CurrentMission.Commander != null) {
+            ApplicationServices.GameService.CurrentLobbyData != null &&
+            ApplicationServices.GameService.CurrentLobbyData.CurrentMission != null &&
+            ApplicationServices.GameService.CurrentLobbyData.CurrentMission.Commander != null) {
 
-            CommanderType commander = GameService.CurrentLobbyData.CurrentMission.Commander;
+            CommanderType commander = ApplicationServices.GameService.CurrentLobbyData.CurrentMission.Commander;
             EmotionSituation situation =
                 new EmotionSituation (EmotionSituationType.CommanderSelect, commander.GetGameSyncGroup, commander.GetGameSyncState);
 
-            ProfileData profileData = ProfileService.GetLocalProfile();
+            ProfileData profileData = ApplicationServices.ProfileService.GetLocalProfile();
             // Any earlier tournament attempt against this commander selects the alternate intro,
             // which also carries the last result as win or lose by stars earned.
             _hasPlayedMission = profileData.GetCommanderTournamentAttemptCount (commander.CommanderId) > 0;                       
@@ -860,7 +860,7 @@ public class PlacePlusPush_ViewController : ViewController
                          // If the track was verified while the intro played, the verified line
                          // held back in OnPreGameStateEvent is played now.
                          if (_ViewState == ViewState.ReadyToStartGame) {
-                             EmotionService.PostPublicAddressEmotionEvent (PublicAddressEmotionEvent.TrackCalibrationVerified);
+                             ApplicationServices.EmotionService.PostPublicAddressEmotionEvent (PublicAddressEmotionEvent.TrackCalibrationVerified);
                          }
 
                          _UpdateBeginMatchButton ();                         
@@ -874,7 +874,7 @@ public class PlacePlusPush_ViewController : ViewController
                     new EmotionSituation (EmotionSituationType.CommanderSelect, "Game_Result", won ? "Player_Win" : "Player_Lose");
 
                 EmotionSituation[] situations = new EmotionSituation[] {situation,situation2};
-                EmotionService.PostPublicAddressEmotionEvent (
+                ApplicationServices.EmotionService.PostPublicAddressEmotionEvent (
                     PublicAddressEmotionEvent.MatchIntro_Alt, false, situations,
                     () => {
                         _IsPlayingVO = false;
@@ -913,10 +913,10 @@ public class PlacePlusPush_ViewController : ViewController
         // intro off.
         if (_IsPlayingVO && _hasPlayedMission) {
             // Stop the game ready VO since the match intro plays after.
-            EmotionService.PostSilenceCharacterEvent(CharacterEmotionType.PublicAddress);
+            ApplicationServices.EmotionService.PostSilenceCharacterEvent(CharacterEmotionType.PublicAddress);
         }
 
-        GameService.HostIsReadyToStartGame();
+        ApplicationServices.GameService.HostIsReadyToStartGame();
 
         // The game id is saved and flushed as soon as the host commits to starting.
         CyvavioPrefs.SetString( CyvavioPrefs.Prefs.CurrentGameId, _Lobby.GameId.ToString() );
@@ -1009,7 +1009,7 @@ public class PlacePlusPush_ViewController : ViewController
         // voice line without resetting the game or showing an alert.
         if( errorCode == BaseStation.TrackDiscoveryErrorMessageType.Ok )
         {
-            EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationNotVerified);
+            ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationNotVerified);
             return;
         }
 
@@ -1069,14 +1069,14 @@ public class PlacePlusPush_ViewController : ViewController
             });
         alertView.ShowAlertView( gameObject );
 
-        EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationIncomplete);
+        ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationIncomplete);
     }
 
     private void OnUserPromptGameStartEvent()
     {
         DAS.Debug( "PlacePlusPush_ViewController", "OnUserPromptGameStartEvent" );
 
-        GameService.UserRespondedOK();
+        ApplicationServices.GameService.UserRespondedOK();
 
         if( NavigationController != null && NavigationController.NavigationBar != null )
         {
@@ -1086,7 +1086,7 @@ public class PlacePlusPush_ViewController : ViewController
         // Car will be scanning now, so we're in the LiningUpVehicles state
         if( _Lobby.LobbyData.IsLocalGame == false && _ViewState == ViewState.WaitingToScanTrack )
         {
-            GameService.SendStartGame();
+            ApplicationServices.GameService.SendStartGame();
 
             _ViewState = ViewState.LiningUpVehicles;
 
@@ -1145,7 +1145,7 @@ public class PlacePlusPush_ViewController : ViewController
             // While a match intro is playing, the verified line is held back; the intro's
             // completion callback plays it if the view is still ready.
             if (!_IsPlayingVO) {
-                EmotionService.PostPublicAddressEmotionEvent (PublicAddressEmotionEvent.TrackCalibrationVerified);
+                ApplicationServices.EmotionService.PostPublicAddressEmotionEvent (PublicAddressEmotionEvent.TrackCalibrationVerified);
             }
             break;
         }
@@ -1167,12 +1167,12 @@ public class PlacePlusPush_ViewController : ViewController
             titleKey = "scanTrackScreen.gamePauseAlert.userDisconnected.title";
             // The originator id is cast to byte for the name lookup; the localized message carries
             // the player's name.
-            message = string.Format( Localization.Get("scanTrackScreen.gamePauseAlert.userDisconnected.message"), PlayerService.GetPlayerName( (byte)_LocalGamePad.PauseData.originatorId ) );
+            message = string.Format( Localization.Get("scanTrackScreen.gamePauseAlert.userDisconnected.message"), ApplicationServices.PlayerService.GetPlayerName( (byte)_LocalGamePad.PauseData.originatorId ) );
             break;
         case ExternalInterface.GamePauseState.GamePauseStateVehicleDisconnected:
         case ExternalInterface.GamePauseState.GamePauseStateAIVehicleDisconnected:
             titleKey = "scanTrackScreen.gamePauseAlert.vehicleDisconnected.title";
-            message = string.Format( Localization.Get("scanTrackScreen.gamePauseAlert.vehicleDisconnected.message"), PlayerService.GetPlayerName( (byte)_LocalGamePad.PauseData.originatorId ) );
+            message = string.Format( Localization.Get("scanTrackScreen.gamePauseAlert.vehicleDisconnected.message"), ApplicationServices.PlayerService.GetPlayerName( (byte)_LocalGamePad.PauseData.originatorId ) );
             break;
         default:
             handled = false;
@@ -1296,8 +1296,8 @@ public class PlacePlusPush_ViewController : ViewController
         else if( _Lobby.LobbyData.IsLocalGame )
         {
             // The host silences the announcer and resets the game before going back one screen.
-            EmotionService.PostSilenceCharacterEvent( CharacterEmotionType.PublicAddress );
-            GameService.SendResetGame();
+            ApplicationServices.EmotionService.PostSilenceCharacterEvent( CharacterEmotionType.PublicAddress );
+            ApplicationServices.GameService.SendResetGame();
             PerformSegueWithIdentifier( "Pop" );
         }
         else 

@@ -298,7 +298,7 @@ public class PlayerSelect_ViewController : Cyvavio.Core.UI.Navigation.ViewContro
 				{
 					DAS.Event("lobby.open_play.player_added", string.Format("{0}", playerData.Commander.Name), null);
 				}
-				Cyvavio.ApplicationServices.GameService.SendSetSlotAI(playerData.Commander.CommanderId, grabOpenSlot(), Cyvavio.DriveEngine.GamePlayerType.AI);
+				Cyvavio.ApplicationServices.GameService.SendSetSlotAI(playerData.Commander.CommanderId, grabOpenSlot(), Cyvavio.DriveEngine.GamePlayerType.Ai);
 			}
 		}
 	}

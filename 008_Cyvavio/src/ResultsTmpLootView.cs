@@ -41,7 +41,7 @@ public class ResultsTmpLootView : View
       if (isTournament)
       {
         //Get amount of stars the player has earned in this tournament  and set text
-        if (GameConfig.Match.IsHost)
+        if (ApplicationServices.GameConfig.Match.IsHost)
         {
           _StarText.text = ApplicationServices.CampaignService.StarsEarnedThisGame + "/3";
         }
@@ -49,12 +49,12 @@ public class ResultsTmpLootView : View
     }
     else
     {
-      isTournament = GameConfig.Match.IsTournament;
+      isTournament = ApplicationServices.GameConfig.Match.IsTournament;
 
       if (isTournament)
       {
         //Get amount of stars the player has earned in this tournament  and set text
-        if (GameConfig.Match.IsHost)
+        if (ApplicationServices.GameConfig.Match.IsHost)
         {
           _StarText.text = GetStarsEarnedThisMatch() + "/3";
         }
@@ -85,7 +85,7 @@ public class ResultsTmpLootView : View
     //Based on what type of game this is, count the number of Loot crates the player has earned this game
     int lootCrateCount = 0;
 
-    if (isTournament && GameConfig.Match.IsHost)
+    if (isTournament && ApplicationServices.GameConfig.Match.IsHost)
     {
       // HOST - TOURNAMENT GAME:
       uint commanderType = SceneDirector.Instance.Context.Lobby.CurrentMission.Commander.CommanderId;
@@ -127,7 +127,7 @@ public class ResultsTmpLootView : View
     //Based on what type of game this is, count the number of Loot crates the player has earned this game
     int lootCrateCount = 0;
 
-    if (isTournament && GameConfig.Match.IsHost)
+    if (isTournament && ApplicationServices.GameConfig.Match.IsHost)
     {
       // HOST - TOURNAMENT GAME:
       uint commanderType =

@@ -242,7 +242,7 @@ public class Results_ViewController : Cyvavio.Core.UI.Navigation.ViewController 
       }
     });
 
-    RequestSession.SendRequest(request);
+    GameManager.RequestSession.SendRequest(request);
   }
 
   private void ShowExitAlert() {

@@ -226,7 +226,7 @@ public class SlotPlayerCellDataSource : DataSource {
 				}
 			}
 			RemotePlayers.Clear();
-			foreach ( var rp in PlayerService.GetPlayerDataDict().Values ) {
+			foreach ( var rp in ApplicationServices.PlayerService.GetPlayerDataDict().Values ) {
 				bool connectionState_available = rp.ConnectionState == PlayerConnectionState.Available;
 				bool connectionState_connecting = rp.ConnectionState == PlayerConnectionState.Connecting;
 				// Players already holding a slot in the match are left out, as are those neither

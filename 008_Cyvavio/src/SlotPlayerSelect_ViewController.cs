@@ -266,7 +266,7 @@ public class SlotPlayerSelect_ViewController : global::Cyvavio.Core.UI.Navigatio
       }
     }
 
-    RequestSession.SendRequest(new ConnectPlayerRequest(clientId, connType, OnRemoteClientConnected));
+    GameManager.RequestSession.SendRequest(new ConnectPlayerRequest(clientId, connType, OnRemoteClientConnected));
     SetNetworkActivityIndicatorVisible(true, connType);
   }
 
@@ -312,7 +312,7 @@ public class SlotPlayerSelect_ViewController : global::Cyvavio.Core.UI.Navigatio
             (Response res, bool suc, byte id) => {
               SendConnectPlayerRequest(pa.ClientId);
             });
-          RequestSession.SendRequest(request);
+          GameManager.RequestSession.SendRequest(request);
         }
         else {
           SendConnectPlayerRequest(pa.ClientId);
@@ -331,12 +331,12 @@ public class SlotPlayerSelect_ViewController : global::Cyvavio.Core.UI.Navigatio
         // removed and re-added.
         if (slot == null) {
           AddCommanderRequest request = new AddCommanderRequest(pa.CommanderId, OnCommanderAdded);
-          RequestSession.SendRequest(request);
+          GameManager.RequestSession.SendRequest(request);
         }
         else {
           // Swap the existing commander for the new commander
           SwapCommanderRequest request = new SwapCommanderRequest(pa.CommanderId, slot.SlotID, OnCommanderAdded);
-          RequestSession.SendRequest(request);
+          GameManager.RequestSession.SendRequest(request);
         }
       }
     }
@@ -391,7 +391,7 @@ public class SlotPlayerSelect_ViewController : global::Cyvavio.Core.UI.Navigatio
 
   private void OnRemovePlayerButton() {
     RemoveSlotRequest request = new RemoveSlotRequest(SlotId, OnSlotRemoved);
-    RequestSession.SendRequest(request);
+    GameManager.RequestSession.SendRequest(request);
   }
 
   /// <summary>
@@ -425,7 +425,7 @@ public class SlotPlayerSelect_ViewController : global::Cyvavio.Core.UI.Navigatio
       if (success) {
         // invite remote player
         InvitePlayerRequest request = new InvitePlayerRequest(clientId, OnRemoteClientInvited);
-        RequestSession.SendRequest(request);
+        GameManager.RequestSession.SendRequest(request);
       }
       else {
         TriggerRefresh();

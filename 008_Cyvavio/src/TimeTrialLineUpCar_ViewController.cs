@@ -23,7 +23,7 @@ public class TimeTrialLineUpCar_ViewController : ViewController {
   /// </summary>
   public void InitializeForPlayer(byte playerId, Gamepad gamepad) {
     byte modelId = 0;
-    modelId = GameService.Gamepads[playerId].Player.Vehicle.ModelId;
+    modelId = ApplicationServices.GameService.Gamepads[playerId].Player.Vehicle.ModelId;
     
     _CarImage.SetSpriteFromKey(MetaGameServices.GetVehicleImageResourceKey(modelId, VehicleImageType.Left, VehicleImageSize.Large));
     _gamepad = gamepad;

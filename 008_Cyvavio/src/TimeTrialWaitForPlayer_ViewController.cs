@@ -50,7 +50,7 @@ public class TimeTrialWaitForPlayer_ViewController : ViewController {
       DAS.Error("TimeTrialWaitForPlayer", "Couldn't find player id " + playerId + "!");
     }
 
-    foreach (Gamepad gp in GameService.Gamepads.Values) {
+    foreach (Gamepad gp in ApplicationServices.GameService.Gamepads.Values) {
       TimeTrialScoreData timeTrialScore = gp.ScoreData as TimeTrialScoreData;
 
       // Every gamepad's ScoreData must be TimeTrialScoreData, or the cast yields null and this
@@ -64,7 +64,7 @@ public class TimeTrialWaitForPlayer_ViewController : ViewController {
       nameOffset = 0;
     }
 
-    playerName = PlayerService.GetPlayerName(playerId);
+    playerName = ApplicationServices.PlayerService.GetPlayerName(playerId);
     player = _player;
     _VersusPlayerSlot.SetGamePlayerData(player, true);
     _TitleLabel.text = string.Format(Localization.Get("timetrial.round_label"), doneCount + nameOffset, playerName);
@@ -74,13 +74,13 @@ public class TimeTrialWaitForPlayer_ViewController : ViewController {
   }
 
   void Start() {
-    foreach (KeyValuePair<byte, Gamepad> item in GameService.Gamepads) {
+    foreach (KeyValuePair<byte, Gamepad> item in ApplicationServices.GameService.Gamepads) {
       item.Value.OnScoreUpdateEvent += OnScoreUpdate;
     }
   }
 
   protected override void OnUnload() {
-    foreach (KeyValuePair<byte, Gamepad> item in GameService.Gamepads) {
+    foreach (KeyValuePair<byte, Gamepad> item in ApplicationServices.GameService.Gamepads) {
       item.Value.OnScoreUpdateEvent -= OnScoreUpdate;
     }
   }
@@ -95,9 +95,9 @@ public class TimeTrialWaitForPlayer_ViewController : ViewController {
     bool hasBest = false;
     float otherTime = float.MaxValue;
 
-    gamepad = GameService.Gamepads[_player.GamePlayerId];
+    gamepad = ApplicationServices.GameService.Gamepads[_player.GamePlayerId];
 
-    foreach (Gamepad gp in GameService.Gamepads.Values) {
+    foreach (Gamepad gp in ApplicationServices.GameService.Gamepads.Values) {
       if (gp != gamepad) {
         TimeTrialScoreData timeTrialScore = gp.ScoreData as TimeTrialScoreData;
 

@@ -121,7 +121,7 @@ public class imf_PlayMode_ViewController : ViewController
     {
       // The game config is replaced and given the request session before ConfigureLobby runs, so
       // the lobby is set up for test-track mode.
-      ApplicationServices.GameConfig = GameConfig.GetGameConfigForGameMode(GameModeType.TEST_TRACK);
+      ApplicationServices.GameConfig = GameConfig.GetGameConfigForGameMode(GameType.GAME_DEFINITION_ID_PRACTICE_MODE);
       ApplicationServices.GameConfig.Session = GameManager.RequestSession;
       ApplicationServices.GameConfig.ConfigureLobby((success) => 
       {

@@ -123,7 +123,7 @@ public class sb_Client_ViewController : ViewController {
 
     GameService.SetClientState(ClientLobbyState.PreLobby);
 
-    _PlayerNameText.text = ProfileService.GetLocalProfile().GetName();
+    _PlayerNameText.text = Cyvavio.ApplicationServices.ProfileService.GetLocalProfile().GetName();
 
     RegisterCallbacks();
 

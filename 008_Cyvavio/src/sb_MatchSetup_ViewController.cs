@@ -306,7 +306,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
       _ObservedVehicles.Clear();
 
       if (!_IsClient) {
-        GameConfig.ClearSlotBlackList();
+        Cyvavio.ApplicationServices.GameConfig.ClearSlotBlackList();
       }
     }
 
@@ -341,14 +341,14 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
 
         // In a tournament the mission config is built only once a commander slot exists; until
         // then GameConfig keeps its old value.
-        if (GameConfig == null || GameConfig.GameDefinitionID != _Match.GameModeID) {
+        if (Cyvavio.ApplicationServices.GameConfig == null || Cyvavio.ApplicationServices.GameConfig.GameDefinitionID != _Match.GameModeID) {
           if (_Match.IsTournament) {
             var hostSlot = _Match.Slots.FirstOrDefault(s => s.IsCommander);
             if (hostSlot != null) {
-              GameConfig = GameConfig.GetGameConfigForMission();
+              Cyvavio.ApplicationServices.GameConfig = GameConfig.GetGameConfigForMission();
             }
           } else {
-            GameConfig = GameConfig.GetGameConfigForGameMode(_Match.GameModeID);
+            Cyvavio.ApplicationServices.GameConfig = GameConfig.GetGameConfigForGameMode(_Match.GameModeID);
           }
         }
 
@@ -390,7 +390,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
         }
       }
 
-      var vehicle_data_dict = ProfileService.GetLocalProfile().VehicleDataDict;
+      var vehicle_data_dict = Cyvavio.ApplicationServices.ProfileService.GetLocalProfile().VehicleDataDict;
       // Records each chosen vehicle type in the local profile: the stored count plus one, or 1 for
       // a type seen for the first time.
       for (var i = 0; i < _Match.Slots.Count; i++) {
@@ -398,11 +398,11 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
         if (vehicle_data_dict.TryGetValue(_Match.Slots[i].Vehicle.TypeId, out existing))
         {
           var times_selected = existing.timesSelected + (ulong)1;
-          ProfileService.SetTimesSelected(_Match.Slots[i].Vehicle.TypeId, times_selected);
+          Cyvavio.ApplicationServices.ProfileService.SetTimesSelected(_Match.Slots[i].Vehicle.TypeId, times_selected);
         }
         else
         {
-          ProfileService.SetTimesSelected(_Match.Slots[i].Vehicle.TypeId, (ulong)1);
+          Cyvavio.ApplicationServices.ProfileService.SetTimesSelected(_Match.Slots[i].Vehicle.TypeId, (ulong)1);
         }
       }
 
@@ -447,7 +447,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
     /// Refreshes when the player picker closes, since the slot may have changed.
     /// </summary>
     private void OnSlotPlayerButton(byte slotId) {
-      if (!GameConfig.CanModifyPlayerForSlot(slotId)) {
+      if (!Cyvavio.ApplicationServices.GameConfig.CanModifyPlayerForSlot(slotId)) {
         DAS.Info("MatchSetup.OnSlotPlayerButton", string.Format("can not remove drone"));
         return;
       }
@@ -476,7 +476,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
         return;
       }
 
-      if (!GameConfig.CanSelectVehicleForSlot(slotId)) {
+      if (!Cyvavio.ApplicationServices.GameConfig.CanSelectVehicleForSlot(slotId)) {
         DAS.Info("MatchSetup.OnSlotVehicleButton", "can not edit slot");
         return;
       }
@@ -544,7 +544,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
       // Takes the slot off the host's auto-assign list, so a manual choice is not overwritten. The
       // list is cleared again in UnregisterCallbacks.
       if (_Match.IsHost) {
-        GameConfig.BlackListSlot(_Match.GetSlot(slotId).ClientID);
+        Cyvavio.ApplicationServices.GameConfig.BlackListSlot(_Match.GetSlot(slotId).ClientID);
       }
 
       // Unsubscribes before removing the picker, so this handler does not stay attached to a
@@ -579,7 +579,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
           }
         } else if (oldVehicleId != 0 && newVehicleId == 0) {
           DAS.Info("MatchSetup.OnSlotVehicleSelected", string.Format("RequestDisonnect({0}, {1:X})", slotId, oldVehicleId));
-          GameConfig.BlackListSlot(GameConfig.Match.GetSlot(slotId).ClientID);
+          GameConfig.BlackListSlot(Cyvavio.ApplicationServices.GameConfig.Match.GetSlot(slotId).ClientID);
           var disconnectRequest = new RemoveVehicleRequest(slotId, oldVehicleId);
           GameManager.RequestSession.SendRequest(disconnectRequest);
         } else if (oldVehicleId != newVehicleId) {
@@ -658,7 +658,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
 
       var vehicle = Vehicle.VehicleForUuId(vehicleId);
       if (vehicle.VehicleClass == VehicleClass.Truck) {
-        var truckTrainingDone = ProfileService.GetLocalProfile().IsTrainingModuleCompleted(15);
+        var truckTrainingDone = Cyvavio.ApplicationServices.ProfileService.GetLocalProfile().IsTrainingModuleCompleted(15);
         // Trucks are allowed in game modes 15 and 17, after training module 15, or when
         // Content_Unlock is on.
         if (_Match.GameModeID != 15 &&
@@ -708,18 +708,18 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
         // The host runs discovery each frame only while it is needed: always while the vehicle
         // picker is open, and for auto-assign only once every remote player is ready. Otherwise it
         // stops, so scanning does not go on in the background.
-        bool hasSlotsToAutoConnect = (GameConfig.GetNextSlotToAutoConnect() != null);
+        bool hasSlotsToAutoConnect = (Cyvavio.ApplicationServices.GameConfig.GetNextSlotToAutoConnect() != null);
         bool isVehicleSelectOpen = (NavigationController.ForegroundView.GetSubview("vehicleselect") != null);
 
         // check if any players haven't selected a vehicle
-        bool waitingForPlayers = GameConfig.Match.Slots.Any(s => s.IsPlayer && !s.IsHost && !s.GamePlayerData.IsReadyToStartGame());
+        bool waitingForPlayers = Cyvavio.ApplicationServices.GameConfig.Match.Slots.Any(s => s.IsPlayer && !s.IsHost && !s.GamePlayerData.IsReadyToStartGame());
 
         // Only scan if truly needed
         if (isVehicleSelectOpen) {
           _VehicleFinder.StartDiscovering();
         } else if (hasSlotsToAutoConnect && !waitingForPlayers) {
           _VehicleFinder.StartDiscovering();
-          GameConfig.AutoAssignVehicleToNextSlot(_VehicleFinder.Vehicles);
+          Cyvavio.ApplicationServices.GameConfig.AutoAssignVehicleToNextSlot(_VehicleFinder.Vehicles);
         } else {
           _VehicleFinder.StopDiscovering();
         }
@@ -767,12 +767,12 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
       if (!_Match.IsHost) {
         if (!_HasCreatedGameConfig && _Match.IsTournament) {
           if (_Match.Slots.Any(s => s.IsCommander)) {
-            GameConfig = GameConfig.GetGameConfigForMission();
+            Cyvavio.ApplicationServices.GameConfig = GameConfig.GetGameConfigForMission();
             _HasCreatedGameConfig = true;
           }
         }
       } else if (_Match.IsHost) {
-        bool turnOffTeamMode = !GameConfig.CanEnableTeams && !_Match.IsTournament;
+        bool turnOffTeamMode = !Cyvavio.ApplicationServices.GameConfig.CanEnableTeams && !_Match.IsTournament;
 
         var playerSlots = _Match.Slots;
         bool allOnSameTeam = true;
@@ -808,12 +808,12 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
       } else {
         var playerSlots = _Match.Slots;
 
-        if (GameConfig != null && GameConfig.ShouldShowVersusPanel) {
+        if (Cyvavio.ApplicationServices.GameConfig != null && Cyvavio.ApplicationServices.GameConfig.ShouldShowVersusPanel) {
           _TeamSeparatorPanel.gameObject.SetActive(true);
           _VersusIconImage.gameObject.SetActive(true);
 
-          _TeamSeparatorPanel.transform.SetSiblingIndex(GameConfig.VersusDivideIndex);
-          _VersusObject.SetActive(GameConfig.ShouldShowVersusVS);
+          _TeamSeparatorPanel.transform.SetSiblingIndex(Cyvavio.ApplicationServices.GameConfig.VersusDivideIndex);
+          _VersusObject.SetActive(Cyvavio.ApplicationServices.GameConfig.ShouldShowVersusVS);
         } else {
           _TeamSeparatorPanel.gameObject.SetActive(false);
           _VersusIconImage.gameObject.SetActive(false);
@@ -824,10 +824,10 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
         // than 4 slots are taken. Example: 3 players on a host gives 4, so spare containers are
         // hidden; 2 players gives 3, so one spare container stays active.
         var numOccupiedSlots = 0;
-        if (GameConfig != null) {
-          var occupiedSlots = GameConfig.Match.Slots.Count;
+        if (Cyvavio.ApplicationServices.GameConfig != null) {
+          var occupiedSlots = Cyvavio.ApplicationServices.GameConfig.Match.Slots.Count;
           numOccupiedSlots += occupiedSlots;
-          if (GameConfig.Match.IsHost && GameConfig.ShowUnoccupiedSlot) {
+          if (Cyvavio.ApplicationServices.GameConfig.Match.IsHost && Cyvavio.ApplicationServices.GameConfig.ShowUnoccupiedSlot) {
             if (occupiedSlots < 4) {
               numOccupiedSlots++;
             }
@@ -843,10 +843,10 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
           // divider stays centred.
           if (i >= playerSlots.Count && !_Match.IsHost || i > playerSlots.Count && _Match.IsHost) {
             v.gameObject.SetActive(false);
-            var isVersusMode = (GameConfig != null && GameConfig.ShouldShowVersusPanel);
+            var isVersusMode = (Cyvavio.ApplicationServices.GameConfig != null && Cyvavio.ApplicationServices.GameConfig.ShouldShowVersusPanel);
             v.transform.parent.gameObject.SetActive(isVersusMode && ((numOccupiedSlots % 2) == 1));
           } else if (i == playerSlots.Count && _Match.IsHost) {
-            if (GameConfig != null && GameConfig.ShowUnoccupiedSlot) {
+            if (Cyvavio.ApplicationServices.GameConfig != null && Cyvavio.ApplicationServices.GameConfig.ShowUnoccupiedSlot) {
               v.gameObject.SetActive(true);
               v.transform.parent.gameObject.SetActive(true);
 
@@ -854,7 +854,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
               v.SetState(MatchSetupSlotView.SlotState.Empty, Cyvavio.MatchService.Slot.InvalidID);
               v.UpdateCell(false, string.Empty, "ItemDetailImages/ui_icon_upgrade_placeholder", false, string.Empty, string.Empty, 0, false, false, false, false);
 
-              v.transform.parent.SetSiblingIndex(GameConfig.UnoccupiedSlotIndex);
+              v.transform.parent.SetSiblingIndex(Cyvavio.ApplicationServices.GameConfig.UnoccupiedSlotIndex);
             } else {
               v.gameObject.SetActive(false);
               v.transform.parent.gameObject.SetActive(false);
@@ -956,7 +956,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
               MatchSetupSlotView.SlotState state = MatchSetupSlotView.SlotState.Ready;
               // The host removes a connected vehicle whose type the game config does not allow for
               // that slot. The slot still shows Ready until the next lobby update arrives.
-              if (_Match.IsHost && !GameConfig.GetAllowedVehiclesForSlot(slot).Contains(slot.VehicleTypeID)) {
+              if (_Match.IsHost && !Cyvavio.ApplicationServices.GameConfig.GetAllowedVehiclesForSlot(slot).Contains(slot.VehicleTypeID)) {
                 var disconnectRequest = new RemoveVehicleRequest(slot.SlotID, slot.VehicleUUID);
                 GameManager.RequestSession.SendRequest(disconnectRequest);
               }
@@ -980,17 +980,17 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
 
         var slotList = _Match.Slots;
         if (_Match.IsHost) {
-          _TeamsToggle.gameObject.SetActive(GameConfig.CanEnableTeams);
+          _TeamsToggle.gameObject.SetActive(Cyvavio.ApplicationServices.GameConfig.CanEnableTeams);
           _TeamsToggle.isOn = _Match.IsTeamsEnabled;
 
           if (FeatureGate.IsFeatureEnabled(FeatureType.Content_Unlock)) {
-            _BalanceCarsToggle.gameObject.SetActive(GameConfig.CanBalanceCars);
+            _BalanceCarsToggle.gameObject.SetActive(Cyvavio.ApplicationServices.GameConfig.CanBalanceCars);
             _BalanceCarsToggle.isOn = SceneDirector.Instance.Context.Lobby.LobbyData.IsMutatorActive(MutatorType.BalanceCars);
           }
 
           // The start button appears only when the match is ready, all firmware is up to date and
           // the config is valid. Otherwise the status text shows the first missing step.
-          if (_Match.IsReady && _Match.VehiclesFirmwareReady && GameConfig.IsValid) {
+          if (_Match.IsReady && _Match.VehiclesFirmwareReady && Cyvavio.ApplicationServices.GameConfig.IsValid) {
             _StatusText.gameObject.SetActive(false);
             _CreateGameButton.gameObject.SetActive(true);
           } else {

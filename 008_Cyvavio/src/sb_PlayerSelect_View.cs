@@ -92,10 +92,10 @@ public class sb_PlayerSelect_View : View
   /// </summary>
   private void RegisterCallbacks()
   {
-    PlayerService.OnPlayerServiceUpdated += OnPlayerServiceUpdate;
-    GameService.OnGameLobbyDataUpdated += OnLobbyDataUpdated;
-    GameService.OnGameLobbyEventReceived += OnLobbyEventReceived;
-    GameService.OnLobbyFailedEvent += OnLobbyFailedEvent;
+    ApplicationServices.PlayerService.OnPlayerServiceUpdated += OnPlayerServiceUpdate;
+    ApplicationServices.GameService.OnGameLobbyDataUpdated += OnLobbyDataUpdated;
+    ApplicationServices.GameService.OnGameLobbyEventReceived += OnLobbyEventReceived;
+    ApplicationServices.GameService.OnLobbyFailedEvent += OnLobbyFailedEvent;
     NetworkStatus networkStatus = this.gameObject.GetComponent<NetworkStatus>();
     networkStatus.OnNetworkConnectionUpdate += this.HandleNetworkUpdate;
 
@@ -103,10 +103,10 @@ public class sb_PlayerSelect_View : View
 
   private void UnregisterCallbacks()
   {
-    PlayerService.OnPlayerServiceUpdated -= OnPlayerServiceUpdate;
-    GameService.OnGameLobbyDataUpdated -= OnLobbyDataUpdated;
-    GameService.OnGameLobbyEventReceived -= OnLobbyEventReceived;
-    GameService.OnLobbyFailedEvent -= OnLobbyFailedEvent;
+    ApplicationServices.PlayerService.OnPlayerServiceUpdated -= OnPlayerServiceUpdate;
+    ApplicationServices.GameService.OnGameLobbyDataUpdated -= OnLobbyDataUpdated;
+    ApplicationServices.GameService.OnGameLobbyEventReceived -= OnLobbyEventReceived;
+    ApplicationServices.GameService.OnLobbyFailedEvent -= OnLobbyFailedEvent;
     NetworkStatus networkStatus = this.gameObject.GetComponent<NetworkStatus>();
     networkStatus.OnNetworkConnectionUpdate -= this.HandleNetworkUpdate;
   }
@@ -139,10 +139,10 @@ public class sb_PlayerSelect_View : View
     UpdateFromLobbyData();
     _CommandersList.ForceInitialize();
 
-    PlayerService.SendStartScaningForGuests();
+    ApplicationServices.PlayerService.SendStartScaningForGuests();
 
     // Do not allow the player to switch to Commanders Tab if Human Only Game Type.
-    if (GameConfig.IsHumansOnly)
+    if (ApplicationServices.GameConfig.IsHumansOnly)
     {
       // When the game is humans-only, the player list is shown and the AI tab is locked.
       SelectPlayerList(_PlayersButton, DrivingLicenseCategory.CAR);
@@ -155,7 +155,7 @@ public class sb_PlayerSelect_View : View
     }
 
     // Do not allow the player to switch to Human Tab if AI Only Game Type.
-    if (GameConfig.IsAIOnly)
+    if (ApplicationServices.GameConfig.IsAIOnly)
     {
       // This runs after the humans-only branch, so an AI-only config overrides it and forces the
       // commander list.
@@ -182,7 +182,7 @@ public class sb_PlayerSelect_View : View
     HideHelperText();
 
     SetNetworkActivityIndicatorVisible(false);
-    PlayerService.SendStopScaningForGuests();
+    ApplicationServices.PlayerService.SendStopScaningForGuests();
 
   }
 
@@ -193,8 +193,8 @@ public class sb_PlayerSelect_View : View
     _CommandersListCellBinding.DidSelectPlayer += DidSelectPlayer;
 
     // Automatically select the player option if default to joining a game
-    _TabGroup.SelectedIndex = (GameConfig.IsHumansOnly) ? 0 : 1;
-    if (GameConfig.IsHumansOnly)
+    _TabGroup.SelectedIndex = (ApplicationServices.GameConfig.IsHumansOnly) ? 0 : 1;
+    if (ApplicationServices.GameConfig.IsHumansOnly)
     {
       ShowHelperTextAfterDelay(HELPER_TEXT_DELAY);
     }
@@ -244,8 +244,8 @@ public class sb_PlayerSelect_View : View
   /// other type is passed through unchanged.
   /// </summary>
   private void SendConnectPlayerRequest(byte clientId) {
-    ConnectionType preferredNetworkConnection = PlayerService.GetPreferredConnectionType();
-    PlayerData playerData = PlayerService.GetPlayer(clientId);
+    ConnectionType preferredNetworkConnection = ApplicationServices.PlayerService.GetPreferredConnectionType();
+    PlayerData playerData = ApplicationServices.PlayerService.GetPlayer(clientId);
     ConnectionType preferredManufacturingConnection = preferredNetworkConnection;
 
     if (!playerData.IsNetworkConnectionTypeAvailable(preferredNetworkConnection))
@@ -266,7 +266,7 @@ public class sb_PlayerSelect_View : View
 
   private void DidSelectPlayer(SlotPlayerCellDataSource.PlayerAssignment pa)
   {
-    PlayerData playerData = PlayerService.GetPlayer(pa.ClientId);
+    PlayerData playerData = ApplicationServices.PlayerService.GetPlayer(pa.ClientId);
     // Selecting a locked commander only opens the locked-character alert and sends nothing.
     if (pa.Locked)
     {
@@ -276,15 +276,15 @@ public class sb_PlayerSelect_View : View
       OpenPlayLockedCharacter_AlertView openPlayLockedAlert = NavigationController.ShowAlert(alertDescription, delegate(AlertView av, AlertButtonFlag res) { }) as OpenPlayLockedCharacter_AlertView;
       openPlayLockedAlert.Initialize(pa.CommanderId);
     }
-    else if (playerData.PlayerType == GamePlayerType.Remote && !PlayerService.IsPlayerVersionCompatible(playerData))
+    else if (playerData.PlayerType == GamePlayerType.Remote && !ApplicationServices.PlayerService.IsPlayerVersionCompatible(playerData))
     {
       DAS.Info("SlotPlayerSelect_ViewController", "VersionMismatch");
-      if (PlayerService.IsPlayerVersionOlderThanLocalPlayer(playerData))
+      if (ApplicationServices.PlayerService.IsPlayerVersionOlderThanLocalPlayer(playerData))
       {
         DAS.Event("SlotPlayerSelect_ViewController.ClientVersionOlderThanHost", string.Format("Client Version: {0} / {1} / {2}", playerData.AppVersion, playerData.ContentVersion, playerData.BundleVersion));
         ShowVersionMismatchAlert(true, playerData.PlayerName, playerData.BundleVersion);
       }
-      else if (PlayerService.IsPlayerVersionNewerThanLocalPlayer(playerData))
+      else if (ApplicationServices.PlayerService.IsPlayerVersionNewerThanLocalPlayer(playerData))
       {
         DAS.Event("SlotPlayerSelect_ViewController.ClientVersionNewerThanHost", string.Format("Client Version: {0} / {1} / {2}", playerData.AppVersion, playerData.ContentVersion, playerData.BundleVersion));
         ShowVersionMismatchAlert(false, playerData.PlayerName, playerData.BundleVersion);
@@ -347,12 +347,12 @@ public class sb_PlayerSelect_View : View
       // The older-client message takes three arguments: the name, the client's bundle version and
       // the host's bundle version. The newer-client message takes only the name and the host's
       // version.
-      msg = string.Format(Localization.Get("playerSelect.alertMessage.clientVersionOlder"), name, bundleVersion, PlayerService.LocalPlayer.BundleVersion);
+      msg = string.Format(Localization.Get("playerSelect.alertMessage.clientVersionOlder"), name, bundleVersion, ApplicationServices.PlayerService.LocalPlayer.BundleVersion);
     }
     else
     {
       title = Localization.Get("playerSelect.alertTitle.clientVersionNewer");
-      msg = string.Format(Localization.Get("playerSelect.alertMessage.clientVersionNewer"), name, PlayerService.LocalPlayer.BundleVersion);
+      msg = string.Format(Localization.Get("playerSelect.alertMessage.clientVersionNewer"), name, ApplicationServices.PlayerService.LocalPlayer.BundleVersion);
     }
     alertDescription.Title = title;
     alertDescription.Message = msg;

@@ -28,7 +28,7 @@ public class sb_ResultsView : ViewController
     {
         base.WillTransitionIn();
 
-        _Match = GameConfig.Match;
+        _Match = Cyvavio.ApplicationServices.GameConfig.Match;
         // The rank is computed before the view appears so it is ready when DidTransitionIn passes
         // it to the place view.
         _LocalPlayerRank = ScoreHelper.GetResultRank(_Match.IsTeamsEnabled, _Match.LocalSlot.GamePlayerData);
@@ -54,9 +54,9 @@ public class sb_ResultsView : ViewController
 
         // Only signed-in players have an account id to sync the profile with; guests skip the
         // sync.
-        if (AccountService.GetCurrentAccount().IsLoggedIn())
+        if (Cyvavio.ApplicationServices.AccountService.GetCurrentAccount().IsLoggedIn())
         {
-            AccountService.SyncProfileData(AccountService.GetCurrentAccount().UserId);
+            AccountService.SyncProfileData(Cyvavio.ApplicationServices.AccountService.GetCurrentAccount().UserId);
         }
     }
 

@@ -37,7 +37,7 @@ public class sb_TimeTrialLiningUpModal : ViewController
 	public void InitializeForPlayer(byte playerId, Gamepad gamepad)
 	{
 		byte carModelId = 0;
-		carModelId = GameService.Gamepads[playerId].Player.Vehicle.ModelId;
+		carModelId = ApplicationServices.GameService.Gamepads[playerId].Player.Vehicle.ModelId;
 
 		_CarImage.SetSpriteFromKey(MetaGameServices.GetVehicleImageResourceKey(carModelId,
 												VehicleImageType.Left,

@@ -52,7 +52,7 @@ public class sb_TimeTrialWaitForPlayerModal : ViewController
 	protected override void WillTransitionIn()
 	{
 		_lobby = SceneDirector.Instance.Context.Lobby;
-		foreach (var gamepad in GameService.Gamepads)
+		foreach (var gamepad in ApplicationServices.GameService.Gamepads)
 		{
 			gamepad.Value.OnScoreUpdateEvent += OnScoreUpdate;
 		}
@@ -74,7 +74,7 @@ public class sb_TimeTrialWaitForPlayerModal : ViewController
 			DAS.Error("TimeTrialWaitForPlayer", "Couldn't find player id " + playerId + "!");
 		}
 
-		foreach (var otherGamepad in GameService.Gamepads.Values)
+		foreach (var otherGamepad in ApplicationServices.GameService.Gamepads.Values)
 		{
 			// The as-cast assumes every gamepad holds TimeTrialScoreData; any other type gives
 			// null and the next line throws.
@@ -89,7 +89,7 @@ public class sb_TimeTrialWaitForPlayerModal : ViewController
 		{
 			--numPlayersToCompleteMe;
 		}
-		playerName = PlayerService.GetPlayerName(playerId);
+		playerName = ApplicationServices.PlayerService.GetPlayerName(playerId);
 		player = _player;
 		_VersusPlayerSlot.SetGamePlayerData(player);
 		_TitleLabel.text = string.Format(Localization.Get("timetrial.round_label"), (numPlayersComplete + numPlayersToCompleteMe), playerName);
@@ -99,7 +99,7 @@ public class sb_TimeTrialWaitForPlayerModal : ViewController
 	
 	protected override void WillTransitionOut()
 	{
-		foreach (var gamepad in GameService.Gamepads)
+		foreach (var gamepad in ApplicationServices.GameService.Gamepads)
 		{
 			gamepad.Value.OnScoreUpdateEvent -= OnScoreUpdate;
 		}
@@ -115,9 +115,9 @@ public class sb_TimeTrialWaitForPlayerModal : ViewController
 		// has finished, the previous _bestTime is kept.
 		float bestTime = float.MaxValue;
 
-		curPlayerGamepad = GameService.Gamepads[_player.GamePlayerId];
+		curPlayerGamepad = ApplicationServices.GameService.Gamepads[_player.GamePlayerId];
 
-		foreach(Gamepad g in GameService.Gamepads.Values)
+		foreach(Gamepad g in ApplicationServices.GameService.Gamepads.Values)
 		{
 			if( g != curPlayerGamepad )
 			{
