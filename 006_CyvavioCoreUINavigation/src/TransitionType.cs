@@ -6,6 +6,8 @@ namespace Cyvavio.Core.UI.Navigation {
 		None,
 		Default, // Default is set per INavigable
 		Slide,
-		Fade
+		Fade,
+		// Added for the play area (sb_MultiOrSolo / sb_WaitOrSetup segues); played as the default transition.
+		OverdriveFlipDepthLeftRight
 	}
 }

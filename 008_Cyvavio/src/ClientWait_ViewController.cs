@@ -281,10 +281,10 @@ public class ClientWait_ViewController : ViewController, IPlayerListViewCell
 			return;
 		if(_Lobby.LobbyData.IsLocalGame)
 			DAS.Error("ClientWait_ViewController.NotClientLobby", "Clients only. This is a bug");
-		if(_Lobby.GetFailedReason() != LobbyFailedReason.None)
+		if(_Lobby.GetFailedReason() != GameLobbyFailedReason.NoReason)
 			return;
 		// Moving onto next step...
-		if(_Lobby.LobbyData.HostState >= HostPreGameLobbyState.PlayerSelectionCountdown)
+		if(_Lobby.LobbyData.HostState >= HostPreGameLobbyState.GameSelection)
 		{
 			// Segue only once, only while this screen is on top, fully shown and no exit alert is
 			// open.
@@ -331,7 +331,7 @@ public class ClientWait_ViewController : ViewController, IPlayerListViewCell
 		                           () => { _AlertView = null;
 			// Cancel resumes a segue the open alert blocked if the host already reached the
 			// countdown.
-			if(_Lobby.DoesLobbyExist && _Lobby.LobbyData.HostState >= HostPreGameLobbyState.PlayerSelectionCountdown 
+			if(_Lobby.DoesLobbyExist && _Lobby.LobbyData.HostState >= HostPreGameLobbyState.GameSelection 
 				&& NavigationController.VisibleViewController() == this)
 			{
 				PerformSegueWithIdentifier("Push");

@@ -259,7 +259,7 @@ public class GameLobbyData
             {
                 return false;
             }
-            if ((d.BatteryState & BatteryState.LowBattery) == BatteryState.LowBattery)
+            if ((d.BatteryState & Cyvavio.BatteryState.LowBattery) == Cyvavio.BatteryState.LowBattery)
             {
                 return false;
             }
@@ -314,7 +314,7 @@ public class GameLobbyData
         int readyPlayers = 0;
         foreach (GamePlayerData d in SlotPlayers.Values)
         {
-            if ((d.BatteryState & BatteryState.OnCharger) == BatteryState.OnCharger)
+            if ((d.BatteryState & Cyvavio.BatteryState.Charging) == Cyvavio.BatteryState.Charging)
             {
                 if (!Cyvavio.DriveEngineContext.sInstance.AreDevFeaturesEnabled())
                 {
@@ -322,7 +322,7 @@ public class GameLobbyData
                 }
             }
 
-            if ((d.BatteryState & BatteryState.LowBattery) == BatteryState.LowBattery)
+            if ((d.BatteryState & Cyvavio.BatteryState.LowBattery) == Cyvavio.BatteryState.LowBattery)
             {
                 return prefix + "GamePlayer " + d + " Has Low Battery";
             }

@@ -262,7 +262,7 @@ public class Lobby {
   public void SetCommander(uint commanderId, byte slotId, GamePlayerType playerType = GamePlayerType.Ai) {
     if (NO_PLAYER_ID == slotId) {
       // NO_PLAYER_ID stands for Slot.FIRST.
-      slotId = (byte)Slot.FIRST;
+      slotId = 0;
     }
     ApplicationServices.GameService.SendSetSlotAI(commanderId, slotId, playerType);
   }

@@ -16,7 +16,7 @@ public class LobbyFailAlertHelper : MonoBehaviour {
     Gamepad lg = GameService.LocalGamepad;
     // The pause counts only when it is active and this player originated it.
     if (lg != null &&
-        lg.PauseData.pauseState != PauseType.Off &&
+        lg.PauseData.pauseState != GamePauseState.GamePauseStateNone &&
         lg.PauseData.originatorId == lg.Player.GamePlayerId) {
       gameEndedAsPause = true;
     }
@@ -29,7 +29,7 @@ public class LobbyFailAlertHelper : MonoBehaviour {
     }
 
     AlertDescription alertDescription = new AlertDescription();
-    alertDescription.ButtonFlags = AlertButtonFlag.ACCEPT;
+    alertDescription.ButtonFlags = AlertButtonFlag.OK;
     alertDescription.Title = alertTitle;
     alertDescription.Message = alertMessage;
     return alertDescription;

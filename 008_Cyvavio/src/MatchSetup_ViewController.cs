@@ -313,13 +313,13 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
 
       // Leaving the lobby unsubscribes first, so a later lobby update cannot trigger a second
       // segue while this one is running.
-      if ((MatchResult)Context.Lobby.LobbyData.FailedReason != MatchResult.NoMatch)
+      if (Context.Lobby.LobbyData.FailedReason != GameLobbyFailedReason.NoReason)
       {
         ApplicationServices.GameService.OnGameLobbyDataUpdated -= OnGameLobbyDataUpdated;
         PerformSegueWithIdentifier("Pop");
         return;
       }
-      else if ((ClientLobbyState)Context.Lobby.LobbyData.HostState >= ClientLobbyState.HostStartedMatch)
+      else if (Context.Lobby.LobbyData.HostState >= HostPreGameLobbyState.GameReady)
       {
         ApplicationServices.GameService.OnGameLobbyDataUpdated -= OnGameLobbyDataUpdated;
         PerformSegueWithIdentifier("Push");
@@ -378,7 +378,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
     if (Context.Lobby.LobbyData.IsLocalGame)
     {
       ApplicationServices.PlayerService.SendStopScaningForGuests();
-      if ((ClientLobbyState)Context.Lobby.LobbyData.HostState < ClientLobbyState.HostStartedMatch)
+      if (Context.Lobby.LobbyData.HostState < HostPreGameLobbyState.GameReady)
       {
         ApplicationServices.GameService.SetHostState(HostPreGameLobbyState.GameReady);
       }

@@ -5,6 +5,7 @@ using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.DriveEngine;
+using NetworkService = Cyvavio.DriveEngine.NetworkService;
 
 /// <summary>
 /// Binds a player from the player service into a list cell, showing name, connection state, icon,
@@ -43,8 +44,8 @@ public class MultiPlayerAvailablePlayer_CellBinding : ListViewCellBinding
       {
         // ConnectionFlags is treated as a bit set in a byte. Both bits set shows the combined
         // icon; if neither is set, the icon is not changed.
-        bool hasBLE = (((byte) info.ConnectionFlags & (byte) Cyvavio.DriveEngine.NetworkService.ConnectionFlags.BLE) != 0);
-        bool hasWifi = (((byte) info.ConnectionFlags & (byte) Cyvavio.DriveEngine.NetworkService.ConnectionFlags.Wifi) != 0);
+        bool hasBLE = (((byte) info.ConnectionFlags & (byte) Cyvavio.DriveEngine.ExternalInterface.PlayerService.ConnectionFlags.BLE) != 0);
+        bool hasWifi = (((byte) info.ConnectionFlags & (byte) Cyvavio.DriveEngine.ExternalInterface.PlayerService.ConnectionFlags.Wifi) != 0);
 
         if (hasWifi && hasBLE)
         {
@@ -72,7 +73,7 @@ public class MultiPlayerAvailablePlayer_CellBinding : ListViewCellBinding
     }
 
     // In no connection state, create a button to connect to it.
-    if (ConnectionState.NoConnection == info.ConnectionState)
+    if (Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerConnectionState.Disconnected == info.ConnectionState)
     {
       //turn on button
       castCell.CellButton.gameObject.SetActive(true);

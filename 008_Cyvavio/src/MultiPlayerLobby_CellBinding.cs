@@ -5,6 +5,7 @@ using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.DriveEngine;
+using NetworkService = Cyvavio.DriveEngine.NetworkService;
 
 /// <summary>
 /// Binds a lobby slot to its player service record, with a Leave button that only the host of a

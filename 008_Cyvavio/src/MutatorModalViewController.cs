@@ -42,7 +42,7 @@ public class MutatorModalViewController : ViewController {
 
     _closeButton.onClick.AddListener(() => {
       DismissViewController();     
-      GameAudioClient.PostUIEvent(GameEvent.GenericEvent.Play__Sfx_Ui__Back);
+      GameAudioClient.PostUIEvent(Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Back);
     });
   }
 
@@ -57,9 +57,9 @@ public class MutatorModalViewController : ViewController {
     MutatorListViewCell cell = _mutatorListView.VisibleCellAtIndexPath(path) as MutatorListViewCell;
     cell.mutatorToggle.isOn = !cell.mutatorToggle.isOn;
     if (cell.mutatorToggle.isOn) {
-      GameAudioClient.PostUIEvent(GameEvent.GenericEvent.Play__Sfx_Ui__Selecttiny);
+      GameAudioClient.PostUIEvent(Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Selecttiny);
     } else {
-      GameAudioClient.PostUIEvent(GameEvent.GenericEvent.Play__Sfx_Ui__Selecttiny);
+      GameAudioClient.PostUIEvent(Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Selecttiny);
     }
 
     // The analytics event carries the new state as "True" or "False", keyed by the displayed name.

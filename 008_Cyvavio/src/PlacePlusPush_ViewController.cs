@@ -636,7 +636,7 @@ public class PlacePlusPush_ViewController : ViewController
         // A None reason is a no-op: the lobby stays alive and no alert is shown.
         var reason = _Lobby.GetFailedReason();
 
-        if( reason != GameLobbyFailedReason.None )
+        if( reason != GameLobbyFailedReason.NoReason )
         {
             // The game is destroyed before the alert is shown, so the OK button's ViewPop sees no
             // lobby and leaves straight for home.
@@ -695,7 +695,7 @@ public class PlacePlusPush_ViewController : ViewController
         // Polls once a second until the reset lowers the lobby state to WaitingForStart or below;
         // the count only feeds the analytics event. There is no timeout, so it waits as long as
         // the state stays high.
-        while( _Lobby.LobbyData.State > GameLobbyState.WaitingForStart )
+        while( _Lobby.LobbyData.State > GameLobbyState.CollectingData )
         {
             ++count;
             yield return new WaitForSeconds( 1.0f );
@@ -714,7 +714,7 @@ public class PlacePlusPush_ViewController : ViewController
         _StopScanButton.gameObject.SetActive( false );
         ApplicationServices.GameService.SendResetGame();
         var count = 0;
-        while( _Lobby.LobbyData.State > GameLobbyState.WaitingForStart )
+        while( _Lobby.LobbyData.State > GameLobbyState.CollectingData )
         {
             ++count;
             yield return new WaitForSeconds( 1.0f );
@@ -734,7 +734,7 @@ public class PlacePlusPush_ViewController : ViewController
         _RescanButton.gameObject.SetActive( false );
         ApplicationServices.GameService.SendResetGame();
         var count = 0;
-        while( _Lobby.LobbyData.State > GameLobbyState.WaitingForStart )
+        while( _Lobby.LobbyData.State > GameLobbyState.CollectingData )
         {
             ++count;
             yield return new WaitForSeconds( 1.0f );
@@ -838,7 +838,7 @@ public class PlacePlusPush_ViewController : ViewController
 
             CommanderType commander = ApplicationServices.GameService.CurrentLobbyData.CurrentMission.Commander;
             EmotionSituation situation =
-                new EmotionSituation (EmotionSituationType.CommanderSelect, commander.GetGameSyncGroup, commander.GetGameSyncState);
+                new EmotionSituation (EmotionSituationType.AudioSwitchState, commander.GetGameSyncGroup, commander.GetGameSyncState);
 
             ProfileData profileData = ApplicationServices.ProfileService.GetLocalProfile();
             // Any earlier tournament attempt against this commander selects the alternate intro,
@@ -871,7 +871,7 @@ public class PlacePlusPush_ViewController : ViewController
                 // Any star counts as a win for choosing the result voice line.
                 bool won = profileData.GetStarsEarned (commander.CommanderId) > 0;
                 EmotionSituation situation2 =
-                    new EmotionSituation (EmotionSituationType.CommanderSelect, "Game_Result", won ? "Player_Win" : "Player_Lose");
+                    new EmotionSituation (EmotionSituationType.AudioSwitchState, "Game_Result", won ? "Player_Win" : "Player_Lose");
 
                 EmotionSituation[] situations = new EmotionSituation[] {situation,situation2};
                 ApplicationServices.EmotionService.PostPublicAddressEmotionEvent (
@@ -1007,7 +1007,7 @@ public class PlacePlusPush_ViewController : ViewController
 
         // An Ok code means the scan finished but the track could not be verified; that plays a
         // voice line without resetting the game or showing an alert.
-        if( errorCode == BaseStation.TrackDiscoveryErrorMessageType.Ok )
+        if( errorCode == BaseStation.TrackDiscoveryErrorMessageType.NoError )
         {
             ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationNotVerified);
             return;
@@ -1163,14 +1163,14 @@ public class PlacePlusPush_ViewController : ViewController
 
         switch( _LocalGamePad.PauseData.pauseState )
         {
-        case ExternalInterface.GamePauseState.GamePauseStateUserDisconnected:
+        case Cyvavio.DriveEngine.ExternalInterface.GamePauseState.GamePauseStateUserDisconnected:
             titleKey = "scanTrackScreen.gamePauseAlert.userDisconnected.title";
             // The originator id is cast to byte for the name lookup; the localized message carries
             // the player's name.
             message = string.Format( Localization.Get("scanTrackScreen.gamePauseAlert.userDisconnected.message"), ApplicationServices.PlayerService.GetPlayerName( (byte)_LocalGamePad.PauseData.originatorId ) );
             break;
-        case ExternalInterface.GamePauseState.GamePauseStateVehicleDisconnected:
-        case ExternalInterface.GamePauseState.GamePauseStateAIVehicleDisconnected:
+        case Cyvavio.DriveEngine.ExternalInterface.GamePauseState.GamePauseStateVehicleDisconnected:
+        case Cyvavio.DriveEngine.ExternalInterface.GamePauseState.GamePauseStateAIVehicleDisconnected:
             titleKey = "scanTrackScreen.gamePauseAlert.vehicleDisconnected.title";
             message = string.Format( Localization.Get("scanTrackScreen.gamePauseAlert.vehicleDisconnected.message"), ApplicationServices.PlayerService.GetPlayerName( (byte)_LocalGamePad.PauseData.originatorId ) );
             break;
@@ -1202,32 +1202,32 @@ public class PlacePlusPush_ViewController : ViewController
 
         switch( _LocalGamePad.GameEndState )
         {
-        case ExternalInterface.GameEndState.GameEndStateCrashed:
+        case Cyvavio.DriveEngine.ExternalInterface.GameEndState.GameEndStateCrashed:
             titleKey = "scanTrackScreen.gameEndAlert.gameCrashed.title";
             message = "scanTrackScreen.gameEndAlert.gameCrashed.message";
             DAS.Debug( "PlacePlusPush_ViewController.OnGameEndEvent", "Game Crashed" );
             break;
-        case ExternalInterface.GameEndState.GameEndStateServerVehicleDisconnected:
+        case Cyvavio.DriveEngine.ExternalInterface.GameEndState.GameEndStateServerVehicleDisconnected:
             titleKey = "scanTrackScreen.gameEndAlert.vehicleDisconnected.title";
             message = "scanTrackScreen.gameEndAlert.vehicleDisconnected.message";
             DAS.Debug( "PlacePlusPush_ViewController.OnGameEndEvent", "User Disconnected" );
             break;
-        case ExternalInterface.GameEndState.GameEndStateServerDeviceDisconnected:
+        case Cyvavio.DriveEngine.ExternalInterface.GameEndState.GameEndStateServerDeviceDisconnected:
             titleKey = "scanTrackScreen.gameEndAlert.playerDisconnected.title";
             message = "scanTrackScreen.gameEndAlert.hostQuit.message";
             DAS.Debug( "PlacePlusPush_ViewController.OnGameEndEvent", "User Disconnected" );
             break;
-        case ExternalInterface.GameEndState.GameEndStateUserVehicleDisconnected:
+        case Cyvavio.DriveEngine.ExternalInterface.GameEndState.GameEndStateUserVehicleDisconnected:
             titleKey = "scanTrackScreen.gameEndAlert.vehicleDisconnected.title";
             message = "scanTrackScreen.gameEndAlert.vehicleDisconnected.message";
             DAS.Debug( "PlacePlusPush_ViewController.OnGameEndEvent", "User Disconnected" );
             break;
-        case ExternalInterface.GameEndState.GameEndStateUserDeviceDisconnected:
+        case Cyvavio.DriveEngine.ExternalInterface.GameEndState.GameEndStateUserDeviceDisconnected:
             titleKey = "scanTrackScreen.gameEndAlert.playerDisconnected.title";
             message = "scanTrackScreen.gameEndAlert.playerDisconnected.message";
             DAS.Debug( "PlacePlusPush_ViewController.OnGameEndEvent", "User Disconnected" );
             break;
-        case ExternalInterface.GameEndState.GameEndStateEmptyTeam:
+        case Cyvavio.DriveEngine.ExternalInterface.GameEndState.GameEndStateEmptyTeam:
             titleKey = "scanTrackScreen.gameEndAlert.notEnoughPlayers.title";
             message = "scanTrackScreen.gameEndAlert.notEnoughPlayers.message";
             DAS.Debug( "PlacePlusPush_ViewController.OnGameEndEvent", "Team empty" );
@@ -1263,7 +1263,7 @@ public class PlacePlusPush_ViewController : ViewController
 
                 // Cancelling still leaves if the host has fallen back to the game lobby or
                 // earlier.
-                if( _Lobby.LobbyData.HostState <= HostPreGameLobbyState.InGameLobby )
+                if( _Lobby.LobbyData.HostState <= HostPreGameLobbyState.InLobby )
                 {
                     ViewPop();
                 }

@@ -250,7 +250,7 @@ public class ResultVersus_ViewController : Cyvavio.Core.UI.Navigation.ViewContro
     // Uses only whether a commander came first, not the local rank, so a player in second behind
     // another human still gets Player_Win.
     string playerResultState = _CommanderIsFirst ? "Player_Lose" : "Player_Win";  // state/situation within group
-    var playerResultSituation = new EmotionSituation(EmotionSituationType.PublicAddress, kPlayerResultGroup, playerResultState);
+    var playerResultSituation = new EmotionSituation(EmotionSituationType.AudioSwitchState, kPlayerResultGroup, playerResultState);
 
     const string kGroupSlot = "Multiplayer_Slot";
     string playerSlotState = string.Empty;
@@ -278,7 +278,7 @@ public class ResultVersus_ViewController : Cyvavio.Core.UI.Navigation.ViewContro
     if (!_IsMultiplayerGame && _CommanderIsFirst) {
       playerSlotState = "Commander";
     }
-    var playerSlotSituation = new EmotionSituation(EmotionSituationType.PublicAddress, kGroupSlot, playerSlotState);
+    var playerSlotSituation = new EmotionSituation(EmotionSituationType.AudioSwitchState, kGroupSlot, playerSlotState);
 
     CommanderType cmdr = null;
     // Counts the array size up front; each optional situation below must add one here or the
@@ -319,7 +319,7 @@ public class ResultVersus_ViewController : Cyvavio.Core.UI.Navigation.ViewContro
 
       if (playerTeamState != null) {
         const string groupTeam = "PlayerTeams";
-        playerTeamSituation = new EmotionSituation(EmotionSituationType.PublicAddress, groupTeam, playerTeamState);
+        playerTeamSituation = new EmotionSituation(EmotionSituationType.AudioSwitchState, groupTeam, playerTeamState);
         numSituations += 1;
 
         if (isTournament) {
@@ -340,7 +340,7 @@ public class ResultVersus_ViewController : Cyvavio.Core.UI.Navigation.ViewContro
       string cmdrResultGroup = cmdr.GetGameSyncGroup;
       string cmdrResultState = cmdr.GetGameSyncState;
 
-      var cmdrPlayerResultSituation = new EmotionSituation(EmotionSituationType.PublicAddress, cmdrResultGroup, cmdrResultState); // <- commander specific
+      var cmdrPlayerResultSituation = new EmotionSituation(EmotionSituationType.AudioSwitchState, cmdrResultGroup, cmdrResultState); // <- commander specific
       dynamicEmotionSituations[i++] = cmdrPlayerResultSituation;
     }
 

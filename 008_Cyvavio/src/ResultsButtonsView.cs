@@ -73,7 +73,7 @@ public class ResultsButtonsView : View
 				}
 				else
 				{
-					DataPersistence.Profile localProfile = ApplicationServices.ProfileService.GetLocalProfile();
+					var localProfile = ApplicationServices.ProfileService.GetLocalProfile();
 					int missionIndex = localProfile.GetCurrentMission();
 					// The current mission index must lie within the campaign's mission list or
 					// this throws.
@@ -105,7 +105,7 @@ public class ResultsButtonsView : View
 			{
                 if (ApplicationServices.GameConfig.Match.IsHost)
                 {
-                    ApplicationServices.GameService.SetHostState(GameService.HostPreGameLobbyState.Initial);
+                    ApplicationServices.GameService.SetHostState(Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.Initial);
                 }
 
 			    NavigationController.Pop(segueOnSuccess);

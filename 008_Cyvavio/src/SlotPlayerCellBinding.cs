@@ -30,7 +30,7 @@ public class SlotPlayerCellBinding : ListViewCellBinding {
 		cell.AvatarRig.gameObject.SetActive( false );
 		// Passing null disables the download override left over from an earlier computer row.
 		cell.SetRamsProjectDependency( null );
-		if( availability.PlayerType == PlayerType.Human ) {
+		if( availability.PlayerType == PlayerType.RC ) {
 			// A null result falls back to the placeholder name and keeps the portrait image
 			// instead of the avatar rig.
 			var playerData = PlayerService.GetPlayerDataDict().Values.FirstOrDefault( c => c.GamePlayerId == availability.ClientId );

@@ -76,7 +76,7 @@ public class SlotPlayerCellDataSource : DataSource {
 	public void SetPlayersMode( DrivingLicenseCategory dl ) {
 		// Set required stuff so we deal with correct settings info
 		Mode = dl;
-		if ( PlayerType != PlayerType.Human ) {
+		if ( PlayerType != PlayerType.RC ) {
 			return;
 		}
 		UpdateFromLobbyData();
@@ -89,7 +89,7 @@ public class SlotPlayerCellDataSource : DataSource {
 		if (PlayerType == PlayerType.AI){
 			return _CommanderIds.Count;
 		} 
-		else if (PlayerType == PlayerType.Human){
+		else if (PlayerType == PlayerType.RC){
 			return RemotePlayers.Count;
 		}
 		return 0;
@@ -99,7 +99,7 @@ public class SlotPlayerCellDataSource : DataSource {
 		if (PlayerType == PlayerType.AI){
 			return ObjectAtIndexForCommander( index );
 		} 
-		else if (PlayerType == PlayerType.Human){
+		else if (PlayerType == PlayerType.RC){
 			return ObjectAtIndexForPlayer( index );
 		}
 		return null;
@@ -109,7 +109,7 @@ public class SlotPlayerCellDataSource : DataSource {
 		if ( PlayerType == PlayerType.AI ) {
 			return ObjectAtIndexPathForCommander( indexPath );
 		}
-		else if ( PlayerType == PlayerType.Human ) {
+		else if ( PlayerType == PlayerType.RC ) {
 			return ObjectAtIndexPathForPlayer( indexPath );
 		}
 		return null;
@@ -218,7 +218,7 @@ public class SlotPlayerCellDataSource : DataSource {
 		if ( PlayerType == PlayerType.AI ) {
 			_CommanderIds = GetCommandersForList();
 		}
-		else if ( PlayerType == PlayerType.Human ) {
+		else if ( PlayerType == PlayerType.RC ) {
 			List<byte> playerSlotIds = new List<byte>();
 			foreach ( var slot in _Match.Slots ) {
 				if ( slot.IsPlayer ) {

@@ -428,7 +428,7 @@ public class SlotPlayerSelect_ViewController : global::Cyvavio.Core.UI.Navigatio
         GameManager.RequestSession.SendRequest(request);
       }
       else {
-        TriggerRefresh();
+        TriggerRefresh(0.2f);
       }
       // Removed after handling so the client can be selected again later, including after a
       // failure.
@@ -483,13 +483,13 @@ public class SlotPlayerSelect_ViewController : global::Cyvavio.Core.UI.Navigatio
       dataSource.UpdateFromLobbyData();
     }
 
-    TriggerRefresh();
+    TriggerRefresh(0.2f);
   }
 
   private void OnLobbyDataUpdated() {
     DAS.Info("SlotPlayerSelect_ViewController", "OnLobbyDataUpdated");
     UpdateFromLobbyData();
-    TriggerRefresh();
+    TriggerRefresh(0.2f);
   }
 
   private void OnLobbyEventReceived(ulong gameId, GameServiceEventType eventType) {

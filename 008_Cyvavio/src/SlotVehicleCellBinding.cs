@@ -94,7 +94,7 @@ public class SlotVehicleCellBinding : ListViewCellBinding
       {
         cell.IconFirmware.SetActive(true);
       }
-      else if ((vehicle.BatteryState & Cyvavio.BatteryState.Low) == Cyvavio.BatteryState.Low)
+      else if ((vehicle.BatteryState & Cyvavio.BatteryState.LowBattery) == Cyvavio.BatteryState.LowBattery)
       {
         cell.IconBattery.SetActive(true);
       }
@@ -192,7 +192,7 @@ public class SlotVehicleCellBinding : ListViewCellBinding
       // binding.
       level = CommanderType.VehicleLevel;
     }
-    else if (playerType == Cyvavio.DriveEngine.Core.PlayerType.Human)
+    else if (playerType == Cyvavio.DriveEngine.Core.PlayerType.RC)
     {
       level = Cyvavio.ApplicationServices.ProfileService.GetLocalProfile().GetVehicleLevel((byte)availability.VehicleTypeId);
     }

@@ -8,6 +8,7 @@ using UnityEngine;
 using AppServices = Cyvavio.ApplicationServices;
 using Cyvavio.Models;
 using Cyvavio.MatchService;
+using VehicleType = Cyvavio.MatchService.VehicleType;
 using Cyvavio.DriveEngine;
 using System.Linq;
 using Cyvavio.Core.Utilities;

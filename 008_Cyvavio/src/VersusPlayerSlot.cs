@@ -58,7 +58,7 @@ public class VersusPlayerSlot : BaseBehaviour, IPlayerListViewCell
 		}
 
 		// If we're on the left team, we want a facing-right image
-		var vehicleImageType = (isLeft ? VehicleImageType.FacingRight : VehicleImageType.FacingLeft);
+		var vehicleImageType = (isLeft ? VehicleImageType.Right : VehicleImageType.Left);
 
 		_VehicleImage.SetSpriteFromKey(MetaGameServices.GetVehicleImageResourceKey(data.Vehicle.ModelId, vehicleImageType, Cyvavio.Bridge.VehicleImageSize.Large));
 	}
@@ -107,7 +107,7 @@ public class VersusPlayerSlot : BaseBehaviour, IPlayerListViewCell
 
 
 		// If we're on the left team, we want a facing-right image
-		VehicleImageType vehicleImageType = (isLeft ? VehicleImageType.FacingRight : VehicleImageType.FacingLeft);
+		VehicleImageType vehicleImageType = (isLeft ? VehicleImageType.Right : VehicleImageType.Left);
 
 		_VehicleImage.SetSpriteFromKey(MetaGameServices.GetVehicleImageResourceKey(slot.VehicleTypeID, vehicleImageType, Cyvavio.Bridge.VehicleImageSize.Large));
 	}

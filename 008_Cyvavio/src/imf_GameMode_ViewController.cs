@@ -117,11 +117,11 @@ public class imf_GameMode_ViewController : ViewController
             AlertDescription alert = new AlertDescription();
             alert.Title = Localization.Get("carSelect.clientExitMatchAlert.title");
             alert.Message = Localization.Get("lobbyTeardown.hostDisband.message");
-            alert.ButtonFlags = AlertButtonFlag.Ok | AlertButtonFlag.Cancel;
+            alert.ButtonFlags = AlertButtonFlag.OK | AlertButtonFlag.Cancel;
             NavigationController.ShowAlert(alert, (AlertView alertView, AlertButtonFlag result) =>
                 {
                     // if the user hit OK, trigger the back.
-                    if (result == AlertButtonFlag.Ok)
+                    if (result == AlertButtonFlag.OK)
                     {
                         NavigationController.Pop();
                     }
@@ -192,11 +192,11 @@ public class imf_GameMode_ViewController : ViewController
                 AlertDescription lobbyTooBigAlert = new AlertDescription();
                 lobbyTooBigAlert.Title = Localization.Get("lobbyTeardown.lobbyTooBig.title");
                 lobbyTooBigAlert.Message = Localization.Get("lobbyTeardown.lobbyTooBig.message");
-                lobbyTooBigAlert.ButtonFlags = AlertButtonFlag.Ok | AlertButtonFlag.Cancel;
+                lobbyTooBigAlert.ButtonFlags = AlertButtonFlag.OK | AlertButtonFlag.Cancel;
                 AlertView alertView = NavigationController.ShowAlert(lobbyTooBigAlert,
                     (AlertView view, AlertButtonFlag result) =>
                     {
-                        if (result == AlertButtonFlag.Ok)
+                        if (result == AlertButtonFlag.OK)
                         {
                             HandleLobbyTooBig();
                         }

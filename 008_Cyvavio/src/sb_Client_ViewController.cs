@@ -7,6 +7,7 @@ using Cyvavio.DriveEngine;
 using static Cyvavio.ApplicationServices;
 using System.Linq;
 using Cyvavio.MatchService;
+using Cyvavio.DriveEngine.GameService;
 using Cyvavio.UI;
 using Cyvavio.Core.Utilities;
 
@@ -286,12 +287,12 @@ public class sb_Client_ViewController : ViewController {
       DAS.Error("ClientWait_ViewController.NotClientLobby", "Clients only. This is a bug");
       return;
     }
-    if (_Lobby.GetFailedReason() != Cyvavio.DriveEngine.GameService.PlayerLobbyFailedState.NotFailed) {
+    if (_Lobby.GetFailedReason() != Cyvavio.DriveEngine.GameService.GameLobbyFailedReason.NoReason) {
       return;
     }
     // Host closing or further along means setup is under way; skipped while an alert is up so the
     // alert's answer decides.
-    if (_Lobby.LobbyData.HostState >= Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.Closing) {
+    if (_Lobby.LobbyData.HostState >= Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.GameSelection) {
       if (!NavigationController.IsAlertBeingShown) {
         NavigationController.Segue(GAME_CONFIG_KEY);
       }
@@ -336,7 +337,7 @@ public class sb_Client_ViewController : ViewController {
       }
       else if (result == AlertButtonFlag.Cancel) {
         // Cancel still moves on to game setup if the host started it while the alert was open.
-        if (_Lobby.DoesLobbyExist && _Lobby.LobbyData.HostState >= Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.Closing) {
+        if (_Lobby.DoesLobbyExist && _Lobby.LobbyData.HostState >= Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.GameSelection) {
           NavigationController.Segue(GAME_CONFIG_KEY);
         }
       }

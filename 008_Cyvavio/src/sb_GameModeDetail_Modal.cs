@@ -140,7 +140,7 @@ public class sb_GameModeDetail_Modal : ViewController {
     }
 
     private void SetModifiersParade(){
-        Cyvavio.Audio.GameAudioClient.PostUIEvent( GameEvent.GenericEvent.Play__Sfx_Ui__Select_Secondary );
+        Cyvavio.Audio.GameAudioClient.PostUIEvent( Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Select_Secondary );
         sb_ParadeModalView paradeView = NavigationController.PresentModal( "paradeconfig" ) as sb_ParadeModalView;
         paradeView.gameMode = this.GameMode;
         paradeView.paradeConfig = paradeConfig;

@@ -81,7 +81,7 @@ public class sb_GameModeDetail_ViewController : ViewController {
     });
     _MutatorsButton.gameObject.SetActive(true);
     _MutatorsButton.onClick.AddListener(() => {
-      GameAudioClient.PostUIEvent(GameEvent.GenericEvent.Play__Sfx_Ui__Select_Secondary);
+      GameAudioClient.PostUIEvent(Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Select_Secondary);
       sb_Mutator_View mutatorView = NavigationController.PresentModal("mutator_modal") as sb_Mutator_View;
       mutatorView.OnDismissMutatorView += UpdateMutatorDisplay;
     });
@@ -168,7 +168,7 @@ public class sb_GameModeDetail_ViewController : ViewController {
   }
 
   private void SetModifiersParade() {
-    GameAudioClient.PostUIEvent(GameEvent.GenericEvent.Play__Sfx_Ui__Select_Secondary);
+    GameAudioClient.PostUIEvent(Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Select_Secondary);
 
     var paradeModView = NavigationController.PresentModal("paradeconfig") as sb_ParadeModalView;
 

@@ -15,6 +15,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.MatchService;
 using Cyvavio.Models;
 using Vehicle = Cyvavio.Models.Vehicle;
+using Animation = Cyvavio.Core.UI.Navigation.Animation;
 using Cyvavio.RequestService;
 using static Cyvavio.ApplicationServices;
 using Cyvavio.UI;
@@ -130,7 +131,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
     /// and opens the parade modal from the nav bar.
     /// </summary>
     private void SetupParadeConfig(sb_NavBar navbar) {
-      var inGameDevFeaturesEnabled  = DriveEngineContext.sInstance.AreDevFeaturesEnabled();
+      var inGameDevFeaturesEnabled  = Cyvavio.DriveEngineContext.sInstance.AreDevFeaturesEnabled();
 
       if (inGameDevFeaturesEnabled) {
         ParadeJSONData.Load();
@@ -248,7 +249,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
     protected override void DidTransitionIn() {
 		base.DidTransitionIn();
 
-        Cyvavio.ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(EmotionService.PublicAddressEmotionEvent.ChooseYourVehicle);
+        Cyvavio.ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent.ChooseYourVehicle);
 
         if (FeatureGate.IsFeatureEnabled(FeatureType.Content_Unlock) && _Match.IsHost && _Match.GameModeID == 14) {
           // The takeover slides show only while the saved flag is missing or 0; the flag is set
@@ -271,11 +272,11 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
 
       if (_Match.HasRemotePlayers) {
         AlertDescription desc = new AlertDescription() {
-          ButtonFlags = AlertButtonFlag.Ok | AlertButtonFlag.Cancel,
+          ButtonFlags = AlertButtonFlag.OK | AlertButtonFlag.Cancel,
           Title = Localization.Get("carSelect.clientExitMatchAlert.title"),
           Message = Localization.Get("carSelect.clientExitMatchAlert.message") };
         NavigationController.ShowAlert(desc, (AlertView alertView, AlertButtonFlag result) => {
-          if (result == AlertButtonFlag.Ok) {
+          if (result == AlertButtonFlag.OK) {
             LeaveLobby();
           }
         });
@@ -573,7 +574,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
           }
 
           var vehicle = Vehicle.VehicleForUuId(newVehicleId);
-          if (vehicle.ConnectionState == ConnectionState.Disconnected || vehicle.ConnectionState == ConnectionState.Invalid) {
+          if (vehicle.ConnectionState == Cyvavio.ConnectionState.Disconnected || vehicle.ConnectionState == Cyvavio.ConnectionState.Invalid) {
             DAS.Info("MatchSetup.OnSlotVehicleSelected", string.Format("RequestConnect({0}, {1:X})", slotId, newVehicleId));
             ConnectToVehicle(slotId, newVehicleId);
           }
@@ -668,13 +669,13 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
          DAS.Event("MatchSetup.TruckUnlock", "ModalDisplayed", null);
          var desc = new AlertDescription();
          desc.Identifier = "truckslocked";
-         desc.ButtonFlags = AlertButtonFlag.Ok | AlertButtonFlag.Cancel;
+         desc.ButtonFlags = AlertButtonFlag.OK | AlertButtonFlag.Cancel;
          desc.Title = Localization.Get("truckDetect.modal.Title");
          desc.Message = Localization.Get("truckDetect.modal.Copy");
          NavigationController.ShowAlert(desc, (AlertView alertView, AlertButtonFlag result) => {
            // Ok leaves this screen for game mode select; Cancel only closes the alert, and the
            // truck still stays unconnected.
-           if (result == AlertButtonFlag.Ok) {
+           if (result == AlertButtonFlag.OK) {
              NavigationController.Pop("gamemodeselect");
            }});
          return true;
@@ -874,7 +875,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
               Vehicle vehicle = Vehicle.VehicleForUuId(slot.VehicleUUID);
               this.StartObservingVehicle(vehicle);
               if (_Match.IsHost) {
-                if (!vehicle.FirmwareUpdating && vehicle.ConnectionState == ConnectionState.Connected) {
+                if (!vehicle.FirmwareUpdating && vehicle.ConnectionState == Cyvavio.ConnectionState.Connected) {
                   slot.UpdateVehicleFirmware();
                 } else {
                   v.BlockUIForFirmware = true;
@@ -941,7 +942,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
                 vehicleLevel = slot.VehicleLevel;
               }
 
-              v.SetVehicle(vehicleLogoImage, vehicleImage, vehicleLevel, (vehicle.BatteryState & BatteryState.IsCharging) == BatteryState.IsCharging);
+              v.SetVehicle(vehicleLogoImage, vehicleImage, vehicleLevel, (vehicle.BatteryState & Cyvavio.BatteryState.Charging) == Cyvavio.BatteryState.Charging);
             }
 
             v.SetTeamsEnabled(showTeamSwitch && _Match.IsOpenPlay);

@@ -37,7 +37,7 @@ public class sb_Mutator_View : ViewController {
         OnDismissMutatorView.Invoke( );
       }
       NavigationController.DismissModal();
-      GameAudioClient.PostUIEvent( GameEvent.GenericEvent.Play__Sfx_Ui__Back );
+      GameAudioClient.PostUIEvent( Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Back );
     });
   }
 
@@ -47,9 +47,9 @@ public class sb_Mutator_View : ViewController {
     // service call.
     cell.mutatorToggle.isOn = !cell.mutatorToggle.isOn;
     if( cell.mutatorToggle.isOn ) {
-      GameAudioClient.PostUIEvent( GameEvent.GenericEvent.Play__Sfx_Ui__Selecttiny );
+      GameAudioClient.PostUIEvent( Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Selecttiny );
     } else {
-      GameAudioClient.PostUIEvent( GameEvent.GenericEvent.Play__Sfx_Ui__Selecttiny );
+      GameAudioClient.PostUIEvent( Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Selecttiny );
     }
 
     // send DAS 

@@ -103,7 +103,7 @@ public class sb_PlayMode_ViewController : ViewController {
     CreateLobbyRequest request = new CreateLobbyRequest(true, (Response res, bool success) => {
       if (success) {
         // The campaign storyboard needs the current campaign chosen as the game before segueing.
-        if (ApplicationServices.FeatureGate.IsFeatureEnabled(DriveEngine.FeatureType.Campaign_Refactor)) {
+        if (ApplicationServices.FeatureGate.IsFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor)) {
           ApplicationServices.CampaignService.SetCampaignGame(ApplicationServices.CampaignService.CurrentCampaign.Identifier);
           NavigationController.Segue("campaign_storyboard");
         }

@@ -272,7 +272,7 @@ public class sb_PlayerSelect_View : View
     {
       AlertDescription alertDescription = new AlertDescription();
       alertDescription.Identifier = "openplaylocked";
-      alertDescription.ButtonFlags = AlertButtonFlag.Ok;
+      alertDescription.ButtonFlags = AlertButtonFlag.OK;
       OpenPlayLockedCharacter_AlertView openPlayLockedAlert = NavigationController.ShowAlert(alertDescription, delegate(AlertView av, AlertButtonFlag res) { }) as OpenPlayLockedCharacter_AlertView;
       openPlayLockedAlert.Initialize(pa.CommanderId);
     }
@@ -338,7 +338,7 @@ public class sb_PlayerSelect_View : View
   private void ShowVersionMismatchAlert(bool clientIsOlder, string name, string bundleVersion)
   {
     AlertDescription alertDescription = new AlertDescription();
-    alertDescription.ButtonFlags = AlertButtonFlag.Ok;
+    alertDescription.ButtonFlags = AlertButtonFlag.OK;
     string title = string.Empty;
     string msg = string.Empty;
     if (clientIsOlder)
@@ -356,7 +356,7 @@ public class sb_PlayerSelect_View : View
     }
     alertDescription.Title = title;
     alertDescription.Message = msg;
-    AlertView alertView = NavigationController.ShowAlert(alertDescription);
+    AlertView alertView = NavigationController.ShowAlert(alertDescription, null);
     alertView.SetOKText(Localization.Get("cyvavioButton.ok"));
   }
 
@@ -364,7 +364,7 @@ public class sb_PlayerSelect_View : View
   {
     // The SSID is shown in brackets whatever the wifi flag says. Only the icon alpha reflects the
     // wifi state.
-    _WifiText.text = string.Format("[{0}]", ApplicationService.GetWifiSSIDName());
+    _WifiText.text = string.Format("[{0}]", ApplicationServices.GetWifiSSIDName());
     _BluetoothText.text = Localization.Get("clientWaitScreen.bluetooth." + (ble ? "enabled" : "disabled"));
     _WifiIcon.DOFade(wifi ? 1f : DISABLED_OPACITY, 0.3f);
     _BleIcon.DOFade(ble ? 1f : DISABLED_OPACITY, 0.3f);
@@ -399,7 +399,7 @@ public class sb_PlayerSelect_View : View
   {
     _CommandersListDataSource.PlayerType = PlayerType.AI;
     _CommandersListDataSource.SetCommandersMode(mode);
-    _CommandersList.RefreshView();
+    _CommandersList.RefreshView(false);
   }
 
   private void OnCommandersButton()
@@ -414,7 +414,7 @@ public class sb_PlayerSelect_View : View
   {
     _CommandersListDataSource.PlayerType = PlayerType.RC;
     _CommandersListDataSource.SetPlayersMode(mode);
-    _CommandersList.RefreshView();
+    _CommandersList.RefreshView(false);
   }
 
   private void OnPlayersButton()
@@ -550,7 +550,7 @@ public class sb_PlayerSelect_View : View
     if (_IsUIDirty)
     {
       DAS.Info("SlotPlayerSelect", "Refresh View Data");
-      _CommandersList.RefreshView();
+      _CommandersList.RefreshView(false);
 
       // Subtle optimization: Only update this when it's a big deal.
       if (_CommandersListDataSource.PlayerType == PlayerType.RC)

@@ -19,6 +19,9 @@ namespace Cyvavio
     Connected,
     Disconnecting,
     Unavailable,
+    // Added for the match setup screens and Lobby, which test for a state not (yet) known.
+    Invalid,
+    Unknown = Invalid,
   }
 
   /// <summary>

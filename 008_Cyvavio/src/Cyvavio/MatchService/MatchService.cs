@@ -46,7 +46,7 @@ namespace Cyvavio.MatchService
     /// If no slot matches, slot is null and the lookup throws; if no lobby entry matches, First
     /// throws.
     /// </summary>
-    public ConnectionState ConnectionState
+    public Cyvavio.ConnectionState ConnectionState
     {
       get
       {
