@@ -110,7 +110,7 @@ public partial class GameModeSelectVC : Cyvavio.Core.UI.Navigation.ViewControlle
   [DevButton("Complete TruckPractice")]
   private void DevSetTruckPracticeCompleted()
   {
-    ProfileService.AddTrainingModuleAsCompleted((uint)GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE);
+    ApplicationServices.ProfileService.AddTrainingModuleAsCompleted((uint)GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE);
   }
 
   [DevButton("Pure Race")]

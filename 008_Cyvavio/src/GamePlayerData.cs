@@ -103,4 +103,10 @@ public class GamePlayerData
                 return false;
         }
     }
+
+    /// <summary>A copy of this record (the results keep one, so later lobby updates leave it as it was).</summary>
+    public object Clone()
+    {
+        return MemberwiseClone();
+    }
 }

@@ -17,6 +17,7 @@ using Cyvavio.DriveEngine.EmotionService;
 using Cyvavio.MatchService;
 using Cyvavio.Models;
 using Vehicle = Cyvavio.Models.Vehicle;
+using ConnectionState = Cyvavio.ConnectionState;
 using MG;
 using Cyvavio.Core.Utilities;
 
@@ -1041,7 +1042,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
             {
               vehicleLevel = slot.VehicleLevel;
             }
-            slotView.SetVehicle(vehicleImagePlaceholderResource, vehicleImageResource, vehicleLevel, (vehicle.BatteryState & VehicleBattery.Flags.Low) == VehicleBattery.Flags.Low);
+            slotView.SetVehicle(vehicleImagePlaceholderResource, vehicleImageResource, vehicleLevel, (vehicle.BatteryState & Cyvavio.BatteryState.LowBattery) == Cyvavio.BatteryState.LowBattery);
           }
           slotView.SetTeamsEnabled(hasTeam && _Match.IsOpenPlay);
 

@@ -851,7 +851,7 @@ public class PlacePlusPush_ViewController : ViewController
             if (!_hasPlayedMission) {
                 EmotionSituation[] situations = new EmotionSituation[] {situation};
 
-                EmotionService.PostPublicAddressEmotionEvent (
+                ApplicationServices.EmotionService.PostPublicAddressEmotionEvent (
                     PublicAddressEmotionEvent.MatchIntro, false, situations,
                      
                      () => {

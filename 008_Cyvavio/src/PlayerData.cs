@@ -177,4 +177,10 @@ public class PlayerData {
   }
 
   #endregion
+
+  /// <summary>A copy of this record (the results keep one, so later lobby updates leave it as it was).</summary>
+  public object Clone()
+  {
+    return MemberwiseClone();
+  }
 }

@@ -229,7 +229,7 @@ public class PlayerSelect_ViewController : Cyvavio.Core.UI.Navigation.ViewContro
 		PlayerData playerResource = playerData.Player;
 		// Ignores a tap on a player who is already connecting or connected, so no second connect
 		// request is sent.
-		if(playerResource != null && playerResource.ConnectionState != Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerConnectionState.NotConnected)
+		if(playerResource != null && playerResource.ConnectionState != Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerConnectionState.Disconnected)
 		{
 			DAS.Info("PlayerSelect_ViewController","Already Connecting player at index: " + indexPath.Item);
 			return;

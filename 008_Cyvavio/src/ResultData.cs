@@ -42,7 +42,7 @@ public class ResultData {
         currentResData.GamePlayer = (GamePlayerData)playerData [i].Clone();
         currentResData.Rank = ScoreHelper.GetResultRank(lobby.LobbyData, playerData [i]);
         currentResData.DummySlot = false;
-        currentResData.PlayerData = (ProfileData)ApplicationServices.PlayerService.GetPlayer(playerData [i].GamePlayerId).Clone();
+        currentResData.PlayerData = (PlayerData)ApplicationServices.PlayerService.GetPlayer(playerData [i].GamePlayerId).Clone();
 
         results.ResultPlayers.Add(currentResData);
         // LocalResultPlayer stays null if the local player is not among the listed players.

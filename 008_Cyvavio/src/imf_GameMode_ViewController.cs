@@ -96,7 +96,7 @@ public class imf_GameMode_ViewController : ViewController
     /// </summary>
     private void ClearMutators()
     {
-        LobbyView lobbyView = SceneDirector.Instance.Context.Lobby;
+        Lobby lobbyView = SceneDirector.Instance.Context.Lobby;
         GameLobbyData currentData = lobbyView.LobbyData;
         if (currentData != null)
         {

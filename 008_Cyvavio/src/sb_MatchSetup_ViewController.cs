@@ -15,6 +15,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.MatchService;
 using Cyvavio.Models;
 using Vehicle = Cyvavio.Models.Vehicle;
+using ConnectionState = Cyvavio.ConnectionState;
 using Animation = Cyvavio.Core.UI.Navigation.Animation;
 using Cyvavio.RequestService;
 using static Cyvavio.ApplicationServices;
@@ -233,9 +234,9 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
       _IsClient = !_Match.IsHost;
 
       if (_Match.IsHost) {
-        GameService.SetHostState(GameService.HostPreGameLobbyState.LobbyReady);
+        GameService.SetHostState(Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.LobbyReady);
       } else {
-        GameService.SetClientState(GameService.ClientLobbyState.LobbyReady);
+        GameService.SetClientState(Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady);
       }
 
       Refresh();
@@ -363,7 +364,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
 
         // Guests follow the host to track scan once the host state reaches GameReady. Any later
         // state counts too, because the check uses >=.
-        if (SceneDirector.Instance.Context.Lobby.LobbyData.HostState >= GameService.HostPreGameLobbyState.GameReady) {
+        if (SceneDirector.Instance.Context.Lobby.LobbyData.HostState >= Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.GameReady) {
           GameService.OnGameLobbyDataUpdated -= OnGameLobbyDataUpdated;
           NavigationController.Segue("trackscan");
           return;
@@ -386,8 +387,8 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
         PlayerService.SendStopScaningForGuests();
 
         if (SceneDirector.Instance.Context.Lobby.LobbyData.HostState <
-            GameService.HostPreGameLobbyState.GameReady) {
-          GameService.SetHostState(GameService.HostPreGameLobbyState.GameReady);
+            Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.GameReady) {
+          GameService.SetHostState(Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.GameReady);
         }
       }
 
@@ -494,9 +495,9 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
 
       // Leaves the LobbyReady state while the picker is open; OnSlotVehicleSelected restores it.
       if (_Match.IsHost) {
-        GameService.SetHostState(GameService.HostPreGameLobbyState.InLobby);
+        GameService.SetHostState(Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.InLobby);
       } else {
-        GameService.SetClientState(GameService.ClientLobbyState.InLobby);
+        GameService.SetClientState(Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby);
       }
 
       _VehicleFinder.StartDiscovering();
@@ -555,9 +556,9 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
       NavigationController.ForegroundView.RemoveSubview("vehicleselect", Animation.FadeOut);
 
       if (_Match.IsHost) {
-        GameService.SetHostState(GameService.HostPreGameLobbyState.LobbyReady);
+        GameService.SetHostState(Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.LobbyReady);
       } else {
-        GameService.SetClientState(GameService.ClientLobbyState.LobbyReady);
+        GameService.SetClientState(Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady);
       }
 
       if (oldVehicleId == 0 && newVehicleId == 0) {
@@ -580,7 +581,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
           }
         } else if (oldVehicleId != 0 && newVehicleId == 0) {
           DAS.Info("MatchSetup.OnSlotVehicleSelected", string.Format("RequestDisonnect({0}, {1:X})", slotId, oldVehicleId));
-          GameConfig.BlackListSlot(Cyvavio.ApplicationServices.GameConfig.Match.GetSlot(slotId).ClientID);
+          Cyvavio.ApplicationServices.GameConfig.BlackListSlot(Cyvavio.ApplicationServices.GameConfig.Match.GetSlot(slotId).ClientID);
           var disconnectRequest = new RemoveVehicleRequest(slotId, oldVehicleId);
           GameManager.RequestSession.SendRequest(disconnectRequest);
         } else if (oldVehicleId != newVehicleId) {

@@ -91,7 +91,7 @@ public class sb_TimeTrialWaitForPlayerModal : ViewController
 		}
 		playerName = ApplicationServices.PlayerService.GetPlayerName(playerId);
 		player = _player;
-		_VersusPlayerSlot.SetGamePlayerData(player);
+		_VersusPlayerSlot.SetGamePlayerData(player, true);
 		_TitleLabel.text = string.Format(Localization.Get("timetrial.round_label"), (numPlayersComplete + numPlayersToCompleteMe), playerName);
 		OnScoreUpdate();
 		UpdateScoreText();
@@ -151,9 +151,9 @@ public class sb_TimeTrialWaitForPlayerModal : ViewController
 
 		numLaps = (int)_lobby.LobbyData.ValueToReach;
 		_LapLabel.text = string.Format(Localization.Get("timetrial.laps"), _currentLaps, numLaps);
-		_CurrentTimeLabel.text = string.Format(Localization.Get("timetrial.current"), TextHelper.TimeStringWithTenths(_currentTime));
+		_CurrentTimeLabel.text = string.Format(Localization.Get("timetrial.current"), Cyvavio.UI.TextHelper.TimeStringWithTenths(_currentTime));
 		// A zero best time, the starting value when nobody has finished, shows as not applicable.
-		_BestLabel.text = string.Format(Localization.Get("timetrial.best"), _bestTime > 0 ? TextHelper.TimeStringWithTenths(_bestTime) : Localization.Get("not_applicable"));
+		_BestLabel.text = string.Format(Localization.Get("timetrial.best"), _bestTime > 0 ? Cyvavio.UI.TextHelper.TimeStringWithTenths(_bestTime) : Localization.Get("not_applicable"));
 	}
 	
 	#endregion

@@ -120,5 +120,10 @@ namespace Cyvavio.Core.UI {
     public void RefreshDataAtIndex(int i) {
       _ListView.RefreshDataAtIndex(i);
     }
+
+    // Added for the play area (PlayerListController_ViewController): the path names an item the source has.
+    public bool IsIndexPathValid(IndexPath indexPath) {
+      return indexPath.Section < NumberOfSections() && indexPath.Item < NumberOfItems(indexPath.Section);
+    }
   }
 }
