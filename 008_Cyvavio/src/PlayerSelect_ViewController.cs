@@ -229,7 +229,7 @@ public class PlayerSelect_ViewController : Cyvavio.Core.UI.Navigation.ViewContro
 		PlayerData playerResource = playerData.Player;
 		// Ignores a tap on a player who is already connecting or connected, so no second connect
 		// request is sent.
-		if(playerResource != null && playerResource.ConnectionState != Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerConnectionState.NotConnected)
+		if(playerResource != null && playerResource.ConnectionState != Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerConnectionState.Disconnected)
 		{
 			DAS.Info("PlayerSelect_ViewController","Already Connecting player at index: " + indexPath.Item);
 			return;
@@ -298,7 +298,7 @@ public class PlayerSelect_ViewController : Cyvavio.Core.UI.Navigation.ViewContro
 				{
 					DAS.Event("lobby.open_play.player_added", string.Format("{0}", playerData.Commander.Name), null);
 				}
-				Cyvavio.ApplicationServices.GameService.SendSetSlotAI(playerData.Commander.CommanderId, grabOpenSlot(), Cyvavio.DriveEngine.GamePlayerType.AI);
+				Cyvavio.ApplicationServices.GameService.SendSetSlotAI(playerData.Commander.CommanderId, grabOpenSlot(), Cyvavio.DriveEngine.GamePlayerType.Ai);
 			}
 		}
 	}

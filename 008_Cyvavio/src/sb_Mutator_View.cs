@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using Cyvavio;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.UI;
 using System.Collections.Generic;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Audio;
@@ -36,7 +37,7 @@ public class sb_Mutator_View : ViewController {
         OnDismissMutatorView.Invoke( );
       }
       NavigationController.DismissModal();
-      GameAudioClient.PostUIEvent( GameEvent.GenericEvent.Play__Sfx_Ui__Back );
+      GameAudioClient.PostUIEvent( Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Back );
     });
   }
 
@@ -46,9 +47,9 @@ public class sb_Mutator_View : ViewController {
     // service call.
     cell.mutatorToggle.isOn = !cell.mutatorToggle.isOn;
     if( cell.mutatorToggle.isOn ) {
-      GameAudioClient.PostUIEvent( GameEvent.GenericEvent.Play__Sfx_Ui__Selecttiny );
+      GameAudioClient.PostUIEvent( Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Selecttiny );
     } else {
-      GameAudioClient.PostUIEvent( GameEvent.GenericEvent.Play__Sfx_Ui__Selecttiny );
+      GameAudioClient.PostUIEvent( Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Selecttiny );
     }
 
     // send DAS 
