@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class CelebrationUnlockView : View
 {
   [SerializeField]
-  public OverdriveText UnlockLabel;
+  public Cyvavio.UI.OverdriveText UnlockLabel;
   [SerializeField]
   public OverdriveImage Icon;
   public float SoundDelay;

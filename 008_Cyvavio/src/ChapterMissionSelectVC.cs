@@ -124,7 +124,7 @@ public class ChapterMissionSelectVC : ViewController
 
 		int gamepoints = (int) _SelectedCell.Mission.GamePoints;
 		_PendingRequest = true;
-		RequestService.Request gameModeRequest = new RequestService.GameModeRequest(_SelectedCell.Mission.GameType, gamepoints, OnSuccess: delegate (RequestService.Response response, bool success, GameType gameType)
+		Cyvavio.RequestService.Request gameModeRequest = new Cyvavio.RequestService.GameModeRequest(_SelectedCell.Mission.GameType, gamepoints, OnSuccess: delegate (Cyvavio.RequestService.Response response, bool success, GameType gameType)
 		{
 			_PendingRequest = false;
 		});
@@ -325,7 +325,7 @@ public class ChapterMissionSelectVC : ViewController
 		});
 	}
 
-	private void HandleAllConfig(RequestService.Response response, bool success, uint commanderid, byte slotid)
+	private void HandleAllConfig(Cyvavio.RequestService.Response response, bool success, uint commanderid, byte slotid)
 	{
 		if(success)
 		{

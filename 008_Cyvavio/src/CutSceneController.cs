@@ -6,7 +6,6 @@ using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.EmotionService;
 using Cyvavio.UI;
 using UnityEngine;
-using EmotionService = Cyvavio.ApplicationServices.EmotionService;
 
 /// <summary>
 /// Plays the story cutscene and the pre and post story popups for the next mission, and re-enables
@@ -196,7 +195,7 @@ public class CutSceneController : BaseBehaviour
     {
       // The commander id is cast to ushort, so values above 65535 wrap.
       ushort robotTargetId = (ushort)mission.Commander.CommanderId;
-      EmotionService.PostCommanderEmotionEvent( robotTargetId, CommanderEmotionEvent.Deselected, false, null, null );
+      ApplicationServices.EmotionService.PostCommanderEmotionEvent( robotTargetId, CommanderEmotionEvent.Deselected, false, null, null );
     }
 
     private void PlayCommanderHighlightedVO(MissionData mission, Action handler)
@@ -206,7 +205,7 @@ public class CutSceneController : BaseBehaviour
       if( mission.Commander != null )
       {
         ushort robotTargetId = (ushort)mission.Commander.CommanderId;
-        EmotionService.PostCommanderEmotionEvent( robotTargetId, Cyvavio.DriveEngine.EmotionService.CommanderEmotionEvent.Highlighted, true, null, null );
+        ApplicationServices.EmotionService.PostCommanderEmotionEvent( robotTargetId, Cyvavio.DriveEngine.EmotionService.CommanderEmotionEvent.Highlighted, true, null, null );
       }
     }
 

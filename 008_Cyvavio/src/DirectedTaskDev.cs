@@ -2,7 +2,7 @@ using UnityEngine;
 using static Cyvavio.ApplicationServices;
 using UnityEngine.UI;
 
-[Cyvavio.UI.DevFixture]
+[DevFixture]
 public class DirectedTaskDev : Cyvavio.Core.UI.Navigation.ViewController {
 
   [SerializeField]

@@ -409,5 +409,5 @@ public abstract class GameConfig {
     cfg._GameDefinitionID = training.GameDefId;
     return cfg;
   }
-
+	public virtual bool ShouldAnnounceWinner { get { return true; } }
 }

@@ -46,7 +46,7 @@ public abstract class OnboardingOverlay_Subview : View
   /// Callback for the post-onboarding voice line. Raising the event lets the owning view advance
   /// once the audio completes.
   /// </summary>
-  public virtual void OnPostAudioComplete(Cyvavio.Audio.CallbackInfo info)
+  public virtual void OnPostAudioComplete(Cyvavio.AudioEngine.Multiplexer.AudioCallbackInfo info)
   {
     /// Fire Event!
     if (OnPostAudioEvent != null)

@@ -6,7 +6,6 @@ using Cyvavio;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
-using AudioEventParameter = Cyvavio.Audio.GameAudioClient.AudioEventParameter;
 using Cyvavio.UI;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Core.Utilities;
@@ -671,12 +670,12 @@ public partial class sb_AccountFlow_ViewController : ViewController {
   }
 
   private void OnPrivacyPolicyButtonPressed() {
-    GameAudioClient.PostUIEvent(GameEvent.GenericEvent.Play__Sfx_Ui__Selectsmall, new Cyvavio.Audio.GameAudioClient.AudioEventParameter[0]);
+    GameAudioClient.PostUIEvent(GameEvent.GenericEvent.Play__Sfx_Ui__Selectsmall);
     Application.OpenURL(CyvavioUrlHelper.GetPrivacyPolicyUrl());
   }
 
   private void OnTermsOfServiceButtonPressed() {
-    GameAudioClient.PostUIEvent(GameEvent.GenericEvent.Play__Sfx_Ui__Selectsmall, new Cyvavio.Audio.GameAudioClient.AudioEventParameter[0]);
+    GameAudioClient.PostUIEvent(GameEvent.GenericEvent.Play__Sfx_Ui__Selectsmall);
     Application.OpenURL(CyvavioUrlHelper.GetTermsOfServiceUrl());
   }
 

@@ -696,7 +696,7 @@ public class sb_FTUE_Firmware_View : FTUEBaseModule {
   }
   #endregion Firmware Update
 
-  private void TransitionInAudioCallback(CallbackInfo info) {
+  private void TransitionInAudioCallback(AudioCallbackInfo info) {
     SetDiagnosticState(DiagnosticState.WaitForCarsOnCharger);
   }
 
