@@ -4,6 +4,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Celebration for a completed task: claiming swaps in a coin card, and either a claim or a dismiss
@@ -24,7 +25,7 @@ public class CelebrationDirectedTaskView : View {
     _Controller.PrependBodyText = Localization.Get("goalCompleted.unlocked.celebration") + ":";
     _Controller.Initialize(container);
     _Controller.OnClaimPressed += (DirectedTaskContainer taskContainer) => {
-      var claimVc = AddSubview("coin_claim_view", Animation.FadeIn) as CoinClaimView;
+      var claimVc = AddSubview("coin_claim_view", Cyvavio.Core.UI.Navigation.Animation.FadeIn) as CoinClaimView;
       _Controller.gameObject.SetActive(false);
       var cardItem = ItemCard_View.GenerateCard((int)container.coinReward, true);
       cardItem.transform.SetParent(claimVc.CoinCardContainer);
@@ -35,7 +36,7 @@ public class CelebrationDirectedTaskView : View {
         Cyvavio.ApplicationServices.DirectedTaskService.RequestClaimTask(container.eventId);
         Cyvavio.ApplicationServices.DirectedTaskService.RequestDirectedTasks();
         Cyvavio.Audio.GameAudioClient.PostUIEvent(Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Menu_Directed_Play_Claim_Anim);
-        RemoveSubview(claimVc, Animation.FadeOut);
+        RemoveSubview(claimVc, Cyvavio.Core.UI.Navigation.Animation.FadeOut);
         DismissTapped = true;
       });
 

@@ -4,6 +4,7 @@ using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Binds chapter data to list cells and swaps in a champion slot as the last item for champion

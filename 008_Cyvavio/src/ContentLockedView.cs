@@ -2,6 +2,7 @@ using System;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using UnityEngine;
+using Cyvavio.Core.Utilities;
 
 public class ContentLockedView : View 
 {
@@ -34,7 +35,7 @@ public class ContentLockedView : View
     _DismissButton.onClick.AddListener(() => 
     {
       // Removes itself from whichever view is in front when dismiss is tapped.
-      NavigationController.ForegroundView.RemoveSubview(this, Animation.FadeOut);
+      NavigationController.ForegroundView.RemoveSubview(this, Cyvavio.Core.UI.Navigation.Animation.FadeOut);
     });
   }
 }

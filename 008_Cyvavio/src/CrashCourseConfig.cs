@@ -87,9 +87,9 @@ public class CrashCourseConfig : OpenPlayConfig {
   }
 
 
-  public override HashSet<VehicleType> GetAllowedClassesForSlot(Slot slot) {
-    var list = new HashSet<VehicleType>();
-    list.Add(VehicleType.OverDrive);
+  public override HashSet<Cyvavio.MatchService.VehicleType> GetAllowedClassesForSlot(Slot slot) {
+    var list = new HashSet<Cyvavio.MatchService.VehicleType>();
+    list.Add(Cyvavio.MatchService.VehicleType.OverDrive);
     return list;
   }
 

@@ -2,6 +2,7 @@ using System;
 using Cyvavio;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 public class CrashCourseSlideSelector_VC_OD: global::Cyvavio.Core.UI.Navigation.ViewController
 {

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using System.Linq;
+using Cyvavio.Core.Utilities;
 
 
 /// <summary>

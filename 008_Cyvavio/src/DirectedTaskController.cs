@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using Cyvavio.Core.Utilities;
 
 
 /// <summary>

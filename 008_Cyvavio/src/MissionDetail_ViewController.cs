@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using Cyvavio.Bridge;
 using UnityEngine;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Shows the current mission's commander, goal, preferred vehicle and star tabs, and plays intro

@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using Cyvavio.UI;
 using Cyvavio.Audio;
 using Cyvavio.Core.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Cell for one mission in the selection list; shows its game mode, commander image, up to three

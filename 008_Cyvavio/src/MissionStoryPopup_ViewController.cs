@@ -1,6 +1,7 @@
 using UnityEngine;
 using Cyvavio.UI;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Popup that steps through the lines of the current mission's cutscene, one per Next press, and

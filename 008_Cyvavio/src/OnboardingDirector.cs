@@ -343,8 +343,8 @@ public class OnboardingDirector : BaseBehaviour
 		}
 		// Vehicle types 8 and 9 are the same IDs kept in RestrictedCarpool; a Rank of 0 is treated
 		// as the winning result.
-		bool flag = GameConfig.Match.LocalSlot.VehicleTypeID == 8 || GameConfig.Match.LocalSlot.VehicleTypeID == 9;
-		ResultsStats result = ApplicationServices.GameService.CurrentLobbyData.LocalPlayer.Result;
+		bool flag = ApplicationServices.GameConfig.Match.LocalSlot.VehicleTypeID == 8 || ApplicationServices.GameConfig.Match.LocalSlot.VehicleTypeID == 9;
+		GamePlayerResultData result = ApplicationServices.GameService.CurrentLobbyData.LocalPlayer.Result;
 		if (flag && result.Rank == 0)
 		{
 			DAS.Event("onboarding.results", "onboardingScene_GarageVisit_CrashBot_Player_Win");

@@ -355,7 +355,7 @@ public class OnboardingPromptCharge_VC_OD : ViewController {
   void ReceivedVehiclePoolContentsChangedEvent(UpdateType changeType, Vehicle vehicle) {
     // Only additions are stored, and removals do not drop entries. Every change still rechecks the
     // selection.
-    if (changeType == UpdateType.Added) {
+    if (changeType == UpdateType.Appeared) {
       AddVehicle(vehicle);
     }
     if (!_isOnChargerCheckComplete) {

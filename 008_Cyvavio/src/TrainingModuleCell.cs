@@ -2,6 +2,7 @@ using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.UI;
+using Cyvavio.Core.Utilities;
 
 
 public class TrainingModuleCell : ListViewCell {

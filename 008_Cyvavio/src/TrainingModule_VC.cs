@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
+using Cyvavio.Core.Utilities;
 
 
 public class TrainingModule_VC : ViewController {

@@ -79,7 +79,7 @@ public class sb_Training_ViewController : ViewController {
 
 
   private void ReceivedDidSelectTrainingCell(object trainingObj, IndexPath path) {
-    GameAudioClient.PostUIEvent(AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Selecttiny);
+    GameAudioClient.PostUIEvent(Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Selecttiny);
     TrainingData training = (TrainingData)trainingObj;
     DAS.Event("ui.training.select", Localization.Get(training.Name), null);
 
@@ -141,13 +141,13 @@ public class sb_Training_ViewController : ViewController {
 
     // Only a matched module posts the caster reaction; for any other value no event is sent.
     if (TriggerTainingName != null) {
-      EmotionService.EmotionSituation casterSituation = new EmotionService.EmotionSituation(
-                                                                EmotionService.EmotionSituationType.Caster,
+      Cyvavio.DriveEngine.EmotionService.EmotionSituation casterSituation = new Cyvavio.DriveEngine.EmotionService.EmotionSituation(
+                                                                Cyvavio.DriveEngine.EmotionService.EmotionSituationType.Caster,
                                                                 "Commander",
                                                                 TriggerTainingName);
 
-      EmotionService.EmotionSituation[] curSituations = { casterSituation };
-      ApplicationServices.EmotionService.PostCasterEmotionEvent(EmotionService.CasterEmotionEvent.PaOnboardingComplete,
+      Cyvavio.DriveEngine.EmotionService.EmotionSituation[] curSituations = { casterSituation };
+      ApplicationServices.EmotionService.PostCasterEmotionEvent(Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.PaOnboardingComplete,
                                                           true,
                                                           curSituations,
                                                           null);

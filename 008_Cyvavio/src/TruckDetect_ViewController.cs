@@ -172,7 +172,7 @@ public class TruckDetect_ViewController : ViewController {
 
   private void UpdateSelectedFreewheel(List<Cyvavio.Models.Vehicle> vehicleList) {
     // find all cars with our model id, favorize non emulator cars
-    var freewheelList = vehicleList.FindAll(x => x.ModelId == (uint)Cyvavio.Models.Vehicle.Model.Freewheel && !Cyvavio.Models.Vehicle.IsVirtual(x.UuId));
+    var freewheelList = vehicleList.FindAll(x => x.ModelId == (uint)Cyvavio.DriveEngine.ExternalInterface.VehicleModels.METER && !Cyvavio.Models.Vehicle.IsVirtual(x.UuId));
     // Sort all cars by rssi
     freewheelList.Sort((x, y) => {
       if (x.RSSI > y.RSSI) {
@@ -202,7 +202,7 @@ public class TruckDetect_ViewController : ViewController {
 
   private void UpdateSelectedX52(List<Cyvavio.Models.Vehicle> vehicleList) {
     // find all cars with our model id, favorize non emulator cars
-    var x52List = vehicleList.FindAll(x => x.ModelId == (uint)Cyvavio.Models.Vehicle.Model.X52 || x.ModelId == (uint)Cyvavio.Models.Vehicle.Model.X52_Ice && !Cyvavio.Models.Vehicle.IsVirtual(x.UuId));
+    var x52List = vehicleList.FindAll(x => x.ModelId == (uint)Cyvavio.DriveEngine.ExternalInterface.VehicleModels.XVR || x.ModelId == (uint)Cyvavio.DriveEngine.ExternalInterface.VehicleModels.XL && !Cyvavio.Models.Vehicle.IsVirtual(x.UuId));
     // Sort all cars by rssi
     x52List.Sort((x, y) => {
       if (x.RSSI > y.RSSI) {
@@ -289,7 +289,7 @@ public class TruckDetect_ViewController : ViewController {
   /// </summary>
   private void OnVehicleUpdated(Cyvavio.UpdateType changeType, Cyvavio.Models.Vehicle vehicle) {
     DAS.Debug(nameof(TruckDetect_ViewController), vehicle.Name + " Detected");
-    if (changeType == Cyvavio.UpdateType.Added) {
+    if (changeType == Cyvavio.UpdateType.Appeared) {
       AddVehicle(vehicle);
     }
     CheckForChargerCompletion();

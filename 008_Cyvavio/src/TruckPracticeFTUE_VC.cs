@@ -2,6 +2,7 @@ using System;
 using Cyvavio;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 
 public class TruckPracticeFTUE_VC: global::Cyvavio.Core.UI.Navigation.ViewController
 {

@@ -2,6 +2,7 @@ using Cyvavio.UI;
 using UnityEngine;
 using Cyvavio.UI;
 using UnityEngine.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Panel showing a mission's three star objectives: one button, highlight background and star icon

@@ -1,6 +1,7 @@
 using static Cyvavio.ApplicationServices;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using System;

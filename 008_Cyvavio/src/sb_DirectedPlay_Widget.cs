@@ -9,6 +9,7 @@ using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
 using static Cyvavio.ApplicationServices;
 using System.Linq;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Home-screen tile for guided tasks; exactly one of the standard, new, claim or locked buttons is

@@ -131,12 +131,12 @@ public class sb_FTUE_CarsOnChargerViewController : ViewController {
 
     case DiagnosticState.PromptOnCharger:
       DAS.Debug("OnboardingPromptCharge_VC_OD.SetDiagnosticState", "State set to PromptOnCharger");
-      DAS.Event("onboarding.vehicle_wait.vo_start");
+      DAS.Event("onboarding.vehicle_wait.vo_start", string.Empty);
       InitPromptOnCharger();
       break; 
     case DiagnosticState.WaitForCarsOnCharger:
       DAS.Debug("OnboardingPromptCharge_VC_OD.SetDiagnosticState", "State set to WaitForCarsOnCharger");
-      DAS.Event("onboarding.vehicle_wait.wait_for_cars_on_charger");
+      DAS.Event("onboarding.vehicle_wait.wait_for_cars_on_charger", string.Empty);
       InitWaitForCarsOnCharger();
       break; 
     case DiagnosticState.UpdateGroundshock:
@@ -389,7 +389,7 @@ public class sb_FTUE_CarsOnChargerViewController : ViewController {
 
   private void ReceivedVehiclePoolContentsChangedEvent(UpdateType changeType, Vehicle vehicle)
   {
-    if (changeType == UpdateType.Add) {
+    if (changeType == UpdateType.Appeared) {
       AddVehicle (vehicle);
     }
 
@@ -467,7 +467,7 @@ public class sb_FTUE_CarsOnChargerViewController : ViewController {
         }));
       }
 
-      GameAudioClient.PostUIEvent(AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Firmware_Update_Complete);
+      GameAudioClient.PostUIEvent(Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Firmware_Update_Complete);
     }
   }
 

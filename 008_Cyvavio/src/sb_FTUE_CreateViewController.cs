@@ -132,7 +132,7 @@ public class sb_FTUE_CreateViewController : ViewController {
     alertDesc.Title = title;
     alertDesc.Message = message;
 
-    NavigationController.ShowAlert(alertDesc);
+    NavigationController.ShowAlert(alertDesc, null);
   }
 
   bool ValidateName() {

@@ -365,7 +365,7 @@ public class sb_FTUE_Firmware_View : FTUEBaseModule {
 
   private void ReceivedVehiclePoolContentsChangedEvent(UpdateType changeType,
                                                              Vehicle vehicle) {
-    if (changeType == UpdateType.Added) {
+    if (changeType == UpdateType.Appeared) {
       AddVehicle(vehicle);
     }
     if (!_isOnChargerCheckComplete) {

@@ -77,7 +77,7 @@ public class sb_FTUE_LoginViewController : OverdriveViewController {
     if (string.IsNullOrEmpty(driverName) || string.IsNullOrEmpty(password)) {
       ErrorText.text = Localization.Get("account.loginScreen.errorMessage");
       AlertDescription alertDescription = new AlertDescription();
-      alertDescription.ButtonFlags = AlertButtonFlag.PositiveButton;
+      alertDescription.ButtonFlags = AlertButtonFlag.OK;
       alertDescription.Title = Localization.Get("account.loginScreen.loginErrorAlert.title");
       alertDescription.Message = Localization.Get("account.loginScreen.loginErrorAlert.message");
       NavigationController.ShowAlert(alertDescription, delegate (AlertView av, AlertButtonFlag result) {
@@ -107,14 +107,14 @@ public class sb_FTUE_LoginViewController : OverdriveViewController {
       ApplicationServices.AccountService.OnAccountDataUpdated += HandleSuccessfulSync;
     } else {
       AlertDescription alertDescription = new AlertDescription();
-      alertDescription.ButtonFlags = AlertButtonFlag.PositiveButton;
+      alertDescription.ButtonFlags = AlertButtonFlag.OK;
       ErrorText.text = Localization.Get("account.loginScreen.errorMessage");
       // A negative error code is treated as a connection failure and gets its own alert text. Zero
       // and positive codes get the login-error alert.
       if (callback.errorCode < 0) {
         alertDescription.Title = Localization.Get("account.connectionErrorAlertView.title");
         alertDescription.Message = Localization.Get("account.connectionErrorAlertView.message");
-        NavigationController.ShowAlert(alertDescription);
+        NavigationController.ShowAlert(alertDescription, null);
       } else {
         alertDescription.Title = Localization.Get("account.loginScreen.loginErrorAlert.title");
         alertDescription.Message = Localization.Get("account.loginScreen.loginErrorAlert.message");

@@ -89,7 +89,7 @@ public class sb_FoxtrotVehicleGate_Modal : ViewController {
   }
 
   private void ReceivedVehiclePoolContentsChangedEvent(UpdateType changeType, Vehicle vehicle) {
-    if (changeType == UpdateType.VehicleAdded) {
+    if (changeType == UpdateType.Appeared) {
       UnlockIfDetectedBasekitVehicle(vehicle.ModelId);
     }
   }

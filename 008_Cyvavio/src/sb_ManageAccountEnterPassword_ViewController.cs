@@ -96,7 +96,7 @@ public class sb_ManageAccountEnterPassword_ViewController : ViewController
       NavigationController.Segue("manageaccounts_home");
     } else {
       var alertDescription = new AlertDescription();
-      alertDescription.ButtonFlags = AlertButtonFlag.ButtonA;
+      alertDescription.ButtonFlags = AlertButtonFlag.OK;
       // A negative error code is treated as a connection problem. Any other code is shown as a
       // wrong password.
       if (callback.errorCode < 0) {

@@ -305,7 +305,7 @@ public class sb_TruckDetect_Modal : ViewController {
 
     // Only adds are recorded, but every change still causes a recheck of the known trucks.
     switch (changeType) {
-      case UpdateType.Add:
+      case UpdateType.Appeared:
         AddVehicle(vehicle);
         break;
       default:

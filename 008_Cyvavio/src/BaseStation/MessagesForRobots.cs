@@ -129,6 +129,7 @@ namespace MG
 		OneShotKill,
 		TimeLimit,
 		MusicalChairs,
-		PacifistAI
+		PacifistAI,
+		AICrashing
 	};
 }

@@ -6,6 +6,8 @@ namespace Cyvavio.DriveEngine.EmotionService
         /// Only one real situation exists. Zero is kept for the unset case.
         /// </summary>
         InvalidType,
-        AudioSwitchState
+        AudioSwitchState,
+        Caster,
+        OnPreviousSpecificMinigame
     }
 }
