@@ -63,7 +63,7 @@ public class ChapterMissionSelectVC : ViewController
 		ConsoleVarMenu.CallConsoleFunction("ProfileStarOneCommander", string.Format("{0} {1}", _SelectedCell.Mission.Commander.CommanderId, stars));
 		if(stars > 0)
 		{
-			ProfileService.GetLocalProfile().MissionData.UpdateCompletedMission(_SelectedCell.Mission.MissionId, CampaignData.CurrentCampaign);
+			ApplicationServices.ProfileService.GetLocalProfile().MissionData.UpdateCompletedMission(_SelectedCell.Mission.MissionId, CampaignData.CurrentCampaign);
 		}
 	}
 
@@ -78,7 +78,7 @@ public class ChapterMissionSelectVC : ViewController
 			
 			if(stars > 0)
 			{
-				ProfileService.GetLocalProfile().MissionData.UpdateCompletedMission(missionId, CampaignData.CurrentCampaign);
+				ApplicationServices.ProfileService.GetLocalProfile().MissionData.UpdateCompletedMission(missionId, CampaignData.CurrentCampaign);
 			}
 		}
 	}
@@ -140,7 +140,7 @@ public class ChapterMissionSelectVC : ViewController
 
     protected override void OnLoad()
     {
-        _LocalProfile = ProfileService.GetLocalProfile();
+        _LocalProfile = ApplicationServices.ProfileService.GetLocalProfile();
 		_Lobby = Context.Lobby;
 
         // SelectedChapter is used as an index into Chapters, so it must be in range before this
@@ -338,7 +338,7 @@ public class ChapterMissionSelectVC : ViewController
 	/// </summary>
 	private void _LoadChapter()
 	{
-        ProfileData localProfile = ProfileService.GetLocalProfile();
+        ProfileData localProfile = ApplicationServices.ProfileService.GetLocalProfile();
 		
 		// Load the selected chapter
 		ChapterData currentChapter = localProfile.Chapters[(int)localProfile.SelectedChapter];        

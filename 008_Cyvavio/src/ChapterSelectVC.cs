@@ -74,7 +74,7 @@ public class ChapterSelectVC : ViewController
 	{
 		// A fresh Match is queried for remote players; leaving with remote players asks for
 		// confirmation first.
-		MatchService.Match currentMatch = new MatchService.Match();
+		Cyvavio.MatchService.Match currentMatch = new Cyvavio.MatchService.Match();
 		
 		if(currentMatch.HasRemotePlayers)
 		{
@@ -123,14 +123,14 @@ public class ChapterSelectVC : ViewController
 	private void HandleDidLayoutListView()
 	{
         // Runs after every layout, keeping the list scrolled to the current chapter.
-        ScrollTo((uint)ProfileService.GetLocalProfile().GetCurrentChapter());
+        ScrollTo((uint)ApplicationServices.ProfileService.GetLocalProfile().GetCurrentChapter());
 	}
 
 	
     private void _DidSelectChapter(ChapterData chapter, uint index)
     {
 		// Read as an index into Chapters by the mission select screen.
-		ProfileService.GetLocalProfile().SelectedChapter = index;
+		ApplicationServices.ProfileService.GetLocalProfile().SelectedChapter = index;
 		PerformSegueWithIdentifier("_Push");
     }
 

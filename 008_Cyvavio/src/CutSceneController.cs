@@ -38,7 +38,7 @@ public class CutSceneController : BaseBehaviour
       // Clears any running overlay scene before new scenes are queued.
       SceneDirector.Instance.OverlayDirector.KillCurrentScene();
       _MissionIds = missions;
-      _LocalProfile = ProfileService.GetLocalProfile();
+      _LocalProfile = ApplicationServices.ProfileService.GetLocalProfile();
 
       if( _LocalProfile.MissionData.NextMissionId != null )
       {

@@ -38,16 +38,16 @@ public class DirectedTaskDev : Cyvavio.Core.UI.Navigation.ViewController {
 
     _CloseButton.onClick.AddListener(() => { Destroy(this.gameObject); });
     // ulong.Parse throws on empty or non-numeric input in the event id field.
-    _ClaimTaskButton.onClick.AddListener(() => { DirectedTaskService.RequestClaimTask(ulong.Parse(_InputEventId.text)); });
-    _SkipTaskButton.onClick.AddListener(() => { DirectedTaskService.RequestSkipTask(ulong.Parse(_InputEventId.text)); });
-    _RequestTasksButton.onClick.AddListener(()=> { DirectedTaskService.RequestDirectedTasks(); });
+    _ClaimTaskButton.onClick.AddListener(() => { Cyvavio.ApplicationServices.DirectedTaskService.RequestClaimTask(ulong.Parse(_InputEventId.text)); });
+    _SkipTaskButton.onClick.AddListener(() => { Cyvavio.ApplicationServices.DirectedTaskService.RequestSkipTask(ulong.Parse(_InputEventId.text)); });
+    _RequestTasksButton.onClick.AddListener(()=> { Cyvavio.ApplicationServices.DirectedTaskService.RequestDirectedTasks(); });
   }
 
   protected override void RegisterCallbacks() {
-    DirectedTaskService.OnReceiveDirectedTaskData += OnReceivedDirectedTaskData;
+    Cyvavio.ApplicationServices.DirectedTaskService.OnReceiveDirectedTaskData += OnReceivedDirectedTaskData;
   }
   protected override void UnregisterCallbacks() {
-    DirectedTaskService.OnReceiveDirectedTaskData -= OnReceivedDirectedTaskData;
+    Cyvavio.ApplicationServices.DirectedTaskService.OnReceiveDirectedTaskData -= OnReceivedDirectedTaskData;
   }
 
   /// <summary>
@@ -55,8 +55,8 @@ public class DirectedTaskDev : Cyvavio.Core.UI.Navigation.ViewController {
   /// </summary>
   private void OnReceivedDirectedTaskData() {
     string taskList = string.Empty;
-    for(int i = 0; i < DirectedTaskService.DirectedTasks.Length; i++) {
-      DirectedTaskContainer dtask = DirectedTaskService.DirectedTasks[i];
+    for(int i = 0; i < Cyvavio.ApplicationServices.DirectedTaskService.DirectedTasks.Length; i++) {
+      DirectedTaskContainer dtask = Cyvavio.ApplicationServices.DirectedTaskService.DirectedTasks[i];
       taskList += dtask.eventId.ToString() + " :: SlotID: " + dtask.slot.ToString() + "Status: " + dtask.status.ToString() + "\n";
     }
     _TaskList.text = taskList;

@@ -33,7 +33,7 @@ public class sb_AccountFlow_Input_View : View {
   /// </summary>
   /// <see cref="https://docs.unity3d.com/ScriptReference/UI.InputField.html"/>
   public class CustomInputKeyboardObj {
-    public CustomInputKeyboardObj(InputField.ContentType contentType, InputField.InputType inputType, TouchScreenKeyboardType keyboardType, InputField.LineType lineType, InputField.CharacterValidation characterValidation) {
+    public CustomInputKeyboardObj(InputField.ContentType contentType = InputField.ContentType.Alphanumeric, InputField.InputType inputType = InputField.InputType.Standard, TouchScreenKeyboardType keyboardType = TouchScreenKeyboardType.ASCIICapable, InputField.LineType lineType = InputField.LineType.SingleLine, InputField.CharacterValidation characterValidation = InputField.CharacterValidation.None) {
       ContentType = contentType;
       InputType = inputType;
       KeyboardType = keyboardType;

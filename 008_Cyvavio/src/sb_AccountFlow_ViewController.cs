@@ -142,7 +142,7 @@ public partial class sb_AccountFlow_ViewController : ViewController {
     fadeInAnimation.DurationMilliseconds = 400;
     fadeInAnimation.OnAnimationCompleted += OnAnimationComplete;
     // Every state must have an entry in the dictionary, or the lookup throws KeyNotFoundException.
-    _CurrentView = _ContentRootView.AddSubview(_StateToViewIdDictionary[_State], fadeInAnimation,addToRectTransform:true);
+    _CurrentView = _ContentRootView.AddSubview(_StateToViewIdDictionary[_State], fadeInAnimation);
     _CurrentView.transform.SetParent(_ContentRootView.transform, false);
 
     switch (_State) {
@@ -375,6 +375,22 @@ public partial class sb_AccountFlow_ViewController : ViewController {
     catch (ArgumentOutOfRangeException) {
       return false;
     }
+  }
+
+  /// <summary>
+  /// Reads the birth date from the month, day and year fields; false when they make no date
+  /// (a field that is not a number reads as -1, which IsValidDateTime refuses).
+  /// </summary>
+  private bool FindAge(out System.DateTime dob) {
+    dob = System.DateTime.MinValue;
+    int month = GetMonthValueFromView(-1);
+    int day = GetDayValueFromView(-1);
+    int year = GetYearValueFromView(-1);
+    if (!IsValidDateTime(year, month, day)) {
+      return false;
+    }
+    dob = new System.DateTime(year, month, day);
+    return true;
   }
 
   private bool IsDriverNameAndDOBInputValid() {

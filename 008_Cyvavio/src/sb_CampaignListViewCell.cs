@@ -158,11 +158,11 @@ public class sb_CampaignListViewCell : Cyvavio.Core.UI.ListViewCell {
       }
     }
 
-    if (TrainingOverlayService.ShouldShowIconForCommander(campaignMission.CommanderId)){
+    if (Cyvavio.ApplicationServices.TrainingOverlayService.ShouldShowIconForCommander(campaignMission.CommanderId)){
       string onboardingTrainingMissionResourceKey = string.Empty;
       // The icon is shown even when no specific sprite key is found, keeping whatever sprite it
       // already had.
-      bool tryGetOnboardingResourceKeyForMissionResult = TrainingOverlayService.TryGetOnboardingResourceKeyForMission(campaignMission, out onboardingTrainingMissionResourceKey);
+      bool tryGetOnboardingResourceKeyForMissionResult = Cyvavio.ApplicationServices.TrainingOverlayService.TryGetOnboardingResourceKeyForMission(campaignMission, ref onboardingTrainingMissionResourceKey);
       if (tryGetOnboardingResourceKeyForMissionResult){
         _TrainingIconImage.SetSpriteFromKey(onboardingTrainingMissionResourceKey);
       }

@@ -34,16 +34,16 @@ public class sb_Campaign_ViewController : ViewController
 	[DevButton]
 	private void NStarSelectedCommander(uint n)
 	{
-		MutableCampaignProfileData campaignProfileData = CampaignProfileData.GetMutable(ProfileService.GetLocalProfile().CampaignProfileData);
+		MutableCampaignProfileData campaignProfileData = CampaignProfileData.GetMutable(ApplicationServices.ProfileService.GetLocalProfile().CampaignProfileData);
 		MutableCampaignSaveData profileSave;
-		if(campaignProfileData.CampaignSaveData.ContainsKey(CampaignService.CurrentCampaign.Identifier))
+		if(campaignProfileData.CampaignSaveData.ContainsKey(ApplicationServices.CampaignService.CurrentCampaign.Identifier))
 		{
-			profileSave = campaignProfileData.CampaignSaveData[CampaignService.CurrentCampaign.Identifier];
+			profileSave = campaignProfileData.CampaignSaveData[ApplicationServices.CampaignService.CurrentCampaign.Identifier];
 		}
 		else
 		{
 			profileSave = new MutableCampaignSaveData();
-			campaignProfileData.CampaignSaveData[CampaignService.CurrentCampaign.Identifier] = profileSave;
+			campaignProfileData.CampaignSaveData[ApplicationServices.CampaignService.CurrentCampaign.Identifier] = profileSave;
 		}
 
 		// Caps the requested star count at 3 since each mission has three objectives; a uint can't
@@ -68,24 +68,24 @@ public class sb_Campaign_ViewController : ViewController
 		}
 
 		//player prefs
-		ProfileService.GetLocalProfile().CampaignProfileData = CampaignProfileData.GetClad(campaignProfileData);
-		ProfileService.SaveProfileCampaignData(CampaignProfileData.GetClad(campaignProfileData));
+		ApplicationServices.ProfileService.GetLocalProfile().CampaignProfileData = CampaignProfileData.GetClad(campaignProfileData);
+		ApplicationServices.ProfileService.SaveProfileCampaignData(CampaignProfileData.GetClad(campaignProfileData));
 	}
 
 	//Debug - star n mission in each commander of current campaign
 	[DevButton]
 	private void NStarAllInCurrentChapter(uint n)
 	{
-		MutableCampaignProfileData campaignProfileData = CampaignProfileData.GetMutable(ProfileService.GetLocalProfile().CampaignProfileData);
+		MutableCampaignProfileData campaignProfileData = CampaignProfileData.GetMutable(ApplicationServices.ProfileService.GetLocalProfile().CampaignProfileData);
 		MutableCampaignSaveData profileSave;
-		if(campaignProfileData.CampaignSaveData.ContainsKey(CampaignService.CurrentCampaign.Identifier))
+		if(campaignProfileData.CampaignSaveData.ContainsKey(ApplicationServices.CampaignService.CurrentCampaign.Identifier))
 		{
-			profileSave = campaignProfileData.CampaignSaveData[CampaignService.CurrentCampaign.Identifier];
+			profileSave = campaignProfileData.CampaignSaveData[ApplicationServices.CampaignService.CurrentCampaign.Identifier];
 		}
 		else
 		{
 			profileSave = new MutableCampaignSaveData();
-			campaignProfileData.CampaignSaveData[CampaignService.CurrentCampaign.Identifier] = profileSave;
+			campaignProfileData.CampaignSaveData[ApplicationServices.CampaignService.CurrentCampaign.Identifier] = profileSave;
 		}
 
 		n = (uint)UnityEngine.Mathf.Min(3, UnityEngine.Mathf.Max(n, 0));
@@ -110,59 +110,59 @@ public class sb_Campaign_ViewController : ViewController
 		}
 
 		//player prefs
-		ProfileService.GetLocalProfile().CampaignProfileData = CampaignProfileData.GetClad(campaignProfileData);
-		ProfileService.SaveProfileCampaignData(CampaignProfileData.GetClad(campaignProfileData));
+		ApplicationServices.ProfileService.GetLocalProfile().CampaignProfileData = CampaignProfileData.GetClad(campaignProfileData);
+		ApplicationServices.ProfileService.SaveProfileCampaignData(CampaignProfileData.GetClad(campaignProfileData));
 	}
 
 	//Debug - star n mission in each commander of all campaigns
 	[DevButton]
 	private void NStarAllCommanders(uint n)
 	{
-		MutableCampaignProfileData campaignProfileData = CampaignProfileData.GetMutable(ProfileService.GetLocalProfile().CampaignProfileData);
+		MutableCampaignProfileData campaignProfileData = CampaignProfileData.GetMutable(ApplicationServices.ProfileService.GetLocalProfile().CampaignProfileData);
 		MutableCampaignSaveData profileSave;
-		if(campaignProfileData.CampaignSaveData.ContainsKey(CampaignService.CurrentCampaign.Identifier))
+		if(campaignProfileData.CampaignSaveData.ContainsKey(ApplicationServices.CampaignService.CurrentCampaign.Identifier))
 		{
-			profileSave = campaignProfileData.CampaignSaveData[CampaignService.CurrentCampaign.Identifier];
+			profileSave = campaignProfileData.CampaignSaveData[ApplicationServices.CampaignService.CurrentCampaign.Identifier];
 		}
 		else
 		{
 			profileSave = new MutableCampaignSaveData();
-			campaignProfileData.CampaignSaveData[CampaignService.CurrentCampaign.Identifier] = profileSave;
+			campaignProfileData.CampaignSaveData[ApplicationServices.CampaignService.CurrentCampaign.Identifier] = profileSave;
 		}
 
 		n = (uint)UnityEngine.Mathf.Min(3, UnityEngine.Mathf.Max(n, 0));
 
 		// Covers every chapter of the current campaign only, despite the method name.
-		for(int i=0; i<CampaignService.CurrentCampaign.Chapters.Length; i++)
+		for(int i=0; i<ApplicationServices.CampaignService.CurrentCampaign.Chapters.Length; i++)
 		{
-			string currentChapterId = CampaignService.CurrentCampaign.Chapters[i].ChapterId;
+			string currentChapterId = ApplicationServices.CampaignService.CurrentCampaign.Chapters[i].ChapterId;
 			if(!profileSave.CampaignChapters.ContainsKey(currentChapterId))
 			{
 				profileSave.CampaignChapters[currentChapterId] = new MutableCampaignChapter();
 			}
-			for(int j=0; j<CampaignService.CurrentCampaign.Chapters[i].Missions.Length; j++)
+			for(int j=0; j<ApplicationServices.CampaignService.CurrentCampaign.Chapters[i].Missions.Length; j++)
 			{
 				MutableCampaignMission currentMission = new MutableCampaignMission();
-				profileSave.CampaignChapters[currentChapterId].CampaignMissions[CampaignService.CurrentCampaign.Chapters[i].Missions[j].CommanderId.ToString()] = currentMission;
+				profileSave.CampaignChapters[currentChapterId].CampaignMissions[ApplicationServices.CampaignService.CurrentCampaign.Chapters[i].Missions[j].CommanderId.ToString()] = currentMission;
 				currentMission.CompletedTasks.Clear();
 				for(int k=0; k<n; k++)
 				{
-					string completedTask = CampaignService.CurrentCampaign.Chapters[i].Missions[j].DirectedTaskNames[k];
+					string completedTask = ApplicationServices.CampaignService.CurrentCampaign.Chapters[i].Missions[j].DirectedTaskNames[k];
 					currentMission.CompletedTasks.Add(completedTask);
 				}
 			}
 		}
 
 		//player prefs
-		ProfileService.GetLocalProfile().CampaignProfileData = CampaignProfileData.GetClad(campaignProfileData);
-		ProfileService.SaveProfileCampaignData(CampaignProfileData.GetClad(campaignProfileData));
+		ApplicationServices.ProfileService.GetLocalProfile().CampaignProfileData = CampaignProfileData.GetClad(campaignProfileData);
+		ApplicationServices.ProfileService.SaveProfileCampaignData(CampaignProfileData.GetClad(campaignProfileData));
 	}
 
 	protected override void WillTransitionIn()
 	{
 		// Players who can't host are sent through the vehicle gate modal; the rest of setup still
 		// runs underneath it.
-		if( !ContentUnlockService.CanHostGames() )
+		if( !ApplicationServices.ContentUnlockService.CanHostGames() )
 		{
 			NavigationController.DismissModal();
 			var vgModal = NavigationController.PresentModal("ff_vehicle_gate_modal") as sb_FoxtrotVehicleGate_Modal;
@@ -177,9 +177,9 @@ public class sb_Campaign_ViewController : ViewController
 		//Get the Dynamic Download Manifest for this main asset bundle
 		_DynamicDownloadManifest = DynamicDownloadManifestScriptableObject.Instance;
 
-		CampaignService.SetCampaignGame( CampaignService.CurrentCampaign.Identifier );
+		ApplicationServices.CampaignService.SetCampaignGame( ApplicationServices.CampaignService.CurrentCampaign.Identifier );
 
-		CampaignMission currentMission = CampaignService.CurrentCampaign.LastUnlockedMission;
+		CampaignMission currentMission = ApplicationServices.CampaignService.CurrentCampaign.LastUnlockedMission;
 		_CommanderListView.ForceInitialize();
 
 		// These subscriptions and the Go listener are added on every transition-in and not removed
@@ -190,7 +190,7 @@ public class sb_Campaign_ViewController : ViewController
 
 		_GoButton.onClick.AddListener(SegueToGameConfig);
 
-		_TotalStarsText.text = CampaignService.TotalStarsEarned.ToString() + "/" + CampaignService.TotalStarsInCampaign.ToString();
+		_TotalStarsText.text = ApplicationServices.CampaignService.TotalStarsEarned.ToString() + "/" + ApplicationServices.CampaignService.TotalStarsInCampaign.ToString();
 
 		// Starts on the last unlocked mission so the player lands on their furthest point.
 		_CampaignCellBinding.SelectCell( currentMission, true );
@@ -224,7 +224,7 @@ public class sb_Campaign_ViewController : ViewController
 
 	private CampaignMission GetCurrentMission()
 	{
-		return CampaignService.CurrentCampaign.CurrentMission;
+		return ApplicationServices.CampaignService.CurrentCampaign.CurrentMission;
 	}
 
 	private void SegueToGameConfig()
@@ -300,7 +300,7 @@ public class sb_Campaign_ViewController : ViewController
 		// later one.
 		_DynamicDownloadButtonOverride.enabled = _SelectedMission.Chapter.Index == 0 ? false : true;
 
-		if( TrainingOverlayService.ShouldShowIconForCommander( mission.CommanderId ) )
+		if( ApplicationServices.TrainingOverlayService.ShouldShowIconForCommander( mission.CommanderId ) )
 		{
 			Cyvavio.ApplicationServices.GameService.SendSetIsTutorial( true );
 		}
@@ -326,7 +326,7 @@ public class sb_Campaign_ViewController : ViewController
 			if( success )
 			{
 				//Update our campaign that we have selected a mission
-				CampaignService.SetCampaignMission( mission );
+				ApplicationServices.CampaignService.SetCampaignMission( mission );
 
 				_GoButton.interactable = true;
 			}
@@ -342,11 +342,11 @@ public class sb_Campaign_ViewController : ViewController
 		GameAudioClient.PostUIEvent(AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Content_Locked);
 
 		//Create our message based on missing Stars or a lock requirement
-		int starsNeededForUnlock = (int)(chapter.UnlockStars - CampaignService.TotalStarsEarned);
+		int starsNeededForUnlock = (int)(chapter.UnlockStars - ApplicationServices.CampaignService.TotalStarsEarned);
 		bool moreStarsNeeded = starsNeededForUnlock > 0;
 
 		// Looks at the previous chapter, so this assumes chapter.Index is at least 1.
-		CampaignChapter currentChapter = CampaignService.CurrentCampaign.Chapters[chapter.Index - 1];
+		CampaignChapter currentChapter = ApplicationServices.CampaignService.CurrentCampaign.Chapters[chapter.Index - 1];
 		CampaignMission finalMission = currentChapter.Missions[currentChapter.Missions.Length - 1];
 		// The previous chapter counts as unfinished while its last commander has no stars.
 		bool moreCommandersToBeat = finalMission.StarsEarned == 0;
@@ -382,18 +382,18 @@ public class sb_Campaign_ViewController : ViewController
 			if( moreCommandersToBeat )
 			{
 				//Select our highest unlocked, unselected Commander
-				_CampaignCellBinding.SelectCell( CampaignService.CurrentCampaign.LastUnlockedMission, true );
+				_CampaignCellBinding.SelectCell( ApplicationServices.CampaignService.CurrentCampaign.LastUnlockedMission, true );
 			}
 			else if( moreStarsNeeded )
 			{
 				//Loop through our chapters
-				for( int i = 0; i < CampaignService.CurrentCampaign.Chapters.Length; i++ )
+				for( int i = 0; i < ApplicationServices.CampaignService.CurrentCampaign.Chapters.Length; i++ )
 				{
 					//Loop through our currentChapter's missions
-					for( int x = 0; x < CampaignService.CurrentCampaign.Chapters[i].Missions.Length; x++ )
+					for( int x = 0; x < ApplicationServices.CampaignService.CurrentCampaign.Chapters[i].Missions.Length; x++ )
 					{
 						//Get our current mission
-						CampaignMission currentMission = CampaignService.CurrentCampaign.Chapters[i].Missions[x];
+						CampaignMission currentMission = ApplicationServices.CampaignService.CurrentCampaign.Chapters[i].Missions[x];
 
 						//If this mission doesn't have all three stars
 						if( currentMission.StarsEarned < 3 )

@@ -6,6 +6,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.RequestService;
 using DG.Tweening;
 using Cyvavio.Core.UI;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Chapter list screen. Picking a chapter stores its index on the local profile and segues to

@@ -381,7 +381,7 @@ public class sb_FTUE_Firmware_View : FTUEBaseModule {
       // The vehicle gate is marked as soon as any basekit-model car is heard, even before it
       // reaches the charger.
       if (BaseKitService.BasekitVehicles.Contains(vehicle.ModelId)) {
-        ContentUnlockService.MarkHasPassedVehicleGate();  
+        ApplicationServices.ContentUnlockService.MarkHasPassedVehicleGate();  
       }
     }
   }

@@ -227,9 +227,9 @@ public class sb_FTUE_VC : ViewController
 
 	private void SetupGameConfigForMission()
 	{
-		CampaignService.SetCampaignGame(CampaignService.CurrentCampaign.Identifier);
+		ApplicationServices.CampaignService.SetCampaignGame(ApplicationServices.CampaignService.CurrentCampaign.Identifier);
 		// The flow always plays the first mission of the first chapter of the current campaign.
-		CampaignMission mission = CampaignService.CurrentCampaign.Chapters[0].Missions[0];
+		CampaignMission mission = ApplicationServices.CampaignService.CurrentCampaign.Chapters[0].Missions[0];
 		GameConfig = GameConfig.GetGameConfigForMission(mission);
 		GameConfig.Session = GameManager.RequestSession;
 		// The pools are created only after configuration succeeds; AdvanceToNextView needs
@@ -238,8 +238,8 @@ public class sb_FTUE_VC : ViewController
 			{
 				if (success)
 				{
-					CampaignService.SetCampaignMission(mission);
-					ApplicationServices.GameService.SetGameLobbyType(GameService.GameLobbyType.Tournament);
+					ApplicationServices.CampaignService.SetCampaignMission(mission);
+					ApplicationServices.GameService.SetGameLobbyType(Cyvavio.DriveEngine.GameService.GameLobbyType.Tournament);
 					_VehiclePool = VehiclePool.CreateVehiclePool();
 					_LobbyPool = new LobbyVehiclePool(_VehiclePool, _Lobby);
 					_LobbyPool.StartDiscoveringVehicles();
@@ -264,7 +264,7 @@ public class sb_FTUE_VC : ViewController
 
 		if (SceneDirector.Instance.Context.Lobby.LobbyData.IsLocalGame)
 		{
-			PlayerService.SendStopScaningForGuests();
+			ApplicationServices.PlayerService.SendStopScaningForGuests();
 
 			// Raises the host state to GameReady only if it is still below that, so a later state
 			// is never moved back.

@@ -35,19 +35,19 @@ public class sb_MissionDetail_View : View
     }
 
     // Subscribe to Directed Task events
-    DirectedTaskService.OnDirectedTaskComplete += OnDirectedTaskComplete;
+    ApplicationServices.DirectedTaskService.OnDirectedTaskComplete += OnDirectedTaskComplete;
   }
 
   protected override void WillTransitionOut()
   {
     // Unsubscribe from Directed Task events
-    DirectedTaskService.OnDirectedTaskComplete -= OnDirectedTaskComplete;
+    ApplicationServices.DirectedTaskService.OnDirectedTaskComplete -= OnDirectedTaskComplete;
   }
 
   private void OnDirectedTaskComplete(ulong directedTask)
   {
     // Show Generic Celebration
-    DirectedTaskService.ShowCelebrationModal(NavigationController, directedTask);
+    ApplicationServices.DirectedTaskService.ShowCelebrationModal(NavigationController, directedTask);
   }
 
   /// <summary>
@@ -79,6 +79,6 @@ public class sb_MissionDetail_View : View
 
     // This raises the view-mission-detail directed task each time the view is set up, not just the
     // first time.
-    DirectedTaskService.RequestRaiseTask(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.ViewMissionDetail, 3));
+    ApplicationServices.DirectedTaskService.RequestRaiseTask(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.ViewMissionDetail, 3));
   }
 }
