@@ -365,7 +365,7 @@ public class sb_FTUE_Firmware_View : FTUEBaseModule {
 
   private void ReceivedVehiclePoolContentsChangedEvent(UpdateType changeType,
                                                              Vehicle vehicle) {
-    if (changeType == UpdateType.Added) {
+    if (changeType == UpdateType.Appeared) {
       AddVehicle(vehicle);
     }
     if (!_isOnChargerCheckComplete) {
@@ -381,7 +381,7 @@ public class sb_FTUE_Firmware_View : FTUEBaseModule {
       // The vehicle gate is marked as soon as any basekit-model car is heard, even before it
       // reaches the charger.
       if (BaseKitService.BasekitVehicles.Contains(vehicle.ModelId)) {
-        ContentUnlockService.MarkHasPassedVehicleGate();  
+        ApplicationServices.ContentUnlockService.MarkHasPassedVehicleGate();  
       }
     }
   }
@@ -696,7 +696,7 @@ public class sb_FTUE_Firmware_View : FTUEBaseModule {
   }
   #endregion Firmware Update
 
-  private void TransitionInAudioCallback(CallbackInfo info) {
+  private void TransitionInAudioCallback(AudioCallbackInfo info) {
     SetDiagnosticState(DiagnosticState.WaitForCarsOnCharger);
   }
 
