@@ -6,6 +6,10 @@ namespace Cyvavio.Core.UI.Navigation {
 		None,
 		Default, // Default is set per INavigable
 		Slide,
-		Fade
+		Fade,
+		// How a global nav cell opens its destination (GlobalNavCellData), also passed to Goto.
+		PUSH,
+		MODAL,
+		SEGUE
 	}
 }

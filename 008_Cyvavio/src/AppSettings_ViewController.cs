@@ -7,6 +7,7 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.Utilities;
+using AudioMetaData = Cyvavio.AudioMetaData;
 
 /// <summary>
 /// <para>Sets up the interactions for the settings view</para>
@@ -269,7 +270,7 @@ public class AppSettings_ViewController : Cyvavio.Core.UI.Navigation.ViewControl
     }
 
     // Wait for all to load
-    while (assetService.RamsProjectTotalCount != assetService.RamsProjectStatusMap.Count)
+    while (assetService.RamsProjectTotalCount != (ulong)assetService.RamsProjectStatusMap.Count)
     {
       yield return null;
     }

@@ -22,7 +22,8 @@ public class AssetService : Cyvavio.IService {
 		FetchingAssets,
 		DeletingAssets,
 		ErrorFetchingAssets,
-		ErrorDeletingAssets
+		ErrorDeletingAssets,
+		None
 	}
 
 	public AssetService() {

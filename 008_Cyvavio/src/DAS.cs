@@ -80,4 +80,9 @@ public static class DAS {
       default: return "Error";
     }
   }
+
+  /// <summary>The same event without extra data (callers leave the data out).</summary>
+  public static void EventWithFunnelIdAsGroup(string eventName, string eventValue) {
+    EventWithFunnelIdAsGroup(eventName, eventValue, null);
+  }
 }

@@ -68,7 +68,7 @@ public class DynamicDownload_PopUp : PopUpComponent
   {
     if (_DownloadProgressBar.IsVisible)
     {
-      Cyvavio.DriveEngine.AssetService assetService = Cyvavio.ApplicationServices.AssetService;
+      AssetService assetService = Cyvavio.ApplicationServices.AssetService;
       // Fraction of bytes on disk over bytes on the server, 0 to 1; 30 of 120 gives 0.25. An empty
       // project list or a zero server size gives NaN or infinity here.
       float percentage = assetService.GetSizeOnDiskForProjects(_ProjectNames) / assetService.GetSizeOnServerForProjects(_ProjectNames);

@@ -91,7 +91,7 @@ public class DynamicDownload_ViewController : View {
   /// </summary>
   void Update() {
     if (_DownloadProgressBar.IsVisible) {
-      AssetService assetService = AssetService.Instance;
+      AssetService assetService = ApplicationServices.AssetService;
       float curBytes = assetService.GetSizeOnDiskForProjects(_ProjectNames);
       float totalBytes = assetService.GetSizeOnServerForProjects(_ProjectNames);
       float progressVal = curBytes / totalBytes;
@@ -229,7 +229,7 @@ public class DynamicDownload_ViewController : View {
     }
     
     // we don't have enough disk space on the device
-    if (AssetService.GetFreeDiskSpaceForRAMSAssets() < bytesLeft) {
+    if (ApplicationServices.GetFreeDiskSpaceForRAMSAssets() < bytesLeft) {
       ShowNotEnoughSpacePopUp();
       return;
     }

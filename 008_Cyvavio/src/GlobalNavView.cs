@@ -1,5 +1,6 @@
 using Cyvavio;
 using Cyvavio.AudioMetaData;
+using AudioMetaData = Cyvavio.AudioMetaData;
 using Cyvavio.Audio;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
@@ -180,7 +181,7 @@ public class GlobalNavView : View
 
     _ShowAnimation = new TranslateAnimation(_MenuTransform, new Vector2(0, hiddenMenuHeight), Vector2.zero);
     _ShowAnimation.DurationMilliseconds = 500;
-    _ShowAnimation.Easing = Easing.CubicOut;
+    _ShowAnimation.Easing = Easing.CubicEaseOut;
     _ShowAnimation.OnAnimationCompleted += (animation) => {
       _IsAnimating = false;
     };
@@ -198,7 +199,7 @@ public class GlobalNavView : View
     // once the animation ends.
     _HideAnimation = new TranslateAnimation(_MenuTransform, Vector2.zero, new Vector2(0, hiddenMenuHeight));
     _HideAnimation.DurationMilliseconds = 300;
-    _HideAnimation.Easing = Easing.CubicOut;
+    _HideAnimation.Easing = Easing.CubicEaseOut;
     _HideAnimation.OnAnimationCompleted += (animation) => {
       _IsAnimating = false;
       _MenuButton.gameObject.SetActive(true);

@@ -210,4 +210,19 @@ public partial class Guide_ViewController : Cyvavio.Core.UI.Navigation.ViewContr
     _TrucksToggle.GetComponent<OverdriveImage>().color = _initHighlightColor;
   }
 
+  /// <summary>
+  /// Expands the tapped section and highlights its header, or collapses it. Every header is reset
+  /// first, so only the open section is highlighted; opening one scrolls the list back to where it
+  /// stood when the guide came in.
+  /// </summary>
+  private void panelTapped(bool toggleValue, GameObject contentPanel, Toggle toggle) {
+    Cyvavio.Audio.GameAudioClient.PostUIEvent(_ToggleButtonAudioEvent);
+    resetAllSectionHeaders();
+    contentPanel.SetActive(toggleValue);
+    if (toggleValue) {
+      highlightSectionHeader(toggle);
+      Vector3 contentPosition = _ScrollView.content.localPosition;
+      _ScrollView.content.localPosition = new Vector3(contentPosition.x, _initScrollPosition, contentPosition.z);
+    }
+  }
 }

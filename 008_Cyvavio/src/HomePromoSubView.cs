@@ -1,5 +1,6 @@
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using System;

@@ -19,6 +19,7 @@ using Toggle = UnityEngine.UI.Toggle;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.Utilities;
+using AudioMetaData = Cyvavio.AudioMetaData;
 
 public class Home_ViewController : ViewController {
 

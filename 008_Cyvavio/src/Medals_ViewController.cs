@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cyvavio.AudioMetaData;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 using Cyvavio.Audio;
 using Cyvavio.DriveEngine;
 using Cyvavio.UI;

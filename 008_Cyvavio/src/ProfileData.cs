@@ -8,6 +8,7 @@ using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using MetaGame;
 using Cyvavio.Core.Utilities;
 using Cyvavio;
+using static Cyvavio.ApplicationServices;
 
 public class ProfileData
 {
@@ -116,7 +117,7 @@ public class ProfileData
         if (gameItem != null) {
           // A level 1 item costs no points, a level 3 item costs two. A level of 0 would wrap the
           // unsigned value around.
-          pointsUsed += gameItem.Level - 1;
+          pointsUsed += (uint)(gameItem.Level - 1);
         }
       }
     }
@@ -299,6 +300,18 @@ public class ProfileData
   public void SetAvatarPaperDoll(AvatarPaperDoll avatar)
   {
     avatarPaperDollData = avatar;
+  }
+
+  /// <summary>
+  /// Names for the ids of AvatarPaperDoll. Character ids count from 1 (the default doll above is
+  /// character 1), so the second driver is 2.
+  /// </summary>
+  public static class PaperDollAvatarData
+  {
+    public static class Character
+    {
+      public const ushort char_2 = 2;
+    }
   }
 
   public enum TrainingOverlays { ClickHolePlayModeSelect, ClickHoleTrainingModuleBasics }; 

@@ -300,4 +300,13 @@ public partial class ProgressionOverlayView : Cyvavio.Core.UI.Navigation.View {
     eventContext.Add("$data", string.Format("{0}", vehicleTypeId));
     DAS.Event(eventName, eventValue, eventContext);
   }
+
+  /// <summary>
+  /// Fades in an upgrade panel (Initialize left it transparent) once the delay has passed; it
+  /// stays shown with the rest of the overlay.
+  /// </summary>
+  void AnimateUpgradePanel(GameObject panel, float delay)
+  {
+    panel.GetComponent<CanvasGroup>().DOFade(1f, 0.5f).SetDelay(delay);
+  }
 }

@@ -6,6 +6,7 @@ using Cyvavio.UI;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 using Cyvavio.Core.UI;
 using Cyvavio;
 

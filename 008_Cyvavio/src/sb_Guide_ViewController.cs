@@ -115,7 +115,7 @@ public partial class sb_Guide_ViewController : Cyvavio.Core.UI.Navigation.ViewCo
     }
     DirectedTaskService dirTaskService = Cyvavio.ApplicationServices.DirectedTaskService;
     // An empty modifier array raises the guide-peek event with no modifiers.
-    dirTaskService.RequestRaiseTask(new DirectedTaskPrimaryEvent(EventMessage.PeekAppGuide, (ushort)SubEventMessage.PeekAppGuide.Version), new Cyvavio.DriveEngine.ExternalInterface.DirectedTaskEventModifier[0]);
+    dirTaskService.RequestRaiseTask(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.VIEW_GUIDE_SCREEN, 2), new DirectedTaskEventModifier[0]);
     // Unsubscribed in WillTransitionOut; skipping that would leave this controller receiving
     // completions after it leaves.
     dirTaskService.OnDirectedTaskComplete += OnDirectedTaskComplete;
@@ -182,7 +182,7 @@ public partial class sb_Guide_ViewController : Cyvavio.Core.UI.Navigation.ViewCo
     _initScrollPosition = _ScrollView.content.localPosition.y;
     // The trucks header's starting colour serves as the shared unhighlighted colour for every
     // header, so all headers must start with the same colour.
-    _initHighlightColor = _TrucksToggle.GetComponent<Cyvavio.UI.OverdriveImage>().color;
+    _initHighlightColor = _TrucksToggle.GetComponent<OverdriveImage>().color;
   }
 
   protected override void WillTransitionOut()
@@ -217,19 +217,35 @@ public partial class sb_Guide_ViewController : Cyvavio.Core.UI.Navigation.ViewCo
 	{
       // White marks the selected header; resetAllSectionHeaders restores the colour captured in
       // DidTransitionIn.
-      toggle.gameObject.GetComponent<Cyvavio.UI.OverdriveImage>().color = Color.white;
+      toggle.gameObject.GetComponent<OverdriveImage>().color = Color.white;
 	}
 	
 	// Clear header highlight
 	private void resetAllSectionHeaders()
 	{
-		_AboutToggle.GetComponent<Cyvavio.UI.OverdriveImage>().color = _initHighlightColor;
-		_HowToToggle.GetComponent<Cyvavio.UI.OverdriveImage>().color = _initHighlightColor;
-		_TracksToggle.GetComponent<Cyvavio.UI.OverdriveImage>().color = _initHighlightColor;
-		_LootToggle.GetComponent<Cyvavio.UI.OverdriveImage>().color = _initHighlightColor;
-		_GarageToggle.GetComponent<Cyvavio.UI.OverdriveImage>().color = _initHighlightColor;
-		_ModesToggle.GetComponent<Cyvavio.UI.OverdriveImage>().color = _initHighlightColor;
-		_TipsToggle.GetComponent<Cyvavio.UI.OverdriveImage>().color = _initHighlightColor;
-		_TrucksToggle.GetComponent<Cyvavio.UI.OverdriveImage>().color = _initHighlightColor;
+		_AboutToggle.GetComponent<OverdriveImage>().color = _initHighlightColor;
+		_HowToToggle.GetComponent<OverdriveImage>().color = _initHighlightColor;
+		_TracksToggle.GetComponent<OverdriveImage>().color = _initHighlightColor;
+		_LootToggle.GetComponent<OverdriveImage>().color = _initHighlightColor;
+		_GarageToggle.GetComponent<OverdriveImage>().color = _initHighlightColor;
+		_ModesToggle.GetComponent<OverdriveImage>().color = _initHighlightColor;
+		_TipsToggle.GetComponent<OverdriveImage>().color = _initHighlightColor;
+		_TrucksToggle.GetComponent<OverdriveImage>().color = _initHighlightColor;
 	}
+
+  /// <summary>
+  /// Expands the tapped section and highlights its header, or collapses it. Every header is reset
+  /// first, so only the open section is highlighted; opening one scrolls the list back to where it
+  /// stood when the guide came in.
+  /// </summary>
+  private void panelTapped(bool toggleValue, GameObject contentPanel, Toggle toggle) {
+    Cyvavio.Audio.GameAudioClient.PostUIEvent(_ToggleButtonAudioEvent);
+    resetAllSectionHeaders();
+    contentPanel.SetActive(toggleValue);
+    if (toggleValue) {
+      highlightSectionHeader(toggle);
+      Vector3 contentPosition = _ScrollView.content.localPosition;
+      _ScrollView.content.localPosition = new Vector3(contentPosition.x, _initScrollPosition, contentPosition.z);
+    }
+  }
 }

@@ -298,11 +298,11 @@ public class sb_Home_ViewController : OverdriveViewController
         DAS.Event("app.virtualrewards.already_redeemed", string.Empty);
 
         Cyvavio.Core.UI.Navigation.AlertDescription alertDescription = new Cyvavio.Core.UI.Navigation.AlertDescription();
-        alertDescription.ButtonFlags = Cyvavio.Core.UI.Navigation.AlertButtonFlag.Ok;
+        alertDescription.ButtonFlags = Cyvavio.Core.UI.Navigation.AlertButtonFlag.OK;
         alertDescription.Title = Localization.Get("virtualRewards.popup.alreadyClaimed.title");
         alertDescription.Message = Localization.Get("virtualRewards.popup.alreadyClaimed.body");
 
-        Cyvavio.Core.UI.Navigation.AlertView alertView = NavigationController.ShowAlert(alertDescription);
+        Cyvavio.Core.UI.Navigation.AlertView alertView = NavigationController.ShowAlert(alertDescription, null);
         alertView.SetOKText(Localization.Get("cyvavioButton.continue"));
 
         // Cleared so a second redeemed report shows no second alert.

@@ -3,8 +3,11 @@ using UnityEngine.UI;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
-using PaperDollAvatar = Cyvavio.ApplicationServices.ProfileData.PaperDollAvatarData;
+using PaperDollAvatar = ProfileData.PaperDollAvatarData;
 using Cyvavio.Core.Utilities;
+using Cyvavio;
+using Cyvavio.DriveEngine;
+using static Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Profile screen: points, rank, stars, name, avatar and account status. It also drives sign-up or
@@ -243,15 +246,15 @@ public class sb_Profile_ViewController : ViewController
                 description.Message = Localization.Get("profileScreen.logoutAlert.message");
                 // The handler only acts on Cancel, which switches accounts, and OK, which logs
                 // out. SecondButton just closes the alert.
-                description.ButtonFlags = AlertButtonFlag.CancelButton |AlertButtonFlag.SecondButton | AlertButtonFlag.OKButton;
+                description.ButtonFlags = AlertButtonFlag.Cancel |AlertButtonFlag.Close | AlertButtonFlag.OK;
             }
-            AlertView alertView = this.NavigationController.ShowAlert(description, (AlertView alertView, AlertButtonFlag result) =>
+            AlertView alertView = this.NavigationController.ShowAlert(description, (AlertView view, AlertButtonFlag result) =>
             {
-                if (result == AlertButtonFlag.CancelButton)
+                if (result == AlertButtonFlag.Cancel)
                 {
                     HandleSwitchAccounts();
                 }
-                else if (result == AlertButtonFlag.OKButton)
+                else if (result == AlertButtonFlag.OK)
                 {
                     HandleLogout();
                 }
@@ -283,12 +286,12 @@ public class sb_Profile_ViewController : ViewController
         AlertDescription description = new AlertDescription();
         description.Title = Localization.Get("profileScreen.resendAlert.title");
         description.Message = string.Format(Localization.Get("profileScreen.resendAlert.message"), ApplicationServices.AccountService.GetCurrentAccount().Email);
-        description.ButtonFlags = AlertButtonFlag.OKButton | AlertButtonFlag.CancelButton;
+        description.ButtonFlags = AlertButtonFlag.OK | AlertButtonFlag.Cancel;
 
         // Only OK sends the mail; Cancel just closes the alert.
-        AlertView alertView = this.NavigationController.ShowAlert(description, (AlertView alertView, AlertButtonFlag result) =>
+        AlertView alertView = this.NavigationController.ShowAlert(description, (AlertView view, AlertButtonFlag result) =>
         {
-            if (result == AlertButtonFlag.OKButton)
+            if (result == AlertButtonFlag.OK)
             {
                 ResendActivationEmail();
             }
@@ -329,9 +332,9 @@ public class sb_Profile_ViewController : ViewController
             AlertDescription description = new AlertDescription();
             description.Title = Localization.Get("account.connectionErrorAlertView.title");
             description.Message = Localization.Get("account.connectionErrorAlertView.message");
-            description.ButtonFlags = AlertButtonFlag.OKButton;
+            description.ButtonFlags = AlertButtonFlag.OK;
 
-            AlertView alertView = this.NavigationController.ShowAlert(description);
+            AlertView alertView = this.NavigationController.ShowAlert(description, null);
             alertView.SetOKText(Localization.Get("cyvavioButton.ok"));
         } 
     }

@@ -1,5 +1,6 @@
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 using Cyvavio.Bridge;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
@@ -364,6 +365,12 @@ public partial class sb_Progression_View : View
         GameAudioClient.PostUIEvent(GameEvent.GenericEvent.Play__Sfx_Ui__Playerrankup);
     }
 
-
-
+  /// <summary>
+  /// Fades in an upgrade panel (Initialize left it transparent) once the delay has passed; it
+  /// stays shown with the rest of the overlay.
+  /// </summary>
+  void AnimateUpgradePanel(GameObject panel, float delay)
+  {
+    panel.GetComponent<CanvasGroup>().DOFade(1f, 0.5f).SetDelay(delay);
+  }
 }

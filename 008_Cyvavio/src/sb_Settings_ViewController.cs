@@ -238,7 +238,7 @@ public class sb_Settings_ViewController : ViewController {
 
         // This waits across frames until the status map has caught up with the registered count.
         // If the two never match, the coroutine never finishes and the list stays empty.
-        while(assetService.RamsProjectTotalCount != assetService.RamsProjectStatusMap.Count)
+        while(assetService.RamsProjectTotalCount != (ulong)assetService.RamsProjectStatusMap.Count)
         {
             yield return null;
         }

@@ -13,6 +13,7 @@ using Cyvavio.RequestService;
 using Cyvavio.UI;
 using System;
 using Cyvavio.AudioMetaData;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 using Cyvavio.Audio;
 using Cyvavio.AudioEngine.Multiplexer;
 

@@ -18,5 +18,6 @@ namespace Cyvavio.DynamicDownload
 		Settings,
 		ChapterSelect,
 		CommanderSelect,
+		ConfirmationModal,
 	}
 }
