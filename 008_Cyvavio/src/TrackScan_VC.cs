@@ -11,6 +11,7 @@ using DG.Tweening;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using Cyvavio.Core.Utilities;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using BaseStation;
@@ -415,7 +416,7 @@ public class TrackScan_VC : ViewController
     DAS.Debug("TrackScan_VC", "ReceivedLobbyFailedEvent - " + _Lobby);
 
     GameLobbyFailedReason failedReason = _Lobby.GetFailedReason();
-    if (failedReason != GameLobbyFailedReason.None)
+    if (failedReason != GameLobbyFailedReason.NoReason)
     {
       _Lobby.DestroyGame();
       if (_AlertView != null)
@@ -649,7 +650,7 @@ public class TrackScan_VC : ViewController
 
     GameLobbyFailedReason failedReason = _Lobby.GetFailedReason();
 
-    if (failedReason != GameLobbyFailedReason.None)
+    if (failedReason != GameLobbyFailedReason.NoReason)
     {
       _Lobby.DestroyGame();
 
@@ -812,7 +813,7 @@ public class TrackScan_VC : ViewController
     if (_IsPlayingVO && _hasPlayedMission)
     {
       // A returning player's intro is silenced with no fade, so it does not overlap the next cue.
-      EmotionService.PostSilenceCharacterEvent(CharacterEmotionType.PublicAddress, 0f);
+      EmotionService.PostSilenceCharacterEvent(CharacterEmotionType.PublicAddress, 0);
     }
 
     ApplicationServices.GameService.HostIsReadyToStartGame();

@@ -360,7 +360,7 @@ public class sb_FTUE_TrackScan_View : FTUEBaseModule {
     var alertDescription = new AlertDescription();
     alertDescription.Title = Localizer.Get(title);
     alertDescription.Message = Localizer.Get(message);
-    alertDescription.ButtonFlags = AlertButtonFlag.Confirm;
+    alertDescription.ButtonFlags = AlertButtonFlag.OK;
     // Any button in the alert cancels the scan, which returns to ReadyToScan once the cancel
     // request succeeds.
     base.NavigationController.ShowAlert(alertDescription,

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Cyvavio.Core.Utilities;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using System.Collections.Generic;
@@ -328,7 +329,7 @@ public class sb_TrackScan_ViewController : ViewController {
     DAS.Debug("TrackScan_VC", "ReceivedLobbyFailedEvent - " + _Lobby);
     var failedReason = _Lobby.GetFailedReason();
     // A failure event with reason None is ignored.
-    if (failedReason != GameLobbyFailedReason.None) {
+    if (failedReason != GameLobbyFailedReason.NoReason) {
       _Lobby.DestroyGame();
       string title = "scanTrackScreen.lobbyErrorAlert.title";
       string message = "scanTrackScreen.lobbyErrorAlert.message";
@@ -563,7 +564,7 @@ public class sb_TrackScan_ViewController : ViewController {
 
     // A None code means calibration was not verified and there is no specific error. The announcer
     // says so, and the game is neither reset nor alerted.
-    if (BaseStation.TrackDiscoveryErrorMessageType.None == errorCode) {
+    if (BaseStation.TrackDiscoveryErrorMessageType.NoError == errorCode) {
       EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationNotVerified);
       return;
     }
@@ -596,7 +597,7 @@ public class sb_TrackScan_ViewController : ViewController {
   private void ReceivedLobbyFailedEvent() {
     DAS.Debug("TrackScan_VC", "ReceivedLobbyFailedEvent - " + _Lobby);
     var failedReason = _Lobby.GetFailedReason();
-    if (failedReason != GameLobbyFailedReason.None) {
+    if (failedReason != GameLobbyFailedReason.NoReason) {
       _Lobby.DestroyGame();
       string title = "scanTrackScreen.lobbyErrorAlert.title";
       string message = "scanTrackScreen.lobbyErrorAlert.message";
@@ -820,10 +821,10 @@ public class sb_TrackScan_ViewController : ViewController {
     var alertDescription = new AlertDescription();
     alertDescription.Title = Localization.Get("carSelect.clientExitMatchAlert.title");
     alertDescription.Message = Localization.Get("carSelect.clientExitMatchAlert.message");
-    alertDescription.ButtonFlags = AlertButtonFlag.Yes | AlertButtonFlag.No;
+    alertDescription.ButtonFlags = AlertButtonFlag.OK | AlertButtonFlag.Cancel;
 
     NavigationController.ShowAlert(alertDescription, (AlertView alertView, AlertButtonFlag result) => {
-      if (result == AlertButtonFlag.Yes) {
+      if (result == AlertButtonFlag.OK) {
         NavigationController.Pop("home");
       }
     });
