@@ -6,10 +6,6 @@ namespace Cyvavio.Core.UI.Navigation {
 		None,
 		Default, // Default is set per INavigable
 		Slide,
-		Fade,
-		// How a global nav cell opens its destination (GlobalNavCellData), also passed to Goto.
-		PUSH,
-		MODAL,
-		SEGUE
+		Fade
 	}
 }

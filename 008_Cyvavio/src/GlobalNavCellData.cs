@@ -21,5 +21,5 @@ public class GlobalNavCellData
   /// <summary>
   /// Only read when DestinationViewName names neither the store nor the guide.
   /// </summary>
-  public TransitionType TransitionType;
+  public NavigationType TransitionType;
 }

@@ -143,19 +143,19 @@ public class GlobalNavView : View
       return;
     }
 
-    TransitionType type = cellData.TransitionType;
+    NavigationType type = cellData.TransitionType;
 
     // SEGUE behaves like PUSH. Any other value does nothing, and the menu stays open.
     switch(type) {
-      case TransitionType.PUSH: {
+      case NavigationType.PUSH: {
         NavigationController.Push(cellData.DestinationViewName);
         break;
       }
-      case TransitionType.MODAL: {
+      case NavigationType.MODAL: {
         NavigationController.PresentModal(cellData.DestinationViewName);
         break;
       }
-      case TransitionType.SEGUE: {
+      case NavigationType.SEGUE: {
         NavigationController.Push(cellData.DestinationViewName);
         break;
       }
