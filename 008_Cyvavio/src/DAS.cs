@@ -81,5 +81,8 @@ public static class DAS {
     }
   }
 
-  public static void EventWithFunnelIdAsGroup(string eventName, string eventValue) { EventWithFunnelIdAsGroup(eventName, eventValue, null); }
+  /// <summary>The same event without extra data (callers leave the data out).</summary>
+  public static void EventWithFunnelIdAsGroup(string eventName, string eventValue) {
+    EventWithFunnelIdAsGroup(eventName, eventValue, null);
+  }
 }
