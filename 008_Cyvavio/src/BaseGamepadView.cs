@@ -5,6 +5,7 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
+using Cyvavio.Core.UI.Components;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Audio;

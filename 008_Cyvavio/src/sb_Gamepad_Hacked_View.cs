@@ -14,7 +14,7 @@ public class sb_Gamepad_Hacked_View : View {
   [SerializeField]
   OverdriveImage _CommanderImage;
 
-  public void Setup(Cyvavio.DriveEngine.GamePlayerData opponent) {
+  public void Setup(GamePlayerData opponent) {
     PlayerData data = Cyvavio.ApplicationServices.PlayerService.GetPlayer(opponent.GamePlayerId);
     // Same rule as the knocked-out screen, but commanders use full-body art here.
     if(opponent.IsCommander()) {
