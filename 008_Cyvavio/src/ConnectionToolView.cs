@@ -103,7 +103,7 @@ public class ConnectionToolView : Cyvavio.Core.UI.Navigation.ViewController {
       DAS.Debug("ConnectionToolView", string.Format("Connect1: {0:X4}", vehicle.UuId));
 
       // The result callback is empty, so a failed connect request is not reported here.
-      vehicle.SetDesiredConnectionState(DesiredConnectionState.DesiredConnected,
+      vehicle.SetDesiredConnectionState(DesiredConnectionState.Connected,
                                         (Cyvavio.OperationStatus status) => {});
     }
 
@@ -119,11 +119,11 @@ public class ConnectionToolView : Cyvavio.Core.UI.Navigation.ViewController {
   private void OnCellSelected(Cyvavio.Models.Vehicle vehicle) {
     DAS.Debug("ConnectionToolView", string.Format("OnCellSelected: {0}", vehicle.ConnectionState));
     if (vehicle.ConnectionState == Cyvavio.ConnectionState.Connected) {
-      vehicle.SetDesiredConnectionState(DesiredConnectionState.DesiredDisconnected,
+      vehicle.SetDesiredConnectionState(DesiredConnectionState.Disconnected,
                                         (Cyvavio.OperationStatus status) => {});
     }
     else if (vehicle.ConnectionState == Cyvavio.ConnectionState.Disconnected) {
-      vehicle.SetDesiredConnectionState(DesiredConnectionState.DesiredConnected,
+      vehicle.SetDesiredConnectionState(DesiredConnectionState.Connected,
                                         (Cyvavio.OperationStatus status) => {});
     }
   }

@@ -80,4 +80,7 @@ public static class DAS {
       default: return "Error";
     }
   }
+
+  // Added for the dev settings screen (dev), which logs with the source alone.
+  public static void Debug(object source) { Debug(source, string.Empty); }
 }

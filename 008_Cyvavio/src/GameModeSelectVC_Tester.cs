@@ -40,7 +40,7 @@ public class GameModeSelectVC_Tester : Cyvavio.BaseBehaviour
     if (DriveEngineContext.sInstance != null)
     {
       vc.GridController.LoadData();
-      vc.WillTransitionIn();
+      vc.InternalWillTransitionIn();
       IsLoaded = true;
     }
 

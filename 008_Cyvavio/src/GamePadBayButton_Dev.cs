@@ -8,6 +8,7 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.Core;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Bay button that fires item actions on press and release and cycles items through the next
@@ -132,7 +133,7 @@ public class GamePadBayButton_Dev : MonoBehaviour, IPointerDownHandler, IPointer
     if (_GameItems.Count <= 1 || _ItemState == ItemActionState.ItemActionStateCoolingDown) {
       return;
     }
-    _Action(BayAction.BayActionSelectItem);
+    _Action(BayAction.BayActionSwitchItemRight);
   }
 
   // For pointer down and pointer up events, we need to check the interactable setting
@@ -141,7 +142,7 @@ public class GamePadBayButton_Dev : MonoBehaviour, IPointerDownHandler, IPointer
     if (BayButton.interactable) {
       DAS.Debug("GamePadBayButton_Dev", "Bay Button Down");
       // Presses fire only while BayButton is interactable; AddAction must have been called first.
-      _Action(BayAction.BayActionUse);
+      _Action(BayAction.BayActionItemStart);
       _PressedState = PressedState.Currently_Pressed;
     }
   }
@@ -153,7 +154,7 @@ public class GamePadBayButton_Dev : MonoBehaviour, IPointerDownHandler, IPointer
         // StopCoroutine given a fresh enumerator does not match any running instance.
         StopCoroutine(ResetPointerUp(eventData));
       }
-      _Action(BayAction.BayActionReady);
+      _Action(BayAction.BayActionItemStop);
       _PressedState = PressedState.Not_Pressed;
     }
   }
@@ -177,7 +178,7 @@ public class GamePadBayButton_Dev : MonoBehaviour, IPointerDownHandler, IPointer
   /// </summary>
   public void StopItemUseIfPressed() {
     if (_PressedState == PressedState.Currently_Pressed) {
-      _Action(BayAction.BayActionReady);
+      _Action(BayAction.BayActionItemStop);
     }
   }
 

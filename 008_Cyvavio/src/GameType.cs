@@ -7,6 +7,7 @@ using System.Text;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
+using GameDefinition = Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition;
 
 /// <summary>
 /// Holds one game definition from the engine and keeps a static table of all of them, keyed by game

@@ -9,6 +9,7 @@ using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
 using DG.Tweening;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Item bay control: pointer down sends Use and pointer up sends StopUse through the action set by
@@ -267,13 +268,13 @@ public class GamePadBayButton : MonoBehaviour, IPointerUpHandler, IPointerDownHa
       return;
     }
 
-    _Action(BayAction.BayActionSelectNextItem);
+    _Action(BayAction.BayActionSwitchItemRight);
   }
 
   public void OnPointerDown(PointerEventData eventData) {
     if (BayButton.interactable) {
       DAS.Debug("GamePadBayButton", "Bay Button Down");
-      _Action(BayAction.BayActionUse);
+      _Action(BayAction.BayActionItemStart);
       _PressedState = PressedState.Currently_Pressed;
     }
   }
@@ -287,7 +288,7 @@ public class GamePadBayButton : MonoBehaviour, IPointerUpHandler, IPointerDownHa
         // different one.
         StopCoroutine(ResetPointerUp(eventData));
       }
-      _Action(BayAction.BayActionStopUse);
+      _Action(BayAction.BayActionItemStop);
       _PressedState = PressedState.Not_Pressed;
     }
   }
@@ -308,7 +309,7 @@ public class GamePadBayButton : MonoBehaviour, IPointerUpHandler, IPointerDownHa
   /// </summary>
   public void StopItemUseIfPressed() {
     if (_PressedState == PressedState.Currently_Pressed) {
-      _Action(BayAction.BayActionStopUse);
+      _Action(BayAction.BayActionItemStop);
     }
   }
 }

@@ -218,7 +218,7 @@ public class OverDevCarPool : ViewController, QualeLiaViewDataSource, IGlobalDev
   protected virtual void HandlePoolContentsChanged(UpdateType updateType, Vehicle vehicle) {
     DAS.Debug("OverDevCarPool", "Pool Contents Changed: " + vehicle.UuId);
     // Only UPDATED events add cells; other update types leave existing cells in place.
-    if (updateType == UpdateType.UPDATED) {
+    if (updateType == UpdateType.Appeared) {
       // Don't filter (RSSI test) pool vehicles because CoreTech will move them back to available pool when RSSI test fails again.
       AddVehicle(vehicle, true);
 

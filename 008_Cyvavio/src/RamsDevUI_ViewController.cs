@@ -161,7 +161,7 @@ public class RamsDevUI_ViewController : ViewController
 	/// </summary>
 	private IEnumerator CreateProjectViews()
 	{
-		while (_AssetService.RamsProjectTotalCount != _AssetService.RamsProjectStatusMap.Count)
+		while (_AssetService.RamsProjectTotalCount != (ulong)_AssetService.RamsProjectStatusMap.Count)
 		{
 			yield return null;
 		}

@@ -1,5 +1,6 @@
 using Cyvavio.AudioMetaData;
 using static Cyvavio.ApplicationServices;
+using ApplicationServices = Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine;
 using Cyvavio.Audio;
 using Cyvavio.UI;
@@ -105,7 +106,7 @@ public class TruckGamepadView : BaseGamepadView {
   }
 
   private void OnHornButtonPressed() {
-    GameAudioClient.PostUIEvent(GameEvent.GenericEvent.Play__Sfx__Trucks_Gamepad_Horn);
+    GameAudioClient.PostUIEvent(Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx__Trucks_Gamepad_Horn);
   }
 
   /// <summary>

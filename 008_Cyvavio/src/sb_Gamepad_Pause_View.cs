@@ -5,6 +5,7 @@ using Cyvavio.DriveEngine;
 using Cyvavio.UI;
 using static Cyvavio.ApplicationServices;
 using Cyvavio;
+using Cyvavio.Core.Utilities;
 
 public class sb_Gamepad_Pause_View : View {
   [Header("Pause Main Content")]

@@ -8,6 +8,8 @@ namespace UnityEngine
     {
         public bool enabled { get; set; }
         public Quaternion attitude { get { return Quaternion.identity; } }
+        /// <summary>Seconds between samples; kept as set.</summary>
+        public float updateInterval { get; set; }
     }
 
     public static partial class SystemInfo

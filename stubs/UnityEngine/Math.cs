@@ -305,6 +305,14 @@ namespace UnityEngine
         public override bool Equals(object o) { return o is Quaternion && Equals((Quaternion)o); }
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
         public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
+        /// <summary>The shortest rotation that turns fromDirection onto toDirection.</summary>
+        public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
+        {
+            var f = fromDirection.normalized; var t = toDirection.normalized; var d = Mathf.Clamp(Vector3.Dot(f, t), -1f, 1f);
+            var axis = Vector3.Cross(f, t);
+            if (axis.sqrMagnitude < 1E-12f) { if (d > 0f) return identity; axis = Vector3.Cross(f, Mathf.Abs(f.x) < 0.9f ? Vector3.right : Vector3.up); }
+            return AngleAxis(Mathf.Acos(d) * Mathf.Rad2Deg, axis);
+        }
     }
 
     [Serializable]

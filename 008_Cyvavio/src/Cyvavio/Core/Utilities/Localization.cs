@@ -12,7 +12,7 @@ namespace Cyvavio.Core.Utilities {
     private static Dictionary<string, string> _Strings;
 
     public static string Get(string key) {
-      if (string.IsNullOrEmpty(key)) {
+      if (string.IsNullOrEmpty(key) || shouldShowKey) {
         return key;
       }
       string text;
@@ -38,6 +38,22 @@ namespace Cyvavio.Core.Utilities {
     // Added for UIAudioHelpMessage (audio), which waits until its key is there.
     public static bool HasKey(string key) {
       return key != null && Strings.ContainsKey(key);
+    }
+
+    // Added for the dev settings screens (dev): show keys instead of text, reload or switch the table.
+    public static bool showDebugLocText;
+    public static bool shouldShowKey;
+
+    public static void LoadStrings() {
+      DebugLoadStrings(kDefaultLanguage);
+    }
+
+    public static void DebugLoadStrings(string language) {
+      _Strings = new Dictionary<string, string>();
+      var table = Resources.Load<TextAsset>("Localization/" + language);
+      if (table != null && !string.IsNullOrEmpty(table.text)) {
+        _Strings = new JSONObject(table.text).ToDictionary();
+      }
     }
   }
 }
