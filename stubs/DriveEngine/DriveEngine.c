@@ -58,7 +58,10 @@ EXPORT int DriveEngineLoadDataAsync(void) { return 0; }
 
 /* No cars. */
 EXPORT int DriveEngineCanUseRealVehicles(void) { return 0; }
-EXPORT int NativeCyvavioUtilAreDevFeaturesEnabled(void) { return 0; }
+/* Dev features are off, as in a release build, until StandInSetDevFeaturesEnabled turns them on
+ * (the setting a developer build of the engine has; see the end of this file). */
+static int g_devFeaturesEnabled = 0;
+EXPORT int NativeCyvavioUtilAreDevFeaturesEnabled(void) { return g_devFeaturesEnabled; }
 
 EXPORT void NativeSetUnityGLContextInitialized(void) {}
 
@@ -525,3 +528,9 @@ EXPORT void UnityWorldVizRewindToPrev(void) { if (UnityWorldVizRewindCanGoToPrev
 EXPORT double UnityWorldVizRewindCurrentTime(void) { return g_rewCurrent; }
 EXPORT double UnityWorldVizRewindLatestTime(void) { return g_rewLatest; }
 EXPORT double UnityWorldVizRewindOldestTime(void) { return g_rewOldest; }
+
+/* ---------------------------------------------------------------------------------------
+ * Stand-in setting (not an engine export the app calls): a developer build of the engine has
+ * its dev features on (NativeCyvavioUtilAreDevFeaturesEnabled); tests switch them here.
+ * ------------------------------------------------------------------------------------- */
+EXPORT void StandInSetDevFeaturesEnabled(int enabled) { g_devFeaturesEnabled = enabled != 0; }

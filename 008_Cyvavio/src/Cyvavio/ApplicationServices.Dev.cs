@@ -12,6 +12,11 @@ namespace Cyvavio {
       return Application.version;
     }
 
+    /// <summary>This device's id, the one the cloud debug file names.</summary>
+    public static string GetDeviceID() {
+      return SystemInfo.deviceUniqueIdentifier;
+    }
+
     /// <summary>Crashes the Unity side: a null object is used.</summary>
     public static void CrashNullReferenceException() {
       object nothing = null;
