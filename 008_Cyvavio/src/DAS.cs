@@ -85,4 +85,7 @@ public static class DAS {
   public static void EventWithFunnelIdAsGroup(string eventName, string eventValue) {
     EventWithFunnelIdAsGroup(eventName, eventValue, null);
   }
+
+  /// <summary>A debug line with the source alone (the dev screens log so).</summary>
+  public static void Debug(object source) { Debug(source, string.Empty); }
 }
