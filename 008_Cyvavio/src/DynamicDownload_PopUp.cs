@@ -109,7 +109,7 @@ public class DynamicDownload_PopUp : PopUpComponent
     }
 
     // Busy-waits a frame at a time with no timeout; it never ends if the counts never match.
-    while (Cyvavio.ApplicationServices.AssetService.RamsProjectTotalCount != Cyvavio.ApplicationServices.AssetService.RamsProjectStatusMap.Count)
+    while (Cyvavio.ApplicationServices.AssetService.RamsProjectTotalCount != (ulong)Cyvavio.ApplicationServices.AssetService.RamsProjectStatusMap.Count)
     {
       yield return null;
     }

@@ -126,7 +126,7 @@ public class DynamicDownload_ViewController : View {
     }
     
     // block the updating of the UI components until registering is finished
-    while (ApplicationServices.AssetService.RamsProjectTotalCount != ApplicationServices.AssetService.RamsProjectStatusMap.Count) {
+    while (ApplicationServices.AssetService.RamsProjectTotalCount != (ulong)ApplicationServices.AssetService.RamsProjectStatusMap.Count) {
       yield return null;
     }
     

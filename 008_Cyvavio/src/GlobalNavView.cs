@@ -134,7 +134,7 @@ public class GlobalNavView : View
       // Adds a handler on each guide tap and never removes it, so repeated taps stack celebration
       // handlers.
       ApplicationServices.DirectedTaskService.OnDirectedTaskComplete += OnDirectedTaskComplete;
-      ApplicationServices.DirectedTaskService.RequestRaiseTask(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.DrivePowerUpAround, 2));
+      ApplicationServices.DirectedTaskService.RequestRaiseTask(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.DrivePowerUpAround, 2), new DirectedTaskEventModifier[0]);
 
       // The guide opens externally, so the menu is hidden here and no navigation happens.
       Application.OpenURL(GlobalNavView.GUIDE_URL);

@@ -324,9 +324,9 @@ public class Home_ViewController : ViewController {
     // Their callbacks refresh the badge, and a loaded catalog also starts image caching.
     if (ApplicationServices.StoreService.ShouldShowStore() && ApplicationServices.StoreService.GetCurrentStore().IsEmpty()) {
       var storeRequest = new StoreCatalogRequest(OnStoreUpdated);
-      RequestSession.SendRequest(storeRequest);
+      GameManager.RequestSession.SendRequest(storeRequest);
       var cartRequest = new GetCartRequest(OnCartUpdated);
-      RequestSession.SendRequest(cartRequest);
+      GameManager.RequestSession.SendRequest(cartRequest);
     }
 
     if (ApplicationServices.FeatureGate.IsFeatureEnabled(FeatureType.Directed_Play)) {
@@ -488,7 +488,7 @@ public class Home_ViewController : ViewController {
 
   private IEnumerator PlayWelcomeVO() {
     yield return new WaitForSeconds(.5f);
-    ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(EmotionService.PublicAddressEmotionEvent.Welcome);
+    ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent.Welcome);
   }
 
   private IEnumerator ShowNotificationPrompt() {
@@ -722,14 +722,14 @@ public class Home_ViewController : ViewController {
     if (!string.IsNullOrEmpty(guid)) {
       _TriedToCheckDeepLink = true;
       if (ApplicationServices.StoreService.ShouldShowVirtualRewards()) {
-        ApplicationServices.StoreService.RequestPollVRS(overwritePersistedVRSData: true, pollingGuid: guid);
+        ApplicationServices.StoreService.RequestPollVRS(specificGuid: true, guid: guid);
       }
     }
   }
 
   void OnDidUserMakePurchase(bool didMakePurchase) {
     if (didMakePurchase && ApplicationServices.StoreService.ShouldShowVirtualRewards()) {
-      ApplicationServices.StoreService.RequestPollVRS(overwritePersistedVRSData: false, pollingGuid: string.Empty);
+      ApplicationServices.StoreService.RequestPollVRS(specificGuid: false, guid: string.Empty);
     }
   }
 

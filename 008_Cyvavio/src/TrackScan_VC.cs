@@ -269,13 +269,13 @@ public class TrackScan_VC : ViewController
     if (!_IsPlayingVO && !_HasPlayedTrackScanningPromptVO)
     {
       _HasPlayedTrackScanningPromptVO = true;
-      EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibration);
+      Cyvavio.ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibration);
     }
   }
 
   void _SilencePublicAddressSound()
   {
-    EmotionService.PostSilenceCharacterEvent(CharacterEmotionType.PublicAddress);
+    Cyvavio.ApplicationServices.EmotionService.PostSilenceCharacterEvent(CharacterEmotionType.PublicAddress);
     _IsPlayingVO = false;
   }
 
@@ -499,7 +499,7 @@ public class TrackScan_VC : ViewController
       GameLobbyState gameLobbyState = ApplicationServices.GameService.CurrentLobbyData.State;
       // The lobby state is compared with the value saved at the end of the previous update, so a
       // drop to PreGame or earlier sends the client back to the scan start only once.
-      if (gameLobbyState != _GameLobbyState && gameLobbyState <= GameLobbyState.PreGame)
+      if (gameLobbyState != _GameLobbyState && gameLobbyState <= GameLobbyState.Initializing)
       {
         OnScanCanceled(true);
       }
@@ -533,7 +533,7 @@ public class TrackScan_VC : ViewController
       case PreGameState.ReadyForGame:
         if (!_IsPlayingVO)
         {
-          EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationVerified);
+          Cyvavio.ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationVerified);
         }
         SetTrackScanPhase(TrackScanPhase.ReadyForGame);
         break;
@@ -612,11 +612,11 @@ public class TrackScan_VC : ViewController
     else
     {
       DAS.Debug(this, "Host received OnTrackDiscoveryErrorEvent - " + errorCode);
-      // An Invalid error code only plays the not-verified cue; the game is not reset and no alert
+      // An extra car only plays the not-verified cue; the game is not reset and no alert
       // is shown.
-      if (errorCode == TrackDiscoveryErrorMessageType.Invalid)
+      if (errorCode == TrackDiscoveryErrorMessageType.ExtraCar)
       {
-        EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationNotVerified);
+        Cyvavio.ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationNotVerified);
         return;
       }
 
@@ -637,7 +637,7 @@ public class TrackScan_VC : ViewController
       _AlertView = AlertView.CreateInstance(errorTitle, errorMessage);
       _AlertView.SetButtonOne("cyvavioButton.ok", OnCancelScanButton);
       _AlertView.ShowAlertView(gameObject);
-      EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationIncomplete);
+      Cyvavio.ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationIncomplete);
     }
   }
 
@@ -813,7 +813,7 @@ public class TrackScan_VC : ViewController
     if (_IsPlayingVO && _hasPlayedMission)
     {
       // A returning player's intro is silenced with no fade, so it does not overlap the next cue.
-      EmotionService.PostSilenceCharacterEvent(CharacterEmotionType.PublicAddress, 0);
+      Cyvavio.ApplicationServices.EmotionService.PostSilenceCharacterEvent(CharacterEmotionType.PublicAddress, 0);
     }
 
     ApplicationServices.GameService.HostIsReadyToStartGame();
@@ -836,7 +836,7 @@ public class TrackScan_VC : ViewController
     _StopScanningSoundEffect();
 
     CancelScanRequest cancelScanRequest = new CancelScanRequest((res, suc) => OnScanCanceled(suc));
-    RequestSession.SendRequest(cancelScanRequest);
+    GameManager.RequestSession.SendRequest(cancelScanRequest);
   }
 
   private void OnLineUpButton()
@@ -885,7 +885,7 @@ public class TrackScan_VC : ViewController
           }
         });
 
-      RequestSession.SendRequest(cancelScanRequest);
+      GameManager.RequestSession.SendRequest(cancelScanRequest);
     }
   }
 
@@ -951,7 +951,7 @@ public class TrackScan_VC : ViewController
       // Grab the two VO parameters for the current mission.
       CommanderType commander = ApplicationServices.GameService.CurrentLobbyData.CurrentMission.Commander;
       EmotionSituation playerSituation = new EmotionSituation(
-          EmotionSituationType.GameSpecific, commander.GetGameSyncGroup, commander.GetGameSyncState);
+          EmotionSituationType.AudioSwitchState, commander.GetGameSyncGroup, commander.GetGameSyncState);
 
       //determine if this is the first time this user is playing a match
       ProfileData profile = ApplicationServices.ProfileService.GetLocalProfile();
@@ -970,7 +970,7 @@ public class TrackScan_VC : ViewController
         //hide the buttons until the PostPublicAddressEmotionEvent finishes
         _BeginMatchButton.gameObject.SetActive(false);
         _ReScanButton.gameObject.SetActive(false);
-        EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.MatchIntro, false, situations, () => {
+        Cyvavio.ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.MatchIntro, false, situations, () => {
           _IsPlayingVO = false;
           //check that references still exist (if 'back' or 'race' button pressed during cue, there's a crash otherwise)
           if (_BeginMatchButton != null && _BeginMatchButton.gameObject != null &&
@@ -979,7 +979,7 @@ public class TrackScan_VC : ViewController
             //if a track has already been scanned, play the track scanning complete cue
             if (_Phase == TrackScanPhase.ReadyForGame)
             {
-              EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationVerified);
+              Cyvavio.ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationVerified);
             }
             _BeginMatchButton.gameObject.SetActive(true);
             _ReScanButton.gameObject.SetActive(true);
@@ -992,11 +992,11 @@ public class TrackScan_VC : ViewController
         // Any earned stars count as a win for the result cue.
         var didWin = profile.GetStarsEarned(commander.CommanderId) != 0;
         var gameresultSituation = new EmotionSituation(
-          EmotionSituationType.GameSpecific, "Game_Result", didWin ? "Player_Win" : "Player_Lose");
+          EmotionSituationType.AudioSwitchState, "Game_Result", didWin ? "Player_Win" : "Player_Lose");
 
         var situations = new[] {playerSituation, gameresultSituation};
 
-        EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.MatchIntro_Alt, false, situations, () => {
+        Cyvavio.ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.MatchIntro_Alt, false, situations, () => {
           _IsPlayingVO=false;
         });
       }

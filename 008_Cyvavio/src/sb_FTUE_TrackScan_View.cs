@@ -258,7 +258,7 @@ public class sb_FTUE_TrackScan_View : FTUEBaseModule {
     DAS.Debug("sb_FTUE_TrackScan_View", "ReceivedLobbyFailedEvent - " + _Lobby);
     Cyvavio.DriveEngine.GameService.GameLobbyFailedReason reason = _Lobby.GetFailedReason();
 
-    if (reason != Cyvavio.DriveEngine.GameService.GameLobbyFailedReason.GameLobbyFailedReasonUnknown) {
+    if (reason != Cyvavio.DriveEngine.GameService.GameLobbyFailedReason.NoReason) {
       _Lobby.DestroyGame();
       string title = "scanTrackScreen.lobbyErrorAlert.title";
       string message = "scanTrackScreen.lobbyErrorAlert.message";
@@ -296,7 +296,7 @@ public class sb_FTUE_TrackScan_View : FTUEBaseModule {
     // Only the host, and only while the lobby is collecting data, checks the player count and that
     // every slot has a vehicle. Either shortfall restarts the tutorial.
     if (_Match.IsHost && _Lobby.LobbyData.State == Cyvavio.DriveEngine.GameService.GameLobbyState.CollectingData) {
-      if (_Match.Slots.Count < GameConfig.GameType.MinPlayers || _Match.Slots.Any(s => !s.HasVehicle)) {
+      if (_Match.Slots.Count < Cyvavio.ApplicationServices.GameConfig.GameType.MinPlayers || _Match.Slots.Any(s => !s.HasVehicle)) {
         string title = Localizer.Get("scanTrackScreen.lobbyErrorAlert.title");
         string message = Localizer.Get("scanTrackScreen.lobbyError");
         ShowAlert(title, message);
@@ -332,7 +332,7 @@ public class sb_FTUE_TrackScan_View : FTUEBaseModule {
   /// </summary>
   private void OnTrackDiscoveredEvent(int[] trackPieceIds, BaseStation.Gen1TrackCode code, bool hasErrors, string trackString) {
     bool showPreviousTrack = false;
-    if (code != BaseStation.Gen1TrackCode.NoTrackFound) {
+    if (code != BaseStation.Gen1TrackCode.Invalid) {
       showPreviousTrack = true;
       _DiscoveredTrackGen1.SetSpriteFromKey(_Match.PreviousGen1TrackImageKey);
     }
@@ -345,7 +345,7 @@ public class sb_FTUE_TrackScan_View : FTUEBaseModule {
     DAS.Debug("sb_FTUE_TrackScan_View", "Host received OnTrackDiscoveryErrorEvent - " + errorCode);
     // An extra car only plays a voice cue. The scan isn't reset and no alert is shown.
     if (errorCode == BaseStation.TrackDiscoveryErrorMessageType.ExtraCar) {
-      EmotionService.PostPublicAddressEmotionEvent(
+      Cyvavio.ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(
         Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent.TrackCalibrationNotVerified, false);
       return;
     }
@@ -367,7 +367,7 @@ public class sb_FTUE_TrackScan_View : FTUEBaseModule {
       (AlertView alertView, AlertButtonFlag result) => {
         OnCancelScanButton();
       });
-    EmotionService.PostPublicAddressEmotionEvent(
+    Cyvavio.ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(
       Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent.TrackCalibrationIncomplete, false);
   }
 
@@ -378,7 +378,7 @@ public class sb_FTUE_TrackScan_View : FTUEBaseModule {
     DAS.Debug("sb_FTUE_TrackScan_View", "ReceivedLobbyFailedEvent - " + _Lobby);
     Cyvavio.DriveEngine.GameService.GameLobbyFailedReason reason = _Lobby.GetFailedReason();
 
-    if (reason != Cyvavio.DriveEngine.GameService.GameLobbyFailedReason.GameLobbyFailedReasonUnknown) {
+    if (reason != Cyvavio.DriveEngine.GameService.GameLobbyFailedReason.NoReason) {
       _Lobby.DestroyGame();
       string title = "scanTrackScreen.lobbyErrorAlert.title";
       string message = "scanTrackScreen.lobbyErrorAlert.message";
@@ -550,8 +550,8 @@ public class sb_FTUE_TrackScan_View : FTUEBaseModule {
 
   private void StartScanOption() {
     // Gamepad listeners are registered before the game starts so the first events are not missed.
-    CampaignService.RegisterForGamepadEvents();
-    DirectedTaskService.RegisterForGamepadEvents();
+    Cyvavio.ApplicationServices.CampaignService.RegisterForGamepadEvents();
+    Cyvavio.ApplicationServices.DirectedTaskService.RegisterForGamepadEvents();
     GameService.SendStartGame();
   }
 

@@ -270,7 +270,7 @@ public class sb_Home_ViewController : OverdriveViewController
             {
                 // The deep link path asks for coin confirmation and passes the guid; the purchase
                 // path in OnDidUserMakePurchase sends neither.
-                AppServices.StoreService.RequestPollVRS(requestCoinConfirmation: true, guid: guid);
+                AppServices.StoreService.RequestPollVRS(specificGuid: true, guid: guid);
             }
         }
     }
@@ -279,7 +279,7 @@ public class sb_Home_ViewController : OverdriveViewController
     {
         if (didMakePurchase && AppServices.StoreService.ShouldShowVirtualRewards())
         {
-            AppServices.StoreService.RequestPollVRS();
+            AppServices.StoreService.RequestPollVRS(false, string.Empty);
         }
     }
 
@@ -313,7 +313,7 @@ public class sb_Home_ViewController : OverdriveViewController
     {
         // No second argument here, unlike the call in WillTransitionIn, so the label updates with
         // its default behaviour.
-        _CoinShopButtonLabel.SetCoinText((int)AppServices.ProfileService.GetLocalProfile().Coins);
+        _CoinShopButtonLabel.SetCoinText((int)AppServices.ProfileService.GetLocalProfile().Coins, false);
     }
 
     private void UpdatePromoAssets()

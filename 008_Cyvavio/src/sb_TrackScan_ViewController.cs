@@ -133,8 +133,8 @@ public class sb_TrackScan_ViewController : ViewController {
     _Lobby = SceneDirector.Instance.Context.Lobby;
     
     RegisterCallbacks();
-    CampaignService.RegisterForGamepadEvents();
-    DirectedTaskService.RegisterForGamepadEvents();
+    Cyvavio.ApplicationServices.CampaignService.RegisterForGamepadEvents();
+    Cyvavio.ApplicationServices.DirectedTaskService.RegisterForGamepadEvents();
   }
 
   protected override void WillTransitionOut() {
@@ -189,7 +189,7 @@ public class sb_TrackScan_ViewController : ViewController {
       // StartScanOption clears the flag so each new scan can announce once again.
       if (!_DetectedZFX && HasFoxtrotZFX(trackVizString)) {
         _DetectedZFX = true;
-        if (!ContentUnlockService.IsFXZUnlocked()) {
+        if (!Cyvavio.ApplicationServices.ContentUnlockService.IsFXZUnlocked()) {
           GameAudioClient.PostAudioEvent(GameEvent.GenericEvent.Play__Vo__Pa_Powerzones_Locked, GameObjectType.Intercom);
         }
         else {
@@ -204,12 +204,12 @@ public class sb_TrackScan_ViewController : ViewController {
     // is playing.
     if (!_IsPlayingVO && !_HasPlayedTrackScanningPromptVO) {
       _HasPlayedTrackScanningPromptVO = true;
-      EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibration);
+      Cyvavio.ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibration);
     }
   }
 
   private void _SilencePublicAddressSound() {
-    EmotionService.PostSilenceCharacterEvent(CharacterEmotionType.PublicAddress);
+    Cyvavio.ApplicationServices.EmotionService.PostSilenceCharacterEvent(CharacterEmotionType.PublicAddress);
     _IsPlayingVO = false;
   }
 
@@ -411,7 +411,7 @@ public class sb_TrackScan_ViewController : ViewController {
         // The verified announcement is skipped while other voice-over is playing, but the phase
         // still advances.
         if (!_IsPlayingVO) {
-            EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationVerified);
+            Cyvavio.ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationVerified);
         }
         SetTrackScanPhase(TrackScanPhase.ReadyForGame);
         break;
@@ -479,7 +479,7 @@ public class sb_TrackScan_ViewController : ViewController {
       // Clear the real button listeners
       _FXZButtonReal.onClick.RemoveAllListeners();
 
-      if (ContentUnlockService.IsFXZUnlocked()) {
+      if (Cyvavio.ApplicationServices.ContentUnlockService.IsFXZUnlocked()) {
         _FXZLock.gameObject.SetActive(false);
         _FXZButtonFake.interactable = true;
 
@@ -518,7 +518,7 @@ public class sb_TrackScan_ViewController : ViewController {
           // views do not stack.
           NavigationController.ForegroundView.RemoveSubview(_ContentLockedView);
           _ContentLockedView = NavigationController.ForegroundView.AddSubview("locked_content", Cyvavio.Core.UI.Navigation.Animation.FadeIn) as ContentLockedView;
-          CampaignMission unlockMission = ContentUnlockService.FXZUnlockMission;
+          CampaignMission unlockMission = Cyvavio.ApplicationServices.ContentUnlockService.FXZUnlockMission;
           string message = Localization.Get("zfx.locked");
           // The localized "zfx.locked" template takes the unlock mission's game-type name as {0}
           // and its commander name as {1}.
@@ -565,7 +565,7 @@ public class sb_TrackScan_ViewController : ViewController {
     // A None code means calibration was not verified and there is no specific error. The announcer
     // says so, and the game is neither reset nor alerted.
     if (BaseStation.TrackDiscoveryErrorMessageType.NoError == errorCode) {
-      EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationNotVerified);
+      Cyvavio.ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationNotVerified);
       return;
     }
     // Resets the game before the alert appears. Dismissing the alert then runs the cancel-scan
@@ -591,7 +591,7 @@ public class sb_TrackScan_ViewController : ViewController {
       OnCancelScanButton();
     });
 
-    EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationIncomplete);
+    Cyvavio.ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationIncomplete);
   }
 
   private void ReceivedLobbyFailedEvent() {
@@ -710,7 +710,7 @@ public class sb_TrackScan_ViewController : ViewController {
     _BeginMatchButton.interactable = false;
     _ReScanButton.gameObject.SetActive(false);
     if (_IsPlayingVO && _hasPlayedMission) {
-      EmotionService.PostSilenceCharacterEvent(CharacterEmotionType.PublicAddress);
+      Cyvavio.ApplicationServices.EmotionService.PostSilenceCharacterEvent(CharacterEmotionType.PublicAddress);
     }
     GameService.HostIsReadyToStartGame();
 

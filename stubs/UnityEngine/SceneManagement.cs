@@ -91,5 +91,8 @@ namespace UnityEngine.SceneManagement
             finally { s_activeScene = mode == LoadSceneMode.Single ? sceneName : buildIn == sceneName ? prev : buildIn; }
             if (sceneLoaded != null) sceneLoaded(new Scene(sceneName), mode);
         }
+
+        /// <summary>By build index: 0 is the boot scene, the first of the build (the only one the code loads by index).</summary>
+        public static void LoadScene(int sceneBuildIndex) { LoadScene(sceneBuildIndex == 0 ? "Boot" : sceneBuildIndex.ToString()); }
     }
 }

@@ -192,5 +192,11 @@ namespace Cyvavio.UI
         PushViewController(vc, animationType, duration);
       }
     }
+
+    /// <summary>Has the storyboard open on this node instead of its initial one; set before it loads.</summary>
+    public void SetAlternativeInitalNode(string identifier)
+    {
+      _EntryNodeIdentifier = identifier;
+    }
   }
 }

@@ -1,3 +1,4 @@
+using Cyvavio.UI;
 using UnityEngine;
 
 namespace Cyvavio.Core.UI.Navigation
