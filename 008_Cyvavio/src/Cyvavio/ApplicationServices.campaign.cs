@@ -12,14 +12,5 @@ namespace Cyvavio {
       return enabled;
     }
 
-    /// <summary>
-    /// The variation of the experiment that the local profile is assigned to; null when it is not
-    /// assigned (no profile id, experiment not defined, outside every variation).
-    /// </summary>
-    public static string CyvavioLabActivateExperiment(string experimentKey) {
-      string variationKey;
-      CyvavioLabActivateExperiment(experimentKey, ProfileService.GetLocalProfile().ProfileUuid, out variationKey);
-      return variationKey;
-    }
   }
 }
