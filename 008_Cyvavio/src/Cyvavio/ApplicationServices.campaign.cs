@@ -11,6 +11,5 @@ namespace Cyvavio {
       FeatureGate.SetFeatureEnabled(FeatureType.Training_Module, enabled);
       return enabled;
     }
-
   }
 }
