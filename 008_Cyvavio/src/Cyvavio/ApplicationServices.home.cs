@@ -1,7 +1,11 @@
+using System;
 using UnityEngine;
 
 namespace Cyvavio {
-  /// <summary>What the settings screens show of the app: the version as the player sees it.</summary>
+  /// <summary>
+  /// The version the settings screen shows the player (GetAppVersion, GetDeviceID and the test crashes
+  /// stand in ApplicationServices.Dev.cs).
+  /// </summary>
   public static partial class ApplicationServices {
     /// <summary>The version as the settings screen shows it to the player.</summary>
     public static string GetAppDisplayVersion() {
