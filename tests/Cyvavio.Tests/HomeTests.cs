@@ -1,6 +1,8 @@
 using System.Linq;
+using Cyvavio.DriveEngine.AssetService;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
+using UnityEngine;
 using Xunit;
 
 namespace Cyvavio.Tests
@@ -10,6 +12,26 @@ namespace Cyvavio.Tests
         static Medal NewMedal(ushort id, ushort sortOrder, uint reward, bool enabled)
         {
             return new Medal(id, sortOrder, 0, reward, false, enabled, "medal" + id, "img" + id, "");
+        }
+
+        // The services as the start makes them, listening on this test's engine side.
+        static void LoadServices()
+        {
+            DriveEngineContext.Initialize();
+            var request = DriveEngineContext.sInstance.LoadServices();
+            Assert.True(FrameLoop.RunUntil(() => request.State == LoadDataAsyncRequest.States.Success, 100));
+        }
+
+        // What the engine reports of the chapter 3 pack.
+        static FromEngineMessage PackStatus(RamsProjectState state, RamsProjectUpdateStatus update, byte percent)
+        {
+            var status = new RamsProjectStatus("od-chapter-3", "Chapter 3", "", 1, 1, state, update, 0, false, 1000, 0, 0, percent);
+            return new FromEngineMessage { ramsProjectStatus = status };
+        }
+
+        static T Part<T>(Component screen, string field) where T : Component
+        {
+            return screen.transform.Find(field).GetComponent<T>();
         }
 
         [Fact]
@@ -30,6 +52,30 @@ namespace Cyvavio.Tests
             var list = MedalType.GetListFromArrays(new uint[] { 501, 503, 999, 502 }, new uint[] { 2, 1, 1, 4 }, 4);
             Assert.Equal(new uint[] { 501, 502 }, list.Select(d => d.Type.MedalId));
             Assert.Equal(new uint[] { 2, 4 }, list.Select(d => d.Count));
+        }
+
+        [Fact]
+        public void AContentPackRowShowsItsDownloadProgressUntilThePackIsCommitted()
+        {
+            LoadServices();
+            _engine.Deliver(PackStatus(RamsProjectState.Registered, RamsProjectUpdateStatus.FetchingAssets, 45));
+            var row = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/DynamicDownload_ElementView")).GetComponent<DynamicDownload_ElementView>();
+            row.Initialize("od-chapter-3");
+            var downloaded = Part<OverdriveImage>(row, "_DownloadedImage").gameObject;
+            var downloading = Part<OverdriveImage>(row, "_DownloadingImage").gameObject;
+            Assert.Equal("Chapter 3", Part<Cyvavio.UI.OverdriveText>(row, "_TitleText").text);
+            Assert.Equal(0.45f, Part<OverdriveImage>(row, "_DownloadingFillImage").fillAmount, 3);
+            Assert.True(downloading.activeSelf);
+            Assert.False(downloaded.activeSelf);
+
+            // A committed pack that fetches assets again still counts as downloading.
+            _engine.Deliver(PackStatus(RamsProjectState.Committed, RamsProjectUpdateStatus.FetchingAssets, 80));
+            Assert.True(FrameLoop.RunUntil(() => Part<OverdriveImage>(row, "_DownloadingFillImage").fillAmount > 0.79f, 100));
+            Assert.True(downloading.activeSelf);
+
+            _engine.Deliver(PackStatus(RamsProjectState.Committed, RamsProjectUpdateStatus.CommittedManifest, 100));
+            Assert.True(FrameLoop.RunUntil(() => downloaded.activeSelf, 100));
+            Assert.False(downloading.activeSelf);
         }
     }
 }
