@@ -169,7 +169,7 @@ public class GarageItems_ViewController : ViewController
         // Profile data is synced to the account only when a user is logged in.
         if (ApplicationServices.AccountService.GetCurrentAccount().IsLoggedIn())
         {
-            AccountService.SyncProfileData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
+            ApplicationServices.AccountService.SyncProfileData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
         }
     }
     protected override void RegisterCallbacks()

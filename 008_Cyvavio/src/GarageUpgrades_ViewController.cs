@@ -151,7 +151,7 @@ public class GarageUpgrades_ViewController : ViewController
         // The profile is synced to the account only for a logged-in user.
         if(ApplicationServices.AccountService.GetCurrentAccount().IsLoggedIn())
         {
-            AccountService.SyncProfileData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
+            ApplicationServices.AccountService.SyncProfileData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
         }        
     }
 

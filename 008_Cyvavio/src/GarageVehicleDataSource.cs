@@ -165,7 +165,7 @@ public class GarageVehicleDataSource : DataSource
           isValid = !(vehicle.VehicleClass == MG.VehicleClass.Car);
           break;
         case VehicleTypes.CarsDrivenBefore:
-          List<byte> basekitVehicles = ApplicationServices.BaseKitService.BasekitVehicles;
+          List<byte> basekitVehicles = BaseKitService.BasekitVehicles;
 
           isValid = distanceDriven > 0 || basekitVehicles.Contains(modelId);
 

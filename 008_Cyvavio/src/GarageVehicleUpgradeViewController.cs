@@ -89,7 +89,7 @@ public class GarageVehicleUpgradeViewController : ViewController {
     ApplicationServices.ProfileService.SendRequestSaveProfile();
     // Account Sync
     if (ApplicationServices.AccountService.GetCurrentAccount().IsLoggedIn()) {
-      AccountService.SyncProfileData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
+      ApplicationServices.AccountService.SyncProfileData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
     }
   }
 

@@ -105,7 +105,7 @@ public class VehicleDataSource : DataSource {
   }
 
 
-  private Dictionary<byte,GameConfig.RestrictionTypes> RestrictedList { get { return GameConfig.RestrictedVehicles; } }
+  private Dictionary<byte,GameConfig.RestrictionTypes> RestrictedList { get { return Cyvavio.ApplicationServices.GameConfig.RestrictedVehicles; } }
   /// <summary>
   /// With restrictions present, only type ids that appear in RestrictedList and are not Hide are
   /// counted; ObjectAtIndexPath must use the same filter so indices line up.

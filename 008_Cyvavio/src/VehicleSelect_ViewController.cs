@@ -114,7 +114,7 @@ public class VehicleSelect_ViewController  : ViewController
                                         {
                                             if (lobbyMode == Lobby.LobbyMode.Client)
                                             {
-                                                ApplicationServices.GameService.SetClientState(GameService.ClientLobbyState.LobbyReady);
+                                                ApplicationServices.GameService.SetClientState(Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady);
                                                 SetUIDirty();
                                             }
                                             else if (lobbyMode == Lobby.LobbyMode.Host)
@@ -230,12 +230,12 @@ public class VehicleSelect_ViewController  : ViewController
         base.DidTransitionIn();
 
         // Make sure we are not in the game state.
-        ApplicationServices.GameService.SetHostState(GameService.HostPreGameLobbyState.InLobby);
+        ApplicationServices.GameService.SetHostState(Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.InLobby);
 
         // If local player exists and is connected, force transition back to lobby if they are in connected state
-        if (_Lobby.LocalPlayer != null && ((int)_Lobby.LocalPlayer.ClientLobbyState) < ((int)GameService.ClientLobbyState.InLobby))
+        if (_Lobby.LocalPlayer != null && ((int)_Lobby.LocalPlayer.ClientLobbyState) < ((int)Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby))
         {
-            ApplicationServices.GameService.SetClientState(GameService.ClientLobbyState.InLobby);
+            ApplicationServices.GameService.SetClientState(Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby);
         }
 
         if (_VehicleListView != null)
@@ -595,7 +595,7 @@ public class VehicleSelect_ViewController  : ViewController
                 }
                 else
                 {
-                    bool backButtonHidden = localPlayer.ClientLobbyState >= GameService.ClientLobbyState.LobbyReady;
+                    bool backButtonHidden = localPlayer.ClientLobbyState >= Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;
                     NavigationController.NavigationBar.BackButtonHidden = backButtonHidden;
                 }
             }
@@ -653,7 +653,7 @@ public class VehicleSelect_ViewController  : ViewController
         }
         if (localPlayer.ConnectionState == Cyvavio.ConnectionState.Connected)
         {
-            if (localPlayer.ClientLobbyState == GameService.ClientLobbyState.LobbyReady)
+            if (localPlayer.ClientLobbyState == Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady)
             {
                 connected = true;
             }
@@ -827,7 +827,7 @@ public class VehicleSelect_ViewController  : ViewController
 
             // The host and commanders never press ready, so only other human players can clear
             // RCReady.
-            if (!playerData.IsHost() && !playerData.IsCommander() && playerData.ClientLobbyState != GameService.ClientLobbyState.LobbyReady)
+            if (!playerData.IsHost() && !playerData.IsCommander() && playerData.ClientLobbyState != Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady)
             {
                 allClientsReady = false;
             }
@@ -1222,7 +1222,7 @@ public class VehicleSelect_ViewController  : ViewController
         // Set before the UI refresh so the back button is hidden on the next Update.
         _IsUpdatingFirmware = true;
 
-        ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(EmotionService.PublicAddressEmotionEvent.VehicleNeedsUpdate, false, null, null);
+        ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent.VehicleNeedsUpdate, false, null, null);
         SetUIDirty();
     }
 
@@ -1386,7 +1386,7 @@ public class VehicleSelect_ViewController  : ViewController
         // do not play deselect sound in open play matches; host is never an AI commander, so always check for local player
         if (isvehiclelocalplayer || (isvehiclecommander && isHost == true))
         {
-            vehicle.PostEmotionEvent(EmotionService.VehicleEmotionEvent.Deselect);
+            vehicle.PostEmotionEvent(Cyvavio.DriveEngine.EmotionService.VehicleEmotionEvent.Deselect);
         }
 
         _PendingDisconnections.Remove(vehicle.UuId);
@@ -1435,7 +1435,7 @@ public class VehicleSelect_ViewController  : ViewController
         if (_Lobby.DoesLobbyExist && !_Lobby.LobbyData.IsLocalGame)
         {
 
-            if (LobbyData.LobbyFailedReason.kLobbyFailedUnknown != _Lobby.LobbyData.FailedReason)
+            if (Cyvavio.DriveEngine.GameService.GameLobbyFailedReason.NoReason != _Lobby.LobbyData.FailedReason)
             {
                 ApplicationServices.GameService.OnGameLobbyDataUpdated -= _ReceivedGameLobbyDataUpdated;
                 PerformSegueWithIdentifier("Pop");
@@ -1443,7 +1443,7 @@ public class VehicleSelect_ViewController  : ViewController
                 return;
             }
 
-            if (_Lobby.LobbyData.HostState >= LobbyData.HostLobbyState.kInPreGameLobbyEnterDrivingScene)
+            if (_Lobby.LobbyData.HostState >= Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.GameReady)
             {
                 ApplicationServices.GameService.OnGameLobbyDataUpdated -= _ReceivedGameLobbyDataUpdated;
                 ViewPush();
@@ -1569,17 +1569,17 @@ public class VehicleSelect_ViewController  : ViewController
 			// Zero cars with someone waiting gets its own prompt before the general shortage test.
 			if(numRobots == 0 && numViableUsers > 0)
 			{
-				ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(EmotionService.PublicAddressEmotionEvent.NoVehiclesFound, false, null, null);
+				ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent.NoVehiclesFound, false, null, null);
 			}
 			else if(numViableUsers > numRobots)
 			{
-				ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(EmotionService.PublicAddressEmotionEvent.NotEnoughVehicles, false, null, null);
+				ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent.NotEnoughVehicles, false, null, null);
 			}
 			else if(numViableUsers > 0)
 			{
                 // show vo after overlay is done playing
                 if(!isOverlayPlaying)
-				    ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(EmotionService.PublicAddressEmotionEvent.ChooseYourVehicle, false, null, null);
+				    ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent.ChooseYourVehicle, false, null, null);
 			}
 		}
 		else
@@ -1588,7 +1588,7 @@ public class VehicleSelect_ViewController  : ViewController
 			var localPlayer = _Lobby.LocalPlayer;
 			if(localPlayer != null && localPlayer.ConnectionState != ConnectionState.Connected)
 			{
-				ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(EmotionService.PublicAddressEmotionEvent.ChooseYourVehicle, false, null, null);
+				ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent.ChooseYourVehicle, false, null, null);
 			}
 		}
         _HasPlayedInitalVO = true;
@@ -1610,12 +1610,12 @@ public class VehicleSelect_ViewController  : ViewController
 
 		if(numViableUsers > numRobots)
 		{
-			ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(EmotionService.PublicAddressEmotionEvent.NotEnoughVehicles, false, null, null);
+			ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent.NotEnoughVehicles, false, null, null);
 		}
 	}
     private void ShowMutatorModal()
 	{
-		GameAudioClient.PostUIEvent(AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Selectprimary);
+		GameAudioClient.PostUIEvent(Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Selectprimary);
 		PresentModalViewController(_mutatorModalPrefab);
 	}
 

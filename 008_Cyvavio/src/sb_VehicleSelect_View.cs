@@ -140,9 +140,9 @@ public class sb_VehicleSelect_View : View
   private void FilterVehicleSources(Slot slot) {
     // Enables one tab per allowed class and picks the tab to open, preferring the class of the
     // slot's current vehicle.
-    bool truckAllowed = GameConfig.GetAllowedClassesForSlot(slot).Contains(VehicleType.Truck);
-    bool driveAllowed = GameConfig.GetAllowedClassesForSlot(slot).Contains(VehicleType.Drive);
-    bool overdriveAllowed = GameConfig.GetAllowedClassesForSlot(slot).Contains(VehicleType.OverDrive);
+    bool truckAllowed = Cyvavio.ApplicationServices.GameConfig.GetAllowedClassesForSlot(slot).Contains(Cyvavio.MatchService.VehicleType.Truck);
+    bool driveAllowed = Cyvavio.ApplicationServices.GameConfig.GetAllowedClassesForSlot(slot).Contains(Cyvavio.MatchService.VehicleType.Drive);
+    bool overdriveAllowed = Cyvavio.ApplicationServices.GameConfig.GetAllowedClassesForSlot(slot).Contains(Cyvavio.MatchService.VehicleType.OverDrive);
 
     _DriveButton.interactable = driveAllowed;
     _OverDriveButton.interactable = overdriveAllowed;
