@@ -107,7 +107,7 @@ public class OnboardingTournamentConfig : TournamentConfig
   { 
     // Checked once at construction, so a phase change afterwards does not affect an existing
     // config.
-    _HasCompletedOnboarding = SceneDirector.Instance.OnboardingDirector.CurrentPhase >= OnboardingDirector.OnboardingPhase.DemoComplete;
+    _HasCompletedOnboarding = SceneDirector.Instance.OnboardingDirector.CurrentPhase >= OnboardingDirector.OnboardingPhase.Complete;
   }
   public override Dictionary<byte, RestrictionTypes> RestrictedVehicles {
     get { 

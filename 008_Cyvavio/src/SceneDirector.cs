@@ -158,6 +158,13 @@ public class SceneDirector : MonoBehaviour {
   }
 
   /// <summary>
+  /// True once the onboarding is past its profile (account) creation step.
+  /// </summary>
+  public bool HasPassedAccountsFTUE {
+    get { return OnboardingDirector.CurrentPhase > OnboardingDirector.OnboardingPhase.ProfileCreation; }
+  }
+
+  /// <summary>
   /// The FTUE shows only when it was not passed, real vehicles can be used, and onboarding is
   /// enabled.
   /// </summary>

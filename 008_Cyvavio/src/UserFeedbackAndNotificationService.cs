@@ -216,7 +216,7 @@ public static class UserFeedbackAndNotificationService
           {
             // Needed for reporting final player count from session.
             Cyvavio.ApplicationServices.PlayerService.DidOptForMultiplayerGame = true;
-            GameManager.NavigationController.Goto(deepLinkPath, Cyvavio.Core.UI.Navigation.TransitionType.PUSH);
+            GameManager.NavigationController.Goto(deepLinkPath, Cyvavio.Core.UI.Navigation.TransitionType.Slide);
           }
         });
 
@@ -225,7 +225,7 @@ public static class UserFeedbackAndNotificationService
       else
       {
         GameManager.NavigationController.Goto(deepLinkPath,
-                                              Cyvavio.Core.UI.Navigation.TransitionType.PUSH);
+                                              Cyvavio.Core.UI.Navigation.TransitionType.Slide);
       }
       
       DAS.Info("UserFeedbackAndNotificationService.AttemptToShowNotificationOrUserFeedback", "deep_link action attempted, goto " + deepLinkPath);
@@ -262,7 +262,7 @@ public static class UserFeedbackAndNotificationService
                                                                   Cyvavio.ApplicationServices.ProfileService.AddCoins(coinAmmount.Value);
                                                                   Cyvavio.ApplicationServices.ProfileService.SendRequestSaveProfile();
 
-                                                                  Cyvavio.Audio.GameAudioClient.PostUIEvent(GameEvent.GenericEvent.Play__Sfx_Ui__Menu_Directed_Play_Claim_Anim);
+                                                                  Cyvavio.Audio.GameAudioClient.PostUIEvent(Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Menu_Directed_Play_Claim_Anim);
                                                                   GameManager.NavigationController.DismissModal();
                                                                 });
 
@@ -313,9 +313,9 @@ public static class UserFeedbackAndNotificationService
       sb_CardDetail_Modal cardDetailModal = GameManager.NavigationController.PresentModal(
                                               "carddetail_modal") as sb_CardDetail_Modal;
 
-      ItemShopItem newItem = new ItemShopItem(weaponUnlockId, gameItem.ItemName, ItemShopType.Cars, 0);
+      ItemShopItem newItem = new ItemShopItem(weaponUnlockId, gameItem.ItemName, ItemShopType.Item, 0);
 
-      cardDetailModal.Initialize(newItem, ItemAction.Garage);
+      cardDetailModal.Initialize(newItem, ItemAction.Garage, 0);
 
       sb_CardDetail_Modal cardDetailModalComponent = cardDetailModal;
 
@@ -324,7 +324,7 @@ public static class UserFeedbackAndNotificationService
       cardDetailModalComponent.OnActionButtonPressed += _LocalOnActionButtonPressedCallback = (ItemShopItem itemParam, ItemAction mode) =>
       {
         GameManager.NavigationController.DismissModal();
-        GameManager.NavigationController.Goto("[root]:home/[garage_storyboard]:garage_home", Cyvavio.Core.UI.Navigation.TransitionType.PUSH);
+        GameManager.NavigationController.Goto("[root]:home/[garage_storyboard]:garage_home", Cyvavio.Core.UI.Navigation.TransitionType.Slide);
       };
       cardDetailModalComponent.OnCloseButtonPressed += _LocalOnCloseButtonPressedCallback = () =>
       {
@@ -347,16 +347,16 @@ public static class UserFeedbackAndNotificationService
 
     switch (activityType)
     {
-      case CyvavioNotificationsController.NotificationActivityTypes.Scheduled:
+      case CyvavioNotificationsController.NotificationActivityTypes.NotificationScheduled:
         DAS.Event(dasPrefix + "scheduled", notificationId.ToString());
         break;
-      case CyvavioNotificationsController.NotificationActivityTypes.Received:
+      case CyvavioNotificationsController.NotificationActivityTypes.NotificationReceived:
         DAS.Event(dasPrefix + "received", notificationId.ToString());
         break;
-      case CyvavioNotificationsController.NotificationActivityTypes.Rewarded:
+      case CyvavioNotificationsController.NotificationActivityTypes.NotificationRewarded:
         DAS.Event(dasPrefix + "rewarded", notificationId.ToString());
         break;
-      case CyvavioNotificationsController.NotificationActivityTypes.Reacted:
+      case CyvavioNotificationsController.NotificationActivityTypes.NotificationReaction:
         DAS.Event(dasPrefix + "reaction", notificationId.ToString());
         break;
     }

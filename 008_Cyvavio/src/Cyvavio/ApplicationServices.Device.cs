@@ -15,6 +15,11 @@ namespace Cyvavio {
       return new RegionInfo(culture.TwoLetterISOLanguageName, RegionOf(culture.Name));
     }
 
+    /// <summary>Whether the device is on a Wi-Fi network; no phone is here, so it is on none.</summary>
+    public static bool IsWifiConnected() {
+      return false;
+    }
+
     private static string RegionOf(string cultureName) {
       int dash = cultureName.LastIndexOf('-');
       return dash >= 0 ? cultureName.Substring(dash + 1) : string.Empty;

@@ -572,7 +572,7 @@ namespace Cyvavio.DriveEngine
       ulong vehicleUuId = vehicle.UuId;
 
       switch (changeType) {
-      case UpdateType.Added:
+      case UpdateType.Appeared:
         {
           // Never null, since AddVehicleWithIdentifier always returns a vehicle.
           var addedVehicle = AddVehiclePoolVehicle(vehicle);

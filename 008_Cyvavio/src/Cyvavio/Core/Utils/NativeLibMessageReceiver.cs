@@ -69,7 +69,7 @@ namespace Cyvavio.Core.Utils {
         // Store notification locally
         CyvavioNotificationsController.StoreNotificationReceived (notificationId, isLocal, remotePayload);
 
-        UserFeedbackAndNotificationService.OnNotificationActivityEvent(notificationId, CyvavioNotificationsController.NotificationActivityTypes.NOTIFICATION_OPENED, isLocal);
+        UserFeedbackAndNotificationService.OnNotificationActivityEvent(notificationId, CyvavioNotificationsController.NotificationActivityTypes.NotificationReceived, isLocal);
       }
     }
 
