@@ -1,5 +1,6 @@
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData;
+using GameEvent = Cyvavio.AudioMetaData.GameEvent;
 using Cyvavio.Core.UI.Navigation;
 using UnityEngine;
 using UnityEngine.UI;
@@ -7,7 +8,7 @@ using UnityEngine.UI;
 public class CelebrationUnlockView : View
 {
   [SerializeField]
-  public OverdriveText UnlockLabel;
+  public Cyvavio.UI.OverdriveText UnlockLabel;
   [SerializeField]
   public OverdriveImage Icon;
   public float SoundDelay;

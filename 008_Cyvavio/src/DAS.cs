@@ -80,4 +80,12 @@ public static class DAS {
       default: return "Error";
     }
   }
+
+  /// <summary>The same event without extra data (callers leave the data out).</summary>
+  public static void EventWithFunnelIdAsGroup(string eventName, string eventValue) {
+    EventWithFunnelIdAsGroup(eventName, eventValue, null);
+  }
+
+  /// <summary>A debug line with the source alone (the dev screens log so).</summary>
+  public static void Debug(object source) { Debug(source, string.Empty); }
 }

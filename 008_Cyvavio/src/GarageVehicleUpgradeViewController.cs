@@ -272,7 +272,7 @@ public class GarageVehicleUpgradeViewController : ViewController {
   /// swap always has both.
   /// </summary>
   void ResetPowerPoints() {
-    _PointsAvailable = _PointsAvailable + (_MyItem.Level - 1);
+    _PointsAvailable = _PointsAvailable + (uint)(_MyItem.Level - 1);
     ApplicationServices.ProfileService.AddItemToInventory(GetBaseUpgradeItem(_MyItem).ItemType);
     SwapWithCorrectOrder(GetBaseUpgradeItem(_MyItem));
     ApplicationServices.ProfileService.RemoveItemFromInventory(_MyItem.ItemType);
@@ -285,11 +285,11 @@ public class GarageVehicleUpgradeViewController : ViewController {
   /// item. _MyItem is replaced before the page is redrawn.
   /// </summary>
   void ConfirmPowerPoint() {
-    DataPersistence.GameItem currentItem = _MyItem;
-    DataPersistence.GameItem nextItem = GetNextUpgradedGameItem(currentItem);
-    ProfileService.AddItemToInventory(nextItem.ItemType);
+    GameItem currentItem = _MyItem;
+    GameItem nextItem = GetNextUpgradedGameItem(currentItem);
+    Cyvavio.ApplicationServices.ProfileService.AddItemToInventory(nextItem.ItemType);
     SwapWithCorrectOrder(nextItem);
-    ProfileService.RemoveItemFromInventory(currentItem.ItemType);
+    Cyvavio.ApplicationServices.ProfileService.RemoveItemFromInventory(currentItem.ItemType);
     _MyItem = nextItem;
     _PointsAvailable = _PointsAvailable - 1;
     UpdateItemPowerUpScreen();

@@ -16,6 +16,8 @@ using Cyvavio.DriveEngine.GameService;
 using Cyvavio.DriveEngine.EmotionService;
 using Cyvavio.MatchService;
 using Cyvavio.Models;
+using Vehicle = Cyvavio.Models.Vehicle;
+using ConnectionState = Cyvavio.ConnectionState;
 using MG;
 using Cyvavio.Core.Utilities;
 
@@ -42,7 +44,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
   private void InvitePlayer()
   {
     byte id = ApplicationServices.PlayerService.GetPlayerDataDict().ToList()[1].Value.GamePlayerId;
-    RequestSession.SendRequest(new InvitePlayerRequest(id, (res, suc, c, s) =>
+    GameManager.RequestSession.SendRequest(new InvitePlayerRequest(id, (res, suc, c, s) =>
     {
       foreach (GamePlayerData p in ApplicationServices.GameService.CurrentLobbyData.SlotPlayers.Values)
       {
@@ -55,7 +57,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
   private void AddDrone()
   {
     uint commanderId = CommanderType.COMMANDER_ID_AUTOPILOT;
-    RequestSession.SendRequest(new AddDroneRequest(commanderId, (res, slotId, success) =>
+    GameManager.RequestSession.SendRequest(new AddDroneRequest(commanderId, (res, slotId, success) =>
       {
         Debug.LogWarning(string.Format("MatchSetup.AddDroneRequest : {0} slotId:{1}", success, slotId));
       }));
@@ -66,7 +68,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
   {
     byte slotId = (byte)(0);
     byte playerId = (byte)(0);
-    RequestSession.SendRequest(new SelectVehicleRequest(slotId, playerId, (res, suc) =>
+    GameManager.RequestSession.SendRequest(new SelectVehicleRequest(slotId, playerId, (res, suc) =>
     {
       foreach (GamePlayerData p in ApplicationServices.GameService.CurrentLobbyData.SlotPlayers.Values)
       {
@@ -78,7 +80,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
   [DevButton]
   private void RemovePlayer(byte id)
   {
-    RequestSession.SendRequest(new RemoveSlotRequest(id, (res, suc, s) =>
+    GameManager.RequestSession.SendRequest(new RemoveSlotRequest(id, (res, suc, s) =>
       {
         foreach (GamePlayerData p in ApplicationServices.GameService.CurrentLobbyData.SlotPlayers.Values)
         {
@@ -312,13 +314,13 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
 
       // Leaving the lobby unsubscribes first, so a later lobby update cannot trigger a second
       // segue while this one is running.
-      if ((MatchResult)Context.Lobby.LobbyData.FailedReason != MatchResult.NoMatch)
+      if (Context.Lobby.LobbyData.FailedReason != GameLobbyFailedReason.NoReason)
       {
         ApplicationServices.GameService.OnGameLobbyDataUpdated -= OnGameLobbyDataUpdated;
         PerformSegueWithIdentifier("Pop");
         return;
       }
-      else if ((ClientLobbyState)Context.Lobby.LobbyData.HostState >= ClientLobbyState.HostStartedMatch)
+      else if (Context.Lobby.LobbyData.HostState >= HostPreGameLobbyState.GameReady)
       {
         ApplicationServices.GameService.OnGameLobbyDataUpdated -= OnGameLobbyDataUpdated;
         PerformSegueWithIdentifier("Push");
@@ -377,7 +379,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
     if (Context.Lobby.LobbyData.IsLocalGame)
     {
       ApplicationServices.PlayerService.SendStopScaningForGuests();
-      if ((ClientLobbyState)Context.Lobby.LobbyData.HostState < ClientLobbyState.HostStartedMatch)
+      if (Context.Lobby.LobbyData.HostState < HostPreGameLobbyState.GameReady)
       {
         ApplicationServices.GameService.SetHostState(HostPreGameLobbyState.GameReady);
       }
@@ -540,7 +542,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
 
   private void OnSlotRemovePlayerButton(byte slotId)
   {
-    RequestSession.SendRequest(new RemoveSlotRequest(slotId, null));
+    GameManager.RequestSession.SendRequest(new RemoveSlotRequest(slotId, null));
   }
 
   private void OnSlotVehicleSelected(byte slotId, ulong oldVehicleId, ulong newVehicleId)
@@ -596,7 +598,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
         DAS.Info("MatchSetup.OnSlotVehicleSelected", String.Format("RequestDisonnect({0}, {1:X})", slotId, oldVehicleId));
 
         ApplicationServices.GameConfig.BlackListSlot(ApplicationServices.GameConfig.Match.GetSlot(slotId).ClientID);
-        RequestSession.SendRequest(new RemoveVehicleRequest(slotId, oldVehicleId, null));
+        GameManager.RequestSession.SendRequest(new RemoveVehicleRequest(slotId, oldVehicleId, null));
       }
       else if (oldVehicleId != newVehicleId)
       {
@@ -609,7 +611,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
 
         // The new vehicle connects only after the old one's removal succeeds. If removal fails,
         // the slot keeps its old vehicle.
-        RequestSession.SendRequest(new RemoveVehicleRequest(slotId, oldVehicleId, new Action<Response, bool>((res, suc) =>
+        GameManager.RequestSession.SendRequest(new RemoveVehicleRequest(slotId, oldVehicleId, new Action<Response, bool>((res, suc) =>
           {
             if (suc)
             {
@@ -649,7 +651,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
 
   private void ConnectToVehicle(byte slotid, ulong uuid)
   {
-    RequestSession.SendRequest(new SelectVehicleRequest(slotid, uuid, new Action<Response, bool>((res, suc) =>
+    GameManager.RequestSession.SendRequest(new SelectVehicleRequest(slotid, uuid, new Action<Response, bool>((res, suc) =>
       {
         // Only the host observes the vehicle and starts firmware updates; clients just follow the
         // host's progress.
@@ -871,7 +873,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
       {
         if (_Match.IsTeamsEnabled)
         {
-          RequestSession.SendRequest(new SetTeamModeRequest(false, null));
+          GameManager.RequestSession.SendRequest(new SetTeamModeRequest(false, null));
         }
       }
     }
@@ -1040,7 +1042,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
             {
               vehicleLevel = slot.VehicleLevel;
             }
-            slotView.SetVehicle(vehicleImagePlaceholderResource, vehicleImageResource, vehicleLevel, (vehicle.BatteryState & VehicleBattery.Flags.Low) == VehicleBattery.Flags.Low);
+            slotView.SetVehicle(vehicleImagePlaceholderResource, vehicleImageResource, vehicleLevel, (vehicle.BatteryState & Cyvavio.BatteryState.LowBattery) == Cyvavio.BatteryState.LowBattery);
           }
           slotView.SetTeamsEnabled(hasTeam && _Match.IsOpenPlay);
 
@@ -1059,7 +1061,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
             // slot. This is re-sent on every refresh until the slot's vehicle changes.
             if (_Match.IsHost && !ApplicationServices.GameConfig.GetAllowedVehiclesForSlot(slot).Contains(slot.VehicleTypeID))
             {
-              RequestSession.SendRequest(new RemoveVehicleRequest(slot.SlotID, slot.VehicleUUID, null));
+              GameManager.RequestSession.SendRequest(new RemoveVehicleRequest(slot.SlotID, slot.VehicleUUID, null));
             }
           }
           else if (slot.HasVehicle && slot.Vehicle.ConnectionState != ConnectionState.Connected)

@@ -13,6 +13,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.DriveEngine.GameService;
+using NetworkService = Cyvavio.DriveEngine.NetworkService;
 using Cyvavio.Core.Utilities;
 
 /// <summary>
@@ -265,7 +266,7 @@ public class SlotPlayerSelect_ViewController : global::Cyvavio.Core.UI.Navigatio
       }
     }
 
-    RequestSession.SendRequest(new ConnectPlayerRequest(clientId, connType, OnRemoteClientConnected));
+    GameManager.RequestSession.SendRequest(new ConnectPlayerRequest(clientId, connType, OnRemoteClientConnected));
     SetNetworkActivityIndicatorVisible(true, connType);
   }
 
@@ -311,7 +312,7 @@ public class SlotPlayerSelect_ViewController : global::Cyvavio.Core.UI.Navigatio
             (Response res, bool suc, byte id) => {
               SendConnectPlayerRequest(pa.ClientId);
             });
-          RequestSession.SendRequest(request);
+          GameManager.RequestSession.SendRequest(request);
         }
         else {
           SendConnectPlayerRequest(pa.ClientId);
@@ -330,12 +331,12 @@ public class SlotPlayerSelect_ViewController : global::Cyvavio.Core.UI.Navigatio
         // removed and re-added.
         if (slot == null) {
           AddCommanderRequest request = new AddCommanderRequest(pa.CommanderId, OnCommanderAdded);
-          RequestSession.SendRequest(request);
+          GameManager.RequestSession.SendRequest(request);
         }
         else {
           // Swap the existing commander for the new commander
           SwapCommanderRequest request = new SwapCommanderRequest(pa.CommanderId, slot.SlotID, OnCommanderAdded);
-          RequestSession.SendRequest(request);
+          GameManager.RequestSession.SendRequest(request);
         }
       }
     }
@@ -390,7 +391,7 @@ public class SlotPlayerSelect_ViewController : global::Cyvavio.Core.UI.Navigatio
 
   private void OnRemovePlayerButton() {
     RemoveSlotRequest request = new RemoveSlotRequest(SlotId, OnSlotRemoved);
-    RequestSession.SendRequest(request);
+    GameManager.RequestSession.SendRequest(request);
   }
 
   /// <summary>
@@ -424,10 +425,10 @@ public class SlotPlayerSelect_ViewController : global::Cyvavio.Core.UI.Navigatio
       if (success) {
         // invite remote player
         InvitePlayerRequest request = new InvitePlayerRequest(clientId, OnRemoteClientInvited);
-        RequestSession.SendRequest(request);
+        GameManager.RequestSession.SendRequest(request);
       }
       else {
-        TriggerRefresh();
+        TriggerRefresh(0.2f);
       }
       // Removed after handling so the client can be selected again later, including after a
       // failure.
@@ -482,13 +483,13 @@ public class SlotPlayerSelect_ViewController : global::Cyvavio.Core.UI.Navigatio
       dataSource.UpdateFromLobbyData();
     }
 
-    TriggerRefresh();
+    TriggerRefresh(0.2f);
   }
 
   private void OnLobbyDataUpdated() {
     DAS.Info("SlotPlayerSelect_ViewController", "OnLobbyDataUpdated");
     UpdateFromLobbyData();
-    TriggerRefresh();
+    TriggerRefresh(0.2f);
   }
 
   private void OnLobbyEventReceived(ulong gameId, GameServiceEventType eventType) {

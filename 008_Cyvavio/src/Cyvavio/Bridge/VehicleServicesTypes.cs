@@ -19,6 +19,9 @@ namespace Cyvavio
     Connected,
     Disconnecting,
     Unavailable,
+    // Added for the match setup screens and Lobby, which test for a state not (yet) known.
+    Invalid,
+    Unknown = Invalid,
   }
 
   /// <summary>
@@ -39,6 +42,11 @@ namespace Cyvavio
     None = 0,
     LowBattery = 1 << 0,
     Charging = 1 << 1,
+    Full = 1 << 2,
+    // The names the screens read the same flags by.
+    Low = LowBattery,
+    OnCharger = Charging,
+    IsCharging = Charging,
   }
 
   public enum Proximity : int
@@ -53,6 +61,8 @@ namespace Cyvavio
   {
     Appeared = 0,
     Disappeared,
+    // The name BatteryCheck_VehicleHandler reads an appearance by.
+    Add = Appeared,
   }
 
   public enum FirmwareUpdateStatus : int

@@ -46,7 +46,7 @@ namespace Cyvavio.MatchService
     /// If no slot matches, slot is null and the lookup throws; if no lobby entry matches, First
     /// throws.
     /// </summary>
-    public ConnectionState ConnectionState
+    public Cyvavio.ConnectionState ConnectionState
     {
       get
       {
@@ -257,7 +257,7 @@ namespace Cyvavio.MatchService
         {
           var data = slot.GamePlayerData;
 
-          bool isLowBattery = (((BatteryCacheValue)data.BatteryState & BatteryCacheValue.BATTERY_LOW) != 0);
+          bool isLowBattery = ((data.BatteryState & Cyvavio.BatteryState.LowBattery) != 0);
           bool isVehicleConnected = data.VehicleConnectionUUID == 0;
           bool isConnected = data.ConnectionState != Cyvavio.ConnectionState.Connected;
 
