@@ -11,15 +11,5 @@ namespace Cyvavio {
       FeatureGate.SetFeatureEnabled(FeatureType.Training_Module, enabled);
       return enabled;
     }
-
-    /// <summary>
-    /// The variation of the experiment that the local profile is assigned to; null when it is not
-    /// assigned (no profile id, experiment not defined, outside every variation).
-    /// </summary>
-    public static string CyvavioLabActivateExperiment(string experimentKey) {
-      string variationKey;
-      CyvavioLabActivateExperiment(experimentKey, ProfileService.GetLocalProfile().ProfileUuid, out variationKey);
-      return variationKey;
-    }
   }
 }
