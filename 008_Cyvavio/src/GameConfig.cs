@@ -291,7 +291,7 @@ public abstract class GameConfig {
 	}
 
 	public virtual void ConfigureLobby(Action<bool> callback) {
-		if (GameService.CurrentLobbyData == null) {
+		if (ApplicationServices.GameService.CurrentLobbyData == null) {
 			// Lobbies are created public except for tournament games. A failed create reports
 			// false without configuring anything.
 			CreateLobbyRequest createLob = new CreateLobbyRequest(!IsTournamentGame, delegate(Response res, bool success) {

@@ -129,7 +129,7 @@ public class OverDriveNavigationBar : NavigationBar {
     } else {
       // Training uses the display-data name. Only non-tournament, non-training games show mutator
       // icons.
-      if (GameConfig != null && GameConfig.Match.IsTraining) {
+      if (Cyvavio.ApplicationServices.GameConfig != null && Cyvavio.ApplicationServices.GameConfig.Match.IsTraining) {
         typeName = Localization.Get(GameModeUIData.GameTypeDataDict[gameType.GameTypeId].Name).ToUpper();
       } else {
         typeName = Localization.Get(gameType.Name).ToUpper();        

@@ -44,7 +44,7 @@ public class OverlayWithNavigation_ViewController : Overlay_ViewController
                     // PREFAB loads a prefab by this component's GameObject name, not by
                     // NavSegueName.
                     GameObject instance = PrefabLoader.Instance.InstantiatePrefab(name);
-		                ViewController vc = instance.GetComponent<Cyvavio.UI.ViewController>();
+		                Cyvavio.Core.UI.Navigation.ViewController vc = instance.GetComponent<Cyvavio.Core.UI.Navigation.ViewController>();
 		                
 		                if (vc != null)
 		                {

@@ -14,12 +14,15 @@ namespace Cyvavio {
       AddQuestServiceStep(steps);
       AddStoreServiceStep(steps);
       AddAssetServiceStep(steps);
-      AddGameServiceStep(steps);
-      AddPlayerServiceStep(steps);
+      // A service made after the ones its constructor or Initialize reaches: the player service
+      // listens to the profile service, the game service to the player service, the campaign
+      // service to the profile and directed task services.
       AddProfileServiceStep(steps);
+      AddPlayerServiceStep(steps);
+      AddGameServiceStep(steps);
+      AddDirectedTaskServiceStep(steps);
       AddCampaignServiceStep(steps);
       AddContentUnlockServiceStep(steps);
-      AddDirectedTaskServiceStep(steps);
       AddItemShopServiceStep(steps);
       AddTrainingOverlayServiceStep(steps);
     }

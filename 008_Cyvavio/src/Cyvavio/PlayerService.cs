@@ -36,6 +36,9 @@ namespace Cyvavio
         /// </summary>
         public PlayerData LocalPlayer = new PlayerData();
 
+        /// <summary>Set when the player chose a multiplayer game (a deep link into open play), for the session's player count.</summary>
+        public bool DidOptForMultiplayerGame { get; set; }
+
         public PlayerService()
         {
 			// Subscribed in the constructor and never removed, so each instance keeps receiving

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Cyvavio.Core.Utilities;
 using UnityEngine.UI;
 
 namespace Cyvavio.UI {
