@@ -52,6 +52,24 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void LoadingScreenGoesThroughTheServicesAndTheRootStoryboardToHome()
+        {
+            Engine.Destroy();
+            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
+            Assert.NotNull(UnityPlayer.Player.Boot());
+            // The engine reports its state as it loads (the player does this for it), each frame.
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
+
+            Assert.Equal("RootUI_Scene", UnityPlayer.Player.LoadedScene);
+            Assert.True(ApplicationServices.HasLoaded);
+            var root = SceneDirector.Instance.RootNavigationController;
+            Assert.IsType<Root_Storyboard>(root);
+            var home = root.VisibleViewController();
+            Assert.IsType<Home_ViewController>(home);
+            Assert.Equal("Home", home.StoryboardIdentifier);
+        }
+
+        [Fact]
         public void EngineLeavingLoadingForALowerStateFailsTheLoad()
         {
             Engine.Destroy();

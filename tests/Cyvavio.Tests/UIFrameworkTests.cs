@@ -99,6 +99,31 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void NavigationBarHidesWhileANodeThatHidesItIsShownAndComesBackOnPop()
+        {
+            var storyboard = OpenDesignStoryboard();
+            var bar = storyboard.NavigationBar;
+            Assert.NotNull(bar);
+            ((StoryboardViewController_Design)storyboard.VisibleViewController()).performClickWithKey("Push");
+            FrameLoop.Run(30);
+            ((StoryboardViewController_Design)storyboard.VisibleViewController()).performClickWithKey("Push_A");
+            FrameLoop.Run(30);
+            var view2 = (StoryboardViewController_Design)storyboard.VisibleViewController();
+            Assert.Equal("3", view2.StoryboardIdentifier);
+            Assert.True(bar.gameObject.activeSelf);
+
+            view2.performClickWithKey("Push"); // to the nested storyboard node, which hides the bar
+            FrameLoop.Run(30);
+            Assert.IsType<Storyboard>(storyboard.VisibleViewController());
+            Assert.False(bar.gameObject.activeSelf);
+
+            storyboard.PopViewController(SegueAnimationTransition.AnimationType.Fade);
+            FrameLoop.Run(30);
+            Assert.Same(view2, storyboard.VisibleViewController());
+            Assert.True(bar.gameObject.activeSelf);
+        }
+
+        [Fact]
         public void ModalIsPresentedOverAScreenAndDismissed()
         {
             var storyboard = OpenDesignStoryboard();
