@@ -165,7 +165,7 @@ public class PlayerData {
       case NetworkService.ConnectionType.VirtualWifi:
         connTypeFlag = PlayerService.ConnectionFlags.VirtualWifi;
         break;
-      case NetworkService.ConnectionType.Unknown:
+      case NetworkService.ConnectionType.NoConnection:
       default:
         // should never happen
         connTypeFlag = PlayerService.ConnectionFlags.NoConnection;

@@ -218,6 +218,18 @@ public partial class PlayerListController_ViewController : Cyvavio.Core.UI.Navig
   }
 
   /// <summary>
+  /// Scales the player list to the new state's scale over the duration (written for the build:
+  /// SetAnimState calls it, the file did not hold it).
+  /// </summary>
+  private void _ChangeAnimationState(AnimationState fromState, AnimationState toState, float transitionDur) {
+    float scale = toState == AnimationState.Hidden ? HIDDEN_SCALE : (toState == AnimationState.Expanded ? EXPAND_SCALE : NORMAL_SCALE);
+    if (_PlayerListTrans != null) {
+      DG.Tweening.ShortcutExtensions.DOScale(_PlayerListTrans, scale, transitionDur);
+    }
+    _CurrAnimationState = toState;
+  }
+
+  /// <summary>
   /// Applies the same flag to all three bindings so that switching between single and split view
   /// keeps the setting.
   /// </summary>

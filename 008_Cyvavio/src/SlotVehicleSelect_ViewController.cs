@@ -8,7 +8,6 @@ using UnityEngine;
 using AppServices = Cyvavio.ApplicationServices;
 using Cyvavio.Models;
 using Cyvavio.MatchService;
-using VehicleType = Cyvavio.MatchService.VehicleType;
 using Cyvavio.DriveEngine;
 using System.Linq;
 using Cyvavio.Core.Utilities;
@@ -141,9 +140,9 @@ public class SlotVehicleSelect_ViewController : Cyvavio.Core.UI.Navigation.ViewC
   void FilterVehicleSources(Slot slot)
   {
     // Each allowed class enables its tab button and is greyed out otherwise.
-    bool allowTruck = AppServices.GameConfig.GetAllowedClassesForSlot(slot).Contains(VehicleType.Truck);
-    bool allowDrive = AppServices.GameConfig.GetAllowedClassesForSlot(slot).Contains(VehicleType.Drive);
-    bool allowOverDrive = AppServices.GameConfig.GetAllowedClassesForSlot(slot).Contains(VehicleType.OverDrive);
+    bool allowTruck = AppServices.GameConfig.GetAllowedClassesForSlot(slot).Contains(Cyvavio.MatchService.VehicleType.Truck);
+    bool allowDrive = AppServices.GameConfig.GetAllowedClassesForSlot(slot).Contains(Cyvavio.MatchService.VehicleType.Drive);
+    bool allowOverDrive = AppServices.GameConfig.GetAllowedClassesForSlot(slot).Contains(Cyvavio.MatchService.VehicleType.OverDrive);
 
     _DriveButton.interactable = allowDrive;
     _OverDriveButton.interactable = allowOverDrive;

@@ -459,7 +459,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
       _ModalOpen = true;
 
       var playerSelectView = NavigationController.ForegroundView.AddSubview(
-                               "playerselect", Animation.FadeIn, isModal: true) as sb_PlayerSelect_View;
+                               "playerselect", Animation.FadeIn, true) as sb_PlayerSelect_View;
       playerSelectView.SlotId = slotId;
       playerSelectView.OnPlayerSelectClosed += () => {
         _ModalOpen = false;
@@ -503,7 +503,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
       _VehicleFinder.StartDiscovering();
 
       var vehicleSelectView = NavigationController.ForegroundView.AddSubview(
-                                "vehicleselect", Animation.FadeIn, isModal: true) as sb_VehicleSelect_View;
+                                "vehicleselect", Animation.FadeIn, true) as sb_VehicleSelect_View;
       if(_Match.Slots.Any(s => s.SlotID == slotId)) {
         vehicleSelectView.VehicleId = _Match.Slots.First(s => s.SlotID == slotId).VehicleUUID;
       }
