@@ -45,6 +45,9 @@ namespace Cyvavio.Core.UI {
       if (null != ListView) {
         ListView.ReloadData();
       }
+      if (OnDataDidUpdate != null) {
+        OnDataDidUpdate();
+      }
     }
 
     public bool HasCustomCellSize {
@@ -120,6 +123,9 @@ namespace Cyvavio.Core.UI {
     public void RefreshDataAtIndex(int i) {
       _ListView.RefreshDataAtIndex(i);
     }
+
+    /// <summary>Raised by DataDidUpdate, after the list view reloaded.</summary>
+    public event Action OnDataDidUpdate;
 
     // Added for the play area (PlayerListController_ViewController): the path names an item the source has.
     public bool IsIndexPathValid(IndexPath indexPath) {
