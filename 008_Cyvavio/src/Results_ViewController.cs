@@ -71,7 +71,7 @@ public class PreResultsProfileValues
 	
 	private byte GetVehicleTypeId()
 	{
-		GameLobbyData gameLobby = SceneDirector.Instance.Context.Lobby;
+		Lobby gameLobby = SceneDirector.Instance.Context.Lobby;
 		return gameLobby.LocalPlayer.Vehicle.ModelId;
 	}
 }

@@ -235,7 +235,7 @@ public class sb_CarPool_View : ViewController, QualeLia.QualeLiaViewDataSource, 
     DAS.Debug("OverDevCarPool", "Pool Contents Changed: " + vehicle.UuId);
 
     // Removal updates are ignored, so a car's cell stays until the screen closes.
-    if (updateType == UpdateType.added)
+    if (updateType == UpdateType.Appeared)
     {
       AddVehicle(vehicle, true);
       UpdateCellForVehicle(vehicle);
@@ -358,7 +358,7 @@ public class sb_CarPool_View : ViewController, QualeLia.QualeLiaViewDataSource, 
       // update.
       if(updating == false)
       {
-        GameAudioClient.PostUIEvent(GameEvent.GenericEvent.Play__Sfx_Ui__Firmware_Update_Complete);
+        GameAudioClient.PostUIEvent(Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Firmware_Update_Complete);
       }
     }
   }
