@@ -10,6 +10,7 @@ using System.Linq;
 using UnityEngine.Events;
 using DG.Tweening;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Screen listing the selected chapter's missions as commander cells; one cell is always selected
@@ -124,12 +125,12 @@ public class ChapterMissionSelectVC : ViewController
 
 		int gamepoints = (int) _SelectedCell.Mission.GamePoints;
 		_PendingRequest = true;
-		Cyvavio.RequestService.Request gameModeRequest = new Cyvavio.RequestService.GameModeRequest(_SelectedCell.Mission.GameType, gamepoints, OnSuccess: delegate (Cyvavio.RequestService.Response response, bool success, GameType gameType)
+		Cyvavio.RequestService.Request gameModeRequest = new Cyvavio.RequestService.GameModeRequest(_SelectedCell.Mission.GameType, gamepoints, callback: delegate (Cyvavio.RequestService.Response response, bool success, GameType gameType)
 		{
 			_PendingRequest = false;
 		});
 		
-		RequestSession.SendRequest(gameModeRequest);
+		GameManager.RequestSession.SendRequest(gameModeRequest);
 	}
 
 	private void _SetParent(Transform child, Transform parent)
@@ -313,9 +314,9 @@ public class ChapterMissionSelectVC : ViewController
 		// Disabled before the lobby call so repeated taps don't configure twice; it is not
 		// re-enabled here on failure.
 		_ChallengeButton.interactable = false;
-		GameConfig = GameConfig.GetGameConfigForMission(_SelectedCell.Mission);
-        GameConfig.Session = RequestSession;
-		GameConfig.ConfigureLobby(OnSuccess: delegate(bool success)
+		ApplicationServices.GameConfig = GameConfig.GetGameConfigForMission(_SelectedCell.Mission);
+        ApplicationServices.GameConfig.Session = GameManager.RequestSession;
+		ApplicationServices.GameConfig.ConfigureLobby(callback: delegate(bool success)
 		{
 			if(success)
 			{

@@ -5,6 +5,7 @@ using static Cyvavio.ApplicationServices;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Modal showing the selected mission's commander, preferred vehicle and description.
@@ -41,6 +42,6 @@ public class MissionDetailModal_VC : ViewController
 		});
 		
 		// Reports that the objectives info modal was opened, each time it transitions in.
-		Cyvavio.ApplicationServices.DirectedTaskService.RequestRaiseTask(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.UIInteractionCompleted, (ushort)DirectedTaskUIInteractionType.ObjectivesInfoModal));
+		Cyvavio.ApplicationServices.DirectedTaskService.RequestRaiseTask(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.UIInteractionCompleted, (ushort)DirectedTaskUIInteractionType.ObjectivesInfoModal), new DirectedTaskEventModifier[0]);
     }
 }

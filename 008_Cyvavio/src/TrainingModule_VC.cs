@@ -64,7 +64,7 @@ public class TrainingModule_VC : ViewController {
     // The click-hole overlay shows only the first time, and only before the final rank or mission.
     // The seen flag is set right after, so the check must come first.
     _ClickHoleObject.SetActive(!Cyvavio.ApplicationServices.ProfileService.GetLocalProfile().HasSeenTraining(ProfileData.TrainingOverlays.ClickHoleTrainingModuleBasics) && !SceneDirector.Instance.OnboardingDirector.IsPastFinalRankOrFinalMission());
-    Cyvavio.ApplicationServices.ProfileService.GetLocalProfile().SetHasSeenTraining(ProfileData.TrainingOverlays.ClickHoleTrainingModuleBasics);
+    Cyvavio.ApplicationServices.ProfileService.GetLocalProfile().SetHasSeenTraining(ProfileData.TrainingOverlays.ClickHoleTrainingModuleBasics, true);
 
     // Disable scroll
     _TrainingListView.ScrollRect.enabled = false;
@@ -95,7 +95,7 @@ public class TrainingModule_VC : ViewController {
 
   private void HandleTrainingCellClicked(TrainingData training) {
     Cyvavio.ApplicationServices.GameConfig = GameConfig.GetGameConfigForTraining(training);
-    Cyvavio.ApplicationServices.GameConfig.Session = RequestSession;
+    Cyvavio.ApplicationServices.GameConfig.Session = GameManager.RequestSession;
     // The game type is sent and the match is marked as training only once the lobby setup
     // succeeds. On failure the screen stays where it is.
     Cyvavio.ApplicationServices.GameConfig.ConfigureLobby(delegate (bool success) {

@@ -7,6 +7,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Audio;
 using Cyvavio.DriveEngine;
 using static Cyvavio.ApplicationServices;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Campaign screen: lists chapters and commanders, configures a lobby for the selected mission and
@@ -318,10 +319,10 @@ public class sb_Campaign_ViewController : ViewController
 
 		// The config is set before the lobby is configured; Go only enables, and the campaign only
 		// records the mission, once that succeeds.
-		GameConfig.SetGameConfig( GameConfig.GetGameConfigForMission( mission ) );
-		GameConfig.Session = GameManager.RequestSession;
+		ApplicationServices.GameConfig = GameConfig.GetGameConfigForMission( mission );
+		ApplicationServices.GameConfig.Session = GameManager.RequestSession;
 
-		GameConfig.ConfigureLobby( (bool success) => {
+		ApplicationServices.GameConfig.ConfigureLobby( (bool success) => {
 
 			if( success )
 			{
@@ -339,7 +340,7 @@ public class sb_Campaign_ViewController : ViewController
 	private void HandleChapterSelected( CampaignChapter chapter )
 	{
 		//Play the lock sound effect
-		GameAudioClient.PostUIEvent(AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Content_Locked);
+		GameAudioClient.PostUIEvent(Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Content_Locked);
 
 		//Create our message based on missing Stars or a lock requirement
 		int starsNeededForUnlock = (int)(chapter.UnlockStars - ApplicationServices.CampaignService.TotalStarsEarned);

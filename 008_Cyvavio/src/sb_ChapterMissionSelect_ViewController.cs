@@ -7,6 +7,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Models;
 using Cyvavio.RequestService;
 using DG.Tweening;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Mission select for the chosen chapter. It builds one commander cell per mission, grouping

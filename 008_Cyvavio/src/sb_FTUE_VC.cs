@@ -230,11 +230,11 @@ public class sb_FTUE_VC : ViewController
 		ApplicationServices.CampaignService.SetCampaignGame(ApplicationServices.CampaignService.CurrentCampaign.Identifier);
 		// The flow always plays the first mission of the first chapter of the current campaign.
 		CampaignMission mission = ApplicationServices.CampaignService.CurrentCampaign.Chapters[0].Missions[0];
-		GameConfig = GameConfig.GetGameConfigForMission(mission);
-		GameConfig.Session = GameManager.RequestSession;
+		ApplicationServices.GameConfig = GameConfig.GetGameConfigForMission(mission);
+		ApplicationServices.GameConfig.Session = GameManager.RequestSession;
 		// The pools are created only after configuration succeeds; AdvanceToNextView needs
 		// _LobbyPool, so this must finish before track scan completes.
-		GameConfig.ConfigureLobby((bool success) =>
+		ApplicationServices.GameConfig.ConfigureLobby((bool success) =>
 			{
 				if (success)
 				{
@@ -245,9 +245,9 @@ public class sb_FTUE_VC : ViewController
 					_LobbyPool.StartDiscoveringVehicles();
 					_VehicleSelectView.SetModuleState(FTUEModuleState.Begin);
 
-					if (GameConfig is CampaignConfig)
+					if (ApplicationServices.GameConfig is CampaignConfig)
 					{
-						(GameConfig as CampaignConfig).IsFTUE = true;
+						(ApplicationServices.GameConfig as CampaignConfig).IsFTUE = true;
 					}
 				}
 			});

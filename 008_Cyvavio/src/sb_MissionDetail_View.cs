@@ -6,6 +6,7 @@ using Cyvavio;
 using static Cyvavio.ApplicationServices;
 using Cyvavio.Bridge;
 using Cyvavio.DriveEngine;
+using Cyvavio.Core.Utilities;
 
 public class sb_MissionDetail_View : View
 {
@@ -79,6 +80,6 @@ public class sb_MissionDetail_View : View
 
     // This raises the view-mission-detail directed task each time the view is set up, not just the
     // first time.
-    ApplicationServices.DirectedTaskService.RequestRaiseTask(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.ViewMissionDetail, 3));
+    ApplicationServices.DirectedTaskService.RequestRaiseTask(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.ViewMissionDetail, 3), new DirectedTaskEventModifier[0]);
   }
 }

@@ -273,7 +273,7 @@ namespace Cyvavio.Core.UI
     }
 
     /// <summary>Scrolls to the item over the given time, then calls onComplete.</summary>
-    public void AnimateToIndex(int index, float milliseconds, Action onComplete)
+    public void AnimateToIndex(int index, float milliseconds, Action onComplete, float offset = 0.0f)
     {
       ForceInitialize();
       StartCoroutine(AnimateScroll(NormalizedPositionOf(index), milliseconds / 1000.0f, onComplete));
