@@ -54,7 +54,7 @@ public class TruckPracticeFTUE_VC: global::Cyvavio.Core.UI.Navigation.ViewContro
 
         // Chooses the slide set by vehicle model. METER gets the Freewheel slides, while XVR, XL
         // and all other models get the X52 slides.
-        switch ( SceneDirector.Instance.Context.Lobby.LobbyData.LocalPlayer.Vehicle.ModelId )
+        switch ( (ushort)SceneDirector.Instance.Context.Lobby.LobbyData.LocalPlayer.Vehicle.ModelId )
         {
             // Meter Slide Show.
             case (ushort)Cyvavio.DriveEngine.ExternalInterface.VehicleModels.METER:
