@@ -39,7 +39,7 @@ public class ChapterSelectVC_Tester : BaseBehaviour
     {
         if (DriveEngineContext.sInstance != null)
         {
-            vc.WillTransitionIn();
+            vc.InternalWillTransitionIn();
             scrollButton.onClick.AddListener(click);
             IsLoaded = true;
         }

@@ -7,6 +7,7 @@ using Tweener = DG.Tweening.Tween;
 using DG.Tweening;
 using Cyvavio.Bridge;
 using static Cyvavio.ApplicationServices;
+using ApplicationServices = Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Starts the game once on first enable and forwards base-station messages to its own listeners

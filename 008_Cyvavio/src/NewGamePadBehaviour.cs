@@ -8,6 +8,8 @@ using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
 using static Cyvavio.ApplicationServices;
+using ApplicationServices = Cyvavio.ApplicationServices;
+using Cyvavio.Core.Utilities;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.GameService;
 using Cyvavio.DriveEngine.ExternalInterface;

@@ -127,7 +127,7 @@ public class RHTestModeView : ViewController {
 // - ViewController
     protected override void ViewDidLoad() {
         base.ViewDidLoad();
-        LocalGamePad = GameService.LocalGamepad;
+        LocalGamePad = ApplicationServices.GameService.LocalGamepad;
 
         // Initialize data
         IsTesting = false;
@@ -185,14 +185,14 @@ public class RHTestModeView : ViewController {
 
     // - UI Update
     private void UpdateStartButton() {
-        if(GameService.CurrentLobbyData != null) {
+        if(ApplicationServices.GameService.CurrentLobbyData != null) {
             /* Host */
-            if(GameService.CurrentLobbyData.IsLocalGame) {
+            if(ApplicationServices.GameService.CurrentLobbyData.IsLocalGame) {
                 // While the host is idle, the button starts a test once the lobby is ready. During
                 // a test it only works as STOP while the game is Running, because StopRHTest
                 // ignores the press in any other state.
-                StartButton.interactable = (!IsTesting && GameService.CurrentLobbyData.IsGameReadyToStart()) ||
-                                            (IsTesting && GameService.CurrentLobbyData.State == GameLobbyState.Running);
+                StartButton.interactable = (!IsTesting && ApplicationServices.GameService.CurrentLobbyData.IsGameReadyToStart()) ||
+                                            (IsTesting && ApplicationServices.GameService.CurrentLobbyData.State == GameLobbyState.Running);
 
                 if(IsTesting) {
                     if(IsStopping) {
@@ -220,7 +220,7 @@ public class RHTestModeView : ViewController {
 
     private void UpdateGamePhase() {
         GamePhaseInfoString = "no lobby data";
-        GameLobbyData lobbyData= GameService.CurrentLobbyData;
+        GameLobbyData lobbyData= ApplicationServices.GameService.CurrentLobbyData;
         if(lobbyData != null) {
             /* Host */
             if(lobbyData.IsLocalGame) {
@@ -235,7 +235,7 @@ public class RHTestModeView : ViewController {
                             CurrentGamePhase = GamePhase.Idle;
 
                             DAS.Debug("RHTestModeView.UpdateGamePhase", "SendRematch");
-                            GameService.SendRematch();
+                            ApplicationServices.GameService.SendRematch();
                         }
 
                         if(IsTesting) {
@@ -349,8 +349,8 @@ public class RHTestModeView : ViewController {
                             // The guest rematches, returns to the lobby and sets itself ready
                             // again. Its own count check ends the test, because a guest has no
                             // STOP action. The guest applies no phase time limits.
-                            GameService.SendRematch();
-                            GameService.SetClientState(ClientLobbyState.InLobby);
+                            ApplicationServices.GameService.SendRematch();
+                            ApplicationServices.GameService.SetClientState(ClientLobbyState.InLobby);
 
                             IsReadyToStart = true;
 
@@ -376,9 +376,9 @@ public class RHTestModeView : ViewController {
                             TimerPostGame = 0f;
 
                             // Start & Register Events
-                            LocalGamePad = GameService.LocalGamepad;
+                            LocalGamePad = ApplicationServices.GameService.LocalGamepad;
                             RegisterEventCallbacks();
-                            GameService.SendStartGame();
+                            ApplicationServices.GameService.SendStartGame();
 
                             IsReadyToStart = false;
                         }
@@ -493,7 +493,7 @@ public class RHTestModeView : ViewController {
     private void StartRHTest() {
         // This reads CurrentLobbyData without a null check. The Update method only enables the
         // button when lobby data exists.
-        if(GameService.CurrentLobbyData.IsLocalGame) {
+        if(ApplicationServices.GameService.CurrentLobbyData.IsLocalGame) {
             if(!IsTesting) {
                 OverDev.StopDiscoveringVehicles();
                 GameTime = TranslateGameLengthSliderValue(RHTestModeGameLengthSlider.value) * 60f;
@@ -522,7 +522,7 @@ public class RHTestModeView : ViewController {
                 IsReadyToStart = true;
                 IsClientToRematch = false;
 
-                GameService.SetClientState(ClientLobbyState.InLobby);
+                ApplicationServices.GameService.SetClientState(ClientLobbyState.InLobby);
             }
         }
     }
@@ -551,25 +551,25 @@ public class RHTestModeView : ViewController {
 	private void StartRHTestGame() {
 		if(Lobby.IsGameReadyToStart()) {
 			Lobby.ReadyForStart();
-			if (PlayerService.isLocalPlayerHost()){
+			if (ApplicationServices.PlayerService.isLocalPlayerHost()){
 				// This bit tells engine to stop trying to talk to guests.
 				// we cant register new users during the game
-				PlayerService.SendStopScaningForGuests();
+				ApplicationServices.PlayerService.SendStopScaningForGuests();
 			}
 		
 			DAS.Debug("CallOverDevStartButtonPressed", "StartGame!");
 
             // Start & Register Events
-			LocalGamePad = GameService.LocalGamepad;
+			LocalGamePad = ApplicationServices.GameService.LocalGamepad;
 			RegisterEventCallbacks();
-			GameService.SendStartGame();
+			ApplicationServices.GameService.SendStartGame();
 		}
 	}
 
     private void StopRHTest() {
-        if(GameService.CurrentLobbyData != null && GameService.CurrentLobbyData.State == GameLobbyState.Running) {
+        if(ApplicationServices.GameService.CurrentLobbyData != null && ApplicationServices.GameService.CurrentLobbyData.State == GameLobbyState.Running) {
             IsStopping = true;
-            GameService.RequestNormalGameEnd();
+            ApplicationServices.GameService.RequestNormalGameEnd();
         }
     }
 
@@ -604,7 +604,7 @@ public class RHTestModeView : ViewController {
     private void HandlePromptUserStartGameEvent() {
         if(Lobby.State == GameLobbyState.Initializing) {
             DAS.Debug("RHTestModeView.HandlePromptUserStartGameEvent", "Pressed (A)");
-            GameService.UserRespondedOK();
+            ApplicationServices.GameService.UserRespondedOK();
         }
     }
     
@@ -667,8 +667,8 @@ public class RHTestModeView : ViewController {
 
     private void UpdateConnectionInfo() {
         connectionIdentity = "UNKNOWN";
-        if(GameService.CurrentLobbyData != null) {
-            connectionIdentity = (GameService.CurrentLobbyData.IsLocalGame) ? "HOST" : "CLIENT";
+        if(ApplicationServices.GameService.CurrentLobbyData != null) {
+            connectionIdentity = (ApplicationServices.GameService.CurrentLobbyData.IsLocalGame) ? "HOST" : "CLIENT";
         }
 
         ConnectionStatus.text = string.Format("[{0}]", connectionIdentity);

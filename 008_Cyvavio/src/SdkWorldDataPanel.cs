@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Text;
+using static Cyvavio.ApplicationServices;
 
 /// <summary>
 /// Sends world data requests to the base station and shows the replies for two cars and the sorted

@@ -16,6 +16,7 @@ using Cyvavio.AudioMetaData;
 using Cyvavio.MatchService;
 using static Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine.EmotionService;
+using Cyvavio.Core.Utilities;
 
 public abstract class sb_BaseGamepad_View : View {
 	private static readonly float GAMEPAD_STEERING_SEND_INTERVAL_MILLISECONDS = 50;
@@ -417,8 +418,8 @@ public abstract class sb_BaseGamepad_View : View {
 	protected virtual void RunInitialBehavior() {
 		DAS.Info("BaseGamepadVC", "RunInitialBehavior");
 
-		if (TrainingOverlayService.ShouldShowOverlay()) {
-			DAS.Event("ui.onboarding.show_modal");
+		if (ApplicationServices.TrainingOverlayService.ShouldShowOverlay()) {
+			DAS.Event("ui.onboarding.show_modal", string.Empty);
 			var onboardingView = AddSubview("onboarding_view", null, true) as Onboarding_View;
 			onboardingView.OnRemoveEvent += OnOnboardingComplete;
 		}
@@ -614,9 +615,9 @@ public abstract class sb_BaseGamepad_View : View {
 
 		if (challengeName != null) {
 			var eventParams = new EmotionSituation[maxParams];
-			var emotionSituation1 = new EmotionSituation(EmotionSituationType.ChallengeModeStart, "Game_Mode", challengeName);
+			var emotionSituation1 = new EmotionSituation(EmotionSituationType.AudioSwitchState, "Game_Mode", challengeName);
 			eventParams[0] = emotionSituation1;
-			EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.ChallengeBeginsIn, true, eventParams, callback);
+			ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.ChallengeBeginsIn, true, eventParams, callback);
 		} else {
 			DAS.Error("Countdown_ViewController.PostPAGameType", "Game Type is Unknown");
 		}
@@ -624,7 +625,7 @@ public abstract class sb_BaseGamepad_View : View {
 
 	private void PlayCountdown_3_2_1() {
 		GameAudioClient.SetMusicState(Cyvavio.AudioMetaData.GameState.Musicstate.Preraceend, false, 0u);
-		EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.ChallengeBeginsCountdown, false, null, null);
+		ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.ChallengeBeginsCountdown, false, null, null);
 	}
 		
 	/// <summary>

@@ -143,7 +143,7 @@ public class sb_Gamepad_ViewController : OverdriveViewController {
     // With isTie set the team result decides, otherwise the individual one, e.g. localPlayerWon
     // true gives FromPlaying.
     fromSpectate = (isTie)?(localTeamWon):(!localPlayerWon);
-    GameState.Musicstate outroMusicState = (fromSpectate) ? GameState.Musicstate.GameWon_FromSpectate : GameState.Musicstate.GameWon_FromPlaying;
+    Cyvavio.AudioMetaData.GameState.Musicstate outroMusicState = (fromSpectate) ? Cyvavio.AudioMetaData.GameState.Musicstate.Racelose : Cyvavio.AudioMetaData.GameState.Musicstate.Racewin;
     GameAudioClient.SetMusicState(outroMusicState, false);
   }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using static Cyvavio.ApplicationServices;
+using ApplicationServices = Cyvavio.ApplicationServices;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;

@@ -6,6 +6,7 @@ using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.EmotionService;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -326,7 +327,7 @@ public class sb_TakeoverGamepadView : sb_BaseGamepad_View
 		// The do/while means the reminder plays at least once, and a stop request is only seen
 		// after the current wait ends.
 		do {
-			EmotionService.PostPublicAddressEmotionEvent(EmotionService.PublicAddressEmotionEvent.TakeOver_MatchBegin);
+			ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TakeOver_MatchBegin);
 			yield return new WaitForSeconds(_RulesReminderInterval);
 
 		} while (_PlayingRulesReminder);

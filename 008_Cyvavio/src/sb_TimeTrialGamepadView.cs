@@ -4,6 +4,7 @@ using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.EmotionService;
 using Cyvavio.UI;
+using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -198,7 +199,7 @@ public class sb_TimeTrialGamepadView : sb_BaseGamepad_View
 
 		EmotionSituation[] situations = (situation == null) ? null : new[] { situation };
 
-		EmotionService.PostPublicAddressEmotionEvent(EmotionService.PublicAddressEmotionEvent.TimeTrialRoundComplete, true, situations);
+		ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TimeTrialRoundComplete, true, situations);
 
 		bool isLocalPlayer = nextPlayerId == _LocalGamepad.Player.GamePlayerId;
 		// A null situation leaves the announcer event with no round context. On this path,
@@ -216,8 +217,8 @@ public class sb_TimeTrialGamepadView : sb_BaseGamepad_View
 			string syntStateName = vehicle.GameSyncState;
 
 			// The vehicle situation is sent only when the vehicle has a sync state name.
-			EmotionSituation[] vehicleSituations = (syntStateName == null) ? null : new[] { new EmotionSituation((EmotionSituationType)EmotionSituationTypes.ClearVehicle, vehicle.GameSyncGroup, syntStateName) };
-			EmotionService.PostPublicAddressEmotionEvent(EmotionService.PublicAddressEmotionEvent.TimeTrialRoundReadyVehicle, false, vehicleSituations);
+			EmotionSituation[] vehicleSituations = (syntStateName == null) ? null : new[] { new EmotionSituation(EmotionSituationType.AudioSwitchState, vehicle.GameSyncGroup, syntStateName) };
+			ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TimeTrialRoundReadyVehicle, false, vehicleSituations);
 		}
 		else if (!TimeTrialDisplayActive())
 		{
@@ -251,7 +252,7 @@ public class sb_TimeTrialGamepadView : sb_BaseGamepad_View
 		}
 		if (roundString != null)
 		{
-			return new EmotionSituation((EmotionSituationType)EmotionSituationTypes.AddressingRequest, "Multiplayer_Slot", roundString);
+			return new EmotionSituation(EmotionSituationType.AudioSwitchState, "Multiplayer_Slot", roundString);
 		}
 
 		return null;

@@ -2,10 +2,12 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using static Cyvavio.ApplicationServices;
+using ApplicationServices = Cyvavio.ApplicationServices;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Audio;
 using Cyvavio.AudioMetaData.GameEvent;
+using Cyvavio.Core.Utilities;
 
 /// <summary>
 /// Truck practice screen: runs three timed training steps, each opened by a popup and guided by a
@@ -310,7 +312,7 @@ public class sb_TruckPracticeGamepadView : sb_BaseGamepad_View {
   /// </summary>
   protected override void PauseHandler() {
     if (_LocalGamepad.PauseData.pauseState != GamePauseState.GamePauseStateUserRequested
-      && _LocalGamepad.PauseData.pauseState != GamePauseState.GamePauseStateResumeRequested 
+      && _LocalGamepad.PauseData.pauseState != GamePauseState.GamePauseStateNone 
       && _IsTrainingOverlayVisible) {
       NavigationController.DismissModal();
       _IsTrainingOverlayVisible = false;
@@ -324,7 +326,7 @@ public class sb_TruckPracticeGamepadView : sb_BaseGamepad_View {
   /// </summary>
   protected override void ReceiveGameEndEvent() {
     if (_LocalGamepad.GameEndState != GameEndState.GameEndStateNormal 
-      && _LocalGamepad.GameEndState != GameEndState.GameEndStateNotSet 
+      && _LocalGamepad.GameEndState != GameEndState.GameEndStateNone 
       && _IsTrainingOverlayVisible) {
       NavigationController.DismissModal();
       _IsTrainingOverlayVisible = false;
@@ -412,7 +414,7 @@ public class sb_TruckPracticeGamepadView : sb_BaseGamepad_View {
   /// In a training match, leaving this screen returns to "playmode" instead of using the base pop.
   /// </summary>
   protected override void ViewPop() {
-    if (GameConfig.Match.IsTraining) {
+    if (ApplicationServices.GameConfig.Match.IsTraining) {
       GamepadCoreVC.NavigationController.Pop("playmode");
     }
     else {
