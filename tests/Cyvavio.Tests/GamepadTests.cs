@@ -1,0 +1,116 @@
+using System.Collections.Generic;
+using System.Linq;
+using BaseStation;
+using Cyvavio.DriveEngine;
+using Cyvavio.DriveEngine.ExternalInterface;
+using Cyvavio.DriveEngine.GameService;
+using UnityEngine;
+using Xunit;
+
+namespace Cyvavio.Tests
+{
+    /// <summary>
+    /// The in-game gamepad: the local player's pad that the game service makes when the engine's lobby
+    /// names the player, its driving input going to the engine, and the engine's pause and scores coming back.
+    /// </summary>
+    public class GamepadTests : EngineTest
+    {
+        byte _me;
+
+        // The services made as the app's start makes them, then the engine's lobby with the local player in slot 0.
+        Gamepad JoinLobby(uint gameDefinitionId)
+        {
+            var context = new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>();
+            var request = new LoadDataAsyncRequest();
+            ApplicationServices.Initialize(context, request);
+            Assert.True(FrameLoop.RunUntil(() => request.State == LoadDataAsyncRequest.States.Success, 100));
+            _me = ApplicationServices.PlayerService.MyPlayerId;
+            _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate(1, 77, GameLobbyState.CollectingData,
+                default(HostPreGameLobbyState), default(GameLobbyFailedReason), default(GameLobbyType), gameDefinitionId, 3, true, false,
+                new ulong[] { 0 }, new VehicleAssignmentState[1], new VehicleConnectionState[1], new VehicleBatteryState[1], new byte[1], new byte[1],
+                new[] { _me }, new byte[] { 0 }, new uint[1], new Cyvavio.DriveEngine.NetworkService.ConnectionType[1], new sbyte[1], new MG.MutatorData[0], "") });
+            var pad = ApplicationServices.GameService.LocalGamepad;
+            Assert.NotNull(pad);
+            _engine.Sent.Clear();
+            return pad;
+        }
+
+        List<BaseStation.Clad.BsMessage> Driving()
+        {
+            return _engine.Sent.Where(m => m.GetTag() == ToEngineMessage.Tag.bsMessage).Select(m => m.bsMessage).ToList();
+        }
+
+        [Fact]
+        public void ThrottleBrakeSteeringAndLaneChangeReachTheEngineForThePlayer()
+        {
+            var pad = JoinLobby(GameType.GAME_DEFINITION_ID_RACE);
+            pad.SendSpeedChange(0.8f, true);
+            pad.SendBrake(0.5f, true);
+            pad.SendSteering(-0.9f);
+            pad.SendLaneChange(SteeringDirection.Right);
+
+            var sent = Driving();
+            Assert.Equal(4, sent.Count);
+            Assert.All(sent, m => Assert.Equal(_me, m.source));
+            Assert.Equal(0.8f, sent[0].msg.setSpeed.speedScalar);
+            Assert.True(sent[0].msg.setSpeed.isActivelyUsed);
+            Assert.Equal(0.5f, sent[1].msg.brake.decelerationScalar);
+            Assert.Equal(SteeringDirection.Left, sent[2].msg.steering.direction);
+            Assert.Equal(SteeringDirection.Right, sent[3].msg.changeLane.direction);
+        }
+
+        [Fact]
+        public void SmallInputChangesAreNotResentAndSteeringBackInTheDeadZoneStops()
+        {
+            var pad = JoinLobby(GameType.GAME_DEFINITION_ID_RACE);
+            pad.SendSpeedChange(0.5f, true);
+            pad.SendSpeedChange(0.53f, true);   // under the 0.05 step
+            pad.SendSpeedChange(0.53f, false);  // the finger lifted: sent
+            pad.SendSteering(0.6f);
+            pad.SendSteering(0.7f);             // under the 0.15 step
+            pad.SendSteering(0.1f);             // back in the dead zone
+
+            var sent = Driving();
+            Assert.Equal(new[] { true, false }, sent.Where(m => m.msg.GetTag() == BsMessageContents.Tag.setSpeed).Select(m => m.msg.setSpeed.isActivelyUsed));
+            Assert.Equal(new[] { SteeringDirection.Right, SteeringDirection.Stop }, sent.Where(m => m.msg.GetTag() == BsMessageContents.Tag.steering).Select(m => m.msg.steering.direction));
+        }
+
+        [Fact]
+        public void PauseGoesToTheEngineAndItsPauseAndResumeReachThePad()
+        {
+            var pad = JoinLobby(GameType.GAME_DEFINITION_ID_RACE);
+            int paused = 0, resumed = 0;
+            pad.OnGamePauseEvent += () => paused++;
+            pad.OnGameResumeEvent += () => resumed++;
+
+            pad.SendPause();
+            Assert.Equal(_me, Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.pauseGame).pauseGame.playerId);
+
+            _engine.Deliver(new FromEngineMessage { gamePaused = new GamePaused(_me, _me, _me, true, GamePauseState.GamePauseStateUserRequested) });
+            Assert.Equal(1, paused);
+            Assert.True(pad.PauseData.canResume);
+            Assert.Equal(GamePauseState.GamePauseStateUserRequested, pad.PauseData.pauseState);
+
+            pad.SendResume();
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.resumeGame);
+            _engine.Deliver(new FromEngineMessage { gameResumed = new GameResumed(_me) });
+            Assert.Equal(1, resumed);
+        }
+
+        [Fact]
+        public void TimeTrialScoresFromTheEngineKeepTheLapsAndTheMeanLapTime()
+        {
+            var pad = JoinLobby(GameType.GAME_DEFINITION_ID_TIME_TRIAL);
+            int updates = 0;
+            pad.OnScoreUpdateEvent += () => updates++;
+
+            _engine.Deliver(new FromEngineMessage { timeTrialScoreUpdated = new TimeTrialScoreUpdated(_me, 95.7f, 3, 0, 0f) });
+
+            var score = Assert.IsType<TimeTrialScoreData>(pad.ScoreData);
+            Assert.Equal(3, score.numLaps);
+            Assert.Equal(95.7f, score.totalTime);
+            Assert.Equal(31u, score.score);
+            Assert.Equal(1, updates);
+        }
+    }
+}
