@@ -9,6 +9,11 @@ namespace UnityEngine
         public static string processorType { get { return System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture + " (" + System.Environment.ProcessorCount + " cores)"; } }
         public static string deviceModel { get { return System.Environment.MachineName; } }
         public static string graphicsDeviceName { get { return "Null Device"; } }
+        /// <summary>The machine's id (/etc/machine-id), else its name.</summary>
+        public static string deviceUniqueIdentifier
+        {
+            get { return System.IO.File.Exists("/etc/machine-id") ? System.IO.File.ReadAllText("/etc/machine-id").Trim() : System.Environment.MachineName; }
+        }
     }
 
     /// <summary>A screen mode: its size in pixels and refresh rate.</summary>
