@@ -1,4 +1,9 @@
+using System.Linq;
 using Cyvavio.DriveEngine.ExternalInterface;
+using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
+using Cyvavio.Core.UI.Navigation;
+using Cyvavio.UI;
+using UnityEngine;
 using Xunit;
 
 namespace Cyvavio.Tests
@@ -37,6 +42,92 @@ namespace Cyvavio.Tests
             var cart = new CartData();
             cart.CartItems.Add(Item(1, "boost", 0));
             Assert.True(cart.IsEmpty());
+        }
+
+        static StoreItem Product(string sku, StoreCategory category, bool onSale)
+        {
+            return new StoreItem(sku, sku, "", "", "", "$9.99", "$7.99", true, category, category.ToString(), "", 1, onSale, new ushort[0]);
+        }
+
+        [Fact]
+        public void StoreTabsKeepTheirFiveSlotsAndBundlesShareThePromotionsTab()
+        {
+            var store = new StoreData();
+            store.StoreItems.Add(Product("car", StoreCategory.StoreCategoryExpansionCars, false));
+            store.StoreItems.Add(Product("bundle", StoreCategory.StoreCategoryBundles, true));
+            store.StoreItems.Add(Product("promo", StoreCategory.StoreCategoryPromotions, false));
+            store.StoreItems.Add(Product("kit", StoreCategory.StoreCategoryStarterKit, true));
+
+            var tabs = store.GetStoreItemsByCategory();
+            Assert.Equal(5, tabs.Count);
+            Assert.Equal(new[] { "car" }, tabs[0].Select(i => i.sku));
+            Assert.Empty(tabs[1]); // no tracks: the tab stays, empty
+            Assert.Equal(new[] { "bundle", "promo" }, tabs[2].Select(i => i.sku));
+            Assert.DoesNotContain(tabs, t => t.Any(i => i.sku == "kit")); // starter kits have no tab
+            Assert.Equal(new[] { false, false, true, false, false }, store.GetShouldShowBannerForTabList());
+            Assert.Equal(2u, store.GetCategoryIndex(StoreCategory.StoreCategoryBundles));
+            Assert.Equal(2u, store.GetCategoryIndex(StoreCategory.StoreCategoryStarterKit));
+        }
+    }
+
+    /// <summary>The store's data and screens as the engine's side sees them, through the app's dispatcher.</summary>
+    public class StoreCatalogTests : EngineTest
+    {
+        // The services, made as the app's start makes them.
+        static void LoadServices()
+        {
+            var context = new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>();
+            var request = new LoadDataAsyncRequest();
+            ApplicationServices.Initialize(context, request);
+            Assert.True(FrameLoop.RunUntil(() => request.State == LoadDataAsyncRequest.States.Success, 100));
+        }
+
+        [Fact]
+        public void CheckoutGoesToTheEngineAndWithoutItsPaymentTheSummaryStays()
+        {
+            LoadServices();
+            var item = new CartItem(7, "boost", 1, "Boost", "$4.99", "USD", "4.99", "$4.99", "USD", "4.99");
+            _engine.Deliver(new FromEngineMessage { cartUpdated = new CartUpdated(true, 0, "", new[] { item }, "4.99") });
+
+            // The store pushes its checkout summary by this prefab name.
+            var summary = PrefabLoader.Instance.InstantiatePrefab("StoreCheckoutSummary_VC_OD").GetComponent<StoreCheckoutSummary_ViewController>();
+            FrameLoop.Step();
+            Assert.False(summary.ApplePayButton.gameObject.activeSelf); // the engine reported no Apple Pay
+
+            summary.WebCheckoutButton.onClick.Invoke();
+            Assert.Equal(ToEngineMessage.Tag.fetchCartUrl, _engine.Sent.Last().GetTag());
+            Assert.True(summary.Spinner.activeSelf);
+            FrameLoop.Run(30); // the billing side is not here and answers nothing: no checkout page opens
+            Assert.True(summary.Spinner.activeSelf);
+            Assert.Equal(1, ApplicationServices.StoreService.GetCurrentCart().GetNumberItemsInCart());
+
+            _engine.Deliver(new FromEngineMessage { fetchCartUrlCallback = new FetchCartUrlCallback(false, "unpaid", "") });
+            Assert.False(summary.Spinner.activeSelf);
+            Assert.NotNull(Object.FindObjectOfType<AlertView>());
+        }
+
+        static GameUpgrade Upgrade(ushort id, string effect, uint price)
+        {
+            var addOn = new GameVehicleAddOn(id, price, price / 2, 1, 1, 0, effect, effect, InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 });
+            return new GameUpgrade(addOn, effect, "1");
+        }
+
+        [Fact]
+        public void ItemShopUpgradesComeFromTheEngineAndADuplicateIdKeepsTheFirst()
+        {
+            GameUpgradeGen2.RefreshGameUpgrades();
+            Assert.False(GameUpgradeGen2.IsDataRequestCompleted);
+            Assert.Equal(ToEngineMessage.Tag.requestGameUpgradeUpdateAll, _engine.Sent.Last().GetTag());
+
+            _engine.Deliver(new FromEngineMessage { updateGameUpgrades = new UpdateGameUpgrades(new[] { Upgrade(7, "boost", 250), Upgrade(7, "shield", 99), Upgrade(8, "armor", 400) }) });
+
+            Assert.True(GameUpgradeGen2.IsDataRequestCompleted);
+            Assert.Equal(2, GameUpgradeGen2.GetAllUpgrades().Count);
+            var boost = GameUpgradeGen2.GetUpgrade(7);
+            Assert.Equal("boost", boost.EffectName);
+            Assert.Equal(250u, boost.Price);
+            Assert.True(boost.IsEligibleForVehicle(9));
+            Assert.Equal("upgradeImages/ui_icon_boost", boost.GetUpgradeResourceKey(ItemImageSize.Medium));
         }
     }
 }
