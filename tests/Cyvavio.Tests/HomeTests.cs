@@ -1,8 +1,10 @@
 using System.Linq;
+using Cyvavio.Audio;
 using Cyvavio.DriveEngine.AssetService;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Cyvavio.Tests
@@ -14,12 +16,14 @@ namespace Cyvavio.Tests
             return new Medal(id, sortOrder, 0, reward, false, enabled, "medal" + id, "img" + id, "");
         }
 
-        // The services as the start makes them, listening on this test's engine side.
-        static void LoadServices()
+        // The services as the start makes them, one a frame, listening on this test's engine side:
+        // loaded as far as the last one the test uses.
+        static void LoadServices(System.Func<object> lastNeeded)
         {
+            var before = lastNeeded();
             DriveEngineContext.Initialize();
-            var request = DriveEngineContext.sInstance.LoadServices();
-            Assert.True(FrameLoop.RunUntil(() => request.State == LoadDataAsyncRequest.States.Success, 100));
+            DriveEngineContext.sInstance.LoadServices();
+            Assert.True(FrameLoop.RunUntil(() => lastNeeded() != null && lastNeeded() != before, 100));
         }
 
         // What the engine reports of the chapter 3 pack.
@@ -57,7 +61,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void AContentPackRowShowsItsDownloadProgressUntilThePackIsCommitted()
         {
-            LoadServices();
+            LoadServices(() => ApplicationServices.AssetService);
             _engine.Deliver(PackStatus(RamsProjectState.Registered, RamsProjectUpdateStatus.FetchingAssets, 45));
             var row = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/DynamicDownload_ElementView")).GetComponent<DynamicDownload_ElementView>();
             row.Initialize("od-chapter-3");
@@ -76,6 +80,31 @@ namespace Cyvavio.Tests
             _engine.Deliver(PackStatus(RamsProjectState.Committed, RamsProjectUpdateStatus.CommittedManifest, 100));
             Assert.True(FrameLoop.RunUntil(() => downloaded.activeSelf, 100));
             Assert.False(downloading.activeSelf);
+        }
+    
+
+        [Fact]
+        public void SettingsShowTheStoredValuesAndSaveWhatThePlayerChanges()
+        {
+            LoadServices(() => ApplicationServices.ProfileService);
+            GameAudioClient.VolumeMusic = 40;
+            var screen = PrefabLoader.Instance.InstantiatePrefab(ViewName.AppSettings).GetComponent<AppSettings_ViewController>();
+            screen.TransitionIn();
+            FrameLoop.Step();
+            var music = Part<Slider>(screen, "_musicSlider");
+            var fireAssist = Part<Toggle>(screen, "_fireAssistToggle");
+            Assert.Equal(0.4f, music.value, 3);
+            Assert.False(fireAssist.isOn);
+
+            _engine.Sent.Clear();
+            fireAssist.isOn = true;
+            var saved = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.sendPlayerSettings);
+            Assert.True(saved.sendPlayerSettings.settings.fireAssistEnabled);
+            Assert.True(ApplicationServices.ProfileService.GetLocalProfile().PlayerSettings.fireAssistEnabled);
+
+            music.value = 0.755f; // the slider's 0..1 is kept as a whole percent
+            Assert.Equal(75, GameAudioClient.VolumeMusic);
+            Assert.Equal(75, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.AudioVolumeMusic, 0));
         }
     }
 }

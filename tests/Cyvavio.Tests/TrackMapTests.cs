@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
+using BaseStation;
 using Cyvavio.AudioMetaData.GameEvent;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
@@ -27,6 +28,24 @@ namespace Cyvavio.Tests
         }
 
         static Camera NewCamera(string name) { return new GameObject(name).AddComponent<Camera>(); }
+
+        // The services as the start makes them, one a frame, listening on this test's engine side:
+        // loaded as far as the last one the test uses.
+        static void LoadServices(System.Func<object> lastNeeded)
+        {
+            var before = lastNeeded();
+            DriveEngineContext.Initialize();
+            DriveEngineContext.sInstance.LoadServices();
+            Assert.True(FrameLoop.RunUntil(() => lastNeeded() != null && lastNeeded() != before, 100));
+        }
+
+        // A world message of the base station, as the engine hands it to the app.
+        static FromEngineMessage World(WorldMessageContents contents)
+        {
+            var bs = new BsMessageContents();
+            bs.worldMessage = new WorldMessage(contents);
+            return new FromEngineMessage { bsMessage = new BaseStation.Clad.BsMessage(0, 0, bs) };
+        }
 
         [Fact]
         public void WorldViewOpensBesideTheUIAndItsCameraSwitchesBetween3DAnd2D()
@@ -118,6 +137,43 @@ namespace Cyvavio.Tests
             build.SetPhase(TrackScanPhase.Onboarding);
             var post = Assert.Single(_engine.Sent).audioMessageUnion.postAudioEvent;
             Assert.Equal(GenericEvent.Play__Vo__Pa_Ftue_Build_Track_Start_Piece, post.audioEvent);
+        }
+    
+
+        [Fact]
+        public void TheWorldMapDrawsTheScannedTrackAndItsCarsAndPassesOnATapOnAPiece()
+        {
+            LoadServices(() => ApplicationServices.GameService);
+            var panel = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/TrackScan/WorldMap_Panel")).GetComponent<sb_FTUE_WorldMap_Panel>();
+            var ask = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.bsMessage);
+            Assert.Equal(EWorldDataRequestType.VehicleParameterRequest, ask.bsMessage.msg.worldMessage.messageContents.dataRequest.requestType);
+
+            var track = new WorldMessageContents();
+            track.WorldTrackVizData = new WorldTrackVizData(true, "SRRSRR");
+            _engine.Deliver(World(track));
+            FrameLoop.Step(); // the map is fitted into the panel after the frame
+            var pieces = panel.GetComponentsInChildren<WorldMapTrackPiece>().OrderBy(p => p.PieceId).ToArray();
+            var S = EWorldTrackPieceType.Straight; var R = EWorldTrackPieceType.CurveRight;
+            Assert.Equal(new[] { S, R, R, S, R, R }, pieces.Select(p => p.TrackPieceType));
+            Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, pieces.Select(p => p.PieceId));
+
+            // A car of the parameters goes where its pose puts it: 0.56 m is one 256 px piece.
+            var cars = new WorldMessageContents();
+            cars.worldVehicleParams = new WorldVehicleParameters(new[] { new WorldVehicleData("skull", 42, 0.1f, 0.03f, 0.02f, 0.04f, 0f, 0f, 0f, 0f, 3, false) });
+            _engine.Deliver(World(cars));
+            var poses = new WorldMessageContents();
+            poses.worldVehiclePoses = new WorldVehiclePositions(new[] { new WorldVehiclePose(42, 0.56f, 0f, 0f, 0f, 0f, 0f) });
+            _engine.Deliver(World(poses));
+            var car = Assert.Single(panel.GetComponentsInChildren<WorldMapVehicle>());
+            Assert.Equal("skull", car.name);
+            Assert.Equal(256f, car.transform.localPosition.x, 2);
+
+            WorldMapInputEventArgs tapped = null;
+            panel.mapPanelInputEvent += args => tapped = args;
+            var tap = new PointerEventData(null) { position = pieces[3].TrackPiecePosToUiGlobalPos(new Vector3(0.25f, 0f, 0f)) };
+            ExecuteEvents.Execute(pieces[3].gameObject, tap, ExecuteEvents.pointerClickHandler);
+            Assert.Equal(3, tapped.trackPieceId);
+            Assert.Equal(0.25f, tapped.inputRelativePosition.x, 2);
         }
     }
 }
