@@ -22,8 +22,10 @@ namespace Cyvavio.Tests
         {
             var context = new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>();
             var request = new LoadDataAsyncRequest();
+            var before = ApplicationServices.GameService;
             ApplicationServices.Initialize(context, request);
-            Assert.True(FrameLoop.RunUntil(() => request.State == LoadDataAsyncRequest.States.Success, 100));
+            // The player and game services come up a frame each, in the start's order.
+            Assert.True(FrameLoop.RunUntil(() => ApplicationServices.GameService != null && ApplicationServices.GameService != before, 100));
             _me = ApplicationServices.PlayerService.MyPlayerId;
             _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate(1, 77, GameLobbyState.CollectingData,
                 default(HostPreGameLobbyState), default(GameLobbyFailedReason), default(GameLobbyType), gameDefinitionId, 3, true, false,
@@ -107,7 +109,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { timeTrialScoreUpdated = new TimeTrialScoreUpdated(_me, 95.7f, 3, 0, 0f) });
 
             var score = Assert.IsType<TimeTrialScoreData>(pad.ScoreData);
-            Assert.Equal(3, score.numLaps);
+            Assert.Equal(3, (int)score.numLaps);
             Assert.Equal(95.7f, score.totalTime);
             Assert.Equal(31u, score.score);
             Assert.Equal(1, updates);
