@@ -16,12 +16,16 @@
  * VehicleServices enums (OperationStatus, DesiredConnectionState, ...) are int.
  */
 
+#define _GNU_SOURCE
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
 #include <strings.h>
 #include <errno.h>
 #include <pthread.h>
+#include <dlfcn.h>
+#include <stdio.h>
+#include <unistd.h>
 
 #define EXPORT __attribute__((visibility("default")))
 
@@ -67,13 +71,30 @@ EXPORT void NativeSetUnityGLContextInitialized(void) {}
 
 /* ---------------------------------------------------------------------------------------
  * Paths (Cyvavio/DriveEngine/Platform.cs, Cyvavio/Bridge/MetaGameServices.cs)
- * All answer the empty string.
+ * The engine's resources (basestation/config/...) are the app's Resources folder beside this
+ * library (the build copies 008_Cyvavio/Resources there): a resource's path when it is there, else
+ * the empty string; the other places answer the empty string.
  * ------------------------------------------------------------------------------------- */
+
+static const char *resources_dir(void)
+{
+  static char dir[1024];
+  if (!dir[0]) {
+    Dl_info info;
+    if (dladdr((void *)&resources_dir, &info) && info.dli_fname) {
+      const char *slash = strrchr(info.dli_fname, '/');
+      size_t len = slash ? (size_t)(slash - info.dli_fname) : 0;
+      snprintf(dir, sizeof dir, "%.*s/Resources/", (int)len, info.dli_fname);
+    }
+  }
+  return dir;
+}
 
 EXPORT uint32_t DriveEngineGetPathForPlatformResource(const char *resourceName, char *outResourcesPath, uint32_t resourcesPathLen)
 {
-  (void)resourceName;
-  return copy_out(outResourcesPath, resourcesPathLen, "");
+  char path[2048];
+  snprintf(path, sizeof path, "%s%s", resources_dir(), resourceName ? resourceName : "");
+  return copy_out(outResourcesPath, resourcesPathLen, access(path, R_OK) == 0 ? path : "");
 }
 
 EXPORT uint32_t DriveEngineGetInternalPathForResource(const char *resourceName, char *outResourcesPath, uint32_t resourcesPathLen)
@@ -96,7 +117,7 @@ EXPORT uint32_t DriveEngineGetCachesPathForResource(const char *resourceName, ch
 
 EXPORT uint32_t NativeGetResourcesPath(char *resourcesPath, uint32_t arraySize)
 {
-  return copy_out(resourcesPath, arraySize, "");
+  return copy_out(resourcesPath, arraySize, resources_dir());
 }
 
 /* ---------------------------------------------------------------------------------------
