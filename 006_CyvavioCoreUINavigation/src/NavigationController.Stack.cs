@@ -32,26 +32,6 @@ namespace Cyvavio.Core.UI.Navigation
     /// </summary>
     public bool NavigationBarHidden { get; set; }
 
-    [SerializeField]
-    private NavigationBar _NavigationBar = null;
-
-    /// <summary>
-    /// The navigation bar shown above the stack; a nested navigation controller without its own
-    /// shows the bar of the controller it is in.
-    /// </summary>
-    public NavigationBar NavigationBar
-    {
-      get
-      {
-        if (_NavigationBar == null && NavigationController != null && NavigationController != this)
-        {
-          return NavigationController.NavigationBar;
-        }
-        return _NavigationBar;
-      }
-      set { _NavigationBar = value; }
-    }
-
     public ViewController VisibleViewController()
     {
       return _ViewControllers.Count > 0 ? _ViewControllers[_ViewControllers.Count - 1] : null;
@@ -171,12 +151,11 @@ namespace Cyvavio.Core.UI.Navigation
         owner = owner.NavigationController;
       }
       owner.NavigationBarHidden = node.NavigationBarHidden;
-      if (owner.NavigationBar != null)
-      {
-        owner.NavigationBar.gameObject.SetActive(!node.NavigationBarHidden);
-        owner.NavigationBar.BackButtonHidden = node.NavigationBarBackButtonHidden;
-      }
+      owner.ShowNavigationBar(node);
     }
+
+    /// <summary>Shows the navigation bar as the node wants it (NavigationController.NavigationBar.cs).</summary>
+    partial void ShowNavigationBar(StoryboardNode node);
 
     private void RunTransition(ViewController src, ViewController dest, NavigationSegueDirection direction,
                                SegueAnimationTransition.AnimationType animationType, float animationDuration, System.Action after)

@@ -114,7 +114,7 @@ namespace Cyvavio.Core.UI.Navigation
         OnViewEntered(this);
       }
       DidTransitionIn();
-      EventManager.Instance.VC_DidTransitionIn(this);
+      NotifyDidTransitionIn();
 
       List<View> views = GetAllChildViews();
       foreach (var v in views)
@@ -181,6 +181,9 @@ namespace Cyvavio.Core.UI.Navigation
     /// </summary>
     /// <param name="dest"></param>
     protected virtual void PrepareForTransitionTo(ViewController dest) { }
+
+    /// <summary>Tells the app's event bus that this controller is in (ViewController.Events.cs).</summary>
+    partial void NotifyDidTransitionIn();
 
     public void SetData(object[] data) { _Data = data; }
 

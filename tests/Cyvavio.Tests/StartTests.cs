@@ -1,3 +1,4 @@
+using System.Linq;
 using Cyvavio.Util.CyvavioLab;
 using UnityEngine;
 using Xunit;
@@ -62,11 +63,12 @@ namespace Cyvavio.Tests
 
             Assert.Equal("RootUI_Scene", UnityPlayer.Player.LoadedScene);
             Assert.True(ApplicationServices.HasLoaded);
-            var root = SceneDirector.Instance.RootNavigationController;
-            Assert.IsType<Root_Storyboard>(root);
-            var home = root.VisibleViewController();
-            Assert.IsType<Home_ViewController>(home);
+            // Home was made by the root storyboard from its node, by the player's own code.
+            var home = Object.FindObjectsOfType(UnityPlayer.Player.FindType("Home_ViewController"))
+                .OfType<Cyvavio.Core.UI.Navigation.ViewController>().Single(vc => vc.isActiveAndEnabled);
             Assert.Equal("Home", home.StoryboardIdentifier);
+            Assert.Equal("Root_Storyboard", home.NavigationController.GetType().Name);
+            Assert.Same(home, home.NavigationController.VisibleViewController());
         }
 
         [Fact]
