@@ -54,6 +54,10 @@ namespace UnityPlayer
             var cacheType = FindType("ResourceCache");
             if (cacheType == null) Debug.LogError("UnityPlayer: the boot scene's script ResourceCache is not in the build");
             else new GameObject("ResourceCache").AddComponent(cacheType);
+            // So does the theme system (it keeps itself too): nothing in the code makes it, the scene holds it.
+            var themeType = FindType("OverdriveThemeSystem");
+            if (themeType == null) Debug.LogError("UnityPlayer: the boot scene's script OverdriveThemeSystem is not in the build");
+            else new GameObject("ThemeSystem").AddComponent(themeType);
             return canvas;
         }
 
