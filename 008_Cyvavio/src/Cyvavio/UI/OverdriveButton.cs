@@ -310,6 +310,9 @@ namespace Cyvavio.UI {
     void Press() {
       if (!IsActive() || !IsInteractable())
         return;
+      if (OnOverdriveButtonPressed != null) {
+        OnOverdriveButtonPressed(this);
+      }
 
       // Press shrinks the button and hides the shadow. Release and Exit undo both, so these three
       // paths must stay symmetric.
@@ -402,5 +405,8 @@ namespace Cyvavio.UI {
         }
       }
     }
+
+    /// <summary>Raised when any overdrive button is pressed (the performance director times screens from it).</summary>
+    public static event Action<OverdriveButton> OnOverdriveButtonPressed;
   }
 }
