@@ -76,5 +76,29 @@ namespace Cyvavio.Tests
             Assert.Equal(CutsceneLine.SpeakerSourceDirection.RIGHT, intro.lines[1].speakerSource);
             Assert.Null(CutsceneData_Prototype.CutsceneWithId("outro"));
         }
+
+        [Fact]
+        public void StarsSetOnAMissionGoIntoTheProfileCampaignSaveAndComeBackFromItsBytes()
+        {
+            // The profile's campaign save as the engine keeps it: mission 14 of chapter "ch1" has one task done.
+            var saved = new CampaignProfileData { campaignSaveData = new[] { new CampaignSaveData { campaignId = "main", chapters = new[] {
+                new CampaignChapterData { chapterId = "ch1", missions = new[] { new CampaignMissionData { missionId = "14", completedTasks = new[] { "win" } } } } } } } };
+
+            // As the campaign screen's star cheat does: the save as a tree, two stars for mission 15, back to the saved form.
+            var tree = CampaignProfileData.GetMutable(saved);
+            var chapter = tree.CampaignSaveData["main"].CampaignChapters["ch1"];
+            chapter.CampaignMissions["14"].CompletedTasks.Add("no_damage");
+            var mission = new MutableCampaignMission();
+            mission.CompletedTasks.AddRange(new[] { "win", "first_place" });
+            chapter.CampaignMissions["15"] = mission;
+            var bytes = new MemoryStream();
+            CampaignProfileData.GetClad(tree).Pack(bytes);
+            bytes.Position = 0;
+
+            var back = CampaignProfileData.GetMutable(new CampaignProfileData(bytes)).CampaignSaveData["main"].CampaignChapters["ch1"];
+            Assert.Equal(new[] { "win", "no_damage" }, back.CampaignMissions["14"].CompletedTasks);
+            Assert.Equal(new[] { "win", "first_place" }, back.CampaignMissions["15"].CompletedTasks);
+            Assert.Equal(new[] { "win" }, saved.campaignSaveData[0].chapters[0].missions[0].completedTasks); // the tree held copies
+        }
     }
 }
