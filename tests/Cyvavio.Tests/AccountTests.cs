@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Cyvavio.DriveEngine;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.Utilities;
@@ -105,6 +106,49 @@ namespace Cyvavio.Tests
             Assert.Equal("250", ace.DriverCoins.text);
             ace.CellButton.onClick.Invoke();
             Assert.Equal("u-2", picked);
+        }
+    
+
+        // The account storyboard, made from its prefab by the name the profile storyboard gives it.
+        static Cyvavio.UI.Storyboard OpenAccountStoryboard()
+        {
+            string path;
+            Assert.True(new Cyvavio.AppResources.PrefabCache().TryGetPath("Account_Storyboard_OD", out path));
+            var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(path));
+            FrameLoop.Run(5);
+            return go.GetComponent<Cyvavio.UI.Storyboard>();
+        }
+
+        [Fact]
+        public void ForgotPasswordRefusesAMalformedAddressSendsAGoodOneAndTheReplyGoesBackToLogin()
+        {
+            var accounts = LoadAccountService();
+            var storyboard = OpenAccountStoryboard();
+            ((AccountHome_ViewController)storyboard.VisibleViewController()).LoginButton.onClick.Invoke();
+            FrameLoop.Run(30);
+            var login = (AccountLogin_ViewController)storyboard.VisibleViewController();
+            login.ForgotPasswordButton.onClick.Invoke();
+            FrameLoop.Run(30);
+            var forgot = (AccountForgotPassword)storyboard.VisibleViewController();
+
+            forgot.PasswordRecoveryEmailInputField.text = "ace@cars";
+            forgot.SendButton.onClick.Invoke();
+            Assert.DoesNotContain(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.forgotPassword);
+            var refused = Assert.Single(forgot.GetComponentsInChildren<Cyvavio.Core.UI.Navigation.AlertView>());
+            refused.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_OKButton").onClick.Invoke(); // its OK closes it
+            FrameLoop.Step();
+
+            forgot.PasswordRecoveryEmailInputField.text = "ace@cars.com";
+            forgot.SendButton.onClick.Invoke();
+            Assert.Equal("ace@cars.com", Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.forgotPassword).forgotPassword.email);
+            Assert.True(forgot.SpinnerPanel.activeSelf);
+
+            _engine.Deliver(new FromEngineMessage { forgotPasswordCallback = new ForgotPasswordCallback(true, 0) });
+            Assert.False(forgot.SpinnerPanel.activeSelf);
+            var sent = Assert.Single(forgot.GetComponentsInChildren<Cyvavio.Core.UI.Navigation.AlertView>());
+            sent.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_OKButton").onClick.Invoke();
+            FrameLoop.Run(30);
+            Assert.Same(login, storyboard.VisibleViewController());
         }
     }
 }

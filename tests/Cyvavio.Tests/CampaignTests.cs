@@ -76,7 +76,11 @@ namespace Cyvavio.Tests
             Assert.Equal(CutsceneLine.SpeakerSourceDirection.RIGHT, intro.lines[1].speakerSource);
             Assert.Null(CutsceneData_Prototype.CutsceneWithId("outro"));
         }
+    }
 
+    /// <summary>The campaign save in the profile; apart from CampaignTests, whose constructor restarts the scenario service.</summary>
+    public class CampaignSaveTests : PlayerTest
+    {
         [Fact]
         public void StarsSetOnAMissionGoIntoTheProfileCampaignSaveAndComeBackFromItsBytes()
         {
