@@ -150,5 +150,41 @@ namespace Cyvavio.Tests
             FrameLoop.Run(30);
             Assert.Same(login, storyboard.VisibleViewController());
         }
+    
+
+        [Fact]
+        public void SignUpEmailAndPasswordScreensRefuseBadInputAndTheConfirmationShowsWhatWasKept()
+        {
+            var accounts = LoadAccountService();
+            var data = accounts.GetCurrentAccountCreationData();
+            data.DriverName = "RACER1"; // from the name check screen before
+            var storyboard = OpenAccountStoryboard();
+            var emailScreen = (AccountSignupEmail_ViewController)storyboard.InstantiateViewControllerWithIdentifier("CreateAccountEmail");
+            storyboard.PushViewController(emailScreen, Cyvavio.UI.SegueAnimationTransition.AnimationType.Fade);
+            FrameLoop.Run(30);
+
+            emailScreen.EmailAddressInputField.text = "racer1@cars";
+            emailScreen.EmailAddressInputField.OnSubmit(null);
+            Assert.Equal(InputValidator.GetInvalidColor(), emailScreen.StatusText.color);
+            Assert.Null(data.Email);
+            emailScreen.EmailAddressInputField.text = "racer1@cars.com";
+            emailScreen.EmailAddressInputField.OnSubmit(null);
+            FrameLoop.Run(30);
+
+            var passwordScreen = (AccountSignupPassword_ViewController)storyboard.VisibleViewController();
+            passwordScreen.PasswordInputField.text = "Racer1"; // the driver name
+            passwordScreen.PasswordInputField.OnSubmit(null);
+            Assert.Equal(InputValidator.GetInvalidColor(), passwordScreen.StatusText.color);
+            Assert.Null(data.Password);
+            passwordScreen.PasswordInputField.text = "s3cretpw";
+            passwordScreen.PasswordInputField.OnSubmit(null);
+            FrameLoop.Run(30);
+
+            var confirmation = (AccountSignupConfirmation_ViewController)storyboard.VisibleViewController();
+            Assert.Equal("RACER1", confirmation.DriverNameText.text);
+            Assert.Equal("racer1@cars.com", confirmation.EmailText.text);
+            Assert.Equal("s3cretpw", data.Password);
+            Assert.DoesNotContain(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.createAccount); // not before Create
+        }
     }
 }
