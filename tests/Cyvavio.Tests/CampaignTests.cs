@@ -5,6 +5,7 @@ using System.Linq;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.DriveEngine.ExternalInterface;
+using EngineMetaGame = Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using UnityEngine;
 using Xunit;
 
@@ -75,6 +76,54 @@ namespace Cyvavio.Tests
             Assert.Equal(new[] { "cutscene.intro.1", "cutscene.intro.2" }, intro.lines.Select(l => l.text));
             Assert.Equal(CutsceneLine.SpeakerSourceDirection.RIGHT, intro.lines[1].speakerSource);
             Assert.Null(CutsceneData_Prototype.CutsceneWithId("outro"));
+        }
+    }
+
+    /// <summary>The campaign data the app loads; apart from CampaignTests, whose constructor restarts the scenario service.</summary>
+    public class CampaignDataTests : EngineTest
+    {
+        static string Mission(string id, string gameType, int limit, string unlockedBy)
+        {
+            return "{\"id\":\"" + id + "\",\"opponent\":\"crashbot\",\"game_type\":\"" + gameType + "\",\"cutscene\":\"\",\"mission_select_scroll_pos\":0.5," +
+                "\"game_limit\":" + limit + ",\"require_for_unlock\":[" + unlockedBy + "]}";
+        }
+
+        [Fact]
+        public void CampaignDataLoadsMissionsWithTheEngineGameTypesTheirUnlocksBranchesAndChapters()
+        {
+            // The game types come from the engine, as the app asks for them.
+            GameType.RefreshGameTypes();
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestGameTypeUpdateAll);
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
+                new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
+                new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]) }) });
+
+            try
+            {
+                // m4 needs m2 and m3, so those two are a branch.
+                var campaign = CampaignData.ParseJson(
+                    new JSONObject("[" + Mission("m1", "race", 3, "") + "," + Mission("m2", "battle", 10, "\"m1\"") + "," +
+                        Mission("m3", "race", 3, "\"m1\"") + "," + Mission("m4", "battle", 20, "\"m2\",\"m3\"") + "]"),
+                    new JSONObject("[{\"id\":\"act one\",\"image_key\":\"a1\",\"tint\":\"#FF0000\",\"missions\":[\"m1\",\"m2\"]}," +
+                        "{\"id\":\"act two\",\"image_key\":\"a2\",\"tint\":\"#00FF00\",\"missions\":[\"m3\",\"m4\"]}]"));
+                CampaignData.CurrentCampaign = campaign;
+                var missions = campaign.GetAllMissions();
+                Assert.Equal(new[] { "m1", "m2", "m3", "m4" }, missions.Select(m => m.MissionId));
+                Assert.Equal("Battle", missions[1].GameType.Name);
+                Assert.Equal(10u, missions[1].GamePoints);
+                Assert.Same(missions[0], Assert.Single(missions[1].UnlockedByMission));
+                Assert.Equal(new[] { false, true, false, false }, missions.Select(m => m.IsInBranchWithNext));
+                Assert.Equal(new[] { false, false, true, false }, missions.Select(m => m.IsInBranchWithPrev));
+                Assert.Equal(new[] { "ACT ONE", "ACT TWO" }, campaign.GetAllChapters().Select(c => c.Name));
+                Assert.Equal(1, missions[2].Chapter);
+                Assert.True(missions[2].IsFirstInChapter && missions[3].IsLastInChapter && !missions[2].IsLastInChapter);
+                Assert.Null(campaign.GetMissionWithIndex(4));
+            }
+            finally
+            {
+                GameType.GetGameTypes().Clear(); // the table as a fresh run has it, for the tests after
+                CampaignData.CurrentCampaign = null;
+            }
         }
     }
 
