@@ -88,16 +88,20 @@ namespace Cyvavio.Tests
                 "\"game_limit\":" + limit + ",\"require_for_unlock\":[" + unlockedBy + "]}";
         }
 
-        [Fact]
-        public void CampaignDataLoadsMissionsWithTheEngineGameTypesTheirUnlocksBranchesAndChapters()
+        // The game types come from the engine, as the app asks for them.
+        void EngineGameTypes()
         {
-            // The game types come from the engine, as the app asks for them.
             GameType.RefreshGameTypes();
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestGameTypeUpdateAll);
             _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
                 new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
                 new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]) }) });
+        }
 
+        [Fact]
+        public void CampaignDataLoadsMissionsWithTheEngineGameTypesTheirUnlocksBranchesAndChapters()
+        {
+            EngineGameTypes();
             try
             {
                 // m4 needs m2 and m3, so those two are a branch.
@@ -122,6 +126,42 @@ namespace Cyvavio.Tests
             finally
             {
                 GameType.GetGameTypes().Clear(); // the table as a fresh run has it, for the tests after
+                CampaignData.CurrentCampaign = null;
+            }
+        }
+
+        [Fact]
+        public void AMissionStaysLockedUntilTheMissionItNeedsHasStarsFromTheEngine()
+        {
+            var context = new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>();
+            var request = new LoadDataAsyncRequest();
+            ApplicationServices.Initialize(context, request);
+            Assert.True(FrameLoop.RunUntil(() => request.State == LoadDataAsyncRequest.States.Success, 100));
+            EngineGameTypes();
+            // The engine stand-in gives every commander name the id 0; the engine's commander 0.
+            CommanderType.SetCommanderType(new CommanderType(new EngineMetaGame.Commander()));
+            try
+            {
+                CampaignData.CurrentCampaign = CampaignData.ParseJson(
+                    new JSONObject("[" + Mission("m1", "race", 3, "") + "," + Mission("m2", "battle", 10, "\"m1\"") + "]"), new JSONObject("[]"));
+                var missions = new MissionUserData(CampaignData.CurrentCampaign.GetAllMissions());
+                Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestMissions);
+
+                _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars(0, (byte)ECommanderStarType.eCST_Invalid, 0) });
+                Assert.Equal(MissionState.Unlocked, missions.GetMissionState("m1"));
+                Assert.Equal(MissionState.Locked, missions.GetMissionState("m2"));
+                Assert.Equal("m1", missions.NextMissionId);
+
+                _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars(0, (byte)ECommanderStarType.eCST_2, 1) });
+                Assert.Equal(MissionState.Completed, missions.GetMissionState("m1"));
+                Assert.NotEqual(MissionState.Locked, missions.GetMissionState("m2"));
+                Assert.Equal(2u, ApplicationServices.ProfileService.GetLocalProfile().GetStarsEarned(0));
+                Assert.Equal(MissionState.Unknown, missions.GetMissionState("m9"));
+            }
+            finally
+            {
+                GameType.GetGameTypes().Clear();
+                CommanderType.GetCommanderTypes().Clear();
                 CampaignData.CurrentCampaign = null;
             }
         }
