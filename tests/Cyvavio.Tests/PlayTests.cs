@@ -6,6 +6,7 @@ using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using Cyvavio.DriveEngine.GameService;
+using Cyvavio.UI;
 using UnityEngine;
 using Xunit;
 using GameDefinition = Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition;
@@ -52,6 +53,21 @@ namespace Cyvavio.Tests
                     activeMutators = new MG.MutatorData[0], roadMapFileName = ""
                 }
             };
+        }
+
+
+        /// <summary>The engine's record of a player who joined the game (a guest, a commander or a drone).</summary>
+        static FromEngineMessage NewPlayer(byte id, Cyvavio.DriveEngine.GamePlayerType type, uint commanderId)
+        {
+            return new FromEngineMessage { newPlayerData = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerData(
+                id, type, commanderId, "player" + id, "", 0, 0, "", 0, new AvatarPaperDoll()) };
+        }
+
+        /// <summary>A commander as the engine's commander list describes it: its id and the licences it drives under.</summary>
+        static Commander CommanderInfo(byte id, DrivingLicenseCategory licence)
+        {
+            return new Commander(id, 0, 0, 0, 0, 0, 0, true, "commander" + id, "", "", "", "", new[] { "", "", "", "" }, "",
+                new[] { new CommanderStar(0, ""), new CommanderStar(0, ""), new CommanderStar(0, "") }, new string[0], new[] { licence }, 0, 1);
         }
 
         [Fact]
@@ -128,6 +144,108 @@ namespace Cyvavio.Tests
             Assert.Equal("battle-0413", _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.startPlaybackGame).startPlaybackGame.filename);
             FrameLoop.Run(60);
             Assert.True(view == null); // dismissed
+        }
+            [Fact]
+        public void VehiclesAllowedPerSlotFollowTheGameModesRules()
+        {
+            CommanderType.RefreshCommanderTypes();
+            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new UpdateCommanderInfo(new[] {
+                CommanderInfo(3, DrivingLicenseCategory.CAR), CommanderInfo(51, DrivingLicenseCategory.TRUCK), CommanderInfo(45, DrivingLicenseCategory.TRUCK) }) });
+            _engine.Deliver(NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, 3));
+            _engine.Deliver(NewPlayer(2, Cyvavio.DriveEngine.GamePlayerType.Ai, 51));
+            _engine.Deliver(NewPlayer(3, Cyvavio.DriveEngine.GamePlayerType.Drone, 45));
+            _engine.Deliver(NewPlayer(4, Cyvavio.DriveEngine.GamePlayerType.Remote, 0));
+            _engine.Deliver(LobbyUpdate(6, (0, 0, ClientLobbyState.InLobby), (1, 1, ClientLobbyState.InLobby),
+                (2, 2, ClientLobbyState.InLobby), (3, 3, ClientLobbyState.InLobby), (4, 4, ClientLobbyState.InLobby)));
+
+            // Open play: trucks go to players, truck commanders and drones, not to car commanders;
+            // the host picks the commanders' cars but not a guest's.
+            ApplicationServices.GameConfig = GameConfig.GetGameConfigForGameMode(6);
+            var config = ApplicationServices.GameConfig;
+            var slots = config.Match.Slots;
+            Assert.Equal(new byte[] { 0, 1, 2, 4, 3 }, slots.Select(s => s.SlotID));
+            Assert.Equal(new[] { true, false, true, true, true },
+                slots.Select(s => config.GetAllowedClassesForSlot(s).Contains(Cyvavio.MatchService.VehicleType.Truck)));
+            Assert.Equal(new[] { true, true, true, false, true }, slots.Select(s => config.CanSelectVehicleForSlot(s.SlotID)));
+
+            // Takeover: the drone drives a truck and every other slot a car.
+            ApplicationServices.GameConfig = GameConfig.GetGameConfigForGameMode(14);
+            config = ApplicationServices.GameConfig;
+            Assert.Equal(Cyvavio.MatchService.Vehicle.TruckTypeIds, config.GetAllowedVehiclesForSlot(config.Match.GetSlot(3)).OrderBy(b => b));
+            Assert.DoesNotContain(config.GetAllowedVehiclesForSlot(config.Match.GetSlot(2)), Cyvavio.MatchService.Vehicle.GetIsTruck);
+        }
+
+        [Fact]
+        public void TheCountdownStartsWhenTheEngineHasEveryoneReady()
+        {
+            _engine.Deliver(LobbyUpdate(38, (0, 0, ClientLobbyState.InLobby)));
+            var pad = ApplicationServices.GameService.Gamepads[0];
+            int started = 0;
+            pad.OnStartCountdownSequenceEvent += () => started++;
+
+            ApplicationServices.GameService.SendReadyForCountdown();
+            var ready = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.lobbySyncPlayerReady).lobbySyncPlayerReady;
+            Assert.Equal(LobbySyncType.WaitForGamepadBeforeCountdown, ready.syncType);
+            _engine.Deliver(new FromEngineMessage { lobbySyncAllPlayersReady = new LobbySyncAllPlayersReady(LobbySyncType.WaitForGamepadBeforeCountdown) });
+            Assert.Equal(1, started);
+
+            // Time trial: each player's countdown request is counted.
+            _engine.Deliver(new FromEngineMessage { requestTimeTrialCountdown = new RequestTimeTrialCountdown(0) });
+            Assert.Equal(1, pad.CountdownData.RequestedCount);
+        }
+
+        [Fact]
+        public void ScoresAndRanksFollowTheEnginePerMode()
+        {
+            _engine.Deliver(NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Remote, 0));
+            var update = LobbyUpdate(38, (0, 0, ClientLobbyState.InLobby), (1, 1, ClientLobbyState.InLobby));
+            update.gameLobbyUpdate.teamSelectionEnabled = true;
+            _engine.Deliver(update);
+            var lobby = ApplicationServices.GameService.CurrentLobbyData;
+            var me = lobby.SlotPlayers[0];
+            var guest = lobby.SlotPlayers[1];
+
+            // Time trial: the total time of the laps; ranks are each pad's own even with teams on.
+            _engine.Deliver(new FromEngineMessage { timeTrialScoreUpdated = new TimeTrialScoreUpdated { playerId = 0, totalTime = 95.5f, numLaps = 3 } });
+            _engine.Deliver(new FromEngineMessage { rankUpdated = new RankUpdated { playerId = 1, rank = 1, teamRank = 0 } });
+            Assert.Equal(95.5f, ScoreHelper.GetResultTime(me));
+            Assert.Equal(1u, ScoreHelper.GetInGameRank(lobby, guest.Gamepad));
+
+            // The mode turns to king of the hill: a kill scores for the killer, and ranks go by team.
+            update = LobbyUpdate(43, (0, 0, ClientLobbyState.InLobby), (1, 1, ClientLobbyState.InLobby));
+            update.gameLobbyUpdate.teamSelectionEnabled = true;
+            _engine.Deliver(update);
+            _engine.Deliver(new FromEngineMessage { battleScoreUpdated = new BattleScoreUpdated { playerId = 250, killerId = 1, score = 4 } });
+            Assert.Equal(4u, ScoreHelper.GetResultKills(guest));
+            Assert.Equal(0u, ScoreHelper.GetResultKills(me));
+            Assert.Equal(0u, ScoreHelper.GetInGameRank(lobby, guest.Gamepad));
+        }
+
+        [Fact]
+        public void ResultsRankThePlayersAsTheEngineFinishedThem()
+        {
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(new[] {
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(8, "groundshock", "Groundshock", "vehicle_8", "", default(MG.VehicleClass)),
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", default(MG.VehicleClass)) }) });
+            _engine.Deliver(NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Remote, 0));
+            var update = LobbyUpdate(6, (0, 0, ClientLobbyState.InLobby), (1, 1, ClientLobbyState.InLobby));
+            update.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1, 8UL << 32 | 2 };
+            _engine.Deliver(update);
+            _engine.Deliver(new FromEngineMessage { gameCompleted = Finished(1, 0, 40) });
+            _engine.Deliver(new FromEngineMessage { gameCompleted = Finished(0, 1, 25) });
+
+            Assert.True(ResultData.SetResultData(SceneDirector.Instance.Context.Lobby));
+            var results = ResultData.LastGameResults;
+            Assert.Equal(new uint[] { 1, 0 }, results.ResultPlayers.Select(p => p.GamePlayerId));
+            Assert.Equal(1u, results.LocalResultPlayer.Rank);
+            Assert.Equal(25u, results.LocalResultPlayer.GamePlayer.Result.CoinValue);
+        }
+
+        static GameCompleted Finished(byte player, byte rank, uint coins)
+        {
+            return new GameCompleted(player, 0, 0, 0, 0, 0, rank, rank, 60, 3, 0, new uint[0], new uint[0], new ushort[0],
+                new uint[0], new uint[0], new uint[0], new uint[0], new uint[0], 0, coins);
         }
     }
 }
