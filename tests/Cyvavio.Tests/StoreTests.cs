@@ -74,7 +74,7 @@ namespace Cyvavio.Tests
     public class StoreCatalogTests : EngineTest
     {
         // The services, made as the app's start makes them.
-        static void LoadServices()
+        internal static void LoadServices()
         {
             var context = new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>();
             var request = new LoadDataAsyncRequest();
