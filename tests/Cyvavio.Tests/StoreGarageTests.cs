@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Reflection;
+using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
@@ -20,7 +21,9 @@ namespace Cyvavio.Tests
             // The boot scene's resource cache and the theme its start loads.
             new GameObject("ResourceCache").AddComponent<ResourceCache>();
             Cyvavio.Core.UI.Components.ThemeSystem.Create();
-            StoreCatalogTests.LoadServices();
+            DriveEngineContext.Initialize();
+            var services = DriveEngineContext.sInstance.LoadServices();
+            Assert.True(FrameLoop.RunUntil(() => services.State == LoadDataAsyncRequest.States.Success, 200));
         }
 
         /// <summary>A screen's serialized field, as the prefab wires it.</summary>
@@ -53,6 +56,37 @@ namespace Cyvavio.Tests
             Assert.Equal("50 COINS", Field<Text>(screen, "_LootItemNameText").text);
             Assert.True(Field<GameObject>(screen, "_CoinConversionText").activeSelf);
             Assert.True(Field<OverdriveButton>(screen, "_ContinueButton").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void GarageHomeOpensAVehiclesDetailWithWhatTheEngineSaysIsEquipped()
+        {
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(
+                Cyvavio.Models.VehiclePool.ModelIds.Select(id => new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(id, "car" + id, "Car " + id, "", "", MG.VehicleClass.Car)).ToArray()) });
+            GameUpgradeGen2.RefreshGameUpgrades();
+            _engine.Deliver(new FromEngineMessage { updateGameUpgrades = new UpdateGameUpgrades(new[] {
+                new GameUpgrade(new GameVehicleAddOn(7, 250, 125, 1, 1, 0, "boost", "boost", InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), "boost", "1") }) });
+            // A player past the onboarding (level 6: rank 5) with one upgrade on car 9.
+            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
+            _engine.Deliver(new FromEngineMessage { vehicleUpgradesUpdated = new VehicleUpgradesUpdated(9, new[] { new Upgrade(7, 1) }) });
+
+            // The garage storyboard, by the name the app pushes it with; it opens on the garage home.
+            var garage = PrefabLoader.Instance.InstantiatePrefab("Garage_Storyboard_OD").GetComponent<Garage_Storyboard>();
+            FrameLoop.Run(30);
+            var home = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController());
+
+            // A vehicle picked on the home's list goes to its detail.
+            home.CurrentVehicle = Cyvavio.Models.VehiclePool.PlaceholderVehicles[9];
+            home.PerformSegueWithIdentifier("VehicleDetail_Push");
+            FrameLoop.Run(60);
+            var detail = Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController());
+            var car = Field<GarageVehicleDetailView_Cars>(detail, "_CarView");
+            Assert.True(car.gameObject.activeSelf);
+            Assert.Equal(home.CurrentVehicle.Name, car.NickName.text);
+            Assert.StartsWith("1 ", car.EquippedUpgradesText.text);
+            Assert.StartsWith("0 ", car.EquippedItemsText.text);
+            Assert.True(car.PrimaryUpgradeImage.gameObject.activeSelf);
         }
     }
 }
