@@ -11,8 +11,8 @@ using Xunit;
 namespace Cyvavio.Tests
 {
     /// <summary>
-    /// The garage's side of the store: loot drops, equipping and buying add-ons, through the app's
-    /// services and the screens their prefabs make, with the engine's replies handed in.
+    /// The garage's side of the store: a loot drop and a vehicle's detail, through the app's services
+    /// and the screens their prefabs and storyboard make, with the engine's replies handed in.
     /// </summary>
     public class StoreGarageTests : EngineTest
     {
