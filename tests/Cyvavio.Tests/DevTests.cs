@@ -56,4 +56,50 @@ namespace Cyvavio.Tests
             Assert.Equal("no value", Field(list.Get((int)CyvavioPrefs.Prefs.OpenPlayVisitCount), "_PrefValueText").text);
         }
     }
+
+    /// <summary>The SDK panels of the developer pad: commands to the vehicles the engine lists.</summary>
+    public class DevSdkTests : EngineTest
+    {
+        static BaseStation.WorldVehicleData Car(byte id, string type)
+        {
+            return new BaseStation.WorldVehicleData(type, 0, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, id, false);
+        }
+
+        [Fact]
+        public void ControlPanelListsTheEnginesVehiclesAndSendsSpeedAndLaneToThePickedOne()
+        {
+            // The game service made as the app's start makes it.
+            var before = ApplicationServices.GameService;
+            ApplicationServices.Initialize(new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>(), new LoadDataAsyncRequest());
+            Assert.True(FrameLoop.RunUntil(() => ApplicationServices.GameService != null && ApplicationServices.GameService != before, 100));
+            _engine.Sent.Clear();
+
+            var panel = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/Dev/SdkControlPanel")).GetComponent<SdkControlPanel>();
+            var request = Assert.Single(_engine.Sent).bsMessage.msg.worldMessage.messageContents.dataRequest;
+            Assert.Equal(BaseStation.EWorldDataRequestType.VehicleParameterRequest, request.requestType);
+
+            var contents = new BaseStation.WorldMessageContents { worldVehicleParams = new BaseStation.WorldVehicleParameters(new[] { Car(0, "Skull"), Car(1, "Freewheel") }) };
+            _engine.Deliver(new Cyvavio.DriveEngine.ExternalInterface.FromEngineMessage { bsMessage = new BaseStation.Clad.BsMessage(0, 0,
+                new BaseStation.BsMessageContents { worldMessage = new BaseStation.WorldMessage(contents) }) });
+            var vehicles = panel.GetComponentInChildren<Dropdown>();
+            Assert.Equal(new[] { "Skull", "Freewheel" }, vehicles.options.Select(o => o.text));
+
+            vehicles.value = 1;
+            Assert.Equal(new[] { "500", "8" }, new[] { Field(panel, "_ThrottleField").text, Field(panel, "_LaneField").text });
+            _engine.Sent.Clear();
+            panel.GetComponentsInChildren<Button>(true).Single(b => b.name == "_IncrementSpeedButton").onClick.Invoke();
+            panel.GetComponentsInChildren<Button>(true).Single(b => b.name == "_DecrementLaneButton").onClick.Invoke();
+
+            var sdk = _engine.Sent.Select(m => m.bsMessage.msg.sdkMessage.messageContents).ToList();
+            Assert.Equal(2, sdk.Count);
+            Assert.Equal(new[] { 1, 600, 1000 }, new[] { (int)sdk[0].changeSpeed.vehicleId, sdk[0].changeSpeed.speed_mm_per_sec, sdk[0].changeSpeed.accel_mm_per_sec2 });
+            Assert.Equal(new[] { 1, 7 }, new[] { (int)sdk[1].changeLane.vehicleId, (int)sdk[1].changeLane.laneCommand });
+            Assert.Equal(new[] { "600", "7" }, new[] { Field(panel, "_ThrottleField").text, Field(panel, "_LaneField").text });
+        }
+
+        static Text Field(Component panel, string name)
+        {
+            return panel.GetComponentsInChildren<Text>(true).Single(t => t.name == name);
+        }
+    }
 }

@@ -137,5 +137,48 @@ namespace Cyvavio.Tests
             Assert.Equal(0.4f, pad.Energy.Percent);
             Assert.Equal(new[] { 1, 1 }, new[] { energy, disabled });
         }
+
+        [Fact]
+        public void BayFiresTheEnginesItemAndItsCooldownMeterFillsAtTheEnginesRate()
+        {
+            var pad = JoinLobby(GameType.GAME_DEFINITION_ID_BATTLE);
+            // The engine's item catalogue, then the player's attack bay holding item 7, ready.
+            GameItem.RefreshGameItems();
+            var blaster = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameVehicleAddOn(7, 0, 0, 1, 1, 0, "Blaster", "item.blaster",
+                Cyvavio.DriveEngine.ExternalInterface.MetaGame.InteractionStyle.singleshot, "blaster", "", "", "", "", new byte[] { 1 });
+            _engine.Deliver(new FromEngineMessage { updateGameItems = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameItems(
+                new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(blaster, 1, 0f, true, "", "", 1f) }) });
+            _engine.Deliver(new FromEngineMessage { itemListUpdated = new ItemListUpdated(_me, new ushort[] { 7 }, 0, new ushort[0], 0) });
+
+            // The car's pad view as CarGamepadInput loads it; its top bay fires bay 1 and redraws on the
+            // pad's item updates, as the mode screens wire it (AttackBayAction, ReceiveItemUpdateEvent).
+            Cyvavio.Core.UI.Components.ThemeSystem.Create(); // the item image is picked through the theme's cache
+            new GameObject("ResourceCache").AddComponent<ResourceCache>();
+            var view = PrefabLoader.Instance.InstantiatePrefab("CarGamepadView").GetComponent<CarGamepadView>();
+            FrameLoop.Step();
+            var bay = view.TopBayButton;
+            bay.AddAction(a => pad.SendBayAction(1u, a));
+            pad.OnItemUpdateEvent += b => bay.Setup(pad.AttackBay.Items, pad.AttackBay.CurrentItemIndex, pad.AttackBay.mItemState, pad.AttackBay.mBayState, pad.AttackBay.mCooldownData);
+            _engine.Deliver(new FromEngineMessage { itemUpdated = new ItemUpdated(_me, 1, 7, ItemActionState.ItemActionStateReady, 1f, 0f) });
+
+            var press = new UnityEngine.EventSystems.PointerEventData(null);
+            UnityEngine.EventSystems.ExecuteEvents.Execute(bay.gameObject, press, UnityEngine.EventSystems.ExecuteEvents.pointerDownHandler);
+            UnityEngine.EventSystems.ExecuteEvents.Execute(bay.gameObject, press, UnityEngine.EventSystems.ExecuteEvents.pointerUpHandler);
+            var actions = _engine.Sent.Where(m => m.GetTag() == ToEngineMessage.Tag.bayActionMessage).Select(m => m.bayActionMessage).ToList();
+            Assert.All(actions, a => Assert.Equal(new[] { _me, (byte)1, (byte)7 }, new[] { a.playerId, a.bayType, (byte)a.itemId }));
+            Assert.Equal(new[] { BayAction.BayActionButtonDown, BayAction.BayActionItemStart, BayAction.BayActionButtonUp, BayAction.BayActionItemStop },
+                actions.Select(a => a.bayAction));
+
+            // Cooling down: the meter starts at the engine's value and fills at its rate; the bay takes no fire.
+            _engine.Deliver(new FromEngineMessage { itemUpdated = new ItemUpdated(_me, 1, 7, ItemActionState.ItemActionStateCoolingDown, 0.2f, 0.5f) });
+            var meter = bay.GetComponentsInChildren<OverdriveImage>(true).Single(i => i.name == "_CooldownImage");
+            Assert.True(meter.gameObject.activeSelf);
+            Assert.Equal(0.2f, meter.fillAmount, 3);
+            FrameLoop.Run(30);
+            Assert.Equal(0.2f + 0.5f * 30 * FrameLoop.FrameTime, meter.fillAmount, 2);
+            _engine.Sent.Clear();
+            UnityEngine.EventSystems.ExecuteEvents.Execute(bay.gameObject, press, UnityEngine.EventSystems.ExecuteEvents.pointerDownHandler);
+            Assert.Equal(BayAction.BayActionButtonDown, Assert.Single(_engine.Sent).bayActionMessage.bayAction);
+        }
     }
 }
