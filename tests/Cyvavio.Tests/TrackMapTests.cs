@@ -119,5 +119,66 @@ namespace Cyvavio.Tests
             var post = Assert.Single(_engine.Sent).audioMessageUnion.postAudioEvent;
             Assert.Equal(GenericEvent.Play__Vo__Pa_Ftue_Build_Track_Start_Piece, post.audioEvent);
         }
+
+        static void DeliverBs(EngineSide engine, BaseStation.BsMessageContents contents)
+        {
+            engine.Deliver(new FromEngineMessage { bsMessage = new BaseStation.Clad.BsMessage(0, 0, contents) });
+        }
+
+        static void DeliverSdk(EngineSide engine, BaseStation.SdkMessageContents contents)
+        {
+            DeliverBs(engine, new BaseStation.BsMessageContents { sdkMessage = new BaseStation.SdkMessage(contents) });
+        }
+
+        [Fact]
+        public void WorldMapDrawsTheEnginesTrackAndATappedSpotBecomesAStopScriptForThePickedCar()
+        {
+            var before = ApplicationServices.GameService;
+            ApplicationServices.Initialize(new GameObject("DriveEngineContext").AddComponent<Cyvavio.MainThreadBehaviour>(), new Cyvavio.LoadDataAsyncRequest());
+            Assert.True(FrameLoop.RunUntil(() => ApplicationServices.GameService != null && ApplicationServices.GameService != before, 100));
+            var panel = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/Dev/SdkWorldMapPanel")).GetComponent<SdkWorldMapPanel>();
+            var vehicles = panel.GetComponentInChildren<Dropdown>();
+            DeliverBs(_engine, new BaseStation.BsMessageContents { worldMessage = new BaseStation.WorldMessage(new BaseStation.WorldMessageContents {
+                worldVehicleParams = new BaseStation.WorldVehicleParameters(new[] {
+                    new BaseStation.WorldVehicleData("Skull", 11, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0, false),
+                    new BaseStation.WorldVehicleData("Freewheel", 12, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 1, false) }) }) });
+            vehicles.value = 1;
+
+            // The engine's scanned track: one straight, two left curves, one straight, two left curves.
+            DeliverBs(_engine, new BaseStation.BsMessageContents { worldMessage = new BaseStation.WorldMessage(new BaseStation.WorldMessageContents {
+                WorldTrackVizData = new BaseStation.WorldTrackVizData(true, "SLLSLL") }) });
+            var pieces = panel.GetComponentsInChildren<WorldMapTrackPiece>().OrderBy(p => p.PieceId).ToArray();
+            Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, pieces.Select(p => p.PieceId));
+            Assert.Equal(new[] { BaseStation.EWorldTrackPieceType.Straight, BaseStation.EWorldTrackPieceType.CurveLeft, BaseStation.EWorldTrackPieceType.CurveLeft,
+                BaseStation.EWorldTrackPieceType.Straight, BaseStation.EWorldTrackPieceType.CurveLeft, BaseStation.EWorldTrackPieceType.CurveLeft }, pieces.Select(p => p.TrackPieceType));
+            // The complete track shows the engine's cars on it.
+            Assert.Equal(new[] { "Skull", "Freewheel" }, panel.GetComponentsInChildren<WorldMapVehicle>().Select(v => v.name).OrderByDescending(n => n));
+
+            // A tap on the second straight asks the engine where that is on the track.
+            _engine.Sent.Clear();
+            ExecuteEvents.Execute(pieces[3].gameObject, new PointerEventData(null) { position = pieces[3].TrackPiecePosToUiGlobalPos(new Vector3(0.25f, 0f, 0f)) }, ExecuteEvents.pointerClickHandler);
+            var ask = Assert.Single(_engine.Sent).bsMessage.msg.sdkMessage.messageContents.trackPosRequest;
+            Assert.Equal(3, ask.roadPieceId);
+            Assert.Equal(0.25f, ask.xPos, 3);
+
+            // The engine's answer places the cursor; sending makes a stop-there script for the picked car.
+            DeliverSdk(_engine, new BaseStation.SdkMessageContents { trackPosResponse = new BaseStation.SdkTrackPositionResponse(0, 0.25f, 0f, 3, 2, 0.25f, 9) });
+            _engine.Sent.Clear();
+            panel.GetComponentsInChildren<Button>(true).Single(b => b.name == "_SendMessageButton").onClick.Invoke();
+            var create = Assert.Single(_engine.Sent).bsMessage.msg.sdkMessage.messageContents.createScript;
+            var stop = create.scriptConfig.stopAtPosition;
+            Assert.Equal(new byte[] { 1 }, stop.controlledVehicles.vehicles);
+            Assert.Equal(new[] { 3, 2, 9 }, new[] { stop.endRoadPieceIndex, stop.endSectionIndex, stop.targetLane });
+
+            // The engine's script notifications: run it once made, delete it once done.
+            _engine.Sent.Clear();
+            foreach (var kind in new[] { BaseStation.EScriptNotificationType.Created, BaseStation.EScriptNotificationType.Completed })
+                DeliverSdk(_engine, new BaseStation.SdkMessageContents { notification = new BaseStation.SdkNotification {
+                    scriptNotification = new BaseStation.SdkScriptNotification(create.scriptToken, kind, "") } });
+            var replies = _engine.Sent.Select(m => m.bsMessage.msg.sdkMessage.messageContents).ToList();
+            Assert.Equal(create.scriptToken, replies[0].runScript.scriptToken);
+            Assert.Equal(create.scriptToken, replies[1].deleteScript.scriptToken);
+            Assert.Equal(2, replies.Count);
+        }
     }
 }
