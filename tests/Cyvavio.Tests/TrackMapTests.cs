@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
+using BaseStation;
 using Cyvavio.AudioMetaData.GameEvent;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
@@ -27,6 +28,24 @@ namespace Cyvavio.Tests
         }
 
         static Camera NewCamera(string name) { return new GameObject(name).AddComponent<Camera>(); }
+
+        // The services as the start makes them, one a frame, listening on this test's engine side:
+        // loaded as far as the last one the test uses.
+        static void LoadServices(System.Func<object> lastNeeded)
+        {
+            var before = lastNeeded();
+            DriveEngineContext.Initialize();
+            DriveEngineContext.sInstance.LoadServices();
+            Assert.True(FrameLoop.RunUntil(() => lastNeeded() != null && lastNeeded() != before, 100));
+        }
+
+        // A world message of the base station, as the engine hands it to the app.
+        static FromEngineMessage World(WorldMessageContents contents)
+        {
+            var bs = new BsMessageContents();
+            bs.worldMessage = new WorldMessage(contents);
+            return new FromEngineMessage { bsMessage = new BaseStation.Clad.BsMessage(0, 0, bs) };
+        }
 
         [Fact]
         public void WorldViewOpensBesideTheUIAndItsCameraSwitchesBetween3DAnd2D()
@@ -119,50 +138,76 @@ namespace Cyvavio.Tests
             var post = Assert.Single(_engine.Sent).audioMessageUnion.postAudioEvent;
             Assert.Equal(GenericEvent.Play__Vo__Pa_Ftue_Build_Track_Start_Piece, post.audioEvent);
         }
+    
 
-        static void DeliverBs(EngineSide engine, BaseStation.BsMessageContents contents)
+        [Fact]
+        public void TheWorldMapDrawsTheScannedTrackAndItsCarsAndPassesOnATapOnAPiece()
         {
-            engine.Deliver(new FromEngineMessage { bsMessage = new BaseStation.Clad.BsMessage(0, 0, contents) });
+            LoadServices(() => ApplicationServices.GameService);
+            var panel = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/TrackScan/WorldMap_Panel")).GetComponent<sb_FTUE_WorldMap_Panel>();
+            var ask = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.bsMessage);
+            Assert.Equal(EWorldDataRequestType.VehicleParameterRequest, ask.bsMessage.msg.worldMessage.messageContents.dataRequest.requestType);
+
+            var track = new WorldMessageContents();
+            track.WorldTrackVizData = new WorldTrackVizData(true, "SRRSRR");
+            _engine.Deliver(World(track));
+            FrameLoop.Step(); // the map is fitted into the panel after the frame
+            var pieces = panel.GetComponentsInChildren<WorldMapTrackPiece>().OrderBy(p => p.PieceId).ToArray();
+            var S = EWorldTrackPieceType.Straight; var R = EWorldTrackPieceType.CurveRight;
+            Assert.Equal(new[] { S, R, R, S, R, R }, pieces.Select(p => p.TrackPieceType));
+            Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, pieces.Select(p => p.PieceId));
+
+            // A car of the parameters goes where its pose puts it: 0.56 m is one 256 px piece.
+            var cars = new WorldMessageContents();
+            cars.worldVehicleParams = new WorldVehicleParameters(new[] { new WorldVehicleData("skull", 42, 0.1f, 0.03f, 0.02f, 0.04f, 0f, 0f, 0f, 0f, 3, false) });
+            _engine.Deliver(World(cars));
+            var poses = new WorldMessageContents();
+            poses.worldVehiclePoses = new WorldVehiclePositions(new[] { new WorldVehiclePose(42, 0.56f, 0f, 0f, 0f, 0f, 0f) });
+            _engine.Deliver(World(poses));
+            var car = Assert.Single(panel.GetComponentsInChildren<WorldMapVehicle>());
+            Assert.Equal("skull", car.name);
+            Assert.Equal(256f, car.transform.localPosition.x, 2);
+
+            WorldMapInputEventArgs tapped = null;
+            panel.mapPanelInputEvent += args => tapped = args;
+            var tap = new PointerEventData(null) { position = pieces[3].TrackPiecePosToUiGlobalPos(new Vector3(0.25f, 0f, 0f)) };
+            ExecuteEvents.Execute(pieces[3].gameObject, tap, ExecuteEvents.pointerClickHandler);
+            Assert.Equal(3, tapped.trackPieceId);
+            Assert.Equal(0.25f, tapped.inputRelativePosition.x, 2);
         }
 
-        static void DeliverSdk(EngineSide engine, BaseStation.SdkMessageContents contents)
+        // An SDK message of the base station, as the engine hands it to the app.
+        static FromEngineMessage Sdk(SdkMessageContents contents)
         {
-            DeliverBs(engine, new BaseStation.BsMessageContents { sdkMessage = new BaseStation.SdkMessage(contents) });
+            var bs = new BsMessageContents();
+            bs.sdkMessage = new SdkMessage(contents);
+            return new FromEngineMessage { bsMessage = new BaseStation.Clad.BsMessage(0, 0, bs) };
         }
 
         [Fact]
-        public void WorldMapDrawsTheEnginesTrackAndATappedSpotBecomesAStopScriptForThePickedCar()
+        public void OnTheSdkWorldMapATappedSpotBecomesAStopScriptForThePickedCarThatTheEngineRunsThenDeletes()
         {
-            var before = ApplicationServices.GameService;
-            ApplicationServices.Initialize(new GameObject("DriveEngineContext").AddComponent<Cyvavio.MainThreadBehaviour>(), new Cyvavio.LoadDataAsyncRequest());
-            Assert.True(FrameLoop.RunUntil(() => ApplicationServices.GameService != null && ApplicationServices.GameService != before, 100));
+            LoadServices(() => ApplicationServices.GameService);
             var panel = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/Dev/SdkWorldMapPanel")).GetComponent<SdkWorldMapPanel>();
-            var vehicles = panel.GetComponentInChildren<Dropdown>();
-            DeliverBs(_engine, new BaseStation.BsMessageContents { worldMessage = new BaseStation.WorldMessage(new BaseStation.WorldMessageContents {
-                worldVehicleParams = new BaseStation.WorldVehicleParameters(new[] {
-                    new BaseStation.WorldVehicleData("Skull", 11, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0, false),
-                    new BaseStation.WorldVehicleData("Freewheel", 12, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 1, false) }) }) });
-            vehicles.value = 1;
+            var cars = new WorldMessageContents();
+            cars.worldVehicleParams = new WorldVehicleParameters(new[] {
+                new WorldVehicleData("Skull", 11, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0, false), new WorldVehicleData("Freewheel", 12, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 1, false) });
+            _engine.Deliver(World(cars));
+            panel.GetComponentInChildren<Dropdown>().value = 1;
+            var track = new WorldMessageContents();
+            track.WorldTrackVizData = new WorldTrackVizData(true, "SLLSLL");
+            _engine.Deliver(World(track));
+            var piece = panel.GetComponentsInChildren<WorldMapTrackPiece>().Single(p => p.PieceId == 3);
 
-            // The engine's scanned track: one straight, two left curves, one straight, two left curves.
-            DeliverBs(_engine, new BaseStation.BsMessageContents { worldMessage = new BaseStation.WorldMessage(new BaseStation.WorldMessageContents {
-                WorldTrackVizData = new BaseStation.WorldTrackVizData(true, "SLLSLL") }) });
-            var pieces = panel.GetComponentsInChildren<WorldMapTrackPiece>().OrderBy(p => p.PieceId).ToArray();
-            Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, pieces.Select(p => p.PieceId));
-            Assert.Equal(new[] { BaseStation.EWorldTrackPieceType.Straight, BaseStation.EWorldTrackPieceType.CurveLeft, BaseStation.EWorldTrackPieceType.CurveLeft,
-                BaseStation.EWorldTrackPieceType.Straight, BaseStation.EWorldTrackPieceType.CurveLeft, BaseStation.EWorldTrackPieceType.CurveLeft }, pieces.Select(p => p.TrackPieceType));
-            // The complete track shows the engine's cars on it.
-            Assert.Equal(new[] { "Skull", "Freewheel" }, panel.GetComponentsInChildren<WorldMapVehicle>().Select(v => v.name).OrderByDescending(n => n));
-
-            // A tap on the second straight asks the engine where that is on the track.
+            // A tap on a piece asks the engine where that is on the track.
             _engine.Sent.Clear();
-            ExecuteEvents.Execute(pieces[3].gameObject, new PointerEventData(null) { position = pieces[3].TrackPiecePosToUiGlobalPos(new Vector3(0.25f, 0f, 0f)) }, ExecuteEvents.pointerClickHandler);
+            ExecuteEvents.Execute(piece.gameObject, new PointerEventData(null) { position = piece.TrackPiecePosToUiGlobalPos(new Vector3(0.25f, 0f, 0f)) }, ExecuteEvents.pointerClickHandler);
             var ask = Assert.Single(_engine.Sent).bsMessage.msg.sdkMessage.messageContents.trackPosRequest;
             Assert.Equal(3, ask.roadPieceId);
             Assert.Equal(0.25f, ask.xPos, 3);
 
             // The engine's answer places the cursor; sending makes a stop-there script for the picked car.
-            DeliverSdk(_engine, new BaseStation.SdkMessageContents { trackPosResponse = new BaseStation.SdkTrackPositionResponse(0, 0.25f, 0f, 3, 2, 0.25f, 9) });
+            _engine.Deliver(Sdk(new SdkMessageContents { trackPosResponse = new SdkTrackPositionResponse(0, 0.25f, 0f, 3, 2, 0.25f, 9) }));
             _engine.Sent.Clear();
             panel.GetComponentsInChildren<Button>(true).Single(b => b.name == "_SendMessageButton").onClick.Invoke();
             var create = Assert.Single(_engine.Sent).bsMessage.msg.sdkMessage.messageContents.createScript;
@@ -172,13 +217,12 @@ namespace Cyvavio.Tests
 
             // The engine's script notifications: run it once made, delete it once done.
             _engine.Sent.Clear();
-            foreach (var kind in new[] { BaseStation.EScriptNotificationType.Created, BaseStation.EScriptNotificationType.Completed })
-                DeliverSdk(_engine, new BaseStation.SdkMessageContents { notification = new BaseStation.SdkNotification {
-                    scriptNotification = new BaseStation.SdkScriptNotification(create.scriptToken, kind, "") } });
+            foreach (var kind in new[] { EScriptNotificationType.Created, EScriptNotificationType.Completed })
+                _engine.Deliver(Sdk(new SdkMessageContents { notification = new SdkNotification { scriptNotification = new SdkScriptNotification(create.scriptToken, kind, "") } }));
             var replies = _engine.Sent.Select(m => m.bsMessage.msg.sdkMessage.messageContents).ToList();
+            Assert.Equal(2, replies.Count);
             Assert.Equal(create.scriptToken, replies[0].runScript.scriptToken);
             Assert.Equal(create.scriptToken, replies[1].deleteScript.scriptToken);
-            Assert.Equal(2, replies.Count);
         }
     }
 }
