@@ -175,5 +175,54 @@ namespace Cyvavio.Tests
             Assert.Equal(3, tapped.trackPieceId);
             Assert.Equal(0.25f, tapped.inputRelativePosition.x, 2);
         }
+
+        // An SDK message of the base station, as the engine hands it to the app.
+        static FromEngineMessage Sdk(SdkMessageContents contents)
+        {
+            var bs = new BsMessageContents();
+            bs.sdkMessage = new SdkMessage(contents);
+            return new FromEngineMessage { bsMessage = new BaseStation.Clad.BsMessage(0, 0, bs) };
+        }
+
+        [Fact]
+        public void OnTheSdkWorldMapATappedSpotBecomesAStopScriptForThePickedCarThatTheEngineRunsThenDeletes()
+        {
+            LoadServices(() => ApplicationServices.GameService);
+            var panel = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/Dev/SdkWorldMapPanel")).GetComponent<SdkWorldMapPanel>();
+            var cars = new WorldMessageContents();
+            cars.worldVehicleParams = new WorldVehicleParameters(new[] {
+                new WorldVehicleData("Skull", 11, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0, false), new WorldVehicleData("Freewheel", 12, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 1, false) });
+            _engine.Deliver(World(cars));
+            panel.GetComponentInChildren<Dropdown>().value = 1;
+            var track = new WorldMessageContents();
+            track.WorldTrackVizData = new WorldTrackVizData(true, "SLLSLL");
+            _engine.Deliver(World(track));
+            var piece = panel.GetComponentsInChildren<WorldMapTrackPiece>().Single(p => p.PieceId == 3);
+
+            // A tap on a piece asks the engine where that is on the track.
+            _engine.Sent.Clear();
+            ExecuteEvents.Execute(piece.gameObject, new PointerEventData(null) { position = piece.TrackPiecePosToUiGlobalPos(new Vector3(0.25f, 0f, 0f)) }, ExecuteEvents.pointerClickHandler);
+            var ask = Assert.Single(_engine.Sent).bsMessage.msg.sdkMessage.messageContents.trackPosRequest;
+            Assert.Equal(3, ask.roadPieceId);
+            Assert.Equal(0.25f, ask.xPos, 3);
+
+            // The engine's answer places the cursor; sending makes a stop-there script for the picked car.
+            _engine.Deliver(Sdk(new SdkMessageContents { trackPosResponse = new SdkTrackPositionResponse(0, 0.25f, 0f, 3, 2, 0.25f, 9) }));
+            _engine.Sent.Clear();
+            panel.GetComponentsInChildren<Button>(true).Single(b => b.name == "_SendMessageButton").onClick.Invoke();
+            var create = Assert.Single(_engine.Sent).bsMessage.msg.sdkMessage.messageContents.createScript;
+            var stop = create.scriptConfig.stopAtPosition;
+            Assert.Equal(new byte[] { 1 }, stop.controlledVehicles.vehicles);
+            Assert.Equal(new[] { 3, 2, 9 }, new[] { stop.endRoadPieceIndex, stop.endSectionIndex, stop.targetLane });
+
+            // The engine's script notifications: run it once made, delete it once done.
+            _engine.Sent.Clear();
+            foreach (var kind in new[] { EScriptNotificationType.Created, EScriptNotificationType.Completed })
+                _engine.Deliver(Sdk(new SdkMessageContents { notification = new SdkNotification { scriptNotification = new SdkScriptNotification(create.scriptToken, kind, "") } }));
+            var replies = _engine.Sent.Select(m => m.bsMessage.msg.sdkMessage.messageContents).ToList();
+            Assert.Equal(2, replies.Count);
+            Assert.Equal(create.scriptToken, replies[0].runScript.scriptToken);
+            Assert.Equal(create.scriptToken, replies[1].deleteScript.scriptToken);
+        }
     }
 }
