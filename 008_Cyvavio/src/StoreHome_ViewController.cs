@@ -100,7 +100,7 @@ public class StoreHome_ViewController : ViewController
     if (storeService.GetCurrentStore().IsEmpty())
     {
       var storeRequest = new StoreCatalogRequest(OnStoreUpdated);
-      RequestSession.SendRequest(storeRequest);
+      GameManager.RequestSession.SendRequest(storeRequest);
       Spinner.SetActive(true);
       return;
     }
