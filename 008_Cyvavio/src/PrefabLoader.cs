@@ -29,8 +29,7 @@ public class PrefabLoader {
   public GameObject InstantiatePrefab(string prefabName) {
     string path;
     if (!_PrefabCache.TryGetPath(prefabName, out path)) {
-      DAS.Error("PrefabLoader.InstantiatePrefab", "Unknown prefab name: " + prefabName);
-      return null;
+      path = "UIPrefabs/" + prefabName; // names the table lacks (ManageAccount*, AccountsSavedAccounts_VC_OD) sit under UIPrefabs by name
     }
     var prefab = Resources.Load<GameObject>(path);
     if (prefab == null) {

@@ -186,5 +186,111 @@ namespace Cyvavio.Tests
             Assert.Equal("s3cretpw", data.Password);
             Assert.DoesNotContain(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.createAccount); // not before Create
         }
+    
+
+        static Cyvavio.UI.Storyboard OpenStoryboard(string name, string node = null)
+        {
+            string path;
+            if (!new Cyvavio.AppResources.PrefabCache().TryGetPath(name, out path)) path = "UIPrefabs/" + name;
+            var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(path));
+            var storyboard = go.GetComponent<Cyvavio.UI.Storyboard>();
+            if (node != null) storyboard.SetAlternativeInitalNode(node);
+            FrameLoop.Run(5);
+            return storyboard;
+        }
+
+        static void Press(Component screen, string button)
+        {
+            var alert = Assert.Single(screen.GetComponentsInChildren<Cyvavio.Core.UI.Navigation.AlertView>());
+            alert.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == button).onClick.Invoke();
+            FrameLoop.Step();
+        }
+
+        // Signed in as ACE, with the avatar the manage screen shows.
+        AccountService SignedIn()
+        {
+            var accounts = LoadAccountService();
+            _engine.Deliver(new FromEngineMessage { accountUpdatedCallback = new AccountUpdatedCallback("u-2", "p-9", "ACE", "ace@cars.com", true,
+                ProfileAccountConnectionState.ProfileAccountConnectionStateValidSession, "active", "2001-03-09", true) });
+            Cyvavio.Core.UI.Components.ThemeSystem.Create(); // the avatar's image is picked through the theme's cache
+            new GameObject("ResourceCache").AddComponent<ResourceCache>();
+            return accounts;
+        }
+
+        [Fact]
+        public void ManageAccountAsksThePasswordFirstAndLogsOutOnlyWhenTheEngineSaysSo()
+        {
+            SignedIn();
+            var storyboard = OpenStoryboard("ManageAccount_Storyboard_OD");
+            var enter = (ManageAccountEnterPassword_ViewController)storyboard.VisibleViewController();
+            enter.PasswordInputField.text = "wr0ngpw";
+            enter.PasswordInputField.OnSubmit(null);
+            var verify = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.verifyUsernamePassword).verifyUsernamePassword;
+            Assert.Equal("ACE", verify.driverName);
+            Assert.Equal("wr0ngpw", verify.password);
+            Assert.True(enter.SpinnerPanel.activeSelf);
+            _engine.Deliver(new FromEngineMessage { accountLoginCallback = new AccountLoginCallback("u-2", false, 2) });
+            Assert.False(enter.SpinnerPanel.activeSelf);
+            Assert.Same(enter, storyboard.VisibleViewController());
+            Press(enter, "_CancelButton");
+            enter.PasswordInputField.text = "s3cretpw";
+            enter.PasswordInputField.OnSubmit(null);
+            _engine.Deliver(new FromEngineMessage { accountLoginCallback = new AccountLoginCallback("u-2", true, 0) });
+            FrameLoop.Run(30);
+            var home = (ManageAccountHome_ViewController)storyboard.VisibleViewController();
+
+            home.LogoutButton.onClick.Invoke();
+            Press(home, "_OKButton"); // confirm
+            Assert.Equal("u-2", Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.logout).logout.userId);
+            Assert.True(home.SpinnerPanel.activeSelf);
+            _engine.Deliver(new FromEngineMessage { accountLogoutCallback = new AccountLogoutCallback("u-2", false, -1) });
+            Assert.False(home.SpinnerPanel.activeSelf);
+            Press(home, "_OKButton"); // the error only says so
+            Assert.Same(home, storyboard.VisibleViewController());
+        }
+
+        [Fact]
+        public void ChangeEmailRefusesAMalformedAddressSendsAGoodOneAndGoesBackOnTheEnginesYes()
+        {
+            SignedIn();
+            var storyboard = OpenStoryboard("ManageAccount_Storyboard_OD", "ManageAccountHome");
+            var home = (ManageAccountHome_ViewController)storyboard.VisibleViewController();
+            home.EmailButton.onClick.Invoke();
+            FrameLoop.Run(30);
+            var email = (ManageAccountChangeEmail_ViewController)storyboard.VisibleViewController();
+            email.EmailAddressInputField.text = "ace@cars";
+            email.EmailAddressInputField.OnSubmit(null);
+            Assert.Equal(Color.red, email.StatusText.color);
+            Assert.DoesNotContain(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.updateAccount);
+            email.EmailAddressInputField.text = "ace@race.com";
+            email.EmailAddressInputField.OnSubmit(null);
+            var update = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.updateAccount).updateAccount;
+            Assert.Equal("ace@race.com", update.email);
+            Assert.Equal("", update.password);
+            _engine.Deliver(new FromEngineMessage { accountPatchedCallback = new AccountPatchedCallback("u-2", true, 0) });
+            FrameLoop.Run(30);
+            Assert.Same(home, storyboard.VisibleViewController());
+        }
+
+        [Fact]
+        public void ChangePasswordRefusesTheDriverNameAndStaysWhenTheEngineRefuses()
+        {
+            SignedIn();
+            var storyboard = OpenStoryboard("ManageAccount_Storyboard_OD", "ManageAccountHome");
+            ((ManageAccountHome_ViewController)storyboard.VisibleViewController()).PasswordButton.onClick.Invoke();
+            FrameLoop.Run(30);
+            var password = (ManageAccountChangePassword_ViewController)storyboard.VisibleViewController();
+            password.PasswordInputField.text = "Ace"; // the driver name
+            password.PasswordInputField.OnSubmit(null);
+            Assert.Equal(InputValidator.GetInvalidColor(), password.StatusText.color);
+            Assert.DoesNotContain(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.updateAccount);
+            password.PasswordInputField.text = "n3wsecret";
+            password.PasswordInputField.OnSubmit(null);
+            Assert.Equal("n3wsecret", Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.updateAccount).updateAccount.password);
+            _engine.Deliver(new FromEngineMessage { accountPatchedCallback = new AccountPatchedCallback("u-2", false, 3) });
+            FrameLoop.Run(30);
+            Assert.Same(password, storyboard.VisibleViewController());
+            Assert.Equal(Localization.Get("general.networkUnavailable"), password.StatusText.text);
+        }
     }
 }
