@@ -2,7 +2,7 @@
 // (Resources/ under AppContext.BaseDirectory, or the folder that UNITY_RESOURCES names):
 // - prefabs through its manifest prefabs.tsv: "path<TAB>root component class[es]" and, for a field that the
 //   code instantiates from, "field=prefab path"; "field=>prefab path" makes that prefab a child part of this
-//   one (a list inside a screen). The prefab is built with those components; each serialized
+//   one (a list inside a screen); "field=^other" is the part that field other holds. The prefab is built with those components; each serialized
 //   reference field still null gets a blank placeholder of its type, as a prefab wires them.
 // - ScriptableObject assets from "path.json", read into their serialized fields.
 // - text from "path.txt/.json/.bytes/.xml/.csv".
@@ -149,6 +149,13 @@ namespace UnityEngine
                 {
                     if (!IsSerialized(f) || f.GetValue(c) != null) continue;
                     var link = links.FirstOrDefault(l => l[0] == f.Name);
+                    if (link != null && link[1].StartsWith("^"))
+                    {
+                        // "field=^other": the same part that field other (set before it) holds, as a prefab wires two fields to one child.
+                        var other = c.GetType().GetField(link[1].Substring(1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(c) as Component;
+                        f.SetValue(c, other == null ? null : other.GetComponent(f.FieldType));
+                        continue;
+                    }
                     if (link != null && link[1].StartsWith(">"))
                     {
                         // "field=>path": a part of this prefab (a child), built from that manifest line.

@@ -292,5 +292,33 @@ namespace Cyvavio.Tests
             Assert.Same(password, storyboard.VisibleViewController());
             Assert.Equal(Localization.Get("general.networkUnavailable"), password.StatusText.text);
         }
+
+        [Fact]
+        public void SavedDriversAreAskedOfTheEngineAndATapLogsInThatDriverAndLoadsItsProfile()
+        {
+            LoadAccountService();
+            var storyboard = OpenAccountStoryboard();
+            ((AccountHome_ViewController)storyboard.VisibleViewController()).LoginButton.onClick.Invoke();
+            FrameLoop.Run(30);
+            ((AccountLogin_ViewController)storyboard.VisibleViewController()).SavedDriversButton.onClick.Invoke();
+            FrameLoop.Run(30);
+            var saved = (AccountSavedAccounts_ViewController)storyboard.VisibleViewController();
+            Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.getSavedDrivers);
+
+            _engine.Deliver(new FromEngineMessage { savedDriversCallback = new SavedDriversCallback(new[] {
+                new SavedAccount("u-1", "Guest", 10, "guest"), new SavedAccount("u-2", "Ace", 250, "active") }) });
+            Assert.Equal(2, saved.savedAccountsListView.Count);
+            ((AccountSavedAccountList_ItemCell)saved.savedAccountsListView.Get(1)).CellButton.onClick.Invoke();
+            Assert.Equal("u-2", Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.loginWithUserId).loginWithUserId.userId);
+            Assert.True(saved.SpinnerPanel.activeSelf);
+
+            _engine.Deliver(new FromEngineMessage { accountUpdatedCallback = new AccountUpdatedCallback("u-2", "p-9", "ACE", "ace@cars.com", true,
+                ProfileAccountConnectionState.ProfileAccountConnectionStateValidSession, "active", "2001-03-09", true) });
+            Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestProfileData);
+            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
+                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 0, new uint[0]) });
+            Assert.False(saved.SpinnerPanel.activeSelf);
+            Assert.Equal("p-9", ApplicationServices.ProfileService.GetLocalProfile().ProfileUuid);
+        }
     }
 }
