@@ -320,5 +320,24 @@ namespace Cyvavio.Tests
             Assert.False(saved.SpinnerPanel.activeSelf);
             Assert.Equal("p-9", ApplicationServices.ProfileService.GetLocalProfile().ProfileUuid);
         }
+
+        [Fact]
+        public void ChangeNameShowsTheProfileNameRefusesATooShortOneAndSendsAGoodOne()
+        {
+            LoadAccountService();
+            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
+                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 0, new uint[0]) });
+            var storyboard = OpenStoryboard("Profile_Storyboard_OD", "NameChange");
+            var change = (AccountChangeName_ViewController)storyboard.VisibleViewController();
+            Assert.Equal("ACE", change.DriverNameInputField.text);
+
+            change.DriverNameInputField.text = "AB";
+            change.OkButton.onClick.Invoke();
+            Assert.Equal(Color.red, change.StatusText.color);
+            Assert.DoesNotContain(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.setName);
+            change.DriverNameInputField.text = "RACER2";
+            change.DriverNameInputField.OnSubmit(null);
+            Assert.Equal("RACER2", Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.setName).setName.name);
+        }
     }
 }
