@@ -339,5 +339,34 @@ namespace Cyvavio.Tests
             change.DriverNameInputField.OnSubmit(null);
             Assert.Equal("RACER2", Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.setName).setName.name);
         }
+
+        static void Tap(Component screen, string button)
+        {
+            screen.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == button).onClick.Invoke();
+            FrameLoop.Run(30);
+        }
+
+        [Fact]
+        public void FirstRunGoesFromTheStartThroughTheSoundCheckToTheWelcome()
+        {
+            LoadAccountService();
+            var storyboard = OpenStoryboard("FTUE_Storyboard_OD");
+            var start = (OnboardingStartScreen_VC_OD)storyboard.VisibleViewController();
+            Tap(start, "_PrimaryButton");
+
+            var sound = (OnboardingTurnonSound_VC_OD)storyboard.VisibleViewController();
+            Tap(sound, "_InitialPlayButton");
+            var played = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.audioMessageUnion).audioMessageUnion.postAudioEvent;
+            Assert.Equal(Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx__Turn_On_Your_Sound, played.audioEvent);
+            var prompt = sound.GetComponentsInChildren<UnityEngine.UI.Text>(true).Single(t => t.name == "_SoundCompletePrompt");
+            Assert.False(prompt.gameObject.activeSelf); // until the clip has played
+            FrameLoop.RunUntil(() => prompt.gameObject.activeSelf, 1000);
+            Assert.True(Time.time >= 3.4f);
+            Tap(sound, "_ContinueButton");
+
+            var welcome = (OnboardingWelcome_VC_OD)storyboard.VisibleViewController();
+            Assert.Equal(Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.PaOnboardingWelcome,
+                Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.casterEmotion).casterEmotion.emotionEvent);
+        }
     }
 }
