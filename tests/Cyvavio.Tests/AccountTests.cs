@@ -368,5 +368,32 @@ namespace Cyvavio.Tests
             Assert.Equal(Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.PaOnboardingWelcome,
                 Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.casterEmotion).casterEmotion.emotionEvent);
         }
+
+        [Fact]
+        public void NewDriverNeedsAGoodNameAndABirthdayThenSendsThemAndWelcomesTheDriver()
+        {
+            LoadAccountService();
+            Cyvavio.Core.UI.Components.ThemeSystem.Create(); // the welcome's avatar image is picked through the theme's cache
+            new GameObject("ResourceCache").AddComponent<ResourceCache>();
+            var storyboard = OpenStoryboard("FTUE_Storyboard_OD", "OnboardingProfileChoiceSb");
+            ((OnboardingProfileCreationHome_ViewController)storyboard.VisibleViewController()).NewDriverbutton.onClick.Invoke();
+            FrameLoop.Run(30);
+            var driver = (OnboardingProfileCreationNewDriver_ViewController)storyboard.VisibleViewController();
+
+            driver.DriverNameInputField.text = "ab";
+            Tap(driver, "_DoneButton");
+            Assert.Equal(Color.red, driver.DriverNameInputField.image.color);
+            driver.DriverNameInputField.text = "racer3";
+            Tap(driver, "_DoneButton");
+            Press(driver, "_OKButton"); // pick a birthday first
+            Assert.DoesNotContain(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.setName);
+
+            driver.DatePickerField.date = new DateTime(2001, 3, 9);
+            Tap(driver, "_DoneButton");
+            Assert.Equal("RACER3", Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.setName).setName.name);
+            Assert.Equal("2001-03-09", Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.setDateOfBirth).setDateOfBirth.dateOfBirth);
+            Assert.True(SceneDirector.Instance.HasPassedFTUE);
+            Assert.IsType<WelcomeCommander_VC_OD>(storyboard.VisibleViewController());
+        }
     }
 }
