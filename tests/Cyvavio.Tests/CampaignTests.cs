@@ -165,6 +165,30 @@ namespace Cyvavio.Tests
                 CampaignData.CurrentCampaign = null;
             }
         }
+        [Fact]
+        public void TheShippedCampaignFilesLoadIntoTheLocalProfile()
+        {
+            var context = new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>();
+            var request = new LoadDataAsyncRequest();
+            ApplicationServices.Initialize(context, request);
+            Assert.True(FrameLoop.RunUntil(() => request.State == LoadDataAsyncRequest.States.Success, 100));
+            EngineGameTypes();
+            try
+            {
+                LoadCampaignData.LoadData(); // basestation/config/campaign/*.json as the app ships them
+                var mission = Assert.Single(CampaignData.CurrentCampaign.GetAllMissions());
+                Assert.Equal("Race", mission.GameType.Name);
+                var profile = ApplicationServices.ProfileService.GetLocalProfile();
+                Assert.Same(mission, Assert.Single(Assert.Single(profile.Chapters).Missions));
+                Assert.Equal(0, profile.MissionData.NextMissionIndex);
+                Assert.Empty(CutsceneData_Prototype.Cutscenes);
+            }
+            finally
+            {
+                GameType.GetGameTypes().Clear();
+                CampaignData.CurrentCampaign = null;
+            }
+        }
     }
 
     /// <summary>The campaign save in the profile; apart from CampaignTests, whose constructor restarts the scenario service.</summary>
