@@ -106,5 +106,36 @@ namespace Cyvavio.Tests
             Assert.Equal(75, GameAudioClient.VolumeMusic);
             Assert.Equal(75, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.AudioVolumeMusic, 0));
         }
+
+        [Fact]
+        public void HomeButtonsLeadToTheScreensOfTheRootStoryboard()
+        {
+            ExternalInterfaceMessageDispatcher.Dispatcher = new ExternalInterfaceMessageDispatcher();
+            Cyvavio.DriveEngine.DriveEngine.Destroy();
+            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
+            Assert.NotNull(UnityPlayer.Player.Boot());
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
+            var home = Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
+            var nav = home.NavigationController;
+            var expected = new (string button, System.Type screen)[] {
+                ("_JoinAFriendButton", typeof(Client_Storyboard)),
+                ("_SettingsButton", typeof(AppSettings_ViewController)), ("_GuideButton", typeof(Guide_ViewController)),
+                };
+            foreach (var e in expected)
+            {
+                Part<Button>(home, e.button).onClick.Invoke();
+                FrameLoop.Run(60);
+                Assert.IsType(e.screen, nav.VisibleViewController());
+                nav.PopViewController(Cyvavio.UI.SegueAnimationTransition.AnimationType.Slide);
+                FrameLoop.Run(60);
+                Assert.Same(home, nav.VisibleViewController());
+            }
+
+            // The prize button shows the loot stash over Home, which holds back notices while it is up.
+            Part<Button>(home, "_PrizeButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            Assert.IsType<sb_LootStash_Modal>(home.PresentedViewController);
+            Assert.True(home.LootStashDisplayed);
+        }
     }
 }

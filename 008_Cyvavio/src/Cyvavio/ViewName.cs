@@ -10,7 +10,7 @@ namespace Cyvavio {
     public const string AppSettingsDev = "AppSettingsDev_VC_OD";
     public const string DevSettings = "DevSettings_VC_OD";
     public const string DirectedTask = "DirectedPlay_VC_OD";
-    public const string CoinShop = "CoinShop_VC_OD";
+    public const string CoinShop = "ItemShop_VC_OD";
     public const string Guide = "Guide_VC_OD";
     public const string NotificationPrompt = "NotificationPrompt_VC_OD";
     public const string Acknowledgements = "Acknowledgements_VC_OD";
