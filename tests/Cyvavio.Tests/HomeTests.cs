@@ -107,15 +107,21 @@ namespace Cyvavio.Tests
             Assert.Equal(75, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.AudioVolumeMusic, 0));
         }
 
-        [Fact]
-        public void HomeButtonsLeadToTheScreensOfTheRootStoryboard()
+        // The app from its boot scene to Home, as the player starts it.
+        static Home_ViewController BootToHome()
         {
             ExternalInterfaceMessageDispatcher.Dispatcher = new ExternalInterfaceMessageDispatcher();
             Cyvavio.DriveEngine.DriveEngine.Destroy();
             ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
             Assert.NotNull(UnityPlayer.Player.Boot());
             Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
-            var home = Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
+            return Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
+        }
+
+        [Fact]
+        public void HomeButtonsLeadToTheScreensOfTheRootStoryboard()
+        {
+            var home = BootToHome();
             var nav = home.NavigationController;
             var expected = new (string button, System.Type screen)[] {
                 ("_JoinAFriendButton", typeof(Client_Storyboard)),
@@ -136,6 +142,35 @@ namespace Cyvavio.Tests
             FrameLoop.Run(60);
             Assert.IsType<sb_LootStash_Modal>(home.PresentedViewController);
             Assert.True(home.LootStashDisplayed);
+        }
+
+        [Fact]
+        public void NotificationPromptKeepsWhatThePlayerChoseAndReturnsHome()
+        {
+            PlayerPrefs.DeleteKey(NotificationPrompt_ViewController.LAST_PROMPT_INCREMENT);
+            PlayerPrefs.DeleteKey(NotificationPrompt_ViewController.ACKNOWLEDGED_PROMPT);
+            var home = BootToHome();
+            var nav = home.NavigationController;
+
+            // "Not now" the first time: asked again in a day.
+            home.PerformSegueWithIdentifier("NotificationPrompt_Push");
+            FrameLoop.Run(60);
+            var prompt = Assert.IsType<NotificationPrompt_ViewController>(nav.VisibleViewController());
+            Part<Button>(prompt, "_LaterButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            Assert.Same(home, nav.VisibleViewController());
+            Assert.Equal(1, PlayerPrefs.GetInt(NotificationPrompt_ViewController.LAST_PROMPT_INCREMENT));
+            var next = System.DateTime.FromBinary(long.Parse(PlayerPrefs.GetString(NotificationPrompt_ViewController.NEXT_PROMPT)));
+            Assert.Equal(System.DateTime.Now.AddDays(1).Date, next.Date);
+            Assert.Equal(0, PlayerPrefs.GetInt(NotificationPrompt_ViewController.ACKNOWLEDGED_PROMPT));
+
+            // "Continue" the next time: acknowledged.
+            home.PerformSegueWithIdentifier("NotificationPrompt_Push");
+            FrameLoop.Run(60);
+            Part<Button>((Component)nav.VisibleViewController(), "_ContinueButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            Assert.Same(home, nav.VisibleViewController());
+            Assert.Equal(1, PlayerPrefs.GetInt(NotificationPrompt_ViewController.ACKNOWLEDGED_PROMPT));
         }
     }
 }
