@@ -172,5 +172,24 @@ namespace Cyvavio.Tests
             Assert.Same(home, nav.VisibleViewController());
             Assert.Equal(1, PlayerPrefs.GetInt(NotificationPrompt_ViewController.ACKNOWLEDGED_PROMPT));
         }
+
+        [Fact]
+        public void ProfileButtonOpensTheProfileWithTheDriversNameCoinsAndMedals()
+        {
+            var home = BootToHome();
+            var profile = ApplicationServices.ProfileService.GetLocalProfile();
+            profile.SetName("Rosa");
+            profile.Coins = 1250;
+            profile.MedalsDictionary[501] = 2;
+            profile.MedalsDictionary[502] = 1;
+            home.GetComponentInChildren<ProgressionOverlayView>().ProfileButton.onClick.Invoke();
+            FrameLoop.Run(60);
+
+            var storyboard = Assert.IsType<Profile_Storyboard>(home.NavigationController.VisibleViewController());
+            var screen = Assert.IsType<ProfileHome_ViewController>(storyboard.VisibleViewController());
+            Assert.Equal("ROSA", Part<Text>(screen, "_PlayerNameText").text);
+            Assert.Equal("1250", Part<Text>(screen, "_PointsText").text);
+            Assert.EndsWith(": 2", Part<Text>(screen, "_MedalsText").text);
+        }
     }
 }
