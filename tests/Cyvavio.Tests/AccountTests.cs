@@ -270,6 +270,9 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { accountPatchedCallback = new AccountPatchedCallback("u-2", true, 0) });
             FrameLoop.Run(30);
             Assert.Same(home, storyboard.VisibleViewController());
+            home.PasswordButton.onClick.Invoke(); // the home's buttons still work after the screen it pushed is gone
+            FrameLoop.Run(30);
+            Assert.IsType<ManageAccountChangePassword_ViewController>(storyboard.VisibleViewController());
         }
 
         [Fact]

@@ -3,8 +3,9 @@ using UnityEngine;
 namespace Cyvavio {
   /// <summary>
   /// Base of the app's behaviours. Start runs OnLoad once (subclasses use OnLoad instead of Start),
-  /// then callbacks are registered; they are registered again on each enable after that and
-  /// unregistered on each disable.
+  /// then callbacks are registered; they are unregistered when the behaviour is destroyed (screens
+  /// add their button handlers in OnLoad and remove them in UnregisterCallbacks, so a screen that a
+  /// pushed one covers, and that is disabled meanwhile, keeps them).
   /// </summary>
   public partial class BaseBehaviour : MonoBehaviour {
     private bool _IsLoaded = false;
@@ -32,19 +33,16 @@ namespace Cyvavio {
     }
 
     protected virtual void OnEnable() {
-      if (_IsLoaded) {
-        Register();
-      }
     }
 
     protected virtual void OnDisable() {
+    }
+
+    protected virtual void OnDestroy() {
       if (_CallbacksRegistered) {
         _CallbacksRegistered = false;
         UnregisterCallbacks();
       }
-    }
-
-    protected virtual void OnDestroy() {
       if (_IsLoaded) {
         OnUnload();
       }
