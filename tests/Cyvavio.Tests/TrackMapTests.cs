@@ -224,5 +224,50 @@ namespace Cyvavio.Tests
             Assert.Equal(create.scriptToken, replies[0].runScript.scriptToken);
             Assert.Equal(create.scriptToken, replies[1].deleteScript.scriptToken);
         }
+
+        [Fact]
+        public void TheTrackScanScreenFollowsTheEnginesScanAndShowsItsErrorAsTheCodeSays()
+        {
+            LoadServices(() => ApplicationServices.GameService);
+            var gs = ApplicationServices.GameService;
+            _engine.Deliver(new FromEngineMessage { newPlayerData = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerData(
+                0, Cyvavio.DriveEngine.GamePlayerType.Host, 0, "host", "", 0, 0, "", 0, new AvatarPaperDoll()) });
+            _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate {
+                numObjects = 1, gameId = 7, gameLobbyState = Cyvavio.DriveEngine.GameService.GameLobbyState.CollectingData,
+                hostState = Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.LobbyReady, gameDefinitionId = 6, valueToReach = 5, isLocal = true,
+                vehicleIds = new ulong[1], assignmentStates = new Cyvavio.DriveEngine.VehicleAssignmentState[1],
+                connectionStates = new Cyvavio.DriveEngine.VehicleConnectionState[1], batteryStates = new Cyvavio.DriveEngine.VehicleBatteryState[1],
+                firmwareStates = new byte[1], vehicleLevels = new byte[1], gamePlayerIds = new byte[] { 0 }, slotIds = new byte[] { 0 },
+                clientLobbyStates = new[] { (uint)Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady },
+                connectionTypes = new Cyvavio.DriveEngine.NetworkService.ConnectionType[1], teamIds = new sbyte[1],
+                activeMutators = new MG.MutatorData[0], roadMapFileName = "" } });
+
+            // The game storyboard entered at its scan node, as a storyboard-to-storyboard segue enters it.
+            var game = PrefabLoader.Instance.InstantiatePrefab("GameV2_Storyboard_OD").GetComponent<GameV2_Storyboard>();
+            game.SetAlternativeInitalNode("TrackScan");
+            FrameLoop.Run(30);
+            var scan = Assert.IsType<TrackScan_VC>(game.VisibleViewController());
+            GameObject initiate = scan.transform.Find("_InitiateScan").gameObject, scanning = scan.transform.Find("_TrackScan").gameObject;
+            Assert.True(initiate.activeSelf); // a new track: ready to scan
+
+            _engine.Deliver(new FromEngineMessage { preGameStateUpdated = new PreGameStateUpdated(PreGameState.ScanningTrack) });
+            Assert.True(scanning.activeSelf);
+            Assert.False(initiate.activeSelf);
+            Assert.False(game.NavigationBar.BackButtonHidden); // hidden once its fade ends
+            FrameLoop.Run(30);
+            Assert.True(game.NavigationBar.BackButtonHidden);
+            _engine.Deliver(new FromEngineMessage { trackDetectionComplete = new TrackDetectionComplete(new[] { 33, 17, 18 }, Gen1TrackCode.Invalid, false, "SRR") });
+            Assert.Equal("SRR", gs.PreviousTrackString);
+            Assert.True(scanning.activeSelf);
+
+            // A scan error resets the game and shows the alert named after the error.
+            _engine.Sent.Clear();
+            _engine.Deliver(new FromEngineMessage { trackDiscoveryError = new TrackDiscoveryError(TrackDiscoveryErrorMessageType.NoStartPiece) });
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.resetGame);
+            var alert = Assert.Single(scan.GetComponentsInChildren<Cyvavio.Core.UI.Navigation.AlertView>());
+            Assert.Equal("scanTrackScreen.trackScanErrorAlert.noStartPiece.title", alert.Title);
+            Assert.Equal("scanTrackScreen.trackScanErrorAlert.noStartPiece.message", alert.Message);
+        }
+
     }
 }
