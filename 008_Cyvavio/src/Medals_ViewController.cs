@@ -133,7 +133,7 @@ public partial class Medals_ViewController : ViewController {
 				foreach(LootReceived drop in ApplicationServices.ProfileService.GetLocalProfile().CommanderRewardsDict[(ushort)CommanderId])
 				{
 					// Point rewards alone do not count as loot worth its own screen.
-					if (drop.eLootDropRewardType != LootDropRewardType.pts) {
+					if (drop.eLootDropRewardType != ELootDropRewardType.Coins) {
 						lootAvailable = true;
 					}
 				}
@@ -156,7 +156,7 @@ public partial class Medals_ViewController : ViewController {
 		}
 		else
 		{
-			bool isMessageSurfaceEnabled = FeatureGate.IsFeatureEnabled( FeatureType.Messaging_Surface );
+			bool isMessageSurfaceEnabled = Cyvavio.ApplicationServices.FeatureGate.IsFeatureEnabled( FeatureType.Messaging_Surface );
 			// ShouldShowTipSurface increments the persisted counter, so it only runs when
 			// messaging is enabled; the && ensures this.
 			if(isMessageSurfaceEnabled && GameTipsJSONData.CurrentData.ShouldShowTipSurface())
@@ -185,6 +185,70 @@ public partial class Medals_ViewController : ViewController {
 				_MedalViews[i].CaptionText.DOFade(0f, 0f);
 			}
 		}
+	}
+	
+	/// <summary>
+	/// Fades each shown medal's icon and caption in, one slot after another, starting at startTime;
+	/// returns the time after the last fade.
+	/// </summary>
+	private float AnimateIconsIn(float startTime)
+	{
+		float time = startTime;
+		for(int i=0; i<_MedalViews.Length; i++)
+		{
+			if(_MedalViews[i].gameObject.activeInHierarchy) {
+				_MedalViews[i].IconImage.DOFade(1f, 0.25f).SetDelay(time);
+				_MedalViews[i].CaptionText.DOFade(1f, 0.25f).SetDelay(time);
+				DOVirtual.DelayedCall(time, PlayAppearSound);
+				time += 0.25f;
+			}
+		}
+		return time;
+	}
+	
+	/// <summary>
+	/// Flips each shown icon and pops its XP in (scaled up, then back); returns the time after the
+	/// last pop.
+	/// </summary>
+	private float PopIcons(float startTime)
+	{
+		float time = startTime;
+		for(int i=0; i<_MedalViews.Length; i++)
+		{
+			if(_MedalViews[i].gameObject.activeInHierarchy) {
+				MedalView view = _MedalViews[i];
+				view.IconImage.transform.DORotate(new Vector3(0f, 360f, 0f), 0.25f, RotateMode.FastBeyond360).SetDelay(time);
+				DOVirtual.DelayedCall(time, PlayFlipSound);
+				view.XPImage.DOFade(1f, 0.1f).SetDelay(time);
+				view.XPText.DOFade(1f, 0.1f).SetDelay(time);
+				view.XPText.transform.DOScale(1.5f, 0.1f).SetDelay(time).OnComplete(() => view.XPText.transform.DOScale(1f, 0.1f));
+				DOVirtual.DelayedCall(time, PlayXpPopSound);
+				time += 0.25f;
+			}
+		}
+		return time;
+	}
+	
+	/// <summary>
+	/// Sends each shown medal's XP to the target point (_DstX, _DstY), fading it out on the way,
+	/// one slot after another; returns the time after the last move.
+	/// </summary>
+	private float AnimateXPOut(float startTime)
+	{
+		float time = startTime;
+		Vector3 dst = new Vector3(_DstX, _DstY, 0f);
+		for(int i=0; i<_MedalViews.Length; i++)
+		{
+			if(_MedalViews[i].gameObject.activeInHierarchy) {
+				Transform xp = _MedalViews[i].XPText.transform;
+				DOTween.To(() => xp.position, v => xp.position = v, dst, 0.5f).SetDelay(time);
+				_MedalViews[i].XPImage.DOFade(0f, 0.5f).SetDelay(time);
+				_MedalViews[i].XPText.DOFade(0f, 0.5f).SetDelay(time);
+				DOVirtual.DelayedCall(time, PlaySwishSound);
+				time += 0.25f;
+			}
+		}
+		return time + 0.5f;
 	}
 	
 	private void PlayAppearSound()
