@@ -191,5 +191,42 @@ namespace Cyvavio.Tests
             Assert.Equal("1250", Part<Text>(screen, "_PointsText").text);
             Assert.EndsWith(": 2", Part<Text>(screen, "_MedalsText").text);
         }
+
+        [Fact]
+        public void TheMedalsScreenAfterARaceShowsTheLocalPlayersMedals()
+        {
+            Cyvavio.Core.UI.Components.ThemeSystem.Create();
+            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
+            LoadServices(() => ApplicationServices.GameService);
+            MedalType.RefreshMedalTypes();
+            _engine.Deliver(new FromEngineMessage { updateMedals = new UpdateMedals(new[] { NewMedal(601, 1, 50, true), NewMedal(602, 2, 20, true) }) });
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(new[] {
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", default(MG.VehicleClass)) }) });
+            _engine.Deliver(new FromEngineMessage { newPlayerData = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerData(
+                0, Cyvavio.DriveEngine.GamePlayerType.Host, 0, "host", "", 0, 0, "", 0, new AvatarPaperDoll()) });
+            _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate {
+                numObjects = 1, gameId = 7, gameLobbyState = Cyvavio.DriveEngine.GameService.GameLobbyState.CollectingData,
+                hostState = Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.InLobby, gameDefinitionId = 6, valueToReach = 5, isLocal = true,
+                vehicleIds = new[] { 9UL << 32 | 1 }, assignmentStates = new Cyvavio.DriveEngine.VehicleAssignmentState[1],
+                connectionStates = new Cyvavio.DriveEngine.VehicleConnectionState[1], batteryStates = new Cyvavio.DriveEngine.VehicleBatteryState[1],
+                firmwareStates = new byte[1], vehicleLevels = new byte[1], gamePlayerIds = new byte[] { 0 }, slotIds = new byte[] { 0 },
+                clientLobbyStates = new[] { (uint)Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby },
+                connectionTypes = new Cyvavio.DriveEngine.NetworkService.ConnectionType[1], teamIds = new sbyte[1],
+                activeMutators = new MG.MutatorData[0], roadMapFileName = "" } });
+            _engine.Deliver(new FromEngineMessage { gameCompleted = new GameCompleted(0, 0, 0, 0, 0, 0, 0, 0, 60, 3, 0,
+                new uint[] { 601, 602 }, new uint[] { 3, 1 }, new ushort[0], new uint[0], new uint[0], new uint[0], new uint[0], new uint[0], 0, 0) });
+            ApplicationServices.ProfileService.GetLocalProfile().VehicleDataDict[9] = new VehicleDataUpdated();
+            SceneDirector.Instance.Context.prevProfData = new PreResultsProfileValues();
+
+            // The results storyboard entered at its medals node.
+            var results = PrefabLoader.Instance.InstantiatePrefab("GameResults_Storyboard_OD").GetComponent<GameResults_Storyboard>();
+            results.SetAlternativeInitalNode("MedalNodeKey");
+            FrameLoop.Run(30);
+            var screen = Assert.IsType<Medals_ViewController>(results.VisibleViewController());
+            var shown = screen.GetComponentsInChildren<MedalView>().Where(v => v.gameObject.activeInHierarchy).ToList();
+            Assert.Equal(new[] { "medal601", "medal602" }, shown.Select(v => v.CaptionText.text));
+            Assert.Equal(new[] { "+150", "+20" }, shown.Select(v => v.XPText.text));
+        }
     }
 }
