@@ -24,9 +24,9 @@ public class DebugTab_DataSource : TabViewDataSource {
   }
 
   /// <summary>
-  /// DebugTabItems is not read here; the tab items come from the base class.
+  /// The tab items are DebugTabItems, the ones ODDev sets.
   /// </summary>
   public override List<TabBarItem> GetTabBarItems() {
-    return base.GetTabBarItems();
+    return DebugTabItems;
   }
 }

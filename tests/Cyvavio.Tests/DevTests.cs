@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Runtime.InteropServices;
 using Cyvavio.Core.UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -34,6 +35,54 @@ namespace Cyvavio.Tests
         static Text Field(Component row, string name)
         {
             return row.GetComponentsInChildren<Text>(true).Single(t => t.name == name);
+        }
+
+        [DllImport("DriveEngine")] static extern void StandInSetDevFeaturesEnabled(int enabled);
+
+        static string[] Rows(Component page)
+        {
+            return page.GetComponentsInChildren<Text>(true).Select(t => t.text).Where(s => s != null && s.EndsWith(": ")).ToArray();
+        }
+
+        [Fact]
+        public void DevPanelOpensWhereDevFeaturesAreOnListsItsPagesAndRowsAndShowsThePickedPage()
+        {
+            StandInSetDevFeaturesEnabled(1);
+            try
+            {
+                // The boot scene's objects; the cache holds no CommonUI/NewGuyDev here, so the scene director
+                // made with dev features on gets the cache's not-found placeholder for it.
+                DriveEngineContext.Initialize();
+                Cyvavio.Core.UI.Components.ThemeSystem.Create();
+                new GameObject("ResourceCache").AddComponent<ResourceCache>();
+                var dev = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/Dev/ODDev")).GetComponent<ODDev>();
+                // The pages the prefab lists.
+                dev.titles.AddRange(new[] { "System", "Game" });
+                dev.canvases.Add(Resources.Load<GameObject>("UIPrefabs/Dev/ODDSysInfo"));
+                dev.canvases.Add(Resources.Load<GameObject>("UIPrefabs/Dev/ODDGameInfo"));
+                dev.devPanel.SetActive(false);
+                FrameLoop.Run(2);
+
+                dev.devButton.onClick.Invoke();
+                FrameLoop.Step();
+                Assert.True(dev.devPanel.activeSelf);
+                Assert.False(dev.devButton.gameObject.activeSelf);
+                var tabs = dev.DebugTabView.TabBarListView;
+                Assert.Equal(new[] { "System", "Game" }, Enumerable.Range(0, tabs.Count).Select(i => tabs.Get(i).GetComponentInChildren<Text>(true).text));
+                var pages = dev.DebugTabView;
+                Assert.Equal(new[] { "SYSTEM MEMORY: ", "SCREEN RESOLUTION: ", "SCREEN DPI: ", "CPU: ", "GPU: " }, Rows(pages.Get(0)));
+                Assert.Equal(new[] { "GAME ID: " }, Rows(pages.Get(1)));
+                Assert.True(pages.Get(0).gameObject.activeSelf);
+                Assert.False(pages.Get(1).gameObject.activeSelf);
+
+                tabs.Get(1).GetComponentInChildren<Button>(true).onClick.Invoke();
+                Assert.False(pages.Get(0).gameObject.activeSelf);
+                Assert.True(pages.Get(1).gameObject.activeSelf);
+            }
+            finally
+            {
+                StandInSetDevFeaturesEnabled(0);
+            }
         }
 
         [Fact]
