@@ -2,44 +2,71 @@ using System;
 using System.Collections.Generic;
 
 namespace Cyvavio {
-  /// <summary>
-  /// The services, in the order LoadServices makes them. Each service's member and step are in
-  /// ApplicationServices.&lt;Service&gt;.cs.
-  /// </summary>
+  /// <summary>The services, in the order LoadServices makes them.</summary>
   public static partial class ApplicationServices {
+    private static AccountService _AccountService;
+    public static AccountService AccountService { get { return _AccountService; } }
+
+    private static EmotionService _EmotionService;
+    public static EmotionService EmotionService { get { return _EmotionService; } }
+
+    private static JavaService _JavaService;
+    public static JavaService JavaService { get { return _JavaService; } }
+
+    private static QuestService _QuestService;
+    public static QuestService QuestService { get { return _QuestService; } }
+
+    private static StoreService _StoreService;
+    public static StoreService StoreService { get { return _StoreService; } }
+
+    private static AssetService _AssetService;
+    public static AssetService AssetService { get { return _AssetService; } }
+
+    private static ProfileService _ProfileService;
+    public static ProfileService ProfileService { get { return _ProfileService; } }
+
+    private static PlayerService _PlayerService;
+    public static PlayerService PlayerService { get { return _PlayerService; } }
+
+    private static GameService _GameService;
+    public static GameService GameService { get { return _GameService; } }
+
+    private static DirectedTaskService _DirectedTaskService;
+    public static DirectedTaskService DirectedTaskService { get { return _DirectedTaskService; } }
+
+    private static CampaignService _CampaignService;
+    public static CampaignService CampaignService { get { return _CampaignService; } }
+
+    private static ContentUnlockService _ContentUnlockService;
+    public static ContentUnlockService ContentUnlockService { get { return _ContentUnlockService; } }
+
+    private static ItemShopService _ItemShopService;
+    public static ItemShopService ItemShopService { get { return _ItemShopService; } }
+
+    private static TrainingOverlayService _TrainingOverlayService;
+    public static TrainingOverlayService TrainingOverlayService { get { return _TrainingOverlayService; } }
+
+    /// <summary>The configuration of the game being set up; the screens that pick a mode set it.</summary>
+    public static GameConfig GameConfig { get; set; }
+
     static partial void AddServiceSteps(List<Action> steps) {
-      AddAccountServiceStep(steps);
-      AddEmotionServiceStep(steps);
-      AddJavaServiceStep(steps);
-      AddQuestServiceStep(steps);
-      AddStoreServiceStep(steps);
-      AddAssetServiceStep(steps);
+      steps.Add(() => InitializeService(ref _AccountService, "AccountService"));
+      steps.Add(() => InitializeService(ref _EmotionService, "EmotionService"));
+      steps.Add(() => InitializeService(ref _JavaService, "JavaService"));
+      steps.Add(() => InitializeService(ref _QuestService, "QuestService"));
+      steps.Add(() => InitializeService(ref _StoreService, "StoreService"));
+      steps.Add(() => InitializeService(ref _AssetService, "AssetService"));
       // A service made after the ones its constructor or Initialize reaches: the player service
       // listens to the profile service, the game service to the player service, the campaign
       // service to the profile and directed task services.
-      AddProfileServiceStep(steps);
-      AddPlayerServiceStep(steps);
-      AddGameServiceStep(steps);
-      AddDirectedTaskServiceStep(steps);
-      AddCampaignServiceStep(steps);
-      AddContentUnlockServiceStep(steps);
-      AddItemShopServiceStep(steps);
-      AddTrainingOverlayServiceStep(steps);
+      steps.Add(() => InitializeService(ref _ProfileService, "ProfileService"));
+      steps.Add(() => InitializeService(ref _PlayerService, "PlayerService"));
+      steps.Add(() => InitializeService(ref _GameService, "GameService"));
+      steps.Add(() => InitializeService(ref _DirectedTaskService, "DirectedTaskService"));
+      steps.Add(() => InitializeService(ref _CampaignService, "CampaignService"));
+      steps.Add(() => InitializeService(ref _ContentUnlockService, "ContentUnlockService"));
+      steps.Add(() => InitializeService(ref _ItemShopService, "ItemShopService"));
+      steps.Add(() => InitializeService(ref _TrainingOverlayService, "TrainingOverlayService"));
     }
-
-    static partial void AddAccountServiceStep(List<Action> steps);
-    static partial void AddEmotionServiceStep(List<Action> steps);
-    static partial void AddJavaServiceStep(List<Action> steps);
-    static partial void AddQuestServiceStep(List<Action> steps);
-    static partial void AddStoreServiceStep(List<Action> steps);
-    static partial void AddAssetServiceStep(List<Action> steps);
-    static partial void AddGameServiceStep(List<Action> steps);
-    static partial void AddPlayerServiceStep(List<Action> steps);
-    static partial void AddProfileServiceStep(List<Action> steps);
-    static partial void AddCampaignServiceStep(List<Action> steps);
-    static partial void AddContentUnlockServiceStep(List<Action> steps);
-    static partial void AddDirectedTaskServiceStep(List<Action> steps);
-    static partial void AddItemShopServiceStep(List<Action> steps);
-    static partial void AddTrainingOverlayServiceStep(List<Action> steps);
   }
 }

@@ -43,10 +43,8 @@ namespace Cyvavio
     LowBattery = 1 << 0,
     Charging = 1 << 1,
     Full = 1 << 2,
-    // The names the screens read the same flags by.
-    Low = LowBattery,
+    // The name the garage's detail screen reads the charging flag by.
     OnCharger = Charging,
-    IsCharging = Charging,
   }
 
   public enum Proximity : int
