@@ -184,6 +184,9 @@ namespace UnityEngine
 
         static object Blank(Type t, string name, GameObject owner)
         {
+            // A serialized array or list that the prefab leaves unfilled is empty, as Unity deserializes it.
+            if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t);
             if (t == typeof(GameObject) || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract))
             {
                 var child = new GameObject(name, true);

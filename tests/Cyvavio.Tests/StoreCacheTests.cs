@@ -30,7 +30,9 @@ namespace Cyvavio.Tests
                 "{\"Assets\":[{\"Key\":\"itemcardprefabs/consumablecard\",\"Type\":" + (int)ResourceRequestHandler.RequestType.ResourcesLoad +
                 ",\"FileLocation\":\"ItemCardPrefabs/ConsumableCard\",\"PrefabCount\":1}," +
                 "{\"Key\":\"itemcardprefabs/upgradecard\",\"Type\":" + (int)ResourceRequestHandler.RequestType.ResourcesLoad +
-                ",\"FileLocation\":\"ItemCardPrefabs/UpgradeCard\",\"PrefabCount\":1}]}\n");
+                ",\"FileLocation\":\"ItemCardPrefabs/UpgradeCard\",\"PrefabCount\":1}," +
+                "{\"Key\":\"itemcardprefabs/weaponcard\",\"Type\":" + (int)ResourceRequestHandler.RequestType.ResourcesLoad +
+                ",\"FileLocation\":\"ItemCardPrefabs/WeaponCard\",\"PrefabCount\":1}]}\n");
 
             // The boot scene's resource cache and the theme its start loads.
             new GameObject("ResourceCache").AddComponent<ResourceCache>();
@@ -75,10 +77,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void GarageEquipsAnUpgradeThenUnequipsItThroughTheEngine()
         {
-            // Upgrade 7 (one slot) for car 9, which has three upgrade slots and none equipped yet. Nothing in the app
-            // loads the skin colours the upgrade card reads, so they are put in place as its loader would.
-            VehicleSkinData.CurrentData = new VehicleSkinData();
-            VehicleSkinData.CurrentData.VehicleSkinDataDict = new System.Collections.Generic.Dictionary<byte, VehicleSkin> { { 9, new VehicleSkin() } };
+            // Upgrade 7 (one slot) for car 9, which has three upgrade slots and none equipped yet.
             GameUpgradeGen2.RefreshGameUpgrades();
             _engine.Deliver(new FromEngineMessage { updateGameUpgrades = new UpdateGameUpgrades(new[] {
                 new GameUpgrade(new GameVehicleAddOn(7, 250, 125, 1, 1, 0, "boost", "boost", InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), "boost", "1") }) });
@@ -106,6 +105,53 @@ namespace Cyvavio.Tests
 
             _engine.Deliver(new FromEngineMessage { vehicleUpgradesUpdated = new VehicleUpgradesUpdated(9, new Upgrade[0]) });
             Assert.Null(ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetUpgradesForVehicle(9).Find(7));
+        }
+        [Fact]
+        public void GarageItemsEquipAWeaponFromItsCardAndUnequipItFromItsBay()
+        {
+            // Car 9 owns weapon 21 (top bay) and has nothing equipped yet; the skins come from the app's data.
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(
+                Cyvavio.Models.VehiclePool.ModelIds.Select(id => new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(id, "car" + id, "Car " + id, "", "", MG.VehicleClass.Car)).ToArray()) });
+            GameItem.RefreshGameItems();
+            _engine.Deliver(new FromEngineMessage { updateGameItems = new UpdateGameItems(new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(
+                new GameVehicleAddOn(21, 300, 150, 1, 1, 0, "Rocket", "rocket", InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), 1, 0f, true, "", "", 0.5f) }) });
+            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
+            _engine.Deliver(new FromEngineMessage { itemsInventoryUpdated = new ItemsInventoryUpdated(new[] { new Item(21, 1) }) });
+            _engine.Deliver(new FromEngineMessage { vehicleItemsUpdated = new VehicleItemsUpdated(9, new Item[0]) });
+
+            // The garage storyboard: its home, the car's detail, then the car's items.
+            var garage = PrefabLoader.Instance.InstantiatePrefab("Garage_Storyboard_OD").GetComponent<Garage_Storyboard>();
+            FrameLoop.Run(30);
+            var home = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController());
+            home.CurrentVehicle = Cyvavio.Models.VehiclePool.PlaceholderVehicles[9];
+            home.PerformSegueWithIdentifier("VehicleDetail_Push");
+            FrameLoop.Run(60);
+            garage.VisibleViewController().PerformSegueWithIdentifier("Items_Push");
+            FrameLoop.Run(60);
+            var items = Assert.IsType<GarageItems_ViewController>(garage.VisibleViewController());
+
+            // The weapon's card in the list opens its detail, which equips it on the car.
+            var card = Assert.Single(items.ItemListView.GetComponentsInChildren<ItemCard_View>());
+            Field<OverdriveButton>(card, "_CardButton").onClick.Invoke();
+            var modal = Assert.IsType<ItemDetailModal_VC>(items.PresentedViewController);
+            Field<OverdriveButton>(modal, "_EquipButton").onClick.Invoke();
+            var sent = _engine.Sent.Last().equipItemsToVehicleInventory;
+            Assert.Equal(9, sent.vehicleTypeId);
+            Assert.Equal(21u, sent.items.Single().id);
+
+            // The engine puts it on the car: the first weapon bay shows it, and its detail there unequips it.
+            _engine.Deliver(new FromEngineMessage { vehicleItemsUpdated = new VehicleItemsUpdated(9, new[] { new Item(21, 1) }) });
+            FrameLoop.Run(30);
+            var bay = items._EquippedWeaponsSlots[0];
+            Assert.True(bay.itemImage.enabled);
+            Assert.Empty(items.ItemListView.GetComponentsInChildren<ItemCard_View>());
+            bay.infoButton.onClick.Invoke();
+            modal = Assert.IsType<ItemDetailModal_VC>(items.PresentedViewController);
+            Field<OverdriveButton>(modal, "_EquipButton").onClick.Invoke();
+            var removed = _engine.Sent.Last().unequipItemsFromVehicleInventory;
+            Assert.Equal(9, removed.vehicleTypeId);
+            Assert.Equal(21u, removed.items.Single().id);
         }
     }
 }

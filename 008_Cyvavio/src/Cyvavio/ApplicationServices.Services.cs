@@ -67,6 +67,8 @@ namespace Cyvavio {
       steps.Add(() => InitializeService(ref _ContentUnlockService, "ContentUnlockService"));
       steps.Add(() => InitializeService(ref _ItemShopService, "ItemShopService"));
       steps.Add(() => InitializeService(ref _TrainingOverlayService, "TrainingOverlayService"));
+      // The vehicle skins' colours (vehicleSkin.json) that the garage and the item cards tint with.
+      steps.Add(() => VehicleSkinData.CurrentData = new VehicleSkinData());
     }
   }
 }
