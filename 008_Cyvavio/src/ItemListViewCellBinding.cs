@@ -35,6 +35,7 @@ public class ItemListViewCellBinding : ListViewCellBinding {
 	public ItemCard_View.CardSelectedEvent OnCardSelected = null;
 
 	protected override void Awake() {
+		base.Awake();
 		_ProfileData = ApplicationServices.ProfileService.GetLocalProfile();
 	}
 

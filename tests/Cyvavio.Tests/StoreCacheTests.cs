@@ -46,6 +46,9 @@ namespace Cyvavio.Tests
         {
             Application.persistentDataPath = _appData;
             VehicleSkinData.CurrentData = null;
+            CampaignData.CurrentCampaign = null;
+            GameType.GetGameTypes().Clear();
+            CommanderType.GetCommanderTypes().Clear();
             base.Dispose();
         }
 
@@ -152,6 +155,55 @@ namespace Cyvavio.Tests
             var removed = _engine.Sent.Last().unequipItemsFromVehicleInventory;
             Assert.Equal(9, removed.vehicleTypeId);
             Assert.Equal(21u, removed.items.Single().id);
+        }
+        [Fact]
+        public void CoinShopFromHomeSellsTheEnginesSlotsAndABuyTheEngineRefusesKeepsTheCoins()
+        {
+            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(1, "p-1", "Ace", 0, 150,
+                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 1, new uint[0]) });
+            // The shop is asked for the commander of the next mission: the engine's game types and commanders, the shipped campaign.
+            GameType.RefreshGameTypes();
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
+            CommanderType.RefreshCommanderTypes();
+            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new UpdateCommanderInfo(new[] {
+                new Commander(0, 0, 0, 0, 0, 0, 0, true, "crashbot", "", "", "", "", new[] { "", "", "", "" }, "",
+                    new[] { new CommanderStar(0, ""), new CommanderStar(0, ""), new CommanderStar(0, "") }, new string[0], new[] { DrivingLicenseCategory.CAR }, 0, 1) }) });
+            LoadCampaignData.LoadData();
+
+            // The home scene's root puts up the root storyboard, which opens on Home; its coin shop button pushes the
+            // coin shop, which asks the engine for today's slots.
+            new GameObject("RootUI_Scene").AddComponent<SceneLoader>();
+            FrameLoop.Run(30);
+            var root = SceneDirector.Instance.RootNavigationController;
+            var home = Assert.IsType<Home_ViewController>(root.VisibleViewController());
+            Field<OverdriveButton>(home, "_CoinShopButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            var shop = Assert.IsType<ItemShop_ViewController>(root.VisibleViewController());
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestCurrentShopItems);
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.seenCoinShop);
+
+            var slot = new ItemShopSlot("slot1", new ItemShopItem(3, "nitro", ItemShopType.Consumable, 100), false);
+            _engine.Deliver(new FromEngineMessage { currentShopItemsCallback = new CurrentShopItemsCallback(new[] { slot }, false, new CommanderPickItem(), 3725000, 0) });
+            Assert.Equal("01:02:05", Field<Cyvavio.UI.OverdriveText>(shop, "_Time").text);
+            Assert.True(Field<GameObject>(shop, "_SlotItems").activeSelf);
+
+            // The slot's card opens its detail; the coins cover the cost, and buying goes to the engine, which holds the coins.
+            var list = Field<Cyvavio.Core.UI.ListView>(shop, "_ItemListView");
+            var card = Assert.Single(list.GetComponentsInChildren<ItemCard_View>());
+            Field<OverdriveButton>(card, "_CardButton").onClick.Invoke();
+            var modal = Assert.IsType<ItemDetailModal_VC>(shop.PresentedViewController);
+            var buy = Field<OverdriveButton>(modal, "_BuyButton");
+            Assert.True(buy.interactable);
+            buy.onClick.Invoke();
+            var sent = _engine.Sent.Last().buyItem;
+            Assert.Equal("slot1", sent.slot.slotId);
+            Assert.Equal(3u, sent.slot.item.itemId);
+
+            // Unpaid: the engine refuses the purchase; the coins stay and the card stays for sale.
+            _engine.Deliver(new FromEngineMessage { buyItemCallback = new BuyItemCallback(false, "slot1") });
+            FrameLoop.Run(30);
+            Assert.Equal(150u, ApplicationServices.ProfileService.GetLocalProfile().Coins);
+            Assert.Single(list.GetComponentsInChildren<ItemCard_View>());
         }
     }
 }
