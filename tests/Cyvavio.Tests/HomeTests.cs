@@ -140,7 +140,7 @@ namespace Cyvavio.Tests
             // The prize button shows the loot stash over Home, which holds back notices while it is up.
             Part<Button>(home, "_PrizeButton").onClick.Invoke();
             FrameLoop.Run(60);
-            Assert.IsType<sb_LootStash_Modal>(home.PresentedViewController);
+            Assert.IsType<LootStash_ViewController>(home.PresentedViewController);
             Assert.True(home.LootStashDisplayed);
         }
 

@@ -88,5 +88,42 @@ namespace Cyvavio.Tests
             Assert.StartsWith("0 ", car.EquippedItemsText.text);
             Assert.True(car.PrimaryUpgradeImage.gameObject.activeSelf);
         }
+        [Fact]
+        public void HomesPrizeButtonShowsTheLootStashWhoseBoxOpensThroughTheEngineThenTheEmptyStashCloses()
+        {
+            LootDrop.RefreshLootDrops();
+            _engine.Deliver(new FromEngineMessage { updateLootDrops = new UpdateLootDrops(new[] {
+                new LootDropBox(4, "silver box", "Loot_Silver", new[] { new LootDropReward(0, 50, 1f, ELootDropRewardType.Coins) }) }) });
+            _engine.Deliver(new FromEngineMessage { looseLootUpdatedCallback = new LooseLootUpdatedCallback(new uint[] { 4 }) });
+
+            // The home scene's root storyboard opens on Home; its prize button shows the loot stash over it.
+            new GameObject("RootUI_Scene").AddComponent<SceneLoader>();
+            FrameLoop.Run(30);
+            var home = Assert.IsType<Home_ViewController>(SceneDirector.Instance.RootNavigationController.VisibleViewController());
+            Field<OverdriveButton>(home, "_PrizeButton").onClick.Invoke();
+            FrameLoop.Run(30);
+            var stash = Assert.IsType<LootStash_ViewController>(home.PresentedViewController);
+            Assert.True(home.LootStashDisplayed);
+            Assert.False(Field<GameObject>(stash, "_emptyLootContainer").activeSelf);
+            var cell = Assert.Single(stash.GetComponentsInChildren<LootStash_LootCell>());
+            Assert.Equal("silver box", cell.TitleText.text);
+
+            // Its box opens on the loot drop screen, through the engine.
+            cell.OpenButton.onClick.Invoke();
+            FrameLoop.Step();
+            var drop = Object.FindObjectOfType<OpenPlayLootDrop_ViewController>();
+            Field<Button>(drop, "_BoxButton").onClick.Invoke();
+            Assert.Equal(0u, _engine.Sent.Last().requestOpenLooseLootDrop.lootIndex);
+            _engine.Deliver(new FromEngineMessage { lootOpenedContentsCallback = new LootOpenedContentsCallback(new[] {
+                new LootReceived(0, 50, ELootDropRewardType.Coins, 0) }) });
+            _engine.Deliver(new FromEngineMessage { looseLootUpdatedCallback = new LooseLootUpdatedCallback(new uint[0]) });
+
+            // Continue closes the loot drop; the stash, now empty, closes and Home shows its notices again.
+            Field<OverdriveButton>(drop, "_ContinueButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            Assert.True(drop == null);
+            Assert.Null(home.PresentedViewController);
+            Assert.False(home.LootStashDisplayed);
+        }
     }
 }
