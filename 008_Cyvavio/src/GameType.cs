@@ -268,4 +268,14 @@ public class GameType {
 
   #endregion
 
+  /// Game types by name (written for the build: the dev gamepad switches on them). Those this game's
+  /// definitions hold take their GAME_DEFINITION_ID (Sandbox is practice: no score); the older modes
+  /// that no definition holds sit past every id, so they match no game.
+  public enum Types : uint {
+    FreeForAll = GAME_DEFINITION_ID_BATTLE, Laps = GAME_DEFINITION_ID_RACE, TagHill = GAME_DEFINITION_ID_KOTH,
+    TimeTrial = GAME_DEFINITION_ID_TIME_TRIAL, TakeOver = GAME_DEFINITION_ID_TAKEOVER, Tutorial = GAME_DEFINITION_ID_TUTORIAL,
+    Sandbox = GAME_DEFINITION_ID_PRACTICE_MODE,
+    Relay = 200, Team, Elimination, Juggernaut, Coins, TeamCoins, Possession, TeamPossession
+  }
+
 }

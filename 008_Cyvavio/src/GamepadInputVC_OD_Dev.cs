@@ -17,6 +17,7 @@ using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
+using Cyvavio.Core.Utilities;
 using Cyvavio.AudioMetaData.GameEvent;
 
 public class GamepadInputVC_OD_Dev : ViewController
@@ -317,7 +318,7 @@ public class GamepadInputVC_OD_Dev : ViewController
         }
 
 		// Set vehicle color theme at create time
-		_EnergyCoreImage.color = UI.ColorHelper.PlayerColor(_LocalGamePad.Player);
+		_EnergyCoreImage.color = Cyvavio.UI.ColorHelper.PlayerColor(_LocalGamePad.Player);
 
         // This handler is removed only in SegueToNext and in the no-completion-handler path of
         // SegueToHome.
@@ -762,7 +763,7 @@ public class GamepadInputVC_OD_Dev : ViewController
         uint score = _LocalGamePad.ScoreData.score;
 
         // Plural unit name unless the target is exactly 1.
-        string nameValue = type.ScoreUnitString(_CurrLobbyData.ValueToReach != 1).ToUpper();
+        string nameValue = TextHelper.ScoreUnitString(type, _CurrLobbyData.ValueToReach != 1).ToUpper();
 
         if(_LocalGamePad.ScoreData is TimeTrialScoreData)
         {
@@ -1057,6 +1058,10 @@ public class GamepadInputVC_OD_Dev : ViewController
     {
         DAS.Info("GamepadInputVC_OD_Dev", "OnDestroy called");
         UnRegisterEventCallbacks();
+        foreach (var t in _Tweens)
+        {
+            t.Kill();
+        }
     }
 
     private void RunInitialBehavior()
@@ -1114,7 +1119,7 @@ public class GamepadInputVC_OD_Dev : ViewController
 	private void HandleDisable()
 	{
 		// The disabled view is shown only while the game end state is still valid.
-		if(_CurrLobbyData.GameEndState != GameEndState.GameEndStateValid)
+		if(_CurrLobbyData.GameEndState != GameEndState.GameEndStateNone)
 		{
 			return;
 		}
@@ -1392,6 +1397,14 @@ public class GamepadInputVC_OD_Dev : ViewController
                 .SetId("lowBatt");
             this.AddTween(tween);
         }
+    }
+
+    // The view's own tweens (written for the build: the low-battery blink is kept here), killed when it unloads.
+    private List<Tween> _Tweens = new List<Tween>();
+
+    private void AddTween(Tween tween)
+    {
+        _Tweens.Add(tween);
     }
 
 
@@ -1709,7 +1722,7 @@ public class GamepadInputVC_OD_Dev : ViewController
             roundComplete[0] = roundSituation;
         }
 
-        EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TimeTrialRoundComplete, true, roundComplete);
+        ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TimeTrialRoundComplete, true, roundComplete);
 
         bool nextIsLocal = (nextPlayerId == _LocalGamePad.Player.GamePlayerId);
         // Checked only for a remote player, because the indexer needs that player to be present in
@@ -1736,10 +1749,10 @@ public class GamepadInputVC_OD_Dev : ViewController
             if(gps != null)
             {
                 readyNext = new EmotionSituation[1];
-                readyNext[0] = new EmotionSituation(EmotionSituationType.Game, nextVehicle.GameSyncGroup, gps);
+                readyNext[0] = new EmotionSituation(EmotionSituationType.AudioSwitchState, nextVehicle.GameSyncGroup, gps);
             }
 
-            EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TimeTrialRoundReadyVehicle, false, readyNext);
+            ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TimeTrialRoundReadyVehicle, false, readyNext);
         }
         else if (!TimeTrialDisplayActive())
         {
@@ -2050,7 +2063,7 @@ public class GamepadInputVC_OD_Dev : ViewController
         {
             var gameSituations = new EmotionSituation[sitCount];
 
-            var situation = new EmotionSituation(EmotionSituationType.Game, "Game_Mode", gameType);
+            var situation = new EmotionSituation(EmotionSituationType.AudioSwitchState, "Game_Mode", gameType);
             gameSituations[0] = situation;
 
             if(timeTrialRound != null)
@@ -2058,7 +2071,7 @@ public class GamepadInputVC_OD_Dev : ViewController
                 gameSituations[1] = timeTrialRound;
             }
 
-            EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.ChallengeBeginsIn, true, gameSituations, callback);
+            ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.ChallengeBeginsIn, true, gameSituations, callback);
         } else
         {
             DAS.Error("Countdown_ViewController.PostPAGameType", "Game Type is Unknown");
@@ -2069,7 +2082,7 @@ public class GamepadInputVC_OD_Dev : ViewController
 
     private void _PlayCountdown_3_2_1()
     {
-        EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.ChallengeBeginsCountdown);
+        ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.ChallengeBeginsCountdown);
     }
 
     private EmotionSituation _TimeTrialRoundSituation()
@@ -2096,7 +2109,7 @@ public class GamepadInputVC_OD_Dev : ViewController
 
         if(roundOrd != null)
         {
-            return new EmotionSituation(EmotionSituationType.Game, "Multiplayer_Slot", roundOrd);
+            return new EmotionSituation(EmotionSituationType.AudioSwitchState, "Multiplayer_Slot", roundOrd);
         }
 
         return null;
