@@ -129,6 +129,11 @@ namespace Cyvavio.Core.UI.Navigation
     private void AttachViewController(ViewController vc)
     {
       vc.SetNavigationController(this);
+      // The screen's own view loads its subviews through this controller (View.AddSubview).
+      if (vc.View != null)
+      {
+        vc.View.InitializeStatic(this);
+      }
       if (vc.transform.parent != transform)
       {
         vc.transform.SetParent(transform, false);

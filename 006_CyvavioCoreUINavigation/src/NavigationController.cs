@@ -325,9 +325,21 @@ namespace Cyvavio.Core.UI.Navigation {
 		AlertQueue _AlertQueue = new AlertQueue();
 		internal string GetPrefabNameFromIdentifier(string identifier)
 		{
+			// A storyboard made in code has no stack controller: its views' identifiers come from the
+			// storyboard graph's prefab map, the data/storyboard asset (as StoryboardScriptableObj reads it).
+			Dictionary<string, NavigationObject> map = _StackController != null ? _StackController.NavigationMap : StoryboardGraphMap();
 			// Storyboards and unknown identifiers have no prefab and yield an empty name.
-			return (_StackController.NavigationMap.ContainsKey(identifier) && !(_StackController.NavigationMap[identifier] is NavigationStoryboard)) ? 
-				_StackController.NavigationMap[identifier].GetPrefabName() : "";
+			return (map.ContainsKey(identifier) && !(map[identifier] is NavigationStoryboard)) ? 
+				map[identifier].GetPrefabName() : "";
+		}
+
+		static Dictionary<string, NavigationObject> _StoryboardGraphMap;
+		static Dictionary<string, NavigationObject> StoryboardGraphMap()
+		{
+			if (_StoryboardGraphMap == null) {
+				_StoryboardGraphMap = NavigationDataLoader.LoadFromJSON(Resources.Load<TextAsset>("data/storyboard").text);
+			}
+			return _StoryboardGraphMap;
 		}
 
 		string ParseArguments(string path)
@@ -421,7 +433,10 @@ namespace Cyvavio.Core.UI.Navigation {
 				Invoke(_FAIL_SAFE_INPUT_BLOCKER_METHOD, _INPUT_BLOCKER_SHUTDOWN_SECONDS);
 			}
 
-			_InputBlocker.SetActive(shouldShow);
+			// A storyboard made in code has no input blocker object (Initialize builds it).
+			if (_InputBlocker != null) {
+				_InputBlocker.SetActive(shouldShow);
+			}
 		}
 
 		bool ShouldShowInputBlocker()

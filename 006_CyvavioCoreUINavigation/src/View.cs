@@ -222,7 +222,8 @@ namespace Cyvavio.Core.UI.Navigation
       // The cast throws if Resources.Load returns null, for example when no prefab has the mapped
       // name.
       GameObject newView = (GameObject)Instantiate(Resources.Load(prefabName));
-      newView.transform.SetParent(_SubviewContainer);
+      // A view that was not laid out by its navigation controller (a storyboard screen's own view) holds its subviews itself.
+      newView.transform.SetParent(_SubviewContainer != null ? _SubviewContainer : transform);
       newView.name = identifier;
       FillGameObject(newView);
 

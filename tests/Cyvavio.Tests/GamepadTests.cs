@@ -18,7 +18,7 @@ namespace Cyvavio.Tests
         byte _me;
 
         // The services made as the app's start makes them, then the engine's lobby with the local player in slot 0.
-        Gamepad JoinLobby(uint gameDefinitionId)
+        Gamepad JoinLobby(uint gameDefinitionId, ulong vehicleId = 0)
         {
             var context = new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>();
             var request = new LoadDataAsyncRequest();
@@ -27,9 +27,17 @@ namespace Cyvavio.Tests
             // The player and game services come up a frame each, in the start's order.
             Assert.True(FrameLoop.RunUntil(() => ApplicationServices.GameService != null && ApplicationServices.GameService != before, 100));
             _me = ApplicationServices.PlayerService.MyPlayerId;
+            if (vehicleId != 0)
+            {
+                // The engine's vehicle catalogue, so the lobby's vehicle id names a known car.
+                Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+                _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateVehicleTypes(new[] {
+                    new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType((byte)(vehicleId >> 32), "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
+                _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated((byte)(vehicleId >> 32), 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
+            }
             _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate(1, 77, GameLobbyState.CollectingData,
                 default(HostPreGameLobbyState), default(GameLobbyFailedReason), default(GameLobbyType), gameDefinitionId, 3, true, false,
-                new ulong[] { 0 }, new VehicleAssignmentState[1], new VehicleConnectionState[1], new VehicleBatteryState[1], new byte[1], new byte[1],
+                new ulong[] { vehicleId }, new VehicleAssignmentState[1], new VehicleConnectionState[1], new VehicleBatteryState[1], new byte[1], new byte[1],
                 new[] { _me }, new byte[] { 0 }, new uint[1], new Cyvavio.DriveEngine.NetworkService.ConnectionType[1], new sbyte[1], new MG.MutatorData[0], "") });
             var pad = ApplicationServices.GameService.LocalGamepad;
             Assert.NotNull(pad);
@@ -179,6 +187,44 @@ namespace Cyvavio.Tests
             _engine.Sent.Clear();
             UnityEngine.EventSystems.ExecuteEvents.Execute(bay.gameObject, press, UnityEngine.EventSystems.ExecuteEvents.pointerDownHandler);
             Assert.Equal(BayAction.BayActionButtonDown, Assert.Single(_engine.Sent).bayActionMessage.bayAction);
+        }
+
+        const ulong Car = (9UL << 32) | 0x1234; // a vehicle id: model 9 in bits 32-39
+
+        // The game storyboard entered at its gamepad node, as the track scan's Push segue enters it.
+        sb_Gamepad_ViewController OpenGamepadScreen(uint mode)
+        {
+            JoinLobby(mode, Car);
+            GameType.RefreshGameTypes();
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameTypes(new[] {
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition((byte)mode, 1, "mode", "points", new[] { "details" }, new[] { 3 }) }) });
+            Assert.True(FrameLoop.RunUntil(() => ApplicationServices.HasLoaded, 100)); // every service up, as when a game starts
+            // The art the screen shows is picked through the app's theme and resource cache, as at the start.
+            Cyvavio.Core.UI.Components.ThemeSystem.Create();
+            new GameObject("ResourceCache").AddComponent<ResourceCache>();
+            var game = PrefabLoader.Instance.InstantiatePrefab("GameV2_Storyboard_OD").GetComponent<GameV2_Storyboard>();
+            game.SetAlternativeInitalNode("GamePad");
+            FrameLoop.Run(30);
+            return Assert.IsType<sb_Gamepad_ViewController>(game.VisibleViewController());
+        }
+
+        [Theory]
+        [InlineData(GameType.GAME_DEFINITION_ID_RACE, typeof(sb_RaceGamepadView))]
+        [InlineData(GameType.GAME_DEFINITION_ID_BATTLE, typeof(sb_BattleGamepadView))]
+        [InlineData(GameType.GAME_DEFINITION_ID_KOTH, typeof(sb_KothGamepadView))]
+        [InlineData(GameType.GAME_DEFINITION_ID_TAKEOVER, typeof(sb_TakeoverGamepadView))]
+        [InlineData(GameType.GAME_DEFINITION_ID_TIME_TRIAL, typeof(sb_TimeTrialGamepadView))]
+        [InlineData(GameType.GAME_DEFINITION_ID_PRACTICE_MODE, typeof(sb_PracticeGamepadView))]
+        [InlineData(GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE, typeof(sb_TruckPracticeGamepadView))]
+        public void TheGamepadScreenOpensTheLayoutOfTheLobbysMode(uint mode, System.Type layoutType)
+        {
+            var screen = OpenGamepadScreen(mode);
+            var layout = Assert.Single(screen.GetComponentsInChildren<sb_BaseGamepad_View>());
+            Assert.IsType(layoutType, layout);
+            Assert.NotNull(layout.GetComponentInChildren<sb_Vehicle_View>()); // the car's driving controls
+            Assert.Same(screen.GetComponentInChildren<GamepadForegroundView>().PauseView, layout.PauseView); // the screen's overlays, hidden
+            Assert.False(layout.PauseView.gameObject.activeSelf);
+            Assert.False(layout.DisabledView.gameObject.activeSelf);
         }
     }
 }
