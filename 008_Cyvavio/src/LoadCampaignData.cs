@@ -7,6 +7,8 @@ using Cyvavio.DriveEngine;
 //encapsulate the loading of campaign data into a ScriptableObject
 public class LoadCampaignData : ScriptableObject
 {
+    // Unity runs Awake when the object is made (Home: ScriptableObject.CreateInstance<LoadCampaignData>()).
+    void Awake() { LoadData(); }
 
     /// <summary>
     /// Campaign must be loaded first, because the profile mission and chapter data below read
