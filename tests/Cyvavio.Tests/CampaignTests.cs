@@ -189,6 +189,27 @@ namespace Cyvavio.Tests
                 CampaignData.CurrentCampaign = null;
             }
         }
+        [Fact]
+        public void HomeReachedFromTheStartHasLoadedTheShippedCampaignIntoTheProfile()
+        {
+            EngineGameTypes();
+            try
+            {
+                Cyvavio.DriveEngine.DriveEngine.Destroy();
+                ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
+                Assert.NotNull(UnityPlayer.Player.Boot());
+                Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
+
+                var profile = ApplicationServices.ProfileService.GetLocalProfile();
+                Assert.Equal("mission_1", profile.MissionData.NextMissionId);
+                Assert.Same(CampaignData.CurrentCampaign.GetMissionWithIndex(0), Assert.Single(Assert.Single(profile.Chapters).Missions));
+            }
+            finally
+            {
+                GameType.GetGameTypes().Clear();
+                CampaignData.CurrentCampaign = null;
+            }
+        }
     }
 
     /// <summary>The campaign save in the profile; apart from CampaignTests, whose constructor restarts the scenario service.</summary>
