@@ -398,5 +398,58 @@ namespace Cyvavio.Tests
             Assert.True(SceneDirector.Instance.HasPassedFTUE);
             Assert.IsType<WelcomeCommander_VC_OD>(storyboard.VisibleViewController());
         }
+
+        [Fact]
+        public void NameCheckRefusesAShortNameAsksTheEngineAndContinuesOnlyWhenTheNameIsFree()
+        {
+            var accounts = LoadAccountService();
+            var storyboard = OpenStoryboard("Account_Storyboard_OD", "NameCheck");
+            var check = (AccountNameCheck)storyboard.VisibleViewController();
+            float typed = Time.time;
+            check.DriverNameInputField.text = "ab"; // typed: upper-cased, checked half a second later
+            FrameLoop.RunUntil(() => Time.time > typed + 0.6f, 1000);
+            Assert.Equal("AB", check.DriverNameInputField.text);
+            Assert.Equal(Localization.Get("account.nameCheckScreen.userNameHintText"), check.StatusText.text);
+            Assert.DoesNotContain(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.checkName);
+
+            check.DriverNameInputField.text = "racer9";
+            check.DriverNameInputField.OnSubmit(null);
+            Assert.Equal("RACER9", Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.checkName).checkName.name);
+            _engine.Deliver(new FromEngineMessage { nameAvailabilityCallback = new NameAvailabilityCallback(true, false, "RACER9") });
+            Assert.False(check.ContinueButton.gameObject.activeSelf); // taken
+            _engine.Deliver(new FromEngineMessage { nameAvailabilityCallback = new NameAvailabilityCallback(true, true, "RACER9") });
+            Assert.True(check.ContinueButton.gameObject.activeSelf);
+            check.ContinueButton.onClick.Invoke();
+            FrameLoop.Run(30);
+            Assert.Equal("RACER9", accounts.GetCurrentAccountCreationData().DriverName);
+            Assert.IsType<AccountDateOfBirth_ViewController>(storyboard.VisibleViewController());
+        }
+
+        [Fact]
+        public void SignUpConfirmationCreatesOnlyOnceTheTermsAreAcceptedAndSendsTheMailingListChoice()
+        {
+            var accounts = LoadAccountService();
+            var data = accounts.GetCurrentAccountCreationData();
+            data.DriverName = "RACER1";
+            data.Email = "racer1@cars.com";
+            data.Password = "s3cretpw";
+            data.DOB = new DateTime(2001, 3, 9);
+            var storyboard = OpenStoryboard("Account_Storyboard_OD", "CreateAccountConfirmation");
+            var confirmation = (AccountSignupConfirmation_ViewController)storyboard.VisibleViewController();
+            Assert.False(confirmation.CreateAccountButton.gameObject.activeSelf);
+            confirmation.KeepMeUpdatedToggle.isOn = true;
+            confirmation.PolicyTermsToggle.isOn = true;
+            Assert.True(confirmation.CreateAccountButton.gameObject.activeSelf);
+
+            confirmation.CreateAccountButton.onClick.Invoke();
+            var create = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.createAccount).createAccount;
+            Assert.True(create.signupForMailingList);
+            Assert.Equal("RACER1", create.driverName);
+            Assert.True(confirmation.SpinnerPanel.activeSelf);
+            _engine.Deliver(new FromEngineMessage { accountCreatedCallback = new AccountCreatedCallback("u-5", true, 0) });
+            FrameLoop.Run(30);
+            Assert.True(SceneDirector.Instance.HasPassedFTUE);
+            Assert.IsType<AccountEmailConfirmation_ViewController>(storyboard.VisibleViewController());
+        }
     }
 }
