@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Promo carousel settings read from a downloaded homepromo/carouselconfig.json; an empty path
@@ -25,6 +26,16 @@ public class CarouselData {
     /// </summary>
     public List<string> locales;
     public float probability;
+    /// <summary>
+    /// Skus the cell is shown for; null when the entry names none (shown for every sku).
+    /// </summary>
+    public List<string> skus;
+    /// <summary>
+    /// Item the cell's button unlocks; 0 when the entry names none (the cell opens its link).
+    /// </summary>
+    public uint itemId;
+
+    public bool HasItemUnlock { get { return itemId != 0; } }
 
     public override string ToString() {
       return string.Format("CellData: , CellId:{0}, TitleText:{1}, DescriptionText:{2}, CellType:{3}, ImageName:{4}, Link:{5}, Locale:{6}," +
@@ -94,6 +105,13 @@ public class CarouselData {
             List<JSONObject> locales = entry.GetField("locale").list;
             foreach (var loc in locales) {
               itemData.locales.Add(loc.str);
+            }
+
+            if (entry.HasField("skus")) {
+              itemData.skus = entry.GetField("skus").list.Select(sku => sku.str).ToList();
+            }
+            if (entry.HasField("itemId")) {
+              itemData.itemId = (uint)entry.GetField("itemId").i;
             }
 
             // Cells accumulate across all rules items in file order; duplicate ids are kept.

@@ -76,30 +76,30 @@ public class HomePromoView : View {
       CarouselData.CarouselCellData cell = _CarouselData.CarouselDataList[i];
 
       // Skip cells restricted to other skus
-      bool doesNotContainCurrentSku = cell.Skus != null && !cell.Skus.Contains(ApplicationServices.BaseKitService.CurrentSku);
+      bool doesNotContainCurrentSku = cell.skus != null && !cell.skus.Contains(BaseKitService.CurrentSku);
       if (doesNotContainCurrentSku) {
         continue;
       }
 
-      bool invalidLocale = !cell.Locales.Contains(_Locale);
+      bool invalidLocale = !cell.locales.Contains(_Locale);
       if (invalidLocale) {
         continue;
       }
 
       // Check the probability
-      bool isProbablyNotCorrect = cell.Probability < UnityEngine.Random.value || cell.Probability <= float.Epsilon;
+      bool isProbablyNotCorrect = cell.probability < UnityEngine.Random.value || cell.probability <= float.Epsilon;
       if (isProbablyNotCorrect) {
         continue;
       }
 
-      Sprite spriteFromKey = GetSpriteFromRamsKey(cell.IconImage);
+      Sprite spriteFromKey = GetSpriteFromRamsKey(cell.iconImage);
       bool fileDoesNotExist = spriteFromKey == null;
       if (fileDoesNotExist) {
         continue;
       }
 
       // Keyed by rule id, so two cells sharing one id keep only the last sprite.
-      _SpriteMap[cell.RuleId] = spriteFromKey;
+      _SpriteMap[cell.ruleId] = spriteFromKey;
       _CarouselDataList.Add(cell);
     }
   }
@@ -180,23 +180,23 @@ public class HomePromoView : View {
     string subview = "home-promo-subview";
 
     HomePromoSubView homePromoSubview = AddSubview(subview, Animation.FadeIn, false) as HomePromoSubView;
-    homePromoSubview.SetId(data.RuleId);
-    homePromoSubview.SetImageFromSprite(_SpriteMap[data.RuleId]);
+    homePromoSubview.SetId(data.ruleId);
+    homePromoSubview.SetImageFromSprite(_SpriteMap[data.ruleId]);
 
     // The link is set again below for non-unlock slides; for unlock slides this link listener is
     // left in place next to the unlock one.
-    homePromoSubview.SetLink(data.Link);
-    homePromoSubview.SetTitle(data.TitleKey);
-    homePromoSubview.SetDescription(data.DescriptionKey);
+    homePromoSubview.SetLink(data.link);
+    homePromoSubview.SetTitle(data.titleKey);
+    homePromoSubview.SetDescription(data.descriptionKey);
 
-    IncrementViewCount(data.RuleId);
+    IncrementViewCount(data.ruleId);
 
     if (data.HasItemUnlock) {
-      homePromoSubview.SetItemUnlock(data.ItemId);
+      homePromoSubview.SetItemUnlock(data.itemId);
       homePromoSubview.OnItemUnlockClicked += HandleItemUnlock;
     }
     else {
-      homePromoSubview.SetLink(data.Link);
+      homePromoSubview.SetLink(data.link);
       homePromoSubview.OnPromoButtonClicked += HandleSlideClicked;
     }
 
@@ -246,7 +246,7 @@ public class HomePromoView : View {
       NavigationController.Push("profile_storyboard");
       break;
     case "OPENPLAY":
-      if (FeatureGate.IsFeatureEnabled(FeatureType.Content_Unlock)) {
+      if (ApplicationServices.FeatureGate.IsFeatureEnabled(FeatureType.Content_Unlock)) {
         // Navigation happens only after the lobby request succeeds; on failure the user stays
         // here.
         CreateLobbyRequest request = new CreateLobbyRequest(true, (Response res, bool success) => {

@@ -36,4 +36,15 @@ public class OverdriveNavigationController : NavigationController
 	{
 		BackgroundImage.color = color;
 	}
+
+	/// <summary>
+	/// Asks before leaving the app for a web page; the url opens only on OK.
+	/// </summary>
+	public void OpenURLWithConfirmation( string url, string message )
+	{
+		var alert = AlertView.CreateInstance( "general.openUrl.title", message );
+		alert.SetButtonOne( "cyvavioButton.ok", () => Application.OpenURL( url ) );
+		alert.SetButtonTwo( "cyvavioButton.cancel", null );
+		alert.ShowAlertView( gameObject );
+	}
 }
