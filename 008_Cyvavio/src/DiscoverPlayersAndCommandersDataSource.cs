@@ -199,7 +199,7 @@ public class DiscoverPlayersAndCommandersDataSource : DataSource
 			PlayerData playerData = iter.Value;
 			// Lists non-guest players that are disconnected, plus any player that is connecting,
 			// guests included.
-			if ((playerData.PlayerType != PlayerType.Guest && playerData.ConnectionState == PlayerConnectionState.Disconnected)
+			if ((playerData.PlayerType != Cyvavio.DriveEngine.GamePlayerType.Remote && playerData.ConnectionState == PlayerConnectionState.Disconnected)
 				|| playerData.ConnectionState == PlayerConnectionState.Connecting)
 			{
 				_SortedPlayerList.Add(playerData);

@@ -63,7 +63,7 @@ public class LobbyScanningAvailablePlayerDataSource_PrototypeCampaign : DataSour
 			PlayerData playerData = iter.Value;
 			// Guests are never listed. Any non-guest that is not Connected is listed, whether it
 			// is connecting or disconnected.
-			if (playerData.PlayerType != PlayerType.Guest && playerData.ConnectionState != PlayerConnectionState.Connected)
+			if (playerData.PlayerType != Cyvavio.DriveEngine.GamePlayerType.Remote && playerData.ConnectionState != PlayerConnectionState.Connected)
 			{
 				// No sorting is applied, so the order follows the enumeration of the player
 				// dictionary.

@@ -117,7 +117,9 @@ public class OnboardingDirector : BaseBehaviour
 		SupportTutorial = 22,
 		TutorialComplete = 30,
 		FirstBoss = 40,
-		Complete = 50
+		Complete = 50,
+		// The garage's introduction after the first boss: garage data stays blocked before it (ResultVersus).
+		Garage_Intro = 45
 	}
 
 	private OnboardingPhase _CurrentPhase;

@@ -142,7 +142,7 @@ public class ResultVersus_ViewController : Cyvavio.Core.UI.Navigation.ViewContro
 
       if (SceneDirector.Instance.OnboardingDirector.isActiveAndEnabled &&
       SceneDirector.Instance.OnboardingDirector.CurrentPhase != OnboardingDirector.OnboardingPhase.Complete &&
-      (data.BatteryState & Cyvavio.AI.BatteryState.FullyCharged)>0) {
+      (data.BatteryState & Cyvavio.BatteryState.Full)>0) {
         SceneDirector.Instance.OnboardingDirector.BatteryCheck = true;
       }
 

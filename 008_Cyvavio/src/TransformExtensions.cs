@@ -10,4 +10,10 @@ public static class TransformExtensions
   {
     return transform as RectTransform;
   }
+
+  // A UI object's tween by its transform (ResultVersus_ViewController): the RectTransform's tween.
+  public static DG.Tweening.Tweener DOAnchorPos(this Transform transform, Vector2 endValue, float duration, bool snapping = false)
+  {
+    return DG.Tweening.ShortcutExtensions.DOAnchorPos(transform.AsRectTransform(), endValue, duration, snapping);
+  }
 }

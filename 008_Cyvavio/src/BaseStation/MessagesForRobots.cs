@@ -130,6 +130,7 @@ namespace MG
 		TimeLimit,
 		MusicalChairs,
 		PacifistAI,
-		AICrashing
+		AICrashing,
+		DamageImmunity
 	};
 }

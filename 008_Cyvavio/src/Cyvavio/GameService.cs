@@ -913,6 +913,11 @@ namespace Cyvavio {
       SendReadyForLobbySync(Cyvavio.DriveEngine.GameService.LobbySyncType.WaitForGamepadBeforeCountdown);
     }
 
+    /// Indicates that this player is at the generic ready gate (ReadyGate_Component).
+    public void SendReadyForGenericReadyGate() {
+      SendReadyForLobbySync(Cyvavio.DriveEngine.GameService.LobbySyncType.GenericReadyGate);
+    }
+
     public void SendReadyForLobbySync(Cyvavio.DriveEngine.GameService.LobbySyncType syncType) {
 
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
@@ -2091,6 +2096,8 @@ namespace Cyvavio {
         // do.
         if (lobbySyncAllPlayersReady.syncType == Cyvavio.DriveEngine.GameService.LobbySyncType.WaitForGamepadBeforeCountdown) {
           pad.HandleStartCountdownSequence();
+        } else if (lobbySyncAllPlayersReady.syncType == Cyvavio.DriveEngine.GameService.LobbySyncType.GenericReadyGate) {
+          pad.HandleReadyGatePassed();
         }
       }
     }

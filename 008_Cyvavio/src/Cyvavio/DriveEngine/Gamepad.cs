@@ -2576,5 +2576,16 @@ namespace Cyvavio.DriveEngine
                 this.mOnTakeoverSlowdownDone();
             }
         }
+
+        /// <summary>The engine has every player through the generic ready gate (ReadyGate_Component).</summary>
+        public event System.Action OnReadyGatePassedEvent;
+
+        public void HandleReadyGatePassed()
+        {
+            if (OnReadyGatePassedEvent != null)
+            {
+                OnReadyGatePassedEvent();
+            }
+        }
     }
 }

@@ -81,6 +81,8 @@ namespace Cyvavio.DriveEngine.GameService
         /// Only member, so it is also the default of the type.
         /// </summary>
         WaitForGamepadBeforeCountdown = 0,
+        // A ready gate any screen holds until every player is through it (ReadyGate_Component).
+        GenericReadyGate = 1,
     }
 		
 	public enum VehicleSelectCommand : byte
