@@ -99,6 +99,11 @@ public class SceneDirector : MonoBehaviour {
     // parent.
     RootNavigationController.gameObject.transform.SetParent(parentTransform, false);
     RootNavigationController.BackgroundView = StaticBackground.View;
+    // The screens' request session (GameManager.RequestSession) comes from the request director,
+    // renewed on the root navigation's transitions; nothing else starts it in this scene.
+    GameManager.NavigationController = RootNavigationController;
+    GameManager.RequestDirector = new RequestDirector();
+    GameManager.RequestDirector.Initialize();
   }
 
   /// <summary>

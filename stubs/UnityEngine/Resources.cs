@@ -2,7 +2,8 @@
 // (Resources/ under AppContext.BaseDirectory, or the folder that UNITY_RESOURCES names):
 // - prefabs through its manifest prefabs.tsv: "path<TAB>root component class[es]" and, for a field that the
 //   code instantiates from, "field=prefab path"; "field=>prefab path" makes that prefab a child part of this
-//   one (a list inside a screen); "field=^other" is the part that field other holds. The prefab is built with those components; each serialized
+//   one (a list inside a screen); "field=^other" is the part that field other holds. "field=/A/B" is the
+//   prefab's own child A/B (named objects the code finds by name), made empty where the line names no part. The prefab is built with those components; each serialized
 //   reference field still null gets a blank placeholder of its type, as a prefab wires them.
 // - ScriptableObject assets from "path.json", read into their serialized fields.
 // - text from "path.txt/.json/.bytes/.xml/.csv".
@@ -156,6 +157,12 @@ namespace UnityEngine
                         f.SetValue(c, other == null ? null : other.GetComponent(f.FieldType));
                         continue;
                     }
+                    if (link != null && link[1].StartsWith("/"))
+                    {
+                        var at = ChildAt(go, link[1].Substring(1));
+                        f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)at : f.FieldType == typeof(Transform) ? at.transform : at.GetComponent(f.FieldType) ?? at.AddComponent(f.FieldType));
+                        continue;
+                    }
                     if (link != null && link[1].StartsWith(">"))
                     {
                         // "field=>path": a part of this prefab (a child), built from that manifest line.
@@ -229,5 +236,24 @@ namespace UnityEngine
 
         /// <summary>Forgets the loaded prefabs and the manifest (a fresh player).</summary>
         public static void ClearCache() { s_cache.Clear(); s_manifest = null; }
+
+        /// <summary>The prefab's child at a path of names ("Grid/Top"), each missing one made empty.</summary>
+        static GameObject ChildAt(GameObject root, string path)
+        {
+            var at = root;
+            foreach (var name in path.Split('/'))
+            {
+                var next = at.transform.Find(name);
+                if (next == null)
+                {
+                    var child = new GameObject(name, true);
+                    GameObject.s_all.Remove(child);
+                    child.transform.SetParent(at.transform, false);
+                    next = child.transform;
+                }
+                at = next.gameObject;
+            }
+            return at;
+        }
     }
 }

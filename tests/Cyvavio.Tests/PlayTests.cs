@@ -247,5 +247,59 @@ namespace Cyvavio.Tests
             return new GameCompleted(player, 0, 0, 0, 0, 0, rank, rank, 60, 3, 0, new uint[0], new uint[0], new ushort[0],
                 new uint[0], new uint[0], new uint[0], new uint[0], new uint[0], 0, coins);
         }
+
+        static FromEngineMessage WithMutators(FromEngineMessage update, params MG.MutatorType[] active)
+        {
+            update.gameLobbyUpdate.activeMutators = active.Select(t => new MG.MutatorData(t, new MG.MutatorConfigData[0])).ToArray();
+            return update;
+        }
+
+        [Fact]
+        public void TheModeScreenTurnsOffTheLastGamesMutatorsAndThePickedModesMutatorsCanBeSwitchedOn()
+        {
+            Cyvavio.Core.UI.Components.ThemeSystem.Create();
+            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
+            GameType.RefreshGameTypes();
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] {
+                new GameDefinition(6, 2, "gameMode.race", "laps", new[] { "race.details" }, new[] { 3, 5, 10 }),
+                new GameDefinition(1, 2, "gameMode.battle", "points", new[] { "battle.details" }, new[] { 10, 20 }) }) });
+            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(1, "p-1", "Ace", 0, 40,
+                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 1, new uint[0]) });
+            _engine.Deliver(WithMutators(LobbyUpdate(1, (0, 0, ClientLobbyState.InLobby)), MG.MutatorType.NoWeapons));
+
+            // The UI scene's root shows Home; open play's storyboard opens on the mode screen, and the
+            // mutator left on from the last game goes off.
+            new GameObject("RootUI_Scene").AddComponent<SceneLoader>();
+            FrameLoop.Run(60);
+            var home = Assert.IsType<Home_ViewController>(SceneDirector.Instance.CurrentVisibleView);
+            home.PerformSegueWithIdentifier("OpenPlayV2_Push");
+            FrameLoop.Run(60);
+            var openPlay = Assert.IsType<OpenPlayV2_Storyboard>(home.NavigationController.VisibleViewController());
+            var modes = Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController());
+            var off = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setMutatorState).setMutatorState;
+            Assert.Equal(MG.MutatorType.NoWeapons, off.mutatorData.mutatorType);
+            Assert.False(off.enabled);
+            _engine.Deliver(LobbyUpdate(1, (0, 0, ClientLobbyState.InLobby)));
+
+            // Race is picked: the lobby takes the mode, then its detail screen shows.
+            var race = modes.GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text == "GAMEMODE.RACE");
+            race.GetComponent<OverdriveButton>().onClick.Invoke();
+            Assert.Equal(6u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
+            _engine.Deliver(LobbyUpdate(6, (0, 0, ClientLobbyState.InLobby)));
+            FrameLoop.Run(60);
+            var detail = Assert.IsType<GameModeDetailVC>(openPlay.VisibleViewController());
+
+            // Its mutators button lists the mutators race allows; picking one switches it on.
+            var buttons = detail.GetComponentsInChildren<OverdriveButton>(true);
+            buttons.Single(b => b.name == "_MutatorsButton").onClick.Invoke();
+            FrameLoop.Run(30);
+            var modal = Assert.IsType<MutatorModalViewController>(detail.PresentedViewController);
+            var cells = modal.GetComponentsInChildren<MutatorListViewCell>();
+            Assert.Equal(new[] { "mutators.balanceCars.name", "mutators.noWeapons.name" }, cells.Select(c => c.mutatorName.text));
+            cells[1].cellButton.onClick.Invoke();
+            var on = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setMutatorState).setMutatorState;
+            Assert.Equal(MG.MutatorType.NoWeapons, on.mutatorData.mutatorType);
+            Assert.True(on.enabled);
+        }
     }
 }
