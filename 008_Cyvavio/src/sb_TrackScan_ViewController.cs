@@ -94,7 +94,7 @@ public class sb_TrackScan_ViewController : ViewController {
     _Match = new Match();
     _HasPreviousTrack = _Match.CanSkipScan;
     if (_Match.IsHost) {
-      if (_Match.GameModeID == (uint)Cyvavio.LocalizationService.eGameModes.AttackVectorsCareer || _Match.GameModeID == (uint)eGameModes.FreePlayFortress) {
+      if (_Match.GameModeID == GameType.GAME_DEFINITION_ID_CRASHCOURSE || _Match.GameModeID == GameType.GAME_DEFINITION_ID_TUTORIAL) {
         SetTrackScanPhase(TrackScanPhase.Onboarding);
       }
       else if (_HasPreviousTrack) {
@@ -382,7 +382,7 @@ public class sb_TrackScan_ViewController : ViewController {
       // A client goes back to the scan-choice state only when the lobby state has changed since
       // the last update and has fallen to SearchingForTrack or earlier. Comparing with the stored
       // state stops repeated updates from cancelling more than once.
-      if (newlobbyStatus != _GameLobbyState && newlobbyStatus <= GameLobbyState.SearchingForTrack) {
+      if (newlobbyStatus != _GameLobbyState && newlobbyStatus <= GameLobbyState.Initializing) {
         OnScanCanceled(true);
       }
       if (_Lobby.LobbyData.HostState == HostPreGameLobbyState.InLobby ||
@@ -620,7 +620,7 @@ public class sb_TrackScan_ViewController : ViewController {
     Match match = new Match();
     uint gameTypeID = match.GameModeID;
 
-    if (gameTypeID == (uint)eGameTypes.LaserTag) {
+    if (gameTypeID == GameType.GAME_DEFINITION_ID_SDK) {
       NavigationController.Segue("sdk_storyboard");
     }
     else {
