@@ -171,4 +171,21 @@ public class GameTipsJSONData
 		
 		return b.ToString();
 	}
+
+	/// <summary>
+	/// A tip of the random pool drawn with a chance in proportion to its weight. The tips data gives each
+	/// tip one weight, so the draw is the same for every game mode. Null when no tip has a weight.
+	/// </summary>
+	public GameTip GetWeightedTipForGameMode(GameType gameType)
+	{
+		int total = GameTipsList.Sum(t => t.Weight);
+		if (total <= 0) return null;
+		int roll = new System.Random().Next(total);
+		foreach (GameTip tip in GameTipsList)
+		{
+			roll -= tip.Weight;
+			if (roll < 0) return tip;
+		}
+		return null;
+	}
 }

@@ -190,7 +190,8 @@ public class NewGuyDev : BaseBehaviour {
     }
   }
 
-  void Start() {
+  protected override void Start() {
+    base.Start();
     // The overlay outlives scene loads, so registered objects and console text carry across
     // scenes.
     DontDestroyOnLoad(this);
