@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 using Cyvavio.Core.UI;
+using Cyvavio.DriveEngine.AssetService;
+using Cyvavio.DriveEngine.ExternalInterface;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -149,6 +151,104 @@ namespace Cyvavio.Tests
         static Text Field(Component panel, string name)
         {
             return panel.GetComponentsInChildren<Text>(true).Single(t => t.name == name);
+        }
+    }
+    /// <summary>
+    /// The app booted to Home with its dev features on: the scene director makes the NewGuyDev menu from the
+    /// prefab that the resource cache's manifest (downloaded by the engine into RAMS) names.
+    /// </summary>
+    public class DevMenuTests : EngineTest, System.IDisposable
+    {
+        readonly string _appData = Application.persistentDataPath;
+
+        [DllImport("DriveEngine")] static extern void StandInSetDevFeaturesEnabled(int enabled);
+
+        public new void Dispose()
+        {
+            StandInSetDevFeaturesEnabled(0);
+            Application.persistentDataPath = _appData;
+            base.Dispose();
+        }
+
+        static T Part<T>(Component owner, string field) where T : Component
+        {
+            return owner.GetComponentsInChildren<Transform>(true).First(t => t.name == field).GetComponent<T>();
+        }
+
+        Home_ViewController BootToHomeWithDevFeatures()
+        {
+            Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x"));
+            var bundle = System.IO.Path.Combine(Application.persistentDataPath, "rams", "asset-bundles", "resourcecachemanifest");
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(bundle));
+            System.IO.File.WriteAllText(bundle, "ResourceCacheManifest\tResourceCacheManifestScriptableObject\t" +
+                "{\"Assets\":[{\"Key\":\"commonui/newguydev\",\"Type\":" + (int)ResourceRequestHandler.RequestType.ResourcesLoad +
+                ",\"FileLocation\":\"CommonUI/NewGuyDev\",\"PrefabCount\":1}]}\n");
+            StandInSetDevFeaturesEnabled(1);
+            Cyvavio.DriveEngine.DriveEngine.Destroy();
+            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
+            Assert.NotNull(UnityPlayer.Player.Boot());
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
+            return UnityEngine.Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
+        }
+
+        [Fact]
+        public void DevMenuOpensAndListsTheDevRowsOfTheScreenOnShowAndARowRunsItsMethod()
+        {
+            var home = BootToHomeWithDevFeatures();
+            var dev = SceneDirector.Instance.Context.NewGuyDev;
+            Assert.NotNull(dev);
+            FrameLoop.Step();
+
+            dev.DevToggleButton.onClick.Invoke();
+            FrameLoop.Run(30);
+            Assert.Equal(660f, Part<RectTransform>(dev, "Panel").sizeDelta.y, 1);
+
+            // The screen on show registers with the menu, as the dev director registers each screen it enters.
+            dev.Register(home);
+            var rows = Part<Transform>(dev, "_TestButtonList").GetComponentsInChildren<Button>(true);
+            Assert.Equal(new[] { "FakeBuySku", "LoadDebugSoundbanks", "LoadNewStoryboardSystem", "RefreshExperimentStatus", "ToggleTaunt",
+                "ToggleThrottleRev", "ToggleTrainingModule", "UnloadDebugSoundbanks" },
+                rows.Select(r => r.GetComponentInChildren<Text>(true).text).OrderBy(n => n, System.StringComparer.Ordinal));
+
+            ConsoleVarMenu.SetVarWithString("EnableTaunt", "false");
+            rows.Single(r => r.GetComponentInChildren<Text>(true).text == "ToggleTaunt").onClick.Invoke();
+            Assert.True(ConsoleVarMenu.GetVarAsBool("EnableTaunt"));
+            Assert.Contains("ToggleTaunt() => True", Part<Text>(dev, "_DevConsole").text);
+        }
+
+        [Fact]
+        public void FixturePageOpensTheAssetScreenWhichListsTheEnginesProjectsAndDownloadsOne()
+        {
+            var home = BootToHomeWithDevFeatures();
+            var dev = SceneDirector.Instance.Context.NewGuyDev;
+            FrameLoop.Step();
+            dev.DevToggleButton.onClick.Invoke();
+            Part<Button>(dev, "_TestFixtureButton").onClick.Invoke();
+            FrameLoop.Step();
+            var fixtures = Part<Transform>(dev, "_AlternateBody").GetComponentInChildren<TestFixtureController>(true);
+            var rams = Part<Transform>(fixtures, "_ButtonContainer").GetComponentsInChildren<Button>(true)
+                .Single(b => b.GetComponentInChildren<Text>(true).text == "RamsDevUI");
+
+            // What the engine reports of its content projects.
+            _engine.Deliver(new FromEngineMessage { ramsProjectCount = new RamsProjectCount(2) });
+            _engine.Deliver(new FromEngineMessage { ramsProjectStatus = new RamsProjectStatus("od-base", "Base", "", 3, 1,
+                RamsProjectState.Committed, RamsProjectUpdateStatus.CommittedManifest, 0, false, 2500, 0, 0, 100) });
+            _engine.Deliver(new FromEngineMessage { ramsProjectStatus = new RamsProjectStatus("od-chapter-3", "Chapter 3", "", 1, 1,
+                RamsProjectState.Registered, RamsProjectUpdateStatus.FetchingAssets, 0, false, 1000, 0, 0, 45) });
+
+            rams.onClick.Invoke();
+            FrameLoop.Run(60);
+            var screen = Assert.IsType<RamsDevUI_ViewController>(home.NavigationController.VisibleViewController());
+            var projects = screen.GetComponentsInChildren<RamsDevUI_ProjectView>().OrderBy(p => p.ProjectNameText.text).ToList();
+            Assert.Equal(new[] { "od-base", "od-chapter-3" }, projects.Select(p => p.ProjectNameText.text));
+            Assert.Equal(new[] { "100%", "45%" }, projects.Select(p => p.DownloadProgressText.text));
+            Assert.Equal("Total Cached Size: 2.5KB", Part<Text>(screen, "_TotalSizeText").text);
+            Assert.False(projects[0].DownloadAssetsButton.interactable);
+
+            _engine.Sent.Clear();
+            projects[1].DownloadAssetsButton.onClick.Invoke();
+            var request = Assert.Single(_engine.Sent).requestAssetUpdate;
+            Assert.Equal(new object[] { "od-chapter-3", UpdateMode.FetchAssets }, new object[] { request.projectName, request.updateMode });
         }
     }
 }
