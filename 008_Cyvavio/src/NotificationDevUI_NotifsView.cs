@@ -107,11 +107,11 @@ public class NotificationDevUI_NotifsView : MonoBehaviour
   }
 
   /// <summary>
-  /// Index is into the scheduled list and is not range-checked, so a stale index throws.
+  /// An info row hands in its notification's id (MyId), so the scheduled entry is looked up by id.
   /// </summary>
-  public void OnFireAfterNSecondsButton(int index, int seconds)
+  public void OnFireAfterNSecondsButton(int id, int seconds)
   {
-    ScheduledNotificationsJson.ScheduledNotificationJson scheduledNotification = CyvavioNotificationsController.CurrentlyLoadedScheduledNotifications.ScheduledNotifications[index];
+    ScheduledNotificationsJson.ScheduledNotificationJson scheduledNotification = CyvavioNotificationsController.CurrentlyLoadedScheduledNotifications.ScheduledNotifications.Find(n => n.Id == id);
     NotificationsSpecJson.NotificationSpecJson notificationSpec = CyvavioNotificationsController.GetNotificationSpecFromList(scheduledNotification.Id);
     // Cancels first so the reschedule replaces, rather than duplicates, the pending notification.
     CyvavioNotificationsController.CancelLocalNotification(notificationSpec.Id);
@@ -126,9 +126,9 @@ public class NotificationDevUI_NotifsView : MonoBehaviour
     this.Refresh();
   }
 
-  public void OnCancelNotification(int index)
+  public void OnCancelNotification(int id)
   {
-    ScheduledNotificationsJson.ScheduledNotificationJson scheduledNotification = CyvavioNotificationsController.CurrentlyLoadedScheduledNotifications.ScheduledNotifications[index];
+    ScheduledNotificationsJson.ScheduledNotificationJson scheduledNotification = CyvavioNotificationsController.CurrentlyLoadedScheduledNotifications.ScheduledNotifications.Find(n => n.Id == id);
     CyvavioNotificationsController.CancelLocalNotification(scheduledNotification.Id);
     this.Refresh();
   }

@@ -184,6 +184,7 @@ namespace UnityEngine
 
         static object Blank(Type t, string name, GameObject owner)
         {
+            if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0); // a serialized array the prefab leaves unset is empty, not null
             if (t == typeof(GameObject) || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract))
             {
                 var child = new GameObject(name, true);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using Cyvavio.Core.UI;
@@ -148,6 +149,108 @@ namespace Cyvavio.Tests
             Assert.Equal(new[] { "600", "7" }, new[] { Field(panel, "_ThrottleField").text, Field(panel, "_LaneField").text });
         }
 
+        void StartGameService()
+        {
+            var before = ApplicationServices.GameService;
+            ApplicationServices.Initialize(new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>(), new LoadDataAsyncRequest());
+            Assert.True(FrameLoop.RunUntil(() => ApplicationServices.GameService != null && ApplicationServices.GameService != before, 100));
+        }
+
+        T Panel<T>(string name) where T : Component
+        {
+            StartGameService();
+            var panel = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/Dev/" + name)).GetComponent<T>();
+            var contents = new BaseStation.WorldMessageContents { worldVehicleParams = new BaseStation.WorldVehicleParameters(new[] { Car(0, "Skull"), Car(1, "Freewheel") }) };
+            _engine.Deliver(new Cyvavio.DriveEngine.ExternalInterface.FromEngineMessage { bsMessage = new BaseStation.Clad.BsMessage(0, 0,
+                new BaseStation.BsMessageContents { worldMessage = new BaseStation.WorldMessage(contents) }) });
+            return panel;
+        }
+
+        void DeliverSdk(BaseStation.SdkMessageContents contents)
+        {
+            _engine.Deliver(new Cyvavio.DriveEngine.ExternalInterface.FromEngineMessage { bsMessage = new BaseStation.Clad.BsMessage(0, 0,
+                new BaseStation.BsMessageContents { sdkMessage = new BaseStation.SdkMessage(contents) }) });
+        }
+
+        List<BaseStation.SdkMessageContents> SentSdk()
+        {
+            return _engine.Sent.Select(m => m.bsMessage.msg.sdkMessage.messageContents).ToList();
+        }
+
+        static T Part<T>(Component panel, string name) where T : Component
+        {
+            return panel.GetComponentsInChildren<T>(true).Single(c => c.name == name);
+        }
+
+        [Fact]
+        public void LightsPanelSendsThePickedLightAndStateToThePickedVehicle()
+        {
+            var panel = Panel<SdkSetLightPanel>("SdkSetLightPanel");
+            // The lights and states the panel's dropdowns list, as its prefab holds them.
+            Part<Dropdown>(panel, "_LightIdDropDown").AddOptions(System.Enum.GetNames(typeof(BaseStation.ESdkLightId)).ToList());
+            Part<Dropdown>(panel, "_LightStateDropDown").AddOptions(new List<string> { "On", "Off" });
+
+            panel.GetComponentInChildren<SdkVehicleSelectionDropdown>().Dropdown.value = 1;
+            Part<Dropdown>(panel, "_LightIdDropDown").value = (int)BaseStation.ESdkLightId.MachineGuns;
+            Part<Dropdown>(panel, "_LightStateDropDown").value = 1;
+            _engine.Sent.Clear();
+            Part<Button>(panel, "_SendMessageButton").onClick.Invoke();
+
+            var lights = Assert.Single(SentSdk()).setLights;
+            Assert.Equal(1, lights.vehicleId);
+            Assert.Equal(BaseStation.ESdkLightId.MachineGuns, lights.lightId);
+            Assert.False(lights.lightOn);
+        }
+
+        [Fact]
+        public void ScriptPanelCreatesAScriptForThePickedVehiclesAndRunsItByItsToken()
+        {
+            var panel = Panel<SdkVehicleScriptPanel>("SdkVehicleScriptPanel");
+            var scripts = Part<Dropdown>(panel, "_ScriptListDropdown");
+            Assert.Equal(new[] { "Select A Vehicle Script", "stopAtPosition" }, scripts.options.Select(o => o.text));
+
+            scripts.value = 1;
+            var cars = panel.GetComponentsInChildren<SdkVehicleSelectionElement>();
+            Assert.Equal(new[] { "Skull", "Freewheel" }, cars.Select(c => c.TypeString));
+            cars[1].IsSelected = true;
+            panel.GetComponentsInChildren<SdkScriptConfigGenericElement>().Single(e => Part<Text>(e, "_LabelText").text == "targetLane")
+                .GetComponentInChildren<InputField>().text = "3";
+            _engine.Sent.Clear();
+            Part<Button>(panel, "_CreateScriptButton").onClick.Invoke();
+            var created = Assert.Single(SentSdk()).createScript;
+            Assert.Equal(1, created.scriptToken);
+            Assert.Equal(new byte[] { 1 }, created.scriptConfig.stopAtPosition.controlledVehicles.vehicles);
+            Assert.Equal(3, created.scriptConfig.stopAtPosition.targetLane);
+
+            FrameLoop.Step();
+            panel.GetComponentInChildren<SdkActiveScriptElement>().Toggle.isOn = true;
+            _engine.Sent.Clear();
+            Part<Button>(panel, "_RunScriptButton").onClick.Invoke();
+            Assert.Equal(1, Assert.Single(SentSdk()).runScript.scriptToken);
+        }
+
+        [Fact]
+        public void PlaybackPanelListsTheEnginesSequencesAndSendsThePickedOneToThePickedVehicle()
+        {
+            var panel = Panel<SdkPlaybackSequencePanel>("SdkPlaybackSequencePanel");
+            DeliverSdk(new BaseStation.SdkMessageContents { sequenceName = new BaseStation.SdkPlaybackSeqName("Donut") });
+            DeliverSdk(new BaseStation.SdkMessageContents { sequenceName = new BaseStation.SdkPlaybackSeqName("Figure8") });
+            var sequences = Part<Dropdown>(panel, "_PlaybackSeqDropdown");
+            Assert.Equal(new[] { "Donut", "Figure8" }, sequences.options.Select(o => o.text));
+
+            panel.GetComponentInChildren<SdkVehicleSelectionDropdown>().Dropdown.value = 1;
+            sequences.value = 1;
+            _engine.Sent.Clear();
+            Part<Button>(panel, "_LoadLoopingPlaybackSeqButton").onClick.Invoke();
+            Part<Button>(panel, "_RunPlaybackSeqOnceButton").onClick.Invoke();
+
+            var sent = SentSdk();
+            Assert.Equal(2, sent.Count);
+            Assert.Equal(new object[] { (byte)1, "Figure8", (ushort)100 },
+                new object[] { sent[0].loadLoopingPlaybackSeq.vehicleId, sent[0].loadLoopingPlaybackSeq.sequenceName, sent[0].loadLoopingPlaybackSeq.iterations });
+            Assert.Equal(new object[] { (byte)1, "Figure8" }, new object[] { sent[1].runPlaybackSeqOnce.vehicleId, sent[1].runPlaybackSeqOnce.sequenceName });
+        }
+
         static Text Field(Component panel, string name)
         {
             return panel.GetComponentsInChildren<Text>(true).Single(t => t.name == name);
@@ -249,6 +352,72 @@ namespace Cyvavio.Tests
             projects[1].DownloadAssetsButton.onClick.Invoke();
             var request = Assert.Single(_engine.Sent).requestAssetUpdate;
             Assert.Equal(new object[] { "od-chapter-3", UpdateMode.FetchAssets }, new object[] { request.projectName, request.updateMode });
+        }
+
+        [Fact]
+        public void AppDevSettingsOpenFromTheSettingsScreenSaveTheOnboardingSwitchAndResetThePrefs()
+        {
+            var home = BootToHomeWithDevFeatures();
+            var nav = home.NavigationController;
+            Part<Button>(home, "_SettingsButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            Part<Button>((Component)nav.VisibleViewController(), "_devButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            var screen = Assert.IsType<AppSettingsDev_ViewController>(nav.VisibleViewController());
+
+            bool wasEnabled = OnboardingDirector.IsOnboardingEnabled();
+            var onboarding = (Button)typeof(AppSettingsDev_ViewController).GetField("ToggleOnboardingButton",
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(screen);
+            onboarding.onClick.Invoke();
+            Assert.Equal(wasEnabled ? 0 : 1, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.OnboardingEnabled, -1));
+            Assert.Equal(wasEnabled ? "Disabled" : "Enabled", onboarding.GetComponentInChildren<Text>().text);
+            Assert.Equal(!wasEnabled, Part<Button>(screen, "FTUEButton").interactable);
+
+            CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.OpenPlayVisitCount, 4);
+            Part<Button>(screen, "ResetPrefsButton").onClick.Invoke();
+            Assert.False(CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.OpenPlayVisitCount));
+            Assert.False(CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.OnboardingEnabled));
+        }
+    }
+    /// <summary>The notifications dev screen's list of the scheduled notifications.</summary>
+    public class DevNotificationTests : PlayerTest
+    {
+        public DevNotificationTests()
+        {
+            FreshStatics(typeof(Cyvavio.Core.Notifications.CyvavioNotificationsController));
+            Cyvavio.Core.Notifications.CyvavioNotificationsController.NotificationActivityEvent += (id, type, isLocal) => { };
+        }
+
+        [Fact]
+        public void ScheduledListShowsEachNotificationItsPickedInfoAndCancelsOne()
+        {
+            // The app's notifications: two in its spec, scheduled once the player accepted them.
+            string spec = TempFile("notifications_spec.json");
+            string scheduled = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(spec), "scheduled_notifications.json");
+            System.IO.File.WriteAllText(spec, "{\"Notifications\":[" +
+                "{\"Id\":9,\"SecondsInTheFutureToFire\":3600,\"Title\":\"t9\",\"Content\":\"c9\"}," +
+                "{\"Id\":12,\"SecondsInTheFutureToFire\":60,\"Title\":\"t12\",\"Content\":\"c12\"}]}");
+            System.IO.File.WriteAllText(scheduled, "{\"HasUserAcceptedPrePrompt\":true}");
+            Cyvavio.Core.Notifications.CyvavioNotificationsController.Initialize(spec, scheduled, key => key);
+            Cyvavio.Core.Notifications.CyvavioNotificationsController.ScheduleLocalNotificationsFromJson();
+
+            var list = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/Dev/NotificationDevUI_ScheduledNotifs"));
+            Func<string[]> buttons = () => list.GetComponentsInChildren<NotificationDevUI_ScheduledNotifButton>(true)
+                .Select(b => b.GetComponentsInChildren<Text>(true).Single(t => t.name == "_MyText").text).ToArray();
+            Func<NotificationDevUI_ScheduledNotifInfo[]> infos = () => list.GetComponentsInChildren<NotificationDevUI_ScheduledNotifInfo>(true);
+            Assert.Equal(new[] { "id: 9", "id: 12" }, buttons());
+            Assert.Equal(new[] { true, false }, infos().Select(i => i.gameObject.activeSelf));
+
+            list.GetComponentsInChildren<NotificationDevUI_ScheduledNotifButton>()[1].GetComponentInChildren<Button>().onClick.Invoke();
+            var twelve = infos().Single(i => i.gameObject.activeSelf);
+            Assert.Equal(12, twelve.MyId);
+            Assert.StartsWith("when: 60 seconds after date: ", twelve.GetComponentsInChildren<Text>(true).Single(t => t.name == "_WhenText").text);
+
+            twelve.GetComponentsInChildren<Button>(true).Single(b => b.name == "_CancelNotifButton").onClick.Invoke();
+            FrameLoop.Step();
+            Assert.False(Cyvavio.Core.Notifications.CyvavioNotificationsController.HasLocalNotificationBeenScheduled(12));
+            Assert.True(Cyvavio.Core.Notifications.CyvavioNotificationsController.HasLocalNotificationBeenScheduled(9));
+            Assert.Equal(new[] { "id: 9" }, buttons());
         }
     }
 }
