@@ -398,8 +398,33 @@ EXPORT uint32_t NativeCyvavioUtilConsoleCallFunction(const char *funcName, const
   return copy_out(outBuffer, outBufferLen, "");
 }
 
-EXPORT void NativeCyvavioUtilConsoleLoadVars(void) {}
-EXPORT void NativeCyvavioUtilConsoleSaveVars(void) {}
+/* The engine's saved vars (its file is not rebuilt): SaveVars keeps a copy of the table, LoadVars sets
+ * every var of that copy back; vars set since then that the copy lacks keep their values. */
+static ConsoleVar *g_savedVars = NULL;
+static size_t g_savedCount = 0;
+
+EXPORT void NativeCyvavioUtilConsoleLoadVars(void)
+{
+  pthread_mutex_lock(&g_lock);
+  for (size_t i = 0; i < g_savedCount; ++i)
+    set_var(g_savedVars[i].name, g_savedVars[i].value);
+  pthread_mutex_unlock(&g_lock);
+}
+
+EXPORT void NativeCyvavioUtilConsoleSaveVars(void)
+{
+  pthread_mutex_lock(&g_lock);
+  for (size_t i = 0; i < g_savedCount; ++i) { free(g_savedVars[i].name); free(g_savedVars[i].value); }
+  free(g_savedVars);
+  g_savedVars = g_varCount ? calloc(g_varCount, sizeof *g_savedVars) : NULL;
+  g_savedCount = 0;
+  for (size_t i = 0; g_savedVars != NULL && i < g_varCount; ++i) {
+    g_savedVars[i].name = strdup(g_vars[i].name);
+    g_savedVars[i].value = strdup(g_vars[i].value);
+    g_savedCount++;
+  }
+  pthread_mutex_unlock(&g_lock);
+}
 
 /* ---------------------------------------------------------------------------------------
  * Vehicles (Cyvavio/Bridge/VehicleServices.cs)

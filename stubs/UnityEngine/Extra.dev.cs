@@ -1,6 +1,6 @@
 // Stand-ins for Unity's gyroscope (Input.gyro, SystemInfo.supportsGyroscope) and its immediate-mode GUI
 // (GUI, GUIStyle, GUISkin, Event): no device has a gyroscope here, and IMGUI draws nothing; its controls
-// hand back the values they are given, as an untouched control does.
+// hand back the values they are given, as an untouched control does, and a button reports the tap a test makes (GUI.Tap).
 namespace UnityEngine
 {
     /// <summary>The device gyroscope: none here, so the attitude stays at rest; enabled keeps what it is set to.</summary>
@@ -54,7 +54,7 @@ namespace UnityEngine
         public EventType type { get; set; } = EventType.Layout;
     }
 
-    /// <summary>Immediate-mode GUI: nothing is drawn or clicked, so controls return the values they are given.</summary>
+    /// <summary>Immediate-mode GUI: nothing is drawn, so controls return the values they are given; a button is tapped only through Tap.</summary>
     public static class GUI
     {
         public delegate void WindowFunction(int id);
@@ -65,10 +65,13 @@ namespace UnityEngine
         public static void EndScrollView() { }
         public static string TextArea(Rect position, string text, GUIStyle style) { return text; }
         public static string TextField(Rect position, string text, GUIStyle style) { return text; }
-        public static bool Button(Rect position, string text, GUIStyle style) { return false; }
+        public static bool Button(Rect position, string text, GUIStyle style) { if (text == null || text != s_tapped) return false; s_tapped = null; return true; }
         public static void Box(Rect position, string text, GUIStyle style) { }
         public static void Label(Rect position, string text, GUIStyle style) { }
         public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue, GUIStyle slider, GUIStyle thumb) { return value; }
         public static void FocusWindow(int windowID) { }
+        static string s_tapped;
+        /// <summary>The player taps a button: the next Button drawn with this text returns true, once.</summary>
+        public static void Tap(string buttonText) { s_tapped = buttonText; }
     }
 }

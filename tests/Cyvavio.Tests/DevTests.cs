@@ -35,6 +35,27 @@ namespace Cyvavio.Tests
             Assert.True(speed._isDefaultValue);
         }
 
+        [Fact]
+        public void ConsoleVarsSavedFromTheMenuAreLoadedBackThroughTheEngine()
+        {
+            // The menu's button with the blocking panel beside it, as the dev canvas holds them.
+            var canvas = new GameObject("DevCanvas");
+            new GameObject("BlockingPanel").AddComponent<OverdriveImage>().transform.SetParent(canvas.transform);
+            var button = new GameObject("ConsoleVarsButton").AddComponent<Button>();
+            button.transform.SetParent(canvas.transform);
+            var menu = button.gameObject.AddComponent<ConsoleVarMenu>();
+            FrameLoop.Step();
+            button.onClick.Invoke();
+
+            ConsoleVarMenu.SetVarWithString("DevTest.Laps", "7");
+            GUI.Tap("Save All");
+            menu.OnGUI();
+            ConsoleVarMenu.SetVarWithString("DevTest.Laps", "9");
+            GUI.Tap("Load All");
+            menu.OnGUI();
+            Assert.Equal(7, ConsoleVarMenu.GetVarAsInt64("DevTest.Laps"));
+        }
+
         static Text Field(Component row, string name)
         {
             return row.GetComponentsInChildren<Text>(true).Single(t => t.name == name);
