@@ -2,7 +2,7 @@
 // (Resources/ under AppContext.BaseDirectory, or the folder that UNITY_RESOURCES names):
 // - prefabs through its manifest prefabs.tsv: "path<TAB>root component class[es]" and, for a field that the
 //   code instantiates from, "field=prefab path"; "field=>prefab path" makes that prefab a child part of this
-//   one (a list inside a screen); "field=^other" is the part that field other holds. "field=/A/B" is the
+//   one (a list inside a screen), and repeated on a List field, the list's parts in order; "field=^other" is the part that field other holds. "field=/A/B" is the
 //   prefab's own child A/B (named objects the code finds by name), made empty where the line names no part. The prefab is built with those components; each serialized
 //   reference field still null gets a blank placeholder of its type, as a prefab wires them.
 // - ScriptableObject assets from "path.json", read into their serialized fields.
@@ -148,6 +148,22 @@ namespace UnityEngine
             foreach (var c in go.m_components.ToArray())
                 foreach (var f in CloneUtil.AllFields(c.GetType(), typeof(Component)))
                 {
+                    if (IsSerialized(f) && f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)
+                        && links.Any(l => l[0] == f.Name && l[1].StartsWith(">")))
+                    {
+                        // "field=>path" repeated on a list field: the list holds those parts (children), in the line's order.
+                        var list = (System.Collections.IList)Activator.CreateInstance(f.FieldType);
+                        var et = f.FieldType.GetGenericArguments()[0];
+                        foreach (var l in links.Where(l => l[0] == f.Name))
+                        {
+                            string[] partEntries;
+                            var part = Manifest.TryGetValue(l[1].Substring(1), out partEntries) ? BuildPrefab(l[1].Substring(1), partEntries) : null;
+                            if (part != null) { part.m_isAsset = false; part.transform.SetParent(go.transform, false); }
+                            list.Add(part == null || et == typeof(GameObject) ? (object)part : part.GetComponent(et));
+                        }
+                        f.SetValue(c, list);
+                        continue;
+                    }
                     if (!IsSerialized(f) || f.GetValue(c) != null) continue;
                     var link = links.FirstOrDefault(l => l[0] == f.Name);
                     if (link != null && link[1].StartsWith("^"))

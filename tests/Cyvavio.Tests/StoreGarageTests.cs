@@ -125,5 +125,28 @@ namespace Cyvavio.Tests
             Assert.Null(home.PresentedViewController);
             Assert.False(home.LootStashDisplayed);
         }
+        [Fact]
+        public void GarageHomeListsThePoolsVehiclesAndAPickedOneOpensItsDetail()
+        {
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(
+                Cyvavio.Models.VehiclePool.ModelIds.Select(id => new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(id, "car" + id, "Car " + id, "", "", MG.VehicleClass.Car)).ToArray()) });
+            foreach (var id in Cyvavio.Models.VehiclePool.ModelIds)
+                _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(id, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
+
+            // The garage storyboard opens on its home, whose tab lists the pool's vehicles.
+            var garage = PrefabLoader.Instance.InstantiatePrefab("Garage_Storyboard_OD").GetComponent<Garage_Storyboard>();
+            FrameLoop.Run(30);
+            var home = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController());
+            var cells = home.GetComponentsInChildren<GarageHome_ListViewCell>();
+            Assert.Equal(Cyvavio.Models.VehiclePool.ModelIds.OrderBy(id => id), cells.Select(c => c.ModelId).OrderBy(id => id));
+
+            // The picked vehicle's detail opens.
+            cells.Single(c => c.ModelId == 9).SelectButton.onClick.Invoke();
+            FrameLoop.Run(60);
+            var detail = Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController());
+            Assert.Equal(9, detail.Vehicle.ModelId);
+            Assert.Same(detail.Vehicle, home.CurrentVehicle);
+        }
     }
 }

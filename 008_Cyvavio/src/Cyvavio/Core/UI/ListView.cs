@@ -296,5 +296,16 @@ namespace Cyvavio.Core.UI
         onComplete();
       }
     }
+
+    // Added for the store area (the garage home's tabs): a list shown again lays out its cells anew when its
+    // data source's count changed while it was hidden.
+    protected override void OnEnable()
+    {
+      base.OnEnable();
+      if (_Initialized)
+      {
+        RefreshView(false);
+      }
+    }
   }
 }
