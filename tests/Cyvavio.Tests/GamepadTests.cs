@@ -195,6 +195,7 @@ namespace Cyvavio.Tests
         sb_Gamepad_ViewController OpenGamepadScreen(uint mode)
         {
             JoinLobby(mode, Car);
+            ApplicationServices.GameConfig = GameConfig.GetGameConfigForGameMode(mode); // as match setup leaves it
             GameType.RefreshGameTypes();
             _engine.Deliver(new FromEngineMessage { updateGameTypes = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameTypes(new[] {
                 new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition((byte)mode, 1, "mode", "points", new[] { "details" }, new[] { 3 }) }) });
@@ -225,6 +226,56 @@ namespace Cyvavio.Tests
             Assert.Same(screen.GetComponentInChildren<GamepadForegroundView>().PauseView, layout.PauseView); // the screen's overlays, hidden
             Assert.False(layout.PauseView.gameObject.activeSelf);
             Assert.False(layout.DisabledView.gameObject.activeSelf);
+        }
+
+        // The engine says every pad is ready, the announcer's countdown call plays (the engine reports it done),
+        // and the countdown runs out: the race is on.
+        void RunTheCountdown()
+        {
+            _engine.Deliver(new FromEngineMessage { lobbySyncAllPlayersReady = new LobbySyncAllPlayersReady(
+                Cyvavio.DriveEngine.GameService.LobbySyncType.WaitForGamepadBeforeCountdown) });
+            var call = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.publicAddressEmotion).publicAddressEmotion;
+            Assert.Equal(Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent.ChallengeBeginsIn, call.emotionEvent);
+            _engine.Deliver(new FromEngineMessage { emotionServiceCompleteResponse = new Cyvavio.DriveEngine.EmotionService.EmotionServiceCompleteResponse(
+                call.callbackId, Cyvavio.DriveEngine.EmotionService.CallbackStatusType.SuccessfulPlay) });
+            FrameLoop.Run(10);
+        }
+
+        List<Driving_SetSpeedMessage> Throttle()
+        {
+            return Driving().Where(m => m.msg.GetTag() == BsMessageContents.Tag.setSpeed).Select(m => m.msg.setSpeed).ToList();
+        }
+
+        [Fact]
+        public void TheDeadManSwitchWakesAfterTheCountdownMarksTheEnginesDangerThrottleAndSinksWhenLetGo()
+        {
+            var screen = OpenGamepadScreen(GameType.GAME_DEFINITION_ID_RACE);
+            var pedal = screen.GetComponentInChildren<GamepadDeadmanSwitch>();
+            _engine.Deliver(new FromEngineMessage { speedCurveGenerated = new Cyvavio.DriveEngine.ExternalInterface.SpeedCurveGenerated(_me, new[] { 0f, 1f }, new[] { 0f, 1f }, 0.6f) });
+            FrameLoop.Run(10);
+            Assert.Empty(Throttle()); // asleep during the countdown
+
+            RunTheCountdown();
+            Assert.Equal(0.6f, pedal.transform.Find("_ThresholdRect").GetComponent<RectTransform>().anchorMin.y); // the danger mark
+            Assert.True(pedal.DeadManSwitchSlider.interactable);
+
+            // Held at 0.9: the pedal stays and the engine gets it as actively used.
+            var touch = new UnityEngine.EventSystems.PointerEventData(null);
+            UnityEngine.EventSystems.ExecuteEvents.Execute(pedal.gameObject, touch, UnityEngine.EventSystems.ExecuteEvents.pointerDownHandler);
+            pedal.DeadManSwitchSlider.value = 0.9f;
+            FrameLoop.Run(30);
+            Assert.Equal(0.9f, pedal.DeadManSwitchSlider.value);
+            Assert.Equal(0.9f, Throttle().Last().speedScalar);
+            Assert.True(Throttle().Last().isActivelyUsed);
+
+            // Let go: the pedal sinks back and the engine hears it released, lower each time.
+            _engine.Sent.Clear();
+            UnityEngine.EventSystems.ExecuteEvents.Execute(pedal.gameObject, touch, UnityEngine.EventSystems.ExecuteEvents.pointerUpHandler);
+            FrameLoop.Run(60);
+            Assert.Equal(0.9f * Mathf.Pow(1f - pedal.DecelRate * FrameLoop.FrameTime, 60), pedal.DeadManSwitchSlider.value, 3);
+            var released = Throttle();
+            Assert.All(released, m => Assert.False(m.isActivelyUsed));
+            Assert.Equal(released.Select(m => m.speedScalar).OrderByDescending(v => v), released.Select(m => m.speedScalar));
         }
     }
 }
