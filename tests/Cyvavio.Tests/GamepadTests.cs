@@ -16,9 +16,11 @@ namespace Cyvavio.Tests
     public class GamepadTests : EngineTest
     {
         byte _me;
+        const byte Rival = 5;
 
         // The services made as the app's start makes them, then the engine's lobby with the local player in slot 0.
-        Gamepad JoinLobby(uint gameDefinitionId, ulong vehicleId = 0)
+        // With a rival, a remote player the engine announced takes slot 1 with a car of its own.
+        Gamepad JoinLobby(uint gameDefinitionId, ulong vehicleId = 0, bool withRival = false)
         {
             var context = new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>();
             var request = new LoadDataAsyncRequest();
@@ -35,10 +37,16 @@ namespace Cyvavio.Tests
                     new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType((byte)(vehicleId >> 32), "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
                 _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated((byte)(vehicleId >> 32), 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
             }
-            _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate(1, 77, GameLobbyState.CollectingData,
+            var players = withRival ? new[] { _me, Rival } : new[] { _me };
+            var vehicles = withRival ? new[] { vehicleId, vehicleId + 1 } : new[] { vehicleId };
+            int n = players.Length;
+            if (withRival)
+                _engine.Deliver(new FromEngineMessage { newPlayerData = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerData(
+                    Rival, GamePlayerType.Remote, 0, "viper", "", 0, 0, "", 0, new Cyvavio.DriveEngine.ExternalInterface.MetaGame.AvatarPaperDoll()) });
+            _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate((uint)n, 77, GameLobbyState.CollectingData,
                 default(HostPreGameLobbyState), default(GameLobbyFailedReason), default(GameLobbyType), gameDefinitionId, 3, true, false,
-                new ulong[] { vehicleId }, new VehicleAssignmentState[1], new VehicleConnectionState[1], new VehicleBatteryState[1], new byte[1], new byte[1],
-                new[] { _me }, new byte[] { 0 }, new uint[1], new Cyvavio.DriveEngine.NetworkService.ConnectionType[1], new sbyte[1], new MG.MutatorData[0], "") });
+                vehicles, new VehicleAssignmentState[n], new VehicleConnectionState[n], new VehicleBatteryState[n], new byte[n], new byte[n],
+                players, players.Select((p, i) => (byte)i).ToArray(), new uint[n], new Cyvavio.DriveEngine.NetworkService.ConnectionType[n], new sbyte[n], new MG.MutatorData[0], "") });
             var pad = ApplicationServices.GameService.LocalGamepad;
             Assert.NotNull(pad);
             _engine.Sent.Clear();
@@ -192,9 +200,9 @@ namespace Cyvavio.Tests
         const ulong Car = (9UL << 32) | 0x1234; // a vehicle id: model 9 in bits 32-39
 
         // The game storyboard entered at its gamepad node, as the track scan's Push segue enters it.
-        sb_Gamepad_ViewController OpenGamepadScreen(uint mode)
+        sb_Gamepad_ViewController OpenGamepadScreen(uint mode, bool withRival = false)
         {
-            JoinLobby(mode, Car);
+            JoinLobby(mode, Car, withRival);
             ApplicationServices.GameConfig = GameConfig.GetGameConfigForGameMode(mode); // as match setup leaves it
             GameType.RefreshGameTypes();
             _engine.Deliver(new FromEngineMessage { updateGameTypes = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameTypes(new[] {
@@ -234,6 +242,7 @@ namespace Cyvavio.Tests
         {
             _engine.Deliver(new FromEngineMessage { lobbySyncAllPlayersReady = new LobbySyncAllPlayersReady(
                 Cyvavio.DriveEngine.GameService.LobbySyncType.WaitForGamepadBeforeCountdown) });
+            FrameLoop.Run(10); // a host with remote players starts a moment later
             var call = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.publicAddressEmotion).publicAddressEmotion;
             Assert.Equal(Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent.ChallengeBeginsIn, call.emotionEvent);
             _engine.Deliver(new FromEngineMessage { emotionServiceCompleteResponse = new Cyvavio.DriveEngine.EmotionService.EmotionServiceCompleteResponse(
@@ -276,6 +285,36 @@ namespace Cyvavio.Tests
             var released = Throttle();
             Assert.All(released, m => Assert.False(m.isActivelyUsed));
             Assert.Equal(released.Select(m => m.speedScalar).OrderByDescending(v => v), released.Select(m => m.speedScalar));
+        }
+
+        [Fact]
+        public void BeingKnockedOutShowsTheDisabledViewAndScoreboardAndBeingHackedShowsTheHacker()
+        {
+            var screen = OpenGamepadScreen(GameType.GAME_DEFINITION_ID_BATTLE, withRival: true);
+            RunTheCountdown();
+            var layout = screen.GetComponentInChildren<sb_BaseGamepad_View>();
+
+            // The engine's item catalogue holds the rival's weapon, item 12.
+            GameItem.RefreshGameItems();
+            var blaster = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameVehicleAddOn(12, 0, 0, 1, 1, 0, "Blaster", "item.blaster",
+                Cyvavio.DriveEngine.ExternalInterface.MetaGame.InteractionStyle.singleshot, "blaster", "", "", "", "", new byte[] { 1 });
+            _engine.Deliver(new FromEngineMessage { updateGameItems = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameItems(
+                new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(blaster, 1, 0f, true, "", "", 1f) }) });
+
+            // Knocked out by the rival for 3.5 s: the disabled view and the scoreboard come up, its health bar refilling from empty.
+            _engine.Deliver(new FromEngineMessage { vehicleDisabled = new VehicleDisabled(_me, Rival, 12, 3.5f) });
+            Assert.True(layout.DisabledView.gameObject.activeSelf);
+            Assert.True(layout.ScoreboardView.gameObject.activeSelf);
+            FrameLoop.Run(10);
+            Assert.Equal(10 * FrameLoop.FrameTime / 3.5f, layout.DisabledView.DisabledHealthBarComp.FillAmount, 3);
+
+            // Hacked by the rival's power zone: the hacked view names the hacker until the effect ends.
+            var hacked = layout.HackedView;
+            _engine.Deliver(new FromEngineMessage { underPowerZoneEffect = new UnderPowerZoneEffect(_me, true, Rival, 3) });
+            Assert.True(hacked.gameObject.activeSelf);
+            Assert.Equal("VIPER", hacked.GetComponentsInChildren<Cyvavio.UI.OverdriveText>(true).Single(t => t.name == "_CommanderText").text);
+            _engine.Deliver(new FromEngineMessage { underPowerZoneEffect = new UnderPowerZoneEffect(_me, false, Rival, 3) });
+            Assert.False(hacked.gameObject.activeSelf);
         }
     }
 }
