@@ -316,5 +316,42 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { underPowerZoneEffect = new UnderPowerZoneEffect(_me, false, Rival, 3) });
             Assert.False(hacked.gameObject.activeSelf);
         }
+
+        static string Text(Component part, string name)
+        {
+            return part.GetComponentsInChildren<UnityEngine.UI.Text>(true).Single(t => t.name == name).text;
+        }
+
+        [Fact]
+        public void TheScoreModuleAndTheHeldScoreboardShowTheEnginesLapsAndRanks()
+        {
+            var screen = OpenGamepadScreen(GameType.GAME_DEFINITION_ID_RACE, withRival: true);
+            RunTheCountdown();
+            var layout = screen.GetComponentInChildren<sb_BaseGamepad_View>();
+
+            // The engine: the rival leads on lap 2, the player is second on lap 1 (of 3).
+            _engine.Deliver(new FromEngineMessage { raceScoreUpdated = new RaceScoreUpdated(Rival, 2, 0, 0) });
+            _engine.Deliver(new FromEngineMessage { raceScoreUpdated = new RaceScoreUpdated(_me, 1, 0, 0) });
+            _engine.Deliver(new FromEngineMessage { rankUpdated = new RankUpdated(Rival, 0, 0) });
+            _engine.Deliver(new FromEngineMessage { rankUpdated = new RankUpdated(_me, 1, 0) });
+            FrameLoop.Step(); // the list's replaced rows go at the frame's end
+
+            var module = screen.GetComponentInChildren<RaceScoreButtonDisplay>();
+            Assert.Equal(new[] { "1", "/ 3", "2", "ND" },
+                new[] { Text(module, "_ScoreFieldText"), Text(module, "_ScoreThresholdText"), Text(module, "_RankValue"), Text(module, "_RankOrdinal") });
+
+            // Holding the score button shows the scoreboard, leader first; letting go hides it.
+            Assert.False(layout.ScoreboardView.gameObject.activeSelf);
+            var button = screen.GetComponentInChildren<sb_Vehicle_View>().ScoreButton.gameObject;
+            var touch = new UnityEngine.EventSystems.PointerEventData(null);
+            UnityEngine.EventSystems.ExecuteEvents.Execute(button, touch, UnityEngine.EventSystems.ExecuteEvents.pointerDownHandler);
+            Assert.True(layout.ScoreboardView.gameObject.activeSelf);
+            var rows = layout.ScoreboardView.GetComponentsInChildren<ScoreboardPlayerCell>();
+            Assert.Equal(2, rows.Length);
+            Assert.Equal(new[] { "viper", "2" }, new[] { Text(rows[0], "_NameText"), Text(rows[0], "_ScoreText") });
+            Assert.Equal("1", Text(rows[1], "_ScoreText"));
+            UnityEngine.EventSystems.ExecuteEvents.Execute(button, touch, UnityEngine.EventSystems.ExecuteEvents.pointerUpHandler);
+            Assert.False(layout.ScoreboardView.gameObject.activeSelf);
+        }
     }
 }
