@@ -217,6 +217,8 @@ namespace Cyvavio.Tests
             return Assert.IsType<sb_Gamepad_ViewController>(game.VisibleViewController());
         }
 
+        // Each mode's layout, once set up, tells the engine it is ready for the countdown and shows the countdown;
+        // a time trial's host instead starts the game at once.
         [Theory]
         [InlineData(GameType.GAME_DEFINITION_ID_RACE, typeof(sb_RaceGamepadView))]
         [InlineData(GameType.GAME_DEFINITION_ID_BATTLE, typeof(sb_BattleGamepadView))]
@@ -234,6 +236,14 @@ namespace Cyvavio.Tests
             Assert.Same(screen.GetComponentInChildren<GamepadForegroundView>().PauseView, layout.PauseView); // the screen's overlays, hidden
             Assert.False(layout.PauseView.gameObject.activeSelf);
             Assert.False(layout.DisabledView.gameObject.activeSelf);
+            if (mode == GameType.GAME_DEFINITION_ID_TIME_TRIAL)
+            {
+                Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.userResponded);
+                return;
+            }
+            Assert.Equal("countdown", screen.NavigationController.Modal);
+            Assert.Equal(Cyvavio.DriveEngine.GameService.LobbySyncType.WaitForGamepadBeforeCountdown,
+                Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.lobbySyncPlayerReady).lobbySyncPlayerReady.syncType);
         }
 
         // The engine says every pad is ready, the announcer's countdown call plays (the engine reports it done),
