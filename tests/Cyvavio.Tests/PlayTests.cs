@@ -265,13 +265,13 @@ namespace Cyvavio.Tests
                 new GameDefinition(1, 2, "gameMode.battle", "points", new[] { "battle.details" }, new[] { 10, 20 }) }) });
             _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(1, "p-1", "Ace", 0, 40,
                 new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 1, new uint[0]) });
-            _engine.Deliver(WithMutators(LobbyUpdate(1, (0, 0, ClientLobbyState.InLobby)), MG.MutatorType.NoWeapons));
 
-            // The UI scene's root shows Home; open play's storyboard opens on the mode screen, and the
-            // mutator left on from the last game goes off.
+            // The UI scene's root shows Home (which drops old lobbies); open play's storyboard opens on the
+            // mode screen, and the mutator left on the lobby from the last game goes off.
             new GameObject("RootUI_Scene").AddComponent<SceneLoader>();
             FrameLoop.Run(60);
             var home = Assert.IsType<Home_ViewController>(SceneDirector.Instance.CurrentVisibleView);
+            _engine.Deliver(WithMutators(LobbyUpdate(1, (0, 0, ClientLobbyState.InLobby)), MG.MutatorType.NoWeapons));
             home.PerformSegueWithIdentifier("OpenPlayV2_Push");
             FrameLoop.Run(60);
             var openPlay = Assert.IsType<OpenPlayV2_Storyboard>(home.NavigationController.VisibleViewController());
