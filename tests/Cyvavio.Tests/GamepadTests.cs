@@ -16,9 +16,11 @@ namespace Cyvavio.Tests
     public class GamepadTests : EngineTest
     {
         byte _me;
+        const byte Rival = 5;
 
         // The services made as the app's start makes them, then the engine's lobby with the local player in slot 0.
-        Gamepad JoinLobby(uint gameDefinitionId, ulong vehicleId = 0)
+        // With a rival, a remote player the engine announced takes slot 1 with a car of its own.
+        Gamepad JoinLobby(uint gameDefinitionId, ulong vehicleId = 0, bool withRival = false)
         {
             var context = new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>();
             var request = new LoadDataAsyncRequest();
@@ -35,10 +37,16 @@ namespace Cyvavio.Tests
                     new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType((byte)(vehicleId >> 32), "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
                 _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated((byte)(vehicleId >> 32), 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
             }
-            _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate(1, 77, GameLobbyState.CollectingData,
+            var players = withRival ? new[] { _me, Rival } : new[] { _me };
+            var vehicles = withRival ? new[] { vehicleId, vehicleId + 1 } : new[] { vehicleId };
+            int n = players.Length;
+            if (withRival)
+                _engine.Deliver(new FromEngineMessage { newPlayerData = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerData(
+                    Rival, GamePlayerType.Remote, 0, "viper", "", 0, 0, "", 0, new Cyvavio.DriveEngine.ExternalInterface.MetaGame.AvatarPaperDoll()) });
+            _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate((uint)n, 77, GameLobbyState.CollectingData,
                 default(HostPreGameLobbyState), default(GameLobbyFailedReason), default(GameLobbyType), gameDefinitionId, 3, true, false,
-                new ulong[] { vehicleId }, new VehicleAssignmentState[1], new VehicleConnectionState[1], new VehicleBatteryState[1], new byte[1], new byte[1],
-                new[] { _me }, new byte[] { 0 }, new uint[1], new Cyvavio.DriveEngine.NetworkService.ConnectionType[1], new sbyte[1], new MG.MutatorData[0], "") });
+                vehicles, new VehicleAssignmentState[n], new VehicleConnectionState[n], new VehicleBatteryState[n], new byte[n], new byte[n],
+                players, players.Select((p, i) => (byte)i).ToArray(), new uint[n], new Cyvavio.DriveEngine.NetworkService.ConnectionType[n], new sbyte[n], new MG.MutatorData[0], "") });
             var pad = ApplicationServices.GameService.LocalGamepad;
             Assert.NotNull(pad);
             _engine.Sent.Clear();
@@ -192,9 +200,10 @@ namespace Cyvavio.Tests
         const ulong Car = (9UL << 32) | 0x1234; // a vehicle id: model 9 in bits 32-39
 
         // The game storyboard entered at its gamepad node, as the track scan's Push segue enters it.
-        sb_Gamepad_ViewController OpenGamepadScreen(uint mode)
+        sb_Gamepad_ViewController OpenGamepadScreen(uint mode, bool withRival = false)
         {
-            JoinLobby(mode, Car);
+            JoinLobby(mode, Car, withRival);
+            ApplicationServices.GameConfig = GameConfig.GetGameConfigForGameMode(mode); // as match setup leaves it
             GameType.RefreshGameTypes();
             _engine.Deliver(new FromEngineMessage { updateGameTypes = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameTypes(new[] {
                 new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition((byte)mode, 1, "mode", "points", new[] { "details" }, new[] { 3 }) }) });
@@ -208,6 +217,8 @@ namespace Cyvavio.Tests
             return Assert.IsType<sb_Gamepad_ViewController>(game.VisibleViewController());
         }
 
+        // Each mode's layout, once set up, tells the engine it is ready for the countdown and shows the countdown;
+        // a time trial's host instead starts the game at once.
         [Theory]
         [InlineData(GameType.GAME_DEFINITION_ID_RACE, typeof(sb_RaceGamepadView))]
         [InlineData(GameType.GAME_DEFINITION_ID_BATTLE, typeof(sb_BattleGamepadView))]
@@ -225,6 +236,132 @@ namespace Cyvavio.Tests
             Assert.Same(screen.GetComponentInChildren<GamepadForegroundView>().PauseView, layout.PauseView); // the screen's overlays, hidden
             Assert.False(layout.PauseView.gameObject.activeSelf);
             Assert.False(layout.DisabledView.gameObject.activeSelf);
+            if (mode == GameType.GAME_DEFINITION_ID_TIME_TRIAL)
+            {
+                Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.userResponded);
+                return;
+            }
+            Assert.Equal("countdown", screen.NavigationController.Modal);
+            Assert.Equal(Cyvavio.DriveEngine.GameService.LobbySyncType.WaitForGamepadBeforeCountdown,
+                Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.lobbySyncPlayerReady).lobbySyncPlayerReady.syncType);
+        }
+
+        // The engine says every pad is ready, the announcer's countdown call plays (the engine reports it done),
+        // and the countdown runs out: the race is on.
+        void RunTheCountdown()
+        {
+            _engine.Deliver(new FromEngineMessage { lobbySyncAllPlayersReady = new LobbySyncAllPlayersReady(
+                Cyvavio.DriveEngine.GameService.LobbySyncType.WaitForGamepadBeforeCountdown) });
+            FrameLoop.Run(10); // a host with remote players starts a moment later
+            var call = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.publicAddressEmotion).publicAddressEmotion;
+            Assert.Equal(Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent.ChallengeBeginsIn, call.emotionEvent);
+            _engine.Deliver(new FromEngineMessage { emotionServiceCompleteResponse = new Cyvavio.DriveEngine.EmotionService.EmotionServiceCompleteResponse(
+                call.callbackId, Cyvavio.DriveEngine.EmotionService.CallbackStatusType.SuccessfulPlay) });
+            FrameLoop.Run(10);
+        }
+
+        List<Driving_SetSpeedMessage> Throttle()
+        {
+            return Driving().Where(m => m.msg.GetTag() == BsMessageContents.Tag.setSpeed).Select(m => m.msg.setSpeed).ToList();
+        }
+
+        [Fact]
+        public void TheDeadManSwitchWakesAfterTheCountdownMarksTheEnginesDangerThrottleAndSinksWhenLetGo()
+        {
+            var screen = OpenGamepadScreen(GameType.GAME_DEFINITION_ID_RACE);
+            var pedal = screen.GetComponentInChildren<GamepadDeadmanSwitch>();
+            _engine.Deliver(new FromEngineMessage { speedCurveGenerated = new Cyvavio.DriveEngine.ExternalInterface.SpeedCurveGenerated(_me, new[] { 0f, 1f }, new[] { 0f, 1f }, 0.6f) });
+            FrameLoop.Run(10);
+            Assert.Empty(Throttle()); // asleep during the countdown
+
+            RunTheCountdown();
+            Assert.Equal(0.6f, pedal.transform.Find("_ThresholdRect").GetComponent<RectTransform>().anchorMin.y); // the danger mark
+            Assert.True(pedal.DeadManSwitchSlider.interactable);
+
+            // Held at 0.9: the pedal stays and the engine gets it as actively used.
+            var touch = new UnityEngine.EventSystems.PointerEventData(null);
+            UnityEngine.EventSystems.ExecuteEvents.Execute(pedal.gameObject, touch, UnityEngine.EventSystems.ExecuteEvents.pointerDownHandler);
+            pedal.DeadManSwitchSlider.value = 0.9f;
+            FrameLoop.Run(30);
+            Assert.Equal(0.9f, pedal.DeadManSwitchSlider.value);
+            Assert.Equal(0.9f, Throttle().Last().speedScalar);
+            Assert.True(Throttle().Last().isActivelyUsed);
+
+            // Let go: the pedal sinks back and the engine hears it released, lower each time.
+            _engine.Sent.Clear();
+            UnityEngine.EventSystems.ExecuteEvents.Execute(pedal.gameObject, touch, UnityEngine.EventSystems.ExecuteEvents.pointerUpHandler);
+            FrameLoop.Run(60);
+            Assert.Equal(0.9f * Mathf.Pow(1f - pedal.DecelRate * FrameLoop.FrameTime, 60), pedal.DeadManSwitchSlider.value, 3);
+            var released = Throttle();
+            Assert.All(released, m => Assert.False(m.isActivelyUsed));
+            Assert.Equal(released.Select(m => m.speedScalar).OrderByDescending(v => v), released.Select(m => m.speedScalar));
+        }
+
+        [Fact]
+        public void BeingKnockedOutShowsTheDisabledViewAndScoreboardAndBeingHackedShowsTheHacker()
+        {
+            var screen = OpenGamepadScreen(GameType.GAME_DEFINITION_ID_BATTLE, withRival: true);
+            RunTheCountdown();
+            var layout = screen.GetComponentInChildren<sb_BaseGamepad_View>();
+
+            // The engine's item catalogue holds the rival's weapon, item 12.
+            GameItem.RefreshGameItems();
+            var blaster = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameVehicleAddOn(12, 0, 0, 1, 1, 0, "Blaster", "item.blaster",
+                Cyvavio.DriveEngine.ExternalInterface.MetaGame.InteractionStyle.singleshot, "blaster", "", "", "", "", new byte[] { 1 });
+            _engine.Deliver(new FromEngineMessage { updateGameItems = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameItems(
+                new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(blaster, 1, 0f, true, "", "", 1f) }) });
+
+            // Knocked out by the rival for 3.5 s: the disabled view and the scoreboard come up, its health bar refilling from empty.
+            _engine.Deliver(new FromEngineMessage { vehicleDisabled = new VehicleDisabled(_me, Rival, 12, 3.5f) });
+            Assert.True(layout.DisabledView.gameObject.activeSelf);
+            Assert.True(layout.ScoreboardView.gameObject.activeSelf);
+            FrameLoop.Run(10);
+            Assert.Equal(10 * FrameLoop.FrameTime / 3.5f, layout.DisabledView.DisabledHealthBarComp.FillAmount, 3);
+
+            // Hacked by the rival's power zone: the hacked view names the hacker until the effect ends.
+            var hacked = layout.HackedView;
+            _engine.Deliver(new FromEngineMessage { underPowerZoneEffect = new UnderPowerZoneEffect(_me, true, Rival, 3) });
+            Assert.True(hacked.gameObject.activeSelf);
+            Assert.Equal("VIPER", hacked.GetComponentsInChildren<Cyvavio.UI.OverdriveText>(true).Single(t => t.name == "_CommanderText").text);
+            _engine.Deliver(new FromEngineMessage { underPowerZoneEffect = new UnderPowerZoneEffect(_me, false, Rival, 3) });
+            Assert.False(hacked.gameObject.activeSelf);
+        }
+
+        static string Text(Component part, string name)
+        {
+            return part.GetComponentsInChildren<UnityEngine.UI.Text>(true).Single(t => t.name == name).text;
+        }
+
+        [Fact]
+        public void TheScoreModuleAndTheHeldScoreboardShowTheEnginesLapsAndRanks()
+        {
+            var screen = OpenGamepadScreen(GameType.GAME_DEFINITION_ID_RACE, withRival: true);
+            RunTheCountdown();
+            var layout = screen.GetComponentInChildren<sb_BaseGamepad_View>();
+
+            // The engine: the rival leads on lap 2, the player is second on lap 1 (of 3).
+            _engine.Deliver(new FromEngineMessage { raceScoreUpdated = new RaceScoreUpdated(Rival, 2, 0, 0) });
+            _engine.Deliver(new FromEngineMessage { raceScoreUpdated = new RaceScoreUpdated(_me, 1, 0, 0) });
+            _engine.Deliver(new FromEngineMessage { rankUpdated = new RankUpdated(Rival, 0, 0) });
+            _engine.Deliver(new FromEngineMessage { rankUpdated = new RankUpdated(_me, 1, 0) });
+            FrameLoop.Step(); // the list's replaced rows go at the frame's end
+
+            var module = screen.GetComponentInChildren<RaceScoreButtonDisplay>();
+            Assert.Equal(new[] { "1", "/ 3", "2", "ND" },
+                new[] { Text(module, "_ScoreFieldText"), Text(module, "_ScoreThresholdText"), Text(module, "_RankValue"), Text(module, "_RankOrdinal") });
+
+            // Holding the score button shows the scoreboard, leader first; letting go hides it.
+            Assert.False(layout.ScoreboardView.gameObject.activeSelf);
+            var button = screen.GetComponentInChildren<sb_Vehicle_View>().ScoreButton.gameObject;
+            var touch = new UnityEngine.EventSystems.PointerEventData(null);
+            UnityEngine.EventSystems.ExecuteEvents.Execute(button, touch, UnityEngine.EventSystems.ExecuteEvents.pointerDownHandler);
+            Assert.True(layout.ScoreboardView.gameObject.activeSelf);
+            var rows = layout.ScoreboardView.GetComponentsInChildren<ScoreboardPlayerCell>();
+            Assert.Equal(2, rows.Length);
+            Assert.Equal(new[] { "viper", "2" }, new[] { Text(rows[0], "_NameText"), Text(rows[0], "_ScoreText") });
+            Assert.Equal("1", Text(rows[1], "_ScoreText"));
+            UnityEngine.EventSystems.ExecuteEvents.Execute(button, touch, UnityEngine.EventSystems.ExecuteEvents.pointerUpHandler);
+            Assert.False(layout.ScoreboardView.gameObject.activeSelf);
         }
     }
 }
