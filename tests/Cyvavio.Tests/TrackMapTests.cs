@@ -127,25 +127,44 @@ namespace Cyvavio.Tests
             Assert.Equal(new[] { "oval", "figure-eight" }, MapData.MapFileList);
         }
 
-        [Fact]
-        public void TheBuildTrackPromptSpeaksOnlyWhenOnboarding()
+        static bool IsBuildTrackPrompt(ToEngineMessage m)
         {
-            var build = new GameObject("Build").AddComponent<sb_FTUE_Trackscan_Build>();
-            build.SetPhase(TrackScanPhase.ReadyToScan);
-            Assert.Empty(_engine.Sent);
+            return m.GetTag() == ToEngineMessage.Tag.audioMessageUnion && m.audioMessageUnion.GetTag() == Cyvavio.DriveEngine.ExternalInterface.AudioMessageUnion.Tag.postAudioEvent
+                && m.audioMessageUnion.postAudioEvent.audioEvent == GenericEvent.Play__Vo__Pa_Ftue_Build_Track_Start_Piece;
+        }
 
-            build.SetPhase(TrackScanPhase.Onboarding);
-            var post = Assert.Single(_engine.Sent).audioMessageUnion.postAudioEvent;
-            Assert.Equal(GenericEvent.Play__Vo__Pa_Ftue_Build_Track_Start_Piece, post.audioEvent);
+        [Fact]
+        public void TheCrashCourseOpensTheTrackScanScreenOnItsBuildStepWhosePromptSpeaksOnlyThere()
+        {
+            LoadServices(() => ApplicationServices.GameService);
+            // A player who has seen the capsule overlay (nothing loads the overlay data yet: LoadCampaignData.LoadData has no caller).
+            CampaignData.CutscenesDisplayed.Add("onboardingScene_SetupCapsulePrompt");
+            try
+            {
+                var scan = OpenTrackScan(GameType.GAME_DEFINITION_ID_CRASHCOURSE);
+                GameObject build = scan.transform.Find("_OnboardingBuildCapsule").gameObject, initiate = scan.transform.Find("_InitiateScan").gameObject;
+                Assert.Single(_engine.Sent, IsBuildTrackPrompt);
+
+                // "Built it" goes on to the scan, and the build step is not prompted again.
+                _engine.Sent.Clear();
+                scan.transform.Find("_OnboardingBuiltItButton").GetComponent<Button>().onClick.Invoke();
+                Assert.True(initiate.activeSelf);
+                Assert.False(build.activeSelf);
+                Assert.DoesNotContain(_engine.Sent, IsBuildTrackPrompt);
+            }
+            finally { CampaignData.CutscenesDisplayed.Clear(); }
         }
     
-
         [Fact]
         public void TheWorldMapDrawsTheScannedTrackAndItsCarsAndPassesOnATapOnAPiece()
         {
             LoadServices(() => ApplicationServices.GameService);
-            var panel = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/TrackScan/WorldMap_Panel")).GetComponent<sb_FTUE_WorldMap_Panel>();
-            var ask = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.bsMessage);
+            var scan = OpenTrackScan(GameType.GAME_DEFINITION_ID_RACE);
+            _engine.Deliver(new FromEngineMessage { preGameStateUpdated = new PreGameStateUpdated(PreGameState.ScanningTrack) });
+            // The scanning view shows the world map, which asks the engine for the cars.
+            var panel = scan.transform.Find("_TrackScan").GetComponentInChildren<sb_FTUE_WorldMap_Panel>();
+            Assert.True(panel.gameObject.activeInHierarchy);
+            var ask = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.bsMessage && m.bsMessage.msg.GetTag() == BsMessageContents.Tag.worldMessage);
             Assert.Equal(EWorldDataRequestType.VehicleParameterRequest, ask.bsMessage.msg.worldMessage.messageContents.dataRequest.requestType);
 
             var track = new WorldMessageContents();
@@ -225,28 +244,53 @@ namespace Cyvavio.Tests
             Assert.Equal(create.scriptToken, replies[1].deleteScript.scriptToken);
         }
 
-        [Fact]
-        public void TheTrackScanScreenFollowsTheEnginesScanAndShowsItsErrorAsTheCodeSays()
+        // The local host's lobby of one car for this game, then the game storyboard entered at its scan
+        // node, as a storyboard-to-storyboard segue enters it.
+        GameV2_Storyboard _game;
+        TrackScan_VC OpenTrackScan(uint gameDefinitionId)
         {
-            LoadServices(() => ApplicationServices.GameService);
-            var gs = ApplicationServices.GameService;
             _engine.Deliver(new FromEngineMessage { newPlayerData = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerData(
                 0, Cyvavio.DriveEngine.GamePlayerType.Host, 0, "host", "", 0, 0, "", 0, new AvatarPaperDoll()) });
             _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate {
                 numObjects = 1, gameId = 7, gameLobbyState = Cyvavio.DriveEngine.GameService.GameLobbyState.CollectingData,
-                hostState = Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.LobbyReady, gameDefinitionId = 6, valueToReach = 5, isLocal = true,
+                hostState = Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.LobbyReady, gameDefinitionId = gameDefinitionId, valueToReach = 5, isLocal = true,
                 vehicleIds = new ulong[1], assignmentStates = new Cyvavio.DriveEngine.VehicleAssignmentState[1],
                 connectionStates = new Cyvavio.DriveEngine.VehicleConnectionState[1], batteryStates = new Cyvavio.DriveEngine.VehicleBatteryState[1],
                 firmwareStates = new byte[1], vehicleLevels = new byte[1], gamePlayerIds = new byte[] { 0 }, slotIds = new byte[] { 0 },
                 clientLobbyStates = new[] { (uint)Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady },
                 connectionTypes = new Cyvavio.DriveEngine.NetworkService.ConnectionType[1], teamIds = new sbyte[1],
                 activeMutators = new MG.MutatorData[0], roadMapFileName = "" } });
-
-            // The game storyboard entered at its scan node, as a storyboard-to-storyboard segue enters it.
-            var game = PrefabLoader.Instance.InstantiatePrefab("GameV2_Storyboard_OD").GetComponent<GameV2_Storyboard>();
-            game.SetAlternativeInitalNode("TrackScan");
+            _game = PrefabLoader.Instance.InstantiatePrefab("GameV2_Storyboard_OD").GetComponent<GameV2_Storyboard>();
+            _game.SetAlternativeInitalNode("TrackScan");
             FrameLoop.Run(30);
-            var scan = Assert.IsType<TrackScan_VC>(game.VisibleViewController());
+            return Assert.IsType<TrackScan_VC>(_game.VisibleViewController());
+        }
+
+        [Fact]
+        public void AHostWhoseTrackIsKnownIsOfferedToSkipTheScanWithThatTrackDrawnFromItsPieceString()
+        {
+            // The asset cache and the theme system, as the boot scene holds them: the pieces' images pick their sprites through them.
+            new GameObject("ResourceCache").AddComponent<ResourceCache>();
+            new GameObject("ThemeSystem").AddComponent<OverdriveThemeSystem>();
+            LoadServices(() => ApplicationServices.GameService);
+            _engine.Deliver(new FromEngineMessage { skipScanAvailable = new SkipScanAvailable(true) });
+            _engine.Deliver(new FromEngineMessage { trackDetectionComplete = new TrackDetectionComplete(new int[0], Gen1TrackCode.Invalid, false, "BRRSRRE") });
+            var scan = OpenTrackScan(GameType.GAME_DEFINITION_ID_RACE);
+
+            Assert.True(scan.transform.Find("_SkipScan").gameObject.activeSelf);
+            var previous = scan.GetComponentInChildren<TrackTopologyView>();
+            Assert.True(previous.gameObject.activeSelf);
+            var drawn = previous.transform.Cast<Transform>().Select(t => t.name).OrderBy(n => n).ToArray();
+            Assert.Equal(new[] { "C1-1-0", "C1-2-0", "C3-1-0", "C3-2-0", "G2-2-0", "S2-1-0" }, drawn);
+        }
+
+        [Fact]
+        public void TheTrackScanScreenFollowsTheEnginesScanAndShowsItsErrorAsTheCodeSays()
+        {
+            LoadServices(() => ApplicationServices.GameService);
+            var gs = ApplicationServices.GameService;
+            var scan = OpenTrackScan(GameType.GAME_DEFINITION_ID_RACE);
+            var game = _game;
             GameObject initiate = scan.transform.Find("_InitiateScan").gameObject, scanning = scan.transform.Find("_TrackScan").gameObject;
             Assert.True(initiate.activeSelf); // a new track: ready to scan
 
