@@ -137,7 +137,7 @@ namespace Cyvavio.Tests
         public void TheCrashCourseOpensTheTrackScanScreenOnItsBuildStepWhosePromptSpeaksOnlyThere()
         {
             LoadServices(() => ApplicationServices.GameService);
-            // A player who has seen the capsule overlay (nothing loads the overlay data yet: LoadCampaignData.LoadData has no caller).
+            // A player who has seen the capsule overlay: its data comes with the campaign that Home loads, and this test opens the game storyboard alone.
             CampaignData.CutscenesDisplayed.Add("onboardingScene_SetupCapsulePrompt");
             try
             {
