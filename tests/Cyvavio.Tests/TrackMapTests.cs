@@ -318,5 +318,26 @@ namespace Cyvavio.Tests
             Assert.Equal("scanTrackScreen.trackScanErrorAlert.noStartPiece.message", alert.Message);
         }
 
+
+        [Fact]
+        public void HomesTracksButtonOpensTheTrackBrowserWhoseDetailButtonShowsATracksDetail()
+        {
+            // The app from its start to Home, as the player runs it.
+            ExternalInterfaceMessageDispatcher.Dispatcher = new ExternalInterfaceMessageDispatcher();
+            Cyvavio.DriveEngine.DriveEngine.Destroy();
+            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
+            Assert.NotNull(UnityPlayer.Player.Boot());
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
+            var home = UnityEngine.Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
+
+            home.GetComponentInChildren<ProgressionOverlayView>().TracksButton.onClick.Invoke();
+            FrameLoop.Run(60);
+            var tracks = Assert.IsType<Tracks_Storyboard>(home.NavigationController.VisibleViewController());
+            var browser = Assert.IsType<TracksHome_ViewController>(tracks.VisibleViewController());
+
+            browser.transform.Find("_TrackDetailButton").GetComponent<Button>().onClick.Invoke();
+            FrameLoop.Run(60);
+            Assert.IsType<TrackDetail_ViewController>(tracks.VisibleViewController());
+        }
     }
 }
