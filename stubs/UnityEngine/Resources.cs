@@ -5,6 +5,8 @@
 //   one (a list inside a screen), and repeated on a List field, the list's parts in order; "field=^other" is the part that field other holds. "field=/A/B" is the
 //   prefab's own child A/B (named objects the code finds by name), made empty where the line names no part. The prefab is built with those components; each serialized
 //   reference field still null gets a blank placeholder of its type, as a prefab wires them.
+//   "field:JSON", in a tab column of its own (kept whole), is the serialized value a prefab stores in that field (a number, a list of
+//   structs, ...), read as JsonUtility reads it.
 // - ScriptableObject assets from "path.json", read into their serialized fields.
 // - text from "path.txt/.json/.bytes/.xml/.csv".
 // - art (Sprite, Texture2D, AudioClip, Font, Material, ...) as a blank placeholder.
@@ -46,7 +48,7 @@ namespace UnityEngine
                     {
                         if (line.Length == 0 || line.StartsWith("#")) continue;
                         var cols = line.Split('\t');
-                        s_manifest[cols[0].Trim()] = cols.Skip(1).SelectMany(c => c.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries)).ToArray();
+                        s_manifest[cols[0].Trim()] = cols.Skip(1).SelectMany(c => IsValue(c) ? new[] { c.Trim() } : c.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries)).ToArray();
                     }
                 return s_manifest;
             }
@@ -137,13 +139,23 @@ namespace UnityEngine
             go.m_isAsset = true;
             GameObject.s_all.Remove(go);
             var links = new List<string[]>();
-            foreach (var e in entries)
+            var values = entries.Where(IsValue).ToArray();
+            foreach (var e in entries.Except(values))
             {
                 var eq = e.IndexOf('=');
                 if (eq > 0) { links.Add(new[] { e.Substring(0, eq), e.Substring(eq + 1) }); continue; }
                 var t = FindType(e);
                 if (t == null) throw new InvalidOperationException("prefabs.tsv: no component class " + e + " for " + path);
                 go.AddComponent(t);
+            }
+            foreach (var v in values)
+            {
+                // "field:JSON": the value the prefab stores in that serialized field.
+                var name = v.Substring(0, v.IndexOf(':')).Trim();
+                var c = go.m_components.FirstOrDefault(x => x.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
+                if (c == null) throw new InvalidOperationException("prefabs.tsv: no field " + name + " for " + path);
+                var f = c.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                f.SetValue(c, JsonUtility.FromJson(v.Substring(v.IndexOf(':') + 1), f.FieldType));
             }
             foreach (var c in go.m_components.ToArray())
                 foreach (var f in CloneUtil.AllFields(c.GetType(), typeof(Component)))
@@ -273,6 +285,14 @@ namespace UnityEngine
                 at = next.gameObject;
             }
             return at;
+        }
+
+        /// <summary>A "field:JSON" entry: a serialized value, not a component or a link.</summary>
+        static bool IsValue(string entry)
+        {
+            var colon = entry.IndexOf(':');
+            var eq = entry.IndexOf('=');
+            return colon > 0 && (eq < 0 || colon < eq);
         }
     }
 }

@@ -317,6 +317,10 @@ namespace Cyvavio.Tests
             Assert.True(layout.ScoreboardView.gameObject.activeSelf);
             FrameLoop.Run(10);
             Assert.Equal(10 * FrameLoop.FrameTime / 3.5f, layout.DisabledView.DisabledHealthBarComp.FillAmount, 3);
+            // When its 3.5 s have passed, the disabled view and the scoreboard go away.
+            FrameLoop.Run((int)(3.5f / FrameLoop.FrameTime));
+            Assert.False(layout.DisabledView.gameObject.activeSelf);
+            Assert.False(layout.ScoreboardView.gameObject.activeSelf);
 
             // Hacked by the rival's power zone: the hacked view names the hacker until the effect ends.
             var hacked = layout.HackedView;
