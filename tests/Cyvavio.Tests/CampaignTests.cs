@@ -240,3 +240,86 @@ namespace Cyvavio.Tests
         }
     }
 }
+
+namespace Cyvavio.Tests
+{
+    /// <summary>The campaign's screens, on a campaign of two chapters loaded into the profile.</summary>
+    public class CampaignScreenTests : EngineTest
+    {
+        static string Mission(string id, string unlockedBy)
+        {
+            return "{\"id\":\"" + id + "\",\"opponent\":\"crashbot\",\"game_type\":\"race\",\"cutscene\":\"" + id + "_story\",\"mission_select_scroll_pos\":0.5," +
+                "\"game_limit\":3,\"require_for_unlock\":[" + unlockedBy + "]}";
+        }
+
+        // The services as the start makes them; the engine's game types and its commander (the engine stand-in
+        // gives every commander name the id 0), no stars yet; then the campaign into the profile as LoadCampaignData does it.
+        protected void CampaignLoaded()
+        {
+            Cyvavio.Core.UI.Components.ThemeSystem.Create(); // images are picked through the theme's cache
+            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
+            var context = new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>();
+            var request = new LoadDataAsyncRequest();
+            ApplicationServices.Initialize(context, request);
+            Assert.True(FrameLoop.RunUntil(() => request.State == LoadDataAsyncRequest.States.Success, 100));
+            GameType.RefreshGameTypes();
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
+                new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
+            CommanderType.RefreshCommanderTypes();
+            var stars = new[] { new EngineMetaGame.CommanderStar(10, "star_desc_wingame"), new EngineMetaGame.CommanderStar(10, "star_desc_no_deaths"), new EngineMetaGame.CommanderStar(10, "star_desc_lapped") };
+            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new EngineMetaGame.UpdateCommanderInfo(new[] {
+                new EngineMetaGame.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "commander.crashbot.description", "", new[] { "", "", "", "" }, "",
+                    stars, new string[0], new EngineMetaGame.DrivingLicenseCategory[0], 0, 1) }) });
+            _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars(0, (byte)ECommanderStarType.eCST_Invalid, 0) });
+
+            LoadCampaignData.LoadData(); // the shipped cutscenes and overlays
+            CampaignData.CurrentCampaign = CampaignData.ParseJson(new JSONObject("[" + Mission("m1", "") + "," + Mission("m2", "\"m1\"") + "]"),
+                new JSONObject("[{\"id\":\"act one\",\"image_key\":\"a1\",\"tint\":\"#FF0000\",\"missions\":[\"m1\"]},{\"id\":\"act two\",\"image_key\":\"a2\",\"tint\":\"#00FF00\",\"missions\":[\"m2\"]}]"));
+            var profile = ApplicationServices.ProfileService.GetLocalProfile();
+            profile.MissionData = new MissionUserData(CampaignData.CurrentCampaign.GetAllMissions());
+            profile.Chapters = CampaignData.CurrentCampaign.GetAllChapters();
+        }
+
+        // The chapter select storyboard, as the tournament storyboard pushes it; its screens send their requests through
+        // GameManager's request director, which the scene entry (GameManagerComponent) makes and no part of RootUI_Scene starts.
+        protected static ChapterSelect_Storyboard OpenChapterSelect()
+        {
+            var storyboard = PrefabLoader.Instance.InstantiatePrefab("ChapterSelect_Storyboard_OD").GetComponent<ChapterSelect_Storyboard>();
+            GameManager.NavigationController = storyboard;
+            GameManager.RequestDirector = new RequestDirector();
+            GameManager.RequestDirector.Initialize();
+            FrameLoop.Run(30);
+            return storyboard;
+        }
+
+        public new void Dispose()
+        {
+            GameManager.NavigationController = null;
+            GameManager.RequestDirector = null;
+            GameType.GetGameTypes().Clear();
+            CommanderType.GetCommanderTypes().Clear();
+            CampaignData.CurrentCampaign = null;
+            CampaignData.CutscenesDisplayed.Clear();
+            base.Dispose();
+        }
+
+        [Fact]
+        public void ChapterSelectOpensTheReachedChapterKeepsTheNextOneLockedAndAPickedChapterListsItsMissions()
+        {
+            CampaignLoaded();
+            var storyboard = OpenChapterSelect();
+            var chapters = Assert.IsType<ChapterSelectVC>(storyboard.VisibleViewController());
+            var cells = chapters.GetComponentsInChildren<ChapterSelectCell>();
+            Assert.Equal(new[] { "MISSIONSELECT.CHAPTER ACT ONE", "MISSIONSELECT.CHAPTER ACT TWO" }, cells.Select(c => c.ChapterSelectLabel.text));
+            Assert.Equal(new[] { "0/3", "0/3" }, cells.Select(c => c.StarsCount.text));
+            Assert.False(cells[1].CellButton.interactable); // m2 needs m1 won first
+
+            cells[0].CellButton.onClick.Invoke();
+            FrameLoop.Run(60);
+            var missions = Assert.IsType<ChapterMissionSelectVC>(storyboard.VisibleViewController());
+            var cell = Assert.Single(missions.GetComponentsInChildren<MissionSelectCommanderCell>());
+            Assert.Equal("m1", cell.Mission.MissionId);
+            Assert.Same(cell.Mission, missions.SelectedMission);
+        }
+    }
+}
