@@ -321,5 +321,30 @@ namespace Cyvavio.Tests
             Assert.Equal("m1", cell.Mission.MissionId);
             Assert.Same(cell.Mission, missions.SelectedMission);
         }
+
+        [Fact]
+        public void StarsTheEngineReportsShowOnTheChapterAndOnTheMissionsStarsWhosePickedStarTellsItsObjective()
+        {
+            CampaignLoaded();
+            _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars(0, (byte)ECommanderStarType.eCST_2, 1) });
+            var storyboard = OpenChapterSelect();
+            var chapters = storyboard.VisibleViewController().GetComponentsInChildren<ChapterSelectCell>();
+            Assert.Equal("2/3", chapters[0].StarsCount.text);
+            Assert.True(chapters[1].CellButton.interactable); // m1 won: m2's chapter opens
+
+            chapters[0].CellButton.onClick.Invoke();
+            FrameLoop.Run(60);
+            var missions = Assert.IsType<ChapterMissionSelectVC>(storyboard.VisibleViewController());
+            var stars = missions.GetComponentInChildren<StarsEarnedComponent>();
+            var images = stars.GetComponentsInChildren<OverdriveImage>();
+            Assert.Equal(new[] { "Earned", "Earned", "Unearned" }, images.Select(i => i.sprite.name));
+            Assert.Equal(2, stars.SelectedIndex); // the next star to earn
+            var objective = missions.transform.Find("_StarObjectiveText").GetComponent<UnityEngine.UI.Text>();
+            Assert.Equal("star_desc_lapped", objective.text);
+
+            images[0].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.Equal(0, stars.SelectedIndex);
+            Assert.Equal("star_desc_wingame", objective.text);
+        }
     }
 }
