@@ -244,7 +244,7 @@ namespace Cyvavio.Tests
 namespace Cyvavio.Tests
 {
     /// <summary>The campaign's screens, on a campaign of two chapters loaded into the profile.</summary>
-    public class CampaignScreenTests : EngineTest
+    public class CampaignScreenTests : EngineTest, System.IDisposable
     {
         static string Mission(string id, string unlockedBy)
         {
@@ -265,6 +265,9 @@ namespace Cyvavio.Tests
             GameType.RefreshGameTypes();
             _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
                 new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes(); // the commander's preferred car
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new EngineMetaGame.UpdateVehicleTypes(new[] {
+                new EngineMetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
             CommanderType.RefreshCommanderTypes();
             var stars = new[] { new EngineMetaGame.CommanderStar(10, "star_desc_wingame"), new EngineMetaGame.CommanderStar(10, "star_desc_no_deaths"), new EngineMetaGame.CommanderStar(10, "star_desc_lapped") };
             _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new EngineMetaGame.UpdateCommanderInfo(new[] {
@@ -345,6 +348,31 @@ namespace Cyvavio.Tests
             images[0].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             Assert.Equal(0, stars.SelectedIndex);
             Assert.Equal("star_desc_wingame", objective.text);
+        }
+
+        [Fact]
+        public void TheMissionsInfoButtonShowsItsCommandersDetailAndTellsTheEngineTheObjectivesInfoWasOpened()
+        {
+            CampaignLoaded();
+            var storyboard = OpenChapterSelect();
+            storyboard.VisibleViewController().GetComponentsInChildren<ChapterSelectCell>()[0].CellButton.onClick.Invoke();
+            FrameLoop.Run(60);
+            var missions = Assert.IsType<ChapterMissionSelectVC>(storyboard.VisibleViewController());
+
+            missions.transform.Find("_InfoButton").GetComponent<Cyvavio.UI.OverdriveButton>().onClick.Invoke();
+            FrameLoop.Run(30);
+            var detail = missions.GetComponentInChildren<MissionDetailModal_VC>();
+            Assert.Same(missions, detail.PresentingViewController);
+            Assert.Equal("Crashbot", detail.transform.Find("_Title").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("commander.crashbot.description", detail.transform.Find("_DescriptionText").GetComponent<UnityEngine.UI.Text>().text);
+            var raised = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.raiseDirectedTaskEvent).raiseDirectedTaskEvent.eventData;
+            Assert.Equal(DirectedTaskPrimaryType.UIInteractionCompleted, raised.primaryEvent.primaryType);
+            Assert.Equal((ushort)DirectedTaskUIInteractionType.ObjectivesInfoModal, raised.primaryEvent.primaryData);
+
+            detail.transform.Find("_BackButton").GetComponent<Cyvavio.UI.OverdriveButton>().onClick.Invoke();
+            FrameLoop.Run(30);
+            Assert.True(detail == null);
+            Assert.Same(missions, storyboard.VisibleViewController());
         }
     }
 }
