@@ -376,3 +376,81 @@ namespace Cyvavio.Tests
         }
     }
 }
+
+namespace Cyvavio.Tests
+{
+    /// <summary>The campaign reached from Home, as the player starts the app.</summary>
+    public class CampaignFromHomeTests : EngineTest, System.IDisposable
+    {
+        // The engine's game types, the commander's car and its commander (the engine stand-in gives every
+        // commander name the id 0); then the app from its boot scene to Home, which loads the shipped campaign.
+        protected Home_ViewController BootToHome()
+        {
+            GameType.RefreshGameTypes();
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
+                new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new EngineMetaGame.UpdateVehicleTypes(new[] {
+                new EngineMetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
+            CommanderType.RefreshCommanderTypes();
+            var stars = new[] { new EngineMetaGame.CommanderStar(10, "star_desc_wingame"), new EngineMetaGame.CommanderStar(10, "star_desc_no_deaths"), new EngineMetaGame.CommanderStar(10, "star_desc_lapped") };
+            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new EngineMetaGame.UpdateCommanderInfo(new[] {
+                new EngineMetaGame.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "commander.crashbot.description", "", new[] { "", "", "", "" }, "",
+                    stars, new string[0], new EngineMetaGame.DrivingLicenseCategory[0], 0, 1) }) });
+
+            Cyvavio.DriveEngine.DriveEngine.Destroy();
+            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
+            Assert.NotNull(UnityPlayer.Player.Boot());
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
+            return UnityEngine.Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
+        }
+
+        protected static void Press(Component screen, string button)
+        {
+            screen.transform.Find(button).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            FrameLoop.Run(60);
+        }
+
+        public new void Dispose()
+        {
+            GameType.GetGameTypes().Clear();
+            CommanderType.GetCommanderTypes().Clear();
+            CampaignData.CurrentCampaign = null;
+            CampaignData.CutscenesDisplayed.Clear();
+            base.Dispose();
+        }
+
+        [Fact]
+        public void TheTournamentsChapterSelectPlaysTheStoryPopupThenTheNextMissionsCutsceneLineByLine()
+        {
+            var home = BootToHome();
+            // The story lines as the overlay file gives them: the next commander's story popup, and the cutscene
+            // the shipped mission names.
+            Overlay_Data.ParseJson(new JSONObject("[" +
+                "{\"id\":\"onboardingScene_PreStoryPopup_Crashbot\",\"overlays\":[{\"text_localized\":\"popup.crashbot\",\"sprite\":\"crashbot\",\"nextButton\":true}]}," +
+                "{\"id\":\"mission_1_story\",\"overlays\":[{\"text_localized\":\"story.1\",\"sprite\":\"crashbot\",\"nextButton\":true},{\"text_localized\":\"story.2\",\"sprite\":\"crashbot\",\"nextButton\":true}]}]"));
+            CampaignData.CurrentCampaign.GetMissionWithIndex(0).cutsceneId = "mission_1_story";
+
+            Press(home, "_OpenPlayButton");
+            var playMode = Assert.IsType<PlayModeSelectVC>(home.NavigationController.VisibleViewController());
+            Press(playMode, "_TournamentButton");
+            var chapters = Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView);
+            var chapterButton = chapters.GetComponentInChildren<ChapterSelectCell>().CellButton;
+            var overlays = SceneDirector.Instance.OverlayDirector;
+            Assert.Equal("popup.crashbot", overlays.CurrentOverlay.OverlayText);
+            Assert.False(chapterButton.interactable); // until the story has been told
+
+            var lines = new List<string>();
+            for (int i = 0; i < 3; i++)
+            {
+                FrameLoop.Run(90);
+                overlays.CurrentOverlay.NextButton.onClick.Invoke();
+                FrameLoop.Step();
+                if (overlays.CurrentOverlay != null) lines.Add(overlays.CurrentOverlay.OverlayText);
+            }
+            Assert.Equal(new[] { "story.1", "story.2" }, lines);
+            Assert.Null(overlays.CurrentScene);
+            Assert.True(chapterButton.interactable);
+        }
+    }
+}
