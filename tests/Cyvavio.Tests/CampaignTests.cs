@@ -258,13 +258,13 @@ namespace Cyvavio.Tests
         {
             Cyvavio.Core.UI.Components.ThemeSystem.Create(); // images are picked through the theme's cache
             new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
-            var context = new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>();
-            var request = new LoadDataAsyncRequest();
-            ApplicationServices.Initialize(context, request);
+            DriveEngineContext.Initialize();
+            var request = DriveEngineContext.sInstance.LoadServices();
             Assert.True(FrameLoop.RunUntil(() => request.State == LoadDataAsyncRequest.States.Success, 100));
             GameType.RefreshGameTypes();
             _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
-                new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
+                new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
+                new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]) }) });
             Cyvavio.Models.Vehicle.RefreshVehicleTypes(); // the commander's preferred car
             _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new EngineMetaGame.UpdateVehicleTypes(new[] {
                 new EngineMetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
@@ -284,7 +284,7 @@ namespace Cyvavio.Tests
         }
 
         // The chapter select storyboard, as the tournament storyboard pushes it; its screens send their requests through
-        // GameManager's request director, which the scene entry (GameManagerComponent) makes and no part of RootUI_Scene starts.
+        // GameManager's request director, started on the navigation as the scene's SceneDirector does.
         protected static ChapterSelect_Storyboard OpenChapterSelect()
         {
             var storyboard = PrefabLoader.Instance.InstantiatePrefab("ChapterSelect_Storyboard_OD").GetComponent<ChapterSelect_Storyboard>();
@@ -388,7 +388,8 @@ namespace Cyvavio.Tests
         {
             GameType.RefreshGameTypes();
             _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
-                new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
+                new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
+                new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]) }) });
             Cyvavio.Models.Vehicle.RefreshVehicleTypes();
             _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new EngineMetaGame.UpdateVehicleTypes(new[] {
                 new EngineMetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
