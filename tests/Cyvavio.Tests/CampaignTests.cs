@@ -399,9 +399,17 @@ namespace Cyvavio.Tests
                 new EngineMetaGame.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "commander.crashbot.description", "", new[] { "", "", "", "" }, "",
                     stars, new string[0], new EngineMetaGame.DrivingLicenseCategory[0], 0, 1) }) });
 
+            // The engine's feature toggles turn the campaign service on (the lobby reads its campaign for the unlocks).
+            ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor, true);
+
             Cyvavio.DriveEngine.DriveEngine.Destroy();
             ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
+            var before = ApplicationServices.CampaignService;
             Assert.NotNull(UnityPlayer.Player.Boot());
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return ApplicationServices.CampaignService != before; }, 3600));
+            // The engine answers the campaign service's request for the profile's campaign save: a new profile's, empty.
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestCampaignProfileDataMessage);
+            _engine.Deliver(new FromEngineMessage { requestCampaignProfileDataCallback = new CampaignProfileDataMessage(new CampaignProfileData(new CampaignSaveData[0])) });
             Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
             return UnityEngine.Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
         }
@@ -414,6 +422,7 @@ namespace Cyvavio.Tests
 
         public new void Dispose()
         {
+            ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor, false);
             GameType.GetGameTypes().Clear();
             CommanderType.GetCommanderTypes().Clear();
             CampaignData.CurrentCampaign = null;
@@ -452,6 +461,31 @@ namespace Cyvavio.Tests
             Assert.Equal(new[] { "story.1", "story.2" }, lines);
             Assert.Null(overlays.CurrentScene);
             Assert.True(chapterButton.interactable);
+        }
+
+        [Fact]
+        public void PlayModesTrainingListsTheShippedModulesWithTheEnginesCompletedBadgeAndAPickedOneStartsATrainingGame()
+        {
+            var home = BootToHome();
+            // The engine's profile: the basics module (game type 19) done.
+            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
+                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 0, new uint[] { 19 }) });
+
+            Press(home, "_OpenPlayButton");
+            Press(home.NavigationController.VisibleViewController(), "_TrainingButton");
+            var training = Assert.IsType<TrainingModule_VC>(SceneDirector.Instance.CurrentVisibleView);
+            var module = Assert.Single(training.GetComponentsInChildren<TrainingModuleCell>());
+            Assert.Equal("training.basics", module.Training.Name);
+            Assert.Equal("training.basics.title", module.Title.text);
+            Assert.True(module.Badge.activeSelf);
+
+            module.Button.onClick.Invoke();
+            Assert.IsType<TrainingModuleConfig>(ApplicationServices.GameConfig);
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.createHostGame);
+            // The lobby takes what the campaign has unlocked: no mode is locked by the shipped unlocks, and the
+            // shipped campaign has no power-zone mission to beat, so support items and power zones are on.
+            Assert.True(_engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSupportItemsEnabled).setSupportItemsEnabled.enabled);
+            Assert.True(_engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setPowerZonesActive).setPowerZonesActive.active);
         }
     }
 }

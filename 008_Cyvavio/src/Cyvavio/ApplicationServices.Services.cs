@@ -69,6 +69,8 @@ namespace Cyvavio {
       steps.Add(() => InitializeService(ref _TrainingOverlayService, "TrainingOverlayService"));
       // The vehicle skins' colours (vehicleSkin.json) that the garage and the item cards tint with.
       steps.Add(() => VehicleSkinData.CurrentData = new VehicleSkinData());
+      // The training modules (training.json) that the training list shows.
+      steps.Add(() => TrainingJSONData.CurrentData = new TrainingJSONData());
     }
   }
 }
