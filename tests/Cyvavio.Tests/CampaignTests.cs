@@ -464,7 +464,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void PlayModesTrainingListsTheShippedModulesWithTheEnginesCompletedBadgeAndAPickedOneStartsATrainingGame()
+        public void PlayModesTrainingListsTheShippedModulesWithTheEnginesCompletedBadgeAndAPickedPracticeStartsItsGame()
         {
             var home = BootToHome();
             // The engine's profile: the basics module (game type 19) done.
@@ -474,13 +474,13 @@ namespace Cyvavio.Tests
             Press(home, "_OpenPlayButton");
             Press(home.NavigationController.VisibleViewController(), "_TrainingButton");
             var training = Assert.IsType<TrainingModule_VC>(SceneDirector.Instance.CurrentVisibleView);
-            var module = Assert.Single(training.GetComponentsInChildren<TrainingModuleCell>());
-            Assert.Equal("training.basics", module.Training.Name);
-            Assert.Equal("training.basics.title", module.Title.text);
-            Assert.True(module.Badge.activeSelf);
+            FrameLoop.Step();
+            var modules = training.GetComponentsInChildren<TrainingModuleCell>();
+            Assert.Equal(new[] { "training.basics.title", "training.practice.title" }, modules.Select(m => m.Title.text));
+            Assert.True(modules[0].Badge.activeSelf);
 
-            module.Button.onClick.Invoke();
-            Assert.IsType<TrainingModuleConfig>(ApplicationServices.GameConfig);
+            modules[1].Button.onClick.Invoke();
+            Assert.IsType<PracticeModuleConfig>(ApplicationServices.GameConfig);
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.createHostGame);
             // The lobby takes what the campaign has unlocked: no mode is locked by the shipped unlocks, and the
             // shipped campaign has no power-zone mission to beat, so support items and power zones are on.
