@@ -489,3 +489,72 @@ namespace Cyvavio.Tests
         }
     }
 }
+
+namespace Cyvavio.Tests
+{
+    /// <summary>The campaign service (the engine's feature toggles on) playing the shipped campaign's mission.</summary>
+    public class CampaignServiceTests : EngineTest, System.IDisposable
+    {
+        public new void Dispose()
+        {
+            ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor, false);
+            GameType.GetGameTypes().Clear();
+            CommanderType.GetCommanderTypes().Clear();
+            base.Dispose();
+        }
+
+        [Fact]
+        public void AMissionsDirectedTasksAreActivatedAtTheGameStartCountTheirProgressAndAfterTheGameEarnStarsCoinsAndTheUnlock()
+        {
+            ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor, true);
+            GameType.RefreshGameTypes();
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
+                new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
+            CommanderType.RefreshCommanderTypes();
+            var stars = new[] { new EngineMetaGame.CommanderStar(10, ""), new EngineMetaGame.CommanderStar(10, ""), new EngineMetaGame.CommanderStar(10, "") };
+            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new EngineMetaGame.UpdateCommanderInfo(new[] {
+                new EngineMetaGame.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "", "", new[] { "", "", "", "" }, "",
+                    stars, new string[0], new EngineMetaGame.DrivingLicenseCategory[0], 0, 1) }) });
+            DriveEngineContext.Initialize();
+            var services = DriveEngineContext.sInstance.LoadServices();
+            Assert.True(FrameLoop.RunUntil(() => services.State == LoadDataAsyncRequest.States.Success, 100));
+            // The engine's answers: the profile's campaign save (new, empty) and its directed tasks.
+            _engine.Deliver(new FromEngineMessage { requestCampaignProfileDataCallback = new CampaignProfileDataMessage(new CampaignProfileData(new CampaignSaveData[0])) });
+            var win = new DirectedTaskMeta(501, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.TestPrimaryEvent, 0), new DirectedTaskEventModifier[0]), 50, "", "", "crashbot_win");
+            _engine.Deliver(new FromEngineMessage { onGetDirectedTaskMeta = new OnGetDirectedTaskMeta(new[] { win }) });
+
+            // The shipped campaign's game, and a lobby with the local player's pad.
+            var campaign = ApplicationServices.CampaignService;
+            campaign.SetCampaignGame(campaign.CurrentCampaign.Identifier);
+            var mission = campaign.CurrentCampaign.CurrentMission;
+            Assert.Equal(new[] { "crashbot_win" }, mission.DirectedTaskNames);
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate(1, 77, Cyvavio.DriveEngine.GameService.GameLobbyState.CollectingData,
+                default(Cyvavio.DriveEngine.GameService.HostPreGameLobbyState), default(Cyvavio.DriveEngine.GameService.GameLobbyFailedReason),
+                default(Cyvavio.DriveEngine.GameService.GameLobbyType), 6, 3, true, false,
+                new ulong[1], new Cyvavio.DriveEngine.VehicleAssignmentState[1], new Cyvavio.DriveEngine.VehicleConnectionState[1], new Cyvavio.DriveEngine.VehicleBatteryState[1],
+                new byte[1], new byte[1], new[] { me }, new byte[] { 0 }, new uint[1], new Cyvavio.DriveEngine.NetworkService.ConnectionType[1], new sbyte[1], new MG.MutatorData[0], "") });
+            campaign.RegisterForGamepadEvents();
+
+            // The game starts: the mission's task is activated.
+            _engine.Deliver(new FromEngineMessage { promptUserStartGameTriggered = new PromptUserStartGameTriggered(me) });
+            Assert.Equal(501ul, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.activateDirectedTask).activateDirectedTask.eventId);
+            Assert.Equal(0u, campaign.StarsEarnedThisGame);
+
+            // The engine reports the task done: a star this game; an id no active task has counts for nothing.
+            _engine.Deliver(new FromEngineMessage { onDirectedTaskComplete = new OnDirectedTaskComplete(999) });
+            _engine.Deliver(new FromEngineMessage { onDirectedTaskComplete = new OnDirectedTaskComplete(501) });
+            Assert.Equal(1u, campaign.StarsEarnedThisGame);
+            Assert.Equal(0u, mission.StarsEarned);
+
+            // After the game: the task is deactivated, its star saved, its coins paid, and the mission's unlock celebrated.
+            _engine.Deliver(new FromEngineMessage { onDirectedTaskGameEventsComplete = new CLAD.Void() });
+            Assert.Equal(501ul, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.deactivateDirectedTask).deactivateDirectedTask.eventId);
+            Assert.Equal(1u, campaign.NewStarsEarnedThisGame);
+            Assert.Equal(50u, campaign.CoinsAwarded);
+            Assert.Equal(1u, mission.StarsEarned);
+            Assert.Same(mission, campaign.UnlockedCampaignMission);
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.saveCampaignProfileDataMessage);
+        }
+    }
+}
