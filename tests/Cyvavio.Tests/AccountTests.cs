@@ -451,5 +451,109 @@ namespace Cyvavio.Tests
             Assert.True(SceneDirector.Instance.HasPassedFTUE);
             Assert.IsType<AccountEmailConfirmation_ViewController>(storyboard.VisibleViewController());
         }
+
+        static T Part<T>(Component screen, string name) where T : Component
+        {
+            return screen.GetComponentsInChildren<T>(true).Single(c => c.name == name);
+        }
+
+        static Cyvavio.DriveEngine.EmotionService.CasterEmotion Posted(IEnumerable<ToEngineMessage> sent, Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent emotion)
+        {
+            return Assert.Single(sent, m => m.GetTag() == ToEngineMessage.Tag.casterEmotion && m.casterEmotion.emotionEvent == emotion).casterEmotion;
+        }
+
+        // What the vehicle plug-in does while the app scans: it calls the handler the pool gave it with a car's
+        // advertisement, from its own thread; the app copies it out there and goes on on the main thread.
+        static void Heard(ulong uuId, ushort firmware, BatteryState battery, int rssi)
+        {
+            var handler = (Delegate)typeof(Cyvavio.Models.VehiclePool).GetField("nativeDiscoveryOnSingletonHandler", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
+            var ad = new Cyvavio.Bridge.AdvertisementData { FirmwareVersion = firmware, RSSI = rssi, BatteryState = battery, UTF8Name = "" };
+            var ptr = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(ad));
+            System.Runtime.InteropServices.Marshal.StructureToPtr(ad, ptr, false);
+            handler.DynamicInvoke(uuId, UpdateType.Appeared, ptr);
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(ptr);
+            FrameLoop.Step();
+        }
+
+        // The first run's welcome, its Get Started pressed: the cars-on-charger screen, whose prompt the engine
+        // has played to its end.
+        OnboardingPromptCharge_VC_OD OpenCarsOnCharger(out Cyvavio.UI.Storyboard storyboard)
+        {
+            LoadAccountService();
+            Cyvavio.DispatchQueue.MainThreadDispatchQueue.Initialize(); // as DriveEngine.Initialize hooks it to the run loop
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateVehicleTypes(new[] {
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(8, "groundshock", "Groundshock", "", "", default(MG.VehicleClass)),
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(9, "skull", "Skull", "", "", default(MG.VehicleClass)) }) });
+            storyboard = OpenStoryboard("FTUE_Storyboard_OD", "OnboardingWelcomeSb");
+            Tap(storyboard.VisibleViewController(), "_GetStartedButton");
+            var screen = (OnboardingPromptCharge_VC_OD)storyboard.VisibleViewController();
+            Assert.Equal("#ftue.promptCharge.putCarsOnCharger", Part<UnityEngine.UI.Text>(screen, "_HeaderText").text);
+            Assert.False(Part<Cyvavio.UI.OverdriveButton>(screen, "_SkipSetupButton").gameObject.activeSelf);
+            var prompt = Posted(_engine.Sent, Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.OnboardingDiscoverHardwareStart01);
+            _engine.Deliver(new FromEngineMessage { emotionServiceCompleteResponse = new Cyvavio.DriveEngine.EmotionService.EmotionServiceCompleteResponse(
+                prompt.callbackId, default(Cyvavio.DriveEngine.EmotionService.CallbackStatusType)) });
+            return screen;
+        }
+
+        [Fact]
+        public void CarsOnChargerWaitsForBothNearestCarsOnTheirChargersBeforeItMovesOn()
+        {
+            Cyvavio.UI.Storyboard storyboard;
+            var screen = OpenCarsOnCharger(out storyboard);
+            var skip = Part<Cyvavio.UI.OverdriveButton>(screen, "_SkipSetupButton");
+            Assert.True(skip.gameObject.activeSelf); // the scan has started
+            const ulong groundshock = 8UL << 32 | 0x61, skull = 9UL << 32 | 0x62, farSkull = 9UL << 32 | 0x63;
+            Heard(groundshock, 3387, BatteryState.Charging, -40);
+            Heard(skull, 3387, BatteryState.None, -50); // off its charger
+            Heard(farSkull, 3387, BatteryState.Charging, -90); // on one, but the nearer skull is the one picked
+            Assert.True(Part<OverdriveImage>(Part<FTUEVehicleView>(screen, "_GroundShockView"), "_VehicleImageDown").gameObject.activeSelf);
+            Assert.True(skip.gameObject.activeSelf);
+            Assert.DoesNotContain(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.casterEmotion
+                && m.casterEmotion.emotionEvent == Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.OnboardingDiscoverHardwareValid);
+
+            Heard(skull, 3387, BatteryState.Charging, -50);
+            Posted(_engine.Sent, Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.OnboardingDiscoverHardwareValid);
+            Assert.False(skip.gameObject.activeSelf);
+            Assert.True(Part<OverdriveImage>(Part<FTUEVehicleView>(screen, "_SkullView"), "_VehicleImageDown").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void FirmwareUpdatesTheCarThatNeedsItAsThePluginReportsThenGoesOnToTheProfile()
+        {
+            Cyvavio.UI.Storyboard storyboard;
+            var screen = OpenCarsOnCharger(out storyboard);
+            const ulong groundshock = 8UL << 32 | 0x71, skull = 9UL << 32 | 0x72;
+            Heard(groundshock, 0x2000, BatteryState.Charging, -40); // firmware the app doesn't bundle
+            Heard(skull, 3387, BatteryState.Charging, -50);
+            var valid = Posted(_engine.Sent, Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.OnboardingDiscoverHardwareValid);
+            _engine.Deliver(new FromEngineMessage { emotionServiceCompleteResponse = new Cyvavio.DriveEngine.EmotionService.EmotionServiceCompleteResponse(
+                valid.callbackId, default(Cyvavio.DriveEngine.EmotionService.CallbackStatusType)) });
+            var car = Cyvavio.Models.Vehicle.VehicleForUuId(groundshock);
+            Assert.True(car.FirmwareUpdating); // asked of the plug-in
+            Assert.Equal("#ftue.promptCharge.updateStarted", Part<UnityEngine.UI.Text>(screen, "_HeaderText").text);
+
+            // The plug-in's progress and completion reports, as its handlers receive them.
+            var statics = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic;
+            var progress = typeof(Cyvavio.Models.Vehicle).GetMethod("OnFirmwareUpdateProgress", statics, null, new[] { typeof(ulong), typeof(float) }, null);
+            var completed = typeof(Cyvavio.Models.Vehicle).GetMethod("OnFirmwareUpdateCompleted", statics, null, new[] { typeof(ulong), typeof(FirmwareUpdateStatus) }, null);
+            progress.Invoke(null, new object[] { groundshock, 0.3f });
+            progress.Invoke(null, new object[] { groundshock, 0.6f });
+            FrameLoop.Run(60);
+            var bar = Part<FTUEVehicleView>(screen, "_GroundShockView").ProgressBar;
+            Assert.Equal(0.6f, bar.value, 3);
+            Assert.False(Part<Cyvavio.UI.OverdriveButton>(screen, "_ContinueButton").gameObject.activeSelf);
+
+            completed.Invoke(null, new object[] { groundshock, FirmwareUpdateStatus.Success });
+            FrameLoop.RunUntil(() => Part<Cyvavio.UI.OverdriveButton>(screen, "_ContinueButton").gameObject.activeSelf, 1000); // the skull needs none: its bar just fills
+            Assert.Equal(1f, bar.value);
+            Assert.Equal(1f, Part<FTUEVehicleView>(screen, "_SkullView").ProgressBar.value);
+            Assert.Equal("#ftue.promptCharge.looksGreat", Part<UnityEngine.UI.Text>(screen, "_HeaderText").text);
+            Posted(_engine.Sent, Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.PaOnboardingTapContinueToProceed);
+
+            Tap(screen, "_ContinueButton");
+            Assert.False(SceneDirector.Instance.OnboardingDirector.SkippedDiagnosticSequence);
+            Assert.IsType<OnboardingProfileCreationHome_ViewController>(storyboard.VisibleViewController());
+        }
     }
 }
