@@ -555,5 +555,56 @@ namespace Cyvavio.Tests
             Assert.False(SceneDirector.Instance.OnboardingDirector.SkippedDiagnosticSequence);
             Assert.IsType<OnboardingProfileCreationHome_ViewController>(storyboard.VisibleViewController());
         }
+
+        [Fact]
+        public void OnboardingDirectorPutsANewDriversCampaignGameInTheDrivingTutorialAndCompletesPastRankFive()
+        {
+            // The game types the shipped campaign's missions name, from the engine.
+            GameType.RefreshGameTypes();
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameTypes(new[] {
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
+            try
+            {
+                Cyvavio.DriveEngine.DriveEngine.Destroy();
+                ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
+                Assert.NotNull(UnityPlayer.Player.Boot());
+                Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
+                var director = SceneDirector.Instance.OnboardingDirector;
+                Assert.True(director.enabled);
+                Assert.Equal(OnboardingDirector.OnboardingPhase.Complete, director.CurrentPhase); // outside a campaign game
+
+                // A campaign game that the local player hosts.
+                _engine.Deliver(new FromEngineMessage { newPlayerData = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerData(
+                    0, Cyvavio.DriveEngine.GamePlayerType.Host, 0, "host", "", 0, 0, "", 0, new Cyvavio.DriveEngine.ExternalInterface.MetaGame.AvatarPaperDoll()) });
+                _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate {
+                    numObjects = 1, gameId = 7, gameLobbyState = Cyvavio.DriveEngine.GameService.GameLobbyState.CollectingData,
+                    hostState = Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.InLobby, lobbyType = Cyvavio.DriveEngine.GameService.GameLobbyType.Tournament,
+                    gameDefinitionId = 6, valueToReach = 5, isLocal = true,
+                    vehicleIds = new ulong[1], assignmentStates = new Cyvavio.DriveEngine.VehicleAssignmentState[1],
+                    connectionStates = new Cyvavio.DriveEngine.VehicleConnectionState[1], batteryStates = new Cyvavio.DriveEngine.VehicleBatteryState[1],
+                    firmwareStates = new byte[1], vehicleLevels = new byte[1], gamePlayerIds = new byte[] { 0 }, slotIds = new byte[] { 0 },
+                    clientLobbyStates = new[] { (uint)Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby },
+                    connectionTypes = new Cyvavio.DriveEngine.NetworkService.ConnectionType[1], teamIds = new sbyte[1],
+                    activeMutators = new MG.MutatorData[0], roadMapFileName = "" } });
+                Assert.Equal(OnboardingDirector.OnboardingPhase.DrivingTutorial, director.CurrentPhase); // the first mission is next
+                Assert.Equal(new byte[] { 8, 9 }, director.RestrictedCarpool.OrderBy(b => b));
+
+                // The engine reports six cars at level 2: rank 6. Home, entered again, sets the phase.
+                var phases = new List<OnboardingDirector.OnboardingPhase>();
+                director.OnPhaseChanged += phases.Add;
+                for (byte model = 8; model < 14; model++)
+                    _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(model, 100, 2, 0, 200, 1, 0, 0, 0) });
+                Assert.Equal(6u, ApplicationServices.ProfileService.GetLocalProfile().GetRank());
+                director.SetOnboardingPhase();
+                Assert.Equal(new[] { OnboardingDirector.OnboardingPhase.FTUE, OnboardingDirector.OnboardingPhase.Complete }, phases);
+                Assert.False(director.enabled);
+                Assert.Equal("onboarding.complete", Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.fireEvent).fireEvent.eventName);
+            }
+            finally
+            {
+                GameType.GetGameTypes().Clear();
+                CampaignData.CurrentCampaign = null;
+            }
+        }
     }
 }
