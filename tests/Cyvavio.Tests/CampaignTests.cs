@@ -240,3 +240,321 @@ namespace Cyvavio.Tests
         }
     }
 }
+
+namespace Cyvavio.Tests
+{
+    /// <summary>The campaign's screens, on a campaign of two chapters loaded into the profile.</summary>
+    public class CampaignScreenTests : EngineTest, System.IDisposable
+    {
+        static string Mission(string id, string unlockedBy)
+        {
+            return "{\"id\":\"" + id + "\",\"opponent\":\"crashbot\",\"game_type\":\"race\",\"cutscene\":\"" + id + "_story\",\"mission_select_scroll_pos\":0.5," +
+                "\"game_limit\":3,\"require_for_unlock\":[" + unlockedBy + "]}";
+        }
+
+        // The services as the start makes them; the engine's game types and its commander (the engine stand-in
+        // gives every commander name the id 0), no stars yet; then the campaign into the profile as LoadCampaignData does it.
+        protected void CampaignLoaded()
+        {
+            Cyvavio.Core.UI.Components.ThemeSystem.Create(); // images are picked through the theme's cache
+            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
+            DriveEngineContext.Initialize();
+            var request = DriveEngineContext.sInstance.LoadServices();
+            Assert.True(FrameLoop.RunUntil(() => request.State == LoadDataAsyncRequest.States.Success, 100));
+            GameType.RefreshGameTypes();
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
+                new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
+                new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]) }) });
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes(); // the commander's preferred car
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new EngineMetaGame.UpdateVehicleTypes(new[] {
+                new EngineMetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
+            CommanderType.RefreshCommanderTypes();
+            var stars = new[] { new EngineMetaGame.CommanderStar(10, "star_desc_wingame"), new EngineMetaGame.CommanderStar(10, "star_desc_no_deaths"), new EngineMetaGame.CommanderStar(10, "star_desc_lapped") };
+            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new EngineMetaGame.UpdateCommanderInfo(new[] {
+                new EngineMetaGame.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "commander.crashbot.description", "", new[] { "", "", "", "" }, "",
+                    stars, new string[0], new EngineMetaGame.DrivingLicenseCategory[0], 0, 1) }) });
+            _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars(0, (byte)ECommanderStarType.eCST_Invalid, 0) });
+
+            LoadCampaignData.LoadData(); // the shipped cutscenes and overlays
+            CampaignData.CurrentCampaign = CampaignData.ParseJson(new JSONObject("[" + Mission("m1", "") + "," + Mission("m2", "\"m1\"") + "]"),
+                new JSONObject("[{\"id\":\"act one\",\"image_key\":\"a1\",\"tint\":\"#FF0000\",\"missions\":[\"m1\"]},{\"id\":\"act two\",\"image_key\":\"a2\",\"tint\":\"#00FF00\",\"missions\":[\"m2\"]}]"));
+            var profile = ApplicationServices.ProfileService.GetLocalProfile();
+            profile.MissionData = new MissionUserData(CampaignData.CurrentCampaign.GetAllMissions());
+            profile.Chapters = CampaignData.CurrentCampaign.GetAllChapters();
+        }
+
+        // The chapter select storyboard, as the tournament storyboard pushes it; its screens send their requests through
+        // GameManager's request director, started on the navigation as the scene's SceneDirector does.
+        protected static ChapterSelect_Storyboard OpenChapterSelect()
+        {
+            var storyboard = PrefabLoader.Instance.InstantiatePrefab("ChapterSelect_Storyboard_OD").GetComponent<ChapterSelect_Storyboard>();
+            GameManager.NavigationController = storyboard;
+            GameManager.RequestDirector = new RequestDirector();
+            GameManager.RequestDirector.Initialize();
+            FrameLoop.Run(30);
+            return storyboard;
+        }
+
+        public new void Dispose()
+        {
+            GameManager.NavigationController = null;
+            GameManager.RequestDirector = null;
+            GameType.GetGameTypes().Clear();
+            CommanderType.GetCommanderTypes().Clear();
+            CampaignData.CurrentCampaign = null;
+            CampaignData.CutscenesDisplayed.Clear();
+            base.Dispose();
+        }
+
+        [Fact]
+        public void ChapterSelectOpensTheReachedChapterKeepsTheNextOneLockedAndAPickedChapterListsItsMissions()
+        {
+            CampaignLoaded();
+            var storyboard = OpenChapterSelect();
+            var chapters = Assert.IsType<ChapterSelectVC>(storyboard.VisibleViewController());
+            var cells = chapters.GetComponentsInChildren<ChapterSelectCell>();
+            Assert.Equal(new[] { "MISSIONSELECT.CHAPTER ACT ONE", "MISSIONSELECT.CHAPTER ACT TWO" }, cells.Select(c => c.ChapterSelectLabel.text));
+            Assert.Equal(new[] { "0/3", "0/3" }, cells.Select(c => c.StarsCount.text));
+            Assert.False(cells[1].CellButton.interactable); // m2 needs m1 won first
+
+            cells[0].CellButton.onClick.Invoke();
+            FrameLoop.Run(60);
+            var missions = Assert.IsType<ChapterMissionSelectVC>(storyboard.VisibleViewController());
+            var cell = Assert.Single(missions.GetComponentsInChildren<MissionSelectCommanderCell>());
+            Assert.Equal("m1", cell.Mission.MissionId);
+            Assert.Same(cell.Mission, missions.SelectedMission);
+        }
+
+        [Fact]
+        public void StarsTheEngineReportsShowOnTheChapterAndOnTheMissionsStarsWhosePickedStarTellsItsObjective()
+        {
+            CampaignLoaded();
+            _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars(0, (byte)ECommanderStarType.eCST_2, 1) });
+            var storyboard = OpenChapterSelect();
+            var chapters = storyboard.VisibleViewController().GetComponentsInChildren<ChapterSelectCell>();
+            Assert.Equal("2/3", chapters[0].StarsCount.text);
+            Assert.True(chapters[1].CellButton.interactable); // m1 won: m2's chapter opens
+
+            chapters[0].CellButton.onClick.Invoke();
+            FrameLoop.Run(60);
+            var missions = Assert.IsType<ChapterMissionSelectVC>(storyboard.VisibleViewController());
+            var stars = missions.GetComponentInChildren<StarsEarnedComponent>();
+            var images = stars.GetComponentsInChildren<OverdriveImage>();
+            Assert.Equal(new[] { "Earned", "Earned", "Unearned" }, images.Select(i => i.sprite.name));
+            Assert.Equal(2, stars.SelectedIndex); // the next star to earn
+            var objective = missions.transform.Find("_StarObjectiveText").GetComponent<UnityEngine.UI.Text>();
+            Assert.Equal("star_desc_lapped", objective.text);
+
+            images[0].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.Equal(0, stars.SelectedIndex);
+            Assert.Equal("star_desc_wingame", objective.text);
+        }
+
+        [Fact]
+        public void TheMissionsInfoButtonShowsItsCommandersDetailAndTellsTheEngineTheObjectivesInfoWasOpened()
+        {
+            CampaignLoaded();
+            var storyboard = OpenChapterSelect();
+            storyboard.VisibleViewController().GetComponentsInChildren<ChapterSelectCell>()[0].CellButton.onClick.Invoke();
+            FrameLoop.Run(60);
+            var missions = Assert.IsType<ChapterMissionSelectVC>(storyboard.VisibleViewController());
+
+            missions.transform.Find("_InfoButton").GetComponent<Cyvavio.UI.OverdriveButton>().onClick.Invoke();
+            FrameLoop.Run(30);
+            var detail = missions.GetComponentInChildren<MissionDetailModal_VC>();
+            Assert.Same(missions, detail.PresentingViewController);
+            Assert.Equal("Crashbot", detail.transform.Find("_Title").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("commander.crashbot.description", detail.transform.Find("_DescriptionText").GetComponent<UnityEngine.UI.Text>().text);
+            var raised = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.raiseDirectedTaskEvent).raiseDirectedTaskEvent.eventData;
+            Assert.Equal(DirectedTaskPrimaryType.UIInteractionCompleted, raised.primaryEvent.primaryType);
+            Assert.Equal((ushort)DirectedTaskUIInteractionType.ObjectivesInfoModal, raised.primaryEvent.primaryData);
+
+            detail.transform.Find("_BackButton").GetComponent<Cyvavio.UI.OverdriveButton>().onClick.Invoke();
+            FrameLoop.Run(30);
+            Assert.True(detail == null);
+            Assert.Same(missions, storyboard.VisibleViewController());
+        }
+    }
+}
+
+namespace Cyvavio.Tests
+{
+    /// <summary>The campaign reached from Home, as the player starts the app.</summary>
+    public class CampaignFromHomeTests : EngineTest, System.IDisposable
+    {
+        // The engine's game types, the commander's car and its commander (the engine stand-in gives every
+        // commander name the id 0); then the app from its boot scene to Home, which loads the shipped campaign.
+        protected Home_ViewController BootToHome()
+        {
+            GameType.RefreshGameTypes();
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
+                new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
+                new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]) }) });
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new EngineMetaGame.UpdateVehicleTypes(new[] {
+                new EngineMetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
+            CommanderType.RefreshCommanderTypes();
+            var stars = new[] { new EngineMetaGame.CommanderStar(10, "star_desc_wingame"), new EngineMetaGame.CommanderStar(10, "star_desc_no_deaths"), new EngineMetaGame.CommanderStar(10, "star_desc_lapped") };
+            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new EngineMetaGame.UpdateCommanderInfo(new[] {
+                new EngineMetaGame.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "commander.crashbot.description", "", new[] { "", "", "", "" }, "",
+                    stars, new string[0], new EngineMetaGame.DrivingLicenseCategory[0], 0, 1) }) });
+
+            // The engine's feature toggles turn the campaign service on (the lobby reads its campaign for the unlocks).
+            ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor, true);
+
+            Cyvavio.DriveEngine.DriveEngine.Destroy();
+            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
+            var before = ApplicationServices.CampaignService;
+            Assert.NotNull(UnityPlayer.Player.Boot());
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return ApplicationServices.CampaignService != before; }, 3600));
+            // The engine answers the campaign service's request for the profile's campaign save: a new profile's, empty.
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestCampaignProfileDataMessage);
+            _engine.Deliver(new FromEngineMessage { requestCampaignProfileDataCallback = new CampaignProfileDataMessage(new CampaignProfileData(new CampaignSaveData[0])) });
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
+            return UnityEngine.Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
+        }
+
+        protected static void Press(Component screen, string button)
+        {
+            screen.transform.Find(button).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            FrameLoop.Run(60);
+        }
+
+        public new void Dispose()
+        {
+            ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor, false);
+            GameType.GetGameTypes().Clear();
+            CommanderType.GetCommanderTypes().Clear();
+            CampaignData.CurrentCampaign = null;
+            CampaignData.CutscenesDisplayed.Clear();
+            base.Dispose();
+        }
+
+        [Fact]
+        public void TheTournamentsChapterSelectPlaysTheStoryPopupThenTheNextMissionsCutsceneLineByLine()
+        {
+            var home = BootToHome();
+            // The story lines as the overlay file gives them: the next commander's story popup, and the cutscene
+            // the shipped mission names.
+            Overlay_Data.ParseJson(new JSONObject("[" +
+                "{\"id\":\"onboardingScene_PreStoryPopup_Crashbot\",\"overlays\":[{\"text_localized\":\"popup.crashbot\",\"sprite\":\"crashbot\",\"nextButton\":true}]}," +
+                "{\"id\":\"mission_1_story\",\"overlays\":[{\"text_localized\":\"story.1\",\"sprite\":\"crashbot\",\"nextButton\":true},{\"text_localized\":\"story.2\",\"sprite\":\"crashbot\",\"nextButton\":true}]}]"));
+            CampaignData.CurrentCampaign.GetMissionWithIndex(0).cutsceneId = "mission_1_story";
+
+            Press(home, "_OpenPlayButton");
+            var playMode = Assert.IsType<PlayModeSelectVC>(home.NavigationController.VisibleViewController());
+            Press(playMode, "_TournamentButton");
+            var chapters = Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView);
+            var chapterButton = chapters.GetComponentInChildren<ChapterSelectCell>().CellButton;
+            var overlays = SceneDirector.Instance.OverlayDirector;
+            Assert.Equal("popup.crashbot", overlays.CurrentOverlay.OverlayText);
+            Assert.False(chapterButton.interactable); // until the story has been told
+
+            var lines = new List<string>();
+            for (int i = 0; i < 3; i++)
+            {
+                FrameLoop.Run(90);
+                overlays.CurrentOverlay.NextButton.onClick.Invoke();
+                FrameLoop.Step();
+                if (overlays.CurrentOverlay != null) lines.Add(overlays.CurrentOverlay.OverlayText);
+            }
+            Assert.Equal(new[] { "story.1", "story.2" }, lines);
+            Assert.Null(overlays.CurrentScene);
+            Assert.True(chapterButton.interactable);
+        }
+
+        [Fact]
+        public void PlayModesTrainingListsTheShippedModulesWithTheEnginesCompletedBadgeAndAPickedPracticeStartsItsGame()
+        {
+            var home = BootToHome();
+            // The engine's profile: the basics module (game type 19) done.
+            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
+                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 0, new uint[] { 19 }) });
+
+            Press(home, "_OpenPlayButton");
+            Press(home.NavigationController.VisibleViewController(), "_TrainingButton");
+            var training = Assert.IsType<TrainingModule_VC>(SceneDirector.Instance.CurrentVisibleView);
+            FrameLoop.Step();
+            var modules = training.GetComponentsInChildren<TrainingModuleCell>();
+            Assert.Equal(new[] { "training.basics.title", "training.practice.title" }, modules.Select(m => m.Title.text));
+            Assert.True(modules[0].Badge.activeSelf);
+
+            modules[1].Button.onClick.Invoke();
+            Assert.IsType<PracticeModuleConfig>(ApplicationServices.GameConfig);
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.createHostGame);
+            // The lobby takes what the campaign has unlocked: no mode is locked by the shipped unlocks, and the
+            // shipped campaign has no power-zone mission to beat, so support items and power zones are on.
+            Assert.True(_engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSupportItemsEnabled).setSupportItemsEnabled.enabled);
+            Assert.True(_engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setPowerZonesActive).setPowerZonesActive.active);
+        }
+    }
+}
+
+namespace Cyvavio.Tests
+{
+    /// <summary>The campaign service (the engine's feature toggles on) playing the shipped campaign's mission.</summary>
+    public class CampaignServiceTests : EngineTest, System.IDisposable
+    {
+        public new void Dispose()
+        {
+            ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor, false);
+            GameType.GetGameTypes().Clear();
+            CommanderType.GetCommanderTypes().Clear();
+            base.Dispose();
+        }
+
+        [Fact]
+        public void AMissionsDirectedTasksAreActivatedAtTheGameStartCountTheirProgressAndAfterTheGameEarnStarsCoinsAndTheUnlock()
+        {
+            ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor, true);
+            GameType.RefreshGameTypes();
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
+                new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
+            CommanderType.RefreshCommanderTypes();
+            var stars = new[] { new EngineMetaGame.CommanderStar(10, ""), new EngineMetaGame.CommanderStar(10, ""), new EngineMetaGame.CommanderStar(10, "") };
+            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new EngineMetaGame.UpdateCommanderInfo(new[] {
+                new EngineMetaGame.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "", "", new[] { "", "", "", "" }, "",
+                    stars, new string[0], new EngineMetaGame.DrivingLicenseCategory[0], 0, 1) }) });
+            DriveEngineContext.Initialize();
+            var services = DriveEngineContext.sInstance.LoadServices();
+            Assert.True(FrameLoop.RunUntil(() => services.State == LoadDataAsyncRequest.States.Success, 100));
+            // The engine's answers: the profile's campaign save (new, empty) and its directed tasks.
+            _engine.Deliver(new FromEngineMessage { requestCampaignProfileDataCallback = new CampaignProfileDataMessage(new CampaignProfileData(new CampaignSaveData[0])) });
+            var win = new DirectedTaskMeta(501, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.TestPrimaryEvent, 0), new DirectedTaskEventModifier[0]), 50, "", "", "crashbot_win");
+            _engine.Deliver(new FromEngineMessage { onGetDirectedTaskMeta = new OnGetDirectedTaskMeta(new[] { win }) });
+
+            // The shipped campaign's game, and a lobby with the local player's pad.
+            var campaign = ApplicationServices.CampaignService;
+            campaign.SetCampaignGame(campaign.CurrentCampaign.Identifier);
+            var mission = campaign.CurrentCampaign.CurrentMission;
+            Assert.Equal(new[] { "crashbot_win" }, mission.DirectedTaskNames);
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate(1, 77, Cyvavio.DriveEngine.GameService.GameLobbyState.CollectingData,
+                default(Cyvavio.DriveEngine.GameService.HostPreGameLobbyState), default(Cyvavio.DriveEngine.GameService.GameLobbyFailedReason),
+                default(Cyvavio.DriveEngine.GameService.GameLobbyType), 6, 3, true, false,
+                new ulong[1], new Cyvavio.DriveEngine.VehicleAssignmentState[1], new Cyvavio.DriveEngine.VehicleConnectionState[1], new Cyvavio.DriveEngine.VehicleBatteryState[1],
+                new byte[1], new byte[1], new[] { me }, new byte[] { 0 }, new uint[1], new Cyvavio.DriveEngine.NetworkService.ConnectionType[1], new sbyte[1], new MG.MutatorData[0], "") });
+            campaign.RegisterForGamepadEvents();
+
+            // The game starts: the mission's task is activated.
+            _engine.Deliver(new FromEngineMessage { promptUserStartGameTriggered = new PromptUserStartGameTriggered(me) });
+            Assert.Equal(501ul, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.activateDirectedTask).activateDirectedTask.eventId);
+            Assert.Equal(0u, campaign.StarsEarnedThisGame);
+
+            // The engine reports the task done: a star this game; an id no active task has counts for nothing.
+            _engine.Deliver(new FromEngineMessage { onDirectedTaskComplete = new OnDirectedTaskComplete(999) });
+            _engine.Deliver(new FromEngineMessage { onDirectedTaskComplete = new OnDirectedTaskComplete(501) });
+            Assert.Equal(1u, campaign.StarsEarnedThisGame);
+            Assert.Equal(0u, mission.StarsEarned);
+
+            // After the game: the task is deactivated, its star saved, its coins paid, and the mission's unlock celebrated.
+            _engine.Deliver(new FromEngineMessage { onDirectedTaskGameEventsComplete = new CLAD.Void() });
+            Assert.Equal(501ul, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.deactivateDirectedTask).deactivateDirectedTask.eventId);
+            Assert.Equal(1u, campaign.NewStarsEarnedThisGame);
+            Assert.Equal(50u, campaign.CoinsAwarded);
+            Assert.Equal(1u, mission.StarsEarned);
+            Assert.Same(mission, campaign.UnlockedCampaignMission);
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.saveCampaignProfileDataMessage);
+        }
+    }
+}
