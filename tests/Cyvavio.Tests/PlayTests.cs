@@ -265,6 +265,7 @@ namespace Cyvavio.Tests
                 new GameDefinition(1, 2, "gameMode.battle", "points", new[] { "battle.details" }, new[] { 10, 20 }) }) });
             _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(1, "p-1", "Ace", 0, 40,
                 new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 1, new uint[0]) });
+            _engine.Deliver(NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
             _engine.Deliver(WithMutators(LobbyUpdate(1, (0, 0, ClientLobbyState.InLobby)), MG.MutatorType.NoWeapons));
 
             // The UI scene's root shows Home; open play's storyboard opens on the mode screen, and the
@@ -300,6 +301,51 @@ namespace Cyvavio.Tests
             var on = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setMutatorState).setMutatorState;
             Assert.Equal(MG.MutatorType.NoWeapons, on.mutatorData.mutatorType);
             Assert.True(on.enabled);
+        }
+
+        [Fact]
+        public void ThePlayerScreenSeatsAPickedCommanderInTheFirstOpenSlot()
+        {
+            Cyvavio.Core.UI.Components.ThemeSystem.Create();
+            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
+            // Open play offers the campaign's commanders unlocked by stars or by the player's rank.
+            GameType.RefreshGameTypes();
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] {
+                new GameDefinition(6, 2, "gameMode.race", "laps", new[] { "race.details" }, new[] { 3, 5, 10 }) }) });
+            CommanderType.RefreshCommanderTypes();
+            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new UpdateCommanderInfo(new[] { CommanderInfo(3, DrivingLicenseCategory.CAR) }) });
+            CampaignData.CurrentCampaign = CampaignData.ParseJson(new JSONObject("[{\"id\":\"m1\",\"opponent\":\"crashbot\",\"game_type\":\"race\"," +
+                "\"cutscene\":\"\",\"mission_select_scroll_pos\":0,\"game_limit\":3,\"require_for_unlock\":[]}]"), new JSONObject("[]"));
+            // The engine names crashbot commander 3 (its stand-in answers the invalid id 0 for every name).
+            CampaignData.CurrentCampaign.GetAllMissions()[0].Commander = CommanderType.GetCommanderType(3);
+            try
+            {
+                _engine.Deliver(NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+                _engine.Deliver(LobbyUpdate(6, (0, 0, ClientLobbyState.InLobby)));
+                var hostLobby = PrefabLoader.Instance.InstantiatePrefab("OpenPlayHostLobby_Storyboard_OD").GetComponent<OpenPlayHostLobby_Storyboard>();
+                FrameLoop.Run(30);
+                var screen = Assert.IsType<PlayerSelect_ViewController>(hostLobby.VisibleViewController());
+                var commanders = (ListView)typeof(PlayerSelect_ViewController).GetField("_AvailableCommanderListView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+                var cell = Assert.Single(commanders.GetComponentsInChildren<PlayerSelectAvailablePlayerListViewCell>());
+
+                cell.CellButton.onClick.Invoke();
+                var seat = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI;
+                Assert.Equal(3u, seat.commanderId);
+                Assert.Equal(1, seat.slotId);
+                Assert.Equal(Cyvavio.DriveEngine.GamePlayerType.Ai, seat.playerType);
+
+                // Once the engine seats it, it leaves the list of commanders to pick.
+                _engine.Deliver(NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, 3));
+                _engine.Deliver(LobbyUpdate(6, (0, 0, ClientLobbyState.InLobby), (1, 1, ClientLobbyState.InLobby)));
+                FrameLoop.Run(30);
+                Assert.Empty(commanders.GetComponentsInChildren<PlayerSelectAvailablePlayerListViewCell>());
+            }
+            finally
+            {
+                GameType.GetGameTypes().Clear();
+                CommanderType.GetCommanderTypes().Clear();
+                CampaignData.CurrentCampaign = null;
+            }
         }
     }
 }

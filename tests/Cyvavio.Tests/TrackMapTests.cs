@@ -229,6 +229,10 @@ namespace Cyvavio.Tests
         public void TheTrackScanScreenFollowsTheEnginesScanAndShowsItsErrorAsTheCodeSays()
         {
             LoadServices(() => ApplicationServices.GameService);
+            // The engine's game types, as the app has them before any game screen (the navigation bar names the modes).
+            GameType.RefreshGameTypes();
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] {
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(6, 2, "gameMode.race", "laps", new string[0], new[] { 3 }), new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(1, 2, "gameMode.battle", "points", new string[0], new[] { 10 }) }) });
             var gs = ApplicationServices.GameService;
             _engine.Deliver(new FromEngineMessage { newPlayerData = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerData(
                 0, Cyvavio.DriveEngine.GamePlayerType.Host, 0, "host", "", 0, 0, "", 0, new AvatarPaperDoll()) });

@@ -120,6 +120,12 @@ namespace Cyvavio.Core.UI
         cell.transform.SetParent(Content, false);
         cell.Index = i;
         _Cells.Add(cell);
+        // The cell's parts load before it is bound, as they have started by the time a list shows
+        // its cells (an avatar binding hands the cell its avatar in OnLoad).
+        foreach (var part in cell.GetComponents<Cyvavio.BaseBehaviour>())
+        {
+          part.Load();
+        }
       }
       if (binding != null)
       {
