@@ -30,7 +30,9 @@ namespace Cyvavio.Tests
                 "{\"Assets\":[{\"Key\":\"itemcardprefabs/consumablecard\",\"Type\":" + (int)ResourceRequestHandler.RequestType.ResourcesLoad +
                 ",\"FileLocation\":\"ItemCardPrefabs/ConsumableCard\",\"PrefabCount\":1}," +
                 "{\"Key\":\"itemcardprefabs/upgradecard\",\"Type\":" + (int)ResourceRequestHandler.RequestType.ResourcesLoad +
-                ",\"FileLocation\":\"ItemCardPrefabs/UpgradeCard\",\"PrefabCount\":1}]}\n");
+                ",\"FileLocation\":\"ItemCardPrefabs/UpgradeCard\",\"PrefabCount\":1}," +
+                "{\"Key\":\"itemcardprefabs/weaponcard\",\"Type\":" + (int)ResourceRequestHandler.RequestType.ResourcesLoad +
+                ",\"FileLocation\":\"ItemCardPrefabs/WeaponCard\",\"PrefabCount\":1}]}\n");
 
             // The boot scene's resource cache and the theme its start loads.
             new GameObject("ResourceCache").AddComponent<ResourceCache>();
@@ -44,6 +46,9 @@ namespace Cyvavio.Tests
         {
             Application.persistentDataPath = _appData;
             VehicleSkinData.CurrentData = null;
+            CampaignData.CurrentCampaign = null;
+            GameType.GetGameTypes().Clear();
+            CommanderType.GetCommanderTypes().Clear();
             base.Dispose();
         }
 
@@ -75,10 +80,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void GarageEquipsAnUpgradeThenUnequipsItThroughTheEngine()
         {
-            // Upgrade 7 (one slot) for car 9, which has three upgrade slots and none equipped yet. Nothing in the app
-            // loads the skin colours the upgrade card reads, so they are put in place as its loader would.
-            VehicleSkinData.CurrentData = new VehicleSkinData();
-            VehicleSkinData.CurrentData.VehicleSkinDataDict = new System.Collections.Generic.Dictionary<byte, VehicleSkin> { { 9, new VehicleSkin() } };
+            // Upgrade 7 (one slot) for car 9, which has three upgrade slots and none equipped yet.
             GameUpgradeGen2.RefreshGameUpgrades();
             _engine.Deliver(new FromEngineMessage { updateGameUpgrades = new UpdateGameUpgrades(new[] {
                 new GameUpgrade(new GameVehicleAddOn(7, 250, 125, 1, 1, 0, "boost", "boost", InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), "boost", "1") }) });
@@ -106,6 +108,102 @@ namespace Cyvavio.Tests
 
             _engine.Deliver(new FromEngineMessage { vehicleUpgradesUpdated = new VehicleUpgradesUpdated(9, new Upgrade[0]) });
             Assert.Null(ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetUpgradesForVehicle(9).Find(7));
+        }
+        [Fact]
+        public void GarageItemsEquipAWeaponFromItsCardAndUnequipItFromItsBay()
+        {
+            // Car 9 owns weapon 21 (top bay) and has nothing equipped yet; the skins come from the app's data.
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(
+                Cyvavio.Models.VehiclePool.ModelIds.Select(id => new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(id, "car" + id, "Car " + id, "", "", MG.VehicleClass.Car)).ToArray()) });
+            GameItem.RefreshGameItems();
+            _engine.Deliver(new FromEngineMessage { updateGameItems = new UpdateGameItems(new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(
+                new GameVehicleAddOn(21, 300, 150, 1, 1, 0, "Rocket", "rocket", InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), 1, 0f, true, "", "", 0.5f) }) });
+            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
+            _engine.Deliver(new FromEngineMessage { itemsInventoryUpdated = new ItemsInventoryUpdated(new[] { new Item(21, 1) }) });
+            _engine.Deliver(new FromEngineMessage { vehicleItemsUpdated = new VehicleItemsUpdated(9, new Item[0]) });
+
+            // The garage storyboard: its home, the car's detail, then the car's items.
+            var garage = PrefabLoader.Instance.InstantiatePrefab("Garage_Storyboard_OD").GetComponent<Garage_Storyboard>();
+            FrameLoop.Run(30);
+            var home = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController());
+            home.CurrentVehicle = Cyvavio.Models.VehiclePool.PlaceholderVehicles[9];
+            home.PerformSegueWithIdentifier("VehicleDetail_Push");
+            FrameLoop.Run(60);
+            garage.VisibleViewController().PerformSegueWithIdentifier("Items_Push");
+            FrameLoop.Run(60);
+            var items = Assert.IsType<GarageItems_ViewController>(garage.VisibleViewController());
+
+            // The weapon's card in the list opens its detail, which equips it on the car.
+            var card = Assert.Single(items.ItemListView.GetComponentsInChildren<ItemCard_View>());
+            Field<OverdriveButton>(card, "_CardButton").onClick.Invoke();
+            var modal = Assert.IsType<ItemDetailModal_VC>(items.PresentedViewController);
+            Field<OverdriveButton>(modal, "_EquipButton").onClick.Invoke();
+            var sent = _engine.Sent.Last().equipItemsToVehicleInventory;
+            Assert.Equal(9, sent.vehicleTypeId);
+            Assert.Equal(21u, sent.items.Single().id);
+
+            // The engine puts it on the car: the first weapon bay shows it, and its detail there unequips it.
+            _engine.Deliver(new FromEngineMessage { vehicleItemsUpdated = new VehicleItemsUpdated(9, new[] { new Item(21, 1) }) });
+            FrameLoop.Run(30);
+            var bay = items._EquippedWeaponsSlots[0];
+            Assert.True(bay.itemImage.enabled);
+            Assert.Empty(items.ItemListView.GetComponentsInChildren<ItemCard_View>());
+            bay.infoButton.onClick.Invoke();
+            modal = Assert.IsType<ItemDetailModal_VC>(items.PresentedViewController);
+            Field<OverdriveButton>(modal, "_EquipButton").onClick.Invoke();
+            var removed = _engine.Sent.Last().unequipItemsFromVehicleInventory;
+            Assert.Equal(9, removed.vehicleTypeId);
+            Assert.Equal(21u, removed.items.Single().id);
+        }
+        [Fact]
+        public void CoinShopFromHomeSellsTheEnginesSlotsAndABuyTheEngineRefusesKeepsTheCoins()
+        {
+            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(1, "p-1", "Ace", 0, 150,
+                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 1, new uint[0]) });
+            // The shop is asked for the commander of the next mission: the engine's game types and commanders, the shipped campaign.
+            GameType.RefreshGameTypes();
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
+            CommanderType.RefreshCommanderTypes();
+            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new UpdateCommanderInfo(new[] {
+                new Commander(0, 0, 0, 0, 0, 0, 0, true, "crashbot", "", "", "", "", new[] { "", "", "", "" }, "",
+                    new[] { new CommanderStar(0, ""), new CommanderStar(0, ""), new CommanderStar(0, "") }, new string[0], new[] { DrivingLicenseCategory.CAR }, 0, 1) }) });
+            LoadCampaignData.LoadData();
+
+            // The home scene's root puts up the root storyboard, which opens on Home; its coin shop button pushes the
+            // coin shop, which asks the engine for today's slots.
+            new GameObject("RootUI_Scene").AddComponent<SceneLoader>();
+            FrameLoop.Run(30);
+            var root = SceneDirector.Instance.RootNavigationController;
+            var home = Assert.IsType<Home_ViewController>(root.VisibleViewController());
+            Field<OverdriveButton>(home, "_CoinShopButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            var shop = Assert.IsType<ItemShop_ViewController>(root.VisibleViewController());
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestCurrentShopItems);
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.seenCoinShop);
+
+            var slot = new ItemShopSlot("slot1", new ItemShopItem(3, "nitro", ItemShopType.Consumable, 100), false);
+            _engine.Deliver(new FromEngineMessage { currentShopItemsCallback = new CurrentShopItemsCallback(new[] { slot }, false, new CommanderPickItem(), 3725000, 0) });
+            Assert.Equal("01:02:05", Field<Cyvavio.UI.OverdriveText>(shop, "_Time").text);
+            Assert.True(Field<GameObject>(shop, "_SlotItems").activeSelf);
+
+            // The slot's card opens its detail; the coins cover the cost, and buying goes to the engine, which holds the coins.
+            var list = Field<Cyvavio.Core.UI.ListView>(shop, "_ItemListView");
+            var card = Assert.Single(list.GetComponentsInChildren<ItemCard_View>());
+            Field<OverdriveButton>(card, "_CardButton").onClick.Invoke();
+            var modal = Assert.IsType<ItemDetailModal_VC>(shop.PresentedViewController);
+            var buy = Field<OverdriveButton>(modal, "_BuyButton");
+            Assert.True(buy.interactable);
+            buy.onClick.Invoke();
+            var sent = _engine.Sent.Last().buyItem;
+            Assert.Equal("slot1", sent.slot.slotId);
+            Assert.Equal(3u, sent.slot.item.itemId);
+
+            // Unpaid: the engine refuses the purchase; the coins stay and the card stays for sale.
+            _engine.Deliver(new FromEngineMessage { buyItemCallback = new BuyItemCallback(false, "slot1") });
+            FrameLoop.Run(30);
+            Assert.Equal(150u, ApplicationServices.ProfileService.GetLocalProfile().Coins);
+            Assert.Single(list.GetComponentsInChildren<ItemCard_View>());
         }
     }
 }
