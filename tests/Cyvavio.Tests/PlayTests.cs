@@ -254,15 +254,21 @@ namespace Cyvavio.Tests
             return update;
         }
 
+        /// <summary>The game types the engine hands the app at its start.</summary>
+        void GameTypesFromTheEngine()
+        {
+            GameType.RefreshGameTypes();
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] {
+                new GameDefinition(6, 2, "gameMode.race", "laps", new[] { "race.details" }, new[] { 3, 5, 10 }),
+                new GameDefinition(1, 2, "gameMode.battle", "points", new[] { "battle.details" }, new[] { 10, 20 }) }) });
+        }
+
         [Fact]
         public void TheModeScreenTurnsOffTheLastGamesMutatorsAndThePickedModesMutatorsCanBeSwitchedOn()
         {
             Cyvavio.Core.UI.Components.ThemeSystem.Create();
             new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
-            GameType.RefreshGameTypes();
-            _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] {
-                new GameDefinition(6, 2, "gameMode.race", "laps", new[] { "race.details" }, new[] { 3, 5, 10 }),
-                new GameDefinition(1, 2, "gameMode.battle", "points", new[] { "battle.details" }, new[] { 10, 20 }) }) });
+            GameTypesFromTheEngine();
             _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(1, "p-1", "Ace", 0, 40,
                 new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 1, new uint[0]) });
             _engine.Deliver(NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
@@ -346,6 +352,41 @@ namespace Cyvavio.Tests
                 CommanderType.GetCommanderTypes().Clear();
                 CampaignData.CurrentCampaign = null;
             }
+        }
+
+        [Fact]
+        public void AGuestWaitsForAHostThenJoinsItsLobbyAndMovesOnWhenTheHostPicksTheGame()
+        {
+            Cyvavio.Core.UI.Components.ThemeSystem.Create();
+            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
+            GameTypesFromTheEngine();
+            var join = PrefabLoader.Instance.InstantiatePrefab("Client_Storyboard_OD").GetComponent<Client_Storyboard>();
+            FrameLoop.Run(90);
+            var wait = Assert.IsType<ClientWait_ViewController>(join.VisibleViewController());
+            // No lobby after a second: the guest's game is made anew and waits before the lobby.
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.createClientGame);
+            Assert.Equal(ClientLobbyState.PreLobby, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setClientState).setClientState.clientState);
+
+            // A host takes this device in as player 1; while the host picks players the guest says it is in the lobby.
+            _engine.Deliver(new FromEngineMessage { clientIdUpdated = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerId(1) });
+            _engine.Deliver(NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Remote, 0));
+            _engine.Deliver(NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(new FromEngineMessage { playerConnectionStateChanged = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerConnectionStateUpdate(
+                1, Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerConnectionState.Connected, default(Cyvavio.DriveEngine.ExternalInterface.PlayerService.ConnectionFlags)) });
+            var lobby = LobbyUpdate(6, (0, 0, ClientLobbyState.LobbyReady), (1, 1, ClientLobbyState.PreLobby));
+            lobby.gameLobbyUpdate.isLocal = false;
+            lobby.gameLobbyUpdate.hostState = HostPreGameLobbyState.PlayerSelection;
+            _engine.Deliver(lobby);
+            Assert.Equal(ClientLobbyState.InLobby, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setClientState).setClientState.clientState);
+            Assert.EndsWith("player0", ((UnityEngine.UI.Text)typeof(ClientWait_ViewController).GetField("_HostName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wait)).text);
+
+            // The host moves on to the game: so does the guest.
+            lobby = LobbyUpdate(6, (0, 0, ClientLobbyState.LobbyReady), (1, 1, ClientLobbyState.InLobby));
+            lobby.gameLobbyUpdate.isLocal = false;
+            lobby.gameLobbyUpdate.hostState = HostPreGameLobbyState.GameSelection;
+            _engine.Deliver(lobby);
+            FrameLoop.Run(60);
+            Assert.IsType<GameV2_Storyboard>(join.VisibleViewController());
         }
     }
 }
