@@ -388,5 +388,42 @@ namespace Cyvavio.Tests
             FrameLoop.Run(60);
             Assert.IsType<GameV2_Storyboard>(join.VisibleViewController());
         }
+
+        [Fact]
+        public void TheGamepadShowsTheCountdownUntilTheEngineHasEveryoneReadyThenCountsIn()
+        {
+            Cyvavio.Core.UI.Components.ThemeSystem.Create();
+            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
+            GameTypesFromTheEngine();
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(new[] {
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
+            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
+            _engine.Deliver(NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            var update = LobbyUpdate(6, (0, 0, ClientLobbyState.LobbyReady));
+            update.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1 };
+            _engine.Deliver(update);
+            ApplicationServices.GameConfig = GameConfig.GetGameConfigForGameMode(6); // as the mode screen sets it
+
+            // The game storyboard's gamepad puts up the countdown and tells the engine this pad is ready.
+            var game = PrefabLoader.Instance.InstantiatePrefab("GameV2_Storyboard_OD").GetComponent<GameV2_Storyboard>();
+            game.SetAlternativeInitalNode("GamePad");
+            FrameLoop.Run(30);
+            var countdown = Object.FindObjectsOfType<sb_Countdown_ViewController>().Single();
+            var text = (UnityEngine.UI.Text)typeof(sb_Countdown_ViewController).GetField("CountDownText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(countdown);
+            Assert.Equal("countdownScreen.waitingForPlayers", text.text);
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.lobbySyncPlayerReady);
+
+            // Everyone ready: once the announcer has called the start the count-in runs, the countdown goes and the game starts.
+            _engine.Deliver(new FromEngineMessage { lobbySyncAllPlayersReady = new LobbySyncAllPlayersReady(LobbySyncType.WaitForGamepadBeforeCountdown) });
+            Assert.Equal("countdownScreen.getReady", text.text);
+            var announcement = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.publicAddressEmotion).publicAddressEmotion;
+            Assert.DoesNotContain(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.userResponded);
+            _engine.Deliver(new FromEngineMessage { emotionServiceCompleteResponse = new Cyvavio.DriveEngine.EmotionService.EmotionServiceCompleteResponse(
+                announcement.callbackId, Cyvavio.DriveEngine.EmotionService.CallbackStatusType.SuccessfulPlay) });
+            FrameLoop.Run(600);
+            Assert.True(countdown == null);
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.userResponded);
+        }
     }
 }
