@@ -166,6 +166,15 @@ namespace Cyvavio.Core.UI.Navigation
                                SegueAnimationTransition.AnimationType animationType, float animationDuration, System.Action after)
     {
       ApplyNavigationBar(dest);
+      // The new screen's parts have started by the time it transitions in (an avatar binding hands
+      // its holder the avatar in OnLoad).
+      foreach (var part in dest.GetComponentsInChildren<Cyvavio.BaseBehaviour>())
+      {
+        if (part != dest)
+        {
+          part.Load();
+        }
+      }
       if (src != null)
       {
         src.InternalWillTransitionOut(dest);

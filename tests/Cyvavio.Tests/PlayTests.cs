@@ -425,5 +425,41 @@ namespace Cyvavio.Tests
             Assert.True(countdown == null);
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.userResponded);
         }
+
+        [Fact]
+        public void TheResultsOpenOnTheLocalPlayersPlaceAgainstTheOpponents()
+        {
+            Cyvavio.Core.UI.Components.ThemeSystem.Create();
+            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
+            GameTypesFromTheEngine();
+            CommanderType.RefreshCommanderTypes();
+            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new UpdateCommanderInfo(new[] { CommanderInfo(3, DrivingLicenseCategory.CAR) }) });
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(new[] {
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(8, "groundshock", "Groundshock", "vehicle_8", "", default(MG.VehicleClass)),
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", default(MG.VehicleClass)) }) });
+            _engine.Deliver(NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, 3));
+            var update = LobbyUpdate(6, (0, 0, ClientLobbyState.InLobby), (1, 1, ClientLobbyState.InLobby));
+            update.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1, 8UL << 32 | 2 };
+            _engine.Deliver(update);
+            // The commander won; the local player came second.
+            _engine.Deliver(new FromEngineMessage { gameCompleted = Finished(1, 0, 40) });
+            _engine.Deliver(new FromEngineMessage { gameCompleted = Finished(0, 1, 25) });
+
+            // The open play results storyboard opens on the versus screen.
+            var results = PrefabLoader.Instance.InstantiatePrefab("OpenPlayGameResults_Storyboard_OD").GetComponent<OpenPlay_GameResults_Storyboard>();
+            FrameLoop.Run(30);
+            var versus = Assert.IsType<ResultVersus_ViewController>(results.VisibleViewController());
+            var fields = typeof(ResultVersus_ViewController);
+            var rank = (UnityEngine.UI.Text)fields.GetField("_PlayerRankText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(versus);
+            var winner = (UnityEngine.UI.Text)fields.GetField("_PlayerWinnerText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(versus);
+            Assert.Equal("2nd gamepad.scoreCircle.place", rank.text);
+            Assert.False(winner.gameObject.activeSelf);
+            var opponent = (Cyvavio.UI.GamePlayerAvatarController)fields.GetField("_OpponentOneAvatarController", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(versus);
+            var second = (Cyvavio.UI.GamePlayerAvatarController)fields.GetField("_OpponentTwoAvatarController", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(versus);
+            Assert.True(opponent.Avatar.gameObject.activeSelf);
+            Assert.False(second.Avatar.gameObject.activeSelf);
+        }
     }
 }

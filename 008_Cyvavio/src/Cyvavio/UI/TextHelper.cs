@@ -8,9 +8,10 @@ namespace Cyvavio.UI
   {
     /// <summary>
     /// English ordinal of a rank: the suffix alone ("st", "nd", "rd", "th") as the score displays
-    /// show it beside the rank number, or with the number ("1st") when includeNumber is set.
+    /// show it beside the rank number (includeNumber false), or with the number ("1st"), which a
+    /// caller gets when it leaves includeNumber out (as OrdinalStrategy has it).
     /// </summary>
-    public static string OrdinalString(long number, bool includeNumber = false)
+    public static string OrdinalString(long number, bool includeNumber = true)
     {
       string suffix;
       long lastTwo = number % 100;
