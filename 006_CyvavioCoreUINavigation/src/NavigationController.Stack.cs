@@ -167,10 +167,10 @@ namespace Cyvavio.Core.UI.Navigation
     {
       ApplyNavigationBar(dest);
       // The new screen's parts have started by the time it transitions in (an avatar binding hands
-      // its holder the avatar in OnLoad).
+      // its holder the avatar in OnLoad); lists load with their data, and load their cells then.
       foreach (var part in dest.GetComponentsInChildren<Cyvavio.BaseBehaviour>())
       {
-        if (part != dest)
+        if (part != dest && part.GetComponentInParent<Cyvavio.Core.UI.ListView>() == null)
         {
           part.Load();
         }

@@ -461,5 +461,44 @@ namespace Cyvavio.Tests
             Assert.True(opponent.Avatar.gameObject.activeSelf);
             Assert.False(second.Avatar.gameObject.activeSelf);
         }
+
+        [Fact]
+        public void TheResultsScreenListsThePlacesAndTheCarsNewLevelFromWhereItStarted()
+        {
+            Cyvavio.Core.UI.Components.ThemeSystem.Create();
+            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
+            GameTypesFromTheEngine();
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(new[] {
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(8, "groundshock", "Groundshock", "vehicle_8", "", default(MG.VehicleClass)),
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", default(MG.VehicleClass)) }) });
+            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(1, "p-1", "Ace", 0, 40,
+                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 1, new uint[0]) });
+            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
+            _engine.Deliver(NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Remote, 0));
+            var update = LobbyUpdate(6, (0, 0, ClientLobbyState.InLobby), (1, 1, ClientLobbyState.InLobby));
+            update.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1, 8UL << 32 | 2 };
+            _engine.Deliver(update);
+            ApplicationServices.GameConfig = GameConfig.GetGameConfigForGameMode(6); // as the mode screen sets it
+            SceneDirector.Instance.Context.prevProfData = new PreResultsProfileValues(); // as the gamepad takes it at the start
+
+            // The local player wins and its car goes up a level.
+            _engine.Deliver(new FromEngineMessage { gameCompleted = Finished(0, 0, 40) });
+            _engine.Deliver(new FromEngineMessage { gameCompleted = Finished(1, 1, 25) });
+            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 6200, 7, 6000, 8000, 3, 2400, 0, 5) });
+
+            // The results storyboard at its results node.
+            var results = PrefabLoader.Instance.InstantiatePrefab("OpenPlayGameResults_Storyboard_OD").GetComponent<OpenPlay_GameResults_Storyboard>();
+            results.SetAlternativeInitalNode("ResultNodeKey");
+            FrameLoop.Run(30);
+            var screen = Assert.IsType<Results_ViewController>(results.VisibleViewController());
+            var rows = screen.GetComponentsInChildren<ResultsPlayerSlotCell>();
+            Assert.Equal(new[] { "1st gamepad.scoreCircle.place", "2nd gamepad.scoreCircle.place" },
+                rows.Select(r => ((UnityEngine.UI.Text)typeof(ResultsPlayerSlotCell).GetField("_PlayerRankText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(r)).text));
+            var progression = screen.GetComponentInChildren<ProgressionOverlayView>();
+            Assert.Equal("7", progression.VehicleLevelView.LevelText.text);
+            Assert.Equal("40", ((UnityEngine.UI.Text)typeof(ProgressionOverlayView).GetField("_PointsText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(progression)).text);
+        }
     }
 }
