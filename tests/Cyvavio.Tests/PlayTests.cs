@@ -380,13 +380,15 @@ namespace Cyvavio.Tests
             Assert.Equal(ClientLobbyState.InLobby, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setClientState).setClientState.clientState);
             Assert.EndsWith("player0", ((UnityEngine.UI.Text)typeof(ClientWait_ViewController).GetField("_HostName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wait)).text);
 
-            // The host moves on to the game: so does the guest.
+            // The host moves on to the game: so does the guest, whose match setup tells the engine it is ready.
             lobby = LobbyUpdate(6, (0, 0, ClientLobbyState.LobbyReady), (1, 1, ClientLobbyState.InLobby));
             lobby.gameLobbyUpdate.isLocal = false;
             lobby.gameLobbyUpdate.hostState = HostPreGameLobbyState.GameSelection;
             _engine.Deliver(lobby);
             FrameLoop.Run(60);
-            Assert.IsType<GameV2_Storyboard>(join.VisibleViewController());
+            var game = Assert.IsType<GameV2_Storyboard>(join.VisibleViewController());
+            Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController());
+            Assert.Equal(ClientLobbyState.LobbyReady, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setClientState).setClientState.clientState);
         }
 
         [Fact]
