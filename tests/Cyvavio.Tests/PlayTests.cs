@@ -254,17 +254,24 @@ namespace Cyvavio.Tests
             return update;
         }
 
+        /// <summary>The game types the engine hands the app at its start.</summary>
+        void GameTypesFromTheEngine()
+        {
+            GameType.RefreshGameTypes();
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] {
+                new GameDefinition(6, 2, "gameMode.race", "laps", new[] { "race.details" }, new[] { 3, 5, 10 }),
+                new GameDefinition(1, 2, "gameMode.battle", "points", new[] { "battle.details" }, new[] { 10, 20 }) }) });
+        }
+
         [Fact]
         public void TheModeScreenTurnsOffTheLastGamesMutatorsAndThePickedModesMutatorsCanBeSwitchedOn()
         {
             Cyvavio.Core.UI.Components.ThemeSystem.Create();
             new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
-            GameType.RefreshGameTypes();
-            _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] {
-                new GameDefinition(6, 2, "gameMode.race", "laps", new[] { "race.details" }, new[] { 3, 5, 10 }),
-                new GameDefinition(1, 2, "gameMode.battle", "points", new[] { "battle.details" }, new[] { 10, 20 }) }) });
+            GameTypesFromTheEngine();
             _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(1, "p-1", "Ace", 0, 40,
                 new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 1, new uint[0]) });
+            _engine.Deliver(NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
 
             // The UI scene's root shows Home (which drops old lobbies); open play's storyboard opens on the
             // mode screen, and the mutator left on the lobby from the last game goes off.
@@ -300,6 +307,200 @@ namespace Cyvavio.Tests
             var on = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setMutatorState).setMutatorState;
             Assert.Equal(MG.MutatorType.NoWeapons, on.mutatorData.mutatorType);
             Assert.True(on.enabled);
+        }
+
+        [Fact]
+        public void ThePlayerScreenSeatsAPickedCommanderInTheFirstOpenSlot()
+        {
+            Cyvavio.Core.UI.Components.ThemeSystem.Create();
+            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
+            // Open play offers the campaign's commanders unlocked by stars or by the player's rank.
+            GameType.RefreshGameTypes();
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] {
+                new GameDefinition(6, 2, "gameMode.race", "laps", new[] { "race.details" }, new[] { 3, 5, 10 }) }) });
+            CommanderType.RefreshCommanderTypes();
+            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new UpdateCommanderInfo(new[] { CommanderInfo(3, DrivingLicenseCategory.CAR) }) });
+            CampaignData.CurrentCampaign = CampaignData.ParseJson(new JSONObject("[{\"id\":\"m1\",\"opponent\":\"crashbot\",\"game_type\":\"race\"," +
+                "\"cutscene\":\"\",\"mission_select_scroll_pos\":0,\"game_limit\":3,\"require_for_unlock\":[]}]"), new JSONObject("[]"));
+            // The engine names crashbot commander 3 (its stand-in answers the invalid id 0 for every name).
+            CampaignData.CurrentCampaign.GetAllMissions()[0].Commander = CommanderType.GetCommanderType(3);
+            try
+            {
+                _engine.Deliver(NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+                _engine.Deliver(LobbyUpdate(6, (0, 0, ClientLobbyState.InLobby)));
+                var hostLobby = PrefabLoader.Instance.InstantiatePrefab("OpenPlayHostLobby_Storyboard_OD").GetComponent<OpenPlayHostLobby_Storyboard>();
+                FrameLoop.Run(30);
+                var screen = Assert.IsType<PlayerSelect_ViewController>(hostLobby.VisibleViewController());
+                var commanders = (ListView)typeof(PlayerSelect_ViewController).GetField("_AvailableCommanderListView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+                var cell = Assert.Single(commanders.GetComponentsInChildren<PlayerSelectAvailablePlayerListViewCell>());
+
+                cell.CellButton.onClick.Invoke();
+                var seat = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI;
+                Assert.Equal(3u, seat.commanderId);
+                Assert.Equal(1, seat.slotId);
+                Assert.Equal(Cyvavio.DriveEngine.GamePlayerType.Ai, seat.playerType);
+
+                // Once the engine seats it, it leaves the list of commanders to pick.
+                _engine.Deliver(NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, 3));
+                _engine.Deliver(LobbyUpdate(6, (0, 0, ClientLobbyState.InLobby), (1, 1, ClientLobbyState.InLobby)));
+                FrameLoop.Run(30);
+                Assert.Empty(commanders.GetComponentsInChildren<PlayerSelectAvailablePlayerListViewCell>());
+            }
+            finally
+            {
+                GameType.GetGameTypes().Clear();
+                CommanderType.GetCommanderTypes().Clear();
+                CampaignData.CurrentCampaign = null;
+            }
+        }
+
+        [Fact]
+        public void AGuestWaitsForAHostThenJoinsItsLobbyAndMovesOnWhenTheHostPicksTheGame()
+        {
+            Cyvavio.Core.UI.Components.ThemeSystem.Create();
+            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
+            GameTypesFromTheEngine();
+            var join = PrefabLoader.Instance.InstantiatePrefab("Client_Storyboard_OD").GetComponent<Client_Storyboard>();
+            FrameLoop.Run(90);
+            var wait = Assert.IsType<ClientWait_ViewController>(join.VisibleViewController());
+            // No lobby after a second: the guest's game is made anew and waits before the lobby.
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.createClientGame);
+            Assert.Equal(ClientLobbyState.PreLobby, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setClientState).setClientState.clientState);
+
+            // A host takes this device in as player 1; while the host picks players the guest says it is in the lobby.
+            _engine.Deliver(new FromEngineMessage { clientIdUpdated = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerId(1) });
+            _engine.Deliver(NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Remote, 0));
+            _engine.Deliver(NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(new FromEngineMessage { playerConnectionStateChanged = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerConnectionStateUpdate(
+                1, Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerConnectionState.Connected, default(Cyvavio.DriveEngine.ExternalInterface.PlayerService.ConnectionFlags)) });
+            var lobby = LobbyUpdate(6, (0, 0, ClientLobbyState.LobbyReady), (1, 1, ClientLobbyState.PreLobby));
+            lobby.gameLobbyUpdate.isLocal = false;
+            lobby.gameLobbyUpdate.hostState = HostPreGameLobbyState.PlayerSelection;
+            _engine.Deliver(lobby);
+            Assert.Equal(ClientLobbyState.InLobby, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setClientState).setClientState.clientState);
+            Assert.EndsWith("player0", ((UnityEngine.UI.Text)typeof(ClientWait_ViewController).GetField("_HostName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wait)).text);
+
+            // The host moves on to the game: so does the guest, whose match setup tells the engine it is ready.
+            lobby = LobbyUpdate(6, (0, 0, ClientLobbyState.LobbyReady), (1, 1, ClientLobbyState.InLobby));
+            lobby.gameLobbyUpdate.isLocal = false;
+            lobby.gameLobbyUpdate.hostState = HostPreGameLobbyState.GameSelection;
+            _engine.Deliver(lobby);
+            FrameLoop.Run(60);
+            var game = Assert.IsType<GameV2_Storyboard>(join.VisibleViewController());
+            Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController());
+            Assert.Equal(ClientLobbyState.LobbyReady, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setClientState).setClientState.clientState);
+        }
+
+        [Fact]
+        public void TheGamepadShowsTheCountdownUntilTheEngineHasEveryoneReadyThenCountsIn()
+        {
+            Cyvavio.Core.UI.Components.ThemeSystem.Create();
+            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
+            GameTypesFromTheEngine();
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(new[] {
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
+            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
+            _engine.Deliver(NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            var update = LobbyUpdate(6, (0, 0, ClientLobbyState.LobbyReady));
+            update.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1 };
+            _engine.Deliver(update);
+            ApplicationServices.GameConfig = GameConfig.GetGameConfigForGameMode(6); // as the mode screen sets it
+
+            // The game storyboard's gamepad puts up the countdown and tells the engine this pad is ready.
+            var game = PrefabLoader.Instance.InstantiatePrefab("GameV2_Storyboard_OD").GetComponent<GameV2_Storyboard>();
+            game.SetAlternativeInitalNode("GamePad");
+            FrameLoop.Run(30);
+            var countdown = Object.FindObjectsOfType<sb_Countdown_ViewController>().Single();
+            var text = (UnityEngine.UI.Text)typeof(sb_Countdown_ViewController).GetField("CountDownText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(countdown);
+            Assert.Equal("countdownScreen.waitingForPlayers", text.text);
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.lobbySyncPlayerReady);
+
+            // Everyone ready: once the announcer has called the start the count-in runs, the countdown goes and the game starts.
+            _engine.Deliver(new FromEngineMessage { lobbySyncAllPlayersReady = new LobbySyncAllPlayersReady(LobbySyncType.WaitForGamepadBeforeCountdown) });
+            Assert.Equal("countdownScreen.getReady", text.text);
+            var announcement = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.publicAddressEmotion).publicAddressEmotion;
+            Assert.DoesNotContain(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.userResponded);
+            _engine.Deliver(new FromEngineMessage { emotionServiceCompleteResponse = new Cyvavio.DriveEngine.EmotionService.EmotionServiceCompleteResponse(
+                announcement.callbackId, Cyvavio.DriveEngine.EmotionService.CallbackStatusType.SuccessfulPlay) });
+            FrameLoop.Run(600);
+            Assert.True(countdown == null);
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.userResponded);
+        }
+
+        [Fact]
+        public void TheResultsOpenOnTheLocalPlayersPlaceAgainstTheOpponents()
+        {
+            Cyvavio.Core.UI.Components.ThemeSystem.Create();
+            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
+            GameTypesFromTheEngine();
+            CommanderType.RefreshCommanderTypes();
+            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new UpdateCommanderInfo(new[] { CommanderInfo(3, DrivingLicenseCategory.CAR) }) });
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(new[] {
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(8, "groundshock", "Groundshock", "vehicle_8", "", default(MG.VehicleClass)),
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", default(MG.VehicleClass)) }) });
+            _engine.Deliver(NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, 3));
+            var update = LobbyUpdate(6, (0, 0, ClientLobbyState.InLobby), (1, 1, ClientLobbyState.InLobby));
+            update.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1, 8UL << 32 | 2 };
+            _engine.Deliver(update);
+            // The commander won; the local player came second.
+            _engine.Deliver(new FromEngineMessage { gameCompleted = Finished(1, 0, 40) });
+            _engine.Deliver(new FromEngineMessage { gameCompleted = Finished(0, 1, 25) });
+
+            // The open play results storyboard opens on the versus screen.
+            var results = PrefabLoader.Instance.InstantiatePrefab("OpenPlayGameResults_Storyboard_OD").GetComponent<OpenPlay_GameResults_Storyboard>();
+            FrameLoop.Run(30);
+            var versus = Assert.IsType<ResultVersus_ViewController>(results.VisibleViewController());
+            var fields = typeof(ResultVersus_ViewController);
+            var rank = (UnityEngine.UI.Text)fields.GetField("_PlayerRankText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(versus);
+            var winner = (UnityEngine.UI.Text)fields.GetField("_PlayerWinnerText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(versus);
+            Assert.Equal("2nd gamepad.scoreCircle.place", rank.text);
+            Assert.False(winner.gameObject.activeSelf);
+            var opponent = (Cyvavio.UI.GamePlayerAvatarController)fields.GetField("_OpponentOneAvatarController", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(versus);
+            var second = (Cyvavio.UI.GamePlayerAvatarController)fields.GetField("_OpponentTwoAvatarController", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(versus);
+            Assert.True(opponent.Avatar.gameObject.activeSelf);
+            Assert.False(second.Avatar.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void TheResultsScreenListsThePlacesAndTheCarsNewLevelFromWhereItStarted()
+        {
+            Cyvavio.Core.UI.Components.ThemeSystem.Create();
+            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
+            GameTypesFromTheEngine();
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(new[] {
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(8, "groundshock", "Groundshock", "vehicle_8", "", default(MG.VehicleClass)),
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", default(MG.VehicleClass)) }) });
+            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(1, "p-1", "Ace", 0, 40,
+                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 1, new uint[0]) });
+            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
+            _engine.Deliver(NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Remote, 0));
+            var update = LobbyUpdate(6, (0, 0, ClientLobbyState.InLobby), (1, 1, ClientLobbyState.InLobby));
+            update.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1, 8UL << 32 | 2 };
+            _engine.Deliver(update);
+            ApplicationServices.GameConfig = GameConfig.GetGameConfigForGameMode(6); // as the mode screen sets it
+            SceneDirector.Instance.Context.prevProfData = new PreResultsProfileValues(); // as the gamepad takes it at the start
+
+            // The local player wins and its car goes up a level.
+            _engine.Deliver(new FromEngineMessage { gameCompleted = Finished(0, 0, 40) });
+            _engine.Deliver(new FromEngineMessage { gameCompleted = Finished(1, 1, 25) });
+            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 6200, 7, 6000, 8000, 3, 2400, 0, 5) });
+
+            // The results storyboard at its results node.
+            var results = PrefabLoader.Instance.InstantiatePrefab("OpenPlayGameResults_Storyboard_OD").GetComponent<OpenPlay_GameResults_Storyboard>();
+            results.SetAlternativeInitalNode("ResultNodeKey");
+            FrameLoop.Run(30);
+            var screen = Assert.IsType<Results_ViewController>(results.VisibleViewController());
+            var rows = screen.GetComponentsInChildren<ResultsPlayerSlotCell>();
+            Assert.Equal(new[] { "1st gamepad.scoreCircle.place", "2nd gamepad.scoreCircle.place" },
+                rows.Select(r => ((UnityEngine.UI.Text)typeof(ResultsPlayerSlotCell).GetField("_PlayerRankText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(r)).text));
+            var progression = screen.GetComponentInChildren<ProgressionOverlayView>();
+            Assert.Equal("7", progression.VehicleLevelView.LevelText.text);
+            Assert.Equal("40", ((UnityEngine.UI.Text)typeof(ProgressionOverlayView).GetField("_PointsText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(progression)).text);
         }
     }
 }
