@@ -374,6 +374,37 @@ namespace Cyvavio.Tests
             Assert.True(detail == null);
             Assert.Same(missions, storyboard.VisibleViewController());
         }
+
+        [Fact]
+        public void ACompletedDirectedTaskIsCelebratedOverTheMissionsUntilItsDismissIsTapped()
+        {
+            CampaignLoaded();
+            var storyboard = OpenChapterSelect();
+            // The engine's directed tasks: one active, then reported done.
+            var task = new DirectedTaskContainer(501, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.TestPrimaryEvent, 0), new DirectedTaskEventModifier[0]),
+                DirectedTaskStatus.Active, 0, 50, "task.win.title", "task.win.body");
+            _engine.Deliver(new FromEngineMessage { directedTaskDataSync = new DirectedTaskDataSync(new[] { task }, 0) });
+
+            // As a screen showing tasks does on the engine's completion: the celebration on its navigation.
+            var service = ApplicationServices.DirectedTaskService;
+            service.ShowCelebrationModal(storyboard, 502); // no such task: nothing
+            Assert.Null(storyboard.ModalView);
+            service.ShowCelebrationModal(storyboard, 501);
+            Assert.Equal("unlock_celebration_modal", storyboard.Modal);
+            FrameLoop.Run(30);
+            var celebration = storyboard.ModalView.GetComponentInChildren<CelebrationDirectedTaskView>();
+            var card = celebration.GetComponentInChildren<DirectedTaskController>();
+            Assert.Equal(DirectedTaskStatus.CompletedNotClaimed, Assert.Single(service.DirectedTasks).status);
+            Assert.Equal("task.win.title", card.transform.Find("_TitleText").GetComponent<UnityEngine.UI.Text>().text);
+
+            FrameLoop.Run(300); // a task's celebration stays until tapped
+            Assert.Equal("unlock_celebration_modal", storyboard.Modal);
+            celebration.GetComponentsInChildren<Cyvavio.UI.OverdriveButton>(true).Single(b => b.name == "_DismissButton").onClick.Invoke();
+            FrameLoop.Run(30);
+            Assert.Null(storyboard.ModalView);
+            Assert.Equal("", storyboard.Modal);
+            Assert.True(celebration == null); // faded out and gone
+        }
     }
 }
 
