@@ -309,6 +309,7 @@ public abstract class sb_BaseGamepad_View : View {
 		if (match.IsTraining) {
 			ApplicationServices.ProfileService.AddTrainingModuleAsCompleted(match.GameModeID);
 			sb_Training_ViewController._sTrainingModulesCompletedCache = match.GameModeID;
+			TrainingModule_VC._sTrainingModulesCompletedCache = match.GameModeID; // the training list the app shows reads its own
 			GetServiceAdapter().RemoveAllLobbies();
 			GamepadCoreVC.NavigationController.Pop("training");
 			return;

@@ -518,6 +518,32 @@ namespace Cyvavio.Tests
             Assert.True(_engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSupportItemsEnabled).setSupportItemsEnabled.enabled);
             Assert.True(_engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setPowerZonesActive).setPowerZonesActive.active);
         }
+
+        [Fact]
+        public void ATrainingGameEndedMarksItsModuleCompletedAndTheTrainingListShowsItsResultsUntilContinue()
+        {
+            var home = BootToHome();
+            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
+                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 0, new uint[0]) }); // the engine's profile: no module done
+            // What the gamepad's end of a training game (the basics module) leaves: the module marked done and the
+            // list's completed cache.
+            ApplicationServices.ProfileService.AddTrainingModuleAsCompleted(TrainingModule_VC._BASICS_ID);
+            TrainingModule_VC._sTrainingModulesCompletedCache = TrainingModule_VC._BASICS_ID;
+            Assert.Equal(19u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.addTrainingModuleAsCompleted).addTrainingModuleAsCompleted.trainingModuleID);
+
+            Press(home, "_OpenPlayButton");
+            Press(home.NavigationController.VisibleViewController(), "_TrainingButton");
+            var training = Assert.IsType<TrainingModule_VC>(SceneDirector.Instance.CurrentVisibleView);
+            var parts = training.GetComponentsInChildren<Transform>(true);
+            System.Func<string, GameObject> part = name => parts.Single(t => t.name == name).gameObject;
+            Assert.True(part("_BasicsResultsGameObj").activeSelf);
+            Assert.False(part("_WeaponsResultsGameObj").activeSelf);
+            Assert.True(training.GetComponentsInChildren<TrainingModuleCell>()[0].Badge.activeSelf);
+
+            part("_BasicsResultsContinueButton").GetComponent<Cyvavio.UI.OverdriveButton>().onClick.Invoke();
+            Assert.False(part("_BasicsResultsGameObj").activeSelf);
+            Assert.Null(TrainingModule_VC._sTrainingModulesCompletedCache);
+        }
     }
 }
 
@@ -531,16 +557,18 @@ namespace Cyvavio.Tests
             ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor, false);
             GameType.GetGameTypes().Clear();
             CommanderType.GetCommanderTypes().Clear();
+            ApplicationServices.ContentUnlockService?.RemoveGameModeBadge(1); // the "new mode" badge is kept in the prefs file
             base.Dispose();
         }
 
         [Fact]
-        public void AMissionsDirectedTasksAreActivatedAtTheGameStartCountTheirProgressAndAfterTheGameEarnStarsCoinsAndTheUnlock()
+        public void AMissionsDirectedTasksAreActivatedAtTheGameStartCountTheirProgressAndAfterTheGameEarnStarsCoinsAndTheUnlocks()
         {
             ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor, true);
             GameType.RefreshGameTypes();
             _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
-                new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
+                new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
+                new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]) }) });
             CommanderType.RefreshCommanderTypes();
             var stars = new[] { new EngineMetaGame.CommanderStar(10, ""), new EngineMetaGame.CommanderStar(10, ""), new EngineMetaGame.CommanderStar(10, "") };
             _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new EngineMetaGame.UpdateCommanderInfo(new[] {
@@ -559,6 +587,11 @@ namespace Cyvavio.Tests
             campaign.SetCampaignGame(campaign.CurrentCampaign.Identifier);
             var mission = campaign.CurrentCampaign.CurrentMission;
             Assert.Equal(new[] { "crashbot_win" }, mission.DirectedTaskNames);
+            // The shipped unlocks: beating crashbot unlocks battle (1), locked until then.
+            var unlocks = ApplicationServices.ContentUnlockService;
+            Assert.True(unlocks.IsGameModeLocked(1));
+            Assert.False(unlocks.IsGameModeLocked(6)); // no commander unlocks it
+            Assert.Same(mission, unlocks.GetCampaignToUnlockGameMode(1));
             byte me = ApplicationServices.PlayerService.MyPlayerId;
             _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate(1, 77, Cyvavio.DriveEngine.GameService.GameLobbyState.CollectingData,
                 default(Cyvavio.DriveEngine.GameService.HostPreGameLobbyState), default(Cyvavio.DriveEngine.GameService.GameLobbyFailedReason),
@@ -586,6 +619,10 @@ namespace Cyvavio.Tests
             Assert.Equal(1u, mission.StarsEarned);
             Assert.Same(mission, campaign.UnlockedCampaignMission);
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.saveCampaignProfileDataMessage);
+            // Crashbot beaten: battle unlocked, and badged as new.
+            Assert.False(unlocks.IsGameModeLocked(1));
+            Assert.Equal(new[] { 1u }, campaign.GameModesUnlocked);
+            Assert.True(unlocks.IsGameModeBadged(1));
         }
     }
 }
