@@ -6,6 +6,7 @@ using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using Meta = Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 
 namespace Cyvavio.Tests
 {
@@ -227,6 +228,55 @@ namespace Cyvavio.Tests
             var shown = screen.GetComponentsInChildren<MedalView>().Where(v => v.gameObject.activeInHierarchy).ToList();
             Assert.Equal(new[] { "medal601", "medal602" }, shown.Select(v => v.CaptionText.text));
             Assert.Equal(new[] { "+150", "+20" }, shown.Select(v => v.XPText.text));
+        }
+
+        [Fact]
+        public void TheAvatarBuilderChangesTheBodyColourAndArmourAndSavesThemOnBack()
+        {
+            Cyvavio.Core.UI.Components.ThemeSystem.Create();
+            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
+            LoadServices(() => ApplicationServices.ProfileService);
+            AvatarData.RefreshAvatarData();
+            _engine.Deliver(new FromEngineMessage { updateAvatarMetaData = new UpdateAvatarMetaData(
+                new[] { new Meta.AvatarCharacter(1, Meta.EAvatarBodyType.Male, "driver1"), new Meta.AvatarCharacter(2, Meta.EAvatarBodyType.Female, "driver2") },
+                new[] { new Meta.AvatarBodyPart(1, Meta.EAvatarBodyPartType.Head, "helmet1", "Helmet", ""),
+                        new Meta.AvatarBodyPart(1, Meta.EAvatarBodyPartType.Chest, "vest1", "Vest", ""), new Meta.AvatarBodyPart(2, Meta.EAvatarBodyPartType.Chest, "vest2", "Plate", ""),
+                        new Meta.AvatarBodyPart(1, Meta.EAvatarBodyPartType.Belt, "belt1", "Belt", ""), new Meta.AvatarBodyPart(1, Meta.EAvatarBodyPartType.Gloves, "gloves1", "Gloves", "") }) });
+
+            // The profile storyboard entered at the avatar detail node, as Home's "avatardetail" link opens it.
+            var storyboard = PrefabLoader.Instance.InstantiatePrefab("Profile_Storyboard_OD").GetComponent<Profile_Storyboard>();
+            storyboard.SetAlternativeInitalNode("AvatarDetail");
+            FrameLoop.Run(30);
+            var detail = Assert.IsType<ProfileAvatarDetail_ViewController>(storyboard.VisibleViewController());
+
+            Part<Button>(detail, "_ColorsButton").onClick.Invoke();
+            FrameLoop.Run(30);
+            var colours = Assert.IsType<ProfileAvatarColor_ViewController>(storyboard.VisibleViewController());
+            var cells = colours.GetComponentsInChildren<AvatarColorListCell>();
+            Assert.Equal(new AvatarColorData().Colors.Count, cells.Length);
+            cells[3].cellButton.onClick.Invoke();
+            colours.NavigationControllerBackPressed(storyboard);
+            FrameLoop.Run(30);
+            Assert.Same(detail, storyboard.VisibleViewController());
+
+            Part<Button>(detail, "_EquipArmor").onClick.Invoke();
+            FrameLoop.Run(30);
+            var gear = Assert.IsType<ProfileAvatarEquip_ViewController>(storyboard.VisibleViewController());
+            Assert.Equal(Meta.EAvatarBodyPartType.Chest, gear.bodyPartType);
+            var plate = gear.GetComponentsInChildren<AvatarEquipListCell>();
+            Assert.Equal(2, plate.Length); // the two chest parts
+            plate[1].cellButton.onClick.Invoke();
+            gear.NavigationControllerBackPressed(storyboard);
+            FrameLoop.Run(30);
+            Assert.Same(detail, storyboard.VisibleViewController());
+
+            // Back from the detail screen saves the edited doll to the engine.
+            _engine.Sent.Clear();
+            detail.NavigationControllerBackPressed(storyboard);
+            var saved = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.setAvatarPaperDoll).setAvatarPaperDoll.avatarPaperDoll;
+            Assert.Equal(3, saved.color1);
+            Assert.Equal(2, saved.chest);
+            Assert.Equal(1, saved.head);
         }
     }
 }
