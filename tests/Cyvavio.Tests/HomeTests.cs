@@ -6,6 +6,7 @@ using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using Meta = Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 
 namespace Cyvavio.Tests
 {
@@ -145,6 +146,45 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void CoinShopButtonLeadsToTheItemShop()
+        {
+            // The shop offers the next mission's commander's items: the engine's game mode, car and commander
+            // of the shipped campaign's mission, then the app from its boot scene to Home, which loads that campaign.
+            GameType.RefreshGameTypes();
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new Meta.UpdateGameTypes(new[] { new Meta.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new Meta.UpdateVehicleTypes(new[] { new Meta.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
+            CommanderType.RefreshCommanderTypes();
+            var stars = new[] { new Meta.CommanderStar(10, "star_desc_wingame"), new Meta.CommanderStar(10, "star_desc_no_deaths"), new Meta.CommanderStar(10, "star_desc_lapped") };
+            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new Meta.UpdateCommanderInfo(new[] {
+                new Meta.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "", "", new[] { "", "", "", "" }, "",
+                    stars, new string[0], new Meta.DrivingLicenseCategory[0], 0, 1) }) });
+            Cyvavio.DriveEngine.DriveEngine.Destroy();
+            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
+            Assert.NotNull(UnityPlayer.Player.Boot());
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
+            try
+            {
+                var home = Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
+                _engine.Sent.Clear();
+                Part<Button>(home, "_CoinShopButton").onClick.Invoke();
+                // The shop asks the engine for today's items of the next mission's commander.
+                var commander = CampaignData.CurrentCampaign.GetMissionWithIndex(0).Commander.CommanderId; // the shipped campaign's one mission
+                var asked = _engine.Sent.Where(m => m.GetTag() == ToEngineMessage.Tag.requestCurrentShopItems).Select(m => m.requestCurrentShopItems).ToList();
+                Assert.NotEmpty(asked); // the screen and its item list each ask
+                Assert.All(asked, a => { Assert.Equal(commander, a.commanderId); Assert.True(a.useCurrentTime); });
+                FrameLoop.Run(60);
+                Assert.IsType<ItemShop_ViewController>(home.NavigationController.VisibleViewController());
+            }
+            finally
+            {
+                GameType.GetGameTypes().Clear();
+                CommanderType.GetCommanderTypes().Clear();
+                CampaignData.CurrentCampaign = null;
+            }
+        }
+
+        [Fact]
         public void NotificationPromptKeepsWhatThePlayerChoseAndReturnsHome()
         {
             PlayerPrefs.DeleteKey(NotificationPrompt_ViewController.LAST_PROMPT_INCREMENT);
@@ -227,6 +267,55 @@ namespace Cyvavio.Tests
             var shown = screen.GetComponentsInChildren<MedalView>().Where(v => v.gameObject.activeInHierarchy).ToList();
             Assert.Equal(new[] { "medal601", "medal602" }, shown.Select(v => v.CaptionText.text));
             Assert.Equal(new[] { "+150", "+20" }, shown.Select(v => v.XPText.text));
+        }
+
+        [Fact]
+        public void TheAvatarBuilderChangesTheBodyColourAndArmourAndSavesThemOnBack()
+        {
+            Cyvavio.Core.UI.Components.ThemeSystem.Create();
+            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
+            LoadServices(() => ApplicationServices.ProfileService);
+            AvatarData.RefreshAvatarData();
+            _engine.Deliver(new FromEngineMessage { updateAvatarMetaData = new UpdateAvatarMetaData(
+                new[] { new Meta.AvatarCharacter(1, Meta.EAvatarBodyType.Male, "driver1"), new Meta.AvatarCharacter(2, Meta.EAvatarBodyType.Female, "driver2") },
+                new[] { new Meta.AvatarBodyPart(1, Meta.EAvatarBodyPartType.Head, "helmet1", "Helmet", ""),
+                        new Meta.AvatarBodyPart(1, Meta.EAvatarBodyPartType.Chest, "vest1", "Vest", ""), new Meta.AvatarBodyPart(2, Meta.EAvatarBodyPartType.Chest, "vest2", "Plate", ""),
+                        new Meta.AvatarBodyPart(1, Meta.EAvatarBodyPartType.Belt, "belt1", "Belt", ""), new Meta.AvatarBodyPart(1, Meta.EAvatarBodyPartType.Gloves, "gloves1", "Gloves", "") }) });
+
+            // The profile storyboard entered at the avatar detail node, as Home's "avatardetail" link opens it.
+            var storyboard = PrefabLoader.Instance.InstantiatePrefab("Profile_Storyboard_OD").GetComponent<Profile_Storyboard>();
+            storyboard.SetAlternativeInitalNode("AvatarDetail");
+            FrameLoop.Run(30);
+            var detail = Assert.IsType<ProfileAvatarDetail_ViewController>(storyboard.VisibleViewController());
+
+            Part<Button>(detail, "_ColorsButton").onClick.Invoke();
+            FrameLoop.Run(30);
+            var colours = Assert.IsType<ProfileAvatarColor_ViewController>(storyboard.VisibleViewController());
+            var cells = colours.GetComponentsInChildren<AvatarColorListCell>();
+            Assert.Equal(new AvatarColorData().Colors.Count, cells.Length);
+            cells[3].cellButton.onClick.Invoke();
+            colours.NavigationControllerBackPressed(storyboard);
+            FrameLoop.Run(30);
+            Assert.Same(detail, storyboard.VisibleViewController());
+
+            Part<Button>(detail, "_EquipArmor").onClick.Invoke();
+            FrameLoop.Run(30);
+            var gear = Assert.IsType<ProfileAvatarEquip_ViewController>(storyboard.VisibleViewController());
+            Assert.Equal(Meta.EAvatarBodyPartType.Chest, gear.bodyPartType);
+            var plate = gear.GetComponentsInChildren<AvatarEquipListCell>();
+            Assert.Equal(2, plate.Length); // the two chest parts
+            plate[1].cellButton.onClick.Invoke();
+            gear.NavigationControllerBackPressed(storyboard);
+            FrameLoop.Run(30);
+            Assert.Same(detail, storyboard.VisibleViewController());
+
+            // Back from the detail screen saves the edited doll to the engine.
+            _engine.Sent.Clear();
+            detail.NavigationControllerBackPressed(storyboard);
+            var saved = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.setAvatarPaperDoll).setAvatarPaperDoll.avatarPaperDoll;
+            Assert.Equal(3, saved.color1);
+            Assert.Equal(2, saved.chest);
+            Assert.Equal(1, saved.head);
         }
     }
 }
