@@ -276,6 +276,21 @@ namespace Cyvavio.Core.UI.Navigation {
 			if (_IsTransitionPending) {
 				return;
 			}
+			// A storyboard made in code has no stack controller: it goes back, through the storyboards it
+			// sits in, to the screen made from the identifier's prefab in the storyboard graph's map.
+			if (_StackController == null) {
+				string prefab = System.IO.Path.GetFileName(GetPrefabNameFromIdentifier(identifier));
+				for (NavigationController nav = this; nav != null; nav = nav.NavigationController != nav ? nav.NavigationController : null) {
+					for (int i = nav.ViewControllerCount() - 1; i >= 0; i--) {
+						ViewController vc = nav.ViewControllerAtIndex(i);
+						if (vc.Storyboard != null && vc.Storyboard.GetStoryboardNode(vc.StoryboardIdentifier).PrefabName == prefab) {
+							nav.PopToViewController(vc, Cyvavio.UI.SegueAnimationTransition.AnimationType.Slide);
+							return;
+						}
+					}
+				}
+				return;
+			}
 			
 			if (_StackController.Pop(identifier)) {
 				TransitionInformation ti = PopTransitionInfo();

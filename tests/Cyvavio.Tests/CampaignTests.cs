@@ -507,7 +507,7 @@ namespace Cyvavio.Tests
             var training = Assert.IsType<TrainingModule_VC>(SceneDirector.Instance.CurrentVisibleView);
             FrameLoop.Step();
             var modules = training.GetComponentsInChildren<TrainingModuleCell>();
-            Assert.Equal(new[] { "training.basics.title", "training.practice.title" }, modules.Select(m => m.Title.text));
+            Assert.Equal(new[] { "training.basics.title", "training.practice.title", "training.weapons.title" }, modules.Select(m => m.Title.text));
             Assert.True(modules[0].Badge.activeSelf);
 
             modules[1].Button.onClick.Invoke();
@@ -525,23 +525,43 @@ namespace Cyvavio.Tests
             var home = BootToHome();
             _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
                 new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 0, new uint[0]) }); // the engine's profile: no module done
-            // What the gamepad's end of a training game (the basics module) leaves: the module marked done and the
-            // list's completed cache.
-            ApplicationServices.ProfileService.AddTrainingModuleAsCompleted(TrainingModule_VC._BASICS_ID);
-            TrainingModule_VC._sTrainingModulesCompletedCache = TrainingModule_VC._BASICS_ID;
-            Assert.Equal(19u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.addTrainingModuleAsCompleted).addTrainingModuleAsCompleted.trainingModuleID);
-
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
+                new EngineMetaGame.GameDefinition(4, 2, "Weapons", "points", new string[0], new int[0]) }) }); // the weapons module's game type
+            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) }); // the car's data
             Press(home, "_OpenPlayButton");
             Press(home.NavigationController.VisibleViewController(), "_TrainingButton");
             var training = Assert.IsType<TrainingModule_VC>(SceneDirector.Instance.CurrentVisibleView);
+            FrameLoop.Step();
+
+            // The weapons module picked and the engine's lobby up: its game storyboard opens (on its gamepad, as the
+            // track scan's Push enters it).
+            training.Storyboard.OnNavigationSegue += segue => ((GameV2_Storyboard)segue.DestinationViewController).SetAlternativeInitalNode("GamePad");
+            training.GetComponentsInChildren<TrainingModuleCell>()[2].Button.onClick.Invoke();
+            var me = ApplicationServices.PlayerService.MyPlayerId;
+            _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate(1, 77, Cyvavio.DriveEngine.GameService.GameLobbyState.CollectingData,
+                default(Cyvavio.DriveEngine.GameService.HostPreGameLobbyState), default(Cyvavio.DriveEngine.GameService.GameLobbyFailedReason), default(Cyvavio.DriveEngine.GameService.GameLobbyType), 4, 3, true, false,
+                new[] { (9UL << 32) | 1 }, new Cyvavio.DriveEngine.VehicleAssignmentState[1], new Cyvavio.DriveEngine.VehicleConnectionState[1], new Cyvavio.DriveEngine.VehicleBatteryState[1], new byte[1], new byte[1],
+                new[] { me }, new byte[] { 0 }, new uint[1], new Cyvavio.DriveEngine.NetworkService.ConnectionType[1], new sbyte[1], new MG.MutatorData[0], "") });
+            FrameLoop.Run(30);
+            var game = Assert.IsType<GameV2_Storyboard>(training.Storyboard.VisibleViewController());
+            Assert.IsType<sb_BattleGamepadView>(game.VisibleViewController().GetComponentInChildren<sb_BaseGamepad_View>());
+
+            // The engine ends the game: the player's result, then the normal end.
+            _engine.Deliver(new FromEngineMessage { gameCompleted = new GameCompleted(me, 0, 0, 0, 0, 0, 0, 0, 60, 3, 0, new uint[0], new uint[0], new ushort[0],
+                new uint[0], new uint[0], new uint[0], new uint[0], new uint[0], 0, 0) });
+            _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
+            Assert.Equal(4u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.addTrainingModuleAsCompleted).addTrainingModuleAsCompleted.trainingModuleID);
+            FrameLoop.Run(60);
+            Assert.Same(training, SceneDirector.Instance.CurrentVisibleView);
+            Assert.True(game == null); // popped and gone
+
             var parts = training.GetComponentsInChildren<Transform>(true);
             System.Func<string, GameObject> part = name => parts.Single(t => t.name == name).gameObject;
-            Assert.True(part("_BasicsResultsGameObj").activeSelf);
-            Assert.False(part("_WeaponsResultsGameObj").activeSelf);
-            Assert.True(training.GetComponentsInChildren<TrainingModuleCell>()[0].Badge.activeSelf);
-
-            part("_BasicsResultsContinueButton").GetComponent<Cyvavio.UI.OverdriveButton>().onClick.Invoke();
+            Assert.True(part("_WeaponsResultsGameObj").activeSelf);
             Assert.False(part("_BasicsResultsGameObj").activeSelf);
+            Assert.True(training.GetComponentsInChildren<TrainingModuleCell>()[2].Badge.activeSelf);
+            part("_WeaponsResultsContinueButton").GetComponent<Cyvavio.UI.OverdriveButton>().onClick.Invoke();
+            Assert.False(part("_WeaponsResultsGameObj").activeSelf);
             Assert.Null(TrainingModule_VC._sTrainingModulesCompletedCache);
         }
     }
