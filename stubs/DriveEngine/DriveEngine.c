@@ -58,7 +58,10 @@ EXPORT int DriveEnginePluginIsInstantiated(void) { return 1; }
 
 /* There is no cloud data to load. */
 EXPORT int DriveEngineLoadData(void) { return 0; }
-EXPORT int DriveEngineLoadDataAsync(void) { return 0; }
+/* A load asked for is counted: the host reports the engine's state as it loads (Loading, then LoadInit), and
+ * takes the count (StandInTakeLoadDataRequests, end of file) to report a load asked for again later. */
+static int g_loadDataRequests = 0;
+EXPORT int DriveEngineLoadDataAsync(void) { pthread_mutex_lock(&g_lock); g_loadDataRequests++; pthread_mutex_unlock(&g_lock); return 0; }
 
 /* No cars. */
 EXPORT int DriveEngineCanUseRealVehicles(void) { return 0; }
@@ -580,3 +583,13 @@ EXPORT double UnityWorldVizRewindOldestTime(void) { return g_rewOldest; }
  * its dev features on (NativeCyvavioUtilAreDevFeaturesEnabled); tests switch them here.
  * ------------------------------------------------------------------------------------- */
 EXPORT void StandInSetDevFeaturesEnabled(int enabled) { g_devFeaturesEnabled = enabled != 0; }
+
+/* Stand-in query for the host: the loads asked for (DriveEngineLoadDataAsync) since it last asked, cleared. */
+EXPORT int StandInTakeLoadDataRequests(void)
+{
+  pthread_mutex_lock(&g_lock);
+  int n = g_loadDataRequests;
+  g_loadDataRequests = 0;
+  pthread_mutex_unlock(&g_lock);
+  return n;
+}

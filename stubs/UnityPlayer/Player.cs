@@ -17,7 +17,14 @@ namespace UnityPlayer
         public const string BootScene = "Boot";
 
         /// <summary>The scenes whose root holds the app's SceneLoader (the UI root that SceneDirector fills).</summary>
-        static readonly string[] s_uiScenes = { "RootUI_Scene", "CyvavioStoryboardScene" };
+        static readonly string[] s_uiScenes = { "RootUI_Scene" };
+
+        /// <summary>
+        /// The scene the start loads with the navigation system feature on: its root is the "Navigation Canvas"
+        /// (WorldVizMain finds it by that name) holding the root navigation controller (an OverdriveNavigationController,
+        /// as VehicleViewThemeManager casts it) and the scene entry point GameManagerComponent that starts it.
+        /// </summary>
+        public const string StoryboardScene = "CyvavioStoryboardScene";
 
         /// <summary>The scene loaded last, by name (null while in the boot scene).</summary>
         public static string LoadedScene { get; private set; }
@@ -64,8 +71,10 @@ namespace UnityPlayer
         /// <summary>Creates the root object of the named scene, as that scene holds it.</summary>
         public static void BuildScene(string sceneName)
         {
-            LoadedScene = sceneName;
+            LoadedScene = sceneName == BootScene ? null : sceneName;
             Debug.Log("UnityPlayer: loading scene " + sceneName);
+            if (sceneName == BootScene) { BuildBootScene(); return; } // the start again (SceneManager.LoadScene(0))
+            if (sceneName == StoryboardScene) { BuildStoryboardScene(); return; }
             var root = new GameObject(sceneName);
             root.AddComponent<RectTransform>();
             root.AddComponent<Canvas>();
@@ -82,6 +91,33 @@ namespace UnityPlayer
         }
 
         /// <summary>
+        /// The storyboard scene's root, its objects wired before they wake as a scene's are: the navigation
+        /// controller's serialized values are the root storyboard the code's paths start from ("[root]:home/...")
+        /// and the storyboard graph's file (data/storyboard, StoryboardScriptableObj's).
+        /// </summary>
+        static void BuildStoryboardScene()
+        {
+            var navType = FindType("OverdriveNavigationController");
+            var entryType = FindType("GameManagerComponent");
+            if (navType == null || entryType == null)
+            {
+                Debug.LogError("UnityPlayer: the storyboard scene's scripts OverdriveNavigationController/GameManagerComponent are not in the build");
+                return;
+            }
+            var canvas = new GameObject("Navigation Canvas");
+            canvas.SetActive(false);
+            canvas.AddComponent<RectTransform>();
+            canvas.AddComponent<Canvas>();
+            var animations = canvas.AddComponent(FindType("Cyvavio.Core.UI.Navigation.AnimationController"));
+            var nav = canvas.AddComponent(navType);
+            JsonUtility.FromJsonOverwrite("{\"_Initial\":\"root\",\"_JsonPath\":\"storyboard\"}", nav);
+            SetField(nav, "_AnimationController", animations);
+            SetField(nav, "_Canvas", canvas.transform);
+            SetField(canvas.AddComponent(entryType), "_NavigationController", nav);
+            canvas.SetActive(true);
+        }
+
+        /// <summary>
         /// What the native engine does once the app has started it: it reports its state to the app as it
         /// loads its data, Loading, then LoadInit on the next frame (the plug-in stand-in sends nothing of its
         /// own). Called after each frame.
@@ -94,10 +130,15 @@ namespace UnityPlayer
             if (!(bool)engine.GetMethod("IsInitialized").Invoke(null, null)) return;
             var state = services.GetProperty("DriveEngineState").GetValue(null).ToString();
             string next = state == "None" ? "Loading" : state == "Loading" ? "LoadInit" : null;
+            // Loaded: the loads asked for so far are done; one asked for later (the start again) loads once more.
+            int asked = state == "None" ? 0 : StandInTakeLoadDataRequests();
+            if (next == null && asked > 0) next = "Loading";
             if (next == null) return;
             var stateType = services.GetNestedType("RushHourState");
             services.GetMethod("SetDriveEngineState").Invoke(null, new[] { Enum.Parse(stateType, next) });
         }
+
+        [System.Runtime.InteropServices.DllImport("DriveEngine")] static extern int StandInTakeLoadDataRequests();
 
         /// <summary>True once the Home screen's view controller is up and active.</summary>
         public static bool HomeReached()
@@ -117,7 +158,9 @@ namespace UnityPlayer
 
         static void SetField(object target, string name, object value)
         {
-            var f = target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            FieldInfo f = null;
+            for (var t = target.GetType(); f == null && t != null; t = t.BaseType) // a base class's private field too
+                f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
             if (f == null) throw new MissingFieldException(target.GetType().Name, name);
             f.SetValue(target, value);
         }

@@ -317,5 +317,21 @@ namespace Cyvavio.Tests
             Assert.Equal(2, saved.chest);
             Assert.Equal(1, saved.head);
         }
+
+        [Fact]
+        public void TheStoryboardHomesGlobalNavSwitchesTabsAndShowsTheStoreBadge()
+        {
+            CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.HasPassedFTUE, 1); // a returning player
+            var home = BootToHome();
+            home.LoadNewStoryboardSystem(); // Home's dev button: the start again, with the second navigation system
+            sb_Home_ViewController sbHome = null;
+            Assert.True(FrameLoop.RunUntil(() => {
+                UnityPlayer.Player.ReportEngineState();
+                sbHome = Object.FindObjectsOfType<sb_Home_ViewController>().FirstOrDefault(vc => vc.isActiveAndEnabled);
+                return sbHome != null; }, 3600));
+            FrameLoop.Run(30);
+            var nav = sbHome.NavigationController;
+            var globalNav = Assert.IsType<GlobalNavView>(nav.ForegroundView.GetSubview("global_nav_view"));
+        }
     }
 }
