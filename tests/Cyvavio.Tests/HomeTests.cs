@@ -321,17 +321,55 @@ namespace Cyvavio.Tests
         [Fact]
         public void TheStoryboardHomesGlobalNavSwitchesTabsAndShowsTheStoreBadge()
         {
+            // The resource cache's manifest (downloaded by the engine into RAMS) names the store badge's prefab.
+            var appData = Application.persistentDataPath;
+            Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x"));
+            var bundle = System.IO.Path.Combine(Application.persistentDataPath, "rams", "asset-bundles", "resourcecachemanifest");
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(bundle));
+            System.IO.File.WriteAllText(bundle, "ResourceCacheManifest\tResourceCacheManifestScriptableObject\t{\"Assets\":[{\"Key\":\"uiprefabs/globalnav_storebadge\",\"Type\":"
+                + (int)ResourceRequestHandler.RequestType.ResourcesLoad + ",\"FileLocation\":\"UIPrefabs/GlobalNav_StoreBadge\",\"PrefabCount\":1}]}\n");
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US"); // a store country
+            bool storeOn = ApplicationServices.FeatureGate.IsFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Store);
             CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.HasPassedFTUE, 1); // a returning player
-            var home = BootToHome();
-            home.LoadNewStoryboardSystem(); // Home's dev button: the start again, with the second navigation system
-            sb_Home_ViewController sbHome = null;
-            Assert.True(FrameLoop.RunUntil(() => {
-                UnityPlayer.Player.ReportEngineState();
-                sbHome = Object.FindObjectsOfType<sb_Home_ViewController>().FirstOrDefault(vc => vc.isActiveAndEnabled);
-                return sbHome != null; }, 3600));
-            FrameLoop.Run(30);
-            var nav = sbHome.NavigationController;
-            var globalNav = Assert.IsType<GlobalNavView>(nav.ForegroundView.GetSubview("global_nav_view"));
+            CyvavioPrefs.DeleteKey(CyvavioPrefs.Prefs.HasEnteredStore); // who never opened the store
+            try
+            {
+                var home = BootToHome();
+                ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Store, true); // as the engine's toggles set it
+                home.LoadNewStoryboardSystem(); // Home's dev button: the start again, on the second navigation system
+                sb_Home_ViewController sbHome = null;
+                Assert.True(FrameLoop.RunUntil(() => {
+                    UnityPlayer.Player.ReportEngineState();
+                    sbHome = Object.FindObjectsOfType<sb_Home_ViewController>().FirstOrDefault(vc => vc.isActiveAndEnabled);
+                    return sbHome != null; }, 3600));
+                FrameLoop.Run(30);
+                var nav = sbHome.NavigationController;
+                var globalNav = Assert.IsType<GlobalNavView>(nav.ForegroundView.GetSubview("global_nav_view"));
+
+                // The store tab's badge says "new" (nothing in the cart, no sale).
+                var storeBadge = globalNav.GetComponentInChildren<GlobalNavStoreBadge>();
+                Assert.Equal(new[] { false, false, true }, new[] { "_CountBadge", "_SaleBadge", "_NewBadge" }.Select(b => Part<Transform>(storeBadge, b).gameObject.activeSelf));
+
+                globalNav.GetComponentsInChildren<Button>(true).Single(b => b.name == "_MenuButton").onClick.Invoke();
+                FrameLoop.Run(30);
+                var tabs = globalNav.GetComponentsInChildren<GlobalNavCell>();
+                tabs[0].CellButton.onClick.Invoke(); // the loot stash, over Home
+                FrameLoop.Run(30);
+                Assert.IsType<sb_LootStash_Modal>(nav.ModalView.ViewController);
+                tabs[1].CellButton.onClick.Invoke(); // the store
+                FrameLoop.Run(60);
+                Assert.IsType<sb_StoreHome_ViewController>(nav.NavigationView.ViewController);
+                Assert.True(ApplicationServices.StoreService.HasVisitedStore());
+            }
+            finally
+            {
+                ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System, false);
+                ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Store, storeOn);
+                CyvavioPrefs.DeleteKey(CyvavioPrefs.Prefs.HasPassedFTUE);
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+                Application.persistentDataPath = appData;
+            }
         }
     }
 }
