@@ -51,6 +51,7 @@ namespace Cyvavio.Tests
             Application.persistentDataPath = _appData;
             VehicleSkinData.CurrentData = null;
             ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Directed_Play, false);
+            ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Store, false);
             CampaignData.CurrentCampaign = null;
             GameType.GetGameTypes().Clear();
             CommanderType.GetCommanderTypes().Clear();
@@ -248,6 +249,60 @@ namespace Cyvavio.Tests
             Assert.Equal(ToEngineMessage.Tag.requestDirectedTaskDataSync, _engine.Sent[1].GetTag());
             FrameLoop.Run(30);
             Assert.Null(tasks.PresentedViewController);
+        }
+
+        [Fact]
+        public void HomesStoreButtonOpensTheStoreWhoseCartGoesToTheSummaryAndCheckoutStaysUnpaid()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US"); // a store country
+            try
+            {
+                ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Store, true);
+                var boost = new StoreItem("boost", "Boost", "https://store.example/boost.png", "", "", "$4.99", "$4.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, false, new ushort[0]);
+                _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost }) });
+
+                // Home's store button pushes the store storyboard, which opens on the store home.
+                new GameObject("RootUI_Scene").AddComponent<SceneLoader>();
+                FrameLoop.Run(30);
+                var root = SceneDirector.Instance.RootNavigationController;
+                var home = Assert.IsType<Home_ViewController>(root.VisibleViewController());
+                var storeButton = Field<OverdriveButton>(home, "_StoreButton");
+                Assert.True(storeButton.gameObject.activeSelf);
+                storeButton.onClick.Invoke();
+                FrameLoop.Run(60);
+                var store = Assert.IsType<Store_Storyboard>(root.VisibleViewController());
+                var storeHome = Assert.IsType<StoreHome_ViewController>(store.VisibleViewController());
+
+                // The item's add-to-cart button; reviewing the cart sends the addition, and the engine's cart opens the summary.
+                var cell = Assert.Single(storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>());
+                Assert.Equal("Boost", cell.ItemNameText.text);
+                cell.AddToCartButton.onClick.Invoke();
+                Assert.Equal("1", storeHome.ReviewCartButtonQuantityText.text);
+                storeHome.ReviewCartButton.onClick.Invoke();
+                Assert.Equal("boost", _engine.Sent.Last().addMultipleCartItems.cartItemUpdates.Single().sku);
+                var item = new CartItem(7, "boost", 1, "Boost", "$4.99", "USD", "4.99", "$4.99", "USD", "4.99");
+                _engine.Deliver(new FromEngineMessage { cartUpdated = new CartUpdated(true, 0, "", new[] { item }, "4.99") });
+                FrameLoop.Run(60);
+                var summary = Assert.IsType<StoreCheckoutSummary_ViewController>(store.VisibleViewController());
+                Assert.Equal("Boost", Assert.Single(summary.CartItemsListView.GetComponentsInChildren<CartSummary_ItemCell>()).NameText.text);
+                Assert.False(summary.ApplePayButton.gameObject.activeSelf); // the engine reported no Apple Pay
+
+                // Checkout asks the engine for the cart's page; the billing side answers nothing here, then refuses: no confirmation.
+                summary.WebCheckoutButton.onClick.Invoke();
+                Assert.Equal(ToEngineMessage.Tag.fetchCartUrl, _engine.Sent.Last().GetTag());
+                FrameLoop.Run(30);
+                Assert.True(summary.Spinner.activeSelf);
+                _engine.Deliver(new FromEngineMessage { fetchCartUrlCallback = new FetchCartUrlCallback(false, "unpaid", "") });
+                Assert.False(summary.Spinner.activeSelf);
+                Assert.NotNull(Object.FindObjectOfType<Cyvavio.Core.UI.Navigation.AlertView>());
+                Assert.Same(summary, store.VisibleViewController());
+                Assert.Equal(1, ApplicationServices.StoreService.GetCurrentCart().GetNumberItemsInCart());
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }

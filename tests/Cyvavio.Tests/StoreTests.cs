@@ -1,7 +1,6 @@
 using System.Linq;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
-using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
 using UnityEngine;
 using Xunit;
@@ -73,39 +72,6 @@ namespace Cyvavio.Tests
     /// <summary>The store's data and screens as the engine's side sees them, through the app's dispatcher.</summary>
     public class StoreCatalogTests : EngineTest
     {
-        // The services, made as the app's start makes them.
-        internal static void LoadServices()
-        {
-            var context = new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>();
-            var request = new LoadDataAsyncRequest();
-            ApplicationServices.Initialize(context, request);
-            Assert.True(FrameLoop.RunUntil(() => request.State == LoadDataAsyncRequest.States.Success, 100));
-        }
-
-        [Fact]
-        public void CheckoutGoesToTheEngineAndWithoutItsPaymentTheSummaryStays()
-        {
-            LoadServices();
-            var item = new CartItem(7, "boost", 1, "Boost", "$4.99", "USD", "4.99", "$4.99", "USD", "4.99");
-            _engine.Deliver(new FromEngineMessage { cartUpdated = new CartUpdated(true, 0, "", new[] { item }, "4.99") });
-
-            // The store pushes its checkout summary by this prefab name.
-            var summary = PrefabLoader.Instance.InstantiatePrefab("StoreCheckoutSummary_VC_OD").GetComponent<StoreCheckoutSummary_ViewController>();
-            FrameLoop.Step();
-            Assert.False(summary.ApplePayButton.gameObject.activeSelf); // the engine reported no Apple Pay
-
-            summary.WebCheckoutButton.onClick.Invoke();
-            Assert.Equal(ToEngineMessage.Tag.fetchCartUrl, _engine.Sent.Last().GetTag());
-            Assert.True(summary.Spinner.activeSelf);
-            FrameLoop.Run(30); // the billing side is not here and answers nothing: no checkout page opens
-            Assert.True(summary.Spinner.activeSelf);
-            Assert.Equal(1, ApplicationServices.StoreService.GetCurrentCart().GetNumberItemsInCart());
-
-            _engine.Deliver(new FromEngineMessage { fetchCartUrlCallback = new FetchCartUrlCallback(false, "unpaid", "") });
-            Assert.False(summary.Spinner.activeSelf);
-            Assert.NotNull(Object.FindObjectOfType<AlertView>());
-        }
-
         static GameUpgrade Upgrade(ushort id, string effect, uint price)
         {
             var addOn = new GameVehicleAddOn(id, price, price / 2, 1, 1, 0, effect, effect, InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 });
