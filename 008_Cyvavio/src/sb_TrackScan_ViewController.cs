@@ -380,7 +380,7 @@ public class sb_TrackScan_ViewController : ViewController {
     if (_Match.LobbyExists && !_Match.IsHost) {
       var newlobbyStatus = GameService.CurrentLobbyData.State;
       // A client goes back to the scan-choice state only when the lobby state has changed since
-      // the last update and has fallen to SearchingForTrack or earlier. Comparing with the stored
+      // the last update and has fallen to Initializing or earlier. Comparing with the stored
       // state stops repeated updates from cancelling more than once.
       if (newlobbyStatus != _GameLobbyState && newlobbyStatus <= GameLobbyState.Initializing) {
         OnScanCanceled(true);
