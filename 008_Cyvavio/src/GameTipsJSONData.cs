@@ -179,7 +179,6 @@ public class GameTipsJSONData
 	public GameTip GetWeightedTipForGameMode(GameType gameType)
 	{
 		int total = GameTipsList.Sum(t => t.Weight);
-		if (total <= 0) return null;
 		int roll = new System.Random().Next(total);
 		foreach (GameTip tip in GameTipsList)
 		{
