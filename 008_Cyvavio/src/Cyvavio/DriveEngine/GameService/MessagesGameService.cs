@@ -78,7 +78,7 @@ namespace Cyvavio.DriveEngine.GameService
 	public enum LobbySyncType : byte
     {
         /// <summary>
-        /// Only member, so it is also the default of the type.
+        /// Zero, so it is also the default of the type.
         /// </summary>
         WaitForGamepadBeforeCountdown = 0,
         // A ready gate any screen holds until every player is through it (ReadyGate_Component).
