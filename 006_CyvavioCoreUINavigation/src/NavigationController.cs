@@ -329,6 +329,22 @@ namespace Cyvavio.Core.UI.Navigation {
 				return;
 			}
 			
+			// A storyboard made in code has no stack controller: the screen, or a storyboard it sits in, takes the
+			// segue its storyboard declares to the node made from the identifier's prefab in the storyboard graph's map.
+			if (_StackController == null) {
+				string prefab = System.IO.Path.GetFileName(GetPrefabNameFromIdentifier(identifier));
+				for (ViewController vc = VisibleViewController(); vc != null && vc.Storyboard != null; vc = vc.Storyboard) {
+					foreach (Cyvavio.UI.StoryboardSegueDescription d in vc.Storyboard.GetStoryboardNode(vc.StoryboardIdentifier).SegueDescriptions) {
+						Cyvavio.UI.StoryboardNode dest = vc.Storyboard.GetStoryboardNode(d.DestinationStoryboardNodeIdentifier);
+						if (dest != null && dest.PrefabName == prefab) {
+							vc.Storyboard.PerformSegue(vc, d.Identifier);
+							return;
+						}
+					}
+				}
+				return;
+			}
+			
 			if (_StackController.Segue(identifier)) {
 				TransitionInformation ti = new TransitionInformation(NavigationDirection.Forward, transitionType);
 				_TransitionInformation.Push(ti);

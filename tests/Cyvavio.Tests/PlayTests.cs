@@ -429,6 +429,39 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void AHostedGamesEndOpensTheOpenPlayResults()
+        {
+            Cyvavio.Core.UI.Components.ThemeSystem.Create();
+            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
+            GameTypesFromTheEngine();
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(new[] {
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
+            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
+            _engine.Deliver(NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            var update = LobbyUpdate(6, (0, 0, ClientLobbyState.LobbyReady));
+            update.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1 };
+            _engine.Deliver(update);
+            ApplicationServices.GameConfig = GameConfig.GetGameConfigForGameMode(6); // as the mode screen sets it
+
+            // The open play storyboard's mode detail pushes the hosted game, opened on its gamepad.
+            var openPlay = PrefabLoader.Instance.InstantiatePrefab("OpenPlayV2_Storyboard_OD").GetComponent<OpenPlayV2_Storyboard>();
+            openPlay.SetAlternativeInitalNode("GameModeDetail");
+            FrameLoop.Run(30);
+            openPlay.OnNavigationSegue += segue => (segue.DestinationViewController as GameV2_Storyboard)?.SetAlternativeInitalNode("GamePad");
+            openPlay.VisibleViewController().PerformSegueWithIdentifier("Push");
+            FrameLoop.Run(30);
+            var game = Assert.IsType<GameV2_Storyboard>(openPlay.VisibleViewController());
+            Assert.NotNull(game.VisibleViewController().GetComponentInChildren<sb_BaseGamepad_View>());
+
+            // The engine ends the game: the player's result, then the normal end.
+            _engine.Deliver(new FromEngineMessage { gameCompleted = Finished(0, 0, 25) });
+            _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
+            FrameLoop.Run(60);
+            Assert.IsType<OpenPlay_GameResults_Storyboard>(openPlay.VisibleViewController());
+        }
+
+        [Fact]
         public void TheResultsOpenOnTheLocalPlayersPlaceAgainstTheOpponents()
         {
             Cyvavio.Core.UI.Components.ThemeSystem.Create();

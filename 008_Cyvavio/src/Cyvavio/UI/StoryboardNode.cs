@@ -34,5 +34,7 @@ namespace Cyvavio.UI
       _SegueDescriptions.TryGetValue(identifier, out description);
       return description;
     }
+
+    public IEnumerable<StoryboardSegueDescription> SegueDescriptions { get { return _SegueDescriptions.Values; } }
   }
 }
