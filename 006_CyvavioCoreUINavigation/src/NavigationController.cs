@@ -329,14 +329,17 @@ namespace Cyvavio.Core.UI.Navigation {
 				return;
 			}
 			
-			// A storyboard made in code has no stack controller: the screen, or a storyboard it sits in, takes the
-			// segue its storyboard declares to the node made from the identifier's prefab in the storyboard graph's map.
+			// A storyboard made in code has no stack controller: the screen, or a storyboard it sits in, takes the exit
+			// its storyboard declares under the identifier's name ("results": Exit_..._Result_Push) that the node
+			// holding that storyboard in its parent takes (open play's or the tournament's results).
 			if (_StackController == null) {
-				string prefab = System.IO.Path.GetFileName(GetPrefabNameFromIdentifier(identifier));
-				for (ViewController vc = VisibleViewController(); vc != null && vc.Storyboard != null; vc = vc.Storyboard) {
+				string name = identifier.TrimEnd('s');
+				for (ViewController vc = VisibleViewController(); vc != null && vc.Storyboard != null && vc.Storyboard.Storyboard != null; vc = vc.Storyboard) {
+					Cyvavio.UI.StoryboardNode outer = vc.Storyboard.Storyboard.GetStoryboardNode(vc.Storyboard.StoryboardIdentifier);
 					foreach (Cyvavio.UI.StoryboardSegueDescription d in vc.Storyboard.GetStoryboardNode(vc.StoryboardIdentifier).SegueDescriptions) {
-						Cyvavio.UI.StoryboardNode dest = vc.Storyboard.GetStoryboardNode(d.DestinationStoryboardNodeIdentifier);
-						if (dest != null && dest.PrefabName == prefab) {
+						Cyvavio.UI.StoryboardExitSegueDescription exit = d as Cyvavio.UI.StoryboardExitSegueDescription;
+						if (exit != null && exit.ExitSegueIdentifier.IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0 &&
+						    outer != null && outer.GetSegueDescription(exit.ExitSegueIdentifier) != null) {
 							vc.Storyboard.PerformSegue(vc, d.Identifier);
 							return;
 						}

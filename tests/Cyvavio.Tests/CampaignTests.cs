@@ -326,6 +326,40 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void AMissionsGameEndOpensTheTournamentResults()
+        {
+            CampaignLoaded();
+            _engine.Deliver(PlayTests.NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
+            var update = PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady));
+            update.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1 };
+            _engine.Deliver(update);
+            // The tournament opens on its chapter select; the picked chapter's mission, its lobby configured, pushes its game,
+            // opened on its gamepad.
+            var tournament = PrefabLoader.Instance.InstantiatePrefab("Tournament_Storyboard_OD").GetComponent<Tournament_Storyboard>();
+            GameManager.NavigationController = tournament;
+            GameManager.RequestDirector = new RequestDirector();
+            GameManager.RequestDirector.Initialize();
+            FrameLoop.Run(30);
+            var storyboard = Assert.IsType<ChapterSelect_Storyboard>(tournament.VisibleViewController());
+            storyboard.GetComponentInChildren<ChapterSelectCell>().CellButton.onClick.Invoke();
+            FrameLoop.Run(60);
+            var missions = Assert.IsType<ChapterMissionSelectVC>(storyboard.VisibleViewController());
+            ApplicationServices.GameConfig = GameConfig.GetGameConfigForMission(missions.SelectedMission);
+            storyboard.OnNavigationSegue += segue => (segue.DestinationViewController as GameV2_Storyboard)?.SetAlternativeInitalNode("GamePad");
+            missions.PerformSegueWithIdentifier("ChallengeV2_Push");
+            FrameLoop.Run(30);
+            var game = Assert.IsType<GameV2_Storyboard>(storyboard.VisibleViewController());
+            Assert.NotNull(game.VisibleViewController().GetComponentInChildren<sb_BaseGamepad_View>());
+
+            // The engine ends the game: the player's result, then the normal end.
+            _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(0, 0, 25) });
+            _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
+            FrameLoop.Run(60);
+            Assert.IsType<GameResults_Storyboard>(tournament.VisibleViewController());
+        }
+
+        [Fact]
         public void StarsTheEngineReportsShowOnTheChapterAndOnTheMissionsStarsWhosePickedStarTellsItsObjective()
         {
             CampaignLoaded();

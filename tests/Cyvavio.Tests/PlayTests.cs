@@ -35,7 +35,7 @@ namespace Cyvavio.Tests
         }
 
         /// <summary>The engine's lobby snapshot: one entry a seated player (slot, player id, its client state).</summary>
-        static FromEngineMessage LobbyUpdate(uint gameDefinitionId, params (byte slot, byte player, ClientLobbyState state)[] players)
+        internal static FromEngineMessage LobbyUpdate(uint gameDefinitionId, params (byte slot, byte player, ClientLobbyState state)[] players)
         {
             int n = players.Length;
             return new FromEngineMessage
@@ -57,7 +57,7 @@ namespace Cyvavio.Tests
 
 
         /// <summary>The engine's record of a player who joined the game (a guest, a commander or a drone).</summary>
-        static FromEngineMessage NewPlayer(byte id, Cyvavio.DriveEngine.GamePlayerType type, uint commanderId)
+        internal static FromEngineMessage NewPlayer(byte id, Cyvavio.DriveEngine.GamePlayerType type, uint commanderId)
         {
             return new FromEngineMessage { newPlayerData = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerData(
                 id, type, commanderId, "player" + id, "", 0, 0, "", 0, new AvatarPaperDoll()) };
@@ -242,7 +242,7 @@ namespace Cyvavio.Tests
             Assert.Equal(25u, results.LocalResultPlayer.GamePlayer.Result.CoinValue);
         }
 
-        static GameCompleted Finished(byte player, byte rank, uint coins)
+        internal static GameCompleted Finished(byte player, byte rank, uint coins)
         {
             return new GameCompleted(player, 0, 0, 0, 0, 0, rank, rank, 60, 3, 0, new uint[0], new uint[0], new ushort[0],
                 new uint[0], new uint[0], new uint[0], new uint[0], new uint[0], 0, coins);
