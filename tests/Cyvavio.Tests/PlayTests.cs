@@ -263,6 +263,23 @@ namespace Cyvavio.Tests
                 new GameDefinition(1, 2, "gameMode.battle", "points", new[] { "battle.details" }, new[] { 10, 20 }) }) });
         }
 
+        /// <summary>The boot scene's theme and cache, then a local race lobby the host is ready in with a Skull, as the mode screen leaves it.</summary>
+        void HostedRaceReadyWithASkull()
+        {
+            Cyvavio.Core.UI.Components.ThemeSystem.Create();
+            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
+            GameTypesFromTheEngine();
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(new[] {
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
+            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
+            _engine.Deliver(NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            var update = LobbyUpdate(6, (0, 0, ClientLobbyState.LobbyReady));
+            update.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1 };
+            _engine.Deliver(update);
+            ApplicationServices.GameConfig = GameConfig.GetGameConfigForGameMode(6); // as the mode screen sets it
+        }
+
         [Fact]
         public void TheModeScreenTurnsOffTheLastGamesMutatorsAndThePickedModesMutatorsCanBeSwitchedOn()
         {
@@ -394,18 +411,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void TheGamepadShowsTheCountdownUntilTheEngineHasEveryoneReadyThenCountsIn()
         {
-            Cyvavio.Core.UI.Components.ThemeSystem.Create();
-            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
-            GameTypesFromTheEngine();
-            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
-            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(new[] {
-                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
-            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
-            _engine.Deliver(NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
-            var update = LobbyUpdate(6, (0, 0, ClientLobbyState.LobbyReady));
-            update.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1 };
-            _engine.Deliver(update);
-            ApplicationServices.GameConfig = GameConfig.GetGameConfigForGameMode(6); // as the mode screen sets it
+            HostedRaceReadyWithASkull();
 
             // The game storyboard's gamepad puts up the countdown and tells the engine this pad is ready.
             var game = PrefabLoader.Instance.InstantiatePrefab("GameV2_Storyboard_OD").GetComponent<GameV2_Storyboard>();
@@ -431,18 +437,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void AHostedGamesEndOpensTheOpenPlayResults()
         {
-            Cyvavio.Core.UI.Components.ThemeSystem.Create();
-            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
-            GameTypesFromTheEngine();
-            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
-            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(new[] {
-                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
-            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
-            _engine.Deliver(NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
-            var update = LobbyUpdate(6, (0, 0, ClientLobbyState.LobbyReady));
-            update.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1 };
-            _engine.Deliver(update);
-            ApplicationServices.GameConfig = GameConfig.GetGameConfigForGameMode(6); // as the mode screen sets it
+            HostedRaceReadyWithASkull();
 
             // The open play storyboard's mode detail pushes the hosted game, opened on its gamepad.
             var openPlay = PrefabLoader.Instance.InstantiatePrefab("OpenPlayV2_Storyboard_OD").GetComponent<OpenPlayV2_Storyboard>();
