@@ -20,10 +20,7 @@ namespace Cyvavio.Tests
         // The services made as the app's start makes them, on the drive engine context.
         static AccountService LoadAccountService()
         {
-            var context = new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>();
-            var request = new LoadDataAsyncRequest();
-            ApplicationServices.Initialize(context, request);
-            Assert.True(FrameLoop.RunUntil(() => request.State == LoadDataAsyncRequest.States.Success, 100));
+            InitializeServices();
             return ApplicationServices.AccountService;
         }
 

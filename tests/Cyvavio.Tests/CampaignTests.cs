@@ -133,10 +133,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void AMissionStaysLockedUntilTheMissionItNeedsHasStarsFromTheEngine()
         {
-            var context = new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>();
-            var request = new LoadDataAsyncRequest();
-            ApplicationServices.Initialize(context, request);
-            Assert.True(FrameLoop.RunUntil(() => request.State == LoadDataAsyncRequest.States.Success, 100));
+            InitializeServices();
             EngineGameTypes();
             // The engine stand-in gives every commander name the id 0; the engine's commander 0.
             CommanderType.SetCommanderType(new CommanderType(new EngineMetaGame.Commander()));
@@ -168,10 +165,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void TheShippedCampaignFilesLoadIntoTheLocalProfile()
         {
-            var context = new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>();
-            var request = new LoadDataAsyncRequest();
-            ApplicationServices.Initialize(context, request);
-            Assert.True(FrameLoop.RunUntil(() => request.State == LoadDataAsyncRequest.States.Success, 100));
+            InitializeServices();
             EngineGameTypes();
             try
             {

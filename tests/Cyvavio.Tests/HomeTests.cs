@@ -17,16 +17,6 @@ namespace Cyvavio.Tests
             return new Medal(id, sortOrder, 0, reward, false, enabled, "medal" + id, "img" + id, "");
         }
 
-        // The services as the start makes them, one a frame, listening on this test's engine side:
-        // loaded as far as the last one the test uses.
-        static void LoadServices(System.Func<object> lastNeeded)
-        {
-            var before = lastNeeded();
-            DriveEngineContext.Initialize();
-            DriveEngineContext.sInstance.LoadServices();
-            Assert.True(FrameLoop.RunUntil(() => lastNeeded() != null && lastNeeded() != before, 100));
-        }
-
         // What the engine reports of the chapter 3 pack.
         static FromEngineMessage PackStatus(RamsProjectState state, RamsProjectUpdateStatus update, byte percent)
         {

@@ -32,6 +32,25 @@ namespace Cyvavio.Tests
                 }
         }
 
+        /// <summary>The services as the start makes them, one a frame, listening on this test's engine side:
+        /// loaded as far as the last one the test uses.</summary>
+        protected static void LoadServices(System.Func<object> lastNeeded)
+        {
+            var before = lastNeeded();
+            DriveEngineContext.Initialize();
+            DriveEngineContext.sInstance.LoadServices();
+            Assert.True(FrameLoop.RunUntil(() => lastNeeded() != null && lastNeeded() != before, 100));
+        }
+
+        /// <summary>The services made as the app's start makes them, on a drive engine context, all loaded.</summary>
+        protected static void InitializeServices()
+        {
+            var context = new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>();
+            var request = new LoadDataAsyncRequest();
+            ApplicationServices.Initialize(context, request);
+            Assert.True(FrameLoop.RunUntil(() => request.State == LoadDataAsyncRequest.States.Success, 100));
+        }
+
         /// <summary>A file of its own for a test to hand the code.</summary>
         protected static string TempFile(string name)
         {

@@ -29,16 +29,6 @@ namespace Cyvavio.Tests
 
         static Camera NewCamera(string name) { return new GameObject(name).AddComponent<Camera>(); }
 
-        // The services as the start makes them, one a frame, listening on this test's engine side:
-        // loaded as far as the last one the test uses.
-        static void LoadServices(System.Func<object> lastNeeded)
-        {
-            var before = lastNeeded();
-            DriveEngineContext.Initialize();
-            DriveEngineContext.sInstance.LoadServices();
-            Assert.True(FrameLoop.RunUntil(() => lastNeeded() != null && lastNeeded() != before, 100));
-        }
-
         // A world message of the base station, as the engine hands it to the app.
         static FromEngineMessage World(WorldMessageContents contents)
         {
