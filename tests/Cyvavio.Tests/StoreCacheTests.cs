@@ -119,9 +119,7 @@ namespace Cyvavio.Tests
         public void GarageItemsEquipAWeaponFromItsCardAndUnequipItFromItsBay()
         {
             // Car 9 owns weapon 21 (top bay) and has nothing equipped yet; the skins come from the app's data.
-            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
-            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(
-                Cyvavio.Models.VehiclePool.ModelIds.Select(id => new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(id, "car" + id, "Car " + id, "", "", MG.VehicleClass.Car)).ToArray()) });
+            StoreGarageTests.EveryPoolCarFromTheEngine(_engine);
             GameItem.RefreshGameItems();
             _engine.Deliver(new FromEngineMessage { updateGameItems = new UpdateGameItems(new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(
                 new GameVehicleAddOn(21, 300, 150, 1, 1, 0, "Rocket", "rocket", InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), 1, 0f, true, "", "", 0.5f) }) });

@@ -58,12 +58,18 @@ namespace Cyvavio.Tests
             Assert.True(Field<OverdriveButton>(screen, "_ContinueButton").gameObject.activeSelf);
         }
 
+        /// <summary>The engine's vehicle types: a car for every model of the pool.</summary>
+        internal static void EveryPoolCarFromTheEngine(EngineSide engine)
+        {
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(
+                Cyvavio.Models.VehiclePool.ModelIds.Select(id => new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(id, "car" + id, "Car " + id, "", "", MG.VehicleClass.Car)).ToArray()) });
+        }
+
         [Fact]
         public void GarageHomeOpensAVehiclesDetailWithWhatTheEngineSaysIsEquipped()
         {
-            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
-            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(
-                Cyvavio.Models.VehiclePool.ModelIds.Select(id => new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(id, "car" + id, "Car " + id, "", "", MG.VehicleClass.Car)).ToArray()) });
+            EveryPoolCarFromTheEngine(_engine);
             GameUpgradeGen2.RefreshGameUpgrades();
             _engine.Deliver(new FromEngineMessage { updateGameUpgrades = new UpdateGameUpgrades(new[] {
                 new GameUpgrade(new GameVehicleAddOn(7, 250, 125, 1, 1, 0, "boost", "boost", InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), "boost", "1") }) });
@@ -128,9 +134,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void GarageHomeListsThePoolsVehiclesAndAPickedOneOpensItsDetail()
         {
-            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
-            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(
-                Cyvavio.Models.VehiclePool.ModelIds.Select(id => new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(id, "car" + id, "Car " + id, "", "", MG.VehicleClass.Car)).ToArray()) });
+            EveryPoolCarFromTheEngine(_engine);
             foreach (var id in Cyvavio.Models.VehiclePool.ModelIds)
                 _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(id, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
 
