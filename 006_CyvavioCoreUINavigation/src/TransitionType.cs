@@ -7,7 +7,7 @@ namespace Cyvavio.Core.UI.Navigation {
 		Default, // Default is set per INavigable
 		Slide,
 		Fade,
-		// Added for the play area (sb_MultiOrSolo / sb_WaitOrSetup segues); played as the default transition.
+		// The flip the multiplayer segues name (sb_MultiOrSolo, sb_WaitOrSetup); played as the default transition.
 		OverdriveFlipDepthLeftRight
 	}
 }

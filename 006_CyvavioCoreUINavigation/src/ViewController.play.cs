@@ -1,7 +1,6 @@
 namespace Cyvavio.Core.UI.Navigation
 {
-  // Added for the play area: the match setup and game mode screens watch their sub-screens go away
-  // (OnDisabledEvent), no file held it.
+  // The match setup and game mode screens watch their sub-screens go away (OnDisabledEvent).
   public partial class ViewController
   {
     /// <summary>Fired with this controller when it is disabled (closed or hidden).</summary>

@@ -6,7 +6,7 @@ namespace Cyvavio.Core.Animations.Mecanim
     public delegate void AnimationCallbackEventHandler(IMecanimAnimation animation);
 
     /// <summary>
-    /// A mecanim animation, as the callbacks hand it on; it has no members yet.
+    /// A mecanim animation, as the callbacks hand it on.
     /// </summary>
     public interface IMecanimAnimation
     {

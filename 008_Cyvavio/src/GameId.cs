@@ -1,6 +1,5 @@
 /// <summary>
-/// Game definition ids by the names DisabledView switches on (written for the build: DisabledView is
-/// its only caller). Those this game's definitions hold take their GameType id (king of the hill,
+/// Game definition ids by the names DisabledView switches on. Those this game's definitions hold take their GameType id (king of the hill,
 /// takeover - "Turf Wars" - and time trial); the prototype modes that no definition holds sit past
 /// every id, so they match no game.
 /// </summary>

@@ -268,7 +268,7 @@ public class GameType {
 
   #endregion
 
-  /// Game types by name (written for the build: the dev gamepad switches on them). Those this game's
+  /// Game types by name, as the dev gamepad switches on them. Those this game's
   /// definitions hold take their GAME_DEFINITION_ID (Sandbox is practice: no score); the older modes
   /// that no definition holds sit past every id, so they match no game.
   public enum Types : uint {

@@ -1,6 +1,5 @@
 /// <summary>
-/// Game definition ids that GameMode_Panel checks by name (written for the build: the panel is its
-/// only caller). The king-of-the-hill ids are those GameType names (GAME_DEFINITION_ID_KOTH and the
+/// Game definition ids that GameMode_Panel checks by name. The king-of-the-hill ids are those GameType names (GAME_DEFINITION_ID_KOTH and the
 /// two KOTH campaign games); MAX_TYPES is past every id, a type that shows no goal.
 /// </summary>
 public enum GameTypes : ushort

@@ -1399,7 +1399,7 @@ public class GamepadInputVC_OD_Dev : ViewController
         }
     }
 
-    // The view's own tweens (written for the build: the low-battery blink is kept here), killed when it unloads.
+    // The view's own tweens (the low-battery blink), killed when it unloads.
     private List<Tween> _Tweens = new List<Tween>();
 
     private void AddTween(Tween tween)

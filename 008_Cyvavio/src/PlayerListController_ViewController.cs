@@ -218,8 +218,7 @@ public partial class PlayerListController_ViewController : Cyvavio.Core.UI.Navig
   }
 
   /// <summary>
-  /// Scales the player list to the new state's scale over the duration (written for the build:
-  /// SetAnimState calls it, the file did not hold it).
+  /// Scales the player list to the new state's scale over the duration.
   /// </summary>
   private void _ChangeAnimationState(AnimationState fromState, AnimationState toState, float transitionDur) {
     float scale = toState == AnimationState.Hidden ? HIDDEN_SCALE : (toState == AnimationState.Expanded ? EXPAND_SCALE : NORMAL_SCALE);

@@ -261,9 +261,9 @@ public class JSONObject
         }
     }
 
-    // Added for the audio area (AudioGameSyncDataLoader): an array or an object.
+    // An array or an object.
     public bool isContainer { get { return type == Type.ARRAY || type == Type.OBJECT; } }
 
-    // Added for the play area (MutatorsJSONData): a field that is there reads as true, as JSONObject's own operator does.
+    // A field that is there reads as true.
     public static implicit operator bool(JSONObject o) { return o != null; }
 }

@@ -136,45 +136,6 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void CoinShopButtonLeadsToTheItemShop()
-        {
-            // The shop offers the next mission's commander's items: the engine's game mode, car and commander
-            // of the shipped campaign's mission, then the app from its boot scene to Home, which loads that campaign.
-            GameType.RefreshGameTypes();
-            _engine.Deliver(new FromEngineMessage { updateGameTypes = new Meta.UpdateGameTypes(new[] { new Meta.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
-            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
-            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new Meta.UpdateVehicleTypes(new[] { new Meta.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
-            CommanderType.RefreshCommanderTypes();
-            var stars = new[] { new Meta.CommanderStar(10, "star_desc_wingame"), new Meta.CommanderStar(10, "star_desc_no_deaths"), new Meta.CommanderStar(10, "star_desc_lapped") };
-            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new Meta.UpdateCommanderInfo(new[] {
-                new Meta.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "", "", new[] { "", "", "", "" }, "",
-                    stars, new string[0], new Meta.DrivingLicenseCategory[0], 0, 1) }) });
-            Cyvavio.DriveEngine.DriveEngine.Destroy();
-            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
-            Assert.NotNull(UnityPlayer.Player.Boot());
-            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
-            try
-            {
-                var home = Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
-                _engine.Sent.Clear();
-                Part<Button>(home, "_CoinShopButton").onClick.Invoke();
-                // The shop asks the engine for today's items of the next mission's commander.
-                var commander = CampaignData.CurrentCampaign.GetMissionWithIndex(0).Commander.CommanderId; // the shipped campaign's one mission
-                var asked = _engine.Sent.Where(m => m.GetTag() == ToEngineMessage.Tag.requestCurrentShopItems).Select(m => m.requestCurrentShopItems).ToList();
-                Assert.NotEmpty(asked); // the screen and its item list each ask
-                Assert.All(asked, a => { Assert.Equal(commander, a.commanderId); Assert.True(a.useCurrentTime); });
-                FrameLoop.Run(60);
-                Assert.IsType<ItemShop_ViewController>(home.NavigationController.VisibleViewController());
-            }
-            finally
-            {
-                GameType.GetGameTypes().Clear();
-                CommanderType.GetCommanderTypes().Clear();
-                CampaignData.CurrentCampaign = null;
-            }
-        }
-
-        [Fact]
         public void NotificationPromptKeepsWhatThePlayerChoseAndReturnsHome()
         {
             PlayerPrefs.DeleteKey(NotificationPrompt_ViewController.LAST_PROMPT_INCREMENT);

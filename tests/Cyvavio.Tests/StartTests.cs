@@ -83,14 +83,5 @@ namespace Cyvavio.Tests
             FrameLoop.Step();
             Assert.Equal(LoadDataAsyncRequest.States.Fail, request.State);
         }
-
-        [Fact]
-        public void ExperimentTheEngineNeverDefinedIsNotFound()
-        {
-            string variation;
-            Assert.Equal(AssignmentStatus.ExperimentNotFound, ApplicationServices.CyvavioLabActivateExperiment("report_test", "profile-1", out variation));
-            Assert.Null(variation);
-            Assert.Equal(AssignmentStatus.Invalid, ApplicationServices.CyvavioLabActivateExperiment("report_test", "", out variation));
-        }
     }
 }

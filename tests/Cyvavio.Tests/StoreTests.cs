@@ -8,9 +8,7 @@ using Xunit;
 namespace Cyvavio.Tests
 {
     /// <summary>
-    /// The store area. Its screens wait on OverdriveImage/OverdriveButton (ui), ProfileService and
-    /// StoreService (start), ProfileData (home) and Cyvavio.Models (messages); until they build, the
-    /// cart's counting rules, which the cart badge and the checkout summary show, are tested here.
+    /// The store cart's counting rules, which the cart badge and the checkout summary show.
     /// </summary>
     public class StoreTests : PlayerTest
     {

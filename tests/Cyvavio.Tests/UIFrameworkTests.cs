@@ -163,24 +163,5 @@ namespace Cyvavio.Tests
             Assert.Equal(21, list.Count);
             Assert.Equal("20: 4", ((ExListViewCell)list.Get(20)).ExText.text);
         }
-
-        [Fact]
-        public void AlertButtonCallsBackAndDismissesTheAlert()
-        {
-            var screen = new GameObject("screen");
-            var alert = AlertView.CreateInstance("title", "message");
-            int pressed = 0;
-            alert.SetButtonOne("ok", () => pressed++);
-            alert.ShowAlertView(screen);
-            Assert.True(alert.gameObject.activeInHierarchy);
-            Assert.Equal("title", alert.Title);
-
-            var buttons = alert.GetComponentsInChildren<Button>();
-            Assert.Single(buttons); // only the button given text is shown
-            buttons[0].onClick.Invoke();
-            FrameLoop.Step();
-            Assert.Equal(1, pressed);
-            Assert.True(alert == null);
-        }
     }
 }

@@ -5,7 +5,7 @@ namespace BaseStation
 {
     // Class SdkNotification: the notification member of SdkMessageContents, a union whose one
     // member is a script notification (SdkVehicleScriptPanel reads it through GetTag and
-    // scriptNotification). Written like the area's other unions (SdkScriptConfig).
+    // scriptNotification).
     public class SdkNotification
     {
         public enum Tag

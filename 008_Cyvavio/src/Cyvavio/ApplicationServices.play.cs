@@ -1,7 +1,6 @@
 namespace Cyvavio {
   /// <summary>
-  /// The device's radios as the multiplayer screens ask about them (written for the build: the
-  /// client/host screens and the dev info call them, no file held them). No phone is here: the
+  /// The device's radios as the multiplayer screens (client, host) and the dev info ask about them. No phone is here: the
   /// device joins no Wi-Fi network, and the cars are reached through the DriveEngine plug-in, whose
   /// Bluetooth side is always up.
   /// </summary>

@@ -19,7 +19,7 @@ namespace Cyvavio
     Connected,
     Disconnecting,
     Unavailable,
-    // Added for the match setup screens and Lobby, which test for a state not (yet) known.
+    // A state not known; the match setup screens and Lobby test for it.
     Invalid,
     Unknown = Invalid,
   }

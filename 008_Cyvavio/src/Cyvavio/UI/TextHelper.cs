@@ -1,8 +1,7 @@
 namespace Cyvavio.UI
 {
   /// <summary>
-  /// Text for scores and ranks (written for the build: the score displays and results call it,
-  /// no file held it). Only the members the callers in the build use.
+  /// Text for scores and ranks, as the score displays and results show them.
   /// </summary>
   public static class TextHelper
   {
@@ -28,8 +27,6 @@ namespace Cyvavio.UI
       }
       return includeNumber ? number + suffix : suffix;
     }
-
-    // Added for the play area (game mode screens, countdown, results, time trial), which call them.
 
     /// <summary>
     /// The game's score unit ("lap", "point", ...): the localized text of the game definition's

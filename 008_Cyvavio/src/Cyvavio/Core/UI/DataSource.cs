@@ -127,7 +127,7 @@ namespace Cyvavio.Core.UI {
     /// <summary>Raised by DataDidUpdate, after the list view reloaded.</summary>
     public event Action OnDataDidUpdate;
 
-    // Added for the play area (PlayerListController_ViewController): the path names an item the source has.
+    // The path names an item the source has.
     public bool IsIndexPathValid(IndexPath indexPath) {
       return indexPath.Section < NumberOfSections() && indexPath.Item < NumberOfItems(indexPath.Section);
     }

@@ -303,7 +303,7 @@ namespace Cyvavio.Core.UI
       }
     }
 
-    // Added for the store area (the garage home's tabs): a list shown again lays out its cells anew when its
+    // A list shown again lays out its cells anew when its
     // data source's count changed while it was hidden.
     protected override void OnEnable()
     {

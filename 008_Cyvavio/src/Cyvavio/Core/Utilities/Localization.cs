@@ -35,12 +35,12 @@ namespace Cyvavio.Core.Utilities {
       }
     }
 
-    // Added for UIAudioHelpMessage (audio), which waits until its key is there.
+    // Whether the table holds the key (UIAudioHelpMessage waits until it does).
     public static bool HasKey(string key) {
       return key != null && Strings.ContainsKey(key);
     }
 
-    // Added for the dev settings screens (dev): show keys instead of text, reload or switch the table.
+    // The dev settings' switches: show keys instead of text, reload or switch the table.
     public static bool showDebugLocText;
     public static bool shouldShowKey;
 
