@@ -67,7 +67,7 @@ namespace Cyvavio.Core.UI.Navigation
       button.gameObject.SetActive(text != null);
       if (text != null)
       {
-        Text label = button.GetComponentInChildren<Text>();
+        Text label = button.GetComponentInChildren<Text>(true);
         if (label != null)
         {
           label.text = text;

@@ -322,6 +322,59 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void SignUpFromAccountHomeCarriesTheGuestProfileIntoTheAccountsCreation()
+        {
+            SignedIn();
+            ApplicationServices.ProfileService.GetLocalProfile().SetName("Guest7");
+            var storyboard = OpenAccountStoryboard();
+            ((AccountHome_ViewController)storyboard.VisibleViewController()).SignupButton.onClick.Invoke();
+            FrameLoop.Run(30);
+            var choice = Assert.IsType<AccountNewOrExisting_ViewController>(storyboard.VisibleViewController());
+            var useExisting = Part<Cyvavio.UI.OverdriveButton>(choice, "UseExistingButton");
+            Assert.Equal(string.Format(Localization.Get("account.newOrExistingScreen.useGuestButtonText"), "GUEST7"), useExisting.TextLabel);
+
+            useExisting.onClick.Invoke();
+            FrameLoop.Run(30);
+            Assert.IsType<AccountNameCheck>(storyboard.VisibleViewController());
+            var data = ApplicationServices.AccountService.GetCurrentAccountCreationData();
+            Assert.True(data.migrateGuestAccount);
+            Assert.Equal("GUEST7", data.DriverName);
+            Assert.Equal("p-9", data.ProfileId);
+        }
+
+        [Fact]
+        public void TheLogoutAlertLabelsItsButtonsAndCancelKeepsTheDriverIn()
+        {
+            SignedIn();
+            var storyboard = OpenStoryboard("ManageAccount_Storyboard_OD", "ManageAccountHome");
+            var home = (ManageAccountHome_ViewController)storyboard.VisibleViewController();
+            home.LogoutButton.onClick.Invoke();
+            var alert = Assert.Single(home.GetComponentsInChildren<Cyvavio.Core.UI.Navigation.AlertView>());
+            Assert.Equal("cyvavioButton.confirm", Part<UnityEngine.UI.Text>(alert, "_OKButton").text);
+            Assert.Equal("cyvavioButton.cancel", Part<UnityEngine.UI.Text>(alert, "_CancelButton").text);
+            Assert.False(Part<UnityEngine.UI.Button>(alert, "_CloseButton").gameObject.activeSelf);
+            Press(home, "_CancelButton");
+            Assert.Empty(home.GetComponentsInChildren<Cyvavio.Core.UI.Navigation.AlertView>());
+            Assert.DoesNotContain(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.logout);
+        }
+
+        [Fact]
+        public void FirstRunLoginAndAccountCreationOpenTheirStoryboards()
+        {
+            LoadAccountService();
+            var ftue = OpenStoryboard("FTUE_Storyboard_OD", "OnboardingProfileChoiceSb");
+            ((OnboardingProfileCreationHome_ViewController)ftue.VisibleViewController()).LoginButton.onClick.Invoke();
+            FrameLoop.Run(30);
+            var login = Assert.IsType<OnboardingAccountLogin_Storyboard>(ftue.VisibleViewController());
+            Assert.IsType<AccountLogin_ViewController>(login.VisibleViewController());
+
+            // Account creation, as the chapter select's account overlay pushes it.
+            var chapters = OpenStoryboard("ChapterSelect_Storyboard_OD", "OnboardingAccountCreationSb");
+            var creation = Assert.IsType<OnboardingAccountCreation_Storyboard>(chapters.VisibleViewController());
+            Assert.IsType<AccountNameCheck>(creation.VisibleViewController());
+        }
+
+        [Fact]
         public void ChangeNameShowsTheProfileNameRefusesATooShortOneAndSendsAGoodOne()
         {
             LoadAccountService();

@@ -24,6 +24,16 @@ namespace Cyvavio.Tests
             return new FromEngineMessage { ramsProjectStatus = status };
         }
 
+        // The boot scene's theme and cache, the services loaded as far as lastNeeded, and the engine's medals.
+        void MedalsFromTheEngine(System.Func<object> lastNeeded, params Medal[] medals)
+        {
+            Cyvavio.Core.UI.Components.ThemeSystem.Create();
+            new GameObject("ResourceCache").AddComponent<ResourceCache>();
+            LoadServices(lastNeeded);
+            MedalType.RefreshMedalTypes();
+            _engine.Deliver(new FromEngineMessage { updateMedals = new UpdateMedals(medals) });
+        }
+
         static T Part<T>(Component screen, string field) where T : Component
         {
             return screen.transform.Find(field).GetComponent<T>();
@@ -73,6 +83,46 @@ namespace Cyvavio.Tests
             Assert.False(downloading.activeSelf);
         }
     
+
+        [Fact]
+        public void ContentPacksListTheDownloadedPackListWithTheEnginesStatusesAndTheirProgress()
+        {
+            // The pack list as the engine downloads it into RAMS.
+            var appData = Application.persistentDataPath;
+            Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x"));
+            var bundle = System.IO.Path.Combine(ApplicationServices.RAMSAssetRoot, ApplicationServices.Sku, "asset-bundles", "dynamicdownloadmanifest");
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(bundle));
+            System.IO.File.WriteAllText(bundle, "DynamicDownloadManifest\tDynamicDownloadManifestScriptableObject\t"
+                + "{\"ProjectsToDisplayAndOrder\":[{\"ProjectName\":\"od-chapter-2\",\"AssociatedChapterIndex\":1},{\"ProjectName\":\"od-chapter-3\",\"AssociatedChapterIndex\":2}]}\n");
+            FreshStatics(typeof(DynamicDownloadManifestScriptableObject));
+            try
+            {
+                new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
+                LoadServices(() => ApplicationServices.ProfileService);
+                var screen = PrefabLoader.Instance.InstantiatePrefab(ViewName.AppSettings).GetComponent<AppSettings_ViewController>();
+                screen.TransitionIn();
+                FrameLoop.Step();
+                _engine.Deliver(new FromEngineMessage { ramsProjectCount = new RamsProjectCount(2) }); // the projects the engine keeps
+                Part<Button>(screen, "_ContentPacksButton").onClick.Invoke();
+                _engine.Deliver(new FromEngineMessage { ramsProjectStatus = new RamsProjectStatus("od-chapter-2", "Chapter 2", "", 1, 1,
+                    RamsProjectState.Committed, RamsProjectUpdateStatus.CommittedManifest, 0, false, 1000, 0, 0, 100) });
+                _engine.Deliver(new FromEngineMessage { ramsProjectStatus = new RamsProjectStatus("od-chapter-3", "Chapter 3", "", 1, 1,
+                    RamsProjectState.Registered, RamsProjectUpdateStatus.FetchingAssets, 0, true, 1000, 0, 600, 40) });
+                FrameLoop.Run(5);
+
+                var rows = screen.GetComponentsInChildren<DynamicDownload_ElementView>();
+                Assert.Equal(new[] { "Chapter 2", "Chapter 3" }, rows.Select(r => Part<Cyvavio.UI.OverdriveText>(r, "_TitleText").text));
+                var bar = Part<DynamicDownload_ProgressBar>(screen, "DynamicDownload_ProgressBar");
+                Assert.True(bar.IsVisible); // one pack still downloading
+                Assert.Equal(1400f / 2000f, Part<OverdriveImage>(bar, "_FillImage").fillAmount, 3);
+                Assert.Equal(Cyvavio.Core.Utilities.Localization.Get("settingsScreen.downloading"), Part<Cyvavio.UI.OverdriveText>(bar, "_InfoText").text);
+            }
+            finally
+            {
+                FreshStatics(typeof(DynamicDownloadManifestScriptableObject));
+                Application.persistentDataPath = appData;
+            }
+        }
 
         [Fact]
         public void SettingsShowTheStoredValuesAndSaveWhatThePlayerChanges()
@@ -133,6 +183,21 @@ namespace Cyvavio.Tests
             FrameLoop.Run(60);
             Assert.IsType<LootStash_ViewController>(home.PresentedViewController);
             Assert.True(home.LootStashDisplayed);
+        }
+
+        [Fact]
+        public void TheGuideFromHomeCoversHomeAndOpensTheTappedSection()
+        {
+            var home = BootToHome();
+            Part<Button>(home, "_GuideButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            var guide = Assert.IsType<Guide_ViewController>(home.NavigationController.VisibleViewController());
+            Assert.False(home.gameObject.activeInHierarchy); // the push has ended
+
+            Part<Toggle>(guide, "_TrucksToggle").isOn = true;
+            FrameLoop.Step();
+            Assert.True(Part<Transform>(guide, "_TrucksPanel").gameObject.activeSelf);
+            Assert.Equal(Color.white, Part<OverdriveImage>(guide, "_TrucksToggle").color);
         }
 
         [Fact]
@@ -225,11 +290,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void TheMedalsScreenAfterARaceShowsTheLocalPlayersMedals()
         {
-            Cyvavio.Core.UI.Components.ThemeSystem.Create();
-            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
-            LoadServices(() => ApplicationServices.GameService);
-            MedalType.RefreshMedalTypes();
-            _engine.Deliver(new FromEngineMessage { updateMedals = new UpdateMedals(new[] { NewMedal(601, 1, 50, true), NewMedal(602, 2, 20, true) }) });
+            MedalsFromTheEngine(() => ApplicationServices.GameService, NewMedal(601, 1, 50, true), NewMedal(602, 2, 20, true));
             Cyvavio.Models.Vehicle.RefreshVehicleTypes();
             _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(new[] {
                 new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", default(MG.VehicleClass)) }) });
@@ -257,6 +318,30 @@ namespace Cyvavio.Tests
             var shown = screen.GetComponentsInChildren<MedalView>().Where(v => v.gameObject.activeInHierarchy).ToList();
             Assert.Equal(new[] { "medal601", "medal602" }, shown.Select(v => v.CaptionText.text));
             Assert.Equal(new[] { "+150", "+20" }, shown.Select(v => v.XPText.text));
+        }
+
+        [Fact]
+        public void TheProfilesMedalsButtonListsEveryMedalAndATapShowsItsDetail()
+        {
+            MedalsFromTheEngine(() => ApplicationServices.ProfileService, NewMedal(701, 1, 50, true), NewMedal(702, 2, 20, true));
+            ApplicationServices.ProfileService.GetLocalProfile().MedalsDictionary[702] = 3;
+
+            var storyboard = PrefabLoader.Instance.InstantiatePrefab("Profile_Storyboard_OD").GetComponent<Profile_Storyboard>();
+            FrameLoop.Run(30);
+            var profile = Assert.IsType<ProfileHome_ViewController>(storyboard.VisibleViewController());
+            Part<Button>(profile, "_MedalsButton").onClick.Invoke();
+            FrameLoop.Run(30);
+            var medals = Assert.IsType<ProfileMedals_ViewController>(storyboard.VisibleViewController());
+            var panels = medals.GetComponentsInChildren<Cyvavio.UI.OverdriveButton>().Where(b => b.transform.Find("IconImage") != null).ToList();
+            Assert.Equal(MedalType.GetSortedMedalList().Count, panels.Count);
+            var earned = panels[MedalType.GetSortedMedalList().FindIndex(m => m.MedalId == 702)];
+            Assert.Equal("x3", Part<Text>(earned, "CaptionText").text);
+
+            earned.onClick.Invoke();
+            FrameLoop.Run(30);
+            var detail = Assert.IsType<ProfileMedalDetailView>(medals.PresentedViewController);
+            Assert.Equal("MEDAL702", Part<Text>(detail, "_MedalTitle").text);
+            Assert.Equal("XP: 20", Part<Text>(detail, "_MedalXPCount").text);
         }
 
         [Fact]
