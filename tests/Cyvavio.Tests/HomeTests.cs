@@ -148,13 +148,31 @@ namespace Cyvavio.Tests
             Assert.Equal(75, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.AudioVolumeMusic, 0));
         }
 
-        // The app from its boot scene to Home, as the player starts it.
-        static Home_ViewController BootToHome()
+        // The app's boot scene, as the player starts it.
+        static void Boot()
         {
             ExternalInterfaceMessageDispatcher.Dispatcher = new ExternalInterfaceMessageDispatcher();
             Cyvavio.DriveEngine.DriveEngine.Destroy();
             ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
             Assert.NotNull(UnityPlayer.Player.Boot());
+        }
+
+        // The second navigation system's first screen, once the start has reached it.
+        static T FirstScreenOnTheSecondSystem<T>() where T : Behaviour
+        {
+            T screen = null;
+            Assert.True(FrameLoop.RunUntil(() => {
+                UnityPlayer.Player.ReportEngineState();
+                screen = Object.FindObjectsOfType<T>().FirstOrDefault(vc => vc.isActiveAndEnabled);
+                return screen != null; }, 3600));
+            FrameLoop.Run(30);
+            return screen;
+        }
+
+        // The app from its boot scene to Home, as the player starts it.
+        static Home_ViewController BootToHome()
+        {
+            Boot();
             Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
             return Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
         }
@@ -394,6 +412,36 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void ANewPlayerOnTheSecondNavigationSystemGoesThroughTheFirstRunsStoryboard()
+        {
+            CyvavioPrefs.DeleteKey(CyvavioPrefs.Prefs.HasPassedFTUE); // a player who never finished the first run
+            ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System, true); // as Home's dev button leaves it
+            try
+            {
+                Boot();
+                var start = FirstScreenOnTheSecondSystem<sb_FTUE_StartViewController>();
+                var nav = start.NavigationController;
+
+                Part<Button>(start, "_PrimaryButton").onClick.Invoke();
+                FrameLoop.Run(30);
+                var soundCheck = Assert.IsType<sb_FTUE_SoundCheckViewController>(nav.NavigationView.ViewController);
+                Part<Button>(soundCheck, "_InitialPlayButton").onClick.Invoke();
+                Assert.True(FrameLoop.RunUntil(() => Part<Transform>(soundCheck, "_SoundCompletePrompt").gameObject.activeSelf, 600)); // the sound's 3.4 s
+                Part<Button>(soundCheck, "_ContinueButton").onClick.Invoke();
+                FrameLoop.Run(30);
+                var welcome = Assert.IsType<sb_FTUE_WelcomeViewController>(nav.NavigationView.ViewController);
+                Part<Button>(welcome, "_GetStartedButton").onClick.Invoke();
+                FrameLoop.Run(30);
+                var cars = Assert.IsType<sb_FTUE_CarsOnChargerViewController>(nav.NavigationView.ViewController);
+                Assert.Equal("#ftue.promptCharge.putCarsOnCharger", Part<Text>(cars, "_HeaderText").text);
+            }
+            finally
+            {
+                ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System, false);
+            }
+        }
+
+        [Fact]
         public void TheStoryboardHomesGlobalNavSwitchesTabsAndShowsTheStoreBadge()
         {
             // The resource cache's manifest (downloaded by the engine into RAMS) names the store badge's prefab.
@@ -413,12 +461,7 @@ namespace Cyvavio.Tests
                 var home = BootToHome();
                 ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Store, true); // as the engine's toggles set it
                 home.LoadNewStoryboardSystem(); // Home's dev button: the start again, on the second navigation system
-                sb_Home_ViewController sbHome = null;
-                Assert.True(FrameLoop.RunUntil(() => {
-                    UnityPlayer.Player.ReportEngineState();
-                    sbHome = Object.FindObjectsOfType<sb_Home_ViewController>().FirstOrDefault(vc => vc.isActiveAndEnabled);
-                    return sbHome != null; }, 3600));
-                FrameLoop.Run(30);
+                var sbHome = FirstScreenOnTheSecondSystem<sb_Home_ViewController>();
                 var nav = sbHome.NavigationController;
                 var globalNav = Assert.IsType<GlobalNavView>(nav.ForegroundView.GetSubview("global_nav_view"));
 
