@@ -248,7 +248,7 @@ public class AppSettings_ViewController : Cyvavio.Core.UI.Navigation.ViewControl
         _GetAllButton.interactable = sizeOnDisk != sizeOnServer;
         _DeleteAllButton.interactable = downloadingProjectCount == 0 && assetService.GetDownloadedCountForProjects(projectNames) > 0;
         // Any paused project turns the Get All label into Resume.
-        _GetAllButton.GetComponentInChildren<Text>().text = assetService.GetDownloadingPausedCountForProjects(projectNames) > 0 ?
+        _GetAllButton.GetComponentInChildren<Text>(true).text = assetService.GetDownloadingPausedCountForProjects(projectNames) > 0 ?
           Localization.Get("cyvavioButton.resume") : Localization.Get("settingsScreen.getAll");
       }
     }
