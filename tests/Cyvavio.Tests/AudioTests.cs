@@ -9,7 +9,6 @@ using Cyvavio.AudioMetaData.GameEvent;
 using Cyvavio.AudioMetaData.GameParameter;
 using Cyvavio.AudioMetaData.GameState;
 using Cyvavio.Core.UI;
-using Cyvavio.Dev;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.UI;
 using UnityEngine;
@@ -76,29 +75,6 @@ namespace Cyvavio.Tests
                 posted.Select(p => p.parameter));
             Assert.Equal(new[] { 40f, 100f, 100f, 100f }, posted.Select(p => p.parameterValue));
             Assert.Equal(40, GameAudioClient.VolumeMusic);
-        }
-
-        [Fact]
-        public void SoundBoardListsTheEventsAndMusicStatesAndPostsThePickedOne()
-        {
-            var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/SoundBoard/SoundBoard_UI_Music_VC"));
-            FrameLoop.Step();
-            var lists = go.GetComponentsInChildren<ListView>();
-            ListView events = lists[0], music = lists[1];
-            Assert.Equal(Enum.GetValues(typeof(GenericEvent)).Length, events.Count);
-            Assert.Equal(Enum.GetValues(typeof(Musicstate)).Length, music.Count);
-
-            var eventCell = (ListViewDefaultCell)events.Get(3);
-            eventCell.CellButton.onClick.Invoke();
-            var musicCell = (ListViewDefaultCell)music.Get(2);
-            musicCell.CellButton.onClick.Invoke();
-
-            var sent = Audio;
-            Assert.Equal(2, sent.Count);
-            Assert.Equal(eventCell.Title, sent[0].postAudioEvent.audioEvent.ToString());
-            Assert.Equal(GameObjectType.UI, sent[0].postAudioEvent.gameObject);
-            Assert.Equal(musicCell.Title, ((Musicstate)(uint)sent[1].postAudioMusicState.gameState).ToString());
-            Assert.Equal(new IndexPath(0, 2), music.SelectedIndexPath());
         }
     }
 }

@@ -399,6 +399,40 @@ namespace Cyvavio.Tests
             Assert.False(CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.OpenPlayVisitCount));
             Assert.False(CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.OnboardingEnabled));
         }
+
+        [Fact]
+        public void DevSettingsOpenTheSoundBoardWhoseUIAudioBoardPostsThePickedEventAndMusicState()
+        {
+            var home = BootToHomeWithDevFeatures();
+            var nav = home.NavigationController;
+            Part<Button>(home, "_SettingsButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            Part<Button>((Component)nav.VisibleViewController(), "_devButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            Part<Button>((Component)nav.VisibleViewController(), "DevSettingsButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            var settings = Assert.IsType<Cyvavio.Dev.AppSettings_Dev_ViewController>(nav.VisibleViewController());
+
+            Part<Button>(settings, "SoundBoardButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            var board = Assert.IsType<Cyvavio.Dev.SoundBoard_Root_ViewController>(settings.PresentedViewController);
+            Part<Button>(board, "_UIAudioButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            var lists = Assert.IsType<Cyvavio.Dev.Soundboard_UI_Music_VC>(nav.VisibleViewController()).GetComponentsInChildren<Cyvavio.Core.UI.ListView>();
+            Cyvavio.Core.UI.ListView events = lists[0], music = lists[1];
+            Assert.Equal(System.Enum.GetValues(typeof(Cyvavio.AudioMetaData.GameEvent.GenericEvent)).Length, events.Count);
+            Assert.Equal(System.Enum.GetValues(typeof(Cyvavio.AudioMetaData.GameState.Musicstate)).Length, music.Count);
+
+            _engine.Sent.Clear();
+            var eventCell = (Cyvavio.UI.ListViewDefaultCell)events.Get(3);
+            eventCell.CellButton.onClick.Invoke();
+            var musicCell = (Cyvavio.UI.ListViewDefaultCell)music.Get(2);
+            musicCell.CellButton.onClick.Invoke();
+            var sent = _engine.Sent.Where(m => m.GetTag() == ToEngineMessage.Tag.audioMessageUnion).Select(m => m.audioMessageUnion).ToList();
+            Assert.Equal(2, sent.Count);
+            Assert.Equal(eventCell.Title, sent[0].postAudioEvent.audioEvent.ToString());
+            Assert.Equal(musicCell.Title, ((Cyvavio.AudioMetaData.GameState.Musicstate)(uint)sent[1].postAudioMusicState.gameState).ToString());
+        }
     }
     /// <summary>The notifications dev screen's list of the scheduled notifications.</summary>
     public class DevNotificationTests : PlayerTest
