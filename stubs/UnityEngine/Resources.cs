@@ -3,7 +3,7 @@
 // - prefabs through its manifest prefabs.tsv: "path<TAB>root component class[es]" and, for a field that the
 //   code instantiates from, "field=prefab path"; "field=>prefab path" makes that prefab a child part of this
 //   one (a list inside a screen), and repeated on a List field, the list's parts in order; "field=^other" is the part that field other holds. "field=/A/B" is the
-//   prefab's own child A/B (named objects the code finds by name), made empty where the line names no part. The prefab is built with those components; each serialized
+//   prefab's own child A/B (named objects the code finds by name), made empty where the line names no part; "/A=>path" is its own child A built from that line, a part no field holds (a button a script finds as its parent's child). The prefab is built with those components; each serialized
 //   reference field still null gets a blank placeholder of its type, as a prefab wires them.
 //   "field:JSON", in a tab column of its own (kept whole), is the serialized value a prefab stores in that field (a number, a list of
 //   structs, ...), read as JsonUtility reads it.
@@ -147,6 +147,16 @@ namespace UnityEngine
                 var t = FindType(e);
                 if (t == null) throw new InvalidOperationException("prefabs.tsv: no component class " + e + " for " + path);
                 go.AddComponent(t);
+            }
+            foreach (var l in links.Where(l => l[0].StartsWith("/") && l[1].StartsWith(">")))
+            {
+                // "/A=>path": a part of this prefab that no field holds, the child named A.
+                string[] partEntries;
+                if (!Manifest.TryGetValue(l[1].Substring(1), out partEntries)) continue;
+                var part = BuildPrefab(l[1].Substring(1), partEntries);
+                part.m_isAsset = false;
+                part.name = l[0].Substring(1);
+                part.transform.SetParent(go.transform, false);
             }
             foreach (var v in values)
             {

@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
+using BaseStation;
 using Cyvavio.Core.UI;
 using Cyvavio.DriveEngine.AssetService;
 using Cyvavio.DriveEngine.ExternalInterface;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -135,25 +137,15 @@ namespace Cyvavio.Tests
     {
         static BaseStation.WorldVehicleData Car(byte id, string type)
         {
-            return new BaseStation.WorldVehicleData(type, 0, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, id, false);
+            return new BaseStation.WorldVehicleData(type, 11UL + id, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, id, false);
         }
 
         [Fact]
         public void ControlPanelListsTheEnginesVehiclesAndSendsSpeedAndLaneToThePickedOne()
         {
-            // The game service made as the app's start makes it.
-            var before = ApplicationServices.GameService;
-            ApplicationServices.Initialize(new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>(), new LoadDataAsyncRequest());
-            Assert.True(FrameLoop.RunUntil(() => ApplicationServices.GameService != null && ApplicationServices.GameService != before, 100));
-            _engine.Sent.Clear();
-
-            var panel = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/Dev/SdkControlPanel")).GetComponent<SdkControlPanel>();
-            var request = Assert.Single(_engine.Sent).bsMessage.msg.worldMessage.messageContents.dataRequest;
+            var panel = Panel<SdkControlPanel>("Control");
+            var request = _engine.Sent.Last().bsMessage.msg.worldMessage.messageContents.dataRequest;
             Assert.Equal(BaseStation.EWorldDataRequestType.VehicleParameterRequest, request.requestType);
-
-            var contents = new BaseStation.WorldMessageContents { worldVehicleParams = new BaseStation.WorldVehicleParameters(new[] { Car(0, "Skull"), Car(1, "Freewheel") }) };
-            _engine.Deliver(new Cyvavio.DriveEngine.ExternalInterface.FromEngineMessage { bsMessage = new BaseStation.Clad.BsMessage(0, 0,
-                new BaseStation.BsMessageContents { worldMessage = new BaseStation.WorldMessage(contents) }) });
             var vehicles = panel.GetComponentInChildren<Dropdown>();
             Assert.Equal(new[] { "Skull", "Freewheel" }, vehicles.options.Select(o => o.text));
 
@@ -170,17 +162,22 @@ namespace Cyvavio.Tests
             Assert.Equal(new[] { "600", "7" }, new[] { Field(panel, "_ThrottleField").text, Field(panel, "_LaneField").text });
         }
 
-        void StartGameService()
+        // The SDK game's gamepad, as the scan screen opens it when the engine moves an SDK game on to its countdown.
+        GamepadSDKVC_OD OpenSdkGamepad()
         {
-            var before = ApplicationServices.GameService;
-            ApplicationServices.Initialize(new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>(), new LoadDataAsyncRequest());
-            Assert.True(FrameLoop.RunUntil(() => ApplicationServices.GameService != null && ApplicationServices.GameService != before, 100));
+            LoadServices(() => ApplicationServices.GameService);
+            var scan = TrackMapTests.OpenTrackScan(_engine, GameType.GAME_DEFINITION_ID_SDK);
+            _engine.Deliver(new Cyvavio.DriveEngine.ExternalInterface.FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
+            FrameLoop.Run(30);
+            return Assert.IsType<GamepadSDKVC_OD>(scan.NavigationController.VisibleViewController());
         }
 
-        T Panel<T>(string name) where T : Component
+        // The panel that the gamepad's button opens, with the vehicles the engine lists.
+        T Panel<T>(string button) where T : Component
         {
-            StartGameService();
-            var panel = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/Dev/" + name)).GetComponent<T>();
+            var sdk = OpenSdkGamepad();
+            Part<Button>(sdk, button).onClick.Invoke();
+            var panel = sdk.GetComponentInChildren<T>();
             var contents = new BaseStation.WorldMessageContents { worldVehicleParams = new BaseStation.WorldVehicleParameters(new[] { Car(0, "Skull"), Car(1, "Freewheel") }) };
             _engine.Deliver(new Cyvavio.DriveEngine.ExternalInterface.FromEngineMessage { bsMessage = new BaseStation.Clad.BsMessage(0, 0,
                 new BaseStation.BsMessageContents { worldMessage = new BaseStation.WorldMessage(contents) }) });
@@ -206,7 +203,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void LightsPanelSendsThePickedLightAndStateToThePickedVehicle()
         {
-            var panel = Panel<SdkSetLightPanel>("SdkSetLightPanel");
+            var panel = Panel<SdkSetLightPanel>("Lights");
             // The lights and states the panel's dropdowns list, as its prefab holds them.
             Part<Dropdown>(panel, "_LightIdDropDown").AddOptions(System.Enum.GetNames(typeof(BaseStation.ESdkLightId)).ToList());
             Part<Dropdown>(panel, "_LightStateDropDown").AddOptions(new List<string> { "On", "Off" });
@@ -226,7 +223,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void ScriptPanelCreatesAScriptForThePickedVehiclesAndRunsItByItsToken()
         {
-            var panel = Panel<SdkVehicleScriptPanel>("SdkVehicleScriptPanel");
+            var panel = Panel<SdkVehicleScriptPanel>("Scripts");
             var scripts = Part<Dropdown>(panel, "_ScriptListDropdown");
             Assert.Equal(new[] { "Select A Vehicle Script", "stopAtPosition" }, scripts.options.Select(o => o.text));
 
@@ -253,7 +250,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void PlaybackPanelListsTheEnginesSequencesAndSendsThePickedOneToThePickedVehicle()
         {
-            var panel = Panel<SdkPlaybackSequencePanel>("SdkPlaybackSequencePanel");
+            var panel = Panel<SdkPlaybackSequencePanel>("Playback");
             DeliverSdk(new BaseStation.SdkMessageContents { sequenceName = new BaseStation.SdkPlaybackSeqName("Donut") });
             DeliverSdk(new BaseStation.SdkMessageContents { sequenceName = new BaseStation.SdkPlaybackSeqName("Figure8") });
             var sequences = Part<Dropdown>(panel, "_PlaybackSeqDropdown");
@@ -270,6 +267,42 @@ namespace Cyvavio.Tests
             Assert.Equal(new object[] { (byte)1, "Figure8", (ushort)100 },
                 new object[] { sent[0].loadLoopingPlaybackSeq.vehicleId, sent[0].loadLoopingPlaybackSeq.sequenceName, sent[0].loadLoopingPlaybackSeq.iterations });
             Assert.Equal(new object[] { (byte)1, "Figure8" }, new object[] { sent[1].runPlaybackSeqOnce.vehicleId, sent[1].runPlaybackSeqOnce.sequenceName });
+        }
+
+        [Fact]
+        public void OnTheSdkWorldMapATappedSpotBecomesAStopScriptForThePickedCarThatTheEngineRunsThenDeletes()
+        {
+            var panel = Panel<SdkWorldMapPanel>("WorldMap");
+            panel.GetComponentInChildren<Dropdown>().value = 1;
+            var track = new WorldMessageContents();
+            track.WorldTrackVizData = new WorldTrackVizData(true, "SLLSLL");
+            _engine.Deliver(TrackMapTests.World(track));
+            var piece = panel.GetComponentsInChildren<WorldMapTrackPiece>().Single(p => p.PieceId == 3);
+
+            // A tap on a piece asks the engine where that is on the track.
+            _engine.Sent.Clear();
+            ExecuteEvents.Execute(piece.gameObject, new PointerEventData(null) { position = piece.TrackPiecePosToUiGlobalPos(new Vector3(0.25f, 0f, 0f)) }, ExecuteEvents.pointerClickHandler);
+            var ask = Assert.Single(_engine.Sent).bsMessage.msg.sdkMessage.messageContents.trackPosRequest;
+            Assert.Equal(3, ask.roadPieceId);
+            Assert.Equal(0.25f, ask.xPos, 3);
+
+            // The engine's answer places the cursor; sending makes a stop-there script for the picked car.
+            DeliverSdk(new SdkMessageContents { trackPosResponse = new SdkTrackPositionResponse(0, 0.25f, 0f, 3, 2, 0.25f, 9) });
+            _engine.Sent.Clear();
+            panel.GetComponentsInChildren<Button>(true).Single(b => b.name == "_SendMessageButton").onClick.Invoke();
+            var create = Assert.Single(_engine.Sent).bsMessage.msg.sdkMessage.messageContents.createScript;
+            var stop = create.scriptConfig.stopAtPosition;
+            Assert.Equal(new byte[] { 1 }, stop.controlledVehicles.vehicles);
+            Assert.Equal(new[] { 3, 2, 9 }, new[] { stop.endRoadPieceIndex, stop.endSectionIndex, stop.targetLane });
+
+            // The engine's script notifications: run it once made, delete it once done.
+            _engine.Sent.Clear();
+            foreach (var kind in new[] { EScriptNotificationType.Created, EScriptNotificationType.Completed })
+                DeliverSdk(new SdkMessageContents { notification = new SdkNotification { scriptNotification = new SdkScriptNotification(create.scriptToken, kind, "") } });
+            var replies = _engine.Sent.Select(m => m.bsMessage.msg.sdkMessage.messageContents).ToList();
+            Assert.Equal(2, replies.Count);
+            Assert.Equal(create.scriptToken, replies[0].runScript.scriptToken);
+            Assert.Equal(create.scriptToken, replies[1].deleteScript.scriptToken);
         }
 
         static Text Field(Component panel, string name)

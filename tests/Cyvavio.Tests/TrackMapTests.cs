@@ -30,7 +30,7 @@ namespace Cyvavio.Tests
         static Camera NewCamera(string name) { return new GameObject(name).AddComponent<Camera>(); }
 
         // A world message of the base station, as the engine hands it to the app.
-        static FromEngineMessage World(WorldMessageContents contents)
+        internal static FromEngineMessage World(WorldMessageContents contents)
         {
             var bs = new BsMessageContents();
             bs.worldMessage = new WorldMessage(contents);
@@ -131,7 +131,7 @@ namespace Cyvavio.Tests
             CampaignData.CutscenesDisplayed.Add("onboardingScene_SetupCapsulePrompt");
             try
             {
-                var scan = OpenTrackScan(GameType.GAME_DEFINITION_ID_CRASHCOURSE);
+                var scan = OpenTrackScan(_engine, GameType.GAME_DEFINITION_ID_CRASHCOURSE);
                 GameObject build = scan.transform.Find("_OnboardingBuildCapsule").gameObject, initiate = scan.transform.Find("_InitiateScan").gameObject;
                 Assert.Single(_engine.Sent, IsBuildTrackPrompt);
 
@@ -149,7 +149,7 @@ namespace Cyvavio.Tests
         public void TheWorldMapDrawsTheScannedTrackAndItsCarsAndPassesOnATapOnAPiece()
         {
             LoadServices(() => ApplicationServices.GameService);
-            var scan = OpenTrackScan(GameType.GAME_DEFINITION_ID_RACE);
+            var scan = OpenTrackScan(_engine, GameType.GAME_DEFINITION_ID_RACE);
             _engine.Deliver(new FromEngineMessage { preGameStateUpdated = new PreGameStateUpdated(PreGameState.ScanningTrack) });
             // The scanning view shows the world map, which asks the engine for the cars.
             var panel = scan.transform.Find("_TrackScan").GetComponentInChildren<sb_FTUE_WorldMap_Panel>();
@@ -185,68 +185,18 @@ namespace Cyvavio.Tests
             Assert.Equal(0.25f, tapped.inputRelativePosition.x, 2);
         }
 
-        // An SDK message of the base station, as the engine hands it to the app.
-        static FromEngineMessage Sdk(SdkMessageContents contents)
-        {
-            var bs = new BsMessageContents();
-            bs.sdkMessage = new SdkMessage(contents);
-            return new FromEngineMessage { bsMessage = new BaseStation.Clad.BsMessage(0, 0, bs) };
-        }
-
-        [Fact]
-        public void OnTheSdkWorldMapATappedSpotBecomesAStopScriptForThePickedCarThatTheEngineRunsThenDeletes()
-        {
-            LoadServices(() => ApplicationServices.GameService);
-            var panel = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/Dev/SdkWorldMapPanel")).GetComponent<SdkWorldMapPanel>();
-            var cars = new WorldMessageContents();
-            cars.worldVehicleParams = new WorldVehicleParameters(new[] {
-                new WorldVehicleData("Skull", 11, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0, false), new WorldVehicleData("Freewheel", 12, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 1, false) });
-            _engine.Deliver(World(cars));
-            panel.GetComponentInChildren<Dropdown>().value = 1;
-            var track = new WorldMessageContents();
-            track.WorldTrackVizData = new WorldTrackVizData(true, "SLLSLL");
-            _engine.Deliver(World(track));
-            var piece = panel.GetComponentsInChildren<WorldMapTrackPiece>().Single(p => p.PieceId == 3);
-
-            // A tap on a piece asks the engine where that is on the track.
-            _engine.Sent.Clear();
-            ExecuteEvents.Execute(piece.gameObject, new PointerEventData(null) { position = piece.TrackPiecePosToUiGlobalPos(new Vector3(0.25f, 0f, 0f)) }, ExecuteEvents.pointerClickHandler);
-            var ask = Assert.Single(_engine.Sent).bsMessage.msg.sdkMessage.messageContents.trackPosRequest;
-            Assert.Equal(3, ask.roadPieceId);
-            Assert.Equal(0.25f, ask.xPos, 3);
-
-            // The engine's answer places the cursor; sending makes a stop-there script for the picked car.
-            _engine.Deliver(Sdk(new SdkMessageContents { trackPosResponse = new SdkTrackPositionResponse(0, 0.25f, 0f, 3, 2, 0.25f, 9) }));
-            _engine.Sent.Clear();
-            panel.GetComponentsInChildren<Button>(true).Single(b => b.name == "_SendMessageButton").onClick.Invoke();
-            var create = Assert.Single(_engine.Sent).bsMessage.msg.sdkMessage.messageContents.createScript;
-            var stop = create.scriptConfig.stopAtPosition;
-            Assert.Equal(new byte[] { 1 }, stop.controlledVehicles.vehicles);
-            Assert.Equal(new[] { 3, 2, 9 }, new[] { stop.endRoadPieceIndex, stop.endSectionIndex, stop.targetLane });
-
-            // The engine's script notifications: run it once made, delete it once done.
-            _engine.Sent.Clear();
-            foreach (var kind in new[] { EScriptNotificationType.Created, EScriptNotificationType.Completed })
-                _engine.Deliver(Sdk(new SdkMessageContents { notification = new SdkNotification { scriptNotification = new SdkScriptNotification(create.scriptToken, kind, "") } }));
-            var replies = _engine.Sent.Select(m => m.bsMessage.msg.sdkMessage.messageContents).ToList();
-            Assert.Equal(2, replies.Count);
-            Assert.Equal(create.scriptToken, replies[0].runScript.scriptToken);
-            Assert.Equal(create.scriptToken, replies[1].deleteScript.scriptToken);
-        }
-
         // The local host's lobby of one car for this game, then the game storyboard entered at its scan
         // node, as a storyboard-to-storyboard segue enters it.
-        GameV2_Storyboard _game;
-        TrackScan_VC OpenTrackScan(uint gameDefinitionId)
+        internal static TrackScan_VC OpenTrackScan(EngineSide engine, uint gameDefinitionId)
         {
             // The game types, as the engine answers the app's request for them (the navigation bar reads their display data).
             GameType.RefreshGameTypes();
             var ids = new[] { GameType.GAME_DEFINITION_ID_RACE, GameType.GAME_DEFINITION_ID_BATTLE, gameDefinitionId }.Distinct();
-            _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(
+            engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(
                 ids.Select(id => new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition((byte)id, 2, "gameMode." + id, "laps", new string[0], new[] { 3 })).ToArray()) });
-            _engine.Deliver(new FromEngineMessage { newPlayerData = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerData(
+            engine.Deliver(new FromEngineMessage { newPlayerData = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerData(
                 0, Cyvavio.DriveEngine.GamePlayerType.Host, 0, "host", "", 0, 0, "", 0, new AvatarPaperDoll()) });
-            _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate {
+            engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate {
                 numObjects = 1, gameId = 7, gameLobbyState = Cyvavio.DriveEngine.GameService.GameLobbyState.CollectingData,
                 hostState = Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.LobbyReady, gameDefinitionId = gameDefinitionId, valueToReach = 5, isLocal = true,
                 vehicleIds = new ulong[1], assignmentStates = new Cyvavio.DriveEngine.VehicleAssignmentState[1],
@@ -255,10 +205,10 @@ namespace Cyvavio.Tests
                 clientLobbyStates = new[] { (uint)Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady },
                 connectionTypes = new Cyvavio.DriveEngine.NetworkService.ConnectionType[1], teamIds = new sbyte[1],
                 activeMutators = new MG.MutatorData[0], roadMapFileName = "" } });
-            _game = PrefabLoader.Instance.InstantiatePrefab("GameV2_Storyboard_OD").GetComponent<GameV2_Storyboard>();
-            _game.SetAlternativeInitalNode("TrackScan");
+            var game = PrefabLoader.Instance.InstantiatePrefab("GameV2_Storyboard_OD").GetComponent<GameV2_Storyboard>();
+            game.SetAlternativeInitalNode("TrackScan");
             FrameLoop.Run(30);
-            return Assert.IsType<TrackScan_VC>(_game.VisibleViewController());
+            return Assert.IsType<TrackScan_VC>(game.VisibleViewController());
         }
 
         [Fact]
@@ -270,7 +220,7 @@ namespace Cyvavio.Tests
             LoadServices(() => ApplicationServices.GameService);
             _engine.Deliver(new FromEngineMessage { skipScanAvailable = new SkipScanAvailable(true) });
             _engine.Deliver(new FromEngineMessage { trackDetectionComplete = new TrackDetectionComplete(new int[0], Gen1TrackCode.Invalid, false, "BRRSRRE") });
-            var scan = OpenTrackScan(GameType.GAME_DEFINITION_ID_RACE);
+            var scan = OpenTrackScan(_engine, GameType.GAME_DEFINITION_ID_RACE);
 
             Assert.True(scan.transform.Find("_SkipScan").gameObject.activeSelf);
             var previous = scan.GetComponentInChildren<TrackTopologyView>();
@@ -284,8 +234,8 @@ namespace Cyvavio.Tests
         {
             LoadServices(() => ApplicationServices.GameService);
             var gs = ApplicationServices.GameService;
-            var scan = OpenTrackScan(GameType.GAME_DEFINITION_ID_RACE);
-            var game = _game;
+            var scan = OpenTrackScan(_engine, GameType.GAME_DEFINITION_ID_RACE);
+            var game = (GameV2_Storyboard)scan.NavigationController;
             GameObject initiate = scan.transform.Find("_InitiateScan").gameObject, scanning = scan.transform.Find("_TrackScan").gameObject;
             Assert.True(initiate.activeSelf); // a new track: ready to scan
 
