@@ -17,7 +17,16 @@ namespace UnityPlayer
         public const string BootScene = "Boot";
 
         /// <summary>The scenes whose root holds the app's SceneLoader (the UI root that SceneDirector fills).</summary>
-        static readonly string[] s_uiScenes = { "RootUI_Scene" };
+        static readonly string[] s_uiScenes = { "RootUI_Scene", "RootUI_WorldViz_Scene" };
+
+        /// <summary>
+        /// The UI scene with the world view beside it (AppSettingsDev's RoadVizButton loads it): its UI root is the
+        /// canvas tagged RootCanvas with the CanvasScaler that the camera switch widens; beside it the main and UI
+        /// cameras and the world view's scene and text cameras (WorldVizMain drawing the world and its text, off until
+        /// the switch turns them on; the free camera's input on the scene camera); on the canvas the camera switch and
+        /// mode buttons and the rewind controls (previous and next frame, the time).
+        /// </summary>
+        public const string WorldVizScene = "RootUI_WorldViz_Scene";
 
         /// <summary>
         /// The scene the start loads with the navigation system feature on: its root is the "Navigation Canvas"
@@ -83,6 +92,7 @@ namespace UnityPlayer
                 var loader = FindType("SceneLoader");
                 if (loader == null) Debug.LogError("UnityPlayer: the scene's script SceneLoader is not in the build");
                 else root.AddComponent(loader);
+                if (sceneName == WorldVizScene) BuildWorldViz(root);
             }
             else
             {
@@ -115,6 +125,46 @@ namespace UnityPlayer
             SetField(nav, "_Canvas", canvas.transform);
             SetField(canvas.AddComponent(entryType), "_NavigationController", nav);
             canvas.SetActive(true);
+        }
+
+        static void BuildWorldViz(GameObject root)
+        {
+            root.tag = "RootCanvas";
+            root.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1920, 1080);
+            var main = new GameObject("Main Camera").AddComponent<Camera>();
+            var ui = new GameObject("UI Camera").AddComponent<Camera>();
+            var sceneCamera = AddWorldVizCamera("WorldViz Scene Camera", "WORLDVIZ_EVENT_ID_RENDER_WORLD");
+            var textCamera = AddWorldVizCamera("WorldViz Text Camera", "WORLDVIZ_EVENT_ID_RENDER_TEXT");
+            SetField(sceneCamera.gameObject.AddComponent(FindType("TouchInputHandler")), "targetCamera", sceneCamera);
+            var cameraSwitch = AddPart(root, "WorldViz Button", "WorldVizCameraSwitch", typeof(Button));
+            SetField(cameraSwitch, "MainCamera", main);
+            SetField(cameraSwitch, "UICamera", ui);
+            SetField(cameraSwitch, "WorldVizCameraBSScene", sceneCamera);
+            SetField(cameraSwitch, "WorldVizCameraBSText", textCamera);
+            SetField(AddPart(root, "Camera Mode Button", "WorldVizCameraMode", typeof(Button)), "WorldVizCameraBSScene", sceneCamera);
+            AddPart(root, "Prev", "RewindPrevFrame", typeof(Button));
+            AddPart(root, "Next", "RewindNextFrame", typeof(Button));
+            AddPart(root, "Time", "RewindTime", typeof(Text));
+        }
+
+        /// <summary>A world view camera, off, whose WorldVizMain draws the event that WorldVizMain's field names.</summary>
+        static Camera AddWorldVizCamera(string name, string drawEvent)
+        {
+            var camera = new GameObject(name).AddComponent<Camera>();
+            camera.enabled = false;
+            var worldViz = FindType("WorldVizMain");
+            SetField(camera.gameObject.AddComponent(worldViz), "EventID", worldViz.GetField(drawEvent).GetValue(null));
+            return camera;
+        }
+
+        /// <summary>A child of the canvas with a UI control and the app's script on it.</summary>
+        static Component AddPart(GameObject parent, string name, string script, Type control)
+        {
+            var go = new GameObject(name);
+            go.AddComponent<RectTransform>();
+            go.transform.SetParent(parent.transform, false);
+            go.AddComponent(control);
+            return go.AddComponent(FindType(script));
         }
 
         /// <summary>

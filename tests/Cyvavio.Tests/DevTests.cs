@@ -408,8 +408,8 @@ namespace Cyvavio.Tests
             Assert.Equal(new object[] { "od-chapter-3", UpdateMode.FetchAssets }, new object[] { request.projectName, request.updateMode });
         }
 
-        [Fact]
-        public void AppDevSettingsOpenFromTheSettingsScreenSaveTheOnboardingSwitchAndResetThePrefs()
+        // Home's settings, then their dev button.
+        AppSettingsDev_ViewController OpenAppSettingsDev()
         {
             var home = BootToHomeWithDevFeatures();
             var nav = home.NavigationController;
@@ -417,7 +417,13 @@ namespace Cyvavio.Tests
             FrameLoop.Run(60);
             Part<Button>((Component)nav.VisibleViewController(), "_devButton").onClick.Invoke();
             FrameLoop.Run(60);
-            var screen = Assert.IsType<AppSettingsDev_ViewController>(nav.VisibleViewController());
+            return Assert.IsType<AppSettingsDev_ViewController>(nav.VisibleViewController());
+        }
+
+        [Fact]
+        public void AppDevSettingsOpenFromTheSettingsScreenSaveTheOnboardingSwitchAndResetThePrefs()
+        {
+            var screen = OpenAppSettingsDev();
 
             bool wasEnabled = OnboardingDirector.IsOnboardingEnabled();
             var onboarding = (Button)typeof(AppSettingsDev_ViewController).GetField("ToggleOnboardingButton",
@@ -436,12 +442,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void DevSettingsOpenTheSoundBoardWhoseUIAudioBoardPostsThePickedEventAndMusicState()
         {
-            var home = BootToHomeWithDevFeatures();
-            var nav = home.NavigationController;
-            Part<Button>(home, "_SettingsButton").onClick.Invoke();
-            FrameLoop.Run(60);
-            Part<Button>((Component)nav.VisibleViewController(), "_devButton").onClick.Invoke();
-            FrameLoop.Run(60);
+            var nav = OpenAppSettingsDev().NavigationController;
             Part<Button>((Component)nav.VisibleViewController(), "DevSettingsButton").onClick.Invoke();
             FrameLoop.Run(60);
             var settings = Assert.IsType<Cyvavio.Dev.AppSettings_Dev_ViewController>(nav.VisibleViewController());
@@ -465,6 +466,70 @@ namespace Cyvavio.Tests
             Assert.Equal(2, sent.Count);
             Assert.Equal(eventCell.Title, sent[0].postAudioEvent.audioEvent.ToString());
             Assert.Equal(musicCell.Title, ((Cyvavio.AudioMetaData.GameState.Musicstate)(uint)sent[1].postAudioMusicState.gameState).ToString());
+        }
+
+        // What the engine stand-in keeps of the world view camera, and the recording it rewinds through.
+        [DllImport("DriveEngine")] static extern void StandInWorldVizCamera(out int mode, out int width, out int height, out float fieldOfView);
+        [DllImport("DriveEngine")] static extern void StandInWorldVizRecord(double oldest, double latest, double frameTime);
+
+        // The dev settings' road view button: the UI scene with the world view beside it.
+        void OpenWorldView()
+        {
+            Part<Button>(OpenAppSettingsDev(), "RoadVizButton").onClick.Invoke();
+            FrameLoop.Run(30);
+        }
+
+        [Fact]
+        public void WorldViewOpensBesideTheUIAndItsCameraSwitchesBetween3DAnd2D()
+        {
+            OpenWorldView();
+            var scaler = GameObject.FindGameObjectWithTag("RootCanvas").GetComponent<CanvasScaler>();
+            var switcher = UnityEngine.Object.FindObjectOfType<WorldVizCameraSwitch>();
+            Assert.NotNull(SceneDirector.Instance.RootNavigationController.GetComponentInParent<CanvasScaler>());
+
+            // 1920 px at 326 dpi is under 6 inches: the world view takes the top-left three quarters.
+            switcher.GetComponent<Button>().onClick.Invoke();
+            Assert.True(switcher.WorldVizCameraBSScene.enabled);
+            Assert.Equal(new Rect(0f, 0.25f, 0.75f, 0.75f), switcher.WorldVizCameraBSScene.rect);
+            Assert.Equal(3840f, scaler.referenceResolution.x);
+
+            UnityEngine.Object.FindObjectOfType<WorldVizCameraMode>().GetComponent<Button>().onClick.Invoke();
+            int m, w, h; float fov;
+            StandInWorldVizCamera(out m, out w, out h, out fov);
+            Assert.Equal(new object[] { 3, 1440, 810, 60f }, new object[] { m, w, h, fov });
+
+            UnityEngine.Object.FindObjectOfType<WorldVizCameraMode>().GetComponent<Button>().onClick.Invoke();
+            StandInWorldVizCamera(out m, out w, out h, out fov);
+            Assert.Equal(2, m);
+
+            switcher.GetComponent<Button>().onClick.Invoke();
+            Assert.False(switcher.WorldVizCameraBSScene.enabled);
+            Assert.Equal(1920f, scaler.referenceResolution.x);
+        }
+
+        [Fact]
+        public void WorldViewsRewindStepsThroughTheRecordingAndStopsAtItsEnds()
+        {
+            OpenWorldView();
+            StandInWorldVizRecord(0.0, 1.0, 0.5);
+            var prev = UnityEngine.Object.FindObjectOfType<RewindPrevFrame>();
+            var next = UnityEngine.Object.FindObjectOfType<RewindNextFrame>();
+            var text = UnityEngine.Object.FindObjectOfType<RewindTime>().GetComponent<Text>();
+            FrameLoop.Step();
+            Assert.Equal("CurrentTime: 1.00\nTimeRange: 0.00~1.00", text.text);
+
+            var press = new PointerEventData(null);
+            for (int i = 0; i < 3; i++)
+            {
+                ExecuteEvents.Execute(prev.gameObject, press, ExecuteEvents.pointerDownHandler);
+                ExecuteEvents.Execute(prev.gameObject, press, ExecuteEvents.pointerUpHandler);
+            }
+            FrameLoop.Step();
+            Assert.Equal("CurrentTime: 0.00\nTimeRange: 0.00~1.00", text.text);
+
+            ExecuteEvents.Execute(next.gameObject, press, ExecuteEvents.pointerDownHandler);
+            FrameLoop.Step();
+            Assert.Equal("CurrentTime: 0.50\nTimeRange: 0.00~1.00", text.text);
         }
     }
     /// <summary>The notifications dev screen's list of the scheduled notifications.</summary>

@@ -16,91 +16,12 @@ namespace Cyvavio.Tests
 {
     public class TrackMapTests : EngineTest
     {
-        // What the engine stand-in keeps of the world view camera, and the recording it rewinds through.
-        [DllImport("DriveEngine")] static extern void StandInWorldVizCamera(out int mode, out int width, out int height, out float fieldOfView);
-        [DllImport("DriveEngine")] static extern void StandInWorldVizRecord(double oldest, double latest, double frameTime);
-
-        static T OnButton<T>(string name) where T : Component
-        {
-            var go = new GameObject(name);
-            go.AddComponent<Button>();
-            return go.AddComponent<T>();
-        }
-
-        static Camera NewCamera(string name) { return new GameObject(name).AddComponent<Camera>(); }
-
         // A world message of the base station, as the engine hands it to the app.
         internal static FromEngineMessage World(WorldMessageContents contents)
         {
             var bs = new BsMessageContents();
             bs.worldMessage = new WorldMessage(contents);
             return new FromEngineMessage { bsMessage = new BaseStation.Clad.BsMessage(0, 0, bs) };
-        }
-
-        [Fact]
-        public void WorldViewOpensBesideTheUIAndItsCameraSwitchesBetween3DAnd2D()
-        {
-            var rootCanvas = new GameObject("Root Canvas") { tag = "RootCanvas" };
-            var scaler = rootCanvas.AddComponent<CanvasScaler>();
-            scaler.referenceResolution = new Vector2(1920, 1080);
-            var switcher = OnButton<WorldVizCameraSwitch>("WorldViz Button");
-            switcher.MainCamera = NewCamera("Main Camera");
-            switcher.UICamera = NewCamera("UI Camera");
-            switcher.WorldVizCameraBSScene = NewCamera("WorldViz Scene Camera");
-            switcher.WorldVizCameraBSText = NewCamera("WorldViz Text Camera");
-            switcher.WorldVizCameraBSScene.enabled = false;
-            switcher.WorldVizCameraBSText.enabled = false;
-            var mode = OnButton<WorldVizCameraMode>("Camera Mode Button");
-            mode.WorldVizCameraBSScene = switcher.WorldVizCameraBSScene;
-            FrameLoop.Step();
-
-            // 1920 px at 326 dpi is under 6 inches: the world view takes the top-left three quarters.
-            switcher.GetComponent<Button>().onClick.Invoke();
-            Assert.True(switcher.WorldVizCameraBSScene.enabled);
-            Assert.Equal(new Rect(0f, 0.25f, 0.75f, 0.75f), switcher.WorldVizCameraBSScene.rect);
-            Assert.Equal(3840f, scaler.referenceResolution.x);
-
-            mode.GetComponent<Button>().onClick.Invoke();
-            int m, w, h; float fov;
-            StandInWorldVizCamera(out m, out w, out h, out fov);
-            Assert.Equal(3, m);
-            Assert.Equal(1440, w);
-            Assert.Equal(810, h);
-            Assert.Equal(60f, fov);
-
-            mode.GetComponent<Button>().onClick.Invoke();
-            StandInWorldVizCamera(out m, out w, out h, out fov);
-            Assert.Equal(2, m);
-
-            switcher.GetComponent<Button>().onClick.Invoke();
-            Assert.False(switcher.WorldVizCameraBSScene.enabled);
-            Assert.Equal(1920f, scaler.referenceResolution.x);
-        }
-
-        [Fact]
-        public void RewindStepsThroughTheRecordingAndStopsAtItsEnds()
-        {
-            StandInWorldVizRecord(0.0, 1.0, 0.5);
-            var prev = OnButton<RewindPrevFrame>("Prev");
-            var next = OnButton<RewindNextFrame>("Next");
-            var timeGo = new GameObject("Time");
-            var text = timeGo.AddComponent<Text>();
-            timeGo.AddComponent<RewindTime>();
-            FrameLoop.Step();
-            Assert.Equal("CurrentTime: 1.00\nTimeRange: 0.00~1.00", text.text);
-
-            var press = new PointerEventData(null);
-            for (int i = 0; i < 3; i++)
-            {
-                ExecuteEvents.Execute(prev.gameObject, press, ExecuteEvents.pointerDownHandler);
-                ExecuteEvents.Execute(prev.gameObject, press, ExecuteEvents.pointerUpHandler);
-            }
-            FrameLoop.Step();
-            Assert.Equal("CurrentTime: 0.00\nTimeRange: 0.00~1.00", text.text);
-
-            ExecuteEvents.Execute(next.gameObject, press, ExecuteEvents.pointerDownHandler);
-            FrameLoop.Step();
-            Assert.Equal("CurrentTime: 0.50\nTimeRange: 0.00~1.00", text.text);
         }
 
         [Fact]
