@@ -37,27 +37,6 @@ namespace Cyvavio.Tests
             Assert.True(speed._isDefaultValue);
         }
 
-        [Fact]
-        public void ConsoleVarsSavedFromTheMenuAreLoadedBackThroughTheEngine()
-        {
-            // The menu's button with the blocking panel beside it, as the dev canvas holds them.
-            var canvas = new GameObject("DevCanvas");
-            new GameObject("BlockingPanel").AddComponent<OverdriveImage>().transform.SetParent(canvas.transform);
-            var button = new GameObject("ConsoleVarsButton").AddComponent<Button>();
-            button.transform.SetParent(canvas.transform);
-            var menu = button.gameObject.AddComponent<ConsoleVarMenu>();
-            FrameLoop.Step();
-            button.onClick.Invoke();
-
-            ConsoleVarMenu.SetVarWithString("DevTest.Laps", "7");
-            GUI.Tap("Save All");
-            menu.OnGUI();
-            ConsoleVarMenu.SetVarWithString("DevTest.Laps", "9");
-            GUI.Tap("Load All");
-            menu.OnGUI();
-            Assert.Equal(7, ConsoleVarMenu.GetVarAsInt64("DevTest.Laps"));
-        }
-
         static Text Field(Component row, string name)
         {
             return row.GetComponentsInChildren<Text>(true).Single(t => t.name == name);
@@ -466,6 +445,46 @@ namespace Cyvavio.Tests
             Assert.Equal(2, sent.Count);
             Assert.Equal(eventCell.Title, sent[0].postAudioEvent.audioEvent.ToString());
             Assert.Equal(musicCell.Title, ((Cyvavio.AudioMetaData.GameState.Musicstate)(uint)sent[1].postAudioMusicState.gameState).ToString());
+        }
+
+        [Fact]
+        public void ConsoleVarsSavedFromTheDevMenusConsoleVarMenuAreLoadedBackThroughTheEngine()
+        {
+            BootToHomeWithDevFeatures();
+            var menu = SceneDirector.Instance.Context.NewGuyDev.GetComponentInChildren<ConsoleVarMenu>();
+            menu.GetComponent<Button>().onClick.Invoke();
+
+            ConsoleVarMenu.SetVarWithString("DevTest.Laps", "7");
+            GUI.Tap("Save All");
+            menu.OnGUI();
+            ConsoleVarMenu.SetVarWithString("DevTest.Laps", "9");
+            GUI.Tap("Load All");
+            menu.OnGUI();
+            Assert.Equal(7, ConsoleVarMenu.GetVarAsInt64("DevTest.Laps"));
+        }
+
+        [Fact]
+        public void DevMenusPlaybackPageRecordsIntoTheNamedFileAndListsIt()
+        {
+            BootToHomeWithDevFeatures();
+            var dev = SceneDirector.Instance.Context.NewGuyDev;
+            FrameLoop.Step();
+            dev.DevToggleButton.onClick.Invoke();
+            Part<Button>(dev, "_PlaybackButton").onClick.Invoke();
+            FrameLoop.Step();
+            var playback = Part<Transform>(dev, "_AlternateBody").GetComponentInChildren<OverDevPlayback>(true);
+
+            Part<Text>(playback, "FileName").text = "DevTest";
+            var record = Part<Button>(playback, "Record");
+            record.onClick.Invoke();
+            Assert.True(Cyvavio.Core.UI.Automation.Automation.Instance.IsRecording);
+            Assert.Equal("Stop", record.GetComponentInChildren<Text>().text);
+            FrameLoop.Run(5);
+            record.onClick.Invoke();
+            Assert.True(Cyvavio.Core.UI.Automation.Automation.Instance.IsIdle);
+            Assert.Equal("Record", record.GetComponentInChildren<Text>().text);
+            FrameLoop.Step();
+            Assert.Single(Part<Transform>(playback, "Files").GetComponentsInChildren<Text>().Select(t => t.text), "DevTest.txt");
         }
 
         // What the engine stand-in keeps of the world view camera, and the recording it rewinds through.
