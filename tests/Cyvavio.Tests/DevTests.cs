@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
+using BaseStation;
 using Cyvavio.Core.UI;
 using Cyvavio.DriveEngine.AssetService;
 using Cyvavio.DriveEngine.ExternalInterface;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -33,27 +35,6 @@ namespace Cyvavio.Tests
             speed.ResetToDefault();
             Assert.Equal(0, ConsoleVarMenu.GetVarAsInt64("DevTest.MaxSpeed"));
             Assert.True(speed._isDefaultValue);
-        }
-
-        [Fact]
-        public void ConsoleVarsSavedFromTheMenuAreLoadedBackThroughTheEngine()
-        {
-            // The menu's button with the blocking panel beside it, as the dev canvas holds them.
-            var canvas = new GameObject("DevCanvas");
-            new GameObject("BlockingPanel").AddComponent<OverdriveImage>().transform.SetParent(canvas.transform);
-            var button = new GameObject("ConsoleVarsButton").AddComponent<Button>();
-            button.transform.SetParent(canvas.transform);
-            var menu = button.gameObject.AddComponent<ConsoleVarMenu>();
-            FrameLoop.Step();
-            button.onClick.Invoke();
-
-            ConsoleVarMenu.SetVarWithString("DevTest.Laps", "7");
-            GUI.Tap("Save All");
-            menu.OnGUI();
-            ConsoleVarMenu.SetVarWithString("DevTest.Laps", "9");
-            GUI.Tap("Load All");
-            menu.OnGUI();
-            Assert.Equal(7, ConsoleVarMenu.GetVarAsInt64("DevTest.Laps"));
         }
 
         static Text Field(Component row, string name)
@@ -135,25 +116,15 @@ namespace Cyvavio.Tests
     {
         static BaseStation.WorldVehicleData Car(byte id, string type)
         {
-            return new BaseStation.WorldVehicleData(type, 0, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, id, false);
+            return new BaseStation.WorldVehicleData(type, 11UL + id, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, id, false);
         }
 
         [Fact]
         public void ControlPanelListsTheEnginesVehiclesAndSendsSpeedAndLaneToThePickedOne()
         {
-            // The game service made as the app's start makes it.
-            var before = ApplicationServices.GameService;
-            ApplicationServices.Initialize(new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>(), new LoadDataAsyncRequest());
-            Assert.True(FrameLoop.RunUntil(() => ApplicationServices.GameService != null && ApplicationServices.GameService != before, 100));
-            _engine.Sent.Clear();
-
-            var panel = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/Dev/SdkControlPanel")).GetComponent<SdkControlPanel>();
-            var request = Assert.Single(_engine.Sent).bsMessage.msg.worldMessage.messageContents.dataRequest;
+            var panel = Panel<SdkControlPanel>("Control");
+            var request = _engine.Sent.Last().bsMessage.msg.worldMessage.messageContents.dataRequest;
             Assert.Equal(BaseStation.EWorldDataRequestType.VehicleParameterRequest, request.requestType);
-
-            var contents = new BaseStation.WorldMessageContents { worldVehicleParams = new BaseStation.WorldVehicleParameters(new[] { Car(0, "Skull"), Car(1, "Freewheel") }) };
-            _engine.Deliver(new Cyvavio.DriveEngine.ExternalInterface.FromEngineMessage { bsMessage = new BaseStation.Clad.BsMessage(0, 0,
-                new BaseStation.BsMessageContents { worldMessage = new BaseStation.WorldMessage(contents) }) });
             var vehicles = panel.GetComponentInChildren<Dropdown>();
             Assert.Equal(new[] { "Skull", "Freewheel" }, vehicles.options.Select(o => o.text));
 
@@ -170,17 +141,22 @@ namespace Cyvavio.Tests
             Assert.Equal(new[] { "600", "7" }, new[] { Field(panel, "_ThrottleField").text, Field(panel, "_LaneField").text });
         }
 
-        void StartGameService()
+        // The SDK game's gamepad, as the scan screen opens it when the engine moves an SDK game on to its countdown.
+        GamepadSDKVC_OD OpenSdkGamepad()
         {
-            var before = ApplicationServices.GameService;
-            ApplicationServices.Initialize(new GameObject("DriveEngineContext").AddComponent<MainThreadBehaviour>(), new LoadDataAsyncRequest());
-            Assert.True(FrameLoop.RunUntil(() => ApplicationServices.GameService != null && ApplicationServices.GameService != before, 100));
+            LoadServices(() => ApplicationServices.GameService);
+            var scan = TrackMapTests.OpenTrackScan(_engine, GameType.GAME_DEFINITION_ID_SDK);
+            _engine.Deliver(new Cyvavio.DriveEngine.ExternalInterface.FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
+            FrameLoop.Run(30);
+            return Assert.IsType<GamepadSDKVC_OD>(scan.NavigationController.VisibleViewController());
         }
 
-        T Panel<T>(string name) where T : Component
+        // The panel that the gamepad's button opens, with the vehicles the engine lists.
+        T Panel<T>(string button) where T : Component
         {
-            StartGameService();
-            var panel = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/Dev/" + name)).GetComponent<T>();
+            var sdk = OpenSdkGamepad();
+            Part<Button>(sdk, button).onClick.Invoke();
+            var panel = sdk.GetComponentInChildren<T>();
             var contents = new BaseStation.WorldMessageContents { worldVehicleParams = new BaseStation.WorldVehicleParameters(new[] { Car(0, "Skull"), Car(1, "Freewheel") }) };
             _engine.Deliver(new Cyvavio.DriveEngine.ExternalInterface.FromEngineMessage { bsMessage = new BaseStation.Clad.BsMessage(0, 0,
                 new BaseStation.BsMessageContents { worldMessage = new BaseStation.WorldMessage(contents) }) });
@@ -206,7 +182,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void LightsPanelSendsThePickedLightAndStateToThePickedVehicle()
         {
-            var panel = Panel<SdkSetLightPanel>("SdkSetLightPanel");
+            var panel = Panel<SdkSetLightPanel>("Lights");
             // The lights and states the panel's dropdowns list, as its prefab holds them.
             Part<Dropdown>(panel, "_LightIdDropDown").AddOptions(System.Enum.GetNames(typeof(BaseStation.ESdkLightId)).ToList());
             Part<Dropdown>(panel, "_LightStateDropDown").AddOptions(new List<string> { "On", "Off" });
@@ -226,7 +202,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void ScriptPanelCreatesAScriptForThePickedVehiclesAndRunsItByItsToken()
         {
-            var panel = Panel<SdkVehicleScriptPanel>("SdkVehicleScriptPanel");
+            var panel = Panel<SdkVehicleScriptPanel>("Scripts");
             var scripts = Part<Dropdown>(panel, "_ScriptListDropdown");
             Assert.Equal(new[] { "Select A Vehicle Script", "stopAtPosition" }, scripts.options.Select(o => o.text));
 
@@ -253,7 +229,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void PlaybackPanelListsTheEnginesSequencesAndSendsThePickedOneToThePickedVehicle()
         {
-            var panel = Panel<SdkPlaybackSequencePanel>("SdkPlaybackSequencePanel");
+            var panel = Panel<SdkPlaybackSequencePanel>("Playback");
             DeliverSdk(new BaseStation.SdkMessageContents { sequenceName = new BaseStation.SdkPlaybackSeqName("Donut") });
             DeliverSdk(new BaseStation.SdkMessageContents { sequenceName = new BaseStation.SdkPlaybackSeqName("Figure8") });
             var sequences = Part<Dropdown>(panel, "_PlaybackSeqDropdown");
@@ -270,6 +246,42 @@ namespace Cyvavio.Tests
             Assert.Equal(new object[] { (byte)1, "Figure8", (ushort)100 },
                 new object[] { sent[0].loadLoopingPlaybackSeq.vehicleId, sent[0].loadLoopingPlaybackSeq.sequenceName, sent[0].loadLoopingPlaybackSeq.iterations });
             Assert.Equal(new object[] { (byte)1, "Figure8" }, new object[] { sent[1].runPlaybackSeqOnce.vehicleId, sent[1].runPlaybackSeqOnce.sequenceName });
+        }
+
+        [Fact]
+        public void OnTheSdkWorldMapATappedSpotBecomesAStopScriptForThePickedCarThatTheEngineRunsThenDeletes()
+        {
+            var panel = Panel<SdkWorldMapPanel>("WorldMap");
+            panel.GetComponentInChildren<Dropdown>().value = 1;
+            var track = new WorldMessageContents();
+            track.WorldTrackVizData = new WorldTrackVizData(true, "SLLSLL");
+            _engine.Deliver(TrackMapTests.World(track));
+            var piece = panel.GetComponentsInChildren<WorldMapTrackPiece>().Single(p => p.PieceId == 3);
+
+            // A tap on a piece asks the engine where that is on the track.
+            _engine.Sent.Clear();
+            ExecuteEvents.Execute(piece.gameObject, new PointerEventData(null) { position = piece.TrackPiecePosToUiGlobalPos(new Vector3(0.25f, 0f, 0f)) }, ExecuteEvents.pointerClickHandler);
+            var ask = Assert.Single(_engine.Sent).bsMessage.msg.sdkMessage.messageContents.trackPosRequest;
+            Assert.Equal(3, ask.roadPieceId);
+            Assert.Equal(0.25f, ask.xPos, 3);
+
+            // The engine's answer places the cursor; sending makes a stop-there script for the picked car.
+            DeliverSdk(new SdkMessageContents { trackPosResponse = new SdkTrackPositionResponse(0, 0.25f, 0f, 3, 2, 0.25f, 9) });
+            _engine.Sent.Clear();
+            panel.GetComponentsInChildren<Button>(true).Single(b => b.name == "_SendMessageButton").onClick.Invoke();
+            var create = Assert.Single(_engine.Sent).bsMessage.msg.sdkMessage.messageContents.createScript;
+            var stop = create.scriptConfig.stopAtPosition;
+            Assert.Equal(new byte[] { 1 }, stop.controlledVehicles.vehicles);
+            Assert.Equal(new[] { 3, 2, 9 }, new[] { stop.endRoadPieceIndex, stop.endSectionIndex, stop.targetLane });
+
+            // The engine's script notifications: run it once made, delete it once done.
+            _engine.Sent.Clear();
+            foreach (var kind in new[] { EScriptNotificationType.Created, EScriptNotificationType.Completed })
+                DeliverSdk(new SdkMessageContents { notification = new SdkNotification { scriptNotification = new SdkScriptNotification(create.scriptToken, kind, "") } });
+            var replies = _engine.Sent.Select(m => m.bsMessage.msg.sdkMessage.messageContents).ToList();
+            Assert.Equal(2, replies.Count);
+            Assert.Equal(create.scriptToken, replies[0].runScript.scriptToken);
+            Assert.Equal(create.scriptToken, replies[1].deleteScript.scriptToken);
         }
 
         static Text Field(Component panel, string name)
@@ -375,8 +387,8 @@ namespace Cyvavio.Tests
             Assert.Equal(new object[] { "od-chapter-3", UpdateMode.FetchAssets }, new object[] { request.projectName, request.updateMode });
         }
 
-        [Fact]
-        public void AppDevSettingsOpenFromTheSettingsScreenSaveTheOnboardingSwitchAndResetThePrefs()
+        // Home's settings, then their dev button.
+        AppSettingsDev_ViewController OpenAppSettingsDev()
         {
             var home = BootToHomeWithDevFeatures();
             var nav = home.NavigationController;
@@ -384,7 +396,13 @@ namespace Cyvavio.Tests
             FrameLoop.Run(60);
             Part<Button>((Component)nav.VisibleViewController(), "_devButton").onClick.Invoke();
             FrameLoop.Run(60);
-            var screen = Assert.IsType<AppSettingsDev_ViewController>(nav.VisibleViewController());
+            return Assert.IsType<AppSettingsDev_ViewController>(nav.VisibleViewController());
+        }
+
+        [Fact]
+        public void AppDevSettingsOpenFromTheSettingsScreenSaveTheOnboardingSwitchAndResetThePrefs()
+        {
+            var screen = OpenAppSettingsDev();
 
             bool wasEnabled = OnboardingDirector.IsOnboardingEnabled();
             var onboarding = (Button)typeof(AppSettingsDev_ViewController).GetField("ToggleOnboardingButton",
@@ -398,6 +416,139 @@ namespace Cyvavio.Tests
             Part<Button>(screen, "ResetPrefsButton").onClick.Invoke();
             Assert.False(CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.OpenPlayVisitCount));
             Assert.False(CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.OnboardingEnabled));
+        }
+
+        [Fact]
+        public void DevSettingsOpenTheSoundBoardWhoseUIAudioBoardPostsThePickedEventAndMusicState()
+        {
+            var nav = OpenAppSettingsDev().NavigationController;
+            Part<Button>((Component)nav.VisibleViewController(), "DevSettingsButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            var settings = Assert.IsType<Cyvavio.Dev.AppSettings_Dev_ViewController>(nav.VisibleViewController());
+
+            Part<Button>(settings, "SoundBoardButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            var board = Assert.IsType<Cyvavio.Dev.SoundBoard_Root_ViewController>(settings.PresentedViewController);
+            Part<Button>(board, "_UIAudioButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            var lists = Assert.IsType<Cyvavio.Dev.Soundboard_UI_Music_VC>(nav.VisibleViewController()).GetComponentsInChildren<Cyvavio.Core.UI.ListView>();
+            Cyvavio.Core.UI.ListView events = lists[0], music = lists[1];
+            Assert.Equal(System.Enum.GetValues(typeof(Cyvavio.AudioMetaData.GameEvent.GenericEvent)).Length, events.Count);
+            Assert.Equal(System.Enum.GetValues(typeof(Cyvavio.AudioMetaData.GameState.Musicstate)).Length, music.Count);
+
+            _engine.Sent.Clear();
+            var eventCell = (Cyvavio.UI.ListViewDefaultCell)events.Get(3);
+            eventCell.CellButton.onClick.Invoke();
+            var musicCell = (Cyvavio.UI.ListViewDefaultCell)music.Get(2);
+            musicCell.CellButton.onClick.Invoke();
+            var sent = _engine.Sent.Where(m => m.GetTag() == ToEngineMessage.Tag.audioMessageUnion).Select(m => m.audioMessageUnion).ToList();
+            Assert.Equal(2, sent.Count);
+            Assert.Equal(eventCell.Title, sent[0].postAudioEvent.audioEvent.ToString());
+            Assert.Equal(musicCell.Title, ((Cyvavio.AudioMetaData.GameState.Musicstate)(uint)sent[1].postAudioMusicState.gameState).ToString());
+        }
+
+        [Fact]
+        public void ConsoleVarsSavedFromTheDevMenusConsoleVarMenuAreLoadedBackThroughTheEngine()
+        {
+            BootToHomeWithDevFeatures();
+            var menu = SceneDirector.Instance.Context.NewGuyDev.GetComponentInChildren<ConsoleVarMenu>();
+            menu.GetComponent<Button>().onClick.Invoke();
+
+            ConsoleVarMenu.SetVarWithString("DevTest.Laps", "7");
+            GUI.Tap("Save All");
+            menu.OnGUI();
+            ConsoleVarMenu.SetVarWithString("DevTest.Laps", "9");
+            GUI.Tap("Load All");
+            menu.OnGUI();
+            Assert.Equal(7, ConsoleVarMenu.GetVarAsInt64("DevTest.Laps"));
+        }
+
+        [Fact]
+        public void DevMenusPlaybackPageRecordsIntoTheNamedFileAndListsIt()
+        {
+            BootToHomeWithDevFeatures();
+            var dev = SceneDirector.Instance.Context.NewGuyDev;
+            FrameLoop.Step();
+            dev.DevToggleButton.onClick.Invoke();
+            Part<Button>(dev, "_PlaybackButton").onClick.Invoke();
+            FrameLoop.Step();
+            var playback = Part<Transform>(dev, "_AlternateBody").GetComponentInChildren<OverDevPlayback>(true);
+
+            Part<Text>(playback, "FileName").text = "DevTest";
+            var record = Part<Button>(playback, "Record");
+            record.onClick.Invoke();
+            Assert.True(Cyvavio.Core.UI.Automation.Automation.Instance.IsRecording);
+            Assert.Equal("Stop", record.GetComponentInChildren<Text>().text);
+            FrameLoop.Run(5);
+            record.onClick.Invoke();
+            Assert.True(Cyvavio.Core.UI.Automation.Automation.Instance.IsIdle);
+            Assert.Equal("Record", record.GetComponentInChildren<Text>().text);
+            FrameLoop.Step();
+            Assert.Single(Part<Transform>(playback, "Files").GetComponentsInChildren<Text>().Select(t => t.text), "DevTest.txt");
+        }
+
+        // What the engine stand-in keeps of the world view camera, and the recording it rewinds through.
+        [DllImport("DriveEngine")] static extern void StandInWorldVizCamera(out int mode, out int width, out int height, out float fieldOfView);
+        [DllImport("DriveEngine")] static extern void StandInWorldVizRecord(double oldest, double latest, double frameTime);
+
+        // The dev settings' road view button: the UI scene with the world view beside it.
+        void OpenWorldView()
+        {
+            Part<Button>(OpenAppSettingsDev(), "RoadVizButton").onClick.Invoke();
+            FrameLoop.Run(30);
+        }
+
+        [Fact]
+        public void WorldViewOpensBesideTheUIAndItsCameraSwitchesBetween3DAnd2D()
+        {
+            OpenWorldView();
+            var scaler = GameObject.FindGameObjectWithTag("RootCanvas").GetComponent<CanvasScaler>();
+            var switcher = UnityEngine.Object.FindObjectOfType<WorldVizCameraSwitch>();
+            Assert.NotNull(SceneDirector.Instance.RootNavigationController.GetComponentInParent<CanvasScaler>());
+
+            // 1920 px at 326 dpi is under 6 inches: the world view takes the top-left three quarters.
+            switcher.GetComponent<Button>().onClick.Invoke();
+            Assert.True(switcher.WorldVizCameraBSScene.enabled);
+            Assert.Equal(new Rect(0f, 0.25f, 0.75f, 0.75f), switcher.WorldVizCameraBSScene.rect);
+            Assert.Equal(3840f, scaler.referenceResolution.x);
+
+            UnityEngine.Object.FindObjectOfType<WorldVizCameraMode>().GetComponent<Button>().onClick.Invoke();
+            int m, w, h; float fov;
+            StandInWorldVizCamera(out m, out w, out h, out fov);
+            Assert.Equal(new object[] { 3, 1440, 810, 60f }, new object[] { m, w, h, fov });
+
+            UnityEngine.Object.FindObjectOfType<WorldVizCameraMode>().GetComponent<Button>().onClick.Invoke();
+            StandInWorldVizCamera(out m, out w, out h, out fov);
+            Assert.Equal(2, m);
+
+            switcher.GetComponent<Button>().onClick.Invoke();
+            Assert.False(switcher.WorldVizCameraBSScene.enabled);
+            Assert.Equal(1920f, scaler.referenceResolution.x);
+        }
+
+        [Fact]
+        public void WorldViewsRewindStepsThroughTheRecordingAndStopsAtItsEnds()
+        {
+            OpenWorldView();
+            StandInWorldVizRecord(0.0, 1.0, 0.5);
+            var prev = UnityEngine.Object.FindObjectOfType<RewindPrevFrame>();
+            var next = UnityEngine.Object.FindObjectOfType<RewindNextFrame>();
+            var text = UnityEngine.Object.FindObjectOfType<RewindTime>().GetComponent<Text>();
+            FrameLoop.Step();
+            Assert.Equal("CurrentTime: 1.00\nTimeRange: 0.00~1.00", text.text);
+
+            var press = new PointerEventData(null);
+            for (int i = 0; i < 3; i++)
+            {
+                ExecuteEvents.Execute(prev.gameObject, press, ExecuteEvents.pointerDownHandler);
+                ExecuteEvents.Execute(prev.gameObject, press, ExecuteEvents.pointerUpHandler);
+            }
+            FrameLoop.Step();
+            Assert.Equal("CurrentTime: 0.00\nTimeRange: 0.00~1.00", text.text);
+
+            ExecuteEvents.Execute(next.gameObject, press, ExecuteEvents.pointerDownHandler);
+            FrameLoop.Step();
+            Assert.Equal("CurrentTime: 0.50\nTimeRange: 0.00~1.00", text.text);
         }
     }
     /// <summary>The notifications dev screen's list of the scheduled notifications.</summary>
