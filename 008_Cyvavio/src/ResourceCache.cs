@@ -69,7 +69,7 @@ public static string kEditorAssetBundlePath { get {
   private Dictionary<Guid, LoadAssetResponseEventHandler> _IDToCallbackDictionary = new Dictionary<Guid, LoadAssetResponseEventHandler>();
   private ResourceRequestHandler _ResourceRequestHandler;
   private ResourceCacheManifestScriptableObject _ResourceCacheManifest;
-  private Dictionary<string, List<ResourceCacheManifestScriptableObject.ResourceObject>> _ResourceToKeyDictionary = new Dictionary<string, List<ResourceCacheManifestScriptableObject.ResourceObject>>();
+  private Dictionary<string, List<ResourceCacheManifestScriptableObject.ResourceObject>> _ResourceToKeyDictionary = new Dictionary<string, List<ResourceCacheManifestScriptableObject.ResourceObject>>(StringComparer.OrdinalIgnoreCase);
   private List<ResourceCacheManifestScriptableObject.ResourceObject> _LoadedObjectsList = new List<ResourceCacheManifestScriptableObject.ResourceObject>();
   private List<string> _ObjectKeysOrderedByPrefabCount = new List<string>();
 
@@ -304,8 +304,8 @@ public static string kEditorAssetBundlePath { get {
   }
 
   /// <summary>
-  /// Dictionary.Add throws if the key already exists, so this can only introduce new keys. The key
-  /// is not lowercased, but lookups always are.
+  /// Dictionary.Add throws if the key already exists, so this can only introduce new keys. Keys
+  /// match whatever their case.
   /// </summary>
   public void AddResourceObjectToManifest(ResourceCacheManifestScriptableObject.ResourceObject resourceObj) {
     _ResourceCacheManifest.Assets.Add(resourceObj);
@@ -328,8 +328,6 @@ public static string kEditorAssetBundlePath { get {
   /// </summary>
   public Vector2? GetSpritePivot(string resourceCacheKey) {
     if (resourceCacheKey != null && _ResourceToKeyDictionary.ContainsKey(resourceCacheKey)) {
-      // The key check above uses the raw key but the lookup lowercases it; a mixed-case key that
-      // passes the check can get a null result here.
       if (GetMatchingResourceObjectByKey(resourceCacheKey).UserData != null) {
         string[] args = GetArgsFromUserData(GetMatchingResourceObjectByKey(resourceCacheKey).UserData, kSpritePivotStartKey, kSpritePivotEndKey);
 

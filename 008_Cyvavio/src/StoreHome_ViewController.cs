@@ -134,6 +134,7 @@ public class StoreHome_ViewController : ViewController
   protected override void WillTransitionOut()
   {
     base.WillTransitionOut();
+    didClickReviewCartButton = false;
     // Remembers the current tab so that UpdateStoreUI reopens it when the screen is shown again.
     ApplicationServices.StoreService.ShowSpecificTab = true;
     ApplicationServices.StoreService.StartingStoreCategory = ApplicationServices.StoreService.GetCategoryForIndex(this.StoreTabView.CurrentTab);

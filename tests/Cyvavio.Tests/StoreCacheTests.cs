@@ -250,7 +250,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void HomesStoreButtonOpensTheStoreWhoseCartGoesToTheSummaryAndCheckoutStaysUnpaid()
+        public void HomesStoreButtonOpensTheStoreWhoseCartGoesToTheSummaryAndCheckoutStaysUnpaidUntilAPageIsReturned()
         {
             var culture = System.Globalization.CultureInfo.CurrentCulture;
             System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US"); // a store country
@@ -258,7 +258,8 @@ namespace Cyvavio.Tests
             {
                 ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Store, true);
                 var boost = new StoreItem("boost", "Boost", "https://store.example/boost.png", "", "", "$4.99", "$4.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, false, new ushort[0]);
-                _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost }) });
+                var shield = new StoreItem("shield", "Shield", "", "", "", "$2.99", "$2.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, false, new ushort[0]);
+                _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost, shield }) });
 
                 // Home's store button pushes the store storyboard, which opens on the store home.
                 new GameObject("RootUI_Scene").AddComponent<SceneLoader>();
@@ -272,30 +273,49 @@ namespace Cyvavio.Tests
                 var store = Assert.IsType<Store_Storyboard>(root.VisibleViewController());
                 var storeHome = Assert.IsType<StoreHome_ViewController>(store.VisibleViewController());
 
-                // The item's add-to-cart button; reviewing the cart sends the addition, and the engine's cart opens the summary.
-                var cell = Assert.Single(storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>());
-                Assert.Equal("Boost", cell.ItemNameText.text);
-                cell.AddToCartButton.onClick.Invoke();
-                Assert.Equal("1", storeHome.ReviewCartButtonQuantityText.text);
+                // Both items' add-to-cart buttons (the shield has no image: the store's missing image shows);
+                // reviewing the cart sends the additions, and the engine's cart opens the summary.
+                var cells = storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>();
+                Assert.Equal(new[] { "Boost", "Shield" }, cells.Select(c => c.ItemNameText.text));
+                foreach (var cell in cells)
+                    cell.AddToCartButton.onClick.Invoke();
+                Assert.Equal("2", storeHome.ReviewCartButtonQuantityText.text);
                 storeHome.ReviewCartButton.onClick.Invoke();
-                Assert.Equal("boost", _engine.Sent.Last().addMultipleCartItems.cartItemUpdates.Single().sku);
-                var item = new CartItem(7, "boost", 1, "Boost", "$4.99", "USD", "4.99", "$4.99", "USD", "4.99");
-                _engine.Deliver(new FromEngineMessage { cartUpdated = new CartUpdated(true, 0, "", new[] { item }, "4.99") });
+                Assert.Equal(new[] { "boost", "shield" }, _engine.Sent.Last().addMultipleCartItems.cartItemUpdates.Select(u => u.sku).OrderBy(x => x));
+                var boostRow = new CartItem(7, "boost", 1, "Boost", "$4.99", "USD", "4.99", "$4.99", "USD", "4.99");
+                var shieldRow = new CartItem(8, "shield", 1, "Shield", "$2.99", "USD", "2.99", "$2.99", "USD", "2.99");
+                _engine.Deliver(new FromEngineMessage { cartUpdated = new CartUpdated(true, 0, "", new[] { boostRow, shieldRow }, "7.98") });
                 FrameLoop.Run(60);
                 var summary = Assert.IsType<StoreCheckoutSummary_ViewController>(store.VisibleViewController());
-                Assert.Equal("Boost", Assert.Single(summary.CartItemsListView.GetComponentsInChildren<CartSummary_ItemCell>()).NameText.text);
+                var rows = summary.CartItemsListView.GetComponentsInChildren<CartSummary_ItemCell>();
+                Assert.Equal(new[] { "Boost", "Shield" }, rows.Select(r => r.NameText.text));
                 Assert.False(summary.ApplePayButton.gameObject.activeSelf); // the engine reported no Apple Pay
 
-                // Checkout asks the engine for the cart's page; the billing side answers nothing here, then refuses: no confirmation.
+                // A second boost; checkout first sends the quantity, and the engine's cart goes on to ask for the cart's page.
+                rows[0].AddButton.onClick.Invoke();
+                Assert.Equal("2", rows[0].QuantityText.text);
                 summary.WebCheckoutButton.onClick.Invoke();
+                Assert.Equal(new ushort[] { 2 }, _engine.Sent.Last().setCartItemQuantity.cartItemUpdates.Select(u => u.quantity));
+                boostRow = new CartItem(7, "boost", 2, "Boost", "$4.99", "USD", "4.99", "$9.98", "USD", "9.98");
+                _engine.Deliver(new FromEngineMessage { cartUpdated = new CartUpdated(true, 0, "", new[] { boostRow, shieldRow }, "12.97") });
+                FrameLoop.Run(90);
+                Assert.Same(summary, store.VisibleViewController());
                 Assert.Equal(ToEngineMessage.Tag.fetchCartUrl, _engine.Sent.Last().GetTag());
-                FrameLoop.Run(30);
                 Assert.True(summary.Spinner.activeSelf);
+
+                // The billing side refuses: no confirmation.
                 _engine.Deliver(new FromEngineMessage { fetchCartUrlCallback = new FetchCartUrlCallback(false, "unpaid", "") });
                 Assert.False(summary.Spinner.activeSelf);
                 Assert.NotNull(Object.FindObjectOfType<Cyvavio.Core.UI.Navigation.AlertView>());
                 Assert.Same(summary, store.VisibleViewController());
-                Assert.Equal(1, ApplicationServices.StoreService.GetCurrentCart().GetNumberItemsInCart());
+                Assert.Equal(3, ApplicationServices.StoreService.GetCurrentCart().GetNumberItemsInCart());
+
+                // Checkout again, and the engine returns the cart's page: it opens, and the confirmation shows.
+                summary.WebCheckoutButton.onClick.Invoke();
+                Assert.Equal(ToEngineMessage.Tag.fetchCartUrl, _engine.Sent.Last().GetTag());
+                _engine.Deliver(new FromEngineMessage { fetchCartUrlCallback = new FetchCartUrlCallback(true, "", "https://store.example/cart/1") });
+                FrameLoop.Run(60);
+                Assert.IsType<StoreOnlineCheckoutConfirmation_ViewController>(store.VisibleViewController());
             }
             finally
             {
