@@ -80,6 +80,7 @@ public class ItemListViewCellBinding : ListViewCellBinding {
 			ItemCard_View cardView = ItemCard_View.GenerateCard(item.Items [i].item);
 			cardView.transform.SetParent(itemCell.transform);
 			cardView.transform.localScale = Vector3.one;
+			_ShopItemCellDict[item.Items[i].slotId] = cardView.GetComponent<ShopItemCell>();
 
 			// The lambda ignores its argument and forwards the card it captured, which is the same
 			// card.

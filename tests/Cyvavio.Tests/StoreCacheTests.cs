@@ -161,7 +161,7 @@ namespace Cyvavio.Tests
             Assert.Equal(21u, removed.items.Single().id);
         }
         [Fact]
-        public void CoinShopFromHomeSellsTheEnginesSlotsAndABuyTheEngineRefusesKeepsTheCoins()
+        public void CoinShopFromHomeSellsTheEnginesSlotsAndABuyTheEngineRefusesKeepsTheCoinsAndABoughtCardIsNoLongerForSale()
         {
             _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(1, "p-1", "Ace", 0, 150,
                 new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 1, new uint[0]) });
@@ -208,6 +208,12 @@ namespace Cyvavio.Tests
             FrameLoop.Run(30);
             Assert.Equal(150u, ApplicationServices.ProfileService.GetLocalProfile().Coins);
             Assert.Single(list.GetComponentsInChildren<ItemCard_View>());
+
+            // Bought again, and the engine takes the coins: the card is no longer for sale.
+            Field<OverdriveButton>(card, "_CardButton").onClick.Invoke();
+            Field<OverdriveButton>(Assert.IsType<ItemDetailModal_VC>(shop.PresentedViewController), "_BuyButton").onClick.Invoke();
+            _engine.Deliver(new FromEngineMessage { buyItemCallback = new BuyItemCallback(true, "slot1") });
+            Assert.False(Field<OverdriveButton>(card, "_CardButton").interactable);
         }
         [Fact]
         public void HomesDirectedPlayWidgetLeadsToACompletedTaskWhoseCoinsAreClaimedThroughTheEngine()
