@@ -87,9 +87,7 @@ namespace Cyvavio.Tests
         public void GarageEquipsAnUpgradeThenUnequipsItThroughTheEngine()
         {
             // Upgrade 7 (one slot) for car 9, which has three upgrade slots and none equipped yet.
-            GameUpgradeGen2.RefreshGameUpgrades();
-            _engine.Deliver(new FromEngineMessage { updateGameUpgrades = new UpdateGameUpgrades(new[] {
-                new GameUpgrade(new GameVehicleAddOn(7, 250, 125, 1, 1, 0, "boost", "boost", InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), "boost", "1") }) });
+            StoreGarageTests.BoostForCar9FromTheEngine(_engine);
             _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
             _engine.Deliver(new FromEngineMessage { vehicleUpgradesUpdated = new VehicleUpgradesUpdated(9, new Upgrade[0]) });
             var item = new ItemShopItem(7, "boost", ItemShopType.Upgrade, 250);

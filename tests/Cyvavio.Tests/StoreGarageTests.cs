@@ -66,13 +66,19 @@ namespace Cyvavio.Tests
                 Cyvavio.Models.VehiclePool.ModelIds.Select(id => new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(id, "car" + id, "Car " + id, "", "", MG.VehicleClass.Car)).ToArray()) });
         }
 
+        /// <summary>The engine's upgrades: boost (id 7, 250 coins, one slot) for car 9.</summary>
+        internal static void BoostForCar9FromTheEngine(EngineSide engine)
+        {
+            GameUpgradeGen2.RefreshGameUpgrades();
+            engine.Deliver(new FromEngineMessage { updateGameUpgrades = new UpdateGameUpgrades(new[] {
+                new GameUpgrade(new GameVehicleAddOn(7, 250, 125, 1, 1, 0, "boost", "boost", InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), "boost", "1") }) });
+        }
+
         [Fact]
         public void GarageHomeOpensAVehiclesDetailWithWhatTheEngineSaysIsEquipped()
         {
             EveryPoolCarFromTheEngine(_engine);
-            GameUpgradeGen2.RefreshGameUpgrades();
-            _engine.Deliver(new FromEngineMessage { updateGameUpgrades = new UpdateGameUpgrades(new[] {
-                new GameUpgrade(new GameVehicleAddOn(7, 250, 125, 1, 1, 0, "boost", "boost", InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), "boost", "1") }) });
+            BoostForCar9FromTheEngine(_engine);
             // A player past the onboarding (level 6: rank 5) with one upgrade on car 9.
             _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
             _engine.Deliver(new FromEngineMessage { vehicleUpgradesUpdated = new VehicleUpgradesUpdated(9, new[] { new Upgrade(7, 1) }) });
@@ -95,12 +101,14 @@ namespace Cyvavio.Tests
             Assert.True(car.PrimaryUpgradeImage.gameObject.activeSelf);
         }
         [Fact]
-        public void HomesPrizeButtonShowsTheLootStashWhoseBoxOpensThroughTheEngineThenTheEmptyStashCloses()
+        public void HomesPrizeButtonShowsTheLootStashWhoseBoxOpensThroughTheEngineOnAnUpgradePrizeThenTheEmptyStashCloses()
         {
             LootDrop.RefreshLootDrops();
             _engine.Deliver(new FromEngineMessage { updateLootDrops = new UpdateLootDrops(new[] {
-                new LootDropBox(4, "silver box", "Loot_Silver", new[] { new LootDropReward(0, 50, 1f, ELootDropRewardType.Coins) }) }) });
+                new LootDropBox(4, "silver box", "Loot_Silver", new[] { new LootDropReward(7, 1, 1f, ELootDropRewardType.Upgrade) }) }) });
             _engine.Deliver(new FromEngineMessage { looseLootUpdatedCallback = new LooseLootUpdatedCallback(new uint[] { 4 }) });
+            EveryPoolCarFromTheEngine(_engine);
+            BoostForCar9FromTheEngine(_engine);
 
             // The home scene's root storyboard opens on Home; its prize button shows the loot stash over it.
             new GameObject("RootUI_Scene").AddComponent<SceneLoader>();
@@ -121,8 +129,12 @@ namespace Cyvavio.Tests
             Field<Button>(drop, "_BoxButton").onClick.Invoke();
             Assert.Equal(0u, _engine.Sent.Last().requestOpenLooseLootDrop.lootIndex);
             _engine.Deliver(new FromEngineMessage { lootOpenedContentsCallback = new LootOpenedContentsCallback(new[] {
-                new LootReceived(0, 50, ELootDropRewardType.Coins, 0) }) });
+                new LootReceived(7, 1, ELootDropRewardType.Upgrade, 0) }) });
             _engine.Deliver(new FromEngineMessage { looseLootUpdatedCallback = new LooseLootUpdatedCallback(new uint[0]) });
+            // The prize is the upgrade: its card shows.
+            var upgradeCard = Field<UpgradeCard>(drop, "_LootUpgradeCard");
+            Assert.True(upgradeCard.gameObject.activeSelf);
+            Assert.Equal("BOOST", Field<Text>(drop, "_LootItemNameText").text);
 
             // Continue closes the loot drop; the stash, now empty, closes and Home shows its notices again.
             Field<OverdriveButton>(drop, "_ContinueButton").onClick.Invoke();
