@@ -102,11 +102,44 @@ namespace Cyvavio.Tests
         static Home_ViewController BootToHome()
         {
             ExternalInterfaceMessageDispatcher.Dispatcher = new ExternalInterfaceMessageDispatcher();
+            return BootToHomeOnThisEngine();
+        }
+
+        // The same, its services listening on this test's engine side.
+        static Home_ViewController BootToHomeOnThisEngine()
+        {
             Cyvavio.DriveEngine.DriveEngine.Destroy();
             ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
             Assert.NotNull(UnityPlayer.Player.Boot());
             Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
             return Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
+        }
+
+        // Home's dev button: the start again, on the second navigation system, to its home.
+        static sb_Home_ViewController StoryboardHome(Home_ViewController home)
+        {
+            home.LoadNewStoryboardSystem();
+            sb_Home_ViewController sbHome = null;
+            Assert.True(FrameLoop.RunUntil(() => {
+                UnityPlayer.Player.ReportEngineState();
+                sbHome = Object.FindObjectsOfType<sb_Home_ViewController>().FirstOrDefault(vc => vc.isActiveAndEnabled);
+                return sbHome != null; }, 3600));
+            FrameLoop.Run(30);
+            return sbHome;
+        }
+
+        // The engine's game mode, car and commander of the shipped campaign's mission, whose commander's items the shop offers.
+        void TheNextMissionsCommanderFromTheEngine()
+        {
+            GameType.RefreshGameTypes();
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new Meta.UpdateGameTypes(new[] { new Meta.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new Meta.UpdateVehicleTypes(new[] { new Meta.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
+            CommanderType.RefreshCommanderTypes();
+            var stars = new[] { new Meta.CommanderStar(10, "star_desc_wingame"), new Meta.CommanderStar(10, "star_desc_no_deaths"), new Meta.CommanderStar(10, "star_desc_lapped") };
+            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new Meta.UpdateCommanderInfo(new[] {
+                new Meta.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "", "", new[] { "", "", "", "" }, "",
+                    stars, new string[0], new Meta.DrivingLicenseCategory[0], 0, 1) }) });
         }
 
         [Fact]
@@ -138,24 +171,11 @@ namespace Cyvavio.Tests
         [Fact]
         public void CoinShopButtonLeadsToTheItemShop()
         {
-            // The shop offers the next mission's commander's items: the engine's game mode, car and commander
-            // of the shipped campaign's mission, then the app from its boot scene to Home, which loads that campaign.
-            GameType.RefreshGameTypes();
-            _engine.Deliver(new FromEngineMessage { updateGameTypes = new Meta.UpdateGameTypes(new[] { new Meta.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
-            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
-            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new Meta.UpdateVehicleTypes(new[] { new Meta.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
-            CommanderType.RefreshCommanderTypes();
-            var stars = new[] { new Meta.CommanderStar(10, "star_desc_wingame"), new Meta.CommanderStar(10, "star_desc_no_deaths"), new Meta.CommanderStar(10, "star_desc_lapped") };
-            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new Meta.UpdateCommanderInfo(new[] {
-                new Meta.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "", "", new[] { "", "", "", "" }, "",
-                    stars, new string[0], new Meta.DrivingLicenseCategory[0], 0, 1) }) });
-            Cyvavio.DriveEngine.DriveEngine.Destroy();
-            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
-            Assert.NotNull(UnityPlayer.Player.Boot());
-            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
+            // The shop offers the next mission's commander's items; the app from its boot scene to Home loads that campaign.
+            TheNextMissionsCommanderFromTheEngine();
+            var home = BootToHomeOnThisEngine();
             try
             {
-                var home = Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
                 _engine.Sent.Clear();
                 Part<Button>(home, "_CoinShopButton").onClick.Invoke();
                 // The shop asks the engine for today's items of the next mission's commander.
@@ -327,13 +347,7 @@ namespace Cyvavio.Tests
             {
                 var home = BootToHome();
                 ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Store, true); // as the engine's toggles set it
-                home.LoadNewStoryboardSystem(); // Home's dev button: the start again, on the second navigation system
-                sb_Home_ViewController sbHome = null;
-                Assert.True(FrameLoop.RunUntil(() => {
-                    UnityPlayer.Player.ReportEngineState();
-                    sbHome = Object.FindObjectsOfType<sb_Home_ViewController>().FirstOrDefault(vc => vc.isActiveAndEnabled);
-                    return sbHome != null; }, 3600));
-                FrameLoop.Run(30);
+                var sbHome = StoryboardHome(home);
                 var nav = sbHome.NavigationController;
                 var globalNav = Assert.IsType<GlobalNavView>(nav.ForegroundView.GetSubview("global_nav_view"));
 
@@ -359,6 +373,55 @@ namespace Cyvavio.Tests
                 CyvavioPrefs.DeleteKey(CyvavioPrefs.Prefs.HasPassedFTUE);
                 System.Globalization.CultureInfo.CurrentCulture = culture;
                 Application.persistentDataPath = appData;
+            }
+        }
+
+        static FromEngineMessage Coins(uint coins)
+        {
+            return new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(1, "p-1", "Ace", 0, coins,
+                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 1, new uint[0]) };
+        }
+
+        [Fact]
+        public void TheStoryboardHomesCoinShopRerollsWhenTheCoinsCoverTheShippedCostAndNotWhenTheyFallShort()
+        {
+            TheNextMissionsCommanderFromTheEngine();
+            var slots = new ItemShopSlot[0]; // today's slots sold out
+            try
+            {
+                var sbHome = StoryboardHome(BootToHomeOnThisEngine());
+                LoadCampaignData.LoadData(); // the mission data the shop asks for, which only the first system's Home loads
+                _engine.Deliver(Coins(150));
+                var nav = sbHome.NavigationController;
+                Part<Button>(sbHome, "_CoinShopButton").onClick.Invoke();
+                FrameLoop.Run(60);
+                var shop = Assert.IsType<sb_CoinShop_ViewController>(nav.NavigationView.ViewController);
+                _engine.Deliver(new FromEngineMessage { currentShopItemsCallback = new CurrentShopItemsCallback(slots, false, new CommanderPickItem(), 3725000, 0) });
+                Assert.Equal("100", Part<Cyvavio.UI.OverdriveText>(shop, "_RefreshAmount").text); // ItemShopReroll.json's cost
+
+                // 150 coins cover it: the reroll goes to the engine with its cost and index.
+                var reroll = Part<Button>(shop, "_RefreshButton");
+                Assert.True(reroll.interactable);
+                reroll.onClick.Invoke();
+                var sent = _engine.Sent.Last().reRoll;
+                Assert.Equal(100u, sent.rollCost);
+                Assert.Equal(1, sent.rollIndex);
+
+                // The engine takes the coins and sends the new slots; the 50 left fall short of the next one.
+                _engine.Deliver(Coins(50));
+                _engine.Deliver(new FromEngineMessage { currentShopItemsCallback = new CurrentShopItemsCallback(slots, false, new CommanderPickItem(), 3725000, 1) });
+                FrameLoop.Run(150);
+                Assert.False(reroll.interactable);
+                _engine.Sent.Clear();
+                Assert.False(ApplicationServices.ItemShopService.Reroll());
+                Assert.Empty(_engine.Sent);
+            }
+            finally
+            {
+                ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System, false);
+                GameType.GetGameTypes().Clear();
+                CommanderType.GetCommanderTypes().Clear();
+                CampaignData.CurrentCampaign = null;
             }
         }
     }
