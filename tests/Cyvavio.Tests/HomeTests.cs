@@ -148,10 +148,11 @@ namespace Cyvavio.Tests
             Assert.Equal(75, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.AudioVolumeMusic, 0));
         }
 
-        // The app's boot scene, as the player starts it.
-        static void Boot()
+        // The app's boot scene, as the player starts it; on this test's engine side, or on the engine stand-in.
+        static void Boot(bool onThisEngine = false)
         {
-            ExternalInterfaceMessageDispatcher.Dispatcher = new ExternalInterfaceMessageDispatcher();
+            if (!onThisEngine)
+                ExternalInterfaceMessageDispatcher.Dispatcher = new ExternalInterfaceMessageDispatcher();
             Cyvavio.DriveEngine.DriveEngine.Destroy();
             ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
             Assert.NotNull(UnityPlayer.Player.Boot());
@@ -170,11 +171,25 @@ namespace Cyvavio.Tests
         }
 
         // The app from its boot scene to Home, as the player starts it.
-        static Home_ViewController BootToHome()
+        static Home_ViewController BootToHome(bool onThisEngine = false)
         {
-            Boot();
+            Boot(onThisEngine);
             Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
             return Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
+        }
+
+        // The engine's game mode, car and commander of the shipped campaign's mission, whose commander's items the shop offers.
+        void TheNextMissionsCommanderFromTheEngine()
+        {
+            GameType.RefreshGameTypes();
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new Meta.UpdateGameTypes(new[] { new Meta.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new Meta.UpdateVehicleTypes(new[] { new Meta.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
+            CommanderType.RefreshCommanderTypes();
+            var stars = new[] { new Meta.CommanderStar(10, "star_desc_wingame"), new Meta.CommanderStar(10, "star_desc_no_deaths"), new Meta.CommanderStar(10, "star_desc_lapped") };
+            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new Meta.UpdateCommanderInfo(new[] {
+                new Meta.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "", "", new[] { "", "", "", "" }, "",
+                    stars, new string[0], new Meta.DrivingLicenseCategory[0], 0, 1) }) });
         }
 
         [Fact]
@@ -448,6 +463,56 @@ namespace Cyvavio.Tests
                 CyvavioPrefs.DeleteKey(CyvavioPrefs.Prefs.HasPassedFTUE);
                 System.Globalization.CultureInfo.CurrentCulture = culture;
                 Application.persistentDataPath = appData;
+            }
+        }
+
+        static FromEngineMessage Coins(uint coins)
+        {
+            return new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(1, "p-1", "Ace", 0, coins,
+                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 1, new uint[0]) };
+        }
+
+        [Fact]
+        public void TheStoryboardHomesCoinShopRerollsWhenTheCoinsCoverTheShippedCostAndNotWhenTheyFallShort()
+        {
+            TheNextMissionsCommanderFromTheEngine();
+            var slots = new ItemShopSlot[0]; // today's slots sold out
+            try
+            {
+                BootToHome(onThisEngine: true).LoadNewStoryboardSystem(); // Home's dev button: the start again, on the second navigation system
+                var sbHome = FirstScreenOnTheSecondSystem<sb_Home_ViewController>();
+                LoadCampaignData.LoadData(); // the mission data the shop asks for, which only the first system's Home loads
+                _engine.Deliver(Coins(150));
+                var nav = sbHome.NavigationController;
+                Part<Button>(sbHome, "_CoinShopButton").onClick.Invoke();
+                FrameLoop.Run(60);
+                var shop = Assert.IsType<sb_CoinShop_ViewController>(nav.NavigationView.ViewController);
+                _engine.Deliver(new FromEngineMessage { currentShopItemsCallback = new CurrentShopItemsCallback(slots, false, new CommanderPickItem(), 3725000, 0) });
+                Assert.Equal("100", Part<Cyvavio.UI.OverdriveText>(shop, "_RefreshAmount").text); // ItemShopReroll.json's cost
+
+                // 150 coins cover it: the reroll goes to the engine with its cost and index.
+                var reroll = Part<Button>(shop, "_RefreshButton");
+                Assert.True(reroll.interactable);
+                reroll.onClick.Invoke();
+                var sent = _engine.Sent.Last().reRoll;
+                Assert.Equal(100u, sent.rollCost);
+                Assert.Equal(1, sent.rollIndex);
+
+                // The engine takes the coins and sends the new slots; the 50 left fall short of the next one.
+                _engine.Deliver(Coins(50));
+                _engine.Deliver(new FromEngineMessage { currentShopItemsCallback = new CurrentShopItemsCallback(slots, false, new CommanderPickItem(), 3725000, 1) });
+                FrameLoop.Run(150);
+                Assert.False(reroll.interactable);
+                _engine.Sent.Clear();
+                Assert.False(ApplicationServices.ItemShopService.Reroll());
+                Assert.Empty(_engine.Sent);
+            }
+            finally
+            {
+                ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System, false);
+                GameType.GetGameTypes().Clear();
+                CommanderType.GetCommanderTypes().Clear();
+                CampaignData.CurrentCampaign = null;
             }
         }
     }

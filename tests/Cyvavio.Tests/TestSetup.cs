@@ -13,6 +13,12 @@ namespace Cyvavio.Tests
     /// <summary>Each test starts on a fresh player: no objects, the clock at zero.</summary>
     public abstract class PlayerTest
     {
+        // The test run's own player files (prefs, downloads), as on a new machine.
+        static PlayerTest()
+        {
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "cyvavio-tests", System.Guid.NewGuid().ToString("N"));
+        }
+
         protected PlayerTest()
         {
             FrameLoop.Reset();
