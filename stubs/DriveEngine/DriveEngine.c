@@ -51,7 +51,7 @@ static uint32_t copy_out(char *buf, uint32_t bufLen, const char *src)
 
 EXPORT void DriveEngineCreate(void) {}
 EXPORT void NativeDriveEngineReload(void) {}
-EXPORT void DriveEnginePluginDestroy(void) {}
+/* DriveEnginePluginDestroy is with the message exchange below: the messages on their way and the commanders end with the engine. */
 
 /* The app's IsPluginAvailable probe: the stand-in is always there. */
 EXPORT int DriveEnginePluginIsInstantiated(void) { return 1; }
@@ -127,11 +127,33 @@ EXPORT uint32_t NativeGetResourcesPath(char *resourcesPath, uint32_t arraySize)
  * Meta game (CommanderType.cs, Cyvavio/Bridge/MetaGameServices.cs)
  * ------------------------------------------------------------------------------------- */
 
-/* 0 is CommanderType.CommanderDefinitionIdInvalid. */
+/* The engine's commanders by string id, as the host names them (StandInSetCommanderId); a string id it
+ * doesn't name is 0, CommanderType.CommanderDefinitionIdInvalid. */
+typedef struct { char *stringId; uint32_t id; } CommanderId;
+static CommanderId *g_commanderIds = NULL;
+static size_t g_commanderIdCount = 0;
+
 EXPORT uint32_t NativeMetaGameCommanderGetIntIdForStringId(const char *stringId)
 {
-  (void)stringId;
-  return 0;
+  uint32_t id = 0;
+  pthread_mutex_lock(&g_lock);
+  for (size_t i = 0; stringId != NULL && i < g_commanderIdCount; ++i)
+    if (strcasecmp(g_commanderIds[i].stringId, stringId) == 0)
+      id = g_commanderIds[i].id;
+  pthread_mutex_unlock(&g_lock);
+  return id;
+}
+
+/* Stand-in call for the host: the engine's commander of that string id. */
+EXPORT void StandInSetCommanderId(const char *stringId, uint32_t id)
+{
+  if (stringId == NULL)
+    return;
+  pthread_mutex_lock(&g_lock);
+  g_commanderIds = realloc(g_commanderIds, (g_commanderIdCount + 1) * sizeof(CommanderId));
+  g_commanderIds[g_commanderIdCount].stringId = strdup(stringId);
+  g_commanderIds[g_commanderIdCount++].id = id;
+  pthread_mutex_unlock(&g_lock);
 }
 
 /* name is a length-prefixed buffer (2-byte little-endian length, then UTF-8); no bays. */
@@ -147,12 +169,42 @@ EXPORT int MetaGameServiceGetVehicleItemBayDescriptor(uint8_t vehicleType, uint8
  * Message exchange (ExternalInterfaceMessageDispatcher.cs)
  * ------------------------------------------------------------------------------------- */
 
-/* Engine -> app: the app's buffer and a pointer to its size. The stand-in sends nothing,
- * so it writes no bytes and answers 0. */
+/* Engine -> app: the app's buffer and a pointer to its size. The stand-in sends nothing of its
+ * own; what the host hands it as the engine's (StandInSendEngineMessages) goes out here, as many
+ * whole batches as fit, and the answer is the bytes written. */
+static unsigned char *g_toApp = NULL;
+static size_t g_toAppLen = 0;
+static size_t *g_toAppBatches = NULL; /* each batch's length, in order */
+static size_t g_toAppBatchCount = 0;
+
 EXPORT uint32_t ExternalInterfaceSendMessages(unsigned char *bytes, const uint32_t *len)
 {
-  (void)bytes; (void)len;
-  return 0;
+  pthread_mutex_lock(&g_lock);
+  size_t n = 0, taken = 0;
+  while (taken < g_toAppBatchCount && len != NULL && n + g_toAppBatches[taken] <= *len)
+    n += g_toAppBatches[taken++];
+  if (n > 0 && bytes != NULL)
+    memcpy(bytes, g_toApp, n);
+  memmove(g_toApp, g_toApp + n, g_toAppLen - n);
+  g_toAppLen -= n;
+  memmove(g_toAppBatches, g_toAppBatches + taken, (g_toAppBatchCount - taken) * sizeof(size_t));
+  g_toAppBatchCount -= taken;
+  pthread_mutex_unlock(&g_lock);
+  return (uint32_t)n;
+}
+
+/* Stand-in call for the host: a batch of packed FromEngineMessages that the engine sends the app. */
+EXPORT void StandInSendEngineMessages(const unsigned char *bytes, uint32_t len)
+{
+  if (bytes == NULL || len == 0)
+    return;
+  pthread_mutex_lock(&g_lock);
+  g_toApp = realloc(g_toApp, g_toAppLen + len);
+  memcpy(g_toApp + g_toAppLen, bytes, len);
+  g_toAppLen += len;
+  g_toAppBatches = realloc(g_toAppBatches, (g_toAppBatchCount + 1) * sizeof(size_t));
+  g_toAppBatches[g_toAppBatchCount++] = len;
+  pthread_mutex_unlock(&g_lock);
 }
 
 /* App -> engine: the packed ToEngineMessage batch. Kept: the last batch, how many batches
@@ -162,9 +214,19 @@ static size_t g_lastBatchLen = 0;
 static uint64_t g_batchCount = 0;
 static uint64_t g_batchBytes = 0;
 
+/* The app's batches that the host has not taken yet (StandInTakeAppMessages). */
+static unsigned char *g_unread = NULL;
+static size_t g_unreadLen = 0;
+
 EXPORT void ExternalInterfaceReceiveMessages(const unsigned char *bytes, size_t len)
 {
   pthread_mutex_lock(&g_lock);
+  if (bytes != NULL && len > 0)
+  {
+    g_unread = realloc(g_unread, g_unreadLen + len);
+    memcpy(g_unread + g_unreadLen, bytes, len);
+    g_unreadLen += len;
+  }
   unsigned char *copy = len > 0 ? malloc(len) : NULL;
   if (copy != NULL && bytes != NULL)
     memcpy(copy, bytes, len);
@@ -174,6 +236,31 @@ EXPORT void ExternalInterfaceReceiveMessages(const unsigned char *bytes, size_t 
   g_batchCount++;
   g_batchBytes += len;
   pthread_mutex_unlock(&g_lock);
+}
+
+EXPORT void DriveEnginePluginDestroy(void)
+{
+  pthread_mutex_lock(&g_lock);
+  g_unreadLen = 0;
+  g_toAppLen = 0;
+  g_toAppBatchCount = 0;
+  for (size_t i = 0; i < g_commanderIdCount; ++i)
+    free(g_commanderIds[i].stringId);
+  g_commanderIdCount = 0;
+  pthread_mutex_unlock(&g_lock);
+}
+
+/* Stand-in query for the host: the app's message bytes since it last asked (whole batches), cleared;
+ * the answer is their length, or 0 with nothing copied when they don't fit in cap. */
+EXPORT uint32_t StandInTakeAppMessages(unsigned char *bytes, uint32_t cap)
+{
+  pthread_mutex_lock(&g_lock);
+  size_t n = g_unreadLen <= cap ? g_unreadLen : 0;
+  if (n > 0 && bytes != NULL)
+    memcpy(bytes, g_unread, n);
+  g_unreadLen = 0;
+  pthread_mutex_unlock(&g_lock);
+  return (uint32_t)n;
 }
 
 /* ---------------------------------------------------------------------------------------

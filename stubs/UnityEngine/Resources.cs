@@ -2,7 +2,7 @@
 // (Resources/ under AppContext.BaseDirectory, or the folder that UNITY_RESOURCES names):
 // - prefabs through its manifest prefabs.tsv: "path<TAB>root component class[es]" and, for a field that the
 //   code instantiates from, "field=prefab path"; "field=>prefab path" makes that prefab a child part of this
-//   one (a list inside a screen), and repeated on a List field, the list's parts in order; "field=^other" is the part that field other holds. "field=/A/B" is the
+//   one (a list inside a screen; "field=>!prefab path", a part stored inactive), and repeated on a List field, the list's parts in order; "field=^other" is the part that field other holds. "field=/A/B" is the
 //   prefab's own child A/B (named objects the code finds by name), made empty where the line names no part. The prefab is built with those components; each serialized
 //   reference field still null gets a blank placeholder of its type, as a prefab wires them.
 //   "field:JSON", in a tab column of its own (kept whole), is the serialized value a prefab stores in that field (a number, a list of
@@ -193,10 +193,12 @@ namespace UnityEngine
                     }
                     if (link != null && link[1].StartsWith(">"))
                     {
-                        // "field=>path": a part of this prefab (a child), built from that manifest line.
+                        // "field=>path": a part of this prefab (a child), built from that manifest line; "field=>!path", a part
+                        // the prefab stores inactive.
                         string[] partEntries;
-                        var part = Manifest.TryGetValue(link[1].Substring(1), out partEntries) ? BuildPrefab(link[1].Substring(1), partEntries) : null;
-                        if (part != null) { part.m_isAsset = false; part.transform.SetParent(go.transform, false); }
+                        var partPath = link[1].TrimStart('>', '!');
+                        var part = Manifest.TryGetValue(partPath, out partEntries) ? BuildPrefab(partPath, partEntries) : null;
+                        if (part != null) { part.m_isAsset = false; part.transform.SetParent(go.transform, false); part.m_activeSelf = !link[1].StartsWith(">!"); }
                         f.SetValue(c, part == null || f.FieldType == typeof(GameObject) ? (object)part : part.GetComponent(f.FieldType));
                         continue;
                     }

@@ -4,8 +4,15 @@
 // the frame loop, and when the app loads a scene by name it creates that scene's root object. Unity finds a
 // scene's scripts by class name, and so does the player.
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Text.Json.Serialization;
+using Cyvavio;
+using Cyvavio.DriveEngine.ExternalInterface;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -33,6 +40,7 @@ namespace UnityPlayer
         public static GameObject Boot()
         {
             LoadedScene = null;
+            s_togglesSent = false;
             SceneManager.sceneBuilder = BuildScene;
             return BuildBootScene();
         }
@@ -140,6 +148,86 @@ namespace UnityPlayer
 
         [System.Runtime.InteropServices.DllImport("DriveEngine")] static extern int StandInTakeLoadDataRequests();
 
+        /// <summary>The engine's start data, beside the player: its feature toggles and its tables, each under the name of the engine message that carries it.</summary>
+        public const string StartDataFile = "EngineStart.json";
+
+        /// <summary>The table the engine answers each of the app's start requests with (request*UpdateAll -> update*; the profile's campaign progress).</summary>
+        static readonly Dictionary<ToEngineMessage.Tag, string> s_tableAnswers = new Dictionary<ToEngineMessage.Tag, string>
+        {
+            { ToEngineMessage.Tag.requestGameTypeUpdateAll, "updateGameTypes" },
+            { ToEngineMessage.Tag.requestVehicleTypeUpdateAll, "updateVehicleTypes" },
+            { ToEngineMessage.Tag.requestCommanderUpdateAll, "updateCommanderInfoCallback" },
+            { ToEngineMessage.Tag.requestGameItemUpdateAll, "updateGameItems" },
+            { ToEngineMessage.Tag.requestGameUpgradeUpdateAll, "updateGameUpgrades" },
+            { ToEngineMessage.Tag.requestGameLootDropsUpdateAll, "updateLootDrops" },
+            { ToEngineMessage.Tag.requestMedalUpdateAll, "updateMedals" },
+            { ToEngineMessage.Tag.requestAchievementUpdateAll, "updateAchievementsCallback" },
+            { ToEngineMessage.Tag.requestGameAvatarMetaDataUpdateAll, "updateAvatarMetaData" },
+            { ToEngineMessage.Tag.requestCampaignProfileDataMessage, "requestCampaignProfileDataCallback" },
+        };
+
+        static bool s_togglesSent;
+
+        /// <summary>
+        /// The engine message named in the start data (featureToggles, updateGameTypes, ...), read from the file
+        /// into the member's class as the engine would fill it.
+        /// </summary>
+        public static FromEngineMessage StartMessage(string member)
+        {
+            var json = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, StartDataFile)))[member];
+            var property = typeof(FromEngineMessage).GetProperty(member);
+            var message = new FromEngineMessage();
+            property.SetValue(message, json.Deserialize(property.PropertyType, s_json));
+            return message;
+        }
+
+        /// <summary>The engine's answer from the start data to one of the app's start requests; null for any other message.</summary>
+        public static FromEngineMessage AnswerTo(ToEngineMessage request)
+        {
+            string member;
+            return s_tableAnswers.TryGetValue(request.GetTag(), out member) ? StartMessage(member) : null;
+        }
+
+        static readonly JsonSerializerOptions s_json = new JsonSerializerOptions { Converters = { new JsonStringEnumConverter() } };
+
+        /// <summary>
+        /// What the native engine answers the app at the start (the plug-in stand-in sends nothing of its own): once
+        /// it has loaded its data (LoadInit), its feature toggles (and it knows its commanders' string ids); and each table the app asks for, from the start
+        /// data. The answers go to the plug-in stand-in, which hands them to the app's dispatcher as the engine's
+        /// messages on its next frame. Called after each frame.
+        /// </summary>
+        public static void AnswerEngine()
+        {
+            var answers = new List<FromEngineMessage>();
+            if (!s_togglesSent && ApplicationServices.DriveEngineState == ApplicationServices.RushHourState.LoadInit)
+            {
+                s_togglesSent = true;
+                answers.Add(StartMessage("featureToggles"));
+                // The engine knows its commanders by their string ids (the campaign's opponents) from its data.
+                foreach (var commander in StartMessage("updateCommanderInfoCallback").updateCommanderInfoCallback.commanders)
+                    StandInSetCommanderId(commander.name, commander.commanderId);
+            }
+            var sent = new byte[1 << 20];
+            var stream = new MemoryStream(sent, 0, (int)StandInTakeAppMessages(sent, (uint)sent.Length));
+            while (stream.Position < stream.Length)
+            {
+                var request = new ToEngineMessage();
+                request.Unpack(stream);
+                var answer = AnswerTo(request);
+                if (answer != null) answers.Add(answer);
+            }
+            foreach (var answer in answers)
+            {
+                var packed = new MemoryStream();
+                answer.Pack(packed);
+                StandInSendEngineMessages(packed.ToArray(), (uint)packed.Length);
+            }
+        }
+
+        [System.Runtime.InteropServices.DllImport("DriveEngine")] static extern uint StandInTakeAppMessages(byte[] bytes, uint cap);
+        [System.Runtime.InteropServices.DllImport("DriveEngine")] static extern void StandInSendEngineMessages(byte[] bytes, uint len);
+        [System.Runtime.InteropServices.DllImport("DriveEngine")] static extern void StandInSetCommanderId(string stringId, uint id);
+
         /// <summary>True once the Home screen's view controller is up and active.</summary>
         public static bool HomeReached()
         {
@@ -191,6 +279,7 @@ namespace UnityPlayer
             bool home = FrameLoop.RunUntil(() =>
             {
                 Player.ReportEngineState();
+                Player.AnswerEngine();
                 if (Player.LoadedScene != scene) { scene = Player.LoadedScene; Debug.Log("UnityPlayer: frame " + FrameLoop.FrameCount + ", scene " + scene); }
                 return Player.HomeReached();
             }, maxFrames);

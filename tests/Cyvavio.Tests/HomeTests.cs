@@ -105,7 +105,7 @@ namespace Cyvavio.Tests
             Cyvavio.DriveEngine.DriveEngine.Destroy();
             ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
             Assert.NotNull(UnityPlayer.Player.Boot());
-            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); UnityPlayer.Player.AnswerEngine(); return UnityPlayer.Player.HomeReached(); }, 3600));
             return Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
         }
 

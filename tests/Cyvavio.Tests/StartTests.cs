@@ -11,7 +11,7 @@ namespace Cyvavio.Tests
     /// its data load settles when the engine leaves Loading, then LoadServices makes the services over
     /// frames. (AppLoadingView itself waits for ProfileService to build.)
     /// </summary>
-    public class StartTests : PlayerTest
+    public class StartTests : EngineTest
     {
         [Fact]
         public void EngineDataThenServicesThenSettingsLoad()
@@ -91,6 +91,47 @@ namespace Cyvavio.Tests
             Assert.Equal(AssignmentStatus.ExperimentNotFound, ApplicationServices.CyvavioLabActivateExperiment("report_test", "profile-1", out variation));
             Assert.Null(variation);
             Assert.Equal(AssignmentStatus.Invalid, ApplicationServices.CyvavioLabActivateExperiment("report_test", "", out variation));
+        }
+    }
+
+    /// <summary>The player's start as a new user's: the engine answers it from its start data (the player's own answer code).</summary>
+    public class EngineStartTests : PlayerTest, System.IDisposable
+    {
+        readonly System.Collections.Generic.List<string> _exceptions = new System.Collections.Generic.List<string>();
+
+        public EngineStartTests() { Application.logMessageReceived += Logged; }
+
+        void Logged(string message, string stack, LogType type) { if (type == LogType.Exception) _exceptions.Add(message); }
+
+        [Fact]
+        public void TheStartAsksForTheEnginesTablesKeepsThemAndHomesCoinShopOpens()
+        {
+            Engine.Destroy();
+            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
+            Assert.NotNull(UnityPlayer.Player.Boot());
+            System.Func<bool> frame = () => { UnityPlayer.Player.ReportEngineState(); UnityPlayer.Player.AnswerEngine(); return UnityPlayer.Player.HomeReached(); };
+            Assert.True(FrameLoop.RunUntil(frame, 3600));
+
+            // The engine's toggles and the tables the start asked for are kept: the shipped campaign's mission
+            // is against the engine's commander, in its race mode.
+            Assert.True(ApplicationServices.FeatureGate.IsFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor));
+            Assert.False(ApplicationServices.FeatureGate.IsFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System));
+            var mission = CampaignData.CurrentCampaign.GetMissionWithIndex(0);
+            Assert.Equal(new[] { "crashbot", "Race" }, new[] { mission.Commander.Name, mission.GameType.Name });
+            Assert.Equal(MG.VehicleClass.Truck, Cyvavio.Models.Vehicle.GetVehicleType(20).vehicleClass);
+
+            // Home's coin shop asks for the next mission's commander's shop.
+            var root = SceneDirector.Instance.RootNavigationController;
+            root.VisibleViewController().transform.Find("_CoinShopButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            FrameLoop.Run(60);
+            Assert.IsType<ItemShop_ViewController>(root.VisibleViewController());
+            Assert.Empty(_exceptions);
+        }
+
+        public void Dispose()
+        {
+            Application.logMessageReceived -= Logged;
+            Engine.Destroy(); // the engine's commanders go with it
         }
     }
 }

@@ -10,13 +10,15 @@ using Xunit;
 
 namespace Cyvavio.Tests
 {
-    /// <summary>Each test starts on a fresh player: no objects, the clock at zero.</summary>
+    /// <summary>Each test starts on a fresh player: no objects, the clock at zero, every feature off.</summary>
     public abstract class PlayerTest
     {
         protected PlayerTest()
         {
             FrameLoop.Reset();
             Resources.ClearCache();
+            foreach (Cyvavio.DriveEngine.FeatureType feature in System.Enum.GetValues(typeof(Cyvavio.DriveEngine.FeatureType)))
+                ApplicationServices.FeatureGate.SetFeatureEnabled(feature, false); // no engine toggles yet
         }
 
         /// <summary>A fresh run of the app for these static classes: collections empty, every other static field unset.</summary>
@@ -85,7 +87,31 @@ namespace Cyvavio.Tests
         readonly ExternalInterfaceMessageDispatcher _appDispatcher = ExternalInterfaceMessageDispatcher.Dispatcher;
         protected readonly EngineSide _engine = new EngineSide();
 
-        protected EngineTest() { ExternalInterfaceMessageDispatcher.Dispatcher = _engine; }
+        protected EngineTest()
+        {
+            ExternalInterfaceMessageDispatcher.Dispatcher = _engine;
+            new GameObject("Engine").AddComponent<StartAnswers>().Engine = _engine;
+        }
+
+        /// <summary>
+        /// The engine answering the app's start requests (its tables) from the player's start data, a frame later:
+        /// the first request of each, as the start sends them; a test that asks again hands in its own answer.
+        /// </summary>
+        class StartAnswers : MonoBehaviour
+        {
+            public EngineSide Engine;
+            readonly HashSet<ToEngineMessage.Tag> _answered = new HashSet<ToEngineMessage.Tag>();
+
+            void Update()
+            {
+                foreach (var request in Engine.Sent.ToArray())
+                {
+                    if (!_answered.Add(request.GetTag())) continue;
+                    var answer = UnityPlayer.Player.AnswerTo(request);
+                    if (answer != null) Engine.Deliver(answer);
+                }
+            }
+        }
 
         public void Dispose() { ExternalInterfaceMessageDispatcher.Dispatcher = _appDispatcher; }
     }

@@ -11,16 +11,17 @@ namespace Cyvavio {
   /// </summary>
   public static partial class ApplicationServices {
     private static readonly object _EngineHandlersOwner = new object();
-    private static bool _EngineHandlersRegistered = false;
+    private static ExternalInterfaceMessageDispatcher _EngineHandlersDispatcher;
 
     private static readonly Dictionary<string, CyvavioLabDef> _CyvavioLabDefinitions = new Dictionary<string, CyvavioLabDef>();
 
     static partial void RegisterEngineMessageHandlers() {
-      if (_EngineHandlersRegistered) {
+      // Once for the dispatcher the engine's messages come through.
+      var dispatcher = ExternalInterfaceMessageDispatcher.Dispatcher;
+      if (_EngineHandlersDispatcher == dispatcher) {
         return;
       }
-      _EngineHandlersRegistered = true;
-      var dispatcher = ExternalInterfaceMessageDispatcher.Dispatcher;
+      _EngineHandlersDispatcher = dispatcher;
       dispatcher.Subscribe(FromEngineMessage.Tag.featureToggles, _EngineHandlersOwner, HandleFeatureToggles);
       dispatcher.Subscribe(FromEngineMessage.Tag.funnelIdUpdated, _EngineHandlersOwner, HandleFunnelIdUpdated);
       dispatcher.Subscribe(FromEngineMessage.Tag.cyvavioLabDefinition, _EngineHandlersOwner, HandleCyvavioLabDefinition);

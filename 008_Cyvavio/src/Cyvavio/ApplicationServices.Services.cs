@@ -50,6 +50,19 @@ namespace Cyvavio {
     public static GameConfig GameConfig { get; set; }
 
     static partial void AddServiceSteps(List<Action> steps) {
+      // The engine's tables, asked for first: each subscribes to the engine's update and requests it, and the
+      // engine answers on a later frame, before the steps below that read them.
+      steps.Add(() => {
+        GameType.RefreshGameTypes();
+        Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+        CommanderType.RefreshCommanderTypes();
+        GameItem.RefreshGameItems();
+        GameUpgradeGen2.RefreshGameUpgrades();
+        LootDrop.RefreshLootDrops();
+        MedalType.RefreshMedalTypes();
+        AchievementType.RefreshAchievementTypes();
+        AvatarData.RefreshAvatarData();
+      });
       steps.Add(() => InitializeService(ref _AccountService, "AccountService"));
       steps.Add(() => InitializeService(ref _EmotionService, "EmotionService"));
       steps.Add(() => InitializeService(ref _JavaService, "JavaService"));
@@ -71,6 +84,9 @@ namespace Cyvavio {
       steps.Add(() => VehicleSkinData.CurrentData = new VehicleSkinData());
       // The training modules (training.json) that the training list shows.
       steps.Add(() => TrainingJSONData.CurrentData = new TrainingJSONData());
+      // The campaign (from the engine's game types and commanders) into the local profile, which the scene's
+      // onboarding director reads as it loads, before Home loads it again.
+      steps.Add(() => LoadCampaignData.LoadData());
     }
   }
 }
