@@ -168,6 +168,9 @@ namespace UnityPlayer
 
         static bool s_togglesSent;
 
+        /// <summary>The app's messages to the engine since the last frame.</summary>
+        static readonly byte[] s_sent = new byte[1 << 20];
+
         /// <summary>
         /// The engine message named in the start data (featureToggles, updateGameTypes, ...), read from the file
         /// into the member's class as the engine would fill it.
@@ -192,9 +195,9 @@ namespace UnityPlayer
 
         /// <summary>
         /// What the native engine answers the app at the start (the plug-in stand-in sends nothing of its own): once
-        /// it has loaded its data (LoadInit), its feature toggles (and it knows its commanders' string ids); and each table the app asks for, from the start
-        /// data. The answers go to the plug-in stand-in, which hands them to the app's dispatcher as the engine's
-        /// messages on its next frame. Called after each frame.
+        /// it has loaded its data (LoadInit), its feature toggles, and it knows its commanders' string ids; and each
+        /// table the app asks for, from the start data. The answers go to the plug-in stand-in, which hands them to
+        /// the app's dispatcher as the engine's messages on its next frame. Called after each frame.
         /// </summary>
         public static void AnswerEngine()
         {
@@ -207,8 +210,7 @@ namespace UnityPlayer
                 foreach (var commander in StartMessage("updateCommanderInfoCallback").updateCommanderInfoCallback.commanders)
                     StandInSetCommanderId(commander.name, commander.commanderId);
             }
-            var sent = new byte[1 << 20];
-            var stream = new MemoryStream(sent, 0, (int)StandInTakeAppMessages(sent, (uint)sent.Length));
+            var stream = new MemoryStream(s_sent, 0, (int)StandInTakeAppMessages(s_sent, (uint)s_sent.Length));
             while (stream.Position < stream.Length)
             {
                 var request = new ToEngineMessage();
