@@ -13,6 +13,7 @@ namespace Cyvavio.Core.EventScheduler
         private static string                     _ScheduleFilePath                     = null;
         private static ScheduleJson               _CurrentlyLoadedSchedule              = null;
         private static bool                       _IsInitialized                        = false;
+        private static bool                       _IsStarted                            = false;
         private static List<ScheduleJson.EventSpecObj> _QueuedEventsToSchedule          = new List<ScheduleJson.EventSpecObj>();
         private static bool                       _RemoveAllEvents                      = false;
         private static bool                       _LoggingEnabled                       = false;
@@ -92,6 +93,7 @@ namespace Cyvavio.Core.EventScheduler
                  // each getting a zero-delay timer.
                  FirePendingEvents(); // fire off any expired events from last session
                  SetUpEventTimers();    //for any timer events in the future, set up the timer to raise an event at the right time
+                 _IsStarted = true;
              }
              else
              {
@@ -137,8 +139,8 @@ namespace Cyvavio.Core.EventScheduler
                 // _CurrentlyLoadedSchedule.
                 ScheduleJson.SaveData();
                 
-                //set up timers if so desired (queued events pass false, since Start sets up their timers afterwards)
-                if ( addTimer )
+                //set up timers if so desired (queued events pass false, and events scheduled before Start get theirs from Start)
+                if ( addTimer && _IsStarted )
                 {
                     foreach ( ScheduleJson.EventInstanceObj newEventInstance in newEventInstances )
                     {

@@ -68,5 +68,19 @@ namespace Cyvavio.Tests
             Assert.Empty(ScheduleController.GetAllScheduledEvents());
             Assert.DoesNotContain("daily_race", File.ReadAllText(path));
         }
+
+        [Fact]
+        public void AnEventScheduledBetweenInitializeAndStartFiresOnce()
+        {
+            ScheduleController.OnScheduledEvent += e => Thread.Sleep(200); // a listener that saves what it got
+            ScheduleController.Initialize(TempFile("schedule.json"), false);
+            ScheduleController.ScheduleEvents(new ScheduleJson.EventSpecObj { EventId = "rate_us", StartTime = Now.AddSeconds(2) });
+            ScheduleController.Start();
+
+            var deadline = DateTime.Now.AddSeconds(10);
+            while (ScheduleController.GetAllScheduledEvents().Count > 0 && DateTime.Now < deadline) Thread.Sleep(50);
+            Thread.Sleep(500);
+            Assert.Equal("rate_us_0", Fired(_Fired));
+        }
     }
 }
