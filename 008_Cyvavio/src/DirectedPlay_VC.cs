@@ -30,7 +30,7 @@ using System;
     dataSource.LoadData();
 
     Cyvavio.ApplicationServices.DirectedTaskService.RequestDirectedTasks();
-    _CloseButton.onClick.AddListener(() => { this.DismissViewController(); } );
+    _CloseButton.onClick.AddListener(() => { PerformSegueWithIdentifier("Exit_Home_Pop"); } );
 
     // SetTimeText runs at once and then every TIME_REFRESH_SECONDS, so the countdown drops by one
     // each second until WillTransitionOut cancels it.

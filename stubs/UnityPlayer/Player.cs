@@ -34,6 +34,7 @@ namespace UnityPlayer
         {
             LoadedScene = null;
             SceneManager.sceneBuilder = BuildScene;
+            AssetServer.Download(); // what the engine has downloaded from the asset server
             return BuildBootScene();
         }
 

@@ -279,7 +279,7 @@ namespace Cyvavio.Tests
     }
     /// <summary>
     /// The app booted to Home with its dev features on: the scene director makes the NewGuyDev menu from the
-    /// prefab that the resource cache's manifest (downloaded by the engine into RAMS) names.
+    /// prefab that the resource cache's manifest names (the asset server's stand-in supplies it at the boot).
     /// </summary>
     public class DevMenuTests : EngineTest, System.IDisposable
     {
@@ -301,18 +301,9 @@ namespace Cyvavio.Tests
 
         Home_ViewController BootToHomeWithDevFeatures()
         {
-            Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x"));
-            var bundle = System.IO.Path.Combine(Application.persistentDataPath, "rams", "asset-bundles", "resourcecachemanifest");
-            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(bundle));
-            System.IO.File.WriteAllText(bundle, "ResourceCacheManifest\tResourceCacheManifestScriptableObject\t" +
-                "{\"Assets\":[{\"Key\":\"commonui/newguydev\",\"Type\":" + (int)ResourceRequestHandler.RequestType.ResourcesLoad +
-                ",\"FileLocation\":\"CommonUI/NewGuyDev\",\"PrefabCount\":1}]}\n");
+            Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x")); // a clean machine
             StandInSetDevFeaturesEnabled(1);
-            Cyvavio.DriveEngine.DriveEngine.Destroy();
-            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
-            Assert.NotNull(UnityPlayer.Player.Boot());
-            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
-            return UnityEngine.Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
+            return BootPlayerToHome();
         }
 
         [Fact]

@@ -102,11 +102,7 @@ namespace Cyvavio.Tests
         static Home_ViewController BootToHome()
         {
             ExternalInterfaceMessageDispatcher.Dispatcher = new ExternalInterfaceMessageDispatcher();
-            Cyvavio.DriveEngine.DriveEngine.Destroy();
-            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
-            Assert.NotNull(UnityPlayer.Player.Boot());
-            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
-            return Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
+            return BootPlayerToHome();
         }
 
         [Fact]

@@ -34,9 +34,7 @@ namespace Cyvavio.Tests
                 "{\"Key\":\"itemcardprefabs/weaponcard\",\"Type\":" + (int)ResourceRequestHandler.RequestType.ResourcesLoad +
                 ",\"FileLocation\":\"ItemCardPrefabs/WeaponCard\",\"PrefabCount\":1}," +
                 "{\"Key\":\"itemcardprefabs/coincard\",\"Type\":" + (int)ResourceRequestHandler.RequestType.ResourcesLoad +
-                ",\"FileLocation\":\"ItemCardPrefabs/CoinCard\",\"PrefabCount\":1}," +
-                "{\"Key\":\"uiprefabs/directedtaskitem\",\"Type\":" + (int)ResourceRequestHandler.RequestType.ResourcesLoad +
-                ",\"FileLocation\":\"UIPrefabs/DirectedTaskItem\",\"PrefabCount\":1}]}\n");
+                ",\"FileLocation\":\"ItemCardPrefabs/CoinCard\",\"PrefabCount\":1}]}\n");
 
             // The boot scene's resource cache and the theme its start loads.
             new GameObject("ResourceCache").AddComponent<ResourceCache>();
@@ -209,46 +207,6 @@ namespace Cyvavio.Tests
             Assert.Equal(150u, ApplicationServices.ProfileService.GetLocalProfile().Coins);
             Assert.Single(list.GetComponentsInChildren<ItemCard_View>());
         }
-        [Fact]
-        public void HomesDirectedPlayWidgetLeadsToACompletedTaskWhoseCoinsAreClaimedThroughTheEngine()
-        {
-            // With the engine's directed play feature on, Home shows the directed play widget; a completed task turns it to its
-            // claim button, which pushes the directed play screen of the root storyboard.
-            ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Directed_Play, true);
-            GameType.RefreshGameTypes();
-            _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] {
-                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
-                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]) }) });
-            new GameObject("RootUI_Scene").AddComponent<SceneLoader>();
-            FrameLoop.Run(30);
-            var root = SceneDirector.Instance.RootNavigationController;
-            var home = Assert.IsType<Home_ViewController>(root.VisibleViewController());
-            var done = new DirectedTaskContainer(77, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.Navigation__ItemShop, 0),
-                new DirectedTaskEventModifier[0]), DirectedTaskStatus.CompletedNotClaimed, 0, 250, "", "");
-            _engine.Deliver(new FromEngineMessage { directedTaskDataSync = new DirectedTaskDataSync(new[] { done }, 3600) });
-            var claim = Field<OverdriveButton>(Field<DirectedPlay_Widget>(home, "_DirectedPlayWidgetController"), "_ButtonClaim");
-            Assert.True(claim.gameObject.activeSelf);
-            _engine.Sent.Clear();
-            claim.onClick.Invoke();
-            FrameLoop.Run(60);
-            var tasks = Assert.IsType<DirectedPlay_VC>(root.VisibleViewController());
-            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestDirectedTaskDataSync);
-            _engine.Deliver(new FromEngineMessage { directedTaskDataSync = new DirectedTaskDataSync(new[] { done }, 3600) });
-            var row = Assert.Single(tasks.GetComponentsInChildren<DirectedTaskController>());
-
-            // Its claim button shows the coins on a coin card; claiming it goes to the engine, which then sends the tasks anew.
-            Field<OverdriveButton>(row, "_FooterClaimButton").onClick.Invoke();
-            var overlay = Assert.IsType<DirectedPlayClaimOverlay_VC>(tasks.PresentedViewController);
-            var coins = Assert.Single(overlay.CoinCardContainer.GetComponentsInChildren<ItemCard_View>());
-            Assert.Equal("\u00a2250", Field<Cyvavio.UI.OverdriveText>(coins, "ItemName").text);
-            _engine.Sent.Clear();
-            overlay.ClaimOverlayButton.onClick.Invoke();
-            Assert.Equal(77ul, _engine.Sent[0].claimDirectedTask.eventId);
-            Assert.Equal(ToEngineMessage.Tag.requestDirectedTaskDataSync, _engine.Sent[1].GetTag());
-            FrameLoop.Run(30);
-            Assert.Null(tasks.PresentedViewController);
-        }
-
         [Fact]
         public void HomesStoreButtonOpensTheStoreWhoseCartGoesToTheSummaryAndCheckoutStaysUnpaid()
         {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Cyvavio.DriveEngine.ExternalInterface;
 using UnityEngine;
@@ -49,6 +50,16 @@ namespace Cyvavio.Tests
             var request = new LoadDataAsyncRequest();
             ApplicationServices.Initialize(context, request);
             Assert.True(FrameLoop.RunUntil(() => request.State == LoadDataAsyncRequest.States.Success, 100));
+        }
+
+        /// <summary>The player from its boot scene to Home, reporting the engine's state as the engine would.</summary>
+        protected static Home_ViewController BootPlayerToHome()
+        {
+            Cyvavio.DriveEngine.DriveEngine.Destroy();
+            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
+            Assert.NotNull(UnityPlayer.Player.Boot());
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
+            return Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
         }
 
         /// <summary>A file of its own for a test to hand the code.</summary>

@@ -1,0 +1,94 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Cyvavio.DriveEngine;
+using Cyvavio.DriveEngine.ExternalInterface;
+using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
+using Cyvavio.UI;
+using UnityEngine;
+using Xunit;
+
+namespace Cyvavio.Tests
+{
+    /// <summary>
+    /// A clean machine: no downloaded content until the start, where the asset server's stand-in supplies it
+    /// (the resource cache's manifest and the configs the app reads from RAMS).
+    /// </summary>
+    public class DownloadedContentTests : EngineTest, System.IDisposable
+    {
+        readonly string _appData = Application.persistentDataPath;
+
+        public new void Dispose()
+        {
+            Application.persistentDataPath = _appData;
+            ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Directed_Play, false);
+            ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Store, false);
+            GameType.GetGameTypes().Clear();
+            base.Dispose();
+        }
+
+        static T Field<T>(object screen, string name)
+        {
+            return (T)screen.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+        }
+
+        Home_ViewController BootToHomeOnACleanMachine()
+        {
+            Application.persistentDataPath = Path.GetDirectoryName(TempFile("x"));
+            return BootPlayerToHome();
+        }
+
+        [Fact]
+        public void HomesStoreButtonOpensTheStoreHomeWithAStoreCell()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US"); // a store country
+            try
+            {
+                ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Store, true);
+                var home = BootToHomeOnACleanMachine();
+                var boost = new StoreItem("boost", "Boost", "https://store.example/boost.png", "", "", "$4.99", "$4.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, false, new ushort[0]);
+                _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost }) });
+                Field<OverdriveButton>(home, "_StoreButton").onClick.Invoke();
+                FrameLoop.Run(60);
+                var store = Assert.IsType<Store_Storyboard>(home.NavigationController.VisibleViewController());
+                var storeHome = Assert.IsType<StoreHome_ViewController>(store.VisibleViewController());
+                Assert.Equal("Boost", Assert.Single(storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>()).ItemNameText.text);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void HomesDirectedPlayListClaimsATaskAndClosesBackToHome()
+        {
+            ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Directed_Play, true);
+            var home = BootToHomeOnACleanMachine();
+            GameType.RefreshGameTypes(); // the engine's game types, which the list's game modes name
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] {
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]) }) });
+            var done = new DirectedTaskContainer(77, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.Navigation__ItemShop, 0),
+                new DirectedTaskEventModifier[0]), DirectedTaskStatus.CompletedNotClaimed, 0, 250, "", "");
+            _engine.Deliver(new FromEngineMessage { directedTaskDataSync = new DirectedTaskDataSync(new[] { done }, 3600) });
+            Field<OverdriveButton>(Field<DirectedPlay_Widget>(home, "_DirectedPlayWidgetController"), "_ButtonClaim").onClick.Invoke();
+            FrameLoop.Run(60);
+            var tasks = Assert.IsType<DirectedPlay_VC>(home.NavigationController.VisibleViewController());
+            _engine.Deliver(new FromEngineMessage { directedTaskDataSync = new DirectedTaskDataSync(new[] { done }, 3600) });
+            var row = Assert.Single(tasks.GetComponentsInChildren<DirectedTaskController>());
+
+            Field<OverdriveButton>(row, "_FooterClaimButton").onClick.Invoke();
+            var overlay = Assert.IsType<DirectedPlayClaimOverlay_VC>(tasks.PresentedViewController);
+            _engine.Sent.Clear();
+            overlay.ClaimOverlayButton.onClick.Invoke();
+            Assert.Equal(77ul, _engine.Sent[0].claimDirectedTask.eventId);
+            FrameLoop.Run(30);
+
+            Field<OverdriveButton>(tasks, "_CloseButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            Assert.Same(home, home.NavigationController.VisibleViewController());
+        }
+    }
+}
