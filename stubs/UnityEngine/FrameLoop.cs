@@ -180,6 +180,13 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The player's app goes to the background (true) or comes back (false): OnApplicationPause to every live behaviour.</summary>
+        public static void ApplicationPause(bool paused)
+        {
+            foreach (var b in s_behaviours.ToArray())
+                if (Live(b)) Messages.Invoke(b, "OnApplicationPause", paused);
+        }
+
         /// <summary>Runs n frames.</summary>
         public static void Run(int frames) { for (int i = 0; i < frames; i++) Step(); }
 

@@ -1,6 +1,6 @@
 // The start: does Unity's part for the app and no more. It builds the boot scene's objects as the boot scene
 // holds them (the loading screen: a canvas with AppLoadingView, its progress bar, background and logo; the
-// ResourceCache object), runs
+// ResourceCache, theme system, NativeLibMessageReceiver and EventSystem objects), runs
 // the frame loop, and when the app loads a scene by name it creates that scene's root object. Unity finds a
 // scene's scripts by class name, and so does the player.
 using System;
@@ -66,6 +66,11 @@ namespace UnityPlayer
             var themeType = FindType("OverdriveThemeSystem");
             if (themeType == null) Debug.LogError("UnityPlayer: the boot scene's script OverdriveThemeSystem is not in the build");
             else new GameObject("ThemeSystem").AddComponent(themeType);
+            // The receiver of the native plug-ins' messages (it keeps itself too) and the UI's event system.
+            var receiverType = FindType("Cyvavio.Core.Utils.NativeLibMessageReceiver");
+            if (receiverType == null) Debug.LogError("UnityPlayer: the boot scene's script Cyvavio.Core.Utils.NativeLibMessageReceiver is not in the build");
+            else new GameObject("NativeLibMessageReceiver").AddComponent(receiverType);
+            new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
             return canvas;
         }
 

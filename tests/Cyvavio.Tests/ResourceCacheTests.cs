@@ -14,9 +14,12 @@ namespace Cyvavio.Tests
         public void SpriteKeyNotInManifestShowsTheNotFoundPlaceholder()
         {
             ThemeSystem.Create(); // the cache picks theme variants
-            // The boot scene's cache object.
+            // The boot scene's cache object, on a machine with nothing downloaded.
+            var appData = Application.persistentDataPath;
+            Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x"));
             var cache = new GameObject("ResourceCache").AddComponent<ResourceCache>();
             FrameLoop.Run(2);
+            Application.persistentDataPath = appData;
             Assert.False(cache.IsInitialized);
             Assert.False(cache.DoesResourceObjectExist("ui/icons/star"));
 

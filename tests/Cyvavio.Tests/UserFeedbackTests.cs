@@ -1,15 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Cyvavio.Core.EventScheduler;
 using Cyvavio.Core.UI.UserFeedback;
 using Cyvavio.Core.UserFeedback;
+using Cyvavio.DriveEngine.ExternalInterface;
 using UnityEngine;
 using Xunit;
 
 namespace Cyvavio.Tests
 {
-    public class UserFeedbackTests : PlayerTest
+    public class UserFeedbackTests : EngineTest
     {
         /// <summary>A feedback modal as the app's star modal derives it; it reads what Initialize kept.</summary>
         class StarsModal : UserFeedbackModal
@@ -63,6 +65,39 @@ namespace Cyvavio.Tests
             Assert.False(UserFeedbackController.ShouldShowFeedback());
             Assert.Equal(new[] { "rate_us_later_0" }, ScheduleController.GetAllScheduledEvents().ConvertAll(e => e.InstanceId));
             Assert.Equal(new List<string> { "rate_us", "rate_us_later" }, UserFeedbackController.CurrentlyLoadedPendingFeedback.ScheduledFeedbackList);
+        }
+
+        [Fact]
+        public void TheServiceTheStartInitializesShowsTheDueFeedbackPromptWhenTheAppComesBack()
+        {
+            // A clean machine whose player has played five matches since the feedback feature and seen the notification prompt.
+            var appData = Application.persistentDataPath;
+            Application.persistentDataPath = Path.GetDirectoryName(TempFile("x"));
+            FreshStatics(typeof(ScheduleController), typeof(UserFeedbackController), typeof(Cyvavio.Core.Notifications.CyvavioNotificationsController));
+            CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.MatchesSinceFeedbackFeature, 5);
+            CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.HasSeenNotificationOptInPrePrompt, 1);
+            try
+            {
+                // The start schedules the downloaded prompt, already due; Home's dev button starts the second navigation system.
+                BootPlayerToHome().LoadNewStoryboardSystem();
+                Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return GameManager.NavigationController != null
+                    && UnityEngine.Object.FindObjectsOfType<sb_Home_ViewController>().Any(vc => vc.isActiveAndEnabled); }, 3600));
+                Assert.Equal(new List<string> { "rate_us" }, UserFeedbackController.CurrentlyLoadedPendingFeedback.FeedbackList);
+                _engine.Deliver(new FromEngineMessage { accountUpdatedCallback = new AccountUpdatedCallback(
+                    "u-2", "p-9", "ACE", "ace@cars.com", true, ProfileAccountConnectionState.ProfileAccountConnectionStateValidSession, "active", "2001-03-09", true) });
+
+                FrameLoop.ApplicationPause(true);
+                FrameLoop.ApplicationPause(false);
+                FrameLoop.Run(30);
+                var modal = UnityEngine.Object.FindObjectsOfType<UserFeedbackModalViewController>().Single(vc => vc.isActiveAndEnabled);
+                Assert.Equal(5, modal.UserFeedbackModalBase.GetComponentsInChildren<UserFeedbackModalFeedbackButton>().Length);
+                Assert.False(UserFeedbackController.ShouldShowFeedback());
+            }
+            finally
+            {
+                Application.persistentDataPath = appData;
+                Cyvavio.ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System, false);
+            }
         }
     }
 }

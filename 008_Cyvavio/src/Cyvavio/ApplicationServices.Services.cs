@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Cyvavio {
   /// <summary>The services, in the order LoadServices makes them.</summary>
@@ -71,6 +72,19 @@ namespace Cyvavio {
       steps.Add(() => VehicleSkinData.CurrentData = new VehicleSkinData());
       // The training modules (training.json) that the training list shows.
       steps.Add(() => TrainingJSONData.CurrentData = new TrainingJSONData());
+      // The feedback prompts (user_feedback.json from RAMS) and the local notifications (the engine's notifications_spec.json),
+      // then the event scheduler behind them, started after the feedback library as it requires; once an app run
+      // (the start again keeps them).
+      steps.Add(() => {
+        if (Cyvavio.Core.EventScheduler.ScheduleController.IsInitialized) {
+          return;
+        }
+        Cyvavio.Core.Notifications.CyvavioNotificationsController.Initialize(Cyvavio.DriveEngine.Platform.GetPathForResource("basestation/config/gameData/notifications_spec.json"),
+          Application.persistentDataPath + "/scheduled_notifications.json", Cyvavio.Core.Utilities.Localization.Get);
+        UserFeedbackAndNotificationService.Initialize();
+        Cyvavio.Core.EventScheduler.ScheduleController.Initialize(Application.persistentDataPath + "/event_schedule.json");
+        Cyvavio.Core.EventScheduler.ScheduleController.Start();
+      });
     }
   }
 }
