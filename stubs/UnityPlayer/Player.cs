@@ -66,11 +66,19 @@ namespace UnityPlayer
             var themeType = FindType("OverdriveThemeSystem");
             if (themeType == null) Debug.LogError("UnityPlayer: the boot scene's script OverdriveThemeSystem is not in the build");
             else new GameObject("ThemeSystem").AddComponent(themeType);
-            // The receiver of the native plug-ins' messages (it keeps itself too) and the UI's event system.
+            // The receiver of the native plug-ins' messages (it keeps itself too) and the UI's event system, with the
+            // app's drag helper that the event system's object carries (wired before it wakes).
             var receiverType = FindType("Cyvavio.Core.Utils.NativeLibMessageReceiver");
-            if (receiverType == null) Debug.LogError("UnityPlayer: the boot scene's script Cyvavio.Core.Utils.NativeLibMessageReceiver is not in the build");
-            else new GameObject("NativeLibMessageReceiver").AddComponent(receiverType);
-            new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+            var dragType = FindType("EventSystemDragHelper");
+            if (receiverType == null || dragType == null) Debug.LogError("UnityPlayer: the boot scene's scripts NativeLibMessageReceiver/EventSystemDragHelper are not in the build");
+            else
+            {
+                new GameObject("NativeLibMessageReceiver").AddComponent(receiverType);
+                var events = new GameObject("EventSystem");
+                events.SetActive(false);
+                SetField(events.AddComponent(dragType), "_EventSystem", events.AddComponent<UnityEngine.EventSystems.EventSystem>());
+                events.SetActive(true);
+            }
             return canvas;
         }
 
