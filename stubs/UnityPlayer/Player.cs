@@ -1,6 +1,6 @@
 // The start: does Unity's part for the app and no more. It builds the boot scene's objects as the boot scene
 // holds them (the loading screen: a canvas with AppLoadingView, its progress bar, background and logo; the
-// ResourceCache object), runs
+// ResourceCache, theme system, NativeLibMessageReceiver and EventSystem objects), runs
 // the frame loop, and when the app loads a scene by name it creates that scene's root object. Unity finds a
 // scene's scripts by class name, and so does the player.
 using System;
@@ -51,6 +51,7 @@ namespace UnityPlayer
             LoadedScene = null;
             s_togglesSent = false;
             SceneManager.sceneBuilder = BuildScene;
+            AssetServer.Download(); // what the engine has downloaded from the asset server
             return BuildBootScene();
         }
 
@@ -82,6 +83,19 @@ namespace UnityPlayer
             var themeType = FindType("OverdriveThemeSystem");
             if (themeType == null) Debug.LogError("UnityPlayer: the boot scene's script OverdriveThemeSystem is not in the build");
             else new GameObject("ThemeSystem").AddComponent(themeType);
+            // The receiver of the native plug-ins' messages (it keeps itself too) and the UI's event system, with the
+            // app's drag helper that the event system's object carries (wired before it wakes).
+            var receiverType = FindType("Cyvavio.Core.Utils.NativeLibMessageReceiver");
+            var dragType = FindType("EventSystemDragHelper");
+            if (receiverType == null || dragType == null) Debug.LogError("UnityPlayer: the boot scene's scripts NativeLibMessageReceiver/EventSystemDragHelper are not in the build");
+            else
+            {
+                new GameObject("NativeLibMessageReceiver").AddComponent(receiverType);
+                var events = new GameObject("EventSystem");
+                events.SetActive(false);
+                SetField(events.AddComponent(dragType), "_EventSystem", events.AddComponent<UnityEngine.EventSystems.EventSystem>());
+                events.SetActive(true);
+            }
             return canvas;
         }
 

@@ -153,9 +153,7 @@ namespace Cyvavio.Tests
         {
             if (!onThisEngine)
                 ExternalInterfaceMessageDispatcher.Dispatcher = new ExternalInterfaceMessageDispatcher();
-            Cyvavio.DriveEngine.DriveEngine.Destroy();
-            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
-            Assert.NotNull(UnityPlayer.Player.Boot());
+            BootPlayer();
         }
 
         // The second navigation system's first screen, once the start has reached it.
@@ -173,9 +171,9 @@ namespace Cyvavio.Tests
         // The app from its boot scene to Home, as the player starts it.
         static Home_ViewController BootToHome(bool onThisEngine = false)
         {
-            Boot(onThisEngine);
-            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); UnityPlayer.Player.AnswerEngine(); return UnityPlayer.Player.HomeReached(); }, 3600));
-            return Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
+            if (!onThisEngine)
+                ExternalInterfaceMessageDispatcher.Dispatcher = new ExternalInterfaceMessageDispatcher();
+            return BootPlayerToHome();
         }
 
         // The engine's game mode, car and commander of the shipped campaign's mission, whose commander's items the shop offers.

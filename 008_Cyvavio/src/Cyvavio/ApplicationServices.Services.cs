@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Cyvavio {
   /// <summary>The services, in the order LoadServices makes them.</summary>
@@ -87,6 +88,19 @@ namespace Cyvavio {
       // The campaign (from the engine's game types and commanders) into the local profile, which the scene's
       // onboarding director reads as it loads, before Home loads it again.
       steps.Add(() => LoadCampaignData.LoadData());
+      // The feedback prompts (user_feedback.json from RAMS) and the local notifications (the engine's notifications_spec.json),
+      // then the event scheduler behind them, started after the feedback library as it requires; once an app run
+      // (the start again keeps them).
+      steps.Add(() => {
+        if (Cyvavio.Core.EventScheduler.ScheduleController.IsInitialized) {
+          return;
+        }
+        Cyvavio.Core.Notifications.CyvavioNotificationsController.Initialize(Cyvavio.DriveEngine.Platform.GetPathForResource("basestation/config/gameData/notifications_spec.json"),
+          Application.persistentDataPath + "/scheduled_notifications.json", Cyvavio.Core.Utilities.Localization.Get);
+        UserFeedbackAndNotificationService.Initialize();
+        Cyvavio.Core.EventScheduler.ScheduleController.Initialize(Application.persistentDataPath + "/event_schedule.json");
+        Cyvavio.Core.EventScheduler.ScheduleController.Start();
+      });
     }
   }
 }
