@@ -376,12 +376,6 @@ namespace Cyvavio.Tests
             }
         }
 
-        static FromEngineMessage Coins(uint coins)
-        {
-            return new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(1, "p-1", "Ace", 0, coins,
-                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 1, new uint[0]) };
-        }
-
         [Fact]
         public void TheStoryboardHomesCoinShopRerollsWhenTheCoinsCoverTheShippedCostAndNotWhenTheyFallShort()
         {
@@ -391,7 +385,7 @@ namespace Cyvavio.Tests
             {
                 var sbHome = StoryboardHome(BootToHomeOnThisEngine());
                 LoadCampaignData.LoadData(); // the mission data the shop asks for, which only the first system's Home loads
-                _engine.Deliver(Coins(150));
+                _engine.Deliver(StoreCacheTests.Coins(150));
                 var nav = sbHome.NavigationController;
                 Part<Button>(sbHome, "_CoinShopButton").onClick.Invoke();
                 FrameLoop.Run(60);
@@ -408,7 +402,7 @@ namespace Cyvavio.Tests
                 Assert.Equal(1, sent.rollIndex);
 
                 // The engine takes the coins and sends the new slots; the 50 left fall short of the next one.
-                _engine.Deliver(Coins(50));
+                _engine.Deliver(StoreCacheTests.Coins(50));
                 _engine.Deliver(new FromEngineMessage { currentShopItemsCallback = new CurrentShopItemsCallback(slots, false, new CommanderPickItem(), 3725000, 1) });
                 FrameLoop.Run(150);
                 Assert.False(reroll.interactable);

@@ -63,6 +63,25 @@ namespace Cyvavio.Tests
             return (T)screen.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
         }
 
+        /// <summary>The engine's profile: player 1 with these coins.</summary>
+        internal static FromEngineMessage Coins(uint coins)
+        {
+            return new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(1, "p-1", "Ace", 0, coins,
+                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 1, new uint[0]) };
+        }
+
+        /// <summary>The shop is asked for the commander of the next mission: the engine's game types and commanders, the shipped campaign.</summary>
+        void TheNextMissionsCommanderFromTheEngine()
+        {
+            GameType.RefreshGameTypes();
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
+            CommanderType.RefreshCommanderTypes();
+            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new UpdateCommanderInfo(new[] {
+                new Commander(0, 0, 0, 0, 0, 0, 0, true, "crashbot", "", "", "", "", new[] { "", "", "", "" }, "",
+                    new[] { new CommanderStar(0, ""), new CommanderStar(0, ""), new CommanderStar(0, "") }, new string[0], new[] { DrivingLicenseCategory.CAR }, 0, 1) }) });
+            LoadCampaignData.LoadData();
+        }
+
         [Fact]
         public void ItemDetailBuyIsOfferedOnlyWhenTheCoinsCoverTheCost()
         {
@@ -70,15 +89,13 @@ namespace Cyvavio.Tests
             var item = new ItemShopItem(3, "nitro", ItemShopType.Consumable, 100);
 
             // The item shop presents its detail modal prefab and initializes it for buying.
-            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(1, "p-1", "Ace", 0, 40,
-                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 1, new uint[0]) });
+            _engine.Deliver(Coins(40));
             var modal = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/ItemDetailModal_VC"))).GetComponent<ItemDetailModal_VC>();
             modal.Initialize(item, ItemAction.Buy, 0);
             Assert.NotNull(Field<Transform>(modal, "_CardContainerTransform").GetComponentInChildren<ItemCard_View>());
             Assert.False(Field<OverdriveButton>(modal, "_BuyButton").interactable);
 
-            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(1, "p-1", "Ace", 0, 100,
-                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 1, new uint[0]) });
+            _engine.Deliver(Coins(100));
             modal.Initialize(item, ItemAction.Buy, 0);
             Assert.True(Field<OverdriveButton>(modal, "_BuyButton").interactable);
         }
@@ -161,16 +178,8 @@ namespace Cyvavio.Tests
         [Fact]
         public void CoinShopFromHomeSellsTheEnginesSlotsAndABuyTheEngineRefusesKeepsTheCoinsAndABoughtCardIsNoLongerForSale()
         {
-            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(1, "p-1", "Ace", 0, 150,
-                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 1, new uint[0]) });
-            // The shop is asked for the commander of the next mission: the engine's game types and commanders, the shipped campaign.
-            GameType.RefreshGameTypes();
-            _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
-            CommanderType.RefreshCommanderTypes();
-            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new UpdateCommanderInfo(new[] {
-                new Commander(0, 0, 0, 0, 0, 0, 0, true, "crashbot", "", "", "", "", new[] { "", "", "", "" }, "",
-                    new[] { new CommanderStar(0, ""), new CommanderStar(0, ""), new CommanderStar(0, "") }, new string[0], new[] { DrivingLicenseCategory.CAR }, 0, 1) }) });
-            LoadCampaignData.LoadData();
+            _engine.Deliver(Coins(150));
+            TheNextMissionsCommanderFromTheEngine();
 
             // The home scene's root puts up the root storyboard, which opens on Home; its coin shop button pushes the
             // coin shop, which asks the engine for today's slots.
@@ -213,6 +222,75 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { buyItemCallback = new BuyItemCallback(true, "slot1") });
             Assert.False(Field<OverdriveButton>(card, "_CardButton").interactable);
         }
+        [Fact]
+        public void AnUpgradeBoughtInHomesCoinShopIsListedOnTheGaragesUpgradesWhereItEquips()
+        {
+            _engine.Deliver(Coins(40));
+            TheNextMissionsCommanderFromTheEngine();
+            StoreGarageTests.EveryPoolCarFromTheEngine(_engine);
+            foreach (var id in Cyvavio.Models.VehiclePool.ModelIds)
+                _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(id, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
+            StoreGarageTests.BoostForCar9FromTheEngine(_engine);
+            _engine.Deliver(new FromEngineMessage { vehicleUpgradesUpdated = new VehicleUpgradesUpdated(9, new Upgrade[0]) });
+
+            // Home's coin shop sells the boost; 40 coins fall short of its 250.
+            new GameObject("RootUI_Scene").AddComponent<SceneLoader>();
+            FrameLoop.Run(30);
+            var root = SceneDirector.Instance.RootNavigationController;
+            var home = Assert.IsType<Home_ViewController>(root.VisibleViewController());
+            Field<OverdriveButton>(home, "_CoinShopButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            var shop = Assert.IsType<ItemShop_ViewController>(root.VisibleViewController());
+            var slot = new ItemShopSlot("slot1", new ItemShopItem(7, "boost", ItemShopType.Upgrade, 250), false);
+            _engine.Deliver(new FromEngineMessage { currentShopItemsCallback = new CurrentShopItemsCallback(new[] { slot }, false, new CommanderPickItem(), 3725000, 0) });
+            var card = Assert.Single(Field<Cyvavio.Core.UI.ListView>(shop, "_ItemListView").GetComponentsInChildren<ItemCard_View>());
+            Field<OverdriveButton>(card, "_CardButton").onClick.Invoke();
+            var modal = Assert.IsType<ItemDetailModal_VC>(shop.PresentedViewController);
+            Assert.False(Field<OverdriveButton>(modal, "_BuyButton").interactable);
+            Field<OverdriveButton>(modal, "_CloseButton").onClick.Invoke();
+            FrameLoop.Run(30);
+
+            // With 300 it buys through the engine, which takes the coins and puts the boost in the inventory.
+            _engine.Deliver(Coins(300));
+            Field<OverdriveButton>(card, "_CardButton").onClick.Invoke();
+            modal = Assert.IsType<ItemDetailModal_VC>(shop.PresentedViewController);
+            var buy = Field<OverdriveButton>(modal, "_BuyButton");
+            Assert.True(buy.interactable);
+            buy.onClick.Invoke();
+            Assert.Equal(7u, _engine.Sent.Last().buyItem.slot.item.itemId);
+            _engine.Deliver(new FromEngineMessage { buyItemCallback = new BuyItemCallback(true, "slot1") });
+            _engine.Deliver(new FromEngineMessage { upgradesInventoryUpdated = new UpgradesInventoryUpdated(new[] { new Upgrade(7, 1) }) });
+            _engine.Deliver(Coins(50));
+
+            // Back on Home, its garage button; the car's detail opens its upgrades, which list the boost.
+            root.PopViewController(Cyvavio.UI.SegueAnimationTransition.AnimationType.Slide);
+            FrameLoop.Run(60);
+            Field<ProgressionOverlayView>(home, "_ProgressionView").GarageButton.onClick.Invoke();
+            FrameLoop.Run(60);
+            var garage = Assert.IsType<Garage_Storyboard>(root.VisibleViewController());
+            var garageHome = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController());
+            garageHome.GetComponentsInChildren<GarageHome_ListViewCell>().Single(c => c.ModelId == 9).SelectButton.onClick.Invoke();
+            FrameLoop.Run(60);
+            var detail = Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController());
+            Field<GarageVehicleDetailView_Cars>(detail, "_CarView").UpgradesButton.onClick.Invoke();
+            FrameLoop.Run(60);
+            var upgrades = Assert.IsType<GarageUpgrades_ViewController>(garage.VisibleViewController());
+            var listed = Assert.Single(upgrades.UpgradeListView.GetComponentsInChildren<ItemCard_View>());
+            Assert.Empty(upgrades.EquippedUpgradeListView.GetComponentsInChildren<ItemCard_View>());
+
+            // Its card equips it on the car through the engine; the equipped list then holds it.
+            Field<OverdriveButton>(listed, "_CardButton").onClick.Invoke();
+            modal = Assert.IsType<ItemDetailModal_VC>(upgrades.PresentedViewController);
+            Field<OverdriveButton>(modal, "_EquipButton").onClick.Invoke();
+            var sent = _engine.Sent.Last().equipUpgradesToVehicleInventory;
+            Assert.Equal(9, sent.vehicleTypeId);
+            Assert.Equal(7u, sent.upgrades.Single().id);
+            _engine.Deliver(new FromEngineMessage { vehicleUpgradesUpdated = new VehicleUpgradesUpdated(9, new[] { new Upgrade(7, 1) }) });
+            FrameLoop.Run(30);
+            Assert.Single(upgrades.EquippedUpgradeListView.GetComponentsInChildren<ItemCard_View>());
+            Assert.Empty(upgrades.UpgradeListView.GetComponentsInChildren<ItemCard_View>());
+        }
+
         [Fact]
         public void HomesDirectedPlayWidgetLeadsToACompletedTaskWhoseCoinsAreClaimedThroughTheEngine()
         {
