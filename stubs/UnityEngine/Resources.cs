@@ -2,7 +2,7 @@
 // (Resources/ under AppContext.BaseDirectory, or the folder that UNITY_RESOURCES names):
 // - prefabs through its manifest prefabs.tsv: "path<TAB>root component class[es]" and, for a field that the
 //   code instantiates from, "field=prefab path"; "field=>prefab path" makes that prefab a child part of this
-//   one (a list inside a screen), and repeated on a List field, the list's parts in order; "field=^other" is the part that field other holds. "field=/A/B" is the
+//   one (a list inside a screen), and repeated on a List or array field, its parts in order; "field=^other" is the part that field other holds. "field=/A/B" is the
 //   prefab's own child A/B (named objects the code finds by name), made empty where the line names no part. The prefab is built with those components; each serialized
 //   reference field still null gets a blank placeholder of its type, as a prefab wires them.
 //   "field:JSON", in a tab column of its own (kept whole), is the serialized value a prefab stores in that field (a number, a list of
@@ -140,7 +140,7 @@ namespace UnityEngine
             GameObject.s_all.Remove(go);
             var links = new List<string[]>();
             var values = entries.Where(IsValue).ToArray();
-            foreach (var e in entries.Except(values))
+            foreach (var e in entries.Where(e => !values.Contains(e)))
             {
                 var eq = e.IndexOf('=');
                 if (eq > 0) { links.Add(new[] { e.Substring(0, eq), e.Substring(eq + 1) }); continue; }
@@ -160,12 +160,12 @@ namespace UnityEngine
             foreach (var c in go.m_components.ToArray())
                 foreach (var f in CloneUtil.AllFields(c.GetType(), typeof(Component)))
                 {
-                    if (IsSerialized(f) && f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)
+                    if (IsSerialized(f) && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
                         && links.Any(l => l[0] == f.Name && l[1].StartsWith(">")))
                     {
-                        // "field=>path" repeated on a list field: the list holds those parts (children), in the line's order.
-                        var list = (System.Collections.IList)Activator.CreateInstance(f.FieldType);
-                        var et = f.FieldType.GetGenericArguments()[0];
+                        // "field=>path" repeated on a list or array field: it holds those parts (children), in the line's order.
+                        var et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+                        var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(et));
                         foreach (var l in links.Where(l => l[0] == f.Name))
                         {
                             string[] partEntries;
@@ -173,7 +173,8 @@ namespace UnityEngine
                             if (part != null) { part.m_isAsset = false; part.transform.SetParent(go.transform, false); }
                             list.Add(part == null || et == typeof(GameObject) ? (object)part : part.GetComponent(et));
                         }
-                        f.SetValue(c, list);
+                        if (f.FieldType.IsArray) { var array = Array.CreateInstance(et, list.Count); list.CopyTo(array, 0); f.SetValue(c, array); }
+                        else f.SetValue(c, list);
                         continue;
                     }
                     if (!IsSerialized(f) || f.GetValue(c) != null) continue;

@@ -134,7 +134,7 @@ namespace Cyvavio.Tests
         public void GarageItemsEquipAWeaponFromItsCardAndUnequipItFromItsBay()
         {
             // Car 9 owns weapon 21 (top bay) and has nothing equipped yet; the skins come from the app's data.
-            StoreGarageTests.EveryPoolCarFromTheEngine(_engine);
+            StoreGarageTests.EveryPoolVehicleFromTheEngine(_engine);
             GameItem.RefreshGameItems();
             _engine.Deliver(new FromEngineMessage { updateGameItems = new UpdateGameItems(new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(
                 new GameVehicleAddOn(21, 300, 150, 1, 1, 0, "Rocket", "rocket", InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), 1, 0f, true, "", "", 0.5f) }) });
@@ -227,7 +227,7 @@ namespace Cyvavio.Tests
         {
             _engine.Deliver(Coins(40));
             TheNextMissionsCommanderFromTheEngine();
-            StoreGarageTests.EveryPoolCarFromTheEngine(_engine);
+            StoreGarageTests.EveryPoolVehicleFromTheEngine(_engine);
             foreach (var id in Cyvavio.Models.VehiclePool.ModelIds)
                 _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(id, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
             StoreGarageTests.BoostForCar9FromTheEngine(_engine);

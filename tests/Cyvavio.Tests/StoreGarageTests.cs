@@ -58,12 +58,15 @@ namespace Cyvavio.Tests
             Assert.True(Field<OverdriveButton>(screen, "_ContinueButton").gameObject.activeSelf);
         }
 
-        /// <summary>The engine's vehicle types: a car for every model of the pool.</summary>
-        internal static void EveryPoolCarFromTheEngine(EngineSide engine)
+        /// <summary>The engine's vehicle types: for every model of the pool a car, or a truck where named.</summary>
+        internal static void EveryPoolVehicleFromTheEngine(EngineSide engine, params byte[] trucks)
         {
             Cyvavio.Models.Vehicle.RefreshVehicleTypes();
             engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(
-                Cyvavio.Models.VehiclePool.ModelIds.Select(id => new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(id, "car" + id, "Car " + id, "", "", MG.VehicleClass.Car)).ToArray()) });
+                Cyvavio.Models.VehiclePool.ModelIds.Select(id => new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(id, "car" + id, "Car " + id, "", "",
+                    trucks.Contains(id) ? MG.VehicleClass.Truck : MG.VehicleClass.Car)).ToArray()) });
+            // The pool's placeholder vehicles are made from these types, as in a fresh run.
+            typeof(Cyvavio.Models.VehiclePool).GetField("_PlaceholderVehicles", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         /// <summary>The engine's upgrades: boost (id 7, 250 coins, one slot) for car 9.</summary>
@@ -77,7 +80,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void GarageHomeOpensAVehiclesDetailWithWhatTheEngineSaysIsEquipped()
         {
-            EveryPoolCarFromTheEngine(_engine);
+            EveryPoolVehicleFromTheEngine(_engine);
             BoostForCar9FromTheEngine(_engine);
             // A player past the onboarding (level 6: rank 5) with one upgrade on car 9.
             _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
@@ -107,7 +110,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { updateLootDrops = new UpdateLootDrops(new[] {
                 new LootDropBox(4, "silver box", "Loot_Silver", new[] { new LootDropReward(7, 1, 1f, ELootDropRewardType.Upgrade) }) }) });
             _engine.Deliver(new FromEngineMessage { looseLootUpdatedCallback = new LooseLootUpdatedCallback(new uint[] { 4 }) });
-            EveryPoolCarFromTheEngine(_engine);
+            EveryPoolVehicleFromTheEngine(_engine);
             BoostForCar9FromTheEngine(_engine);
 
             // The home scene's root storyboard opens on Home; its prize button shows the loot stash over it.
@@ -144,25 +147,49 @@ namespace Cyvavio.Tests
             Assert.False(home.LootStashDisplayed);
         }
         [Fact]
-        public void GarageHomeListsThePoolsVehiclesAndAPickedOneOpensItsDetail()
+        public void HomesGarageButtonOpensTheGarageWhoseTabsFilterThePoolAndATruckShowsItsEquippedItems()
         {
-            EveryPoolCarFromTheEngine(_engine);
+            // Truck 16 carries item 21 (top bay, level 2); of the cars only 10 has been driven.
+            EveryPoolVehicleFromTheEngine(_engine, Cyvavio.Models.VehiclePool.MODEL_ID_X52);
             foreach (var id in Cyvavio.Models.VehiclePool.ModelIds)
-                _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(id, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
+                _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(id, 5000, 6, 4000, 6000, 3, id == 10 ? 1200u : 0, 0, 0) });
+            GameItem.RefreshGameItems();
+            _engine.Deliver(new FromEngineMessage { updateGameItems = new UpdateGameItems(new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(
+                new GameVehicleAddOn(21, 300, 150, 2, 1, 0, "Rocket", "rocket", InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 16 }), 1, 0f, true, "", "", 0.5f) }) });
+            _engine.Deliver(new FromEngineMessage { vehicleItemsUpdated = new VehicleItemsUpdated(16, new[] { new Item(21, 1) }) });
 
-            // The garage storyboard opens on its home, whose tab lists the pool's vehicles.
-            var garage = PrefabLoader.Instance.InstantiatePrefab("Garage_Storyboard_OD").GetComponent<Garage_Storyboard>();
+            // Home's garage button opens the garage storyboard on its home, on the driven before tab.
+            new GameObject("RootUI_Scene").AddComponent<SceneLoader>();
             FrameLoop.Run(30);
-            var home = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController());
-            var cells = home.GetComponentsInChildren<GarageHome_ListViewCell>();
-            Assert.Equal(Cyvavio.Models.VehiclePool.ModelIds.OrderBy(id => id), cells.Select(c => c.ModelId).OrderBy(id => id));
+            var root = SceneDirector.Instance.RootNavigationController;
+            var home = Assert.IsType<Home_ViewController>(root.VisibleViewController());
+            Field<ProgressionOverlayView>(home, "_ProgressionView").GarageButton.onClick.Invoke();
+            FrameLoop.Run(60);
+            var garage = Assert.IsType<Garage_Storyboard>(root.VisibleViewController());
+            var garageHome = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController());
+            var tabs = garageHome._TabController;
+            System.Func<int, byte[]> listed = i => tabs.TabContents[i].GetComponentsInChildren<GarageHome_ListViewCell>(true).Select(c => c.ModelId).ToArray();
+            Assert.True(tabs.TabContents[0].gameObject.activeSelf);
+            Assert.Contains((byte)10, listed(0));
+            Assert.DoesNotContain((byte)16, listed(0));
 
-            // The picked vehicle's detail opens.
-            cells.Single(c => c.ModelId == 9).SelectButton.onClick.Invoke();
+            // The cars tab lists the pool's cars and not the truck; the trucks tab, the truck alone.
+            tabs.Tabs[1].Button.onClick.Invoke();
+            Assert.True(tabs.TabContents[1].gameObject.activeSelf);
+            Assert.False(tabs.TabContents[0].gameObject.activeSelf);
+            Assert.Contains((byte)9, listed(1));
+            Assert.DoesNotContain((byte)16, listed(1));
+            tabs.Tabs[2].Button.onClick.Invoke();
+            Assert.Equal(new byte[] { 16 }, listed(2));
+
+            // The truck's detail shows its item in the top bay, two level pips lit.
+            tabs.TabContents[2].GetComponentInChildren<GarageHome_ListViewCell>().SelectButton.onClick.Invoke();
             FrameLoop.Run(60);
             var detail = Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController());
-            Assert.Equal(9, detail.Vehicle.ModelId);
-            Assert.Same(detail.Vehicle, home.CurrentVehicle);
+            var truck = Field<GarageVehicleDetailView_Trucks>(detail, "_TruckView");
+            Assert.True(truck.gameObject.activeSelf);
+            var element = Assert.Single(truck.TopBayRootGameObj.GetComponentsInChildren<GarageVehicleDetail_TruckItemElement>());
+            Assert.Equal(new[] { true, true, false }, element.ProgressImages.Select(p => p.gameObject.activeSelf));
         }
     }
 }
