@@ -35,6 +35,14 @@ namespace UnityPlayer
         /// </summary>
         public const string StoryboardScene = "CyvavioStoryboardScene";
 
+        /// <summary>
+        /// The developers' game setup scene (AppSettingsDev's OverDevHomeButton loads it): its root canvas is the
+        /// OverDevBehaviour screen, with the scenario and playback screens it opens (their prefabs), its selection
+        /// overlay (OverDevListData, whose list holds the row it copies) and the gamepad it copies for a game hidden, and a
+        /// part for each other control.
+        /// </summary>
+        public const string OverDevScene = "OverDevHome";
+
         /// <summary>The scene loaded last, by name (null while in the boot scene).</summary>
         public static string LoadedScene { get; private set; }
 
@@ -87,6 +95,7 @@ namespace UnityPlayer
             var root = new GameObject(sceneName);
             root.AddComponent<RectTransform>();
             root.AddComponent<Canvas>();
+            if (sceneName == OverDevScene) { BuildOverDevHome(root); return; }
             if (s_uiScenes.Contains(sceneName))
             {
                 var loader = FindType("SceneLoader");
@@ -145,6 +154,58 @@ namespace UnityPlayer
             AddPart(root, "Prev", "RewindPrevFrame", typeof(Button));
             AddPart(root, "Next", "RewindNextFrame", typeof(Button));
             AddPart(root, "Time", "RewindTime", typeof(Text));
+        }
+
+        static void BuildOverDevHome(GameObject root)
+        {
+            root.SetActive(false);
+            var screen = root.AddComponent(FindType("OverDevBehaviour"));
+            root.AddComponent(FindType("Cyvavio.Core.UI.Navigation.View"));
+            foreach (var view in new[] { "ScenarioView", "PlaybackView" })
+                SetField(screen, view, Resources.Load<GameObject>("UIPrefabs/Dev/" + view).GetComponent(FindType(view)));
+            var overlay = AddChild(root, "SelectionOverlay");
+            overlay.SetActive(false);
+            var list = overlay.AddComponent(FindType("OverDevListData"));
+            var container = AddChild(overlay, "ListContainer");
+            SetField(list, "ListContainer", container);
+            var row = AddChild(container, "ListObject").AddComponent(FindType("OverDevListObjectData"));
+            SetField(list, "ListObject", row.gameObject);
+            SetField(screen, "SelectionOverlay", overlay);
+            var gamepad = AddChild(root, "_GamePadVC");
+            gamepad.SetActive(false);
+            var gamepadScript = gamepad.AddComponent(FindType("GamepadInputVC_OD_Dev"));
+            SetField(screen, "_GamePadVC", gamepadScript);
+            foreach (var script in new[] { screen, list, row, gamepadScript }) AddParts(script);
+            root.SetActive(true);
+        }
+
+        /// <summary>A named child holding a RectTransform.</summary>
+        static GameObject AddChild(GameObject parent, string name)
+        {
+            var go = new GameObject(name);
+            go.AddComponent<RectTransform>();
+            go.transform.SetParent(parent.transform, false);
+            return go;
+        }
+
+        /// <summary>
+        /// The scene's object for each serialized reference of a script still unset: a child named for the field,
+        /// holding that component, its own references given theirs the same way.
+        /// </summary>
+        static void AddParts(Component script)
+        {
+            if (script.GetType().Assembly.GetName().Name != "Cyvavio") return;
+            for (var t = script.GetType(); t != null && t.Assembly == script.GetType().Assembly; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true)) || f.GetValue(script) != null) continue;
+                    if (f.FieldType != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract)) continue;
+                    var part = AddChild(script.gameObject, f.Name);
+                    if (f.FieldType == typeof(GameObject)) { f.SetValue(script, part); continue; }
+                    var component = part.GetComponent(f.FieldType) ?? part.AddComponent(f.FieldType);
+                    f.SetValue(script, component);
+                    AddParts(component);
+                }
         }
 
         /// <summary>A world view camera, off, whose WorldVizMain draws the event that WorldVizMain's field names.</summary>

@@ -438,8 +438,8 @@ namespace Cyvavio.Tests
 
 namespace Cyvavio.Tests
 {
-    /// <summary>The campaign reached from Home, as the player starts the app.</summary>
-    public class CampaignFromHomeTests : EngineTest, System.IDisposable
+    /// <summary>The app started by the player to Home with the engine's campaign data.</summary>
+    public abstract class CampaignHomeTest : EngineTest, System.IDisposable
     {
         // The engine's game types, the commander's car and its commander (the engine stand-in gives every
         // commander name the id 0); then the app from its boot scene to Home, which loads the shipped campaign.
@@ -488,7 +488,11 @@ namespace Cyvavio.Tests
             CampaignData.CutscenesDisplayed.Clear();
             base.Dispose();
         }
+    }
 
+    /// <summary>The campaign reached from Home, as the player starts the app.</summary>
+    public class CampaignFromHomeTests : CampaignHomeTest
+    {
         [Fact]
         public void TheTournamentsChapterSelectPlaysTheStoryPopupThenTheNextMissionsCutsceneLineByLine()
         {

@@ -551,6 +551,41 @@ namespace Cyvavio.Tests
             Assert.Equal("CurrentTime: 0.50\nTimeRange: 0.00~1.00", text.text);
         }
     }
+    /// <summary>The developers' game setup scene, opened from the dev settings of the app started to Home with its campaign.</summary>
+    public class OverDevHomeTests : CampaignHomeTest, System.IDisposable
+    {
+        [DllImport("DriveEngine")] static extern void StandInSetDevFeaturesEnabled(int enabled);
+
+        public new void Dispose()
+        {
+            StandInSetDevFeaturesEnabled(0);
+            base.Dispose();
+        }
+
+        [Fact]
+        public void OverDevHomeOpensFromTheDevSettingsAndOffersTheEnginesMapFilesAsTracks()
+        {
+            StandInSetDevFeaturesEnabled(1);
+            var home = BootToHome();
+            Press(home, "_SettingsButton");
+            Press((Component)home.NavigationController.VisibleViewController(), "_devButton");
+            var screen = Assert.IsType<AppSettingsDev_ViewController>(home.NavigationController.VisibleViewController());
+            screen.transform.Find("OverDevHomeButton").GetComponent<Button>().onClick.Invoke();
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestMapFileUpdateAll);
+            FrameLoop.Run(30);
+            var overDev = UnityEngine.Object.FindObjectOfType<OverDevBehaviour>();
+
+            _engine.Deliver(new FromEngineMessage { updateMapFileList = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.MapFileList(new[] { "oval.map", "figure8.map" }) });
+            overDev.transform.Find("TrackSelectButton").GetComponent<Button>().onClick.Invoke();
+            var rows = overDev.transform.Find("SelectionOverlay/ListContainer").GetComponentsInChildren<OverDevListObjectData>().Skip(1).ToList();
+            Assert.Equal(new[] { "oval.map", "figure8.map" }, rows.Select(r => r.TextLabel.text));
+
+            _engine.Sent.Clear();
+            rows[1].ListObjectButton.onClick.Invoke();
+            Assert.False(overDev.transform.Find("SelectionOverlay").gameObject.activeSelf);
+            Assert.Equal("figure8.map", Assert.Single(_engine.Sent).setRoadMapFileName.filename);
+        }
+    }
     /// <summary>The notifications dev screen's list of the scheduled notifications.</summary>
     public class DevNotificationTests : PlayerTest
     {

@@ -24,20 +24,6 @@ namespace Cyvavio.Tests
             return new FromEngineMessage { bsMessage = new BaseStation.Clad.BsMessage(0, 0, bs) };
         }
 
-        [Fact]
-        public void MapFilesAreAskedOfTheEngineAndItsListIsWhatTheAppOffers()
-        {
-            // MapData listens on the app's dispatcher from its first use on.
-            int updates = 0;
-            MapData.MapFilesUpdated = () => updates++;
-            MapData.RefreshMapFileList();
-            Assert.Equal(ToEngineMessage.Tag.requestMapFileUpdateAll, Assert.Single(_engine.Sent).GetTag());
-
-            _engine.Deliver(new FromEngineMessage { updateMapFileList = new MapFileList(new[] { "oval", "figure-eight" }) });
-            Assert.Equal(1, updates);
-            Assert.Equal(new[] { "oval", "figure-eight" }, MapData.MapFileList);
-        }
-
         static bool IsBuildTrackPrompt(ToEngineMessage m)
         {
             return m.GetTag() == ToEngineMessage.Tag.audioMessageUnion && m.audioMessageUnion.GetTag() == Cyvavio.DriveEngine.ExternalInterface.AudioMessageUnion.Tag.postAudioEvent
