@@ -16,6 +16,9 @@ namespace UnityPlayer
     {
         public const string BootScene = "Boot";
 
+        /// <summary>The boot scene by its name, the loading scene (Home's dev reboot alert loads it).</summary>
+        public const string LoadingScene = "LoadingScene";
+
         /// <summary>The scenes whose root holds the app's SceneLoader (the UI root that SceneDirector fills).</summary>
         static readonly string[] s_uiScenes = { "RootUI_Scene", "RootUI_WorldViz_Scene" };
 
@@ -88,9 +91,9 @@ namespace UnityPlayer
         /// <summary>Creates the root object of the named scene, as that scene holds it.</summary>
         public static void BuildScene(string sceneName)
         {
-            LoadedScene = sceneName == BootScene ? null : sceneName;
+            LoadedScene = sceneName == BootScene || sceneName == LoadingScene ? null : sceneName;
             Debug.Log("UnityPlayer: loading scene " + sceneName);
-            if (sceneName == BootScene) { BuildBootScene(); return; } // the start again (SceneManager.LoadScene(0))
+            if (sceneName == BootScene || sceneName == LoadingScene) { BuildBootScene(); return; } // the start again (SceneManager.LoadScene(0))
             if (sceneName == StoryboardScene) { BuildStoryboardScene(); return; }
             var root = new GameObject(sceneName);
             root.AddComponent<RectTransform>();

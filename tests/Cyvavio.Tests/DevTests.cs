@@ -487,6 +487,20 @@ namespace Cyvavio.Tests
             Assert.Single(Part<Transform>(playback, "Files").GetComponentsInChildren<Text>().Select(t => t.text), "DevTest.txt");
         }
 
+        [Fact]
+        public void HomesDevRebootButtonAsksThenStartsTheAppAgainFromTheLoadingScene()
+        {
+            var home = BootToHomeWithDevFeatures();
+            Part<Button>(home, "_DevRebootButton").onClick.Invoke();
+            FrameLoop.Run(40);
+            var alert = Assert.Single(home.GetComponentsInChildren<Cyvavio.Core.UI.Navigation.AlertView>());
+            alert.GetComponentsInChildren<Button>(true).Single(b => b.name == "_OKButton").onClick.Invoke();
+
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<AppLoadingView>());
+            Assert.True(home == null);
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
+        }
+
         // What the engine stand-in keeps of the world view camera, and the recording it rewinds through.
         [DllImport("DriveEngine")] static extern void StandInWorldVizCamera(out int mode, out int width, out int height, out float fieldOfView);
         [DllImport("DriveEngine")] static extern void StandInWorldVizRecord(double oldest, double latest, double frameTime);
