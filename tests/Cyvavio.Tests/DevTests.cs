@@ -291,7 +291,8 @@ namespace Cyvavio.Tests
     }
     /// <summary>
     /// The app booted to Home with its dev features on: the scene director makes the NewGuyDev menu from the
-    /// prefab that the resource cache's manifest (downloaded by the engine into RAMS) names.
+    /// prefab that the resource cache's manifest (downloaded by the engine into RAMS) names; the settings open the
+    /// dev screens.
     /// </summary>
     public class DevMenuTests : EngineTest, System.IDisposable
     {
