@@ -291,7 +291,8 @@ namespace Cyvavio.Tests
     }
     /// <summary>
     /// The app booted to Home with its dev features on: the scene director makes the NewGuyDev menu from the
-    /// prefab that the resource cache's manifest names (the asset server's stand-in supplies it at the boot).
+    /// prefab that the resource cache's manifest names (the asset server's stand-in supplies it at the boot); the settings
+    /// open the dev screens.
     /// </summary>
     public class DevMenuTests : EngineTest, System.IDisposable
     {
@@ -478,6 +479,20 @@ namespace Cyvavio.Tests
             Assert.Single(Part<Transform>(playback, "Files").GetComponentsInChildren<Text>().Select(t => t.text), "DevTest.txt");
         }
 
+        [Fact]
+        public void HomesDevRebootButtonAsksThenStartsTheAppAgainFromTheLoadingScene()
+        {
+            var home = BootToHomeWithDevFeatures();
+            Part<Button>(home, "_DevRebootButton").onClick.Invoke();
+            FrameLoop.Run(40);
+            var alert = Assert.Single(home.GetComponentsInChildren<Cyvavio.Core.UI.Navigation.AlertView>());
+            alert.GetComponentsInChildren<Button>(true).Single(b => b.name == "_OKButton").onClick.Invoke();
+
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<AppLoadingView>());
+            Assert.True(home == null);
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
+        }
+
         // What the engine stand-in keeps of the world view camera, and the recording it rewinds through.
         [DllImport("DriveEngine")] static extern void StandInWorldVizCamera(out int mode, out int width, out int height, out float fieldOfView);
         [DllImport("DriveEngine")] static extern void StandInWorldVizRecord(double oldest, double latest, double frameTime);
@@ -540,6 +555,41 @@ namespace Cyvavio.Tests
             ExecuteEvents.Execute(next.gameObject, press, ExecuteEvents.pointerDownHandler);
             FrameLoop.Step();
             Assert.Equal("CurrentTime: 0.50\nTimeRange: 0.00~1.00", text.text);
+        }
+    }
+    /// <summary>The developers' game setup scene, opened from the dev settings of the app started to Home with its campaign.</summary>
+    public class OverDevHomeTests : CampaignHomeTest, System.IDisposable
+    {
+        [DllImport("DriveEngine")] static extern void StandInSetDevFeaturesEnabled(int enabled);
+
+        public new void Dispose()
+        {
+            StandInSetDevFeaturesEnabled(0);
+            base.Dispose();
+        }
+
+        [Fact]
+        public void OverDevHomeOpensFromTheDevSettingsAndOffersTheEnginesMapFilesAsTracks()
+        {
+            StandInSetDevFeaturesEnabled(1);
+            var home = BootToHome();
+            Press(home, "_SettingsButton");
+            Press((Component)home.NavigationController.VisibleViewController(), "_devButton");
+            var screen = Assert.IsType<AppSettingsDev_ViewController>(home.NavigationController.VisibleViewController());
+            screen.transform.Find("OverDevHomeButton").GetComponent<Button>().onClick.Invoke();
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestMapFileUpdateAll);
+            FrameLoop.Run(30);
+            var overDev = UnityEngine.Object.FindObjectOfType<OverDevBehaviour>();
+
+            _engine.Deliver(new FromEngineMessage { updateMapFileList = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.MapFileList(new[] { "oval.map", "figure8.map" }) });
+            overDev.transform.Find("TrackSelectButton").GetComponent<Button>().onClick.Invoke();
+            var rows = overDev.transform.Find("SelectionOverlay/ListContainer").GetComponentsInChildren<OverDevListObjectData>().Skip(1).ToList();
+            Assert.Equal(new[] { "oval.map", "figure8.map" }, rows.Select(r => r.TextLabel.text));
+
+            _engine.Sent.Clear();
+            rows[1].ListObjectButton.onClick.Invoke();
+            Assert.False(overDev.transform.Find("SelectionOverlay").gameObject.activeSelf);
+            Assert.Equal("figure8.map", Assert.Single(_engine.Sent).setRoadMapFileName.filename);
         }
     }
     /// <summary>The notifications dev screen's list of the scheduled notifications.</summary>
