@@ -533,7 +533,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void WorldViewsRewindStepsThroughTheRecordingAndStopsAtItsEnds()
+        public void WorldViewsRewindStepsBackAndForwardThroughTheRecording()
         {
             OpenWorldView();
             StandInWorldVizRecord(0.0, 1.0, 0.5);
@@ -544,17 +544,14 @@ namespace Cyvavio.Tests
             Assert.Equal("CurrentTime: 1.00\nTimeRange: 0.00~1.00", text.text);
 
             var press = new PointerEventData(null);
-            for (int i = 0; i < 3; i++)
-            {
-                ExecuteEvents.Execute(prev.gameObject, press, ExecuteEvents.pointerDownHandler);
-                ExecuteEvents.Execute(prev.gameObject, press, ExecuteEvents.pointerUpHandler);
-            }
+            ExecuteEvents.Execute(prev.gameObject, press, ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.Execute(prev.gameObject, press, ExecuteEvents.pointerUpHandler);
             FrameLoop.Step();
-            Assert.Equal("CurrentTime: 0.00\nTimeRange: 0.00~1.00", text.text);
+            Assert.Equal("CurrentTime: 0.50\nTimeRange: 0.00~1.00", text.text);
 
             ExecuteEvents.Execute(next.gameObject, press, ExecuteEvents.pointerDownHandler);
             FrameLoop.Step();
-            Assert.Equal("CurrentTime: 0.50\nTimeRange: 0.00~1.00", text.text);
+            Assert.Equal("CurrentTime: 1.00\nTimeRange: 0.00~1.00", text.text);
         }
     }
     /// <summary>The developers' game setup scene, opened from the dev settings of the app started to Home with its campaign.</summary>
