@@ -560,11 +560,15 @@ namespace Cyvavio.Tests
             GameType.RefreshGameTypes();
             _engine.Deliver(new FromEngineMessage { updateGameTypes = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameTypes(new[] {
                 new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
+            // The engine stand-in gives every commander name the id 0; the engine's commander 0.
+            CommanderType.SetCommanderType(new CommanderType(new Cyvavio.DriveEngine.ExternalInterface.MetaGame.Commander()));
             try
             {
                 Cyvavio.DriveEngine.DriveEngine.Destroy();
                 ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
+                var profiles = ApplicationServices.ProfileService;
                 Assert.NotNull(UnityPlayer.Player.Boot());
+                EngineNoStarsYet(profiles);
                 Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
                 var director = SceneDirector.Instance.OnboardingDirector;
                 Assert.True(director.enabled);
@@ -600,6 +604,7 @@ namespace Cyvavio.Tests
             finally
             {
                 GameType.GetGameTypes().Clear();
+                CommanderType.GetCommanderTypes().Clear();
                 CampaignData.CurrentCampaign = null;
             }
         }

@@ -88,20 +88,23 @@ namespace Cyvavio.Tests
                 "\"game_limit\":" + limit + ",\"require_for_unlock\":[" + unlockedBy + "]}";
         }
 
-        // The game types come from the engine, as the app asks for them.
-        void EngineGameTypes()
+        // The game types come from the engine, as the app asks for them; the engine stand-in gives every
+        // commander name the id 0: the engine's commander 0.
+        void EngineGameTypesAndCommander()
         {
+            CommanderType.SetCommanderType(new CommanderType(new EngineMetaGame.Commander()));
             GameType.RefreshGameTypes();
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestGameTypeUpdateAll);
             _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
                 new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
-                new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]) }) });
+                new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]),
+                new EngineMetaGame.GameDefinition(16, 2, "CrashCourse", "laps", new string[0], new int[0]) }) });
         }
 
         [Fact]
         public void CampaignDataLoadsMissionsWithTheEngineGameTypesTheirUnlocksBranchesAndChapters()
         {
-            EngineGameTypes();
+            EngineGameTypesAndCommander();
             try
             {
                 // m4 needs m2 and m3, so those two are a branch.
@@ -125,7 +128,8 @@ namespace Cyvavio.Tests
             }
             finally
             {
-                GameType.GetGameTypes().Clear(); // the table as a fresh run has it, for the tests after
+                GameType.GetGameTypes().Clear(); // the tables as a fresh run has them, for the tests after
+                CommanderType.GetCommanderTypes().Clear();
                 CampaignData.CurrentCampaign = null;
             }
         }
@@ -134,9 +138,7 @@ namespace Cyvavio.Tests
         public void AMissionStaysLockedUntilTheMissionItNeedsHasStarsFromTheEngine()
         {
             InitializeServices();
-            EngineGameTypes();
-            // The engine stand-in gives every commander name the id 0; the engine's commander 0.
-            CommanderType.SetCommanderType(new CommanderType(new EngineMetaGame.Commander()));
+            EngineGameTypesAndCommander();
             try
             {
                 CampaignData.CurrentCampaign = CampaignData.ParseJson(
@@ -144,7 +146,7 @@ namespace Cyvavio.Tests
                 var missions = new MissionUserData(CampaignData.CurrentCampaign.GetAllMissions());
                 Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestMissions);
 
-                _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars(0, (byte)ECommanderStarType.eCST_Invalid, 0) });
+                EngineNoStarsYet();
                 Assert.Equal(MissionState.Unlocked, missions.GetMissionState("m1"));
                 Assert.Equal(MissionState.Locked, missions.GetMissionState("m2"));
                 Assert.Equal("m1", missions.NextMissionId);
@@ -163,44 +165,61 @@ namespace Cyvavio.Tests
             }
         }
         [Fact]
-        public void TheShippedCampaignFilesLoadIntoTheLocalProfile()
+        public void TheShippedCampaignFilesLoadIntoTheLocalProfileAndTheTrainingModulesCrashCourseTakesTheCampaignsPlace()
         {
             InitializeServices();
-            EngineGameTypes();
+            EngineGameTypesAndCommander();
             try
             {
                 LoadCampaignData.LoadData(); // basestation/config/campaign/*.json as the app ships them
-                var mission = Assert.Single(CampaignData.CurrentCampaign.GetAllMissions());
-                Assert.Equal("Race", mission.GameType.Name);
+                EngineNoStarsYet();
+                var missions = CampaignData.CurrentCampaign.GetAllMissions();
+                Assert.Equal(new[] { "Race", "Race" }, missions.Select(m => m.GameType.Name));
                 var profile = ApplicationServices.ProfileService.GetLocalProfile();
-                Assert.Same(mission, Assert.Single(Assert.Single(profile.Chapters).Missions));
+                Assert.Equal(missions, profile.Chapters.Select(c => Assert.Single(c.Missions))); // a chapter each
+                Assert.Same(missions[0], Assert.Single(missions[1].UnlockedByMission));
+                Assert.Equal(MissionState.Locked, profile.MissionData.GetMissionState(missions[1].MissionId));
                 Assert.Equal(0, profile.MissionData.NextMissionIndex);
                 Assert.Empty(CutsceneData_Prototype.Cutscenes);
+                Assert.All(missions, m => Assert.NotNull(Overlay_Data.GetScene(m.cutsceneId))); // each mission's cutscene is shipped
+
+                // The engine's feature toggles turn the training module on: its crash course campaign and overlays.
+                ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Training_Module, true);
+                LoadCampaignData.LoadData();
+                var crashCourse = CampaignData.CurrentCampaign.GetMissionWithIndex(0);
+                Assert.Equal("CrashCourse", crashCourse.GameType.Name);
+                Assert.NotNull(Overlay_Data.GetScene(crashCourse.cutsceneId));
+                Assert.Equal(2, profile.Chapters.Count);
             }
             finally
             {
+                ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Training_Module, false);
                 GameType.GetGameTypes().Clear();
+                CommanderType.GetCommanderTypes().Clear();
                 CampaignData.CurrentCampaign = null;
             }
         }
         [Fact]
         public void HomeReachedFromTheStartHasLoadedTheShippedCampaignIntoTheProfile()
         {
-            EngineGameTypes();
+            EngineGameTypesAndCommander();
             try
             {
                 Cyvavio.DriveEngine.DriveEngine.Destroy();
                 ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
+                var profiles = ApplicationServices.ProfileService;
                 Assert.NotNull(UnityPlayer.Player.Boot());
+                EngineNoStarsYet(profiles);
                 Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
 
                 var profile = ApplicationServices.ProfileService.GetLocalProfile();
                 Assert.Equal("mission_1", profile.MissionData.NextMissionId);
-                Assert.Same(CampaignData.CurrentCampaign.GetMissionWithIndex(0), Assert.Single(Assert.Single(profile.Chapters).Missions));
+                Assert.Same(CampaignData.CurrentCampaign.GetMissionWithIndex(0), Assert.Single(profile.Chapters[0].Missions));
             }
             finally
             {
                 GameType.GetGameTypes().Clear();
+                CommanderType.GetCommanderTypes().Clear();
                 CampaignData.CurrentCampaign = null;
             }
         }
@@ -267,7 +286,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new EngineMetaGame.UpdateCommanderInfo(new[] {
                 new EngineMetaGame.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "commander.crashbot.description", "", new[] { "", "", "", "" }, "",
                     stars, new string[0], new EngineMetaGame.DrivingLicenseCategory[0], 0, 1) }) });
-            _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars(0, (byte)ECommanderStarType.eCST_Invalid, 0) });
+            EngineNoStarsYet();
 
             LoadCampaignData.LoadData(); // the shipped cutscenes and overlays
             CampaignData.CurrentCampaign = CampaignData.ParseJson(new JSONObject("[" + Mission("m1", "") + "," + Mission("m2", "\"m1\"") + "]"),
@@ -469,6 +488,7 @@ namespace Cyvavio.Tests
             // The engine answers the campaign service's request for the profile's campaign save: a new profile's, empty.
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestCampaignProfileDataMessage);
             _engine.Deliver(new FromEngineMessage { requestCampaignProfileDataCallback = new CampaignProfileDataMessage(new CampaignProfileData(new CampaignSaveData[0])) });
+            EngineNoStarsYet();
             Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
             return UnityEngine.Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
         }

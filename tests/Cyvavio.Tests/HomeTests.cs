@@ -151,7 +151,9 @@ namespace Cyvavio.Tests
                     stars, new string[0], new Meta.DrivingLicenseCategory[0], 0, 1) }) });
             Cyvavio.DriveEngine.DriveEngine.Destroy();
             ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
+            var profiles = ApplicationServices.ProfileService;
             Assert.NotNull(UnityPlayer.Player.Boot());
+            EngineNoStarsYet(profiles);
             Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
             try
             {
@@ -159,7 +161,7 @@ namespace Cyvavio.Tests
                 _engine.Sent.Clear();
                 Part<Button>(home, "_CoinShopButton").onClick.Invoke();
                 // The shop asks the engine for today's items of the next mission's commander.
-                var commander = CampaignData.CurrentCampaign.GetMissionWithIndex(0).Commander.CommanderId; // the shipped campaign's one mission
+                var commander = CampaignData.CurrentCampaign.GetMissionWithIndex(0).Commander.CommanderId; // the shipped campaign's first mission
                 var asked = _engine.Sent.Where(m => m.GetTag() == ToEngineMessage.Tag.requestCurrentShopItems).Select(m => m.requestCurrentShopItems).ToList();
                 Assert.NotEmpty(asked); // the screen and its item list each ask
                 Assert.All(asked, a => { Assert.Equal(commander, a.commanderId); Assert.True(a.useCurrentTime); });

@@ -173,6 +173,7 @@ namespace Cyvavio.Tests
                 new Commander(0, 0, 0, 0, 0, 0, 0, true, "crashbot", "", "", "", "", new[] { "", "", "", "" }, "",
                     new[] { new CommanderStar(0, ""), new CommanderStar(0, ""), new CommanderStar(0, "") }, new string[0], new[] { DrivingLicenseCategory.CAR }, 0, 1) }) });
             LoadCampaignData.LoadData();
+            EngineNoStarsYet();
 
             // The home scene's root puts up the root storyboard, which opens on Home; its coin shop button pushes the
             // coin shop, which asks the engine for today's slots.

@@ -87,6 +87,15 @@ namespace Cyvavio.Tests
 
         protected EngineTest() { ExternalInterfaceMessageDispatcher.Dispatcher = _engine; }
 
+        /// <summary>The engine's missions (its answer to requestMissions, which it also sends as it starts), once the
+        /// app's profile service is up (one other than the one the test saw before the start), frames run meanwhile as the
+        /// player runs them: the campaign's commander (the engine stand-in gives every commander name the id 0) not faced yet.</summary>
+        protected void EngineNoStarsYet(object profileServiceBeforeTheStart = null)
+        {
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return Cyvavio.ApplicationServices.ProfileService != null && Cyvavio.ApplicationServices.ProfileService != profileServiceBeforeTheStart; }, 3600));
+            _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars(0, (byte)ECommanderStarType.eCST_Invalid, 0) });
+        }
+
         public void Dispose() { ExternalInterfaceMessageDispatcher.Dispatcher = _appDispatcher; }
     }
 }
