@@ -160,6 +160,7 @@ public class sb_Gamepad_ViewController : OverdriveViewController {
       case 10:
       case 13:
       case 18:
+      case 19:
       case 20:
         gamepadView = View.AddSubview("race_gamepad", null) as sb_BaseGamepad_View;
         break;

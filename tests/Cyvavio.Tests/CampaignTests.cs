@@ -567,49 +567,50 @@ namespace Cyvavio.Tests
             Assert.True(_engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setPowerZonesActive).setPowerZonesActive.active);
         }
 
-        [Fact]
-        public void ATrainingGameEndedMarksItsModuleCompletedAndTheTrainingListShowsItsResultsUntilContinue()
+        [Theory]
+        [InlineData(0, 19u, "Basics", typeof(sb_RaceGamepadView))] // the basics module: a race
+        [InlineData(2, 4u, "Weapons", typeof(sb_BattleGamepadView))]
+        public void ATrainingGameEndedMarksItsModuleCompletedAndTheTrainingListShowsItsResultsUntilContinue(int module, uint gameType, string name, System.Type gamepad)
         {
             var home = BootToHome();
             _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
                 new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 0, new uint[0]) }); // the engine's profile: no module done
             _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
-                new EngineMetaGame.GameDefinition(4, 2, "Weapons", "points", new string[0], new int[0]) }) }); // the weapons module's game type
+                new EngineMetaGame.GameDefinition((byte)gameType, 2, name, "points", new string[0], new int[0]) }) }); // the module's game type
             _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) }); // the car's data
             Press(home, "_OpenPlayButton");
             Press(home.NavigationController.VisibleViewController(), "_TrainingButton");
             var training = Assert.IsType<TrainingModule_VC>(SceneDirector.Instance.CurrentVisibleView);
             FrameLoop.Step();
 
-            // The weapons module picked and the engine's lobby up: its game storyboard opens (on its gamepad, as the
+            // The module picked and the engine's lobby up: its game storyboard opens (on its gamepad, as the
             // track scan's Push enters it).
             training.Storyboard.OnNavigationSegue += segue => ((GameV2_Storyboard)segue.DestinationViewController).SetAlternativeInitalNode("GamePad");
-            training.GetComponentsInChildren<TrainingModuleCell>()[2].Button.onClick.Invoke();
+            training.GetComponentsInChildren<TrainingModuleCell>()[module].Button.onClick.Invoke();
             var me = ApplicationServices.PlayerService.MyPlayerId;
             _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate(1, 77, Cyvavio.DriveEngine.GameService.GameLobbyState.CollectingData,
-                default(Cyvavio.DriveEngine.GameService.HostPreGameLobbyState), default(Cyvavio.DriveEngine.GameService.GameLobbyFailedReason), default(Cyvavio.DriveEngine.GameService.GameLobbyType), 4, 3, true, false,
+                default(Cyvavio.DriveEngine.GameService.HostPreGameLobbyState), default(Cyvavio.DriveEngine.GameService.GameLobbyFailedReason), default(Cyvavio.DriveEngine.GameService.GameLobbyType), gameType, 3, true, false,
                 new[] { (9UL << 32) | 1 }, new Cyvavio.DriveEngine.VehicleAssignmentState[1], new Cyvavio.DriveEngine.VehicleConnectionState[1], new Cyvavio.DriveEngine.VehicleBatteryState[1], new byte[1], new byte[1],
                 new[] { me }, new byte[] { 0 }, new uint[1], new Cyvavio.DriveEngine.NetworkService.ConnectionType[1], new sbyte[1], new MG.MutatorData[0], "") });
             FrameLoop.Run(30);
             var game = Assert.IsType<GameV2_Storyboard>(training.Storyboard.VisibleViewController());
-            Assert.IsType<sb_BattleGamepadView>(game.VisibleViewController().GetComponentInChildren<sb_BaseGamepad_View>());
+            Assert.IsType(gamepad, game.VisibleViewController().GetComponentInChildren<sb_BaseGamepad_View>());
 
             // The engine ends the game: the player's result, then the normal end.
             _engine.Deliver(new FromEngineMessage { gameCompleted = new GameCompleted(me, 0, 0, 0, 0, 0, 0, 0, 60, 3, 0, new uint[0], new uint[0], new ushort[0],
                 new uint[0], new uint[0], new uint[0], new uint[0], new uint[0], 0, 0) });
             _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
-            Assert.Equal(4u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.addTrainingModuleAsCompleted).addTrainingModuleAsCompleted.trainingModuleID);
+            Assert.Equal(gameType, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.addTrainingModuleAsCompleted).addTrainingModuleAsCompleted.trainingModuleID);
             FrameLoop.Run(60);
             Assert.Same(training, SceneDirector.Instance.CurrentVisibleView);
             Assert.True(game == null); // popped and gone
 
             var parts = training.GetComponentsInChildren<Transform>(true);
             System.Func<string, GameObject> part = name => parts.Single(t => t.name == name).gameObject;
-            Assert.True(part("_WeaponsResultsGameObj").activeSelf);
-            Assert.False(part("_BasicsResultsGameObj").activeSelf);
-            Assert.True(training.GetComponentsInChildren<TrainingModuleCell>()[2].Badge.activeSelf);
-            part("_WeaponsResultsContinueButton").GetComponent<Cyvavio.UI.OverdriveButton>().onClick.Invoke();
-            Assert.False(part("_WeaponsResultsGameObj").activeSelf);
+            Assert.Equal(new[] { name }, new[] { "Basics", "Weapons", "Specials" }.Where(n => part("_" + n + "ResultsGameObj").activeSelf));
+            Assert.True(training.GetComponentsInChildren<TrainingModuleCell>()[module].Badge.activeSelf);
+            part("_" + name + "ResultsContinueButton").GetComponent<Cyvavio.UI.OverdriveButton>().onClick.Invoke();
+            Assert.False(part("_" + name + "ResultsGameObj").activeSelf);
             Assert.Null(TrainingModule_VC._sTrainingModulesCompletedCache);
         }
     }
