@@ -510,36 +510,27 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void TheTournamentsChapterSelectPlaysTheStoryPopupThenTheNextMissionsCutsceneLineByLine()
+        public void TheTournamentsChapterSelectOnTheFirstVisitShowsTheNextMissionsShippedCutsceneThenEntersItsChapterTheNextStayingLocked()
         {
             var home = BootToHome();
-            // The story lines as the overlay file gives them: the next commander's story popup, and the cutscene
-            // the shipped mission names.
-            Overlay_Data.ParseJson(new JSONObject("[" +
-                "{\"id\":\"onboardingScene_PreStoryPopup_Crashbot\",\"overlays\":[{\"text_localized\":\"popup.crashbot\",\"sprite\":\"crashbot\",\"nextButton\":true}]}," +
-                "{\"id\":\"mission_1_story\",\"overlays\":[{\"text_localized\":\"story.1\",\"sprite\":\"crashbot\",\"nextButton\":true},{\"text_localized\":\"story.2\",\"sprite\":\"crashbot\",\"nextButton\":true}]}]"));
-            CampaignData.CurrentCampaign.GetMissionWithIndex(0).cutsceneId = "mission_1_story";
-
             Press(home, "_OpenPlayButton");
-            var playMode = Assert.IsType<PlayModeSelectVC>(home.NavigationController.VisibleViewController());
-            Press(playMode, "_TournamentButton");
+            Press(home.NavigationController.VisibleViewController(), "_TournamentButton");
             var chapters = Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView);
-            var chapterButton = chapters.GetComponentInChildren<ChapterSelectCell>().CellButton;
+            var cells = chapters.GetComponentsInChildren<ChapterSelectCell>();
             var overlays = SceneDirector.Instance.OverlayDirector;
-            Assert.Equal("popup.crashbot", overlays.CurrentOverlay.OverlayText);
-            Assert.False(chapterButton.interactable); // until the story has been told
+            Assert.True(FrameLoop.RunUntil(() => overlays.CurrentOverlay != null, 120));
+            Assert.Equal("cutscene.mission_1.1", overlays.CurrentOverlay.OverlayText); // the shipped overlay file's line
+            Assert.False(cells[0].CellButton.interactable); // until the story has been told
 
-            var lines = new List<string>();
-            for (int i = 0; i < 3; i++)
-            {
-                FrameLoop.Run(90);
-                overlays.CurrentOverlay.NextButton.onClick.Invoke();
-                FrameLoop.Step();
-                if (overlays.CurrentOverlay != null) lines.Add(overlays.CurrentOverlay.OverlayText);
-            }
-            Assert.Equal(new[] { "story.1", "story.2" }, lines);
+            FrameLoop.Run(90);
+            overlays.CurrentOverlay.NextButton.onClick.Invoke();
+            FrameLoop.Step();
             Assert.Null(overlays.CurrentScene);
-            Assert.True(chapterButton.interactable);
+            Assert.True(cells[0].CellButton.interactable);
+            Assert.False(cells[1].CellButton.interactable); // the second chapter's mission needs the first won
+            cells[0].CellButton.onClick.Invoke();
+            FrameLoop.Run(60);
+            Assert.Equal("mission_1", Assert.IsType<ChapterMissionSelectVC>(SceneDirector.Instance.CurrentVisibleView).SelectedMission.MissionId);
         }
 
         [Fact]
