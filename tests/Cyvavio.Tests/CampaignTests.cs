@@ -460,9 +460,15 @@ namespace Cyvavio.Tests
     /// <summary>The campaign reached from Home, as the player starts the app.</summary>
     public class CampaignFromHomeTests : EngineTest, System.IDisposable
     {
+        readonly string _appData = Application.persistentDataPath;
+
         // The engine's game types, the commander's car and its commander (the engine stand-in gives every
         // commander name the id 0); then the app from its boot scene to Home, which loads the shipped campaign.
-        protected Home_ViewController BootToHome()
+        protected Home_ViewController BootToHome() { return BootToHome<Home_ViewController>(); }
+
+        // The same start to the Home whose view controller is T (sb_Home_ViewController where the engine's feature
+        // toggles turn the second navigation system on).
+        protected T BootToHome<T>() where T : Behaviour
         {
             GameType.RefreshGameTypes();
             _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
@@ -489,8 +495,9 @@ namespace Cyvavio.Tests
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestCampaignProfileDataMessage);
             _engine.Deliver(new FromEngineMessage { requestCampaignProfileDataCallback = new CampaignProfileDataMessage(new CampaignProfileData(new CampaignSaveData[0])) });
             EngineNoStarsYet();
-            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
-            return UnityEngine.Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
+            T home = null;
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); home = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(vc => vc.isActiveAndEnabled); return home != null; }, 3600));
+            return home;
         }
 
         protected static void Press(Component screen, string button)
@@ -502,6 +509,9 @@ namespace Cyvavio.Tests
         public new void Dispose()
         {
             ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor, false);
+            ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System, false);
+            CyvavioPrefs.DeleteKey(CyvavioPrefs.Prefs.HasPassedFTUE);
+            Application.persistentDataPath = _appData;
             GameType.GetGameTypes().Clear();
             CommanderType.GetCommanderTypes().Clear();
             CampaignData.CurrentCampaign = null;
@@ -531,6 +541,32 @@ namespace Cyvavio.Tests
             cells[0].CellButton.onClick.Invoke();
             FrameLoop.Run(60);
             Assert.Equal("mission_1", Assert.IsType<ChapterMissionSelectVC>(SceneDirector.Instance.CurrentVisibleView).SelectedMission.MissionId);
+        }
+
+        [Fact]
+        public void TheStoryboardHomesHostButtonReachesTheNewCampaignThroughThePlayModesCampaignCell()
+        {
+            // The content packs' manifest, as the engine downloads it into RAMS: no packs.
+            Application.persistentDataPath = Path.GetDirectoryName(TempFile("x"));
+            var bundle = Path.Combine(ApplicationServices.RAMSAssetRoot, ApplicationServices.Sku, "asset-bundles", "dynamicdownloadmanifest");
+            Directory.CreateDirectory(Path.GetDirectoryName(bundle));
+            File.WriteAllText(bundle, "DynamicDownloadManifest\tDynamicDownloadManifestScriptableObject\t{\"ProjectsToDisplayAndOrder\":[]}\n");
+            CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.HasPassedFTUE, 1); // a returning player
+            ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System, true); // as the engine's toggles set it
+            var sbHome = BootToHome<sb_Home_ViewController>();
+            var win = new DirectedTaskMeta(501, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.TestPrimaryEvent, 0), new DirectedTaskEventModifier[0]), 50, "", "", "crashbot_win");
+            _engine.Deliver(new FromEngineMessage { onGetDirectedTaskMeta = new OnGetDirectedTaskMeta(new[] { win }) }); // the engine's task of the shipped mission
+            FrameLoop.Run(30);
+            var nav = sbHome.NavigationController;
+
+            sbHome.transform.Find("_HostButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            FrameLoop.Run(60);
+            var playMode = Assert.IsType<imf_PlayMode_ViewController>(nav.NavigationView.ViewController);
+            playMode.GetComponentsInChildren<imf_PlayModeListViewCell>()[0].transform.Find("_Button").GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); // the campaign's cell
+            _engine.Deliver(PlayTests.NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0)); // the engine's tournament lobby, hosted here
+            _engine.Deliver(PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby)));
+            FrameLoop.Run(60);
+            Assert.IsType<sb_Campaign_ViewController>(nav.NavigationView.ViewController);
         }
 
         [Fact]
