@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Cyvavio;
 using Cyvavio.Core.UI;
@@ -195,6 +197,18 @@ public class sb_Campaign_ViewController : ViewController
 
 		// Starts on the last unlocked mission so the player lands on their furthest point.
 		_CampaignCellBinding.SelectCell( currentMission, true );
+	}
+
+	protected override void DidTransitionIn()
+	{
+		// The game modes that the last won mission unlocked are celebrated once, over the campaign it returns to.
+		List<CelebrationUnlockData> unlocks = ApplicationServices.CampaignService.GameModesUnlocked.Select(mode => new CelebrationUnlockData { IconKey = string.Empty, Text = Localization.Get(GameType.GetGameType(mode).Name) }).ToList();
+		if( unlocks.Count > 0 )
+		{
+			ApplicationServices.CampaignService.GameModesUnlocked.Clear();
+			CelebrationUnlockModal celebration = NavigationController.PresentModal("unlock_celebration_modal") as CelebrationUnlockModal;
+			celebration.ShowUnlocks( unlocks, 3f );
+		}
 	}
 
 	public void OnVehicleGateSuccess(sb_FoxtrotVehicleGate_Modal vc)

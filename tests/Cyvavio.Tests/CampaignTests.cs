@@ -544,7 +544,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void TheStoryboardHomesHostButtonReachesTheNewCampaignThroughThePlayModesCampaignCell()
+        public void AModeUnlockedByAWonMissionIsCelebratedOverTheNewCampaignThatHomesHostButtonAndThePlayModesCampaignCellReach()
         {
             // The content packs' manifest, as the engine downloads it into RAMS: no packs.
             Application.persistentDataPath = Path.GetDirectoryName(TempFile("x"));
@@ -559,14 +559,30 @@ namespace Cyvavio.Tests
             FrameLoop.Run(30);
             var nav = sbHome.NavigationController;
 
+            // The shipped campaign's mission won on the engine's lobby: its task done, which beats crashbot and unlocks battle.
+            var campaign = ApplicationServices.CampaignService;
+            campaign.SetCampaignGame(campaign.CurrentCampaign.Identifier);
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(PlayTests.LobbyUpdate(6, (0, me, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby)));
+            campaign.RegisterForGamepadEvents();
+            _engine.Deliver(new FromEngineMessage { promptUserStartGameTriggered = new PromptUserStartGameTriggered(me) });
+            _engine.Deliver(new FromEngineMessage { onDirectedTaskComplete = new OnDirectedTaskComplete(501) });
+            _engine.Deliver(new FromEngineMessage { onDirectedTaskGameEventsComplete = new CLAD.Void() });
+
             sbHome.transform.Find("_HostButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             FrameLoop.Run(60);
             var playMode = Assert.IsType<imf_PlayMode_ViewController>(nav.NavigationView.ViewController);
             playMode.GetComponentsInChildren<imf_PlayModeListViewCell>()[0].transform.Find("_Button").GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); // the campaign's cell
-            _engine.Deliver(PlayTests.NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0)); // the engine's tournament lobby, hosted here
-            _engine.Deliver(PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby)));
+            _engine.Deliver(PlayTests.LobbyUpdate(6, (0, me, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby))); // the engine's tournament lobby
             FrameLoop.Run(60);
             Assert.IsType<sb_Campaign_ViewController>(nav.NavigationView.ViewController);
+            Assert.IsType<CelebrationUnlockModal>(nav.ModalView.ViewController);
+            CelebrationUnlockView unlock = null;
+            Assert.True(FrameLoop.RunUntil(() => (unlock = nav.ModalView.GetComponentInChildren<CelebrationUnlockView>()) != null, 30));
+            Assert.Equal("Battle", unlock.UnlockLabel.text); // the engine's game type
+            FrameLoop.Run(120); // shown for its seconds, then gone
+            Assert.Equal("", nav.Modal);
         }
 
         [Fact]
