@@ -312,11 +312,20 @@ namespace UnityPlayer
             return message;
         }
 
-        /// <summary>The engine's answer from the start data to one of the app's start requests; null for any other message.</summary>
-        public static FromEngineMessage AnswerTo(ToEngineMessage request)
+        /// <summary>
+        /// The engine's answers from the start data to one of the app's start requests: a table, or for the missions
+        /// each commander's stars (a new player has faced none); none for any other message.
+        /// </summary>
+        public static List<FromEngineMessage> AnswerTo(ToEngineMessage request)
         {
             string member;
-            return s_tableAnswers.TryGetValue(request.GetTag(), out member) ? StartMessage(member) : null;
+            if (s_tableAnswers.TryGetValue(request.GetTag(), out member))
+                return new List<FromEngineMessage> { StartMessage(member) };
+            var answers = new List<FromEngineMessage>();
+            if (request.GetTag() == ToEngineMessage.Tag.requestMissions)
+                foreach (var commander in StartMessage("updateCommanderInfoCallback").updateCommanderInfoCallback.commanders)
+                    answers.Add(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars(commander.commanderId, (byte)ECommanderStarType.eCST_Invalid, 0) });
+            return answers;
         }
 
         static readonly JsonSerializerOptions s_json = new JsonSerializerOptions { Converters = { new JsonStringEnumConverter() } };
@@ -343,8 +352,7 @@ namespace UnityPlayer
             {
                 var request = new ToEngineMessage();
                 request.Unpack(stream);
-                var answer = AnswerTo(request);
-                if (answer != null) answers.Add(answer);
+                answers.AddRange(AnswerTo(request));
             }
             foreach (var answer in answers)
             {

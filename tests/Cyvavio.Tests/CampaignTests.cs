@@ -88,20 +88,23 @@ namespace Cyvavio.Tests
                 "\"game_limit\":" + limit + ",\"require_for_unlock\":[" + unlockedBy + "]}";
         }
 
-        // The game types come from the engine, as the app asks for them.
-        void EngineGameTypes()
+        // The game types come from the engine, as the app asks for them; the engine stand-in gives every
+        // commander name the id 0: the engine's commander 0.
+        void EngineGameTypesAndCommander()
         {
+            CommanderType.SetCommanderType(new CommanderType(new EngineMetaGame.Commander()));
             GameType.RefreshGameTypes();
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestGameTypeUpdateAll);
             _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
                 new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
-                new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]) }) });
+                new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]),
+                new EngineMetaGame.GameDefinition(16, 2, "CrashCourse", "laps", new string[0], new int[0]) }) });
         }
 
         [Fact]
         public void CampaignDataLoadsMissionsWithTheEngineGameTypesTheirUnlocksBranchesAndChapters()
         {
-            EngineGameTypes();
+            EngineGameTypesAndCommander();
             try
             {
                 // m4 needs m2 and m3, so those two are a branch.
@@ -125,7 +128,8 @@ namespace Cyvavio.Tests
             }
             finally
             {
-                GameType.GetGameTypes().Clear(); // the table as a fresh run has it, for the tests after
+                GameType.GetGameTypes().Clear(); // the tables as a fresh run has them, for the tests after
+                CommanderType.GetCommanderTypes().Clear();
                 CampaignData.CurrentCampaign = null;
             }
         }
@@ -134,9 +138,7 @@ namespace Cyvavio.Tests
         public void AMissionStaysLockedUntilTheMissionItNeedsHasStarsFromTheEngine()
         {
             InitializeServices();
-            EngineGameTypes();
-            // The engine stand-in gives every commander name the id 0; the engine's commander 0.
-            CommanderType.SetCommanderType(new CommanderType(new EngineMetaGame.Commander()));
+            EngineGameTypesAndCommander();
             try
             {
                 CampaignData.CurrentCampaign = CampaignData.ParseJson(
@@ -144,7 +146,7 @@ namespace Cyvavio.Tests
                 var missions = new MissionUserData(CampaignData.CurrentCampaign.GetAllMissions());
                 Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestMissions);
 
-                _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars(0, (byte)ECommanderStarType.eCST_Invalid, 0) });
+                EngineNoStarsYet();
                 Assert.Equal(MissionState.Unlocked, missions.GetMissionState("m1"));
                 Assert.Equal(MissionState.Locked, missions.GetMissionState("m2"));
                 Assert.Equal("m1", missions.NextMissionId);
@@ -163,44 +165,61 @@ namespace Cyvavio.Tests
             }
         }
         [Fact]
-        public void TheShippedCampaignFilesLoadIntoTheLocalProfile()
+        public void TheShippedCampaignFilesLoadIntoTheLocalProfileAndTheTrainingModulesCrashCourseTakesTheCampaignsPlace()
         {
             InitializeServices();
-            EngineGameTypes();
+            EngineGameTypesAndCommander();
             try
             {
                 LoadCampaignData.LoadData(); // basestation/config/campaign/*.json as the app ships them
-                var mission = Assert.Single(CampaignData.CurrentCampaign.GetAllMissions());
-                Assert.Equal("Race", mission.GameType.Name);
+                EngineNoStarsYet();
+                var missions = CampaignData.CurrentCampaign.GetAllMissions();
+                Assert.Equal(new[] { "Race", "Race" }, missions.Select(m => m.GameType.Name));
                 var profile = ApplicationServices.ProfileService.GetLocalProfile();
-                Assert.Same(mission, Assert.Single(Assert.Single(profile.Chapters).Missions));
+                Assert.Equal(missions, profile.Chapters.Select(c => Assert.Single(c.Missions))); // a chapter each
+                Assert.Same(missions[0], Assert.Single(missions[1].UnlockedByMission));
+                Assert.Equal(MissionState.Locked, profile.MissionData.GetMissionState(missions[1].MissionId));
                 Assert.Equal(0, profile.MissionData.NextMissionIndex);
                 Assert.Empty(CutsceneData_Prototype.Cutscenes);
+                Assert.All(missions, m => Assert.NotNull(Overlay_Data.GetScene(m.cutsceneId))); // each mission's cutscene is shipped
+
+                // The engine's feature toggles turn the training module on: its crash course campaign and overlays.
+                ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Training_Module, true);
+                LoadCampaignData.LoadData();
+                var crashCourse = CampaignData.CurrentCampaign.GetMissionWithIndex(0);
+                Assert.Equal("CrashCourse", crashCourse.GameType.Name);
+                Assert.NotNull(Overlay_Data.GetScene(crashCourse.cutsceneId));
+                Assert.Equal(2, profile.Chapters.Count);
             }
             finally
             {
+                ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Training_Module, false);
                 GameType.GetGameTypes().Clear();
+                CommanderType.GetCommanderTypes().Clear();
                 CampaignData.CurrentCampaign = null;
             }
         }
         [Fact]
         public void HomeReachedFromTheStartHasLoadedTheShippedCampaignIntoTheProfile()
         {
-            EngineGameTypes();
+            EngineGameTypesAndCommander();
             try
             {
                 Cyvavio.DriveEngine.DriveEngine.Destroy();
                 ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
+                var profiles = ApplicationServices.ProfileService;
                 Assert.NotNull(UnityPlayer.Player.Boot());
+                EngineNoStarsYet(profiles);
                 Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
 
                 var profile = ApplicationServices.ProfileService.GetLocalProfile();
                 Assert.Equal("mission_1", profile.MissionData.NextMissionId);
-                Assert.Same(CampaignData.CurrentCampaign.GetMissionWithIndex(0), Assert.Single(Assert.Single(profile.Chapters).Missions));
+                Assert.Same(CampaignData.CurrentCampaign.GetMissionWithIndex(0), Assert.Single(profile.Chapters[0].Missions));
             }
             finally
             {
                 GameType.GetGameTypes().Clear();
+                CommanderType.GetCommanderTypes().Clear();
                 CampaignData.CurrentCampaign = null;
             }
         }
@@ -267,7 +286,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new EngineMetaGame.UpdateCommanderInfo(new[] {
                 new EngineMetaGame.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "commander.crashbot.description", "", new[] { "", "", "", "" }, "",
                     stars, new string[0], new EngineMetaGame.DrivingLicenseCategory[0], 0, 1) }) });
-            _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars(0, (byte)ECommanderStarType.eCST_Invalid, 0) });
+            EngineNoStarsYet();
 
             LoadCampaignData.LoadData(); // the shipped cutscenes and overlays
             CampaignData.CurrentCampaign = CampaignData.ParseJson(new JSONObject("[" + Mission("m1", "") + "," + Mission("m2", "\"m1\"") + "]"),
@@ -441,9 +460,15 @@ namespace Cyvavio.Tests
     /// <summary>The app started by the player to Home with the engine's campaign data.</summary>
     public abstract class CampaignHomeTest : EngineTest, System.IDisposable
     {
+        readonly string _appData = Application.persistentDataPath;
+
         // The engine's game types, the commander's car and its commander (the engine stand-in gives every
         // commander name the id 0); then the app from its boot scene to Home, which loads the shipped campaign.
-        protected Home_ViewController BootToHome()
+        protected Home_ViewController BootToHome() { return BootToHome<Home_ViewController>(); }
+
+        // The same start to the Home whose view controller is T (sb_Home_ViewController where the engine's feature
+        // toggles turn the second navigation system on).
+        protected T BootToHome<T>() where T : Behaviour
         {
             GameType.RefreshGameTypes();
             _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
@@ -469,8 +494,10 @@ namespace Cyvavio.Tests
             // The engine answers the campaign service's request for the profile's campaign save: a new profile's, empty.
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestCampaignProfileDataMessage);
             _engine.Deliver(new FromEngineMessage { requestCampaignProfileDataCallback = new CampaignProfileDataMessage(new CampaignProfileData(new CampaignSaveData[0])) });
-            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
-            return UnityEngine.Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
+            EngineNoStarsYet();
+            T home = null;
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); home = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(vc => vc.isActiveAndEnabled); return home != null; }, 3600));
+            return home;
         }
 
         protected static void Press(Component screen, string button)
@@ -482,6 +509,9 @@ namespace Cyvavio.Tests
         public new void Dispose()
         {
             ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor, false);
+            ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System, false);
+            CyvavioPrefs.DeleteKey(CyvavioPrefs.Prefs.HasPassedFTUE);
+            Application.persistentDataPath = _appData;
             GameType.GetGameTypes().Clear();
             CommanderType.GetCommanderTypes().Clear();
             CampaignData.CurrentCampaign = null;
@@ -494,36 +524,69 @@ namespace Cyvavio.Tests
     public class CampaignFromHomeTests : CampaignHomeTest
     {
         [Fact]
-        public void TheTournamentsChapterSelectPlaysTheStoryPopupThenTheNextMissionsCutsceneLineByLine()
+        public void TheTournamentsChapterSelectOnTheFirstVisitShowsTheNextMissionsShippedCutsceneThenEntersItsChapterTheNextStayingLocked()
         {
             var home = BootToHome();
-            // The story lines as the overlay file gives them: the next commander's story popup, and the cutscene
-            // the shipped mission names.
-            Overlay_Data.ParseJson(new JSONObject("[" +
-                "{\"id\":\"onboardingScene_PreStoryPopup_Crashbot\",\"overlays\":[{\"text_localized\":\"popup.crashbot\",\"sprite\":\"crashbot\",\"nextButton\":true}]}," +
-                "{\"id\":\"mission_1_story\",\"overlays\":[{\"text_localized\":\"story.1\",\"sprite\":\"crashbot\",\"nextButton\":true},{\"text_localized\":\"story.2\",\"sprite\":\"crashbot\",\"nextButton\":true}]}]"));
-            CampaignData.CurrentCampaign.GetMissionWithIndex(0).cutsceneId = "mission_1_story";
-
             Press(home, "_OpenPlayButton");
-            var playMode = Assert.IsType<PlayModeSelectVC>(home.NavigationController.VisibleViewController());
-            Press(playMode, "_TournamentButton");
+            Press(home.NavigationController.VisibleViewController(), "_TournamentButton");
             var chapters = Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView);
-            var chapterButton = chapters.GetComponentInChildren<ChapterSelectCell>().CellButton;
+            var cells = chapters.GetComponentsInChildren<ChapterSelectCell>();
             var overlays = SceneDirector.Instance.OverlayDirector;
-            Assert.Equal("popup.crashbot", overlays.CurrentOverlay.OverlayText);
-            Assert.False(chapterButton.interactable); // until the story has been told
+            Assert.True(FrameLoop.RunUntil(() => overlays.CurrentOverlay != null, 120));
+            Assert.Equal("cutscene.mission_1.1", overlays.CurrentOverlay.OverlayText); // the shipped overlay file's line
+            Assert.False(cells[0].CellButton.interactable); // until the story has been told
 
-            var lines = new List<string>();
-            for (int i = 0; i < 3; i++)
-            {
-                FrameLoop.Run(90);
-                overlays.CurrentOverlay.NextButton.onClick.Invoke();
-                FrameLoop.Step();
-                if (overlays.CurrentOverlay != null) lines.Add(overlays.CurrentOverlay.OverlayText);
-            }
-            Assert.Equal(new[] { "story.1", "story.2" }, lines);
+            FrameLoop.Run(90);
+            overlays.CurrentOverlay.NextButton.onClick.Invoke();
+            FrameLoop.Step();
             Assert.Null(overlays.CurrentScene);
-            Assert.True(chapterButton.interactable);
+            Assert.True(cells[0].CellButton.interactable);
+            Assert.False(cells[1].CellButton.interactable); // the second chapter's mission needs the first won
+            cells[0].CellButton.onClick.Invoke();
+            FrameLoop.Run(60);
+            Assert.Equal("mission_1", Assert.IsType<ChapterMissionSelectVC>(SceneDirector.Instance.CurrentVisibleView).SelectedMission.MissionId);
+        }
+
+        [Fact]
+        public void AModeUnlockedByAWonMissionIsCelebratedOverTheNewCampaignThatHomesHostButtonAndThePlayModesCampaignCellReach()
+        {
+            // The content packs' manifest, as the engine downloads it into RAMS: no packs.
+            Application.persistentDataPath = Path.GetDirectoryName(TempFile("x"));
+            var bundle = Path.Combine(ApplicationServices.RAMSAssetRoot, ApplicationServices.Sku, "asset-bundles", "dynamicdownloadmanifest");
+            Directory.CreateDirectory(Path.GetDirectoryName(bundle));
+            File.WriteAllText(bundle, "DynamicDownloadManifest\tDynamicDownloadManifestScriptableObject\t{\"ProjectsToDisplayAndOrder\":[]}\n");
+            CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.HasPassedFTUE, 1); // a returning player
+            ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System, true); // as the engine's toggles set it
+            var sbHome = BootToHome<sb_Home_ViewController>();
+            var win = new DirectedTaskMeta(501, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.TestPrimaryEvent, 0), new DirectedTaskEventModifier[0]), 50, "", "", "crashbot_win");
+            _engine.Deliver(new FromEngineMessage { onGetDirectedTaskMeta = new OnGetDirectedTaskMeta(new[] { win }) }); // the engine's task of the shipped mission
+            FrameLoop.Run(30);
+            var nav = sbHome.NavigationController;
+
+            // The shipped campaign's mission won on the engine's lobby: its task done, which beats crashbot and unlocks battle.
+            var campaign = ApplicationServices.CampaignService;
+            campaign.SetCampaignGame(campaign.CurrentCampaign.Identifier);
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(PlayTests.LobbyUpdate(6, (0, me, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby)));
+            campaign.RegisterForGamepadEvents();
+            _engine.Deliver(new FromEngineMessage { promptUserStartGameTriggered = new PromptUserStartGameTriggered(me) });
+            _engine.Deliver(new FromEngineMessage { onDirectedTaskComplete = new OnDirectedTaskComplete(501) });
+            _engine.Deliver(new FromEngineMessage { onDirectedTaskGameEventsComplete = new CLAD.Void() });
+
+            sbHome.transform.Find("_HostButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            FrameLoop.Run(60);
+            var playMode = Assert.IsType<imf_PlayMode_ViewController>(nav.NavigationView.ViewController);
+            playMode.GetComponentsInChildren<imf_PlayModeListViewCell>()[0].transform.Find("_Button").GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); // the campaign's cell
+            _engine.Deliver(PlayTests.LobbyUpdate(6, (0, me, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby))); // the engine's tournament lobby
+            FrameLoop.Run(60);
+            Assert.IsType<sb_Campaign_ViewController>(nav.NavigationView.ViewController);
+            Assert.IsType<CelebrationUnlockModal>(nav.ModalView.ViewController);
+            CelebrationUnlockView unlock = null;
+            Assert.True(FrameLoop.RunUntil(() => (unlock = nav.ModalView.GetComponentInChildren<CelebrationUnlockView>()) != null, 30));
+            Assert.Equal("Battle", unlock.UnlockLabel.text); // the engine's game type
+            FrameLoop.Run(120); // shown for its seconds, then gone
+            Assert.Equal("", nav.Modal);
         }
 
         [Fact]
@@ -551,49 +614,50 @@ namespace Cyvavio.Tests
             Assert.True(_engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setPowerZonesActive).setPowerZonesActive.active);
         }
 
-        [Fact]
-        public void ATrainingGameEndedMarksItsModuleCompletedAndTheTrainingListShowsItsResultsUntilContinue()
+        [Theory]
+        [InlineData(0, 19u, "Basics", typeof(sb_RaceGamepadView))] // the basics module: a race
+        [InlineData(2, 4u, "Weapons", typeof(sb_BattleGamepadView))]
+        public void ATrainingGameEndedMarksItsModuleCompletedAndTheTrainingListShowsItsResultsUntilContinue(int module, uint gameType, string name, System.Type gamepad)
         {
             var home = BootToHome();
             _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
                 new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 0, new uint[0]) }); // the engine's profile: no module done
             _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
-                new EngineMetaGame.GameDefinition(4, 2, "Weapons", "points", new string[0], new int[0]) }) }); // the weapons module's game type
+                new EngineMetaGame.GameDefinition((byte)gameType, 2, name, "points", new string[0], new int[0]) }) }); // the module's game type
             _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) }); // the car's data
             Press(home, "_OpenPlayButton");
             Press(home.NavigationController.VisibleViewController(), "_TrainingButton");
             var training = Assert.IsType<TrainingModule_VC>(SceneDirector.Instance.CurrentVisibleView);
             FrameLoop.Step();
 
-            // The weapons module picked and the engine's lobby up: its game storyboard opens (on its gamepad, as the
+            // The module picked and the engine's lobby up: its game storyboard opens (on its gamepad, as the
             // track scan's Push enters it).
             training.Storyboard.OnNavigationSegue += segue => ((GameV2_Storyboard)segue.DestinationViewController).SetAlternativeInitalNode("GamePad");
-            training.GetComponentsInChildren<TrainingModuleCell>()[2].Button.onClick.Invoke();
+            training.GetComponentsInChildren<TrainingModuleCell>()[module].Button.onClick.Invoke();
             var me = ApplicationServices.PlayerService.MyPlayerId;
             _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate(1, 77, Cyvavio.DriveEngine.GameService.GameLobbyState.CollectingData,
-                default(Cyvavio.DriveEngine.GameService.HostPreGameLobbyState), default(Cyvavio.DriveEngine.GameService.GameLobbyFailedReason), default(Cyvavio.DriveEngine.GameService.GameLobbyType), 4, 3, true, false,
+                default(Cyvavio.DriveEngine.GameService.HostPreGameLobbyState), default(Cyvavio.DriveEngine.GameService.GameLobbyFailedReason), default(Cyvavio.DriveEngine.GameService.GameLobbyType), gameType, 3, true, false,
                 new[] { (9UL << 32) | 1 }, new Cyvavio.DriveEngine.VehicleAssignmentState[1], new Cyvavio.DriveEngine.VehicleConnectionState[1], new Cyvavio.DriveEngine.VehicleBatteryState[1], new byte[1], new byte[1],
                 new[] { me }, new byte[] { 0 }, new uint[1], new Cyvavio.DriveEngine.NetworkService.ConnectionType[1], new sbyte[1], new MG.MutatorData[0], "") });
             FrameLoop.Run(30);
             var game = Assert.IsType<GameV2_Storyboard>(training.Storyboard.VisibleViewController());
-            Assert.IsType<sb_BattleGamepadView>(game.VisibleViewController().GetComponentInChildren<sb_BaseGamepad_View>());
+            Assert.IsType(gamepad, game.VisibleViewController().GetComponentInChildren<sb_BaseGamepad_View>());
 
             // The engine ends the game: the player's result, then the normal end.
             _engine.Deliver(new FromEngineMessage { gameCompleted = new GameCompleted(me, 0, 0, 0, 0, 0, 0, 0, 60, 3, 0, new uint[0], new uint[0], new ushort[0],
                 new uint[0], new uint[0], new uint[0], new uint[0], new uint[0], 0, 0) });
             _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
-            Assert.Equal(4u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.addTrainingModuleAsCompleted).addTrainingModuleAsCompleted.trainingModuleID);
+            Assert.Equal(gameType, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.addTrainingModuleAsCompleted).addTrainingModuleAsCompleted.trainingModuleID);
             FrameLoop.Run(60);
             Assert.Same(training, SceneDirector.Instance.CurrentVisibleView);
             Assert.True(game == null); // popped and gone
 
             var parts = training.GetComponentsInChildren<Transform>(true);
             System.Func<string, GameObject> part = name => parts.Single(t => t.name == name).gameObject;
-            Assert.True(part("_WeaponsResultsGameObj").activeSelf);
-            Assert.False(part("_BasicsResultsGameObj").activeSelf);
-            Assert.True(training.GetComponentsInChildren<TrainingModuleCell>()[2].Badge.activeSelf);
-            part("_WeaponsResultsContinueButton").GetComponent<Cyvavio.UI.OverdriveButton>().onClick.Invoke();
-            Assert.False(part("_WeaponsResultsGameObj").activeSelf);
+            Assert.Equal(new[] { name }, new[] { "Basics", "Weapons", "Specials" }.Where(n => part("_" + n + "ResultsGameObj").activeSelf));
+            Assert.True(training.GetComponentsInChildren<TrainingModuleCell>()[module].Badge.activeSelf);
+            part("_" + name + "ResultsContinueButton").GetComponent<Cyvavio.UI.OverdriveButton>().onClick.Invoke();
+            Assert.False(part("_" + name + "ResultsGameObj").activeSelf);
             Assert.Null(TrainingModule_VC._sTrainingModulesCompletedCache);
         }
     }

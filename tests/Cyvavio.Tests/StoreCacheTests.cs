@@ -78,6 +78,7 @@ namespace Cyvavio.Tests
                 new Commander(0, 0, 0, 0, 0, 0, 0, true, "crashbot", "", "", "", "", new[] { "", "", "", "" }, "",
                     new[] { new CommanderStar(0, ""), new CommanderStar(0, ""), new CommanderStar(0, "") }, new string[0], new[] { DrivingLicenseCategory.CAR }, 0, 1) }) });
             LoadCampaignData.LoadData();
+            EngineNoStarsYet();
         }
 
         [Fact]

@@ -130,10 +130,22 @@ namespace Cyvavio.Tests
                 foreach (var request in Engine.Sent.ToArray())
                 {
                     if (!_answered.Add(request.GetTag())) continue;
-                    var answer = UnityPlayer.Player.AnswerTo(request);
-                    if (answer != null) Engine.Deliver(answer);
+                    foreach (var answer in UnityPlayer.Player.AnswerTo(request))
+                        Engine.Deliver(answer);
                 }
             }
+        }
+
+        /// <summary>The engine's missions (its answer to requestMissions, which it also sends as it starts), once the
+        /// app's profile service is up (one other than the one the test saw before the start), frames run meanwhile as the
+        /// player runs them: the start data's commanders, and the commander 0 that a name the engine wasn't given gets,
+        /// not faced yet.</summary>
+        protected void EngineNoStarsYet(object profileServiceBeforeTheStart = null)
+        {
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return Cyvavio.ApplicationServices.ProfileService != null && Cyvavio.ApplicationServices.ProfileService != profileServiceBeforeTheStart; }, 3600));
+            _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars(0, (byte)ECommanderStarType.eCST_Invalid, 0) });
+            foreach (var answer in UnityPlayer.Player.AnswerTo(new ToEngineMessage { requestMissions = new CLAD.Void() }))
+                _engine.Deliver(answer);
         }
 
         public void Dispose() { ExternalInterfaceMessageDispatcher.Dispatcher = _appDispatcher; }
