@@ -257,10 +257,8 @@ namespace Cyvavio.Tests
         /// <summary>The game types the engine hands the app at its start.</summary>
         void GameTypesFromTheEngine()
         {
-            GameType.RefreshGameTypes();
-            _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] {
-                new GameDefinition(6, 2, "gameMode.race", "laps", new[] { "race.details" }, new[] { 3, 5, 10 }),
-                new GameDefinition(1, 2, "gameMode.battle", "points", new[] { "battle.details" }, new[] { 10, 20 }) }) });
+            GameTypesFromTheEngine(new GameDefinition(6, 2, "gameMode.race", "laps", new[] { "race.details" }, new[] { 3, 5, 10 }),
+                new GameDefinition(1, 2, "gameMode.battle", "points", new[] { "battle.details" }, new[] { 10, 20 }));
         }
 
         /// <summary>The boot scene's theme and cache, then a local race lobby the host is ready in with a Skull, as the mode screen leaves it.</summary>
@@ -305,8 +303,12 @@ namespace Cyvavio.Tests
             Assert.False(off.enabled);
             _engine.Deliver(LobbyUpdate(1, (0, 0, ClientLobbyState.InLobby)));
 
+            // The modes of the game mode display data: race, battle, time trial, king of the hill and takeover.
+            var cells = modes.GetComponentsInChildren<GameModeSelectCell>();
+            Assert.Equal(new[] { "GAMEMODE.BATTLE", "GAMEMODE.KINGOFTHEHILL", "GAMEMODE.RACE", "GAMEMODE.TAKEOVER", "GAMEMODE.TIMETRIAL" }, cells.Select(c => c.Label.text).OrderBy(l => l));
+
             // Race is picked: the lobby takes the mode, then its detail screen shows.
-            var race = modes.GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text == "GAMEMODE.RACE");
+            var race = cells.Single(c => c.Label.text == "GAMEMODE.RACE");
             race.GetComponent<OverdriveButton>().onClick.Invoke();
             Assert.Equal(6u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
             _engine.Deliver(LobbyUpdate(6, (0, 0, ClientLobbyState.InLobby)));
@@ -318,12 +320,17 @@ namespace Cyvavio.Tests
             buttons.Single(b => b.name == "_MutatorsButton").onClick.Invoke();
             FrameLoop.Run(30);
             var modal = Assert.IsType<MutatorModalViewController>(detail.PresentedViewController);
-            var cells = modal.GetComponentsInChildren<MutatorListViewCell>();
-            Assert.Equal(new[] { "mutators.balanceCars.name", "mutators.noWeapons.name" }, cells.Select(c => c.mutatorName.text));
-            cells[1].cellButton.onClick.Invoke();
+            var mutators = modal.GetComponentsInChildren<MutatorListViewCell>();
+            Assert.Equal(new[] { "mutators.balanceCars.name", "mutators.noWeapons.name" }, mutators.Select(c => c.mutatorName.text));
+            mutators[1].cellButton.onClick.Invoke();
             var on = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setMutatorState).setMutatorState;
             Assert.Equal(MG.MutatorType.NoWeapons, on.mutatorData.mutatorType);
             Assert.True(on.enabled);
+
+            // The engine's lobby carries it on: the navigation bar shows its icon.
+            _engine.Deliver(WithMutators(LobbyUpdate(6, (0, 0, ClientLobbyState.InLobby)), MG.MutatorType.NoWeapons));
+            var bar = openPlay.GetComponentInChildren<OverDriveNavigationBar>(true);
+            Assert.Equal(1, bar.Mutators.transform.childCount);
         }
 
         [Fact]

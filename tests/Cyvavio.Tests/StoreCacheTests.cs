@@ -215,10 +215,8 @@ namespace Cyvavio.Tests
             // With the engine's directed play feature on, Home shows the directed play widget; a completed task turns it to its
             // claim button, which pushes the directed play screen of the root storyboard.
             ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Directed_Play, true);
-            GameType.RefreshGameTypes();
-            _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] {
-                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
-                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]) }) });
+            GameTypesFromTheEngine(new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]));
             new GameObject("RootUI_Scene").AddComponent<SceneLoader>();
             FrameLoop.Run(30);
             var root = SceneDirector.Instance.RootNavigationController;

@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Cyvavio.DriveEngine.ExternalInterface;
 using UnityEngine;
 using Xunit;
+using Meta = Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 
 // The Unity stand-in is one player with global state: tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -88,5 +90,17 @@ namespace Cyvavio.Tests
         protected EngineTest() { ExternalInterfaceMessageDispatcher.Dispatcher = _engine; }
 
         public void Dispose() { ExternalInterfaceMessageDispatcher.Dispatcher = _appDispatcher; }
+
+        /// <summary>The engine's game types, as it answers the app's request: those given, then the other modes the
+        /// app's mode list shows (time trial, king of the hill, takeover) where not given.</summary>
+        protected void GameTypesFromTheEngine(params Meta.GameDefinition[] given)
+        {
+            GameType.RefreshGameTypes();
+            var others = new[] { new Meta.GameDefinition(38, 1, "gameMode.timeTrial", "laps", new string[0], new[] { 3, 5 }),
+                new Meta.GameDefinition(43, 2, "gameMode.kingOfTheHill", "points", new string[0], new[] { 50, 100 }),
+                new Meta.GameDefinition(14, 2, "gameMode.takeover", "points", new string[0], new[] { 10, 20 }) }
+                .Where(o => given.All(g => g.gameTypeId != o.gameTypeId));
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new Meta.UpdateGameTypes(given.Concat(others).ToArray()) });
+        }
     }
 }

@@ -240,10 +240,8 @@ namespace Cyvavio.Tests
         TrackScan_VC OpenTrackScan(uint gameDefinitionId)
         {
             // The game types, as the engine answers the app's request for them (the navigation bar reads their display data).
-            GameType.RefreshGameTypes();
             var ids = new[] { GameType.GAME_DEFINITION_ID_RACE, GameType.GAME_DEFINITION_ID_BATTLE, gameDefinitionId }.Distinct();
-            _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(
-                ids.Select(id => new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition((byte)id, 2, "gameMode." + id, "laps", new string[0], new[] { 3 })).ToArray()) });
+            GameTypesFromTheEngine(ids.Select(id => new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition((byte)id, 2, "gameMode." + id, "laps", new string[0], new[] { 3 })).ToArray());
             _engine.Deliver(new FromEngineMessage { newPlayerData = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerData(
                 0, Cyvavio.DriveEngine.GamePlayerType.Host, 0, "host", "", 0, 0, "", 0, new AvatarPaperDoll()) });
             _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate {
