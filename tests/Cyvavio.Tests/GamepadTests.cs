@@ -336,6 +336,32 @@ namespace Cyvavio.Tests
             return part.GetComponentsInChildren<UnityEngine.UI.Text>(true).Single(t => t.name == name).text;
         }
 
+        // Each mode's score from the engine, as its game sends it, on the mode's score module.
+        [Theory]
+        [InlineData(GameType.GAME_DEFINITION_ID_BATTLE)]
+        [InlineData(GameType.GAME_DEFINITION_ID_TAKEOVER)]
+        [InlineData(GameType.GAME_DEFINITION_ID_KOTH)]
+        [InlineData(GameType.GAME_DEFINITION_ID_TIME_TRIAL)]
+        public void EachModesScoreFromTheEngineShowsOnItsScoreModule(uint mode)
+        {
+            var screen = OpenGamepadScreen(mode, withRival: true);
+            if (mode == GameType.GAME_DEFINITION_ID_TIME_TRIAL) // the player's turn: its count-in
+                _engine.Deliver(new FromEngineMessage { requestTimeTrialCountdown = new RequestTimeTrialCountdown(_me) });
+            RunTheCountdown();
+            var score = new FromEngineMessage();
+            if (mode == GameType.GAME_DEFINITION_ID_KOTH)
+                score.tagScoreUpdated = new TagScoreUpdated(_me, 2, 1, 0, 0);
+            else if (mode == GameType.GAME_DEFINITION_ID_TIME_TRIAL)
+                score.timeTrialScoreUpdated = new TimeTrialScoreUpdated(_me, 61.5f, 2, 0, 0f);
+            else
+                score.battleScoreUpdated = new BattleScoreUpdated { playerId = _me, killerId = Rival, score = 2 };
+            _engine.Deliver(score);
+            FrameLoop.Step();
+
+            var module = screen.GetComponentInChildren<sb_BaseGamepad_View>().GetComponentsInChildren<UnityEngine.UI.Text>(true).Single(t => t.name == "_ScoreFieldText");
+            Assert.StartsWith("2", module.text);
+        }
+
         [Fact]
         public void TheScoreModuleAndTheHeldScoreboardShowTheEnginesLapsAndRanks()
         {
