@@ -211,8 +211,8 @@ namespace Cyvavio.Tests
             Assert.Equal(95.5f, ScoreHelper.GetResultTime(me));
             Assert.Equal(1u, ScoreHelper.GetInGameRank(lobby, guest.Gamepad));
 
-            // The mode turns to king of the hill: a kill scores for the killer, and ranks go by team.
-            update = LobbyUpdate(43, (0, 0, ClientLobbyState.InLobby), (1, 1, ClientLobbyState.InLobby));
+            // The mode turns to battle: a kill scores for the killer, and ranks go by team.
+            update = LobbyUpdate(1, (0, 0, ClientLobbyState.InLobby), (1, 1, ClientLobbyState.InLobby));
             update.gameLobbyUpdate.teamSelectionEnabled = true;
             _engine.Deliver(update);
             _engine.Deliver(new FromEngineMessage { battleScoreUpdated = new BattleScoreUpdated { playerId = 250, killerId = 1, score = 4 } });
