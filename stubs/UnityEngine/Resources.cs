@@ -2,11 +2,12 @@
 // (Resources/ under AppContext.BaseDirectory, or the folder that UNITY_RESOURCES names):
 // - prefabs through its manifest prefabs.tsv: "path<TAB>root component class[es]" and, for a field that the
 //   code instantiates from, "field=prefab path"; "field=>prefab path" makes that prefab a child part of this
-//   one (a list inside a screen), and repeated on a List field, the list's parts in order; "field=^other" is the part that field other holds. "field=/A/B" is the
+//   one (a list inside a screen), and repeated on a List field, the list's parts in order; "field=^other" is the part that field other holds;
+//   "part.field=^other" wires a field of the part that field part holds to the part that field other holds. "field=/A/B" is the
 //   prefab's own child A/B (named objects the code finds by name), made empty where the line names no part. The prefab is built with those components; each serialized
 //   reference field still null gets a blank placeholder of its type, as a prefab wires them.
 //   "field:JSON", in a tab column of its own (kept whole), is the serialized value a prefab stores in that field (a number, a list of
-//   structs, ...), read as JsonUtility reads it.
+//   structs, ...), read as JsonUtility reads it; "m_IsActive:false" stores the prefab inactive.
 // - ScriptableObject assets from "path.json", read into their serialized fields.
 // - text from "path.txt/.json/.bytes/.xml/.csv".
 // - art (Sprite, Texture2D, AudioClip, Font, Material, ...) as a blank placeholder.
@@ -152,6 +153,8 @@ namespace UnityEngine
             {
                 // "field:JSON": the value the prefab stores in that serialized field.
                 var name = v.Substring(0, v.IndexOf(':')).Trim();
+                // "m_IsActive:false": the object is stored inactive, as a prefab keeps a hidden child.
+                if (name == "m_IsActive") { go.m_activeSelf = bool.Parse(v.Substring(v.IndexOf(':') + 1).Trim()); continue; }
                 var c = go.m_components.FirstOrDefault(x => x.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
                 if (c == null) throw new InvalidOperationException("prefabs.tsv: no field " + name + " for " + path);
                 var f = c.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -209,6 +212,16 @@ namespace UnityEngine
                     var blank = Blank(f.FieldType, f.Name, go);
                     if (blank != null) f.SetValue(c, blank);
                 }
+            foreach (var link in links.Where(l => l[0].Contains('.') && l[1].StartsWith("^")))
+            {
+                // "part.field=^other": a field of the part that field part holds, wired to the part that field other holds (two siblings).
+                var names = link[0].Split('.');
+                var holder = go.m_components.Select(x => new { x, f = x.GetType().GetField(names[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) }).First(h => h.f != null);
+                var part = holder.f.GetValue(holder.x) as Component;
+                var other = holder.x.GetType().GetField(link[1].Substring(1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(holder.x) as Component;
+                var pf = part.GetType().GetField(names[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                pf.SetValue(part, other.GetComponent(pf.FieldType));
+            }
             return go;
         }
 

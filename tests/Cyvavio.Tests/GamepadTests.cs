@@ -266,7 +266,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void TheDeadManSwitchWakesAfterTheCountdownMarksTheEnginesDangerThrottleAndSinksWhenLetGo()
+        public void TheDeadManSwitchWakesAfterTheCountdownMarksTheEnginesDangerThrottleAndSinksWhenLetGoOrBrakedAndTiltingSteers()
         {
             var screen = OpenGamepadScreen(GameType.GAME_DEFINITION_ID_RACE);
             var pedal = screen.GetComponentInChildren<GamepadDeadmanSwitch>();
@@ -295,6 +295,20 @@ namespace Cyvavio.Tests
             var released = Throttle();
             Assert.All(released, m => Assert.False(m.isActivelyUsed));
             Assert.Equal(released.Select(m => m.speedScalar).OrderByDescending(v => v), released.Select(m => m.speedScalar));
+
+            // The brake, pressed and let go: the engine hears both, and the pedal drops to nothing.
+            _engine.Sent.Clear();
+            var brake = screen.GetComponentInChildren<GamepadBrakeComponent>().BrakeButton.gameObject;
+            UnityEngine.EventSystems.ExecuteEvents.Execute(brake, touch, UnityEngine.EventSystems.ExecuteEvents.pointerDownHandler);
+            UnityEngine.EventSystems.ExecuteEvents.Execute(brake, touch, UnityEngine.EventSystems.ExecuteEvents.pointerUpHandler);
+            Assert.Equal(new[] { 1f, 0f }, Driving().Where(m => m.msg.GetTag() == BsMessageContents.Tag.brake).Select(m => m.msg.brake.decelerationScalar));
+            Assert.Equal(0f, pedal.DeadManSwitchSlider.value);
+
+            // The device tilted to the right: the car is steered right.
+            Input.acceleration = new Vector3(0.8f, 0f, -0.6f);
+            FrameLoop.Run(30);
+            Input.acceleration = Vector3.zero;
+            Assert.Equal(SteeringDirection.Right, Driving().Last(m => m.msg.GetTag() == BsMessageContents.Tag.changeLane).msg.changeLane.direction);
         }
 
         [Fact]
