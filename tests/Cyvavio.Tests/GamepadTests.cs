@@ -94,28 +94,6 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void PauseGoesToTheEngineAndItsPauseAndResumeReachThePad()
-        {
-            var pad = JoinLobby(GameType.GAME_DEFINITION_ID_RACE);
-            int paused = 0, resumed = 0;
-            pad.OnGamePauseEvent += () => paused++;
-            pad.OnGameResumeEvent += () => resumed++;
-
-            pad.SendPause();
-            Assert.Equal(_me, Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.pauseGame).pauseGame.playerId);
-
-            _engine.Deliver(new FromEngineMessage { gamePaused = new GamePaused(_me, _me, _me, true, GamePauseState.GamePauseStateUserRequested) });
-            Assert.Equal(1, paused);
-            Assert.True(pad.PauseData.canResume);
-            Assert.Equal(GamePauseState.GamePauseStateUserRequested, pad.PauseData.pauseState);
-
-            pad.SendResume();
-            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.resumeGame);
-            _engine.Deliver(new FromEngineMessage { gameResumed = new GameResumed(_me) });
-            Assert.Equal(1, resumed);
-        }
-
-        [Fact]
         public void TimeTrialScoresFromTheEngineKeepTheLapsAndTheMeanLapTime()
         {
             var pad = JoinLobby(GameType.GAME_DEFINITION_ID_TIME_TRIAL);
@@ -343,6 +321,39 @@ namespace Cyvavio.Tests
             Assert.Equal("VIPER", hacked.GetComponentsInChildren<Cyvavio.UI.OverdriveText>(true).Single(t => t.name == "_CommanderText").text);
             _engine.Deliver(new FromEngineMessage { underPowerZoneEffect = new UnderPowerZoneEffect(_me, false, Rival, 3) });
             Assert.False(hacked.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void ThePauseButtonPausesThroughTheEngineWhosePauseShowsTheBaysItemThenResumesAndQuits()
+        {
+            var screen = OpenGamepadScreen(GameType.GAME_DEFINITION_ID_BATTLE);
+            RunTheCountdown();
+            var layout = screen.GetComponentInChildren<sb_BaseGamepad_View>();
+            // The engine's item catalogue, then the player's attack bay holding item 7.
+            GameItem.RefreshGameItems();
+            var blaster = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameVehicleAddOn(7, 0, 0, 1, 1, 0, "Blaster", "item.blaster",
+                Cyvavio.DriveEngine.ExternalInterface.MetaGame.InteractionStyle.singleshot, "blaster", "", "", "", "", new byte[] { 1 });
+            _engine.Deliver(new FromEngineMessage { updateGameItems = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameItems(
+                new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(blaster, 1, 0f, true, "", "", 1f) }) });
+            _engine.Deliver(new FromEngineMessage { itemListUpdated = new ItemListUpdated(_me, new ushort[] { 7 }, 0, new ushort[0], 0) });
+
+            // Pause goes to the engine; its pause shows the pause view with the bay's item, resumable by this player.
+            screen.GetComponentInChildren<sb_Vehicle_View>().PauseButton.onClick.Invoke();
+            Assert.Equal(_me, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.pauseGame).pauseGame.playerId);
+            _engine.Deliver(new FromEngineMessage { gamePaused = new GamePaused(_me, _me, _me, true, GamePauseState.GamePauseStateUserRequested) });
+            Assert.True(layout.PauseView.gameObject.activeSelf);
+            Assert.Contains(layout.PauseView.GetComponentsInChildren<Cyvavio.UI.OverdriveText>(true), t => t.name == "ItemNameText" && t.text == "ITEM.BLASTER");
+
+            // Resume goes to the engine, whose resume hides the view.
+            layout.PauseView.ResumeButton.onClick.Invoke();
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.resumeGame);
+            _engine.Deliver(new FromEngineMessage { gameResumed = new GameResumed(_me) });
+            Assert.False(layout.PauseView.gameObject.activeSelf);
+
+            // Paused again, Quit tells the engine this player leaves the game.
+            _engine.Deliver(new FromEngineMessage { gamePaused = new GamePaused(_me, _me, _me, true, GamePauseState.GamePauseStateUserRequested) });
+            layout.PauseView.QuitButton.onClick.Invoke();
+            Assert.Equal(_me, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.exitGame).exitGame.playerId);
         }
 
         static string Text(Component part, string name)
