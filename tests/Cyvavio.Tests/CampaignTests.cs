@@ -588,6 +588,20 @@ namespace Cyvavio.Tests
             Assert.False(part("_WeaponsResultsGameObj").activeSelf);
             Assert.Null(TrainingModule_VC._sTrainingModulesCompletedCache);
         }
+
+        [Fact]
+        public void AFirstVisitToOpenPlayFromHomeShowsTheOpenPlayOnboardingOverTheModeScreen()
+        {
+            var home = BootToHome();
+            CyvavioPrefs.DeleteKey(CyvavioPrefs.Prefs.OpenPlayVisitCount); // a new install: open play never visited
+
+            Press(home, "_OpenPlayButton");
+            Press(home.NavigationController.VisibleViewController(), "_OpenPlayButton");
+            Assert.NotNull(SceneDirector.Instance.OverlayViewLayer.GetComponent<OpenPlayOnboarding>());
+            Assert.Equal(1, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.OpenPlayVisitCount, 0));
+            FrameLoop.Run(60);
+            Assert.IsType<OpenPlayV2_Storyboard>(home.NavigationController.VisibleViewController());
+        }
     }
 }
 
