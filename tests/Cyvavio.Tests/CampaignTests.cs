@@ -443,7 +443,7 @@ namespace Cyvavio.Tests
         // commander name the id 0); then the app from its boot scene to Home, which loads the shipped campaign.
         protected Home_ViewController BootToHome()
         {
-            GameTypesFromTheEngine(new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
+            GameTypesFromTheEngine(new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new[] { 3, 5, 10 }),
                 new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]));
             Cyvavio.Models.Vehicle.RefreshVehicleTypes();
             _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new EngineMetaGame.UpdateVehicleTypes(new[] {
@@ -587,6 +587,45 @@ namespace Cyvavio.Tests
             part("_WeaponsResultsContinueButton").GetComponent<Cyvavio.UI.OverdriveButton>().onClick.Invoke();
             Assert.False(part("_WeaponsResultsGameObj").activeSelf);
             Assert.Null(TrainingModule_VC._sTrainingModulesCompletedCache);
+        }
+
+        [Fact]
+        public void FromHomeTheHostPicksARaceAndItsGoalAndMatchSetupSaysOnePlayerIsTooFew()
+        {
+            var home = BootToHome();
+            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
+                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 0, new uint[0]) }); // the engine's profile
+            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) }); // the car's data
+            // The host: an id no commander holds (the stand-in names crashbot 0).
+            _engine.Deliver(PlayTests.NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 200));
+            Press(home, "_OpenPlayButton");
+            Press(home.NavigationController.VisibleViewController(), "_OpenPlayButton");
+            FrameLoop.Run(60);
+            var openPlay = Assert.IsType<OpenPlayV2_Storyboard>(home.NavigationController.VisibleViewController());
+
+            // Race, its goal set to 5 laps: the lobby takes both; the engine's lobby holds the host with its Skull.
+            var modes = Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController());
+            modes.GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text == "RACE").GetComponent<Cyvavio.UI.OverdriveButton>().onClick.Invoke();
+            var lobby = PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby));
+            lobby.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1 };
+            _engine.Deliver(lobby);
+            FrameLoop.Run(60);
+            var detail = Assert.IsType<GameModeDetailVC>(openPlay.VisibleViewController());
+            var buttons = detail.GetComponentsInChildren<Cyvavio.UI.OverdriveButton>(true);
+            buttons.Single(b => b.name == "_DecreaseScoreButton").onClick.Invoke(); // down to the lowest goal, then a step up
+            buttons.Single(b => b.name == "_DecreaseScoreButton").onClick.Invoke();
+            buttons.Single(b => b.name == "_IncreaseScoreButton").onClick.Invoke();
+            var select = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType;
+            Assert.Equal(new[] { 6, 5 }, new[] { (int)select.gameTypeId, (int)select.valueToReach });
+            buttons.Single(b => b.name == "_SelectButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            var game = Assert.IsType<GameV2_Storyboard>(openPlay.VisibleViewController());
+            var setup = Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController());
+
+            // One player is too few: match setup says so.
+            FrameLoop.Run(30);
+            var status = (UnityEngine.UI.Text)typeof(MatchSetup_ViewController).GetField("_StatusText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(setup);
+            Assert.Equal("#matchSetup.feedbackPlayer", status.text);
         }
 
         [Fact]
