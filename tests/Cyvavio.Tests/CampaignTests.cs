@@ -590,7 +590,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void FromHomeTheHostPicksARaceAndItsGoalAndMatchSetupSaysOnePlayerIsTooFew()
+        public void FromHomeTheHostPicksARaceAndItsGoalThenACommanderAndItsCarInMatchSetupsSlotPickers()
         {
             var home = BootToHome();
             _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
@@ -626,6 +626,46 @@ namespace Cyvavio.Tests
             FrameLoop.Run(30);
             var status = (UnityEngine.UI.Text)typeof(MatchSetup_ViewController).GetField("_StatusText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(setup);
             Assert.Equal("#matchSetup.feedbackPlayer", status.text);
+
+            // The engine's commanders: the host's empty cell opens the player picker, whose first open commander is seated.
+            CommanderType.RefreshCommanderTypes();
+            var stars = new[] { new EngineMetaGame.CommanderStar(10, ""), new EngineMetaGame.CommanderStar(10, ""), new EngineMetaGame.CommanderStar(10, "") };
+            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new EngineMetaGame.UpdateCommanderInfo(new[] {
+                new EngineMetaGame.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "", "", new[] { "", "", "", "" }, "", stars, new string[0], new[] { EngineMetaGame.DrivingLicenseCategory.CAR }, 0, 1),
+                new EngineMetaGame.Commander(3, 2, 1, 9, 6, 3, 0, true, "Viper", "Viper", "", "", "", new[] { "", "", "", "" }, "", stars, new string[0], new[] { EngineMetaGame.DrivingLicenseCategory.CAR }, 0, 1),
+                new EngineMetaGame.Commander(5, 3, 1, 9, 6, 3, 0, true, "Gaston", "Gaston", "", "", "", new[] { "", "", "", "" }, "", stars, new string[0], new[] { EngineMetaGame.DrivingLicenseCategory.CAR }, 0, 1) }) });
+            var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var empty = setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == Cyvavio.MatchService.Slot.InvalidID);
+            ((Cyvavio.UI.OverdriveButton)typeof(MatchSetupSlotView).GetField("_PlayerButton", fields).GetValue(empty)).onClick.Invoke();
+            FrameLoop.Run(30);
+            var players = Assert.IsType<SlotPlayerSelect_ViewController>(setup.PresentedViewController);
+            var cells = ((Cyvavio.Core.UI.ListView)typeof(SlotPlayerSelect_ViewController).GetField("_CommandersList", fields).GetValue(players)).GetComponentsInChildren<SlotPlayerCell>();
+            Assert.Equal(new[] { "Viper", "Gaston" }, cells.Select(c => c.PlayerNameText.text)); // the last one shown locked
+            cells.First().SelectButton.onClick.Invoke();
+            var seat = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI;
+            Assert.Equal(3u, seat.commanderId);
+            // The engine seats it in slot 1: the picker closes, and its slot's vehicle button opens the vehicle picker.
+            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, 3));
+            lobby = PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby), (1, 1, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby));
+            lobby.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1, 0UL };
+            _engine.Deliver(lobby);
+            FrameLoop.Run(30);
+            Assert.Null(setup.PresentedViewController);
+            // The vehicle picker lists the engine's cars: the first, the Skull the pool holds, is connected for the commander's slot.
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes(); // the engine's catalogue of every car and truck
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new EngineMetaGame.UpdateVehicleTypes(
+                Cyvavio.MatchService.Vehicle.DriveTypeIds.Concat(Cyvavio.MatchService.Vehicle.OverDriveTypeIds).Concat(Cyvavio.MatchService.Vehicle.TruckTypeIds)
+                .Select(id => new EngineMetaGame.VehicleType(id, "vehicle" + id, "Vehicle" + id, "vehicle_" + id, "", MG.VehicleClass.Car)).ToArray()) });
+            var viper = setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == 1);
+            ((Cyvavio.UI.OverdriveButton)typeof(MatchSetupSlotView).GetField("_VehicleButton", fields).GetValue(viper)).onClick.Invoke();
+            FrameLoop.Run(30);
+            var cars = Assert.IsType<SlotVehicleSelect_ViewController>(setup.PresentedViewController);
+            var carCells = cars.GetComponentsInChildren<SlotVehicleCell>();
+            carCells[0].SelectButton.onClick.Invoke();
+            var car = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest).vehicleSelectRequest;
+            Assert.Equal(1, car.slotId);
+            Assert.Equal(Cyvavio.DriveEngine.GameService.VehicleSelectCommand.Connect, car.command);
+            Assert.Equal(new[] { 9UL << 32 | 1 }, car.vehicleIds);
         }
 
         [Fact]
