@@ -279,7 +279,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void TheModeScreenTurnsOffTheLastGamesMutatorsAndThePickedModesMutatorsCanBeSwitchedOn()
+        public void TheModeScreenTurnsOffTheLastGamesMutatorsAndTwoModesArePickedWithTheirGoalsAndAMutatorOn()
         {
             Cyvavio.Core.UI.Components.ThemeSystem.Create();
             new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
@@ -331,6 +331,19 @@ namespace Cyvavio.Tests
             _engine.Deliver(WithMutators(LobbyUpdate(6, (0, 0, ClientLobbyState.InLobby)), MG.MutatorType.NoWeapons));
             var bar = openPlay.GetComponentInChildren<OverDriveNavigationBar>(true);
             Assert.Equal(1, bar.Mutators.transform.childCount);
+
+            // Back on the mode screen, king of the hill is picked instead, with its highest goal.
+            modal.DismissViewController();
+            detail.PerformSegueWithIdentifier("Pop");
+            FrameLoop.Run(60);
+            modes = Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController());
+            modes.GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text == "GAMEMODE.KINGOFTHEHILL").GetComponent<OverdriveButton>().onClick.Invoke();
+            _engine.Deliver(LobbyUpdate(43, (0, 0, ClientLobbyState.InLobby)));
+            FrameLoop.Run(60);
+            detail = Assert.IsType<GameModeDetailVC>(openPlay.VisibleViewController());
+            detail.GetComponentsInChildren<OverdriveButton>(true).Single(b => b.name == "_IncreaseScoreButton").onClick.Invoke();
+            var koth = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType;
+            Assert.Equal(new[] { 43, 100 }, new[] { (int)koth.gameTypeId, koth.valueToReach });
         }
 
         [Fact]
