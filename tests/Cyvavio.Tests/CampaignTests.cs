@@ -274,10 +274,8 @@ namespace Cyvavio.Tests
             DriveEngineContext.Initialize();
             var request = DriveEngineContext.sInstance.LoadServices();
             Assert.True(FrameLoop.RunUntil(() => request.State == LoadDataAsyncRequest.States.Success, 100));
-            GameType.RefreshGameTypes();
-            _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
-                new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
-                new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]) }) });
+            GameTypesFromTheEngine(_engine, new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
+                new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]));
             Cyvavio.Models.Vehicle.RefreshVehicleTypes(); // the commander's preferred car
             _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new EngineMetaGame.UpdateVehicleTypes(new[] {
                 new EngineMetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
@@ -470,10 +468,8 @@ namespace Cyvavio.Tests
         // toggles turn the second navigation system on).
         protected T BootToHome<T>() where T : Behaviour
         {
-            GameType.RefreshGameTypes();
-            _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
-                new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
-                new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]) }) });
+            GameTypesFromTheEngine(_engine, new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new[] { 3, 5, 10 }),
+                new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]));
             Cyvavio.Models.Vehicle.RefreshVehicleTypes();
             _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new EngineMetaGame.UpdateVehicleTypes(new[] {
                 new EngineMetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
@@ -660,6 +656,100 @@ namespace Cyvavio.Tests
             Assert.False(part("_" + name + "ResultsGameObj").activeSelf);
             Assert.Null(TrainingModule_VC._sTrainingModulesCompletedCache);
         }
+
+        [Fact]
+        public void FromHomeTheHostPicksARaceAndItsGoalThenACommanderAndItsCarInMatchSetupsSlotPickers()
+        {
+            var home = BootToHome();
+            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
+                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 0, new uint[0]) }); // the engine's profile
+            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) }); // the car's data
+            // The host: an id no commander holds (the stand-in names crashbot 0).
+            _engine.Deliver(PlayTests.NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 200));
+            Press(home, "_OpenPlayButton");
+            Press(home.NavigationController.VisibleViewController(), "_OpenPlayButton");
+            FrameLoop.Run(60);
+            var openPlay = Assert.IsType<OpenPlayV2_Storyboard>(home.NavigationController.VisibleViewController());
+
+            // Race, its goal set to 5 laps: the lobby takes both; the engine's lobby holds the host with its Skull.
+            var modes = Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController());
+            modes.GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text == "RACE").GetComponent<Cyvavio.UI.OverdriveButton>().onClick.Invoke();
+            var lobby = PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby));
+            lobby.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1 };
+            _engine.Deliver(lobby);
+            FrameLoop.Run(60);
+            var detail = Assert.IsType<GameModeDetailVC>(openPlay.VisibleViewController());
+            var buttons = detail.GetComponentsInChildren<Cyvavio.UI.OverdriveButton>(true);
+            buttons.Single(b => b.name == "_DecreaseScoreButton").onClick.Invoke(); // down to the lowest goal, then a step up
+            buttons.Single(b => b.name == "_DecreaseScoreButton").onClick.Invoke();
+            buttons.Single(b => b.name == "_IncreaseScoreButton").onClick.Invoke();
+            var select = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType;
+            Assert.Equal(new[] { 6, 5 }, new[] { (int)select.gameTypeId, (int)select.valueToReach });
+            buttons.Single(b => b.name == "_SelectButton").onClick.Invoke();
+            FrameLoop.Run(60);
+            var game = Assert.IsType<GameV2_Storyboard>(openPlay.VisibleViewController());
+            var setup = Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController());
+
+            // One player is too few: match setup says so.
+            FrameLoop.Run(30);
+            var status = (UnityEngine.UI.Text)typeof(MatchSetup_ViewController).GetField("_StatusText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(setup);
+            Assert.Equal("#matchSetup.feedbackPlayer", status.text);
+
+            // The engine's commanders (these alone): the host's empty cell opens the player picker, whose first open commander is seated.
+            CommanderType.GetCommanderTypes().Clear();
+            CommanderType.RefreshCommanderTypes();
+            var stars = new[] { new EngineMetaGame.CommanderStar(10, ""), new EngineMetaGame.CommanderStar(10, ""), new EngineMetaGame.CommanderStar(10, "") };
+            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new EngineMetaGame.UpdateCommanderInfo(new[] {
+                new EngineMetaGame.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "", "", new[] { "", "", "", "" }, "", stars, new string[0], new[] { EngineMetaGame.DrivingLicenseCategory.CAR }, 0, 1),
+                new EngineMetaGame.Commander(3, 2, 1, 9, 6, 3, 0, true, "Viper", "Viper", "", "", "", new[] { "", "", "", "" }, "", stars, new string[0], new[] { EngineMetaGame.DrivingLicenseCategory.CAR }, 0, 1),
+                new EngineMetaGame.Commander(5, 3, 1, 9, 6, 3, 0, true, "Gaston", "Gaston", "", "", "", new[] { "", "", "", "" }, "", stars, new string[0], new[] { EngineMetaGame.DrivingLicenseCategory.CAR }, 0, 1) }) });
+            var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var empty = setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == Cyvavio.MatchService.Slot.InvalidID);
+            ((Cyvavio.UI.OverdriveButton)typeof(MatchSetupSlotView).GetField("_PlayerButton", fields).GetValue(empty)).onClick.Invoke();
+            FrameLoop.Run(30);
+            var players = Assert.IsType<SlotPlayerSelect_ViewController>(setup.PresentedViewController);
+            var cells = ((Cyvavio.Core.UI.ListView)typeof(SlotPlayerSelect_ViewController).GetField("_CommandersList", fields).GetValue(players)).GetComponentsInChildren<SlotPlayerCell>();
+            Assert.Equal(new[] { "Viper", "Gaston" }, cells.Select(c => c.PlayerNameText.text)); // the last one shown locked
+            cells.First().SelectButton.onClick.Invoke();
+            var seat = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI;
+            Assert.Equal(3u, seat.commanderId);
+            // The engine seats it in slot 1: the picker closes, and its slot's vehicle button opens the vehicle picker.
+            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, 3));
+            lobby = PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby), (1, 1, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby));
+            lobby.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1, 0UL };
+            _engine.Deliver(lobby);
+            FrameLoop.Run(30);
+            Assert.Null(setup.PresentedViewController);
+            // The vehicle picker lists the engine's cars: the first, the Skull the pool holds, is connected for the commander's slot.
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes(); // the engine's catalogue of every car and truck
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new EngineMetaGame.UpdateVehicleTypes(
+                Cyvavio.MatchService.Vehicle.DriveTypeIds.Concat(Cyvavio.MatchService.Vehicle.OverDriveTypeIds).Concat(Cyvavio.MatchService.Vehicle.TruckTypeIds)
+                .Select(id => new EngineMetaGame.VehicleType(id, "vehicle" + id, "Vehicle" + id, "vehicle_" + id, "", MG.VehicleClass.Car)).ToArray()) });
+            var viper = setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == 1);
+            ((Cyvavio.UI.OverdriveButton)typeof(MatchSetupSlotView).GetField("_VehicleButton", fields).GetValue(viper)).onClick.Invoke();
+            FrameLoop.Run(30);
+            var cars = Assert.IsType<SlotVehicleSelect_ViewController>(setup.PresentedViewController);
+            var carCells = cars.GetComponentsInChildren<SlotVehicleCell>();
+            carCells[0].SelectButton.onClick.Invoke();
+            var car = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest).vehicleSelectRequest;
+            Assert.Equal(1, car.slotId);
+            Assert.Equal(Cyvavio.DriveEngine.GameService.VehicleSelectCommand.Connect, car.command);
+            Assert.Equal(new[] { 9UL << 32 | 1 }, car.vehicleIds);
+        }
+
+        [Fact]
+        public void AFirstVisitToOpenPlayFromHomeShowsTheOpenPlayOnboardingOverTheModeScreen()
+        {
+            var home = BootToHome();
+            CyvavioPrefs.DeleteKey(CyvavioPrefs.Prefs.OpenPlayVisitCount); // a new install: open play never visited
+
+            Press(home, "_OpenPlayButton");
+            Press(home.NavigationController.VisibleViewController(), "_OpenPlayButton");
+            Assert.NotNull(SceneDirector.Instance.OverlayViewLayer.GetComponent<OpenPlayOnboarding>());
+            Assert.Equal(1, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.OpenPlayVisitCount, 0));
+            FrameLoop.Run(60);
+            Assert.IsType<OpenPlayV2_Storyboard>(home.NavigationController.VisibleViewController());
+        }
     }
 }
 
@@ -681,10 +771,8 @@ namespace Cyvavio.Tests
         public void AMissionsDirectedTasksAreActivatedAtTheGameStartCountTheirProgressAndAfterTheGameEarnStarsCoinsAndTheUnlocks()
         {
             ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor, true);
-            GameType.RefreshGameTypes();
-            _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
-                new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
-                new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]) }) });
+            GameTypesFromTheEngine(_engine, new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
+                new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]));
             CommanderType.RefreshCommanderTypes();
             var stars = new[] { new EngineMetaGame.CommanderStar(10, ""), new EngineMetaGame.CommanderStar(10, ""), new EngineMetaGame.CommanderStar(10, "") };
             _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new EngineMetaGame.UpdateCommanderInfo(new[] {

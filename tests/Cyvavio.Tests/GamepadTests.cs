@@ -94,28 +94,6 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void PauseGoesToTheEngineAndItsPauseAndResumeReachThePad()
-        {
-            var pad = JoinLobby(GameType.GAME_DEFINITION_ID_RACE);
-            int paused = 0, resumed = 0;
-            pad.OnGamePauseEvent += () => paused++;
-            pad.OnGameResumeEvent += () => resumed++;
-
-            pad.SendPause();
-            Assert.Equal(_me, Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.pauseGame).pauseGame.playerId);
-
-            _engine.Deliver(new FromEngineMessage { gamePaused = new GamePaused(_me, _me, _me, true, GamePauseState.GamePauseStateUserRequested) });
-            Assert.Equal(1, paused);
-            Assert.True(pad.PauseData.canResume);
-            Assert.Equal(GamePauseState.GamePauseStateUserRequested, pad.PauseData.pauseState);
-
-            pad.SendResume();
-            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.resumeGame);
-            _engine.Deliver(new FromEngineMessage { gameResumed = new GameResumed(_me) });
-            Assert.Equal(1, resumed);
-        }
-
-        [Fact]
         public void TimeTrialScoresFromTheEngineKeepTheLapsAndTheMeanLapTime()
         {
             var pad = JoinLobby(GameType.GAME_DEFINITION_ID_TIME_TRIAL);
@@ -266,7 +244,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void TheDeadManSwitchWakesAfterTheCountdownMarksTheEnginesDangerThrottleAndSinksWhenLetGo()
+        public void TheDeadManSwitchWakesAfterTheCountdownMarksTheEnginesDangerThrottleAndSinksWhenLetGoOrBrakedAndTiltingSteers()
         {
             var screen = OpenGamepadScreen(GameType.GAME_DEFINITION_ID_RACE);
             var pedal = screen.GetComponentInChildren<GamepadDeadmanSwitch>();
@@ -295,6 +273,20 @@ namespace Cyvavio.Tests
             var released = Throttle();
             Assert.All(released, m => Assert.False(m.isActivelyUsed));
             Assert.Equal(released.Select(m => m.speedScalar).OrderByDescending(v => v), released.Select(m => m.speedScalar));
+
+            // The brake, pressed and let go: the engine hears both, and the pedal drops to nothing.
+            _engine.Sent.Clear();
+            var brake = screen.GetComponentInChildren<GamepadBrakeComponent>().BrakeButton.gameObject;
+            UnityEngine.EventSystems.ExecuteEvents.Execute(brake, touch, UnityEngine.EventSystems.ExecuteEvents.pointerDownHandler);
+            UnityEngine.EventSystems.ExecuteEvents.Execute(brake, touch, UnityEngine.EventSystems.ExecuteEvents.pointerUpHandler);
+            Assert.Equal(new[] { 1f, 0f }, Driving().Where(m => m.msg.GetTag() == BsMessageContents.Tag.brake).Select(m => m.msg.brake.decelerationScalar));
+            Assert.Equal(0f, pedal.DeadManSwitchSlider.value);
+
+            // The device tilted to the right: the car is steered right.
+            Input.acceleration = new Vector3(0.8f, 0f, -0.6f);
+            FrameLoop.Run(30);
+            Input.acceleration = Vector3.zero;
+            Assert.Equal(SteeringDirection.Right, Driving().Last(m => m.msg.GetTag() == BsMessageContents.Tag.changeLane).msg.changeLane.direction);
         }
 
         [Fact]
@@ -331,9 +323,68 @@ namespace Cyvavio.Tests
             Assert.False(hacked.gameObject.activeSelf);
         }
 
+        [Fact]
+        public void ThePauseButtonPausesThroughTheEngineWhosePauseShowsTheBaysItemThenResumesAndQuits()
+        {
+            var screen = OpenGamepadScreen(GameType.GAME_DEFINITION_ID_BATTLE);
+            RunTheCountdown();
+            var layout = screen.GetComponentInChildren<sb_BaseGamepad_View>();
+            // The engine's item catalogue, then the player's attack bay holding item 7.
+            GameItem.RefreshGameItems();
+            var blaster = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameVehicleAddOn(7, 0, 0, 1, 1, 0, "Blaster", "item.blaster",
+                Cyvavio.DriveEngine.ExternalInterface.MetaGame.InteractionStyle.singleshot, "blaster", "", "", "", "", new byte[] { 1 });
+            _engine.Deliver(new FromEngineMessage { updateGameItems = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameItems(
+                new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(blaster, 1, 0f, true, "", "", 1f) }) });
+            _engine.Deliver(new FromEngineMessage { itemListUpdated = new ItemListUpdated(_me, new ushort[] { 7 }, 0, new ushort[0], 0) });
+
+            // Pause goes to the engine; its pause shows the pause view with the bay's item, resumable by this player.
+            screen.GetComponentInChildren<sb_Vehicle_View>().PauseButton.onClick.Invoke();
+            Assert.Equal(_me, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.pauseGame).pauseGame.playerId);
+            _engine.Deliver(new FromEngineMessage { gamePaused = new GamePaused(_me, _me, _me, true, GamePauseState.GamePauseStateUserRequested) });
+            Assert.True(layout.PauseView.gameObject.activeSelf);
+            Assert.Contains(layout.PauseView.GetComponentsInChildren<Cyvavio.UI.OverdriveText>(true), t => t.name == "ItemNameText" && t.text == "ITEM.BLASTER");
+
+            // Resume goes to the engine, whose resume hides the view.
+            layout.PauseView.ResumeButton.onClick.Invoke();
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.resumeGame);
+            _engine.Deliver(new FromEngineMessage { gameResumed = new GameResumed(_me) });
+            Assert.False(layout.PauseView.gameObject.activeSelf);
+
+            // Paused again, Quit tells the engine this player leaves the game.
+            _engine.Deliver(new FromEngineMessage { gamePaused = new GamePaused(_me, _me, _me, true, GamePauseState.GamePauseStateUserRequested) });
+            layout.PauseView.QuitButton.onClick.Invoke();
+            Assert.Equal(_me, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.exitGame).exitGame.playerId);
+        }
+
         static string Text(Component part, string name)
         {
             return part.GetComponentsInChildren<UnityEngine.UI.Text>(true).Single(t => t.name == name).text;
+        }
+
+        // Each mode's score from the engine, as its game sends it, on the mode's score module.
+        [Theory]
+        [InlineData(GameType.GAME_DEFINITION_ID_BATTLE)]
+        [InlineData(GameType.GAME_DEFINITION_ID_TAKEOVER)]
+        [InlineData(GameType.GAME_DEFINITION_ID_KOTH)]
+        [InlineData(GameType.GAME_DEFINITION_ID_TIME_TRIAL)]
+        public void EachModesScoreFromTheEngineShowsOnItsScoreModule(uint mode)
+        {
+            var screen = OpenGamepadScreen(mode, withRival: true);
+            if (mode == GameType.GAME_DEFINITION_ID_TIME_TRIAL) // the player's turn: its count-in
+                _engine.Deliver(new FromEngineMessage { requestTimeTrialCountdown = new RequestTimeTrialCountdown(_me) });
+            RunTheCountdown();
+            var score = new FromEngineMessage();
+            if (mode == GameType.GAME_DEFINITION_ID_KOTH)
+                score.tagScoreUpdated = new TagScoreUpdated(_me, 2, 1, 0, 0);
+            else if (mode == GameType.GAME_DEFINITION_ID_TIME_TRIAL)
+                score.timeTrialScoreUpdated = new TimeTrialScoreUpdated(_me, 61.5f, 2, 0, 0f);
+            else
+                score.battleScoreUpdated = new BattleScoreUpdated { playerId = _me, killerId = Rival, score = 2 };
+            _engine.Deliver(score);
+            FrameLoop.Step();
+
+            var module = screen.GetComponentInChildren<sb_BaseGamepad_View>().GetComponentsInChildren<UnityEngine.UI.Text>(true).Single(t => t.name == "_ScoreFieldText");
+            Assert.StartsWith("2", module.text);
         }
 
         [Fact]

@@ -211,8 +211,8 @@ namespace Cyvavio.Tests
             Assert.Equal(95.5f, ScoreHelper.GetResultTime(me));
             Assert.Equal(1u, ScoreHelper.GetInGameRank(lobby, guest.Gamepad));
 
-            // The mode turns to king of the hill: a kill scores for the killer, and ranks go by team.
-            update = LobbyUpdate(43, (0, 0, ClientLobbyState.InLobby), (1, 1, ClientLobbyState.InLobby));
+            // The mode turns to battle: a kill scores for the killer, and ranks go by team.
+            update = LobbyUpdate(1, (0, 0, ClientLobbyState.InLobby), (1, 1, ClientLobbyState.InLobby));
             update.gameLobbyUpdate.teamSelectionEnabled = true;
             _engine.Deliver(update);
             _engine.Deliver(new FromEngineMessage { battleScoreUpdated = new BattleScoreUpdated { playerId = 250, killerId = 1, score = 4 } });
@@ -257,10 +257,8 @@ namespace Cyvavio.Tests
         /// <summary>The game types the engine hands the app at its start.</summary>
         void GameTypesFromTheEngine()
         {
-            GameType.RefreshGameTypes();
-            _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] {
-                new GameDefinition(6, 2, "gameMode.race", "laps", new[] { "race.details" }, new[] { 3, 5, 10 }),
-                new GameDefinition(1, 2, "gameMode.battle", "points", new[] { "battle.details" }, new[] { 10, 20 }) }) });
+            GameTypesFromTheEngine(_engine, new GameDefinition(6, 2, "gameMode.race", "laps", new[] { "race.details" }, new[] { 3, 5, 10 }),
+                new GameDefinition(1, 2, "gameMode.battle", "points", new[] { "battle.details" }, new[] { 10, 20 }));
         }
 
         /// <summary>The boot scene's theme and cache, then a local race lobby the host is ready in with a Skull, as the mode screen leaves it.</summary>
@@ -281,7 +279,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void TheModeScreenTurnsOffTheLastGamesMutatorsAndThePickedModesMutatorsCanBeSwitchedOn()
+        public void TheModeScreenTurnsOffTheLastGamesMutatorsAndTwoModesArePickedWithTheirGoalsAndAMutatorOn()
         {
             Cyvavio.Core.UI.Components.ThemeSystem.Create();
             new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
@@ -305,8 +303,12 @@ namespace Cyvavio.Tests
             Assert.False(off.enabled);
             _engine.Deliver(LobbyUpdate(1, (0, 0, ClientLobbyState.InLobby)));
 
+            // The modes of the game mode display data: race, battle, time trial, king of the hill and takeover.
+            var cells = modes.GetComponentsInChildren<GameModeSelectCell>();
+            Assert.Equal(new[] { "GAMEMODE.BATTLE", "GAMEMODE.KINGOFTHEHILL", "GAMEMODE.RACE", "GAMEMODE.TAKEOVER", "GAMEMODE.TIMETRIAL" }, cells.Select(c => c.Label.text).OrderBy(l => l));
+
             // Race is picked: the lobby takes the mode, then its detail screen shows.
-            var race = modes.GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text == "GAMEMODE.RACE");
+            var race = cells.Single(c => c.Label.text == "GAMEMODE.RACE");
             race.GetComponent<OverdriveButton>().onClick.Invoke();
             Assert.Equal(6u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
             _engine.Deliver(LobbyUpdate(6, (0, 0, ClientLobbyState.InLobby)));
@@ -318,12 +320,30 @@ namespace Cyvavio.Tests
             buttons.Single(b => b.name == "_MutatorsButton").onClick.Invoke();
             FrameLoop.Run(30);
             var modal = Assert.IsType<MutatorModalViewController>(detail.PresentedViewController);
-            var cells = modal.GetComponentsInChildren<MutatorListViewCell>();
-            Assert.Equal(new[] { "mutators.balanceCars.name", "mutators.noWeapons.name" }, cells.Select(c => c.mutatorName.text));
-            cells[1].cellButton.onClick.Invoke();
+            var mutators = modal.GetComponentsInChildren<MutatorListViewCell>();
+            Assert.Equal(new[] { "mutators.balanceCars.name", "mutators.noWeapons.name" }, mutators.Select(c => c.mutatorName.text));
+            mutators[1].cellButton.onClick.Invoke();
             var on = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setMutatorState).setMutatorState;
             Assert.Equal(MG.MutatorType.NoWeapons, on.mutatorData.mutatorType);
             Assert.True(on.enabled);
+
+            // The engine's lobby carries it on: the navigation bar shows its icon.
+            _engine.Deliver(WithMutators(LobbyUpdate(6, (0, 0, ClientLobbyState.InLobby)), MG.MutatorType.NoWeapons));
+            var bar = openPlay.GetComponentInChildren<OverDriveNavigationBar>(true);
+            Assert.Equal(1, bar.Mutators.transform.childCount);
+
+            // Back on the mode screen, king of the hill is picked instead, with its highest goal.
+            modal.DismissViewController();
+            detail.PerformSegueWithIdentifier("Pop");
+            FrameLoop.Run(60);
+            modes = Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController());
+            modes.GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text == "GAMEMODE.KINGOFTHEHILL").GetComponent<OverdriveButton>().onClick.Invoke();
+            _engine.Deliver(LobbyUpdate(43, (0, 0, ClientLobbyState.InLobby)));
+            FrameLoop.Run(60);
+            detail = Assert.IsType<GameModeDetailVC>(openPlay.VisibleViewController());
+            detail.GetComponentsInChildren<OverdriveButton>(true).Single(b => b.name == "_IncreaseScoreButton").onClick.Invoke();
+            var koth = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType;
+            Assert.Equal(new[] { 43, 100 }, new[] { (int)koth.gameTypeId, koth.valueToReach });
         }
 
         [Fact]
