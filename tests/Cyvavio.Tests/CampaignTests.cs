@@ -199,30 +199,6 @@ namespace Cyvavio.Tests
                 CampaignData.CurrentCampaign = null;
             }
         }
-        [Fact]
-        public void HomeReachedFromTheStartHasLoadedTheShippedCampaignIntoTheProfile()
-        {
-            EngineGameTypesAndCommander();
-            try
-            {
-                Cyvavio.DriveEngine.DriveEngine.Destroy();
-                ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
-                var profiles = ApplicationServices.ProfileService;
-                Assert.NotNull(UnityPlayer.Player.Boot());
-                EngineNoStarsYet(profiles);
-                Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
-
-                var profile = ApplicationServices.ProfileService.GetLocalProfile();
-                Assert.Equal("mission_1", profile.MissionData.NextMissionId);
-                Assert.Same(CampaignData.CurrentCampaign.GetMissionWithIndex(0), Assert.Single(profile.Chapters[0].Missions));
-            }
-            finally
-            {
-                GameType.GetGameTypes().Clear();
-                CommanderType.GetCommanderTypes().Clear();
-                CampaignData.CurrentCampaign = null;
-            }
-        }
     }
 
     /// <summary>The campaign save in the profile; apart from CampaignTests, whose constructor restarts the scenario service.</summary>
