@@ -137,11 +137,7 @@ namespace Cyvavio.Tests
         {
             var pad = JoinLobby(GameType.GAME_DEFINITION_ID_BATTLE);
             // The engine's item catalogue, then the player's attack bay holding item 7, ready.
-            GameItem.RefreshGameItems();
-            var blaster = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameVehicleAddOn(7, 0, 0, 1, 1, 0, "Blaster", "item.blaster",
-                Cyvavio.DriveEngine.ExternalInterface.MetaGame.InteractionStyle.singleshot, "blaster", "", "", "", "", new byte[] { 1 });
-            _engine.Deliver(new FromEngineMessage { updateGameItems = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameItems(
-                new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(blaster, 1, 0f, true, "", "", 1f) }) });
+            BlasterFromTheEngine(7);
             _engine.Deliver(new FromEngineMessage { itemListUpdated = new ItemListUpdated(_me, new ushort[] { 7 }, 0, new ushort[0], 0) });
 
             // The car's pad view as CarGamepadInput loads it; its top bay fires bay 1 and redraws on the
@@ -289,6 +285,16 @@ namespace Cyvavio.Tests
             Assert.Equal(SteeringDirection.Right, Driving().Last(m => m.msg.GetTag() == BsMessageContents.Tag.changeLane).msg.changeLane.direction);
         }
 
+        // The engine's item catalogue: a blaster with this id.
+        void BlasterFromTheEngine(ushort id)
+        {
+            GameItem.RefreshGameItems();
+            var blaster = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameVehicleAddOn(id, 0, 0, 1, 1, 0, "Blaster", "item.blaster",
+                Cyvavio.DriveEngine.ExternalInterface.MetaGame.InteractionStyle.singleshot, "blaster", "", "", "", "", new byte[] { 1 });
+            _engine.Deliver(new FromEngineMessage { updateGameItems = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameItems(
+                new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(blaster, 1, 0f, true, "", "", 1f) }) });
+        }
+
         [Fact]
         public void BeingKnockedOutShowsTheDisabledViewAndScoreboardAndBeingHackedShowsTheHacker()
         {
@@ -297,11 +303,7 @@ namespace Cyvavio.Tests
             var layout = screen.GetComponentInChildren<sb_BaseGamepad_View>();
 
             // The engine's item catalogue holds the rival's weapon, item 12.
-            GameItem.RefreshGameItems();
-            var blaster = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameVehicleAddOn(12, 0, 0, 1, 1, 0, "Blaster", "item.blaster",
-                Cyvavio.DriveEngine.ExternalInterface.MetaGame.InteractionStyle.singleshot, "blaster", "", "", "", "", new byte[] { 1 });
-            _engine.Deliver(new FromEngineMessage { updateGameItems = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameItems(
-                new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(blaster, 1, 0f, true, "", "", 1f) }) });
+            BlasterFromTheEngine(12);
 
             // Knocked out by the rival for 3.5 s: the disabled view and the scoreboard come up, its health bar refilling from empty.
             _engine.Deliver(new FromEngineMessage { vehicleDisabled = new VehicleDisabled(_me, Rival, 12, 3.5f) });
@@ -330,11 +332,7 @@ namespace Cyvavio.Tests
             RunTheCountdown();
             var layout = screen.GetComponentInChildren<sb_BaseGamepad_View>();
             // The engine's item catalogue, then the player's attack bay holding item 7.
-            GameItem.RefreshGameItems();
-            var blaster = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameVehicleAddOn(7, 0, 0, 1, 1, 0, "Blaster", "item.blaster",
-                Cyvavio.DriveEngine.ExternalInterface.MetaGame.InteractionStyle.singleshot, "blaster", "", "", "", "", new byte[] { 1 });
-            _engine.Deliver(new FromEngineMessage { updateGameItems = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameItems(
-                new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(blaster, 1, 0f, true, "", "", 1f) }) });
+            BlasterFromTheEngine(7);
             _engine.Deliver(new FromEngineMessage { itemListUpdated = new ItemListUpdated(_me, new ushort[] { 7 }, 0, new ushort[0], 0) });
 
             // Pause goes to the engine; its pause shows the pause view with the bay's item, resumable by this player.
