@@ -613,7 +613,7 @@ namespace Cyvavio.Tests
             GameType.RefreshGameTypes();
             _engine.Deliver(new FromEngineMessage { updateGameTypes = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameTypes(new[] {
                 new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
-            // The engine stand-in gives every commander name the id 0; the engine's commander 0.
+            // The engine's commander 0, the id the engine stand-in gives a commander name it was not given.
             CommanderType.SetCommanderType(new CommanderType(new Cyvavio.DriveEngine.ExternalInterface.MetaGame.Commander()));
             try
             {

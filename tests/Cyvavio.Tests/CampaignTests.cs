@@ -88,8 +88,8 @@ namespace Cyvavio.Tests
                 "\"game_limit\":" + limit + ",\"require_for_unlock\":[" + unlockedBy + "]}";
         }
 
-        // The game types come from the engine, as the app asks for them; the engine stand-in gives every
-        // commander name the id 0: the engine's commander 0.
+        // The game types come from the engine, as the app asks for them; the engine's commander 0, the id the
+        // engine stand-in gives a commander name it was not given.
         void EngineGameTypesAndCommander()
         {
             CommanderType.SetCommanderType(new CommanderType(new EngineMetaGame.Commander()));
@@ -151,10 +151,11 @@ namespace Cyvavio.Tests
                 Assert.Equal(MissionState.Locked, missions.GetMissionState("m2"));
                 Assert.Equal("m1", missions.NextMissionId);
 
-                _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars(0, (byte)ECommanderStarType.eCST_2, 1) });
+                var crashbot = (ushort)CampaignData.CurrentCampaign.GetMissionWithIndex(0).Commander.CommanderId; // as the engine names it
+                _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars(crashbot, (byte)ECommanderStarType.eCST_2, 1) });
                 Assert.Equal(MissionState.Completed, missions.GetMissionState("m1"));
                 Assert.NotEqual(MissionState.Locked, missions.GetMissionState("m2"));
-                Assert.Equal(2u, ApplicationServices.ProfileService.GetLocalProfile().GetStarsEarned(0));
+                Assert.Equal(2u, ApplicationServices.ProfileService.GetLocalProfile().GetStarsEarned(crashbot));
                 Assert.Equal(MissionState.Unknown, missions.GetMissionState("m9"));
             }
             finally
@@ -241,8 +242,8 @@ namespace Cyvavio.Tests
                 "\"game_limit\":3,\"require_for_unlock\":[" + unlockedBy + "]}";
         }
 
-        // The services as the start makes them; the engine's game types and its commander (the engine stand-in
-        // gives every commander name the id 0), no stars yet; then the campaign into the profile as LoadCampaignData does it.
+        // The services as the start makes them; the engine's game types and its commander (0, the id the engine
+        // stand-in gives a name it was not given), no stars yet; then the campaign into the profile as LoadCampaignData does it.
         protected void CampaignLoaded()
         {
             Cyvavio.Core.UI.Components.ThemeSystem.Create(); // images are picked through the theme's cache
@@ -436,8 +437,7 @@ namespace Cyvavio.Tests
     {
         readonly string _appData = Application.persistentDataPath;
 
-        // The engine's game types, the commander's car and its commander (the engine stand-in gives every
-        // commander name the id 0); then the app from its boot scene to Home, which loads the shipped campaign.
+        // The engine's game types, the commander's car and its commander 0; then the app from its boot scene to Home, which loads the shipped campaign.
         protected Home_ViewController BootToHome() { return BootToHome<Home_ViewController>(); }
 
         // The same start to the Home whose view controller is T (sb_Home_ViewController where the engine's feature
@@ -640,7 +640,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
                 new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 0, new uint[0]) }); // the engine's profile
             _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) }); // the car's data
-            // The host: an id no commander holds (the stand-in names crashbot 0).
+            // The host: an id no commander of the test's holds.
             _engine.Deliver(PlayTests.NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 200));
             Press(home, "_OpenPlayButton");
             Press(home.NavigationController.VisibleViewController(), "_OpenPlayButton");

@@ -359,7 +359,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new UpdateCommanderInfo(new[] { CommanderInfo(3, DrivingLicenseCategory.CAR) }) });
             CampaignData.CurrentCampaign = CampaignData.ParseJson(new JSONObject("[{\"id\":\"m1\",\"opponent\":\"crashbot\",\"game_type\":\"race\"," +
                 "\"cutscene\":\"\",\"mission_select_scroll_pos\":0,\"game_limit\":3,\"require_for_unlock\":[]}]"), new JSONObject("[]"));
-            // The engine names crashbot commander 3 (its stand-in answers the invalid id 0 for every name).
+            // The engine names crashbot commander 3.
             CampaignData.CurrentCampaign.GetAllMissions()[0].Commander = CommanderType.GetCommanderType(3);
             try
             {
