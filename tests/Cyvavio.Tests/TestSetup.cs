@@ -21,10 +21,13 @@ namespace Cyvavio.Tests
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "cyvavio-tests", System.Guid.NewGuid().ToString("N"));
         }
 
+        [System.Runtime.InteropServices.DllImport("DriveEngine")] static extern void DriveEnginePluginDestroy();
+
         protected PlayerTest()
         {
             FrameLoop.Reset();
             Resources.ClearCache();
+            DriveEnginePluginDestroy(); // the engine plug-in as a fresh run has it: no messages on their way, no commanders named
             foreach (Cyvavio.DriveEngine.FeatureType feature in System.Enum.GetValues(typeof(Cyvavio.DriveEngine.FeatureType)))
                 ApplicationServices.FeatureGate.SetFeatureEnabled(feature, false); // no engine toggles yet
         }
