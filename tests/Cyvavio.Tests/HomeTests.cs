@@ -473,7 +473,6 @@ namespace Cyvavio.Tests
             {
                 BootToHome(onThisEngine: true).LoadNewStoryboardSystem(); // Home's dev button: the start again, on the second navigation system
                 var sbHome = FirstScreenOnTheSecondSystem<sb_Home_ViewController>();
-                LoadCampaignData.LoadData(); // the mission data the shop asks for, which only the first system's Home loads
                 EngineNoStarsYet();
                 _engine.Deliver(StoreCacheTests.Coins(150));
                 var nav = sbHome.NavigationController;
