@@ -514,7 +514,7 @@ namespace Cyvavio.Tests
 
         // What the vehicle plug-in does while the app scans: it calls the handler the pool gave it with a car's
         // advertisement, from its own thread; the app copies it out there and goes on on the main thread.
-        static void Heard(ulong uuId, ushort firmware, BatteryState battery, int rssi)
+        internal static void Heard(ulong uuId, ushort firmware, BatteryState battery, int rssi)
         {
             var handler = (Delegate)typeof(Cyvavio.Models.VehiclePool).GetField("nativeDiscoveryOnSingletonHandler", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
             var ad = new Cyvavio.Bridge.AdvertisementData { FirmwareVersion = firmware, RSSI = rssi, BatteryState = battery, UTF8Name = "" };

@@ -639,7 +639,8 @@ namespace Cyvavio.Tests
             var home = BootToHome();
             _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
                 new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 0, new uint[0]) }); // the engine's profile
-            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) }); // the car's data
+            foreach (var id in Cyvavio.Models.VehiclePool.ModelIds) // the profile's data of every car
+                _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(id, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
             // The host: an id no commander of the test's holds.
             _engine.Deliver(PlayTests.NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 200));
             Press(home, "_OpenPlayButton");
@@ -711,6 +712,24 @@ namespace Cyvavio.Tests
             Assert.Equal(1, car.slotId);
             Assert.Equal(Cyvavio.DriveEngine.GameService.VehicleSelectCommand.Connect, car.command);
             Assert.Equal(new[] { 9UL << 32 | 1 }, car.vehicleIds);
+            // The engine connects the Skull in the commander's slot; the vehicle plug-in hears a Groundshock, and the
+            // host's vehicle picker connects it for the host.
+            lobby = PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby), (1, 1, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby));
+            lobby.gameLobbyUpdate.vehicleIds = new[] { 0UL, 9UL << 32 | 1 };
+            lobby.gameLobbyUpdate.connectionStates = new[] { Cyvavio.DriveEngine.VehicleConnectionState.Unavailable, Cyvavio.DriveEngine.VehicleConnectionState.Connected };
+            _engine.Deliver(lobby);
+            AccountTests.Heard(8UL << 32 | 2, 3387, Cyvavio.BatteryState.Charging, -40);
+            FrameLoop.Run(30);
+            var host = setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == 0);
+            ((Cyvavio.UI.OverdriveButton)typeof(MatchSetupSlotView).GetField("_VehicleButton", fields).GetValue(host)).onClick.Invoke();
+            FrameLoop.Run(30);
+            cars = Assert.IsType<SlotVehicleSelect_ViewController>(setup.PresentedViewController);
+            carCells = cars.GetComponentsInChildren<SlotVehicleCell>();
+            carCells[0].SelectButton.onClick.Invoke();
+            car = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest).vehicleSelectRequest;
+            Assert.Equal(0, car.slotId);
+            Assert.Equal(Cyvavio.DriveEngine.GameService.VehicleSelectCommand.Connect, car.command);
+            Assert.Equal(new[] { 8UL << 32 | 2 }, car.vehicleIds);
         }
 
         [Fact]
