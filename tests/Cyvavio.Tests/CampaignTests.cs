@@ -716,7 +716,7 @@ namespace Cyvavio.Tests
             // host's vehicle picker connects it for the host.
             lobby = PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby), (1, 1, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby));
             lobby.gameLobbyUpdate.vehicleIds = new[] { 0UL, 9UL << 32 | 1 };
-            lobby.gameLobbyUpdate.connectionStates = new[] { Cyvavio.DriveEngine.VehicleConnectionState.Unavailable, Cyvavio.DriveEngine.VehicleConnectionState.Connected };
+            lobby.gameLobbyUpdate.connectionStates[1] = Cyvavio.DriveEngine.VehicleConnectionState.Connected;
             _engine.Deliver(lobby);
             AccountTests.Heard(8UL << 32 | 2, 3387, Cyvavio.BatteryState.Charging, -40);
             FrameLoop.Run(30);
@@ -724,8 +724,7 @@ namespace Cyvavio.Tests
             ((Cyvavio.UI.OverdriveButton)typeof(MatchSetupSlotView).GetField("_VehicleButton", fields).GetValue(host)).onClick.Invoke();
             FrameLoop.Run(30);
             cars = Assert.IsType<SlotVehicleSelect_ViewController>(setup.PresentedViewController);
-            carCells = cars.GetComponentsInChildren<SlotVehicleCell>();
-            carCells[0].SelectButton.onClick.Invoke();
+            cars.GetComponentsInChildren<SlotVehicleCell>()[0].SelectButton.onClick.Invoke(); // the first, the Groundshock
             car = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest).vehicleSelectRequest;
             Assert.Equal(0, car.slotId);
             Assert.Equal(Cyvavio.DriveEngine.GameService.VehicleSelectCommand.Connect, car.command);
