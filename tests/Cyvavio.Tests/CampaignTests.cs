@@ -496,9 +496,9 @@ namespace Cyvavio.Tests
     public class CampaignFromHomeTests : CampaignHomeTest
     {
         [Fact]
-        public void TheTournamentsChapterSelectOnTheFirstVisitShowsTheNextMissionsShippedCutsceneThenEntersItsChapterTheNextStayingLocked()
+        public void TheTournamentsChapterSelectOnTheFirstVisitShowsTheNextMissionsShippedCutsceneThenEntersItsChapterTheNextLockedUntilItsMissionIsPlayedToItsStars()
         {
-            var home = BootToHome();
+            var home = BootPlayerToHome();
             Press(home, "_OpenPlayButton");
             Press(home.NavigationController.VisibleViewController(), "_TournamentButton");
             var chapters = Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView);
@@ -516,7 +516,58 @@ namespace Cyvavio.Tests
             Assert.False(cells[1].CellButton.interactable); // the second chapter's mission needs the first won
             cells[0].CellButton.onClick.Invoke();
             FrameLoop.Run(60);
-            Assert.Equal("mission_1", Assert.IsType<ChapterMissionSelectVC>(SceneDirector.Instance.CurrentVisibleView).SelectedMission.MissionId);
+            var missions = Assert.IsType<ChapterMissionSelectVC>(SceneDirector.Instance.CurrentVisibleView);
+            Assert.Equal("mission_1", missions.SelectedMission.MissionId);
+
+            // The engine's tournament lobby (made on the way in) holds the player and its Skull; the mission's Challenge
+            // has the engine set its goal and seat its commander (the start data's crashbot) in slot 1: match setup.
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            var crashbot = missions.SelectedMission.Commander.CommanderId;
+            FromEngineMessage Lobby(uint goal, ulong gameId, params (byte, byte, Cyvavio.DriveEngine.GameService.ClientLobbyState)[] players)
+            {
+                var update = PlayTests.LobbyUpdate(6, players);
+                update.gameLobbyUpdate.valueToReach = goal;
+                update.gameLobbyUpdate.gameId = gameId;
+                update.gameLobbyUpdate.lobbyType = Cyvavio.DriveEngine.GameService.GameLobbyType.Tournament;
+                update.gameLobbyUpdate.vehicleIds = players.Select((p, i) => 9UL << 32 | (uint)(i + 1)).ToArray(); // Skulls
+                return update;
+            }
+            var ready = Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;
+            _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
+            _engine.Deliver(Lobby(5, 7, (0, me, ready)));
+            missions.transform.Find("_ChallengeButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.Equal(3, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.valueToReach);
+            _engine.Deliver(Lobby(3, 7, (0, me, ready)));
+            Assert.Equal(crashbot, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId);
+            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, crashbot));
+            _engine.Deliver(Lobby(3, 7, (0, me, ready), (1, 1, ready)));
+            FrameLoop.Run(60);
+            var setup = Assert.IsType<MatchSetup_ViewController>(SceneDirector.Instance.CurrentVisibleView);
+
+            // The race started; the engine moves the track scan on to the countdown, then ends the game: the player
+            // first, crashbot's two stars for the player, its rewards, the normal end. The results follow the versus screen.
+            Press(setup, "_CreateGameButton");
+            _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
+            FrameLoop.Run(60);
+            Assert.IsType<sb_Gamepad_ViewController>(SceneDirector.Instance.CurrentVisibleView);
+            _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(me, 0, 25) });
+            _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(1, 1, 0) });
+            _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars((ushort)crashbot, (byte)ECommanderStarType.eCST_2, 1) });
+            _engine.Deliver(new FromEngineMessage { commanderRewardsUpdatedCallback = new CommanderRewardsUpdatedCallback((ushort)crashbot, new EngineMetaGame.LootReceived[0]) });
+            _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
+            FrameLoop.Run(60);
+            var versus = Assert.IsType<ResultVersus_ViewController>(SceneDirector.Instance.CurrentVisibleView);
+            versus.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke(); // its one button, Continue
+            Assert.True(FrameLoop.RunUntil(() => SceneDirector.Instance.CurrentVisibleView is Results_ViewController, 900)); // after the medals
+
+            // The winner's Continue: the engine's rematch lobby, and the chapter select shows the stars, the second chapter open.
+            Press(SceneDirector.Instance.CurrentVisibleView, "_ContinueButton");
+            _engine.Deliver(Lobby(3, 8, (0, me, ready)));
+            FrameLoop.Run(60);
+            cells = Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView).GetComponentsInChildren<ChapterSelectCell>();
+            Assert.Equal("2/3", cells[0].StarsCount.text);
+            Assert.True(cells[1].CellButton.interactable);
         }
 
         [Fact]

@@ -100,7 +100,8 @@ namespace Cyvavio.UI
 
     /// <summary>
     /// Performs the segue with that identifier from source's node: an exit segue is handed to the
-    /// storyboard above, Forward pushes the destination and Reverse goes back to it.
+    /// storyboard above, Forward pushes the destination and Reverse goes back to it (a storyboard
+    /// back on its initial node, or on the node a storyboard-to-storyboard segue names).
     /// </summary>
     public void PerformSegue(ViewController source, string identifier)
     {
@@ -152,9 +153,9 @@ namespace Cyvavio.UI
           ((Storyboard)dest)._EntryNodeIdentifier = subNode;
         }
       }
-      else if (subNode != null && dest is Storyboard)
+      else if (dest is Storyboard)
       {
-        ((Storyboard)dest).ShowNode(subNode, description.AnimationType, duration);
+        ((Storyboard)dest).ShowNode(subNode ?? ((Storyboard)dest)._InitialNode.Identifier, description.AnimationType, duration);
       }
 
       NavigationSegue segue = new NavigationSegue(identifier, source, dest, description.Direction);
