@@ -174,13 +174,15 @@ namespace UnityEngine
                 foreach (var f in CloneUtil.AllFields(c.GetType(), typeof(Component)))
                 {
                     if (IsSerialized(f) && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
-                        && links.Any(l => l[0] == f.Name && l[1].StartsWith(">")))
+                        && links.Any(l => l[0] == f.Name && (l[1].StartsWith(">") || l[1].StartsWith("^"))))
                     {
-                        // "field=>path" repeated on a list or array field: it holds those parts (children), in the line's order.
+                        // "field=>path" repeated on a list or array field: it holds those parts (children), in the line's order;
+                        // "field=^other", the part that field other (set before it) holds.
                         var et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
                         var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(et));
                         foreach (var l in links.Where(l => l[0] == f.Name))
                         {
+                            if (l[1].StartsWith("^")) { var held = c.GetType().GetField(l[1].Substring(1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(c) as Component; list.Add(held == null ? null : held.GetComponent(et)); continue; }
                             string[] partEntries;
                             var part = Manifest.TryGetValue(l[1].Substring(1), out partEntries) ? BuildPrefab(l[1].Substring(1), partEntries) : null;
                             if (part != null) { part.m_isAsset = false; part.transform.SetParent(go.transform, false); }
@@ -247,6 +249,7 @@ namespace UnityEngine
         {
             // A serialized array or list that the prefab leaves unfilled is empty, as Unity deserializes it.
             if (t.IsArray) return Array.CreateInstance(t.GetElementType(), 0);
+            if (t == typeof(string)) return ""; // a serialized string the prefab leaves unset is empty
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(t);
             if (t == typeof(GameObject) || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract))
             {

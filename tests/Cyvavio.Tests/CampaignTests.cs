@@ -586,22 +586,34 @@ namespace Cyvavio.Tests
             FrameLoop.Run(30);
             var nav = sbHome.NavigationController;
 
-            // The shipped campaign's mission won on the engine's lobby: its task done, which beats crashbot and unlocks battle.
-            var campaign = ApplicationServices.CampaignService;
-            campaign.SetCampaignGame(campaign.CurrentCampaign.Identifier);
-            byte me = ApplicationServices.PlayerService.MyPlayerId;
-            _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
-            _engine.Deliver(PlayTests.LobbyUpdate(6, (0, me, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby)));
-            campaign.RegisterForGamepadEvents();
-            _engine.Deliver(new FromEngineMessage { promptUserStartGameTriggered = new PromptUserStartGameTriggered(me) });
-            _engine.Deliver(new FromEngineMessage { onDirectedTaskComplete = new OnDirectedTaskComplete(501) });
-            _engine.Deliver(new FromEngineMessage { onDirectedTaskGameEventsComplete = new CLAD.Void() });
-
             sbHome.transform.Find("_HostButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             FrameLoop.Run(60);
             var playMode = Assert.IsType<imf_PlayMode_ViewController>(nav.NavigationView.ViewController);
             playMode.GetComponentsInChildren<imf_PlayModeListViewCell>()[0].transform.Find("_Button").GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); // the campaign's cell
-            _engine.Deliver(PlayTests.LobbyUpdate(6, (0, me, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby))); // the engine's tournament lobby
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
+            var lobby = PlayTests.LobbyUpdate(6, (0, me, Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady));
+            lobby.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1 }; // the engine's tournament lobby, the player's Skull in it
+            _engine.Deliver(lobby);
+            FrameLoop.Run(60);
+
+            // The shipped campaign's mission started and won: its task done, which beats crashbot and unlocks battle.
+            Press(Assert.IsType<sb_Campaign_ViewController>(nav.NavigationView.ViewController), "_GoButton");
+            Press(Assert.IsType<sb_MatchSetup_ViewController>(nav.NavigationView.ViewController), "_CreateGameButton");
+            Assert.IsType<sb_TrackScan_ViewController>(nav.NavigationView.ViewController);
+            _engine.Deliver(new FromEngineMessage { promptUserStartGameTriggered = new PromptUserStartGameTriggered(me) });
+            _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
+            FrameLoop.Run(60);
+            Assert.IsType<sb_Gamepad_ViewController>(nav.NavigationView.ViewController);
+            _engine.Deliver(new FromEngineMessage { onDirectedTaskComplete = new OnDirectedTaskComplete(501) });
+            _engine.Deliver(new FromEngineMessage { onDirectedTaskGameEventsComplete = new CLAD.Void() });
+            _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(me, 0, 25) });
+            _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
+            FrameLoop.Run(60);
+            Press(Assert.IsType<ResultsVC>(nav.NavigationView.ViewController).GetComponentInChildren<ResultsButtonsView>(), "_SecondaryButton"); // Continue
+            lobby.gameLobbyUpdate.gameId = 8; // the engine's rematch lobby
+            _engine.Deliver(lobby);
             FrameLoop.Run(60);
             Assert.IsType<sb_Campaign_ViewController>(nav.NavigationView.ViewController);
             Assert.IsType<CelebrationUnlockModal>(nav.ModalView.ViewController);
