@@ -5,7 +5,7 @@
 //   one (a list inside a screen; "field=>!prefab path", a part stored inactive), and repeated on a List or array field, its parts in order; "field=^other" is the part that field other holds;
 //   "part.field=^other" wires a field of the part that field part holds to the part that field other holds. "field=/A/B" is the
 //   prefab's own child A/B (named objects the code finds by name), made empty where the line names no part; "/A=>path" is its own child A built from that line, a part no field holds (a button a script finds as its parent's child). The prefab is built with those components; each serialized
-//   reference field still null gets a blank placeholder of its type, as a prefab wires them.
+//   reference field still null gets a blank placeholder of its type, as a prefab wires them, and a serialized string still null is "".
 //   "field:JSON", in a tab column of its own (kept whole), is the serialized value a prefab stores in that field (a number, a list of
 //   structs, ...), read as JsonUtility reads it; "m_IsActive:false" stores the prefab inactive.
 // - ScriptableObject assets from "path.json", read into their serialized fields.
