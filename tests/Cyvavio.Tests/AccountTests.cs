@@ -617,10 +617,8 @@ namespace Cyvavio.Tests
             CommanderType.SetCommanderType(new CommanderType(new Cyvavio.DriveEngine.ExternalInterface.MetaGame.Commander()));
             try
             {
-                Cyvavio.DriveEngine.DriveEngine.Destroy();
-                ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
                 var profiles = ApplicationServices.ProfileService;
-                Assert.NotNull(UnityPlayer.Player.Boot());
+                BootPlayer();
                 EngineNoStarsYet(profiles);
                 Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
                 var director = SceneDirector.Instance.OnboardingDirector;

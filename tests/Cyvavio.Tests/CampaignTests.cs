@@ -251,16 +251,7 @@ namespace Cyvavio.Tests
             DriveEngineContext.Initialize();
             var request = DriveEngineContext.sInstance.LoadServices();
             Assert.True(FrameLoop.RunUntil(() => request.State == LoadDataAsyncRequest.States.Success, 100));
-            GameTypesFromTheEngine(_engine, new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
-                new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]));
-            Cyvavio.Models.Vehicle.RefreshVehicleTypes(); // the commander's preferred car
-            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new EngineMetaGame.UpdateVehicleTypes(new[] {
-                new EngineMetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
-            CommanderType.RefreshCommanderTypes();
-            var stars = new[] { new EngineMetaGame.CommanderStar(10, "star_desc_wingame"), new EngineMetaGame.CommanderStar(10, "star_desc_no_deaths"), new EngineMetaGame.CommanderStar(10, "star_desc_lapped") };
-            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new EngineMetaGame.UpdateCommanderInfo(new[] {
-                new EngineMetaGame.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "commander.crashbot.description", "", new[] { "", "", "", "" }, "",
-                    stars, new string[0], new EngineMetaGame.DrivingLicenseCategory[0], 0, 1) }) });
+            CampaignHomeTest.RaceSkullAndCrashbotFromTheEngine(_engine, new int[0]);
             EngineNoStarsYet();
 
             LoadCampaignData.LoadData(); // the shipped cutscenes and overlays
@@ -440,28 +431,32 @@ namespace Cyvavio.Tests
         // The engine's game types, the commander's car and its commander 0; then the app from its boot scene to Home, which loads the shipped campaign.
         protected Home_ViewController BootToHome() { return BootToHome<Home_ViewController>(); }
 
+        // The engine's game types (race with these goals, battle), the commander's preferred car and the commander 0.
+        internal static void RaceSkullAndCrashbotFromTheEngine(EngineSide engine, int[] raceGoals)
+        {
+            GameTypesFromTheEngine(engine, new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], raceGoals),
+                new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]));
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            engine.Deliver(new FromEngineMessage { updateVehicleTypes = new EngineMetaGame.UpdateVehicleTypes(new[] {
+                new EngineMetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
+            CommanderType.RefreshCommanderTypes();
+            var stars = new[] { new EngineMetaGame.CommanderStar(10, "star_desc_wingame"), new EngineMetaGame.CommanderStar(10, "star_desc_no_deaths"), new EngineMetaGame.CommanderStar(10, "star_desc_lapped") };
+            engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new EngineMetaGame.UpdateCommanderInfo(new[] {
+                new EngineMetaGame.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "commander.crashbot.description", "", new[] { "", "", "", "" }, "",
+                    stars, new string[0], new EngineMetaGame.DrivingLicenseCategory[0], 0, 1) }) });
+        }
+
         // The same start to the Home whose view controller is T (sb_Home_ViewController where the engine's feature
         // toggles turn the second navigation system on).
         protected T BootToHome<T>() where T : Behaviour
         {
-            GameTypesFromTheEngine(_engine, new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new[] { 3, 5, 10 }),
-                new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]));
-            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
-            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new EngineMetaGame.UpdateVehicleTypes(new[] {
-                new EngineMetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
-            CommanderType.RefreshCommanderTypes();
-            var stars = new[] { new EngineMetaGame.CommanderStar(10, "star_desc_wingame"), new EngineMetaGame.CommanderStar(10, "star_desc_no_deaths"), new EngineMetaGame.CommanderStar(10, "star_desc_lapped") };
-            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new EngineMetaGame.UpdateCommanderInfo(new[] {
-                new EngineMetaGame.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "commander.crashbot.description", "", new[] { "", "", "", "" }, "",
-                    stars, new string[0], new EngineMetaGame.DrivingLicenseCategory[0], 0, 1) }) });
+            RaceSkullAndCrashbotFromTheEngine(_engine, new[] { 3, 5, 10 });
 
             // The engine's feature toggles turn the campaign service on (the lobby reads its campaign for the unlocks).
             ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor, true);
 
-            Cyvavio.DriveEngine.DriveEngine.Destroy();
-            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
             var before = ApplicationServices.CampaignService;
-            Assert.NotNull(UnityPlayer.Player.Boot());
+            BootPlayer();
             Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return ApplicationServices.CampaignService != before; }, 3600));
             // The engine answers the campaign service's request for the profile's campaign save: a new profile's, empty.
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestCampaignProfileDataMessage);

@@ -169,11 +169,7 @@ namespace Cyvavio.Tests
         {
             // The app from its start to Home, as the player runs it.
             ExternalInterfaceMessageDispatcher.Dispatcher = new ExternalInterfaceMessageDispatcher();
-            Cyvavio.DriveEngine.DriveEngine.Destroy();
-            ApplicationServices.SetDriveEngineState(ApplicationServices.RushHourState.None);
-            Assert.NotNull(UnityPlayer.Player.Boot());
-            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
-            var home = UnityEngine.Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
+            var home = BootPlayerToHome();
 
             home.GetComponentInChildren<ProgressionOverlayView>().TracksButton.onClick.Invoke();
             FrameLoop.Run(60);
