@@ -80,6 +80,13 @@ namespace Cyvavio.Tests
             return Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
         }
 
+        /// <summary>A user's tap on a button: refused (the test fails) where the button is hidden or can't be used.</summary>
+        protected static void UserTap(UnityEngine.UI.Button button)
+        {
+            Assert.True(button.gameObject.activeInHierarchy && button.IsInteractable(), button.name + " is hidden or disabled: a user can't tap it");
+            button.onClick.Invoke();
+        }
+
         /// <summary>A file of its own for a test to hand the code.</summary>
         protected static string TempFile(string name)
         {
