@@ -115,6 +115,11 @@ namespace Cyvavio.Core.UI.Navigation {
 
 		public void OnNavigationBackButtonPressed()
 		{
+			// A storyboard made in code has no stack controller: its visible screen takes the back press.
+			if (_StackController == null) {
+				VisibleViewController().NavigationControllerBackPressed(this);
+				return;
+			}
 			Pop();
 		}
 

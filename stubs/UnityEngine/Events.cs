@@ -1,4 +1,5 @@
-// Stand-in for Unity's engine: UnityEvent and UnityAction (persistent listeners are the ones a test or prefab adds).
+// Stand-in for Unity's engine: UnityEvent and UnityAction. A prefab's persistent listeners (a target and its method,
+// no argument) are called first and kept by RemoveAllListeners; a clone's are remapped to its own objects.
 using System;
 using System.Collections.Generic;
 
@@ -16,10 +17,22 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         protected readonly List<Delegate> m_calls = new List<Delegate>();
-        public int GetPersistentEventCount() { return 0; }
-        public string GetPersistentMethodName(int index) { return ""; }
-        public Object GetPersistentTarget(int index) { return null; }
+        readonly List<KeyValuePair<Object, string>> m_persistent = new List<KeyValuePair<Object, string>>();
+        public int GetPersistentEventCount() { return m_persistent.Count; }
+        public string GetPersistentMethodName(int index) { return m_persistent[index].Value; }
+        public Object GetPersistentTarget(int index) { return m_persistent[index].Key; }
         public void SetPersistentListenerState(int index, UnityEventCallState state) { }
+        internal void AddPersistentListener(Object target, string method) { m_persistent.Add(new KeyValuePair<Object, string>(target, method)); }
+        internal void CopyPersistentListeners(UnityEventBase from, Dictionary<object, object> map)
+        {
+            object mapped;
+            foreach (var p in from.m_persistent) AddPersistentListener(map.TryGetValue(p.Key, out mapped) ? (Object)mapped : p.Key, p.Value);
+        }
+        protected void InvokePersistent()
+        {
+            foreach (var p in m_persistent.ToArray())
+                p.Key.GetType().GetMethod(p.Value, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(p.Key, null);
+        }
         public void RemoveAllListeners() { m_calls.Clear(); }
         protected void Add(Delegate d) { if (d != null) m_calls.Add(d); }
         protected void Remove(Delegate d) { var i = m_calls.LastIndexOf(d); if (i >= 0) m_calls.RemoveAt(i); }
@@ -31,7 +44,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) { Add(call); }
         public void RemoveListener(UnityAction call) { Remove(call); }
-        public void Invoke() { foreach (UnityAction c in Calls()) c(); }
+        public void Invoke() { InvokePersistent(); foreach (UnityAction c in Calls()) c(); }
     }
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase

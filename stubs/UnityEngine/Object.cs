@@ -172,7 +172,13 @@ namespace UnityEngine
                     object mapped;
                     if (map.TryGetValue(v, out mapped)) { f.SetValue(copy, mapped); continue; }
                     // A clone gets its own event (as Unity's copy does): listeners added at run time stay with the original.
-                    if (v is UnityEngine.Events.UnityEventBase) { f.SetValue(copy, Activator.CreateInstance(v.GetType())); continue; }
+                    if (v is UnityEngine.Events.UnityEventBase)
+                    {
+                        var own = (UnityEngine.Events.UnityEventBase)Activator.CreateInstance(v.GetType());
+                        own.CopyPersistentListeners((UnityEngine.Events.UnityEventBase)v, map); // a prefab's persistent listeners go with it
+                        f.SetValue(copy, own);
+                        continue;
+                    }
                     var arr = v as Array;
                     if (arr != null && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
                     {

@@ -3,7 +3,8 @@
 // - prefabs through its manifest prefabs.tsv: "path<TAB>root component class[es]" and, for a field that the
 //   code instantiates from, "field=prefab path"; "field=>prefab path" makes that prefab a child part of this
 //   one (a list inside a screen; "field=>!prefab path", a part stored inactive), and repeated on a List or array field, its parts in order; "field=^other" is the part that field other holds;
-//   "part.field=^other" wires a field of the part that field part holds to the part that field other holds. "field=/A/B" is the
+//   "part.field=^other" wires a field of the part that field part holds to the part that field other holds; "part.field.event=@Method",
+//   a persistent listener of the event reached through those fields (a button's onClick) that calls this prefab's Method (no argument). "field=/A/B" is the
 //   prefab's own child A/B (named objects the code finds by name), made empty where the line names no part; "/A=>path" is its own child A built from that line, a part no field holds (a button a script finds as its parent's child). The prefab is built with those components; each serialized
 //   reference field still null gets a blank placeholder of its type, as a prefab wires them, and a serialized string still null is "".
 //   "field:JSON", in a tab column of its own (kept whole), is the serialized value a prefab stores in that field (a number, a list of
@@ -237,7 +238,30 @@ namespace UnityEngine
                 var pf = part.GetType().GetField(names[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 pf.SetValue(part, other.GetComponent(pf.FieldType));
             }
+            foreach (var link in links.Where(l => l[0].Contains('.') && l[1].StartsWith("@")))
+            {
+                // "part.field.event=@Method": the event that path of fields reaches calls this prefab's Method, as a prefab's button is wired.
+                var names = link[0].Split('.');
+                var at = go.m_components.Select(x => Member(x, names[0])).First(v => v != null);
+                foreach (var name in names.Skip(1)) at = Member(at, name);
+                var target = go.m_components.First(x => x.GetType().GetMethod(link[1].Substring(1), Type.EmptyTypes) != null);
+                ((Events.UnityEventBase)at).AddPersistentListener(target, link[1].Substring(1));
+            }
             return go;
+        }
+
+        /// <summary>The value of a field or property of o (declared on its class or a base class), or null.</summary>
+        static object Member(object o, string name)
+        {
+            for (var t = o.GetType(); t != null; t = t.BaseType)
+            {
+                var flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                var f = t.GetField(name, flags);
+                if (f != null) return f.GetValue(o);
+                var p = t.GetProperty(name, flags);
+                if (p != null) return p.GetValue(o);
+            }
+            return null;
         }
 
         internal static bool IsSerialized(FieldInfo f)

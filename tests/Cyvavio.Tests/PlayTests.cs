@@ -332,9 +332,9 @@ namespace Cyvavio.Tests
             var bar = openPlay.GetComponentInChildren<OverDriveNavigationBar>(true);
             Assert.Equal(1, bar.Mutators.transform.childCount);
 
-            // Back on the mode screen, king of the hill is picked instead, with its highest goal.
+            // The bar's back button goes back to the mode screen, where king of the hill is picked instead, with its highest goal.
             modal.DismissViewController();
-            detail.PerformSegueWithIdentifier("Pop");
+            UserTap(bar.BackButton);
             FrameLoop.Run(60);
             modes = Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController());
             modes.GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text == "GAMEMODE.KINGOFTHEHILL").GetComponent<OverdriveButton>().onClick.Invoke();
