@@ -44,7 +44,7 @@ namespace Cyvavio.Tests
 
                 // "Built it" goes on to the scan, and the build step is not prompted again.
                 _engine.Sent.Clear();
-                scan.transform.Find("_OnboardingBuiltItButton").GetComponent<Button>().onClick.Invoke();
+                UserTap(build.transform.Find("_OnboardingBuiltItButton").GetComponent<Button>());
                 Assert.True(initiate.activeSelf);
                 Assert.False(build.activeSelf);
                 Assert.DoesNotContain(_engine.Sent, IsBuildTrackPrompt);
@@ -117,7 +117,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void AHostWhoseTrackIsKnownIsOfferedToSkipTheScanWithThatTrackDrawnFromItsPieceString()
+        public void AHostWhoseTrackIsKnownSeesOnlyTheSkipStepWithThatTrackDrawnSkipsToLineUpOnItAndGoesBackToMatchSetup()
         {
             // The asset cache and the theme system, as the boot scene holds them: the pieces' images pick their sprites through them.
             new GameObject("ResourceCache").AddComponent<ResourceCache>();
@@ -127,11 +127,28 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { trackDetectionComplete = new TrackDetectionComplete(new int[0], Gen1TrackCode.Invalid, false, "BRRSRRE") });
             var scan = OpenTrackScan(_engine, GameType.GAME_DEFINITION_ID_RACE);
 
-            Assert.True(scan.transform.Find("_SkipScan").gameObject.activeSelf);
+            Assert.Equal(new[] { false, true, false, false }, PhaseViews(scan).Select(v => v.activeSelf));
             var previous = scan.GetComponentInChildren<TrackTopologyView>();
             Assert.True(previous.gameObject.activeSelf);
             var drawn = previous.transform.Cast<Transform>().Select(t => t.name).OrderBy(n => n).ToArray();
             Assert.Equal(new[] { "C1-1-0", "C1-2-0", "C3-1-0", "C3-2-0", "G2-2-0", "S2-1-0" }, drawn);
+
+            // Skip keeps that track: the scan step offers to line up on it; then the bar's back button resets the game and goes back to match setup.
+            UserTap(scan.transform.Find("_SkipScan/_SkipScanButton").GetComponent<Button>());
+            Assert.Equal(new[] { false, false, true, false }, PhaseViews(scan).Select(v => v.activeSelf));
+            Assert.Equal(new[] { true, false }, new[] { "_LineUpButton", "_BeginScanButton" }.Select(b => scan.transform.Find("_InitiateScan/" + b).gameObject.activeSelf));
+            var game = (GameV2_Storyboard)scan.NavigationController;
+            _engine.Sent.Clear();
+            UserTap(game.NavigationBar.BackButton);
+            FrameLoop.Run(60);
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.resetGame);
+            Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController());
+        }
+
+        // The scan screen's phase views: the build capsule, skip, ready to scan and scanning.
+        static GameObject[] PhaseViews(TrackScan_VC scan)
+        {
+            return new[] { "_OnboardingBuildCapsule", "_SkipScan", "_InitiateScan", "_TrackScan" }.Select(n => scan.transform.Find(n).gameObject).ToArray();
         }
 
         [Fact]
@@ -142,11 +159,10 @@ namespace Cyvavio.Tests
             var scan = OpenTrackScan(_engine, GameType.GAME_DEFINITION_ID_RACE);
             var game = (GameV2_Storyboard)scan.NavigationController;
             GameObject initiate = scan.transform.Find("_InitiateScan").gameObject, scanning = scan.transform.Find("_TrackScan").gameObject;
-            Assert.True(initiate.activeSelf); // a new track: ready to scan
+            Assert.Equal(new[] { false, false, true, false }, PhaseViews(scan).Select(v => v.activeSelf)); // a new track: ready to scan
 
             _engine.Deliver(new FromEngineMessage { preGameStateUpdated = new PreGameStateUpdated(PreGameState.ScanningTrack) });
-            Assert.True(scanning.activeSelf);
-            Assert.False(initiate.activeSelf);
+            Assert.Equal(new[] { false, false, false, true }, PhaseViews(scan).Select(v => v.activeSelf));
             Assert.False(game.NavigationBar.BackButtonHidden); // hidden once its fade ends
             FrameLoop.Run(30);
             Assert.True(game.NavigationBar.BackButtonHidden);
