@@ -28,9 +28,14 @@ namespace Cyvavio.Core.UI.Navigation
 
     /// <summary>
     /// Whether the navigation bar is hidden; a storyboard sets it from each node it shows, on the
-    /// outermost navigation controller.
+    /// outermost navigation controller, and a screen may set it to show or hide the bar.
     /// </summary>
-    public bool NavigationBarHidden { get; set; }
+    public bool NavigationBarHidden
+    {
+      get { return _NavigationBarHidden; }
+      set { _NavigationBarHidden = value; if (NavigationBar != null) NavigationBar.gameObject.SetActive(!value); }
+    }
+    private bool _NavigationBarHidden;
 
     public ViewController VisibleViewController()
     {

@@ -633,7 +633,7 @@ namespace Cyvavio.Tests
             FrameLoop.Step();
             var modules = training.GetComponentsInChildren<TrainingModuleCell>();
             Assert.Equal(new[] { "training.basics.title", "training.practice.title", "training.weapons.title" }, modules.Select(m => m.Title.text));
-            Assert.True(modules[0].Badge.activeSelf);
+            Assert.Equal(new[] { true, false, false }, modules.Select(m => m.Badge.activeSelf)); // the endless practice has no badge
 
             modules[1].Button.onClick.Invoke();
             Assert.IsType<PracticeModuleConfig>(ApplicationServices.GameConfig);

@@ -410,17 +410,23 @@ namespace Cyvavio.Tests
             Assert.False(CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.OnboardingEnabled));
         }
 
-        [Fact]
-        public void DevSettingsOpenTheSoundBoardWhoseUIAudioBoardPostsThePickedEventAndMusicState()
+        // The app dev settings' dev settings, then their sound board.
+        Cyvavio.Dev.SoundBoard_Root_ViewController OpenSoundBoard()
         {
             var nav = OpenAppSettingsDev().NavigationController;
             Part<Button>((Component)nav.VisibleViewController(), "DevSettingsButton").onClick.Invoke();
             FrameLoop.Run(60);
             var settings = Assert.IsType<Cyvavio.Dev.AppSettings_Dev_ViewController>(nav.VisibleViewController());
-
             Part<Button>(settings, "SoundBoardButton").onClick.Invoke();
             FrameLoop.Run(60);
-            var board = Assert.IsType<Cyvavio.Dev.SoundBoard_Root_ViewController>(settings.PresentedViewController);
+            return Assert.IsType<Cyvavio.Dev.SoundBoard_Root_ViewController>(settings.PresentedViewController);
+        }
+
+        [Fact]
+        public void DevSettingsOpenTheSoundBoardWhoseUIAudioBoardPostsThePickedEventAndMusicState()
+        {
+            var board = OpenSoundBoard();
+            var nav = board.NavigationController;
             Part<Button>(board, "_UIAudioButton").onClick.Invoke();
             FrameLoop.Run(60);
             var lists = Assert.IsType<Cyvavio.Dev.Soundboard_UI_Music_VC>(nav.VisibleViewController()).GetComponentsInChildren<Cyvavio.Core.UI.ListView>();
@@ -437,6 +443,46 @@ namespace Cyvavio.Tests
             Assert.Equal(2, sent.Count);
             Assert.Equal(eventCell.Title, sent[0].postAudioEvent.audioEvent.ToString());
             Assert.Equal(musicCell.Title, ((Cyvavio.AudioMetaData.GameState.Musicstate)(uint)sent[1].postAudioMusicState.gameState).ToString());
+        }
+
+        [Fact]
+        public void TheSoundBoardShowsTheKeptVolumesSavesAMovedSliderAndEachOfItsBoardsListsItsEvents()
+        {
+            var board = OpenSoundBoard();
+            var panels = board.GetComponentsInChildren<Cyvavio.Dev.VolumeChannelPanel>();
+            Assert.Equal(new[] { "Music Volume", "SFX Volume", "Voice Volume", "Vehicle Throttle" }, panels.Select(p => Part<Text>(p, "_Title").text));
+            Assert.Equal(new[] { 100f, 100f, 100f, 100f }, panels.Select(p => p.VolumeValue)); // a new player's volumes
+            Assert.Equal("Play", Part<Text>(panels[0], "Title").text); // the title under its play button
+            Part<Slider>(panels[0], "VolumeSlider").value = 40.4f;
+            Assert.Equal(40, Cyvavio.Audio.GameAudioClient.VolumeMusic);
+            Assert.Equal(40, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.AudioVolumeMusic, -1));
+            Assert.Equal(100, Cyvavio.Audio.GameAudioClient.VolumeSFX);
+
+            // Each board lists its events (and the commanders, cars or items they are for): the cars of the engine's catalogue of every model.
+            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
+            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateVehicleTypes(Cyvavio.Models.VehiclePool.ModelIds
+                .Select(id => new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(id, "vehicle" + id, "Vehicle" + id, "vehicle_" + id, "", MG.VehicleClass.Car)).ToArray()) });
+            int Count(System.Type t) { return System.Enum.GetValues(t).Length; }
+            var boards = new (string button, System.Type screen, int[] lists)[] {
+                ("_CommanderVOButton", typeof(Cyvavio.Dev.SoundBoard_CommanderVO_ViewController), new[] { CommanderType.GetCommanderTypes().Count, Count(typeof(Cyvavio.DriveEngine.EmotionService.CommanderEmotionEvent)) }),
+                ("_VehicleVOButton", typeof(Cyvavio.Dev.Soundboard_VehicleVO_ViewController), new[] { Cyvavio.Models.VehiclePool.ModelIds.Length, Count(typeof(Cyvavio.DriveEngine.EmotionService.VehicleEmotionEvent)) }),
+                ("_VehicleItemButton", typeof(Cyvavio.Dev.VehicleItem_ViewController), new[] { GameItem.GetItems().Count, Count(typeof(Cyvavio.DriveEngine.Audio.Soundboard.ItemEventType)) }),
+                ("_EngineThrottleButton", typeof(Soundboard_EngineThrottle_VC), new[] { Cyvavio.Models.VehiclePool.ModelIds.Length }),
+                ("_AnnouncerButton", typeof(Cyvavio.Dev.Soundboard_VO_ViewController), new[] { Count(typeof(Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent)), 1 }) };
+            foreach (var b in boards)
+            {
+                UserTap(Part<Button>(board, b.button));
+                FrameLoop.Run(60);
+                var screen = board.NavigationController.VisibleViewController();
+                Assert.IsType(b.screen, screen);
+                Assert.Equal(b.lists, screen.GetComponentsInChildren<Cyvavio.Core.UI.ListView>().Select(l => (int)l.Count));
+                UserTap(board.NavigationController.NavigationBar.BackButton); // back to the dev settings, which open the sound board again
+                FrameLoop.Run(60);
+                var settings = Assert.IsType<Cyvavio.Dev.AppSettings_Dev_ViewController>(board.NavigationController.VisibleViewController());
+                UserTap(Part<Button>(settings, "SoundBoardButton"));
+                FrameLoop.Run(60);
+                board = Assert.IsType<Cyvavio.Dev.SoundBoard_Root_ViewController>(settings.PresentedViewController);
+            }
         }
 
         [Fact]

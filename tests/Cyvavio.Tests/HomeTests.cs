@@ -217,6 +217,25 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void TheSettingsAcknowledgementsButtonShowsTheShippedAcknowledgementsAndBackReturnsToTheSettings()
+        {
+            var home = BootToHome();
+            var nav = home.NavigationController;
+            UserTap(Part<Button>(home, "_SettingsButton"));
+            FrameLoop.Run(60);
+            var settings = Assert.IsType<AppSettings_ViewController>(nav.VisibleViewController());
+            UserTap(Part<Button>(settings, "_acknowledgementsButton"));
+            FrameLoop.Run(60);
+            var acknowledgements = Assert.IsType<Acknowledgements_ViewController>(nav.VisibleViewController());
+            Assert.StartsWith("LitJSON", Part<Text>(acknowledgements, "AcknowledgementsText").text);
+            Assert.False(Part<Button>(acknowledgements, "_previousButton").interactable); // the first section
+
+            UserTap(nav.NavigationBar.BackButton);
+            FrameLoop.Run(60);
+            Assert.IsType<AppSettings_ViewController>(nav.VisibleViewController());
+        }
+
+        [Fact]
         public void TheGuideFromHomeCoversHomeAndOpensTheTappedSection()
         {
             var home = BootToHome();
