@@ -62,6 +62,32 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void HomesPromoCarouselShowsACellOfEachKindTheServerHoldsAndATappedCellOpensItsLink()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentUICulture;
+            System.Globalization.CultureInfo.CurrentUICulture = new System.Globalization.CultureInfo("en-US"); // a country the promos name
+            try
+            {
+                var home = BootToHomeOnACleanMachine();
+                // The carousel takes the server's promos once the engine's quest rules come in (none of their own here).
+                _engine.Deliver(new FromEngineMessage { questRulesUpdated = new QuestRulesUpdated(new QuestRule[0]) });
+                var cells = home.GetComponentsInChildren<HomeCarouselViewCell>().Where(c => c.RuleId != "logo").ToList();
+                Assert.Equal(new[] { "promo-garage", "promo-tracks", "promo-openplay" }, cells.Select(c => c.RuleId));
+                Assert.Equal(new[] { "HomeNoticeTitleCaptionIconView", "HomeNoticeTitleCaptionView", "HomeNoticeIconView" }, cells.Select(c => c.name.Replace("(Clone)", "")));
+                Assert.Equal(new[] { "home.promo.garage.title", "home.promo.tracks.title", "" }, cells.Select(c => c.TitleText.text));
+                Assert.All(cells, c => Assert.NotNull(c.IconImage.sprite)); // its image from the server
+
+                UserTap(cells[1].CellButton);
+                FrameLoop.Run(60);
+                Assert.IsType<Tracks_Storyboard>(home.NavigationController.VisibleViewController());
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentUICulture = culture;
+            }
+        }
+
+        [Fact]
         public void HomesDirectedPlayListClaimsATaskAndClosesBackToHome()
         {
             ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Directed_Play, true);

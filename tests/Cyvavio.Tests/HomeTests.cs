@@ -244,6 +244,9 @@ namespace Cyvavio.Tests
             var guide = Assert.IsType<Guide_ViewController>(home.NavigationController.VisibleViewController());
             Assert.False(home.gameObject.activeInHierarchy); // the push has ended
 
+            var panels = new[] { "_AboutPanel", "_HowToPanel", "_TracksPanel", "_LootPanel", "_GaragePanel", "_ModesPanel", "_TipsPanel", "_TrucksPanel" };
+            Assert.All(panels, p => Assert.False(Part<Transform>(guide, p).gameObject.activeSelf)); // every section starts closed
+
             Part<Toggle>(guide, "_TrucksToggle").isOn = true;
             FrameLoop.Step();
             Assert.True(Part<Transform>(guide, "_TrucksPanel").gameObject.activeSelf);
