@@ -483,6 +483,7 @@ namespace Cyvavio.Tests
                 FrameLoop.Run(60);
                 board = Assert.IsType<Cyvavio.Dev.SoundBoard_Root_ViewController>(settings.PresentedViewController);
             }
+            Assert.Equal(new[] { 40f, 100f, 100f, 100f }, board.GetComponentsInChildren<Cyvavio.Dev.VolumeChannelPanel>().Select(p => p.VolumeValue)); // kept
         }
 
         [Fact]
