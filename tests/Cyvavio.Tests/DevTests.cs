@@ -456,7 +456,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void DevMenusPlaybackPageRecordsIntoTheNamedFileAndListsIt()
+        public void DevMenusPlaybackPageRecordsIntoTheNamedFileListsItAndDeletesItAfterALongPress()
         {
             BootToHomeWithDevFeatures();
             var dev = SceneDirector.Instance.Context.NewGuyDev;
@@ -476,7 +476,20 @@ namespace Cyvavio.Tests
             Assert.True(Cyvavio.Core.UI.Automation.Automation.Instance.IsIdle);
             Assert.Equal("Record", record.GetComponentInChildren<Text>().text);
             FrameLoop.Step();
-            Assert.Single(Part<Transform>(playback, "Files").GetComponentsInChildren<Text>().Select(t => t.text), "DevTest.txt");
+            var file = Assert.Single(Part<Transform>(playback, "Files").GetComponentsInChildren<Button>(), b => b.GetComponentInChildren<Text>().text == "DevTest.txt");
+
+            // A press held over a second asks on the root's foreground view; Yes deletes the file.
+            var press = new PointerEventData(null);
+            ExecuteEvents.Execute(file.gameObject, press, ExecuteEvents.pointerDownHandler);
+            FrameLoop.Run(90);
+            ExecuteEvents.Execute(file.gameObject, press, ExecuteEvents.pointerUpHandler);
+            var alert = Assert.Single(SceneDirector.Instance.RootNavigationController.ForegroundView.GetComponentsInChildren<Cyvavio.Core.UI.Navigation.AlertView>());
+            Assert.Equal("Delete File", alert.Title);
+            FrameLoop.Run(30);
+            UserTap(Part<Button>(alert, "_OKButton"));
+            FrameLoop.Step();
+            Assert.False(System.IO.File.Exists(System.IO.Path.Combine(Application.persistentDataPath, "DevTest.txt")));
+            Assert.DoesNotContain("DevTest.txt", Part<Transform>(playback, "Files").GetComponentsInChildren<Text>().Select(t => t.text));
         }
 
         [Fact]
