@@ -175,6 +175,14 @@ namespace Cyvavio.Core.UI.Navigation
           part.Load();
         }
       }
+      // The transition starts for the directors listening on this controller and on those it is nested in.
+      for (NavigationController owner = this; owner != null; owner = owner.NavigationController != owner ? owner.NavigationController : null)
+      {
+        if (owner.onTransitionStarted != null)
+        {
+          owner.onTransitionStarted(src, dest, direction == NavigationSegueDirection.Forward ? NavigationDirection.Forward : NavigationDirection.Backward);
+        }
+      }
       if (src != null)
       {
         src.InternalWillTransitionOut(dest);

@@ -108,6 +108,11 @@ public class SceneDirector : MonoBehaviour {
     GameManager.NavigationController = RootNavigationController;
     GameManager.RequestDirector = new RequestDirector();
     GameManager.RequestDirector.Initialize();
+    // With dev features on, the dev director registers each screen shown with the dev menu made above.
+    if (DriveEngineContext.sInstance && DriveEngineContext.sInstance.AreDevFeaturesEnabled()) {
+      GameManager.DevDirector = new DevDirector();
+      GameManager.DevDirector.Initialize();
+    }
   }
 
   /// <summary>

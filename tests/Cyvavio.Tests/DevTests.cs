@@ -331,8 +331,7 @@ namespace Cyvavio.Tests
             FrameLoop.Run(30);
             Assert.Equal(660f, Part<RectTransform>(dev, "Panel").sizeDelta.y, 1);
 
-            // The screen on show registers with the menu, as the dev director registers each screen it enters.
-            dev.Register(home);
+            // The dev director registered the screen on show with the menu.
             var rows = Part<Transform>(dev, "_TestButtonList").GetComponentsInChildren<Button>(true);
             Assert.Equal(new[] { "FakeBuySku", "LoadDebugSoundbanks", "LoadNewStoryboardSystem", "RefreshExperimentStatus", "ToggleTaunt",
                 "ToggleThrottleRev", "ToggleTrainingModule", "UnloadDebugSoundbanks" },
