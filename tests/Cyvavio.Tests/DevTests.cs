@@ -577,6 +577,52 @@ namespace Cyvavio.Tests
             base.Dispose();
         }
 
+        // With dev features on, from Home to the mode screen (Play, then open play), the dev menu opened on it.
+        GameModeSelectVC OpenTheModeScreenAndTheDevMenu(out NewGuyDev dev)
+        {
+            StandInSetDevFeaturesEnabled(1);
+            var home = BootToHome();
+            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
+                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 0, new uint[0]) }); // the engine's profile
+            _engine.Deliver(PlayTests.NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 200));
+            Press(home, "_OpenPlayButton");
+            Press(home.NavigationController.VisibleViewController(), "_OpenPlayButton");
+            var openPlay = Assert.IsType<OpenPlayV2_Storyboard>(home.NavigationController.VisibleViewController());
+            dev = SceneDirector.Instance.Context.NewGuyDev;
+            UserTap(dev.DevToggleButton);
+            FrameLoop.Run(30);
+            return Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController());
+        }
+
+        static Button[] DevRows(NewGuyDev dev)
+        {
+            return dev.GetComponentsInChildren<Transform>(true).First(t => t.name == "_TestButtonList").GetComponentsInChildren<Button>(true);
+        }
+
+        static Button DevRow(NewGuyDev dev, string title)
+        {
+            return DevRows(dev).Single(b => b.GetComponentInChildren<Text>(true).text == title);
+        }
+
+        [Fact]
+        public void TheDevMenuListsTheModeScreensRowsAndItsSdkModeRowOpensTheSdkGamesDetails()
+        {
+            NewGuyDev dev;
+            var modes = OpenTheModeScreenAndTheDevMenu(out dev);
+            Assert.Equal(new[] { "Complete TruckPractice", "CrashCourse", "Parade Mode", "Practice Mode", "Pure Race", "SDK Mode", "Takeover" },
+                DevRows(dev).Select(r => r.GetComponentInChildren<Text>(true).text).OrderBy(n => n, StringComparer.Ordinal));
+
+            // The engine's SDK game type; its row has the lobby take it, then its details show.
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameTypes(new[] {
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(20, 2, "gameMode.sdk", "laps", new string[0], new[] { 3 }) }) });
+            UserTap(DevRow(dev, "SDK Mode"));
+            _engine.Deliver(PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby))); // the host's new game
+            Assert.Equal(20u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
+            _engine.Deliver(PlayTests.LobbyUpdate(20, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby)));
+            FrameLoop.Run(60);
+            Assert.Equal(20u, Assert.IsType<GameModeDetailVC>(modes.NavigationController.VisibleViewController()).GameMode.GameTypeId);
+        }
+
         [Fact]
         public void OverDevHomeOpensFromTheDevSettingsAndOffersTheEnginesMapFilesAsTracks()
         {
