@@ -35,11 +35,16 @@ namespace Cyvavio.Core.UI.Navigation
     }
 
     /// <summary>
-    /// Runs OnLoad and then ViewDidLoad, once; the navigation calls it before the first transition.
+    /// Runs OnLoad and then ViewDidLoad, once, before the callbacks are registered; the navigation
+    /// calls it before the first transition.
     /// </summary>
     public void LoadViewController()
     {
       Load();
+    }
+
+    protected override void DidLoad()
+    {
       if (!_ViewDidLoadCalled)
       {
         _ViewDidLoadCalled = true;

@@ -623,6 +623,44 @@ namespace Cyvavio.Tests
             Assert.Equal(20u, Assert.IsType<GameModeDetailVC>(modes.NavigationController.VisibleViewController()).GameMode.GameTypeId);
         }
 
+        static Button Part(Component screen, string name)
+        {
+            return screen.GetComponentsInChildren<Button>(true).Single(b => b.name == name);
+        }
+
+        [Fact]
+        public void TakeoversFirstVisitShowsTheTruckDetectScreenThenOnceTruckPracticeIsDoneItsSlidesBeforeTheLobbyIsSetUpForIt()
+        {
+            NewGuyDev dev;
+            var modes = OpenTheModeScreenAndTheDevMenu(out dev);
+            Func<Button> takeover = () => modes.GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text.ToUpper().EndsWith("TAKEOVER")).GetComponent<Button>();
+            UserTap(takeover());
+            FrameLoop.Run(30);
+            var detect = Assert.IsType<TruckDetect_ViewController>(modes.PresentedViewController);
+            Func<string, bool> shown = name => detect.GetComponentsInChildren<Transform>(true).Single(t => t.name == name).gameObject.activeSelf;
+            UserTap(Part(detect, "_ContinueButton"));
+            Assert.True(shown("_DetectContainer") && !shown("_PromoContainer"));
+            UserTap(Part(detect, "_BackButton"));
+            Assert.True(shown("_PromoContainer") && !shown("_DetectContainer"));
+            UserTap(Part(detect, "_BackButton"));
+            FrameLoop.Run(30);
+            Assert.Null(modes.PresentedViewController);
+
+            // Truck practice done (the mode screen's dev row): its slides, once, then the lobby is set up for takeover.
+            UserTap(DevRow(dev, "Complete TruckPractice"));
+            UserTap(takeover());
+            FrameLoop.Run(30);
+            var slides = Assert.IsType<NextPrevViewController>(modes.PresentedViewController);
+            UserTap(Part(slides, "_NextButton"));
+            FrameLoop.Run(60);
+            UserTap(Part(slides, "_ContinueButton"));
+            FrameLoop.Run(30);
+            Assert.Null(modes.PresentedViewController);
+            Assert.Equal(1, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.HasSeenTakeoverNux, 0));
+            _engine.Deliver(PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby))); // the host's new game
+            Assert.Equal(14u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
+        }
+
         [Fact]
         public void OverDevHomeOpensFromTheDevSettingsAndOffersTheEnginesMapFilesAsTracks()
         {

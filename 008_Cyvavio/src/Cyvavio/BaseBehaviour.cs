@@ -29,7 +29,12 @@ namespace Cyvavio {
       }
       OnLoad();
       _IsLoaded = true;
+      DidLoad();
       Register();
+    }
+
+    /// <summary>Runs after OnLoad, before the callbacks are registered (a view controller's ViewDidLoad).</summary>
+    protected virtual void DidLoad() {
     }
 
     protected virtual void OnEnable() {
