@@ -400,10 +400,13 @@ namespace UnityEngine.UI
 
     public class Dropdown : Selectable
     {
-        [Serializable] public class OptionData { public OptionData() { } public OptionData(string text) { this.text = text; } public OptionData(Sprite image) { this.image = image; } public OptionData(string text, Sprite image) { this.text = text; this.image = image; } public string text { get; set; } public Sprite image { get; set; } }
+        [Serializable] public class OptionData { [SerializeField] string m_Text; public OptionData() { } public OptionData(string text) { this.text = text; } public OptionData(Sprite image) { this.image = image; } public OptionData(string text, Sprite image) { this.text = text; this.image = image; } public string text { get { return m_Text; } set { m_Text = value; } } public Sprite image { get; set; } }
+        [Serializable] public class OptionDataList { [SerializeField] List<OptionData> m_Options = new List<OptionData>(); public List<OptionData> options { get { return m_Options; } set { m_Options = value; } } }
         [Serializable] public class DropdownEvent : UnityEvent<int> { }
         int m_Value;
-        public List<OptionData> options { get; set; } = new List<OptionData>();
+        // The options as the prefab stores them ("m_Options:{...}" in prefabs.tsv).
+        [SerializeField] OptionDataList m_Options = new OptionDataList();
+        public List<OptionData> options { get { return m_Options.options; } set { m_Options.options = value; } }
         public Text captionText { get; set; }
         public Image captionImage { get; set; }
         public RectTransform template { get; set; }

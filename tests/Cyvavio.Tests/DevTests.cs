@@ -184,8 +184,8 @@ namespace Cyvavio.Tests
         {
             var panel = Panel<SdkSetLightPanel>("Lights");
             // The lights and states the panel's dropdowns list, as its prefab holds them.
-            Part<Dropdown>(panel, "_LightIdDropDown").AddOptions(System.Enum.GetNames(typeof(BaseStation.ESdkLightId)).ToList());
-            Part<Dropdown>(panel, "_LightStateDropDown").AddOptions(new List<string> { "On", "Off" });
+            Assert.Equal(System.Enum.GetNames(typeof(BaseStation.ESdkLightId)), Part<Dropdown>(panel, "_LightIdDropDown").options.Select(o => o.text));
+            Assert.Equal(new[] { "On", "Off" }, Part<Dropdown>(panel, "_LightStateDropDown").options.Select(o => o.text));
 
             panel.GetComponentInChildren<SdkVehicleSelectionDropdown>().Dropdown.value = 1;
             Part<Dropdown>(panel, "_LightIdDropDown").value = (int)BaseStation.ESdkLightId.MachineGuns;
