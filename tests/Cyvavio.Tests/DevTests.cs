@@ -438,6 +438,40 @@ namespace Cyvavio.Tests
             Assert.Equal(musicCell.Title, ((Cyvavio.AudioMetaData.GameState.Musicstate)(uint)sent[1].postAudioMusicState.gameState).ToString());
         }
 
+        [DllImport("DriveEngine")] static extern int VehicleServicesSetVehicleFilter(ulong[] vehicleIds, uint len);
+        [DllImport("DriveEngine")] static extern uint VehicleServicesGetVehicleFilter(uint len, ulong[] vehicleIds);
+
+        [Fact]
+        public void DevSettingsCarPoolListsThePoolTheEngineKeptAndSavesWhatIsLeftInItAsTheVehicleFilter()
+        {
+            // The engine's vehicle filter as an earlier run left it: a Skull and a Groundshock.
+            ulong skull = 9UL << 32 | 1, groundshock = 8UL << 32 | 2;
+            VehicleServicesSetVehicleFilter(new[] { skull, groundshock }, 2);
+            try
+            {
+                var nav = OpenAppSettingsDev().NavigationController;
+                UserTap(Part<Button>((Component)nav.VisibleViewController(), "DevSettingsButton"));
+                FrameLoop.Run(60);
+                var settings = Assert.IsType<Cyvavio.Dev.AppSettings_Dev_ViewController>(nav.VisibleViewController());
+                UserTap(Part<Button>(settings, "CarPoolButton"));
+                FrameLoop.Run(30);
+                var pool = Assert.IsType<OverDevCarPool>(settings.PresentedViewController);
+                Func<string, CarPoolCell[]> cells = grid => Part<Transform>(pool, grid).GetComponentsInChildren<CarPoolCell>();
+                Assert.Equal(new[] { "0001", "0002" }, cells("PoolContainer").Select(c => c._identifierLabel.text.Substring(0, 4)).OrderBy(t => t));
+                Assert.Empty(cells("AvailableContainer"));
+
+                // A tap takes the Skull out of the pool; Back saves the pool left as the engine's vehicle filter.
+                UserTap(cells("PoolContainer").Single(c => c._identifierLabel.text.StartsWith("0001"))._button);
+                Assert.Single(cells("AvailableContainer"));
+                UserTap(Part<Button>(pool, "BackButton"));
+                FrameLoop.Run(30);
+                var filter = new ulong[2];
+                Assert.Equal(1u, VehicleServicesGetVehicleFilter(2, filter));
+                Assert.Equal(groundshock, filter[0]);
+            }
+            finally { VehicleServicesSetVehicleFilter(new ulong[0], 0); } // the engine as a fresh run has it
+        }
+
         [Fact]
         public void ConsoleVarsSavedFromTheDevMenusConsoleVarMenuAreLoadedBackThroughTheEngine()
         {
