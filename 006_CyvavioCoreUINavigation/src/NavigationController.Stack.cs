@@ -143,6 +143,15 @@ namespace Cyvavio.Core.UI.Navigation
       vc.LoadViewController();
     }
 
+    private static ViewController ScreenShown(ViewController vc)
+    {
+      while (vc is NavigationController && ((NavigationController)vc).VisibleViewController() != null)
+      {
+        vc = ((NavigationController)vc).VisibleViewController();
+      }
+      return vc;
+    }
+
     private void ApplyNavigationBar(ViewController vc)
     {
       StoryboardNode node = vc.Storyboard != null ? vc.Storyboard.GetStoryboardNode(vc.StoryboardIdentifier) : null;
@@ -175,12 +184,13 @@ namespace Cyvavio.Core.UI.Navigation
           part.Load();
         }
       }
-      // The transition starts for the directors listening on this controller and on those it is nested in.
+      // The transition starts for the directors listening on this controller and on those it is nested in,
+      // between the screens shown (the visible screen of a storyboard that is left or entered).
       for (NavigationController owner = this; owner != null; owner = owner.NavigationController != owner ? owner.NavigationController : null)
       {
         if (owner.onTransitionStarted != null)
         {
-          owner.onTransitionStarted(src, dest, direction == NavigationSegueDirection.Forward ? NavigationDirection.Forward : NavigationDirection.Backward);
+          owner.onTransitionStarted(ScreenShown(src), ScreenShown(dest), direction == NavigationSegueDirection.Forward ? NavigationDirection.Forward : NavigationDirection.Backward);
         }
       }
       if (src != null)
