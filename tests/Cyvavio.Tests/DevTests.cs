@@ -184,8 +184,8 @@ namespace Cyvavio.Tests
         {
             var panel = Panel<SdkSetLightPanel>("Lights");
             // The lights and states the panel's dropdowns list, as its prefab holds them.
-            Part<Dropdown>(panel, "_LightIdDropDown").AddOptions(System.Enum.GetNames(typeof(BaseStation.ESdkLightId)).ToList());
-            Part<Dropdown>(panel, "_LightStateDropDown").AddOptions(new List<string> { "On", "Off" });
+            Assert.Equal(System.Enum.GetNames(typeof(BaseStation.ESdkLightId)), Part<Dropdown>(panel, "_LightIdDropDown").options.Select(o => o.text));
+            Assert.Equal(new[] { "On", "Off" }, Part<Dropdown>(panel, "_LightStateDropDown").options.Select(o => o.text));
 
             panel.GetComponentInChildren<SdkVehicleSelectionDropdown>().Dropdown.value = 1;
             Part<Dropdown>(panel, "_LightIdDropDown").value = (int)BaseStation.ESdkLightId.MachineGuns;
@@ -331,8 +331,7 @@ namespace Cyvavio.Tests
             FrameLoop.Run(30);
             Assert.Equal(660f, Part<RectTransform>(dev, "Panel").sizeDelta.y, 1);
 
-            // The screen on show registers with the menu, as the dev director registers each screen it enters.
-            dev.Register(home);
+            // The dev director registered the screen on show with the menu.
             var rows = Part<Transform>(dev, "_TestButtonList").GetComponentsInChildren<Button>(true);
             Assert.Equal(new[] { "FakeBuySku", "LoadDebugSoundbanks", "LoadNewStoryboardSystem", "RefreshExperimentStatus", "ToggleTaunt",
                 "ToggleThrottleRev", "ToggleTrainingModule", "UnloadDebugSoundbanks" },
@@ -445,18 +444,53 @@ namespace Cyvavio.Tests
             Assert.Equal(musicCell.Title, ((Cyvavio.AudioMetaData.GameState.Musicstate)(uint)sent[1].postAudioMusicState.gameState).ToString());
         }
 
+        [DllImport("DriveEngine")] static extern int VehicleServicesSetVehicleFilter(ulong[] vehicleIds, uint len);
+        [DllImport("DriveEngine")] static extern uint VehicleServicesGetVehicleFilter(uint len, ulong[] vehicleIds);
+
+        [Fact]
+        public void DevSettingsCarPoolListsThePoolTheEngineKeptAndSavesWhatIsLeftInItAsTheVehicleFilter()
+        {
+            // The engine's vehicle filter as an earlier run left it: a Skull and a Groundshock.
+            ulong skull = 9UL << 32 | 1, groundshock = 8UL << 32 | 2;
+            VehicleServicesSetVehicleFilter(new[] { skull, groundshock }, 2);
+            try
+            {
+                var nav = OpenAppSettingsDev().NavigationController;
+                UserTap(Part<Button>((Component)nav.VisibleViewController(), "DevSettingsButton"));
+                FrameLoop.Run(60);
+                var settings = Assert.IsType<Cyvavio.Dev.AppSettings_Dev_ViewController>(nav.VisibleViewController());
+                UserTap(Part<Button>(settings, "CarPoolButton"));
+                FrameLoop.Run(30);
+                var pool = Assert.IsType<OverDevCarPool>(settings.PresentedViewController);
+                Func<string, CarPoolCell[]> cells = grid => Part<Transform>(pool, grid).GetComponentsInChildren<CarPoolCell>();
+                Assert.Equal(new[] { "0001", "0002" }, cells("PoolContainer").Select(c => c._identifierLabel.text.Substring(0, 4)).OrderBy(t => t));
+                Assert.Empty(cells("AvailableContainer"));
+
+                // A tap takes the Skull out of the pool; Back saves the pool left as the engine's vehicle filter.
+                UserTap(cells("PoolContainer").Single(c => c._identifierLabel.text.StartsWith("0001"))._button);
+                Assert.Single(cells("AvailableContainer"));
+                UserTap(Part<Button>(pool, "BackButton"));
+                FrameLoop.Run(30);
+                var filter = new ulong[2];
+                Assert.Equal(1u, VehicleServicesGetVehicleFilter(2, filter));
+                Assert.Equal(groundshock, filter[0]);
+            }
+            finally { VehicleServicesSetVehicleFilter(new ulong[0], 0); } // the engine as a fresh run has it
+        }
+
         [Fact]
         public void TheSoundBoardShowsTheKeptVolumesSavesAMovedSliderAndEachOfItsBoardsListsItsEvents()
         {
             var board = OpenSoundBoard();
             var panels = board.GetComponentsInChildren<Cyvavio.Dev.VolumeChannelPanel>();
             Assert.Equal(new[] { "Music Volume", "SFX Volume", "Voice Volume", "Vehicle Throttle" }, panels.Select(p => Part<Text>(p, "_Title").text));
-            Assert.Equal(new[] { 100f, 100f, 100f, 100f }, panels.Select(p => p.VolumeValue)); // a new player's volumes
+            var kept = new float[] { Cyvavio.Audio.GameAudioClient.VolumeMusic, Cyvavio.Audio.GameAudioClient.VolumeSFX, Cyvavio.Audio.GameAudioClient.VolumeVoice, Cyvavio.Audio.GameAudioClient.VolumeVehicleThrottle };
+            Assert.Equal(kept, panels.Select(p => p.VolumeValue)); // the volumes the player keeps
             Assert.Equal("Play", Part<Text>(panels[0], "Title").text); // the title under its play button
-            Part<Slider>(panels[0], "VolumeSlider").value = 40.4f;
-            Assert.Equal(40, Cyvavio.Audio.GameAudioClient.VolumeMusic);
-            Assert.Equal(40, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.AudioVolumeMusic, -1));
-            Assert.Equal(100, Cyvavio.Audio.GameAudioClient.VolumeSFX);
+            Part<Slider>(panels[0], "VolumeSlider").value = 60.4f;
+            Assert.Equal(60, Cyvavio.Audio.GameAudioClient.VolumeMusic);
+            Assert.Equal(60, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.AudioVolumeMusic, -1));
+            Assert.Equal(kept[1], Cyvavio.Audio.GameAudioClient.VolumeSFX);
 
             // Each board lists its events (and the commanders, cars or items they are for): the cars of the engine's catalogue of every model.
             Cyvavio.Models.Vehicle.RefreshVehicleTypes();
@@ -483,7 +517,7 @@ namespace Cyvavio.Tests
                 FrameLoop.Run(60);
                 board = Assert.IsType<Cyvavio.Dev.SoundBoard_Root_ViewController>(settings.PresentedViewController);
             }
-            Assert.Equal(new[] { 40f, 100f, 100f, 100f }, board.GetComponentsInChildren<Cyvavio.Dev.VolumeChannelPanel>().Select(p => p.VolumeValue)); // kept
+            Assert.Equal(new[] { 60f, kept[1], kept[2], kept[3] }, board.GetComponentsInChildren<Cyvavio.Dev.VolumeChannelPanel>().Select(p => p.VolumeValue)); // kept
         }
 
         [Fact]
@@ -503,7 +537,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void DevMenusPlaybackPageRecordsIntoTheNamedFileAndListsIt()
+        public void DevMenusPlaybackPageRecordsIntoTheNamedFileListsItAndDeletesItAfterALongPress()
         {
             BootToHomeWithDevFeatures();
             var dev = SceneDirector.Instance.Context.NewGuyDev;
@@ -523,7 +557,20 @@ namespace Cyvavio.Tests
             Assert.True(Cyvavio.Core.UI.Automation.Automation.Instance.IsIdle);
             Assert.Equal("Record", record.GetComponentInChildren<Text>().text);
             FrameLoop.Step();
-            Assert.Single(Part<Transform>(playback, "Files").GetComponentsInChildren<Text>().Select(t => t.text), "DevTest.txt");
+            var file = Assert.Single(Part<Transform>(playback, "Files").GetComponentsInChildren<Button>(), b => b.GetComponentInChildren<Text>().text == "DevTest.txt");
+
+            // A press held over a second asks on the root's foreground view; Yes deletes the file.
+            var press = new PointerEventData(null);
+            ExecuteEvents.Execute(file.gameObject, press, ExecuteEvents.pointerDownHandler);
+            FrameLoop.Run(90);
+            ExecuteEvents.Execute(file.gameObject, press, ExecuteEvents.pointerUpHandler);
+            var alert = Assert.Single(SceneDirector.Instance.RootNavigationController.ForegroundView.GetComponentsInChildren<Cyvavio.Core.UI.Navigation.AlertView>());
+            Assert.Equal("Delete File", alert.Title);
+            FrameLoop.Run(30);
+            UserTap(Part<Button>(alert, "_OKButton"));
+            FrameLoop.Step();
+            Assert.False(System.IO.File.Exists(System.IO.Path.Combine(Application.persistentDataPath, "DevTest.txt")));
+            Assert.DoesNotContain("DevTest.txt", Part<Transform>(playback, "Files").GetComponentsInChildren<Text>().Select(t => t.text));
         }
 
         [Fact]
@@ -610,6 +657,90 @@ namespace Cyvavio.Tests
         {
             StandInSetDevFeaturesEnabled(0);
             base.Dispose();
+        }
+
+        // With dev features on, from Home to the mode screen (Play, then open play), the dev menu opened on it.
+        GameModeSelectVC OpenTheModeScreenAndTheDevMenu(out NewGuyDev dev)
+        {
+            StandInSetDevFeaturesEnabled(1);
+            var home = BootToHome();
+            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
+                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 0, new uint[0]) }); // the engine's profile
+            _engine.Deliver(PlayTests.NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 200));
+            Press(home, "_OpenPlayButton");
+            Press(home.NavigationController.VisibleViewController(), "_OpenPlayButton");
+            var openPlay = Assert.IsType<OpenPlayV2_Storyboard>(home.NavigationController.VisibleViewController());
+            dev = SceneDirector.Instance.Context.NewGuyDev;
+            UserTap(dev.DevToggleButton);
+            FrameLoop.Run(30);
+            return Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController());
+        }
+
+        static Button[] DevRows(NewGuyDev dev)
+        {
+            return dev.GetComponentsInChildren<Transform>(true).First(t => t.name == "_TestButtonList").GetComponentsInChildren<Button>(true);
+        }
+
+        static Button DevRow(NewGuyDev dev, string title)
+        {
+            return DevRows(dev).Single(b => b.GetComponentInChildren<Text>(true).text == title);
+        }
+
+        [Fact]
+        public void TheDevMenuListsTheModeScreensRowsAndItsSdkModeRowOpensTheSdkGamesDetails()
+        {
+            NewGuyDev dev;
+            var modes = OpenTheModeScreenAndTheDevMenu(out dev);
+            Assert.Equal(new[] { "Complete TruckPractice", "CrashCourse", "Parade Mode", "Practice Mode", "Pure Race", "SDK Mode", "Takeover" },
+                DevRows(dev).Select(r => r.GetComponentInChildren<Text>(true).text).OrderBy(n => n, StringComparer.Ordinal));
+
+            // The engine's SDK game type; its row has the lobby take it, then its details show.
+            _engine.Deliver(new FromEngineMessage { updateGameTypes = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameTypes(new[] {
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(20, 2, "gameMode.sdk", "laps", new string[0], new[] { 3 }) }) });
+            UserTap(DevRow(dev, "SDK Mode"));
+            _engine.Deliver(PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby))); // the host's new game
+            Assert.Equal(20u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
+            _engine.Deliver(PlayTests.LobbyUpdate(20, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby)));
+            FrameLoop.Run(60);
+            Assert.Equal(20u, Assert.IsType<GameModeDetailVC>(modes.NavigationController.VisibleViewController()).GameMode.GameTypeId);
+        }
+
+        static Button Part(Component screen, string name)
+        {
+            return screen.GetComponentsInChildren<Button>(true).Single(b => b.name == name);
+        }
+
+        [Fact]
+        public void TakeoversFirstVisitShowsTheTruckDetectScreenThenOnceTruckPracticeIsDoneItsSlidesBeforeTheLobbyIsSetUpForIt()
+        {
+            NewGuyDev dev;
+            var modes = OpenTheModeScreenAndTheDevMenu(out dev);
+            Func<Button> takeover = () => modes.GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text.ToUpper().EndsWith("TAKEOVER")).GetComponent<Button>();
+            UserTap(takeover());
+            FrameLoop.Run(30);
+            var detect = Assert.IsType<TruckDetect_ViewController>(modes.PresentedViewController);
+            Func<string, bool> shown = name => detect.GetComponentsInChildren<Transform>(true).Single(t => t.name == name).gameObject.activeSelf;
+            UserTap(Part(detect, "_ContinueButton"));
+            Assert.True(shown("_DetectContainer") && !shown("_PromoContainer"));
+            UserTap(Part(detect, "_BackButton"));
+            Assert.True(shown("_PromoContainer") && !shown("_DetectContainer"));
+            UserTap(Part(detect, "_BackButton"));
+            FrameLoop.Run(30);
+            Assert.Null(modes.PresentedViewController);
+
+            // Truck practice done (the mode screen's dev row): its slides, once, then the lobby is set up for takeover.
+            UserTap(DevRow(dev, "Complete TruckPractice"));
+            UserTap(takeover());
+            FrameLoop.Run(30);
+            var slides = Assert.IsType<NextPrevViewController>(modes.PresentedViewController);
+            UserTap(Part(slides, "_NextButton"));
+            FrameLoop.Run(60);
+            UserTap(Part(slides, "_ContinueButton"));
+            FrameLoop.Run(30);
+            Assert.Null(modes.PresentedViewController);
+            Assert.Equal(1, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.HasSeenTakeoverNux, 0));
+            _engine.Deliver(PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby))); // the host's new game
+            Assert.Equal(14u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
         }
 
         [Fact]
