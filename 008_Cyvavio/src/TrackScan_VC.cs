@@ -612,9 +612,9 @@ public class TrackScan_VC : ViewController
     else
     {
       DAS.Debug(this, "Host received OnTrackDiscoveryErrorEvent - " + errorCode);
-      // An extra car only plays the not-verified cue; the game is not reset and no alert
+      // An Invalid error code only plays the not-verified cue; the game is not reset and no alert
       // is shown.
-      if (errorCode == TrackDiscoveryErrorMessageType.ExtraCar)
+      if (errorCode == TrackDiscoveryErrorMessageType.Invalid)
       {
         Cyvavio.ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(PublicAddressEmotionEvent.TrackCalibrationNotVerified);
         return;

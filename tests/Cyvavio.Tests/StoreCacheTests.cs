@@ -290,6 +290,7 @@ namespace Cyvavio.Tests
             Assert.Empty(upgrades.UpgradeListView.GetComponentsInChildren<ItemCard_View>());
         }
 
+        [Fact]
         public void HomesStoreButtonOpensTheStoreWhoseCartGoesToTheSummaryAndCheckoutStaysUnpaidUntilAPageIsReturned()
         {
             var culture = System.Globalization.CultureInfo.CurrentCulture;
@@ -308,7 +309,7 @@ namespace Cyvavio.Tests
                 var home = Assert.IsType<Home_ViewController>(root.VisibleViewController());
                 var storeButton = Field<OverdriveButton>(home, "_StoreButton");
                 Assert.True(storeButton.gameObject.activeSelf);
-                storeButton.onClick.Invoke();
+                UserTap(storeButton);
                 FrameLoop.Run(60);
                 var store = Assert.IsType<Store_Storyboard>(root.VisibleViewController());
                 var storeHome = Assert.IsType<StoreHome_ViewController>(store.VisibleViewController());
@@ -318,9 +319,9 @@ namespace Cyvavio.Tests
                 var cells = storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>();
                 Assert.Equal(new[] { "Boost", "Shield" }, cells.Select(c => c.ItemNameText.text));
                 foreach (var cell in cells)
-                    cell.AddToCartButton.onClick.Invoke();
+                    UserTap(cell.AddToCartButton);
                 Assert.Equal("2", storeHome.ReviewCartButtonQuantityText.text);
-                storeHome.ReviewCartButton.onClick.Invoke();
+                UserTap(storeHome.ReviewCartButton);
                 Assert.Equal(new[] { "boost", "shield" }, _engine.Sent.Last().addMultipleCartItems.cartItemUpdates.Select(u => u.sku).OrderBy(x => x));
                 var boostRow = new CartItem(7, "boost", 1, "Boost", "$4.99", "USD", "4.99", "$4.99", "USD", "4.99");
                 var shieldRow = new CartItem(8, "shield", 1, "Shield", "$2.99", "USD", "2.99", "$2.99", "USD", "2.99");
@@ -332,9 +333,9 @@ namespace Cyvavio.Tests
                 Assert.False(summary.ApplePayButton.gameObject.activeSelf); // the engine reported no Apple Pay
 
                 // A second boost; checkout first sends the quantity, and the engine's cart goes on to ask for the cart's page.
-                rows[0].AddButton.onClick.Invoke();
+                UserTap(rows[0].AddButton);
                 Assert.Equal("2", rows[0].QuantityText.text);
-                summary.WebCheckoutButton.onClick.Invoke();
+                UserTap(summary.WebCheckoutButton);
                 Assert.Equal(new ushort[] { 2 }, _engine.Sent.Last().setCartItemQuantity.cartItemUpdates.Select(u => u.quantity));
                 boostRow = new CartItem(7, "boost", 2, "Boost", "$4.99", "USD", "4.99", "$9.98", "USD", "9.98");
                 _engine.Deliver(new FromEngineMessage { cartUpdated = new CartUpdated(true, 0, "", new[] { boostRow, shieldRow }, "12.97") });
@@ -351,7 +352,7 @@ namespace Cyvavio.Tests
                 Assert.Equal(3, ApplicationServices.StoreService.GetCurrentCart().GetNumberItemsInCart());
 
                 // Checkout again, and the engine returns the cart's page: it opens, and the confirmation shows.
-                summary.WebCheckoutButton.onClick.Invoke();
+                UserTap(summary.WebCheckoutButton);
                 Assert.Equal(ToEngineMessage.Tag.fetchCartUrl, _engine.Sent.Last().GetTag());
                 _engine.Deliver(new FromEngineMessage { fetchCartUrlCallback = new FetchCartUrlCallback(true, "", "https://store.example/cart/1") });
                 FrameLoop.Run(60);

@@ -19,6 +19,7 @@ namespace BaseStation
 		GameModeUnsupportedPowerZoneFoxtrot,	// does not support cosmos power tiles with Foxtrot
 		GameModeUnsupportedPowerZoneCombat,		// does not support any power pieces with Lightcube
 		GameModeUnsupportedPowerZoneDriving,	// does not support any power pieces with Drive baseline
-		ExtraCar,								// more cars on the track than the game takes (the scan screens only play a cue)
+		ExtraCar,
+		Invalid,
 	};
 }
