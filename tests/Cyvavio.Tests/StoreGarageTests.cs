@@ -190,6 +190,21 @@ namespace Cyvavio.Tests
             Assert.True(truck.gameObject.activeSelf);
             var element = Assert.Single(truck.TopBayRootGameObj.GetComponentsInChildren<GarageVehicleDetail_TruckItemElement>());
             Assert.Equal(new[] { true, true, false }, element.ProgressImages.Select(p => p.gameObject.activeSelf));
+
+            // Back on the garage home again and again, its tabs switched each time: one tap on a car opens one detail.
+            for (int i = 0; i < 3; i++)
+            {
+                garage.VisibleViewController().NavigationControllerBackPressed(garage);
+                FrameLoop.Run(60);
+                Assert.Same(garageHome, garage.VisibleViewController());
+                UserTap(tabs.Tabs[1].Button);
+                UserTap(tabs.Tabs[2].Button);
+                UserTap(tabs.Tabs[1].Button);
+                UserTap(tabs.TabContents[1].GetComponentsInChildren<GarageHome_ListViewCell>().Single(c => c.ModelId == 9).SelectButton);
+                FrameLoop.Run(60);
+            }
+            Assert.Equal(2, garage.ViewControllerCount());
+            Assert.Equal(9, Assert.Single(Object.FindObjectsOfType<GarageVehicleDetail_ViewController>()).Vehicle.ModelId);
         }
     }
 }

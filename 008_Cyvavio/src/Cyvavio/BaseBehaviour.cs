@@ -3,9 +3,9 @@ using UnityEngine;
 namespace Cyvavio {
   /// <summary>
   /// Base of the app's behaviours. Start runs OnLoad once (subclasses use OnLoad instead of Start),
-  /// then callbacks are registered; they are unregistered when the behaviour is destroyed (screens
-  /// add their button handlers in OnLoad and remove them in UnregisterCallbacks, so a screen that a
-  /// pushed one covers, and that is disabled meanwhile, keeps them).
+  /// then callbacks are registered; they are unregistered on each disable (a screen a pushed one
+  /// covers, or one left) and registered again on each enable after that, as screens pair what
+  /// they add on each transition in with UnregisterCallbacks.
   /// </summary>
   public partial class BaseBehaviour : MonoBehaviour {
     private bool _IsLoaded = false;
@@ -33,9 +33,16 @@ namespace Cyvavio {
     }
 
     protected virtual void OnEnable() {
+      if (_IsLoaded) {
+        Register();
+      }
     }
 
     protected virtual void OnDisable() {
+      if (_CallbacksRegistered) {
+        _CallbacksRegistered = false;
+        UnregisterCallbacks();
+      }
     }
 
     protected virtual void OnDestroy() {

@@ -163,7 +163,8 @@ namespace Cyvavio.Core.UI
     }
 
     /// <summary>
-    /// Rebuilds the cells when asked to or when the item count changed, else binds them again.
+    /// Rebuilds the cells when asked to or when the item count changed, else unbinds each cell and
+    /// binds it again.
     /// </summary>
     public void RefreshView(bool reload)
     {
@@ -173,6 +174,10 @@ namespace Cyvavio.Core.UI
       }
       else if (CellBinding != null)
       {
+        for (int i = 0; i < _Cells.Count; i++)
+        {
+          CellBinding.UnbindCell(i);
+        }
         CellBinding.BindCells();
       }
     }
