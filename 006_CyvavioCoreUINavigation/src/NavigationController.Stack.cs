@@ -109,6 +109,31 @@ namespace Cyvavio.Core.UI.Navigation
       });
     }
 
+    /// <summary>
+    /// Goes back to a new controller in place of vc, which must be in the stack: vc and the
+    /// controllers above it are removed, and only the visible one animates out.
+    /// </summary>
+    public void PopToViewController(ViewController vc, ViewController replacement, SegueAnimationTransition.AnimationType animationType,
+                                    float animationDuration = SegueAnimationTransition.DefaultAnimationDuration)
+    {
+      int index = _ViewControllers.IndexOf(vc);
+      if (index < 0)
+      {
+        return;
+      }
+      ViewController src = VisibleViewController();
+      for (int i = _ViewControllers.Count - 2; i >= index; i--)
+      {
+        Destroy(_ViewControllers[i].gameObject);
+      }
+      _ViewControllers.RemoveRange(index, _ViewControllers.Count - index);
+      AttachViewController(replacement);
+      _ViewControllers.Add(replacement);
+      RunTransition(src, replacement, NavigationSegueDirection.Reverse, animationType, animationDuration, () => {
+        Destroy(src.gameObject);
+      });
+    }
+
     /// <summary>Puts vc in place of the visible controller, which is destroyed after the transition.</summary>
     public void ReplaceVisibleViewController(ViewController vc, SegueAnimationTransition.AnimationType animationType,
                                              float animationDuration = SegueAnimationTransition.DefaultAnimationDuration, string reason = null)

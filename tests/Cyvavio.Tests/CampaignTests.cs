@@ -517,7 +517,6 @@ namespace Cyvavio.Tests
             // The engine's tournament lobby (made on the way in) holds the player and its Skull; the mission's Challenge
             // has the engine set its goal and seat its commander (the start data's crashbot) in slot 1: match setup.
             byte me = ApplicationServices.PlayerService.MyPlayerId;
-            var crashbot = missions.SelectedMission.Commander.CommanderId;
             FromEngineMessage Lobby(uint goal, ulong gameId, params (byte, byte, Cyvavio.DriveEngine.GameService.ClientLobbyState)[] players)
             {
                 var update = PlayTests.LobbyUpdate(6, players);
@@ -531,38 +530,60 @@ namespace Cyvavio.Tests
             _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
             _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
             _engine.Deliver(Lobby(5, 7, (0, me, ready)));
-            missions.transform.Find("_ChallengeButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-            Assert.Equal(3, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.valueToReach);
-            _engine.Deliver(Lobby(3, 7, (0, me, ready)));
-            Assert.Equal(crashbot, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId);
-            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, crashbot));
-            _engine.Deliver(Lobby(3, 7, (0, me, ready), (1, 1, ready)));
-            FrameLoop.Run(60);
-            var setup = Assert.IsType<MatchSetup_ViewController>(SceneDirector.Instance.CurrentVisibleView);
+            void PlayToAWin(ChapterMissionSelectVC mission, ulong gameId)
+            {
+                var commander = mission.SelectedMission.Commander.CommanderId;
+                UserTap(mission.transform.Find("_ChallengeButton").GetComponent<UnityEngine.UI.Button>());
+                if (gameId == 7) // the engine's first lobby has another goal
+                    Assert.Equal(3, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.valueToReach);
+                _engine.Deliver(Lobby(3, gameId, (0, me, ready)));
+                Assert.Equal(commander, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId);
+                _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, commander));
+                _engine.Deliver(Lobby(3, gameId, (0, me, ready), (1, 1, ready)));
+                FrameLoop.Run(60);
+                var setup = Assert.IsType<MatchSetup_ViewController>(SceneDirector.Instance.CurrentVisibleView);
 
-            // The race started; the engine moves the track scan on to the countdown, then ends the game: the player
-            // first, crashbot's two stars for the player, its rewards, the normal end. The results follow the versus screen.
-            Press(setup, "_CreateGameButton");
-            _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
-            FrameLoop.Run(60);
-            Assert.IsType<sb_Gamepad_ViewController>(SceneDirector.Instance.CurrentVisibleView);
-            _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(me, 0, 25) });
-            _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(1, 1, 0) });
-            _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars((ushort)crashbot, (byte)ECommanderStarType.eCST_2, 1) });
-            _engine.Deliver(new FromEngineMessage { commanderRewardsUpdatedCallback = new CommanderRewardsUpdatedCallback((ushort)crashbot, new EngineMetaGame.LootReceived[0]) });
-            _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
-            FrameLoop.Run(60);
-            var versus = Assert.IsType<ResultVersus_ViewController>(SceneDirector.Instance.CurrentVisibleView);
-            versus.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke(); // its one button, Continue
-            Assert.True(FrameLoop.RunUntil(() => SceneDirector.Instance.CurrentVisibleView is Results_ViewController, 900)); // after the medals
+                // The race started; the engine moves the track scan on to the countdown, then ends the game: the player
+                // first, the commander's two stars for the player, its rewards, the normal end. The results follow the versus screen.
+                Press(setup, "_CreateGameButton");
+                _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
+                FrameLoop.Run(60);
+                Assert.IsType<sb_Gamepad_ViewController>(SceneDirector.Instance.CurrentVisibleView);
+                _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(me, 0, 25) });
+                _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(1, 1, 0) });
+                _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars((ushort)commander, (byte)ECommanderStarType.eCST_2, 1) });
+                _engine.Deliver(new FromEngineMessage { commanderRewardsUpdatedCallback = new CommanderRewardsUpdatedCallback((ushort)commander, new EngineMetaGame.LootReceived[0]) });
+                _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
+                FrameLoop.Run(60);
+                var versus = Assert.IsType<ResultVersus_ViewController>(SceneDirector.Instance.CurrentVisibleView);
+                versus.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke(); // its one button, Continue
+                Assert.True(FrameLoop.RunUntil(() => SceneDirector.Instance.CurrentVisibleView is Results_ViewController, 900)); // after the medals
 
-            // The winner's Continue: the engine's rematch lobby, and the chapter select shows the stars, the second chapter open.
-            Press(SceneDirector.Instance.CurrentVisibleView, "_ContinueButton");
-            _engine.Deliver(Lobby(3, 8, (0, me, ready)));
-            FrameLoop.Run(60);
+                // The winner's Continue: the engine's rematch lobby, and the chapter select.
+                Press(SceneDirector.Instance.CurrentVisibleView, "_ContinueButton");
+                _engine.Deliver(Lobby(3, gameId + 1, (0, me, ready)));
+                FrameLoop.Run(60);
+            }
+            PlayToAWin(missions, 7);
+
+            // The chapter select shows the stars, the second chapter open.
             cells = Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView).GetComponentsInChildren<ChapterSelectCell>();
             Assert.Equal("2/3", cells[0].StarsCount.text);
             Assert.True(cells[1].CellButton.interactable);
+
+            // The second chapter's mission, the last, played to its stars: the chapter select shows them, and the champion's cell.
+            UserTap(cells[1].CellButton);
+            FrameLoop.Run(60);
+            missions = Assert.IsType<ChapterMissionSelectVC>(SceneDirector.Instance.CurrentVisibleView);
+            Assert.Equal("mission_2", missions.SelectedMission.MissionId);
+            Assert.True(FrameLoop.RunUntil(() => overlays.CurrentOverlay != null, 120));
+            FrameLoop.Run(90);
+            overlays.CurrentOverlay.NextButton.onClick.Invoke();
+            FrameLoop.Step();
+            PlayToAWin(missions, 9);
+            var chapters2 = Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView);
+            Assert.Equal(new[] { "2/3", "2/3" }, chapters2.GetComponentsInChildren<ChapterSelectCell>().Select(c => c.StarsCount.text));
+            Assert.Single(chapters2.GetComponentsInChildren<ChampionSlotCell>());
         }
 
         [Fact]

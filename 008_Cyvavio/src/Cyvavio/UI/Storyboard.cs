@@ -176,22 +176,26 @@ namespace Cyvavio.UI
       }
     }
 
-    /// <summary>Goes back to the node when it is in the stack, else pushes a new screen of it.</summary>
+    /// <summary>
+    /// Goes back to the node with a new screen of it in place of the one in the stack (a storyboard
+    /// on its initial node, as the node's screen is made anew when it is shown), else pushes one.
+    /// </summary>
     private void ShowNode(string identifier, SegueAnimationTransition.AnimationType animationType, float duration)
     {
+      ViewController vc = InstantiateViewControllerWithIdentifier(identifier);
+      if (vc == null)
+      {
+        return;
+      }
       for (int i = ViewControllerCount() - 1; i >= 0; i--)
       {
         if (ViewControllerAtIndex(i).StoryboardIdentifier == identifier)
         {
-          PopToViewController(ViewControllerAtIndex(i), animationType, duration);
+          PopToViewController(ViewControllerAtIndex(i), vc, animationType, duration);
           return;
         }
       }
-      ViewController vc = InstantiateViewControllerWithIdentifier(identifier);
-      if (vc != null)
-      {
-        PushViewController(vc, animationType, duration);
-      }
+      PushViewController(vc, animationType, duration);
     }
 
     /// <summary>Has the storyboard open on this node instead of its initial one; set before it loads.</summary>
