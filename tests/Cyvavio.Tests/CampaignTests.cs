@@ -491,7 +491,7 @@ namespace Cyvavio.Tests
     public class CampaignFromHomeTests : CampaignHomeTest
     {
         [Fact]
-        public void TheTournamentsChapterSelectOnTheFirstVisitShowsTheNextMissionsShippedCutsceneThenEntersItsChapterTheNextLockedUntilItsMissionIsPlayedToItsStars()
+        public void TheTournamentsChapterSelectOnTheFirstVisitShowsTheNextMissionsShippedCutsceneThenEntersItsChapterTheNextLockedUntilItsMissionIsWonOnARematchAndTheLastMissionsWinShowsTheChampion()
         {
             var home = BootPlayerToHome();
             Press(home, "_OpenPlayButton");
@@ -530,7 +530,8 @@ namespace Cyvavio.Tests
             _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
             _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
             _engine.Deliver(Lobby(5, 7, (0, me, ready)));
-            void PlayToAWin(ChapterMissionSelectVC mission, ulong gameId)
+            // The mission's Challenge: the engine seats its commander in slot 1, and match setup opens.
+            void Challenge(ChapterMissionSelectVC mission, ulong gameId)
             {
                 var commander = mission.SelectedMission.Commander.CommanderId;
                 UserTap(mission.transform.Find("_ChallengeButton").GetComponent<UnityEngine.UI.Button>());
@@ -541,30 +542,48 @@ namespace Cyvavio.Tests
                 _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, commander));
                 _engine.Deliver(Lobby(3, gameId, (0, me, ready), (1, 1, ready)));
                 FrameLoop.Run(60);
-                var setup = Assert.IsType<MatchSetup_ViewController>(SceneDirector.Instance.CurrentVisibleView);
-
-                // The race started; the engine moves the track scan on to the countdown, then ends the game: the player
-                // first, the commander's two stars for the player, its rewards, the normal end. The results follow the versus screen.
-                Press(setup, "_CreateGameButton");
+            }
+            // From match setup the race started; the engine moves the track scan on to the countdown, then ends the game:
+            // the ranks, for a win the commander's two stars for the player, its rewards, the normal end. The results
+            // follow the versus screen.
+            void Race(uint commander, bool win)
+            {
+                Press(Assert.IsType<MatchSetup_ViewController>(SceneDirector.Instance.CurrentVisibleView), "_CreateGameButton");
                 _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
                 FrameLoop.Run(60);
                 Assert.IsType<sb_Gamepad_ViewController>(SceneDirector.Instance.CurrentVisibleView);
-                _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(me, 0, 25) });
-                _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(1, 1, 0) });
-                _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars((ushort)commander, (byte)ECommanderStarType.eCST_2, 1) });
+                _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(me, (byte)(win ? 0 : 1), 25) });
+                _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(1, (byte)(win ? 1 : 0), 0) });
+                if (win)
+                    _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars((ushort)commander, (byte)ECommanderStarType.eCST_2, 1) });
                 _engine.Deliver(new FromEngineMessage { commanderRewardsUpdatedCallback = new CommanderRewardsUpdatedCallback((ushort)commander, new EngineMetaGame.LootReceived[0]) });
                 _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
                 FrameLoop.Run(60);
                 var versus = Assert.IsType<ResultVersus_ViewController>(SceneDirector.Instance.CurrentVisibleView);
                 versus.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke(); // its one button, Continue
                 Assert.True(FrameLoop.RunUntil(() => SceneDirector.Instance.CurrentVisibleView is Results_ViewController, 900)); // after the medals
-
-                // The winner's Continue: the engine's rematch lobby, and the chapter select.
+            }
+            // The winner's Continue: the engine's rematch lobby, and the chapter select.
+            void PlayToAWin(ChapterMissionSelectVC mission, ulong gameId)
+            {
+                Challenge(mission, gameId);
+                Race(mission.SelectedMission.Commander.CommanderId, true);
                 Press(SceneDirector.Instance.CurrentVisibleView, "_ContinueButton");
                 _engine.Deliver(Lobby(3, gameId + 1, (0, me, ready)));
                 FrameLoop.Run(60);
             }
-            PlayToAWin(missions, 7);
+
+            // The first race lost: Rematch, and the engine's rematch lobby opens match setup again, whose race's end is handled.
+            var crashbot = missions.SelectedMission.Commander.CommanderId;
+            Challenge(missions, 7);
+            Race(crashbot, false);
+            UserTap(SceneDirector.Instance.CurrentVisibleView.transform.Find("_RematchButton").GetComponent<UnityEngine.UI.Button>());
+            _engine.Deliver(Lobby(3, 8, (0, me, ready), (1, 1, ready)));
+            FrameLoop.Run(60);
+            Race(crashbot, true);
+            Press(SceneDirector.Instance.CurrentVisibleView, "_ContinueButton");
+            _engine.Deliver(Lobby(3, 9, (0, me, ready)));
+            FrameLoop.Run(60);
 
             // The chapter select shows the stars, the second chapter open.
             cells = Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView).GetComponentsInChildren<ChapterSelectCell>();
@@ -580,7 +599,7 @@ namespace Cyvavio.Tests
             FrameLoop.Run(90);
             overlays.CurrentOverlay.NextButton.onClick.Invoke();
             FrameLoop.Step();
-            PlayToAWin(missions, 9);
+            PlayToAWin(missions, 10);
             var chapters2 = Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView);
             Assert.Equal(new[] { "2/3", "2/3" }, chapters2.GetComponentsInChildren<ChapterSelectCell>().Select(c => c.StarsCount.text));
             Assert.Single(chapters2.GetComponentsInChildren<ChampionSlotCell>());
