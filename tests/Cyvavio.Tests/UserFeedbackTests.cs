@@ -68,27 +68,38 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void TheServiceTheStartInitializesShowsTheDueFeedbackPromptWhenTheAppComesBack()
+        public void TheServiceTheStartInitializesShowsTheDueFeedbackPromptWhenTheAppComesBackAfterFiveCompletedMatches()
         {
-            // A clean machine whose player has played five matches since the feedback feature and seen the notification prompt.
+            // A clean machine whose player has seen the notification prompt.
             var appData = Application.persistentDataPath;
             Application.persistentDataPath = Path.GetDirectoryName(TempFile("x"));
+            PlayerPrefs.Reload(); // a new run of the player there
             FreshStatics(typeof(ScheduleController), typeof(UserFeedbackController), typeof(Cyvavio.Core.Notifications.CyvavioNotificationsController));
-            CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.MatchesSinceFeedbackFeature, 5);
             CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.HasSeenNotificationOptInPrePrompt, 1);
             try
             {
-                // The start schedules the downloaded prompt, already due; Home's dev button starts the second navigation system.
-                BootPlayerToHome().LoadNewStoryboardSystem();
+                // The start schedules the downloaded prompt, already due. The player plays four matches the engine ends
+                // normally and one it ends on a crash; then Home's dev button starts the second navigation system.
+                void GameEnds(GameEndState end) { _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(end) }); }
+                void AppComesBack() { FrameLoop.ApplicationPause(true); FrameLoop.ApplicationPause(false); FrameLoop.Run(30); }
+                var home = BootPlayerToHome();
+                for (int i = 0; i < 4; i++)
+                    GameEnds(GameEndState.GameEndStateNormal);
+                GameEnds(GameEndState.GameEndStateCrashed);
+                home.LoadNewStoryboardSystem();
                 Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return GameManager.NavigationController != null
                     && UnityEngine.Object.FindObjectsOfType<sb_Home_ViewController>().Any(vc => vc.isActiveAndEnabled); }, 3600));
                 Assert.Equal(new List<string> { "rate_us" }, UserFeedbackController.CurrentlyLoadedPendingFeedback.FeedbackList);
                 _engine.Deliver(new FromEngineMessage { accountUpdatedCallback = new AccountUpdatedCallback(
                     "u-2", "p-9", "ACE", "ace@cars.com", true, ProfileAccountConnectionState.ProfileAccountConnectionStateValidSession, "active", "2001-03-09", true) });
 
-                FrameLoop.ApplicationPause(true);
-                FrameLoop.ApplicationPause(false);
-                FrameLoop.Run(30);
+                // The app comes back without the prompt.
+                AppComesBack();
+                Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<UserFeedbackModalViewController>(), vc => vc.isActiveAndEnabled);
+
+                // The fifth completed match: the prompt shows when the app comes back.
+                GameEnds(GameEndState.GameEndStateNormal);
+                AppComesBack();
                 var modal = UnityEngine.Object.FindObjectsOfType<UserFeedbackModalViewController>().Single(vc => vc.isActiveAndEnabled);
                 Assert.Equal(5, modal.UserFeedbackModalBase.GetComponentsInChildren<UserFeedbackModalFeedbackButton>().Length);
                 Assert.False(UserFeedbackController.ShouldShowFeedback());
@@ -96,6 +107,7 @@ namespace Cyvavio.Tests
             finally
             {
                 Application.persistentDataPath = appData;
+                PlayerPrefs.Reload();
                 Cyvavio.ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System, false);
             }
         }

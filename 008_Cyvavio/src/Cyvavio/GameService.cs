@@ -1599,6 +1599,9 @@ namespace Cyvavio {
       if (ApplicationServices.GameService.CurrentLobbyData != null) {
         ApplicationServices.GameService.CurrentLobbyData.GameEndState = gameEndState;
       }
+      if (gameEndState == Cyvavio.DriveEngine.ExternalInterface.GameEndState.GameEndStateNormal) {
+        CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.MatchesSinceFeedbackFeature, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.MatchesSinceFeedbackFeature, 0) + 1);
+      }
       foreach (var pad in this.AllGamepads.Values) {
         // Null pads are skipped, and the end state is stored on the lobby before any pad sees it.
         pad?.HandleGameEndStateUpdated(gameEndStateVar);
