@@ -216,6 +216,8 @@ public class ChapterMissionSelectVC : ViewController
         base.UnregisterCallbacks();
         
         _StarsEarnedComponent.OnSelectedIndexChange -= OnSelectedIndexChanged;
+        _InfoButton.onClick.RemoveAllListeners();
+        _ChallengeButton.onClick.RemoveAllListeners();
         
         SceneDirector.Instance.OverlayDirector.OnSceneStart -= SceneStarted;
         SceneDirector.Instance.OverlayDirector.OnSceneEnd -= SceneEnded;

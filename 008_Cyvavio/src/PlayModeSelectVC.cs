@@ -82,6 +82,16 @@ public class PlayModeSelectVC : Cyvavio.Core.UI.Navigation.ViewController
         }
     }
 
+    protected override void UnregisterCallbacks()
+    {
+        _TournamentButton.onClick.RemoveListener(DidClickTournamentButton);
+        _OpenPlayButton.onClick.RemoveListener(DidClickOpenPlayButton);
+        if (_TrainingButton)
+        {
+            _TrainingButton.onClick.RemoveListener(DidClickTrainingButton);
+        }
+    }
+
     #endregion
 
     #region Callbacks
