@@ -277,7 +277,8 @@ namespace Cyvavio.Core.UI.Navigation {
 				return;
 			}
 			// A storyboard made in code has no stack controller: it goes back, through the storyboards it
-			// sits in, to the screen made from the identifier's prefab in the storyboard graph's map.
+			// sits in, to the screen made from the identifier's prefab in the storyboard graph's map; where
+			// none is, it takes the exit named for the identifier ("home": Exit_Home_Pop), as Segue does.
 			if (_StackController == null) {
 				string prefab = System.IO.Path.GetFileName(GetPrefabNameFromIdentifier(identifier));
 				for (NavigationController nav = this; nav != null; nav = nav.NavigationController != nav ? nav.NavigationController : null) {
@@ -289,6 +290,7 @@ namespace Cyvavio.Core.UI.Navigation {
 						}
 					}
 				}
+				TakeExitNamed(identifier);
 				return;
 			}
 			
@@ -329,22 +331,9 @@ namespace Cyvavio.Core.UI.Navigation {
 				return;
 			}
 			
-			// A storyboard made in code has no stack controller: the screen, or a storyboard it sits in, takes the exit
-			// its storyboard declares under the identifier's name ("results": Exit_..._Result_Push) that the node
-			// holding that storyboard in its parent takes (open play's or the tournament's results).
+			// A storyboard made in code has no stack controller: it takes the exit named for the identifier.
 			if (_StackController == null) {
-				string name = identifier.TrimEnd('s');
-				for (ViewController vc = VisibleViewController(); vc != null && vc.Storyboard != null && vc.Storyboard.Storyboard != null; vc = vc.Storyboard) {
-					Cyvavio.UI.StoryboardNode outer = vc.Storyboard.Storyboard.GetStoryboardNode(vc.Storyboard.StoryboardIdentifier);
-					foreach (Cyvavio.UI.StoryboardSegueDescription d in vc.Storyboard.GetStoryboardNode(vc.StoryboardIdentifier).SegueDescriptions) {
-						Cyvavio.UI.StoryboardExitSegueDescription exit = d as Cyvavio.UI.StoryboardExitSegueDescription;
-						if (exit != null && exit.ExitSegueIdentifier.IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0 &&
-						    outer != null && outer.GetSegueDescription(exit.ExitSegueIdentifier) != null) {
-							vc.Storyboard.PerformSegue(vc, d.Identifier);
-							return;
-						}
-					}
-				}
+				TakeExitNamed(identifier.TrimEnd('s'));
 				return;
 			}
 			
@@ -352,6 +341,24 @@ namespace Cyvavio.Core.UI.Navigation {
 				TransitionInformation ti = new TransitionInformation(NavigationDirection.Forward, transitionType);
 				_TransitionInformation.Push(ti);
 				PerformTransition(ti, ti.Direction, DisplayMode.Segue);			
+			}
+		}
+
+		// The visible screen, or a storyboard it sits in, takes the exit its storyboard declares under the name
+		// ("results": Exit_..._Result_Push) that the node holding that storyboard in its parent takes (open play's or
+		// the tournament's results; "home": Exit_Home_Pop, up to the root's Home).
+		void TakeExitNamed(string name)
+		{
+			for (ViewController vc = VisibleViewController(); vc != null && vc.Storyboard != null && vc.Storyboard.Storyboard != null; vc = vc.Storyboard) {
+				Cyvavio.UI.StoryboardNode outer = vc.Storyboard.Storyboard.GetStoryboardNode(vc.Storyboard.StoryboardIdentifier);
+				foreach (Cyvavio.UI.StoryboardSegueDescription d in vc.Storyboard.GetStoryboardNode(vc.StoryboardIdentifier).SegueDescriptions) {
+					Cyvavio.UI.StoryboardExitSegueDescription exit = d as Cyvavio.UI.StoryboardExitSegueDescription;
+					if (exit != null && exit.ExitSegueIdentifier.IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0 &&
+					    outer != null && outer.GetSegueDescription(exit.ExitSegueIdentifier) != null) {
+						vc.Storyboard.PerformSegue(vc, d.Identifier);
+						return;
+					}
+				}
 			}
 		}
 

@@ -825,6 +825,7 @@ public abstract class sb_BaseGamepad_View : View {
 			GetServiceAdapter().AddThrottleUpdateEvent(ReceiveThrottleEvent);
 			GetServiceAdapter().AddSetUIThrottleEvent(ReceiveSetUIThrottleEvent);
 			_LocalGamepad.OnPowerZoneEvent += ReceivePowerZoneEvent;
+			_LocalGamepad.OnGameQuitEvent += ReceiveGameQuitEvent;
 		}
 
 		var gamepads = GetServiceAdapter().GetGamepads();
@@ -868,6 +869,7 @@ public abstract class sb_BaseGamepad_View : View {
 			GetServiceAdapter().RemoveSetUIThrottleEvent(ReceiveSetUIThrottleEvent);
 
 			_LocalGamepad.OnPowerZoneEvent -= ReceivePowerZoneEvent;
+			_LocalGamepad.OnGameQuitEvent -= ReceiveGameQuitEvent;
 		}
 
 		var gamepads = GetServiceAdapter().GetGamepads();

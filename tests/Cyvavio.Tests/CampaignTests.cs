@@ -490,8 +490,20 @@ namespace Cyvavio.Tests
     /// <summary>The campaign reached from Home, as the player starts the app.</summary>
     public class CampaignFromHomeTests : CampaignHomeTest
     {
-        [Fact]
-        public void TheTournamentsChapterSelectOnTheFirstVisitShowsTheNextMissionsShippedCutsceneThenEntersItsChapterTheNextLockedUntilItsMissionIsPlayedToItsStars()
+        // The engine's tournament lobby, the race to this goal: the players (slot, player id, state), a Skull each.
+        static FromEngineMessage Lobby(uint goal, ulong gameId, params (byte, byte, Cyvavio.DriveEngine.GameService.ClientLobbyState)[] players)
+        {
+            var update = PlayTests.LobbyUpdate(6, players);
+            update.gameLobbyUpdate.valueToReach = goal;
+            update.gameLobbyUpdate.gameId = gameId;
+            update.gameLobbyUpdate.lobbyType = Cyvavio.DriveEngine.GameService.GameLobbyType.Tournament;
+            update.gameLobbyUpdate.vehicleIds = players.Select((p, i) => 9UL << 32 | (uint)(i + 1)).ToArray(); // Skulls
+            return update;
+        }
+
+        // From Home as the player goes: open play, the tournament (whose first visit tells the next mission's shipped
+        // cutscene first), the first chapter's mission and its Challenge, match setup's Create: the mission's game, on its gamepad.
+        sb_Gamepad_ViewController MissionGameFromHome()
         {
             var home = BootPlayerToHome();
             Press(home, "_OpenPlayButton");
@@ -518,15 +530,6 @@ namespace Cyvavio.Tests
             // has the engine set its goal and seat its commander (the start data's crashbot) in slot 1: match setup.
             byte me = ApplicationServices.PlayerService.MyPlayerId;
             var crashbot = missions.SelectedMission.Commander.CommanderId;
-            FromEngineMessage Lobby(uint goal, ulong gameId, params (byte, byte, Cyvavio.DriveEngine.GameService.ClientLobbyState)[] players)
-            {
-                var update = PlayTests.LobbyUpdate(6, players);
-                update.gameLobbyUpdate.valueToReach = goal;
-                update.gameLobbyUpdate.gameId = gameId;
-                update.gameLobbyUpdate.lobbyType = Cyvavio.DriveEngine.GameService.GameLobbyType.Tournament;
-                update.gameLobbyUpdate.vehicleIds = players.Select((p, i) => 9UL << 32 | (uint)(i + 1)).ToArray(); // Skulls
-                return update;
-            }
             var ready = Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;
             _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
             _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
@@ -540,12 +543,23 @@ namespace Cyvavio.Tests
             FrameLoop.Run(60);
             var setup = Assert.IsType<MatchSetup_ViewController>(SceneDirector.Instance.CurrentVisibleView);
 
-            // The race started; the engine moves the track scan on to the countdown, then ends the game: the player
-            // first, crashbot's two stars for the player, its rewards, the normal end. The results follow the versus screen.
+            // The race started; the engine moves the track scan on to the countdown.
             Press(setup, "_CreateGameButton");
             _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
             FrameLoop.Run(60);
-            Assert.IsType<sb_Gamepad_ViewController>(SceneDirector.Instance.CurrentVisibleView);
+            return Assert.IsType<sb_Gamepad_ViewController>(SceneDirector.Instance.CurrentVisibleView);
+        }
+
+        [Fact]
+        public void TheTournamentsChapterSelectOnTheFirstVisitShowsTheNextMissionsShippedCutsceneThenEntersItsChapterTheNextLockedUntilItsMissionIsPlayedToItsStars()
+        {
+            MissionGameFromHome();
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            var crashbot = CampaignData.CurrentCampaign.GetAllMissions()[0].Commander.CommanderId;
+            var ready = Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;
+
+            // The engine ends the game: the player first, crashbot's two stars for the player, its rewards, the normal
+            // end. The results follow the versus screen.
             _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(me, 0, 25) });
             _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(1, 1, 0) });
             _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars((ushort)crashbot, (byte)ECommanderStarType.eCST_2, 1) });
@@ -560,9 +574,31 @@ namespace Cyvavio.Tests
             Press(SceneDirector.Instance.CurrentVisibleView, "_ContinueButton");
             _engine.Deliver(Lobby(3, 8, (0, me, ready)));
             FrameLoop.Run(60);
-            cells = Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView).GetComponentsInChildren<ChapterSelectCell>();
+            var cells = Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView).GetComponentsInChildren<ChapterSelectCell>();
             Assert.Equal("2/3", cells[0].StarsCount.text);
             Assert.True(cells[1].CellButton.interactable);
+        }
+
+        [Fact]
+        public void QuittingAMissionsGameFromThePauseGoesBackHome()
+        {
+            var gamepad = MissionGameFromHome();
+            var layout = gamepad.GetComponentInChildren<sb_BaseGamepad_View>();
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            // Everyone ready: the announcer's call plays (the engine reports it done) and the countdown runs out.
+            _engine.Deliver(new FromEngineMessage { lobbySyncAllPlayersReady = new LobbySyncAllPlayersReady(Cyvavio.DriveEngine.GameService.LobbySyncType.WaitForGamepadBeforeCountdown) });
+            var call = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.publicAddressEmotion).publicAddressEmotion;
+            _engine.Deliver(new FromEngineMessage { emotionServiceCompleteResponse = new Cyvavio.DriveEngine.EmotionService.EmotionServiceCompleteResponse(
+                call.callbackId, Cyvavio.DriveEngine.EmotionService.CallbackStatusType.SuccessfulPlay) });
+            FrameLoop.Run(600);
+            // Pause, which the engine makes, then Quit: the engine hears the player leave, and says the player has left.
+            UserTap(gamepad.GetComponentInChildren<sb_Vehicle_View>().PauseButton);
+            _engine.Deliver(new FromEngineMessage { gamePaused = new GamePaused(me, me, me, true, GamePauseState.GamePauseStateUserRequested) });
+            UserTap(layout.PauseView.QuitButton);
+            Assert.Equal(me, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.exitGame).exitGame.playerId);
+            _engine.Deliver(new FromEngineMessage { gameExited = new GameExited(me) });
+            FrameLoop.Run(60);
+            Assert.IsType<Home_ViewController>(SceneDirector.Instance.CurrentVisibleView);
         }
 
         [Fact]
