@@ -551,12 +551,16 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void TheTournamentsChapterSelectOnTheFirstVisitShowsTheNextMissionsShippedCutsceneThenEntersItsChapterTheNextLockedUntilItsMissionIsPlayedToItsStars()
+        public void TheTournamentsChapterSelectOnTheFirstVisitShowsTheNextMissionsShippedCutsceneThenEntersItsChapterTheNextLockedUntilItsMissionIsPlayedToItsStarsAndPromptsForAnAccount()
         {
             MissionGameFromHome();
             byte me = ApplicationServices.PlayerService.MyPlayerId;
             var crashbot = CampaignData.CurrentCampaign.GetAllMissions()[0].Commander.CommanderId;
             var ready = Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;
+            // The engine's lobby: the player's car fully charged (the engine's battery state that the app reads so).
+            var charged = Lobby(3, 7, (0, me, ready), (1, 1, ready));
+            charged.gameLobbyUpdate.batteryStates[0] = (Cyvavio.DriveEngine.VehicleBatteryState)Cyvavio.BatteryState.Full;
+            _engine.Deliver(charged);
 
             // The engine ends the game: the player first, crashbot's two stars for the player, its rewards, the normal
             // end. The results follow the versus screen.
@@ -577,6 +581,12 @@ namespace Cyvavio.Tests
             var cells = Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView).GetComponentsInChildren<ChapterSelectCell>();
             Assert.Equal("2/3", cells[0].StarsCount.text);
             Assert.True(cells[1].CellButton.interactable);
+
+            // After this first game with a charged car, the chapter select prompts for an account: Create Account opens its creation.
+            var prompt = Assert.IsType<AccountCreationOverlay_ViewController>(SceneDirector.Instance.OverlayDirector.CurrentOverlay);
+            UserTap(prompt.NextButton);
+            FrameLoop.Run(60);
+            Assert.IsType<OnboardingAccountCreation_Storyboard>(SceneDirector.Instance.CurrentVisibleView.Storyboard);
         }
 
         [Fact]
