@@ -386,13 +386,16 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void ANewPlayerOnTheSecondNavigationSystemGoesThroughTheFirstRunsStoryboard()
+        public void ANewPlayerOnTheSecondNavigationSystemGoesThroughTheFirstRunsStoryboardToThePlayModes()
         {
             CyvavioPrefs.DeleteKey(CyvavioPrefs.Prefs.HasPassedFTUE); // a player who never finished the first run
             ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System, true); // as Home's dev button leaves it
             try
             {
-                Boot();
+                CampaignHomeTest.RaceSkullAndCrashbotFromTheEngine(_engine, new int[0]); // the shipped mission's commander, for the play mode at the end
+                var profiles = ApplicationServices.ProfileService;
+                Boot(onThisEngine: true);
+                EngineNoStarsYet(profiles);
                 var start = FirstScreenOnTheSecondSystem<sb_FTUE_StartViewController>();
                 var nav = start.NavigationController;
 
@@ -405,9 +408,52 @@ namespace Cyvavio.Tests
                 FrameLoop.Run(30);
                 var welcome = Assert.IsType<sb_FTUE_WelcomeViewController>(nav.NavigationView.ViewController);
                 Part<Button>(welcome, "_GetStartedButton").onClick.Invoke();
-                FrameLoop.Run(30);
+                System.Func<ToEngineMessage, bool> prompted = m => m.GetTag() == ToEngineMessage.Tag.casterEmotion
+                    && m.casterEmotion.emotionEvent == Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.OnboardingDiscoverHardwareStart01;
+                Assert.True(FrameLoop.RunUntil(() => _engine.Sent.Any(prompted), 60));
                 var cars = Assert.IsType<sb_FTUE_CarsOnChargerViewController>(nav.NavigationView.ViewController);
                 Assert.Equal("#ftue.promptCharge.putCarsOnCharger", Part<Text>(cars, "_HeaderText").text);
+
+                // The caster's prompt played (the engine reports it done): no cars on the charger, so the setup is skipped.
+                var prompt = _engine.Sent.Single(prompted).casterEmotion;
+                _engine.Deliver(new FromEngineMessage { emotionServiceCompleteResponse = new Cyvavio.DriveEngine.EmotionService.EmotionServiceCompleteResponse(
+                    prompt.callbackId, Cyvavio.DriveEngine.EmotionService.CallbackStatusType.SuccessfulPlay) });
+                UserTap(Part<Button>(cars, "_SkipSetupButton"));
+                FrameLoop.Run(30);
+                var choice = Assert.IsType<sb_FTUE_ProfileChoiceViewController>(nav.NavigationView.ViewController);
+
+                // A driver's login, which the engine refuses: the nav bar's back button, hidden while it logs in, leads back.
+                UserTap(choice.LoginButton);
+                FrameLoop.Run(30);
+                var login = Assert.IsType<sb_FTUE_LoginViewController>(nav.NavigationView.ViewController);
+                login.DriverNameInputField.text = "ace";
+                login.PasswordInputField.text = "wr0ngpw";
+                UserTap(login.LoginButton);
+                Assert.Equal("ACE", _engine.Sent.Single(m => m.GetTag() == ToEngineMessage.Tag.loginWithUsernamePassword).loginWithUsernamePassword.driverName);
+                Assert.True(login.Navbar.BackButtonHidden);
+                _engine.Deliver(new FromEngineMessage { accountLoginCallback = new AccountLoginCallback("u-2", false, 2) });
+                FrameLoop.Run(30);
+                foreach (var alert in nav.ForegroundView.GetSubviews().OfType<Cyvavio.Core.UI.Navigation.AlertView>().ToList())
+                    UserTap(alert.GetComponentsInChildren<Button>().Single(b => b.name == "_OKButton")); // its alert, shown twice
+                UserTap(login.Navbar.GetComponentInChildren<Button>()); // its back button
+                FrameLoop.Run(30);
+                choice = Assert.IsType<sb_FTUE_ProfileChoiceViewController>(nav.NavigationView.ViewController);
+                UserTap(choice.NewDriverbutton);
+                FrameLoop.Run(30);
+
+                // A new driver: the name typed, Done asks for the birthday first; with it picked, Done welcomes the commander.
+                var create = Assert.IsType<sb_FTUE_CreateViewController>(nav.NavigationView.ViewController);
+                create.DriverNameInputField.text = "ace";
+                UserTap(Part<Button>(create, "_DoneButton"));
+                Assert.IsType<Cyvavio.Core.UI.Navigation.AlertView>(nav.ForegroundView.GetSubviews().Single());
+                create.DatePickerField.date = new System.DateTime(2005, 6, 1);
+                UserTap(Part<Button>(create, "_DoneButton"));
+                FrameLoop.Run(30);
+                var welcomeCommander = Assert.IsType<sb_FTUE_WelcomeCommanderViewController>(nav.NavigationView.ViewController);
+                Assert.True(SceneDirector.Instance.HasPassedFTUE);
+                UserTap(Part<Button>(welcomeCommander, "_StartButton"));
+                FrameLoop.Run(30);
+                Assert.IsType<sb_PlayMode_ViewController>(nav.NavigationView.ViewController);
             }
             finally
             {
