@@ -458,6 +458,8 @@ namespace Cyvavio.Tests
             finally
             {
                 ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System, false);
+                GameType.GetGameTypes().Clear();
+                CommanderType.GetCommanderTypes().Clear();
             }
         }
 
