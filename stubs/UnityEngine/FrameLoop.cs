@@ -1,5 +1,6 @@
-// Stand-in for Unity's engine: the player loop. Each Step() is one frame: Start for new behaviours, Update,
-// coroutines, LateUpdate, end-of-frame waits, then deferred destroys. Time advances by a fixed frame time.
+// Stand-in for Unity's engine: the player loop. Each Step() is one frame: Start for new behaviours, FixedUpdate for
+// each fixed step due (Time.fixedDeltaTime apart), Update, coroutines, LateUpdate, OnGUI (its layout and repaint
+// passes), end-of-frame waits, then deferred destroys. Time advances by a fixed frame time.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -160,11 +161,20 @@ namespace UnityEngine
             var snapshot = s_behaviours.ToArray();
             foreach (var b in snapshot)
                 if (Live(b) && !b.m_started) { b.m_started = true; Messages.Invoke(b, "Start"); }
+            while (Time.FixedStep())
+                foreach (var b in snapshot)
+                    if (Live(b) && b.m_started) Messages.Invoke(b, "FixedUpdate");
             foreach (var b in snapshot)
                 if (Live(b) && b.m_started) Messages.Invoke(b, "Update");
             RunCoroutines(false);
             foreach (var b in snapshot)
                 if (Live(b) && b.m_started) Messages.Invoke(b, "LateUpdate");
+            foreach (var pass in new[] { EventType.Layout, EventType.Repaint })
+            {
+                Event.current = new Event { type = pass };
+                foreach (var b in snapshot)
+                    if (Live(b) && b.m_started) Messages.Invoke(b, "OnGUI");
+            }
             RunCoroutines(true);
             foreach (var kv in s_timedDestroy.Where(kv => kv.Key <= Time.time).ToArray()) { s_timedDestroy.Remove(kv); DestroyAtEndOfFrame(kv.Value); }
             var dead = s_toDestroy.ToArray(); s_toDestroy.Clear();

@@ -80,6 +80,7 @@ namespace UnityEngine
             if (go == null && comp == null)
             {
                 var copy = (Object)CloneUtil.MemberwiseCopy(original);
+                CloneUtil.Reserialize(original, copy);
                 copy.name = original.name + "(Clone)";
                 return copy;
             }
@@ -131,6 +132,67 @@ namespace UnityEngine
                     yield return f;
         }
 
+        /// <summary>
+        /// As Unity's clone of a script: its serialized fields copied (arrays, lists and serializable classes as
+        /// copies of their own), every other field as a new one has it (its initializer). The engine's own
+        /// components keep their whole state.
+        /// </summary>
+        public static void Reserialize(object original, object copy)
+        {
+            var t = copy.GetType();
+            if (t.Assembly == typeof(Object).Assembly) return;
+            var fresh = New(t);
+            for (; t != null && t.Assembly != typeof(Object).Assembly && t != typeof(object); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    f.SetValue(copy, Serialized(f) ? SerializedCopy(f.GetValue(original), 0) : f.GetValue(fresh));
+        }
+
+        static object New(Type t)
+        {
+            return t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+        }
+
+        static bool Serialized(FieldInfo f)
+        {
+            if (!Resources.IsSerialized(f)) return false;
+            var t = f.FieldType;
+            if (t.IsArray) t = t.GetElementType();
+            else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) t = t.GetGenericArguments()[0];
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(t)
+                || t.Assembly == typeof(Object).Assembly && t.IsValueType || SerializableClass(t);
+        }
+
+        static bool SerializableClass(Type t)
+        {
+            return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract && !t.IsGenericType && t.Assembly != typeof(object).Assembly && t.Assembly != typeof(Object).Assembly;
+        }
+
+        // A serialized value as Unity copies it: by value, nested classes to Unity's depth limit.
+        static object SerializedCopy(object v, int depth)
+        {
+            if (v == null || v is string || v is Object || v.GetType().IsValueType) return v;
+            var arr = v as Array;
+            if (arr != null)
+            {
+                var na = (Array)arr.Clone();
+                for (int i = 0; i < na.Length; i++) na.SetValue(SerializedCopy(na.GetValue(i), depth), i);
+                return na;
+            }
+            var list = v as System.Collections.IList;
+            if (list != null && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var nl = (System.Collections.IList)Activator.CreateInstance(v.GetType());
+                foreach (var e in list) nl.Add(SerializedCopy(e, depth));
+                return nl;
+            }
+            if (!SerializableClass(v.GetType()) || depth >= 7) return v;
+            var copy = New(v.GetType());
+            foreach (var f in AllFields(v.GetType(), typeof(object)))
+                if (Serialized(f)) f.SetValue(copy, SerializedCopy(f.GetValue(v), depth + 1));
+            return copy;
+        }
+
         public static GameObject CloneHierarchy(GameObject src, Dictionary<object, object> map)
         {
             var go = new GameObject(src.name, true);
@@ -146,6 +208,7 @@ namespace UnityEngine
             {
                 if (c is Transform) continue;
                 var copy = (Component)MemberwiseCopy(c);
+                Reserialize(c, copy);
                 copy.ResetIdentity(go);
                 go.m_components.Add(copy);
                 map[c] = copy;

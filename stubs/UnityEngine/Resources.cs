@@ -7,7 +7,7 @@
 //   prefab's own child A/B (named objects the code finds by name), made empty where the line names no part; "/A=>path" is its own child A built from that line, a part no field holds (a button a script finds as its parent's child). The prefab is built with those components; each serialized
 //   reference field still null gets a blank placeholder of its type, as a prefab wires them, and a serialized string still null is "".
 //   "field:JSON", in a tab column of its own (kept whole), is the serialized value a prefab stores in that field (a number, a list of
-//   structs, ...), read as JsonUtility reads it; "m_IsActive:false" stores the prefab inactive.
+//   structs, ...), read as JsonUtility reads it; "m_IsActive:false" stores the prefab inactive; "m_TagString:Tag" is its tag.
 // - ScriptableObject assets from "path.json", read into their serialized fields.
 // - text from "path.txt/.json/.bytes/.xml/.csv".
 // - art (Sprite, Texture2D, AudioClip, Font, Material, ...) as a blank placeholder.
@@ -165,6 +165,8 @@ namespace UnityEngine
                 var name = v.Substring(0, v.IndexOf(':')).Trim();
                 // "m_IsActive:false": the object is stored inactive, as a prefab keeps a hidden child.
                 if (name == "m_IsActive") { go.m_activeSelf = bool.Parse(v.Substring(v.IndexOf(':') + 1).Trim()); continue; }
+                // "m_TagString:Tag": the prefab's tag (GameObject.FindWithTag finds its instances by it).
+                if (name == "m_TagString") { go.tag = v.Substring(v.IndexOf(':') + 1).Trim(); continue; }
                 var c = go.m_components.FirstOrDefault(x => x.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
                 if (c == null) throw new InvalidOperationException("prefabs.tsv: no field " + name + " for " + path);
                 var f = c.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);

@@ -1,7 +1,7 @@
 // The start: does Unity's part for the app and no more. It builds the boot scene's objects as the boot scene
 // holds them (the loading screen: a canvas with AppLoadingView, its progress bar, background and logo; the
 // ResourceCache, theme system, NativeLibMessageReceiver and EventSystem objects), runs
-// the frame loop, and when the app loads a scene by name it creates that scene's root object. Unity finds a
+// the frame loop, and when the app loads a scene by name it creates that scene's root object (and its EventSystem). Unity finds a
 // scene's scripts by class name, and so does the player.
 using System;
 using System.Collections.Generic;
@@ -94,20 +94,27 @@ namespace UnityPlayer
             var themeType = FindType("OverdriveThemeSystem");
             if (themeType == null) Debug.LogError("UnityPlayer: the boot scene's script OverdriveThemeSystem is not in the build");
             else new GameObject("ThemeSystem").AddComponent(themeType);
-            // The receiver of the native plug-ins' messages (it keeps itself too) and the UI's event system, with the
-            // app's drag helper that the event system's object carries (wired before it wakes).
+            // The receiver of the native plug-ins' messages (it keeps itself too) and the UI's event system.
             var receiverType = FindType("Cyvavio.Core.Utils.NativeLibMessageReceiver");
-            var dragType = FindType("EventSystemDragHelper");
-            if (receiverType == null || dragType == null) Debug.LogError("UnityPlayer: the boot scene's scripts NativeLibMessageReceiver/EventSystemDragHelper are not in the build");
-            else
-            {
-                new GameObject("NativeLibMessageReceiver").AddComponent(receiverType);
-                var events = new GameObject("EventSystem");
-                events.SetActive(false);
-                SetField(events.AddComponent(dragType), "_EventSystem", events.AddComponent<UnityEngine.EventSystems.EventSystem>());
-                events.SetActive(true);
-            }
+            if (receiverType == null) Debug.LogError("UnityPlayer: the boot scene's script NativeLibMessageReceiver is not in the build");
+            else new GameObject("NativeLibMessageReceiver").AddComponent(receiverType);
+            AddEventSystem();
             return canvas;
+        }
+
+        /// <summary>
+        /// A scene's UI event system (each scene with UI holds its own, as Unity adds one beside a scene's first
+        /// canvas; it goes with its scene), with the app's drag helper that the event system's object carries
+        /// (wired before it wakes).
+        /// </summary>
+        static void AddEventSystem()
+        {
+            var dragType = FindType("EventSystemDragHelper");
+            if (dragType == null) { Debug.LogError("UnityPlayer: the scene's script EventSystemDragHelper is not in the build"); return; }
+            var events = new GameObject("EventSystem");
+            events.SetActive(false);
+            SetField(events.AddComponent(dragType), "_EventSystem", events.AddComponent<UnityEngine.EventSystems.EventSystem>());
+            events.SetActive(true);
         }
 
         /// <summary>Creates the root object of the named scene, as that scene holds it.</summary>
@@ -116,6 +123,7 @@ namespace UnityPlayer
             LoadedScene = sceneName == BootScene || sceneName == LoadingScene ? null : sceneName;
             Debug.Log("UnityPlayer: loading scene " + sceneName);
             if (sceneName == BootScene || sceneName == LoadingScene) { BuildBootScene(); return; } // the start again (SceneManager.LoadScene(0))
+            if (sceneName == StoryboardScene || sceneName == OverDevScene || s_uiScenes.Contains(sceneName)) AddEventSystem();
             if (sceneName == StoryboardScene) { BuildStoryboardScene(); return; }
             var root = new GameObject(sceneName);
             root.AddComponent<RectTransform>();
