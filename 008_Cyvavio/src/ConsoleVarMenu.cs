@@ -90,7 +90,7 @@ public class ConsoleVarMenu : MonoBehaviour
   private static extern uint NativeCyvavioUtilConsoleGetMaxFunctionSignatureLen();
 
   [DllImport("DriveEngine")]
-  private static extern byte NativeCyvavioUtilConsoleGetVar(int varIndex, out int outNamesLength, [MarshalAs(UnmanagedType.LPStr)] out IntPtr outName, out int outCategoriesLength, [MarshalAs(UnmanagedType.LPStr)] out IntPtr outCategory, out double outMinValue, out double outMaxValue, out byte outIsToggleable, out byte outIsIntegerType, out byte outIsSignedType);
+  private static extern byte NativeCyvavioUtilConsoleGetVar(int varIndex, out int outNamesLength, out IntPtr outName, out int outCategoriesLength, out IntPtr outCategory, out double outMinValue, out double outMaxValue, out byte outIsToggleable, out byte outIsIntegerType, out byte outIsSignedType);
 
   [DllImport("DriveEngine")]
   private static extern byte NativeCyvavioUtilConsoleGetFunction(int functIndex, out int outNamesSize, [MarshalAs(UnmanagedType.LPStr)] out IntPtr outName, out int outCategoriesSize, [MarshalAs(UnmanagedType.LPStr)] out IntPtr outCategory, out int outSignaturesSize, [MarshalAs(UnmanagedType.LPStr)] out IntPtr outSignature);

@@ -22,6 +22,7 @@
 #include <string.h>
 #include <strings.h>
 #include <errno.h>
+#include <float.h>
 #include <pthread.h>
 #include <dlfcn.h>
 #include <stdio.h>
@@ -267,8 +268,8 @@ EXPORT uint32_t StandInTakeAppMessages(unsigned char *bytes, uint32_t cap)
  * Console vars and functions (ConsoleVarMenu.cs)
  * Vars live in a table of name -> value string; numeric reads parse the string ("true" and
  * "false" read as 1 and 0). A var that was never set, or was reset, is at its default:
- * empty string, 0. The engine's own vars and functions are not rebuilt, so the menu lists
- * none and calling a function writes no output.
+ * empty string, 0. The engine's own vars and functions are not rebuilt: the menu lists the vars
+ * the table keeps, no functions, and calling a function writes no output.
  * ------------------------------------------------------------------------------------- */
 
 typedef struct { char *name; char *value; } ConsoleVar;
@@ -357,7 +358,13 @@ static void parse_value(const char *s, int64_t *asInt, uint64_t *asUInt, double 
   *asUInt = d < 0 ? (uint64_t)(int64_t)d : (uint64_t)d;
 }
 
-EXPORT uint32_t NativeCyvavioUtilConsoleGetVarCount(void) { return 0; }
+EXPORT uint32_t NativeCyvavioUtilConsoleGetVarCount(void)
+{
+  pthread_mutex_lock(&g_lock);
+  uint32_t n = (uint32_t)g_varCount;
+  pthread_mutex_unlock(&g_lock);
+  return n;
+}
 EXPORT uint32_t NativeCyvavioUtilConsoleGetFunctionCount(void) { return 0; }
 EXPORT uint32_t NativeCyvavioUtilConsoleGetMaxVarNameLen(void) { return 0; }
 EXPORT uint32_t NativeCyvavioUtilConsoleGetMaxFunctionNameLen(void) { return 0; }
@@ -366,23 +373,33 @@ EXPORT uint32_t NativeCyvavioUtilConsoleGetMaxFunctionSignatureLen(void) { retur
 
 static const char g_empty[1] = "";
 
-/* No engine vars are listed (count 0); any index answers an empty entry. */
+/* The vars the table keeps, by index (lengths count the terminating NUL), with no category. Each one's kind is
+ * read from its value: "true"/"false" a toggle (0 or 1), an integer a signed 64-bit number, anything else a
+ * double, each over its type's whole range. An index past the table answers an empty entry. */
 EXPORT uint8_t NativeCyvavioUtilConsoleGetVar(int32_t varIndex, int32_t *outNamesLength, const char **outName,
                                               int32_t *outCategoriesLength, const char **outCategory,
                                               double *outMinValue, double *outMaxValue,
                                               uint8_t *outIsToggleable, uint8_t *outIsIntegerType, uint8_t *outIsSignedType)
 {
-  (void)varIndex;
-  if (outNamesLength) *outNamesLength = 0;
-  if (outName) *outName = g_empty;
-  if (outCategoriesLength) *outCategoriesLength = 0;
+  pthread_mutex_lock(&g_lock);
+  ConsoleVar *var = varIndex >= 0 && (size_t)varIndex < g_varCount ? &g_vars[varIndex] : NULL;
+  const char *value = var != NULL ? var->value : "";
+  int toggle = strcasecmp(value, "true") == 0 || strcasecmp(value, "false") == 0;
+  char *end;
+  errno = 0;
+  (void)strtoll(value, &end, 0);
+  int integer = !toggle && *value != '\0' && *end == '\0' && errno == 0;
+  if (outNamesLength) *outNamesLength = var != NULL ? (int32_t)strlen(var->name) + 1 : 0;
+  if (outName) *outName = var != NULL ? var->name : g_empty;
+  if (outCategoriesLength) *outCategoriesLength = var != NULL ? 1 : 0;
   if (outCategory) *outCategory = g_empty;
-  if (outMinValue) *outMinValue = 0.0;
-  if (outMaxValue) *outMaxValue = 0.0;
-  if (outIsToggleable) *outIsToggleable = 0;
-  if (outIsIntegerType) *outIsIntegerType = 0;
-  if (outIsSignedType) *outIsSignedType = 0;
-  return 0;
+  if (outMinValue) *outMinValue = var == NULL || toggle ? 0.0 : integer ? (double)INT64_MIN : -DBL_MAX;
+  if (outMaxValue) *outMaxValue = var == NULL ? 0.0 : toggle ? 1.0 : integer ? (double)INT64_MAX : DBL_MAX;
+  if (outIsToggleable) *outIsToggleable = (uint8_t)(var != NULL && toggle);
+  if (outIsIntegerType) *outIsIntegerType = (uint8_t)(var != NULL && (toggle || integer));
+  if (outIsSignedType) *outIsSignedType = (uint8_t)(var != NULL && integer);
+  pthread_mutex_unlock(&g_lock);
+  return var != NULL;
 }
 
 /* No engine functions are listed (count 0); any index answers an empty entry. */

@@ -444,21 +444,28 @@ namespace Cyvavio.Tests
         {
             BootToHomeWithDevFeatures();
             var menu = SceneDirector.Instance.Context.NewGuyDev.GetComponentInChildren<ConsoleVarMenu>();
+            ConsoleVarMenu.SetVarWithString("EnableTaunt", "false"); // as Home's taunt toggle sets it
+            ConsoleVarMenu.SetVarWithString("DevTest.Laps", "7");
             menu.GetComponent<Button>().onClick.Invoke();
 
-            ConsoleVarMenu.SetVarWithString("DevTest.Laps", "7");
+            // The player's frames run the menu's window.
             GUI.Tap("Save All");
-            menu.OnGUI();
+            FrameLoop.Step();
             ConsoleVarMenu.SetVarWithString("DevTest.Laps", "9");
             GUI.Tap("Load All");
-            menu.OnGUI();
+            FrameLoop.Step();
             Assert.Equal(7, ConsoleVarMenu.GetVarAsInt64("DevTest.Laps"));
+
+            // It lists the engine's vars: EnableTaunt's row has its toggle.
+            GUI.Tap("false");
+            FrameLoop.Step();
+            Assert.True(ConsoleVarMenu.GetVarAsBool("EnableTaunt"));
         }
 
         [Fact]
-        public void DevMenusPlaybackPageRecordsIntoTheNamedFileAndListsIt()
+        public void DevMenusPlaybackPageRecordsATapOnHomeIntoTheNamedFileListsItAndPlaysItBack()
         {
-            BootToHomeWithDevFeatures();
+            var home = BootToHomeWithDevFeatures();
             var dev = SceneDirector.Instance.Context.NewGuyDev;
             FrameLoop.Step();
             dev.DevToggleButton.onClick.Invoke();
@@ -471,12 +478,33 @@ namespace Cyvavio.Tests
             record.onClick.Invoke();
             Assert.True(Cyvavio.Core.UI.Automation.Automation.Instance.IsRecording);
             Assert.Equal("Stop", record.GetComponentInChildren<Text>().text);
-            FrameLoop.Run(5);
+
+            // A tap on Home's prize button is recorded (the scene's event system selects what is pressed); it shows the
+            // loot stash, which the player closes.
+            var prize = Part<Button>(home, "_PrizeButton").gameObject;
+            ExecuteEvents.Execute(prize, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
+            Input.PressMouseButton(0);
+            FrameLoop.Step();
+            ExecuteEvents.Execute(prize, new PointerEventData(EventSystem.current), ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.Execute(prize, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+            FrameLoop.Run(30);
+            UserTap(Part<Button>(Assert.IsType<LootStash_ViewController>(home.PresentedViewController), "_closeButton"));
+            FrameLoop.Run(30);
+            Assert.Null(home.PresentedViewController);
             record.onClick.Invoke();
             Assert.True(Cyvavio.Core.UI.Automation.Automation.Instance.IsIdle);
             Assert.Equal("Record", record.GetComponentInChildren<Text>().text);
             FrameLoop.Step();
-            Assert.Single(Part<Transform>(playback, "Files").GetComponentsInChildren<Text>().Select(t => t.text), "DevTest.txt");
+            // The page lists the recordings, and nothing else the player keeps there.
+            var file = Assert.Single(Part<Transform>(playback, "Files").GetComponentsInChildren<Button>(), b => b.GetComponentInChildren<Text>().text.EndsWith(".txt"));
+            Assert.Equal("DevTest.txt", file.GetComponentInChildren<Text>().text);
+
+            // The recording's cell, pressed and let go, plays the tap back: the loot stash shows again.
+            ExecuteEvents.Execute(file.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.Execute(file.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerUpHandler);
+            Assert.True(FrameLoop.RunUntil(() => Cyvavio.Core.UI.Automation.Automation.Instance.IsIdle, 300));
+            FrameLoop.Run(30);
+            Assert.IsType<LootStash_ViewController>(home.PresentedViewController);
         }
 
         [Fact]
@@ -491,6 +519,7 @@ namespace Cyvavio.Tests
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<AppLoadingView>());
             Assert.True(home == null);
             Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<NewGuyDev>()); // the dev menu lives on, one
         }
 
         // What the engine stand-in keeps of the world view camera, and the recording it rewinds through.
@@ -552,6 +581,14 @@ namespace Cyvavio.Tests
             ExecuteEvents.Execute(next.gameObject, press, ExecuteEvents.pointerDownHandler);
             FrameLoop.Step();
             Assert.Equal("CurrentTime: 1.00\nTimeRange: 0.00~1.00", text.text);
+            ExecuteEvents.Execute(next.gameObject, press, ExecuteEvents.pointerUpHandler);
+
+            // Held down, the button steps once at once, then after half a second once each fixed frame.
+            ExecuteEvents.Execute(prev.gameObject, press, ExecuteEvents.pointerDownHandler);
+            FrameLoop.Run(15);
+            Assert.Equal("CurrentTime: 0.50\nTimeRange: 0.00~1.00", text.text);
+            FrameLoop.Run(2);
+            Assert.Equal("CurrentTime: 0.00\nTimeRange: 0.00~1.00", text.text);
         }
     }
     /// <summary>The developers' game setup scene, opened from the dev settings of the app started to Home with its campaign.</summary>
