@@ -11,13 +11,14 @@ namespace UnityEngine
     public class Object
     {
         static int s_nextId = 1;
-        readonly int m_id = s_nextId++;
+        int m_id = s_nextId++;
         internal bool m_destroyed;
         string m_name = "";
 
         public string name { get { return m_name; } set { m_name = value ?? ""; } }
         public HideFlags hideFlags { get; set; }
         public int GetInstanceID() { return m_id; }
+        internal void NewInstanceId() { m_id = s_nextId++; } // a clone is an object of its own
         public override int GetHashCode() { return m_id; }
         public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && m_destroyed); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
@@ -81,6 +82,7 @@ namespace UnityEngine
             {
                 var copy = (Object)CloneUtil.MemberwiseCopy(original);
                 CloneUtil.Reserialize(original, copy);
+                copy.NewInstanceId();
                 copy.name = original.name + "(Clone)";
                 return copy;
             }
@@ -209,6 +211,7 @@ namespace UnityEngine
                 if (c is Transform) continue;
                 var copy = (Component)MemberwiseCopy(c);
                 Reserialize(c, copy);
+                copy.NewInstanceId();
                 copy.ResetIdentity(go);
                 go.m_components.Add(copy);
                 map[c] = copy;
