@@ -78,6 +78,12 @@ namespace UnityEngine
         {
             if (path == null) return null;
             path = path.Replace('\\', '/').Trim('/');
+            // A component of a prefab is that component of the one prefab asset at the path, as Unity's.
+            if (typeof(Component).IsAssignableFrom(systemTypeInstance) && Manifest.ContainsKey(path))
+            {
+                var prefab = Load(path, typeof(GameObject)) as GameObject;
+                return prefab == null ? null : prefab.GetComponent(systemTypeInstance);
+            }
             var key = systemTypeInstance.FullName + ":" + path;
             Object cached;
             if (s_cache.TryGetValue(key, out cached) && cached != null) return cached;

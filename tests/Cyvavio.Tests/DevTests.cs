@@ -345,6 +345,47 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void FixturePagesBackLeavesATrucksDetailForTheGarageWhoseTruckThenOpensItsDetailAgain()
+        {
+            var home = BootToHomeWithDevFeatures();
+            // The engine's trucks: the x52 carries item 21 in its top bay.
+            StoreGarageTests.EveryPoolVehicleFromTheEngine(_engine, Cyvavio.Models.VehiclePool.MODEL_ID_X52);
+            foreach (var id in Cyvavio.Models.VehiclePool.ModelIds)
+                _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(id, 5000, 6, 4000, 6000, 3, 0, 0, 0) });
+            GameItem.RefreshGameItems();
+            _engine.Deliver(new FromEngineMessage { updateGameItems = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameItems(new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameVehicleAddOn(21, 300, 150, 2, 1, 0, "Rocket", "rocket", Cyvavio.DriveEngine.ExternalInterface.MetaGame.InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 16 }), 1, 0f, true, "", "", 0.5f) }) });
+            _engine.Deliver(new FromEngineMessage { vehicleItemsUpdated = new VehicleItemsUpdated(16, new[] { new Item(21, 1) }) });
+
+            // Home's garage button, the trucks tab, the truck's detail.
+            UserTap(home.GetComponentInChildren<ProgressionOverlayView>().GarageButton);
+            FrameLoop.Run(60);
+            var garage = Assert.IsType<Garage_Storyboard>(SceneDirector.Instance.RootNavigationController.VisibleViewController());
+            var tabs = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController())._TabController;
+            UserTap(tabs.Tabs[2].Button);
+            UserTap(tabs.TabContents[2].GetComponentInChildren<GarageHome_ListViewCell>().SelectButton);
+            FrameLoop.Run(60);
+            var detail = Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController());
+
+            // The dev menu's fixture page goes back from the screen on show, to the garage; the truck's detail opens again.
+            var dev = SceneDirector.Instance.Context.NewGuyDev;
+            FrameLoop.Step();
+            UserTap(dev.DevToggleButton);
+            UserTap(Part<Button>(dev, "_TestFixtureButton"));
+            FrameLoop.Step();
+            UserTap(Part<Button>(Part<Transform>(dev, "_AlternateBody").GetComponentInChildren<TestFixtureController>(true), "_BackButton"));
+            FrameLoop.Run(60);
+            tabs = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController())._TabController;
+            UserTap(tabs.Tabs[2].Button);
+            UserTap(tabs.TabContents[2].GetComponentInChildren<GarageHome_ListViewCell>().SelectButton);
+            FrameLoop.Run(60);
+            var again = Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController());
+            Assert.NotSame(detail, again);
+            var truck = again.GetComponentInChildren<GarageVehicleDetailView_Trucks>();
+            Assert.Single(truck.TopBayRootGameObj.GetComponentsInChildren<GarageVehicleDetail_TruckItemElement>());
+        }
+
+        [Fact]
         public void FixturePageOpensTheAssetScreenWhichListsTheEnginesProjectsAndDownloadsOne()
         {
             var home = BootToHomeWithDevFeatures();
