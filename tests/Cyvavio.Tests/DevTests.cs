@@ -344,6 +344,47 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void FixturePagesBackLeavesATrucksDetailForTheGarageWhoseTruckThenOpensItsDetailAgain()
+        {
+            var home = BootToHomeWithDevFeatures();
+            // The engine's trucks: the x52 carries item 21 in its top bay.
+            StoreGarageTests.EveryPoolVehicleFromTheEngine(_engine, Cyvavio.Models.VehiclePool.MODEL_ID_X52);
+            foreach (var id in Cyvavio.Models.VehiclePool.ModelIds)
+                _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(id, 5000, 6, 4000, 6000, 3, 0, 0, 0) });
+            GameItem.RefreshGameItems();
+            _engine.Deliver(new FromEngineMessage { updateGameItems = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameItems(new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameVehicleAddOn(21, 300, 150, 2, 1, 0, "Rocket", "rocket", Cyvavio.DriveEngine.ExternalInterface.MetaGame.InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 16 }), 1, 0f, true, "", "", 0.5f) }) });
+            _engine.Deliver(new FromEngineMessage { vehicleItemsUpdated = new VehicleItemsUpdated(16, new[] { new Item(21, 1) }) });
+
+            // Home's garage button, the trucks tab, the truck's detail.
+            UserTap(home.GetComponentInChildren<ProgressionOverlayView>().GarageButton);
+            FrameLoop.Run(60);
+            var garage = Assert.IsType<Garage_Storyboard>(SceneDirector.Instance.RootNavigationController.VisibleViewController());
+            var tabs = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController())._TabController;
+            UserTap(tabs.Tabs[2].Button);
+            UserTap(tabs.TabContents[2].GetComponentInChildren<GarageHome_ListViewCell>().SelectButton);
+            FrameLoop.Run(60);
+            var detail = Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController());
+
+            // The dev menu's fixture page goes back from the screen on show, to the garage; the truck's detail opens again.
+            var dev = SceneDirector.Instance.Context.NewGuyDev;
+            FrameLoop.Step();
+            UserTap(dev.DevToggleButton);
+            UserTap(Part<Button>(dev, "_TestFixtureButton"));
+            FrameLoop.Step();
+            UserTap(Part<Button>(Part<Transform>(dev, "_AlternateBody").GetComponentInChildren<TestFixtureController>(true), "_BackButton"));
+            FrameLoop.Run(60);
+            tabs = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController())._TabController;
+            UserTap(tabs.Tabs[2].Button);
+            UserTap(tabs.TabContents[2].GetComponentInChildren<GarageHome_ListViewCell>().SelectButton);
+            FrameLoop.Run(60);
+            var again = Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController());
+            Assert.NotSame(detail, again);
+            var truck = again.GetComponentInChildren<GarageVehicleDetailView_Trucks>();
+            Assert.Single(truck.TopBayRootGameObj.GetComponentsInChildren<GarageVehicleDetail_TruckItemElement>());
+        }
+
+        [Fact]
         public void FixturePageOpensTheAssetScreenWhichListsTheEnginesProjectsAndDownloadsOne()
         {
             var home = BootToHomeWithDevFeatures();
@@ -525,21 +566,28 @@ namespace Cyvavio.Tests
         {
             BootToHomeWithDevFeatures();
             var menu = SceneDirector.Instance.Context.NewGuyDev.GetComponentInChildren<ConsoleVarMenu>();
+            ConsoleVarMenu.SetVarWithString("EnableTaunt", "false"); // as Home's taunt toggle sets it
+            ConsoleVarMenu.SetVarWithString("DevTest.Laps", "7");
             menu.GetComponent<Button>().onClick.Invoke();
 
-            ConsoleVarMenu.SetVarWithString("DevTest.Laps", "7");
+            // The player's frames run the menu's window.
             GUI.Tap("Save All");
-            menu.OnGUI();
+            FrameLoop.Step();
             ConsoleVarMenu.SetVarWithString("DevTest.Laps", "9");
             GUI.Tap("Load All");
-            menu.OnGUI();
+            FrameLoop.Step();
             Assert.Equal(7, ConsoleVarMenu.GetVarAsInt64("DevTest.Laps"));
+
+            // It lists the engine's vars: EnableTaunt's row has its toggle.
+            GUI.Tap("false");
+            FrameLoop.Step();
+            Assert.True(ConsoleVarMenu.GetVarAsBool("EnableTaunt"));
         }
 
         [Fact]
-        public void DevMenusPlaybackPageRecordsIntoTheNamedFileListsItAndDeletesItAfterALongPress()
+        public void DevMenusPlaybackPageRecordsATapOnHomeIntoTheNamedFileListsItPlaysItBackAndDeletesItAfterALongPress()
         {
-            BootToHomeWithDevFeatures();
+            var home = BootToHomeWithDevFeatures();
             var dev = SceneDirector.Instance.Context.NewGuyDev;
             FrameLoop.Step();
             dev.DevToggleButton.onClick.Invoke();
@@ -552,14 +600,37 @@ namespace Cyvavio.Tests
             record.onClick.Invoke();
             Assert.True(Cyvavio.Core.UI.Automation.Automation.Instance.IsRecording);
             Assert.Equal("Stop", record.GetComponentInChildren<Text>().text);
-            FrameLoop.Run(5);
+
+            // A tap on Home's prize button is recorded (the scene's event system selects what is pressed); it shows the
+            // loot stash, which the player closes.
+            var prize = Part<Button>(home, "_PrizeButton").gameObject;
+            ExecuteEvents.Execute(prize, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
+            Input.PressMouseButton(0);
+            FrameLoop.Step();
+            ExecuteEvents.Execute(prize, new PointerEventData(EventSystem.current), ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.Execute(prize, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+            FrameLoop.Run(30);
+            UserTap(Part<Button>(Assert.IsType<LootStash_ViewController>(home.PresentedViewController), "_closeButton"));
+            FrameLoop.Run(30);
+            Assert.Null(home.PresentedViewController);
             record.onClick.Invoke();
             Assert.True(Cyvavio.Core.UI.Automation.Automation.Instance.IsIdle);
             Assert.Equal("Record", record.GetComponentInChildren<Text>().text);
             FrameLoop.Step();
-            var file = Assert.Single(Part<Transform>(playback, "Files").GetComponentsInChildren<Button>(), b => b.GetComponentInChildren<Text>().text == "DevTest.txt");
+            // The page lists the recordings, and nothing else the player keeps there.
+            var file = Assert.Single(Part<Transform>(playback, "Files").GetComponentsInChildren<Button>(), b => b.GetComponentInChildren<Text>().text.EndsWith(".txt"));
+            Assert.Equal("DevTest.txt", file.GetComponentInChildren<Text>().text);
+
+            // The recording's cell, pressed and let go, plays the tap back: the loot stash shows again.
+            ExecuteEvents.Execute(file.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.Execute(file.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerUpHandler);
+            Assert.True(FrameLoop.RunUntil(() => Cyvavio.Core.UI.Automation.Automation.Instance.IsIdle, 300));
+            FrameLoop.Run(30);
+            UserTap(Part<Button>(Assert.IsType<LootStash_ViewController>(home.PresentedViewController), "_closeButton"));
+            FrameLoop.Run(30);
 
             // A press held over a second asks on the root's foreground view; Yes deletes the file.
+            file = Assert.Single(Part<Transform>(playback, "Files").GetComponentsInChildren<Button>(), b => b.GetComponentInChildren<Text>().text == "DevTest.txt");
             var press = new PointerEventData(null);
             ExecuteEvents.Execute(file.gameObject, press, ExecuteEvents.pointerDownHandler);
             FrameLoop.Run(90);
@@ -585,6 +656,7 @@ namespace Cyvavio.Tests
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<AppLoadingView>());
             Assert.True(home == null);
             Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<NewGuyDev>()); // the dev menu lives on, one
         }
 
         // What the engine stand-in keeps of the world view camera, and the recording it rewinds through.
@@ -646,6 +718,14 @@ namespace Cyvavio.Tests
             ExecuteEvents.Execute(next.gameObject, press, ExecuteEvents.pointerDownHandler);
             FrameLoop.Step();
             Assert.Equal("CurrentTime: 1.00\nTimeRange: 0.00~1.00", text.text);
+            ExecuteEvents.Execute(next.gameObject, press, ExecuteEvents.pointerUpHandler);
+
+            // Held down, the button steps once at once, then after half a second once each fixed frame.
+            ExecuteEvents.Execute(prev.gameObject, press, ExecuteEvents.pointerDownHandler);
+            FrameLoop.Run(15);
+            Assert.Equal("CurrentTime: 0.50\nTimeRange: 0.00~1.00", text.text);
+            FrameLoop.Run(2);
+            Assert.Equal("CurrentTime: 0.00\nTimeRange: 0.00~1.00", text.text);
         }
     }
     /// <summary>The developers' game setup scene, opened from the dev settings of the app started to Home with its campaign.</summary>
