@@ -517,7 +517,7 @@ namespace Cyvavio.Tests
         internal static void Heard(ulong uuId, ushort firmware, BatteryState battery, int rssi)
         {
             var handler = (Delegate)typeof(Cyvavio.Models.VehiclePool).GetField("nativeDiscoveryOnSingletonHandler", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
-            var ad = new Cyvavio.Bridge.AdvertisementData { FirmwareVersion = firmware, RSSI = rssi, BatteryState = battery, UTF8Name = "" };
+            var ad = new Cyvavio.Bridge.AdvertisementData { FirmwareVersion = firmware, RSSI = rssi, BatteryState = battery, ConnectionState = ConnectionState.Disconnected, UTF8Name = "" };
             var ptr = System.Runtime.InteropServices.Marshal.AllocHGlobal(System.Runtime.InteropServices.Marshal.SizeOf(ad));
             System.Runtime.InteropServices.Marshal.StructureToPtr(ad, ptr, false);
             handler.DynamicInvoke(uuId, UpdateType.Appeared, ptr);

@@ -467,9 +467,21 @@ namespace Cyvavio.Tests
             return home;
         }
 
+        /// <summary>The engine's tournament lobby: its goal, the players in their slots, each with a connected Skull.</summary>
+        protected static FromEngineMessage TournamentLobby(uint goal, ulong gameId, params (byte, byte, Cyvavio.DriveEngine.GameService.ClientLobbyState)[] players)
+        {
+            var update = PlayTests.LobbyUpdate(6, players);
+            update.gameLobbyUpdate.valueToReach = goal;
+            update.gameLobbyUpdate.gameId = gameId;
+            update.gameLobbyUpdate.lobbyType = Cyvavio.DriveEngine.GameService.GameLobbyType.Tournament;
+            update.gameLobbyUpdate.vehicleIds = players.Select((p, i) => 9UL << 32 | (uint)(i + 1)).ToArray(); // Skulls
+            update.gameLobbyUpdate.connectionStates = players.Select(p => Cyvavio.DriveEngine.VehicleConnectionState.Connected).ToArray();
+            return update;
+        }
+
         protected static void Press(Component screen, string button)
         {
-            screen.transform.Find(button).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            UserTap(screen.transform.Find(button).GetComponent<UnityEngine.UI.Button>());
             FrameLoop.Run(60);
         }
 
@@ -518,17 +530,10 @@ namespace Cyvavio.Tests
             // has the engine set its goal and seat its commander (the start data's crashbot) in slot 1: match setup.
             byte me = ApplicationServices.PlayerService.MyPlayerId;
             var crashbot = missions.SelectedMission.Commander.CommanderId;
-            FromEngineMessage Lobby(uint goal, ulong gameId, params (byte, byte, Cyvavio.DriveEngine.GameService.ClientLobbyState)[] players)
-            {
-                var update = PlayTests.LobbyUpdate(6, players);
-                update.gameLobbyUpdate.valueToReach = goal;
-                update.gameLobbyUpdate.gameId = gameId;
-                update.gameLobbyUpdate.lobbyType = Cyvavio.DriveEngine.GameService.GameLobbyType.Tournament;
-                update.gameLobbyUpdate.vehicleIds = players.Select((p, i) => 9UL << 32 | (uint)(i + 1)).ToArray(); // Skulls
-                return update;
-            }
+            FromEngineMessage Lobby(uint goal, ulong gameId, params (byte, byte, Cyvavio.DriveEngine.GameService.ClientLobbyState)[] players) { return TournamentLobby(goal, gameId, players); }
             var ready = Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;
             _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(PlayTests.Connected(me));
             _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
             _engine.Deliver(Lobby(5, 7, (0, me, ready)));
             missions.transform.Find("_ChallengeButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
@@ -536,6 +541,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(Lobby(3, 7, (0, me, ready)));
             Assert.Equal(crashbot, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId);
             _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, crashbot));
+            _engine.Deliver(PlayTests.Connected(1));
             _engine.Deliver(Lobby(3, 7, (0, me, ready), (1, 1, ready)));
             FrameLoop.Run(60);
             var setup = Assert.IsType<MatchSetup_ViewController>(SceneDirector.Instance.CurrentVisibleView);
@@ -586,10 +592,19 @@ namespace Cyvavio.Tests
             var playMode = Assert.IsType<imf_PlayMode_ViewController>(nav.NavigationView.ViewController);
             playMode.GetComponentsInChildren<imf_PlayModeListViewCell>()[0].transform.Find("_Button").GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); // the campaign's cell
             byte me = ApplicationServices.PlayerService.MyPlayerId;
-            _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            // The engine's tournament lobby holds the player and its Skull; the mission's set-up has it set the goal and
+            // seat the mission's commander.
+            var ready = Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;
+            _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 200)); // no commander of this test's engine
+            _engine.Deliver(PlayTests.Connected(me));
             _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
-            var lobby = PlayTests.LobbyUpdate(6, (0, me, Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady));
-            lobby.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1 }; // the engine's tournament lobby, the player's Skull in it
+            _engine.Deliver(TournamentLobby(5, 7, (0, me, ready)));
+            FrameLoop.Run(60);
+            _engine.Deliver(TournamentLobby(3, 7, (0, me, ready)));
+            var commander = (uint)_engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId;
+            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, commander));
+            _engine.Deliver(PlayTests.Connected(1));
+            var lobby = TournamentLobby(3, 7, (0, me, ready), (1, 1, ready));
             _engine.Deliver(lobby);
             FrameLoop.Run(60);
 
@@ -604,6 +619,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { onDirectedTaskComplete = new OnDirectedTaskComplete(501) });
             _engine.Deliver(new FromEngineMessage { onDirectedTaskGameEventsComplete = new CLAD.Void() });
             _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(me, 0, 25) });
+            _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(1, 1, 0) });
             _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
             FrameLoop.Run(60);
             Press(Assert.IsType<ResultsVC>(nav.NavigationView.ViewController).GetComponentInChildren<ResultsButtonsView>(), "_SecondaryButton"); // Continue
@@ -752,6 +768,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, 3));
             lobby = PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby), (1, 1, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby));
             lobby.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1, 0UL };
+            lobby.gameLobbyUpdate.connectionStates[0] = Cyvavio.DriveEngine.VehicleConnectionState.Disconnected;
             _engine.Deliver(lobby);
             FrameLoop.Run(30);
             Assert.Null(setup.PresentedViewController);

@@ -63,6 +63,13 @@ namespace Cyvavio.Tests
                 id, type, commanderId, "player" + id, "", 0, 0, "", 0, new AvatarPaperDoll()) };
         }
 
+        /// <summary>The engine's word that a player is connected (a player counts towards a game's start once connected).</summary>
+        internal static FromEngineMessage Connected(byte id)
+        {
+            return new FromEngineMessage { playerConnectionStateChanged = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerConnectionStateUpdate(
+                id, Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerConnectionState.Connected, default(Cyvavio.DriveEngine.ExternalInterface.PlayerService.ConnectionFlags)) };
+        }
+
         /// <summary>A commander as the engine's commander list describes it: its id and the licences it drives under.</summary>
         static Commander CommanderInfo(byte id, DrivingLicenseCategory licence)
         {

@@ -12,13 +12,16 @@ namespace Cyvavio
     Failure,
   }
 
+  /// <summary>
+  /// Numbered as the engine's VehicleConnectionState (Unavailable 0 ... Connected 3), which GameService casts into it.
+  /// </summary>
   public enum ConnectionState : int
   {
-    Disconnected = 0,
+    Unavailable = 0,
+    Disconnected,
     Connecting,
     Connected,
     Disconnecting,
-    Unavailable,
     // A state not known; the match setup screens and Lobby test for it.
     Invalid,
     Unknown = Invalid,
