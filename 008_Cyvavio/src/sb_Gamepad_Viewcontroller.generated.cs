@@ -159,6 +159,7 @@ public class sb_Gamepad_ViewController : OverdriveViewController {
       case 6:
       case 10:
       case 13:
+      case 16:
       case 18:
       case 19:
       case 20:

@@ -61,6 +61,7 @@ namespace UnityPlayer
         {
             LoadedScene = null;
             s_togglesSent = false;
+            s_profileSentTo = null;
             SceneManager.sceneBuilder = BuildScene;
             AssetServer.Download(); // what the engine has downloaded from the asset server
             return BuildBootScene();
@@ -296,6 +297,9 @@ namespace UnityPlayer
 
         static bool s_togglesSent;
 
+        /// <summary>The profile service that the engine has sent the local profile to.</summary>
+        static object s_profileSentTo;
+
         /// <summary>The app's messages to the engine since the last frame.</summary>
         static readonly byte[] s_sent = new byte[1 << 20];
 
@@ -305,11 +309,21 @@ namespace UnityPlayer
         /// </summary>
         public static FromEngineMessage StartMessage(string member)
         {
+            return StartMessages(member).Single();
+        }
+
+        /// <summary>The engine messages named in the start data: one, or one for each entry of a list (vehicleDataUpdated).</summary>
+        public static List<FromEngineMessage> StartMessages(string member)
+        {
             var json = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, StartDataFile)))[member];
             var property = typeof(FromEngineMessage).GetProperty(member);
-            var message = new FromEngineMessage();
-            property.SetValue(message, json.Deserialize(property.PropertyType, s_json));
-            return message;
+            var entries = json is JsonArray list ? list.ToList() : new List<JsonNode> { json };
+            return entries.Select(entry =>
+            {
+                var message = new FromEngineMessage();
+                property.SetValue(message, entry.Deserialize(property.PropertyType, s_json));
+                return message;
+            }).ToList();
         }
 
         /// <summary>
@@ -332,7 +346,7 @@ namespace UnityPlayer
 
         /// <summary>
         /// What the native engine answers the app at the start (the plug-in stand-in sends nothing of its own): once
-        /// it has loaded its data (LoadInit), its feature toggles, and it knows its commanders' string ids; and each
+        /// it has loaded its data (LoadInit), its feature toggles, the local profile and its vehicles' data, and it knows its commanders' string ids; and each
         /// table the app asks for, from the start data. The answers go to the plug-in stand-in, which hands them to
         /// the app's dispatcher as the engine's messages on its next frame. Called after each frame.
         /// </summary>
@@ -346,6 +360,14 @@ namespace UnityPlayer
                 // The engine knows its commanders by their string ids (the campaign's opponents) from its data.
                 foreach (var commander in StartMessage("updateCommanderInfoCallback").updateCommanderInfoCallback.commanders)
                     StandInSetCommanderId(commander.name, commander.commanderId);
+            }
+            // The local profile (a new player's: a name, no coins or medals) and its data of each vehicle model, as the
+            // engine sends them once loaded; the start makes the profile service that hears them after the engine's
+            // load, so they go once that service is up (again for the one a later start makes).
+            if (s_togglesSent && ApplicationServices.ProfileService != null && s_profileSentTo != ApplicationServices.ProfileService)
+            {
+                s_profileSentTo = ApplicationServices.ProfileService;
+                answers.AddRange(StartMessages("profileUpdatedCallback").Concat(StartMessages("vehicleDataUpdated")));
             }
             var stream = new MemoryStream(s_sent, 0, (int)StandInTakeAppMessages(s_sent, (uint)s_sent.Length));
             while (stream.Position < stream.Length)

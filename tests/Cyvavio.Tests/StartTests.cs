@@ -109,7 +109,7 @@ namespace Cyvavio.Tests
             Assert.False(ApplicationServices.FeatureGate.IsFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System));
             var mission = CampaignData.CurrentCampaign.GetMissionWithIndex(0);
             Assert.Equal(new[] { "crashbot", "Race" }, new[] { mission.Commander.Name, mission.GameType.Name });
-            Assert.Equal(MG.VehicleClass.Truck, Cyvavio.Models.Vehicle.GetVehicleType(20).vehicleClass);
+            Assert.Equal(MG.VehicleClass.Truck, Cyvavio.Models.Vehicle.GetVehicleType(Cyvavio.Models.VehiclePool.MODEL_ID_FREEWHEEL).vehicleClass);
 
             // Home's coin shop asks for the next mission's commander's shop.
             var root = SceneDirector.Instance.RootNavigationController;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Cyvavio.DriveEngine.ExternalInterface;
 
 namespace Cyvavio {
   /// <summary>The services, in the order LoadServices makes them.</summary>
@@ -50,10 +51,25 @@ namespace Cyvavio {
     /// <summary>The configuration of the game being set up; the screens that pick a mode set it.</summary>
     public static GameConfig GameConfig { get; set; }
 
+    /// <summary>The dispatcher the tables' handlers are subscribed on (once a run).</summary>
+    private static ExternalInterfaceMessageDispatcher _TablesDispatcher;
+
     static partial void AddServiceSteps(List<Action> steps) {
       // The engine's tables, asked for first: each subscribes to the engine's update and requests it, and the
-      // engine answers on a later frame, before the steps below that read them.
+      // engine answers on a later frame, before the steps below that read them. The start again in the same run
+      // (subscribed already) asks for them again.
       steps.Add(() => {
+        if (_TablesDispatcher == ExternalInterfaceMessageDispatcher.Dispatcher) {
+          foreach (var message in new[] { new ToEngineMessage { requestGameTypeUpdateAll = new CLAD.Void() },
+              new ToEngineMessage { requestVehicleTypeUpdateAll = new CLAD.Void() }, new ToEngineMessage { requestCommanderUpdateAll = new CLAD.Void() },
+              new ToEngineMessage { requestGameItemUpdateAll = new CLAD.Void() }, new ToEngineMessage { requestGameUpgradeUpdateAll = new CLAD.Void() },
+              new ToEngineMessage { requestGameLootDropsUpdateAll = new CLAD.Void() }, new ToEngineMessage { requestMedalUpdateAll = new CLAD.Void() },
+              new ToEngineMessage { requestAchievementUpdateAll = new CLAD.Void() }, new ToEngineMessage { requestGameAvatarMetaDataUpdateAll = new CLAD.Void() } }) {
+            ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(message);
+          }
+          return;
+        }
+        _TablesDispatcher = ExternalInterfaceMessageDispatcher.Dispatcher;
         GameType.RefreshGameTypes();
         Cyvavio.Models.Vehicle.RefreshVehicleTypes();
         CommanderType.RefreshCommanderTypes();
