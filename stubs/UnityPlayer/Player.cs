@@ -124,6 +124,7 @@ namespace UnityPlayer
             if (sceneName == OverDevScene) { BuildOverDevHome(root); return; }
             if (s_uiScenes.Contains(sceneName))
             {
+                root.tag = "RootCanvas"; // the UI root, as the scene tags it (pop-ups find it by the tag)
                 var loader = FindType("SceneLoader");
                 if (loader == null) Debug.LogError("UnityPlayer: the scene's script SceneLoader is not in the build");
                 else root.AddComponent(loader);
@@ -164,7 +165,6 @@ namespace UnityPlayer
 
         static void BuildWorldViz(GameObject root)
         {
-            root.tag = "RootCanvas";
             root.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1920, 1080);
             var main = new GameObject("Main Camera").AddComponent<Camera>();
             var ui = new GameObject("UI Camera").AddComponent<Camera>();

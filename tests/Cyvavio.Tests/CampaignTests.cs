@@ -574,11 +574,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void AModeUnlockedByAWonMissionIsCelebratedOverTheNewCampaignThatHomesHostButtonAndThePlayModesCampaignCellReach()
         {
-            // The content packs' manifest, as the engine downloads it into RAMS: no packs.
-            Application.persistentDataPath = Path.GetDirectoryName(TempFile("x"));
-            var bundle = Path.Combine(ApplicationServices.RAMSAssetRoot, ApplicationServices.Sku, "asset-bundles", "dynamicdownloadmanifest");
-            Directory.CreateDirectory(Path.GetDirectoryName(bundle));
-            File.WriteAllText(bundle, "DynamicDownloadManifest\tDynamicDownloadManifestScriptableObject\t{\"ProjectsToDisplayAndOrder\":[]}\n");
+            Application.persistentDataPath = Path.GetDirectoryName(TempFile("x")); // a clean machine: the start downloads the content packs' manifest
             CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.HasPassedFTUE, 1); // a returning player
             ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System, true); // as the engine's toggles set it
             var sbHome = BootToHome<sb_Home_ViewController>();
