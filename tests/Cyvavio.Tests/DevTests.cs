@@ -490,7 +490,16 @@ namespace Cyvavio.Tests
 
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<AppLoadingView>());
             Assert.True(home == null);
-            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return UnityPlayer.Player.HomeReached(); }, 3600));
+            // The start again asks for the engine's tables again, and each answer is handled once.
+            var log = new List<string>();
+            System.Action<string, LogType> logged = (message, type) => log.Add(message);
+            Debug.onLog += logged;
+            try { Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); UnityPlayer.Player.AnswerEngine(); return UnityPlayer.Player.HomeReached(); }, 3600)); }
+            finally { Debug.onLog -= logged; }
+            Assert.DoesNotContain(log, m => m.Contains("duplicating an existing subscription"));
+            foreach (var table in new[] { "GameTypeDelegate.receivedGameTypes", "VehicleTypeDelegate.receivedVehicleTypes", "GameItemDelegate.receivedItems",
+                "GameUpgradeGen2.ReceiveUpgradeList", "LootDrops.ReceiveLootDropList", "MedalTypeDelegate.receivedMedals", "AvatarData.ReceiveAvatarMetaData" })
+                Assert.Single(log, m => m.Contains(table));
         }
 
         // What the engine stand-in keeps of the world view camera, and the recording it rewinds through.
