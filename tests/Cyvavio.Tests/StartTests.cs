@@ -125,4 +125,52 @@ namespace Cyvavio.Tests
             Engine.Destroy(); // the engine's commanders go with it
         }
     }
+
+    /// <summary>A new player's start from the player's boot, on the engine's start data alone (EngineStart.json).</summary>
+    public class StartDataTests : EngineTest
+    {
+        static T Field<T>(object screen, string name)
+        {
+            return (T)screen.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(screen);
+        }
+
+        Home_ViewController BootToHome()
+        {
+            Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x")); // a clean machine
+            typeof(Cyvavio.Models.VehiclePool).GetField("_PlaceholderVehicles", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null); // a fresh run's pool
+            return BootPlayerToHome();
+        }
+
+        [Fact]
+        public void ANewPlayersProfileShowsTheEnginesNewProfile()
+        {
+            var home = BootToHome();
+            var nav = home.NavigationController;
+            UserTap(home.GetComponentInChildren<ProgressionOverlayView>().ProfileButton);
+            FrameLoop.Run(60);
+            var profile = Assert.IsType<ProfileHome_ViewController>(Assert.IsType<Profile_Storyboard>(nav.VisibleViewController()).VisibleViewController());
+            Assert.Equal("PLAYER", Field<UnityEngine.UI.Text>(profile, "_PlayerNameText").text);
+            Assert.Equal("0", Field<UnityEngine.UI.Text>(profile, "_PointsText").text);
+        }
+
+        [Fact]
+        public void TheGarageListsTheCarsAndTheTrucksWhoseDetailOpens()
+        {
+            var home = BootToHome();
+            var nav = home.NavigationController;
+            UserTap(home.GetComponentInChildren<ProgressionOverlayView>().GarageButton);
+            FrameLoop.Run(60);
+            var garage = Assert.IsType<Garage_Storyboard>(nav.VisibleViewController());
+            var tabs = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController())._TabController;
+            System.Func<int, byte[]> listed = i => tabs.TabContents[i].GetComponentsInChildren<GarageHome_ListViewCell>(true).Select(c => c.ModelId).ToArray();
+            UserTap(tabs.Tabs[1].Button);
+            Assert.Contains(Cyvavio.Models.VehiclePool.MODEL_ID_SKULL, listed(1));
+            UserTap(tabs.Tabs[2].Button);
+            Assert.Equal(new[] { Cyvavio.Models.VehiclePool.MODEL_ID_FREEWHEEL, Cyvavio.Models.VehiclePool.MODEL_ID_X52 }, listed(2).OrderBy(b => b)); // the ice truck once driven
+            UserTap(tabs.TabContents[2].GetComponentInChildren<GarageHome_ListViewCell>().SelectButton);
+            FrameLoop.Run(60);
+            var detail = Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController());
+            Assert.True(Field<GarageVehicleDetailView_Trucks>(detail, "_TruckView").gameObject.activeSelf);
+        }
+    }
 }
