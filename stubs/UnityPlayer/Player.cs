@@ -361,13 +361,14 @@ namespace UnityPlayer
                 foreach (var commander in StartMessage("updateCommanderInfoCallback").updateCommanderInfoCallback.commanders)
                     StandInSetCommanderId(commander.name, commander.commanderId);
             }
-            // The local profile (a new player's: a name, no coins or medals) and its data of each vehicle model, as the
-            // engine sends them once loaded; the start makes the profile service that hears them after the engine's
-            // load, so they go once that service is up (again for the one a later start makes).
+            // The local profile (a new player's: a name, no coins or medals) and its data of each vehicle model (level 1,
+            // nothing equipped), as the engine sends them once loaded; the start makes the profile service that hears
+            // them after the engine's load, so they go once that service is up (again for the one a later start makes).
             if (s_togglesSent && ApplicationServices.ProfileService != null && s_profileSentTo != ApplicationServices.ProfileService)
             {
                 s_profileSentTo = ApplicationServices.ProfileService;
-                answers.AddRange(StartMessages("profileUpdatedCallback").Concat(StartMessages("vehicleDataUpdated")));
+                foreach (var member in new[] { "profileUpdatedCallback", "vehicleDataUpdated", "vehicleUpgradesUpdated", "vehicleItemsUpdated" })
+                    answers.AddRange(StartMessages(member));
             }
             var stream = new MemoryStream(s_sent, 0, (int)StandInTakeAppMessages(s_sent, (uint)s_sent.Length));
             while (stream.Position < stream.Length)

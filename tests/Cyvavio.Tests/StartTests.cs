@@ -1,5 +1,6 @@
 using System.Linq;
 using Cyvavio.Util.CyvavioLab;
+using Cyvavio.DriveEngine.ExternalInterface;
 using UnityEngine;
 using Xunit;
 using Engine = Cyvavio.DriveEngine.DriveEngine;
@@ -171,6 +172,43 @@ namespace Cyvavio.Tests
             FrameLoop.Run(60);
             var detail = Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController());
             Assert.True(Field<GarageVehicleDetailView_Trucks>(detail, "_TruckView").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void TheCoinShopShowsTheEnginesSlotsAsCards()
+        {
+            var home = BootToHome();
+            UserTap(Field<Cyvavio.UI.OverdriveButton>(home, "_CoinShopButton"));
+            FrameLoop.Run(60);
+            var shop = Assert.IsType<ItemShop_ViewController>(home.NavigationController.VisibleViewController());
+            // The engine's shop: its boost upgrade and a rocket weapon (from its tables).
+            StoreGarageTests.BoostForCar9FromTheEngine(_engine);
+            GameItem.RefreshGameItems();
+            _engine.Deliver(new FromEngineMessage { updateGameItems = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameItems(new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameVehicleAddOn(21, 300, 150, 2, 1, 0, "Rocket", "rocket", Cyvavio.DriveEngine.ExternalInterface.MetaGame.InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), 1, 0f, true, "", "", 0.5f) }) });
+            _engine.Deliver(new FromEngineMessage { currentShopItemsCallback = new CurrentShopItemsCallback(new[] {
+                new ItemShopSlot("slot1", new ItemShopItem(7, "boost", ItemShopType.Upgrade, 250), false),
+                new ItemShopSlot("slot2", new ItemShopItem(21, "rocket", ItemShopType.Item, 300), false) }, false, new CommanderPickItem(), 3600000, 0) });
+            Assert.Equal(2, Field<Cyvavio.Core.UI.ListView>(shop, "_ItemListView").GetComponentsInChildren<ItemCard_View>().Length);
+        }
+
+        [Fact]
+        public void TheGaragesUpgradesListShowsTheEnginesUpgradeForTheCarAsACard()
+        {
+            var home = BootToHome();
+            StoreGarageTests.BoostForCar9FromTheEngine(_engine); // the engine's boost for the car, which the player has won
+            _engine.Deliver(new FromEngineMessage { upgradesInventoryUpdated = new UpgradesInventoryUpdated(new[] { new Upgrade(7, 1) }) });
+            UserTap(home.GetComponentInChildren<ProgressionOverlayView>().GarageButton);
+            FrameLoop.Run(60);
+            var garage = Assert.IsType<Garage_Storyboard>(home.NavigationController.VisibleViewController());
+            var tabs = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController())._TabController;
+            UserTap(tabs.Tabs[1].Button);
+            UserTap(tabs.TabContents[1].GetComponentsInChildren<GarageHome_ListViewCell>().Single(c => c.ModelId == Cyvavio.Models.VehiclePool.MODEL_ID_SKULL).SelectButton);
+            FrameLoop.Run(60);
+            UserTap(Field<GarageVehicleDetailView_Cars>(Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController()), "_CarView").UpgradesButton);
+            FrameLoop.Run(60);
+            var upgrades = Assert.IsType<GarageUpgrades_ViewController>(garage.VisibleViewController());
+            Assert.Single(upgrades.UpgradeListView.GetComponentsInChildren<ItemCard_View>());
         }
     }
 }
