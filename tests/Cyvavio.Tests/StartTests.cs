@@ -210,5 +210,29 @@ namespace Cyvavio.Tests
             var upgrades = Assert.IsType<GarageUpgrades_ViewController>(garage.VisibleViewController());
             Assert.Single(upgrades.UpgradeListView.GetComponentsInChildren<ItemCard_View>());
         }
+
+        [Fact]
+        public void SettingsContentPacksGetAllOffersTheServersPackWhoseDownloadSaysTheDeviceIsOffline()
+        {
+            var home = BootToHome();
+            UserTap(Field<Cyvavio.UI.OverdriveButton>(home, "_SettingsButton"));
+            FrameLoop.Run(60);
+            var settings = Assert.IsType<AppSettings_ViewController>(home.NavigationController.VisibleViewController());
+            // The engine keeps the server's pack, not downloaded yet.
+            _engine.Deliver(new FromEngineMessage { ramsProjectCount = new RamsProjectCount(1) });
+            UserTap(Field<Cyvavio.UI.OverdriveButton>(settings, "_ContentPacksButton"));
+            _engine.Deliver(new FromEngineMessage { ramsProjectStatus = new RamsProjectStatus("od-chapter-2", "Chapter 2", "", 1, 1,
+                Cyvavio.DriveEngine.AssetService.RamsProjectState.Registered, Cyvavio.DriveEngine.AssetService.RamsProjectUpdateStatus.CommittedManifest, 0, true, 1000, 0, 1000, 0) });
+            FrameLoop.Run(5);
+            Assert.Single(settings.GetComponentsInChildren<DynamicDownload_ElementView>());
+
+            UserTap(Field<Cyvavio.UI.OverdriveButton>(settings, "_GetAllButton"));
+            FrameLoop.Run(5);
+            var popUp = Assert.Single(GameObject.FindGameObjectWithTag("RootCanvas").GetComponentsInChildren<DynamicDownload_PopUp>());
+            // A device offline: its download says so on the plain pop-up.
+            UserTap(Field<Cyvavio.UI.OverdriveButton>(popUp, "_StartDownloadButton"));
+            var ok = Assert.Single(GameObject.FindGameObjectWithTag("RootCanvas").GetComponentsInChildren<GenericOk_PopUp>());
+            Assert.Equal(Cyvavio.Core.Utilities.Localization.Get("store.error.noInternet"), Field<Cyvavio.UI.OverdriveText>(ok, "_DisplayText").text);
+        }
     }
 }
