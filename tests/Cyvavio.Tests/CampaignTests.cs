@@ -661,12 +661,7 @@ namespace Cyvavio.Tests
         [InlineData(2, 4u, "Weapons", typeof(sb_BattleGamepadView))]
         public void ATrainingGameEndedMarksItsModuleCompletedAndTheTrainingListShowsItsResultsUntilContinue(int module, uint gameType, string name, System.Type gamepad)
         {
-            var home = BootToHome();
-            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
-                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 0, new uint[0]) }); // the engine's profile: no module done
-            _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
-                new EngineMetaGame.GameDefinition((byte)gameType, 2, name, "points", new string[0], new int[0]) }) }); // the module's game type
-            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) }); // the car's data
+            var home = BootPlayerToHome(); // on the start data: a new player (no module done), the modules' game types, the car's data
             Press(home, "_OpenPlayButton");
             Press(home.NavigationController.VisibleViewController(), "_TrainingButton");
             var training = Assert.IsType<TrainingModule_VC>(SceneDirector.Instance.CurrentVisibleView);
@@ -677,10 +672,19 @@ namespace Cyvavio.Tests
             training.Storyboard.OnNavigationSegue += segue => ((GameV2_Storyboard)segue.DestinationViewController).SetAlternativeInitalNode("GamePad");
             training.GetComponentsInChildren<TrainingModuleCell>()[module].Button.onClick.Invoke();
             var me = ApplicationServices.PlayerService.MyPlayerId;
-            _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate(1, 77, Cyvavio.DriveEngine.GameService.GameLobbyState.CollectingData,
-                default(Cyvavio.DriveEngine.GameService.HostPreGameLobbyState), default(Cyvavio.DriveEngine.GameService.GameLobbyFailedReason), default(Cyvavio.DriveEngine.GameService.GameLobbyType), gameType, 3, true, false,
-                new[] { (9UL << 32) | 1 }, new Cyvavio.DriveEngine.VehicleAssignmentState[1], new Cyvavio.DriveEngine.VehicleConnectionState[1], new Cyvavio.DriveEngine.VehicleBatteryState[1], new byte[1], new byte[1],
-                new[] { me }, new byte[] { 0 }, new uint[1], new Cyvavio.DriveEngine.NetworkService.ConnectionType[1], new sbyte[1], new MG.MutatorData[0], "") });
+            FromEngineMessage Lobby(params (byte, byte, Cyvavio.DriveEngine.GameService.ClientLobbyState)[] players)
+            {
+                var update = PlayTests.LobbyUpdate(gameType, players);
+                update.gameLobbyUpdate.vehicleIds = players.Select((p, i) => (9UL - (ulong)i) << 32 | (uint)(i + 1)).ToArray(); // a Skull, a Groundshock
+                return update;
+            }
+            var inLobby = Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby;
+            _engine.Deliver(Lobby((0, me, inLobby)));
+            _engine.Deliver(Lobby((0, me, inLobby))); // the module's game type selected
+            // The engine seats the module's opponent.
+            var opponent = (uint)_engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId;
+            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, opponent));
+            _engine.Deliver(Lobby((0, me, inLobby), (1, 1, inLobby)));
             FrameLoop.Run(30);
             var game = Assert.IsType<GameV2_Storyboard>(training.Storyboard.VisibleViewController());
             Assert.IsType(gamepad, game.VisibleViewController().GetComponentInChildren<sb_BaseGamepad_View>());
@@ -688,6 +692,7 @@ namespace Cyvavio.Tests
             // The engine ends the game: the player's result, then the normal end.
             _engine.Deliver(new FromEngineMessage { gameCompleted = new GameCompleted(me, 0, 0, 0, 0, 0, 0, 0, 60, 3, 0, new uint[0], new uint[0], new ushort[0],
                 new uint[0], new uint[0], new uint[0], new uint[0], new uint[0], 0, 0) });
+            _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(1, 1, 0) }); // the opponent's
             _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
             Assert.Equal(gameType, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.addTrainingModuleAsCompleted).addTrainingModuleAsCompleted.trainingModuleID);
             FrameLoop.Run(60);
