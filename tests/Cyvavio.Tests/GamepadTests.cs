@@ -201,6 +201,7 @@ namespace Cyvavio.Tests
         [InlineData(GameType.GAME_DEFINITION_ID_TIME_TRIAL, typeof(sb_TimeTrialGamepadView))]
         [InlineData(GameType.GAME_DEFINITION_ID_PRACTICE_MODE, typeof(sb_PracticeGamepadView))]
         [InlineData(GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE, typeof(sb_TruckPracticeGamepadView))]
+        [InlineData(GameType.GAME_DEFINITION_ID_CRASHCOURSE, typeof(sb_RaceGamepadView))] // as the training basics
         public void TheGamepadScreenOpensTheLayoutOfTheLobbysMode(uint mode, System.Type layoutType)
         {
             var screen = OpenGamepadScreen(mode);

@@ -234,5 +234,14 @@ namespace Cyvavio.Tests
             var ok = Assert.Single(GameObject.FindGameObjectWithTag("RootCanvas").GetComponentsInChildren<GenericOk_PopUp>());
             Assert.Equal(Cyvavio.Core.Utilities.Localization.Get("store.error.noInternet"), Field<Cyvavio.UI.OverdriveText>(ok, "_DisplayText").text);
         }
+
+        [Fact]
+        public void WithTheEnginesTrainingModuleOnTheStartReachesHomeWithTheCrashCourseFirst()
+        {
+            ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Training_Module, true); // as the engine's toggles set it
+            BootToHome();
+            var first = CampaignData.CurrentCampaign.GetMissionWithIndex(0);
+            Assert.Equal(new[] { "crashbot", "Crash Course" }, new[] { first.Commander.Name, first.GameType.Name });
+        }
     }
 }
