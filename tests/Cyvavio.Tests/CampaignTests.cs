@@ -709,13 +709,9 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void FromHomeTheHostPicksARaceAndItsGoalThenACommanderAndItsCarInMatchSetupsSlotPickers()
+        public void FromHomeTheHostPicksARaceAndItsGoalThenACommanderAndItsCarInMatchSetupsSlotPickersAndCreatesTheGameOnceConnected()
         {
-            var home = BootToHome();
-            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
-                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 0, new uint[0]) }); // the engine's profile
-            foreach (var id in Cyvavio.Models.VehiclePool.ModelIds) // the profile's data of every car
-                _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(id, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
+            var home = BootPlayerToHome(); // on the start data: the engine's modes and cars, a new player's profile and its cars' data
             // The host: an id no commander of the test's holds.
             _engine.Deliver(PlayTests.NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 200));
             Press(home, "_OpenPlayButton");
@@ -774,10 +770,6 @@ namespace Cyvavio.Tests
             FrameLoop.Run(30);
             Assert.Null(setup.PresentedViewController);
             // The vehicle picker lists the engine's cars: the first, the Skull the pool holds, is connected for the commander's slot.
-            Cyvavio.Models.Vehicle.RefreshVehicleTypes(); // the engine's catalogue of every car and truck
-            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new EngineMetaGame.UpdateVehicleTypes(
-                Cyvavio.MatchService.Vehicle.DriveTypeIds.Concat(Cyvavio.MatchService.Vehicle.OverDriveTypeIds).Concat(Cyvavio.MatchService.Vehicle.TruckTypeIds)
-                .Select(id => new EngineMetaGame.VehicleType(id, "vehicle" + id, "Vehicle" + id, "vehicle_" + id, "", MG.VehicleClass.Car)).ToArray()) });
             var viper = setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == 1);
             ((Cyvavio.UI.OverdriveButton)typeof(MatchSetupSlotView).GetField("_VehicleButton", fields).GetValue(viper)).onClick.Invoke();
             FrameLoop.Run(30);
@@ -805,6 +797,15 @@ namespace Cyvavio.Tests
             Assert.Equal(0, car.slotId);
             Assert.Equal(Cyvavio.DriveEngine.GameService.VehicleSelectCommand.Connect, car.command);
             Assert.Equal(new[] { 8UL << 32 | 2 }, car.vehicleIds);
+
+            // The engine connects both players and their cars: the host can create the game.
+            _engine.Deliver(PlayTests.Connected(0));
+            _engine.Deliver(PlayTests.Connected(1));
+            lobby.gameLobbyUpdate.vehicleIds = new[] { 8UL << 32 | 2, 9UL << 32 | 1 };
+            lobby.gameLobbyUpdate.connectionStates[0] = Cyvavio.DriveEngine.VehicleConnectionState.Connected;
+            _engine.Deliver(lobby);
+            FrameLoop.Run(30);
+            Assert.True(((Cyvavio.UI.OverdriveButton)typeof(MatchSetup_ViewController).GetField("_CreateGameButton", fields).GetValue(setup)).gameObject.activeInHierarchy);
         }
 
         [Fact]
