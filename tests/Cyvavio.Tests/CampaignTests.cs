@@ -758,6 +758,11 @@ namespace Cyvavio.Tests
             var players = Assert.IsType<SlotPlayerSelect_ViewController>(setup.PresentedViewController);
             var cells = ((Cyvavio.Core.UI.ListView)typeof(SlotPlayerSelect_ViewController).GetField("_CommandersList", fields).GetValue(players)).GetComponentsInChildren<SlotPlayerCell>();
             Assert.Equal(new[] { "Viper", "Gaston" }, cells.Select(c => c.PlayerNameText.text)); // the last one shown locked
+            UserTap(cells.Last().SelectButton); // the locked one: its pop-up on the UI root, which its OK closes
+            var locked = Assert.Single(GameObject.FindGameObjectWithTag("RootCanvas").GetComponentsInChildren<OpenPlayLockedCharacter_PopUp>());
+            UserTap((Cyvavio.UI.OverdriveButton)typeof(OpenPlayLockedCharacter_PopUp).GetField("_OkButton", fields).GetValue(locked));
+            FrameLoop.Step();
+            Assert.True(locked == null);
             cells.First().SelectButton.onClick.Invoke();
             var seat = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI;
             Assert.Equal(3u, seat.commanderId);
