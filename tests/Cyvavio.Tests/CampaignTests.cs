@@ -467,9 +467,21 @@ namespace Cyvavio.Tests
             return home;
         }
 
+        /// <summary>The engine's tournament lobby: its goal, the players in their slots, each with a connected Skull.</summary>
+        protected static FromEngineMessage TournamentLobby(uint goal, ulong gameId, params (byte, byte, Cyvavio.DriveEngine.GameService.ClientLobbyState)[] players)
+        {
+            var update = PlayTests.LobbyUpdate(6, players);
+            update.gameLobbyUpdate.valueToReach = goal;
+            update.gameLobbyUpdate.gameId = gameId;
+            update.gameLobbyUpdate.lobbyType = Cyvavio.DriveEngine.GameService.GameLobbyType.Tournament;
+            update.gameLobbyUpdate.vehicleIds = players.Select((p, i) => 9UL << 32 | (uint)(i + 1)).ToArray(); // Skulls
+            update.gameLobbyUpdate.connectionStates = players.Select(p => Cyvavio.DriveEngine.VehicleConnectionState.Connected).ToArray();
+            return update;
+        }
+
         protected static void Press(Component screen, string button)
         {
-            screen.transform.Find(button).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            UserTap(screen.transform.Find(button).GetComponent<UnityEngine.UI.Button>());
             FrameLoop.Run(60);
         }
 
@@ -490,17 +502,6 @@ namespace Cyvavio.Tests
     /// <summary>The campaign reached from Home, as the player starts the app.</summary>
     public class CampaignFromHomeTests : CampaignHomeTest
     {
-        // The engine's tournament lobby, the race to this goal: the players (slot, player id, state), a Skull each.
-        static FromEngineMessage Lobby(uint goal, ulong gameId, params (byte, byte, Cyvavio.DriveEngine.GameService.ClientLobbyState)[] players)
-        {
-            var update = PlayTests.LobbyUpdate(6, players);
-            update.gameLobbyUpdate.valueToReach = goal;
-            update.gameLobbyUpdate.gameId = gameId;
-            update.gameLobbyUpdate.lobbyType = Cyvavio.DriveEngine.GameService.GameLobbyType.Tournament;
-            update.gameLobbyUpdate.vehicleIds = players.Select((p, i) => 9UL << 32 | (uint)(i + 1)).ToArray(); // Skulls
-            return update;
-        }
-
         // From Home as the player goes: open play, the tournament (whose first visit tells the next mission's shipped
         // cutscene first), the first chapter's mission.
         ChapterMissionSelectVC FirstMissionFromHome()
@@ -538,14 +539,16 @@ namespace Cyvavio.Tests
             var crashbot = missions.SelectedMission.Commander.CommanderId;
             var ready = Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;
             _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(PlayTests.Connected(me));
             _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
-            _engine.Deliver(Lobby(5, 7, (0, me, ready)));
+            _engine.Deliver(TournamentLobby(5, 7, (0, me, ready)));
             UserTap(missions.transform.Find("_ChallengeButton").GetComponent<UnityEngine.UI.Button>());
             Assert.Equal(3, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.valueToReach);
-            _engine.Deliver(Lobby(3, 7, (0, me, ready)));
+            _engine.Deliver(TournamentLobby(3, 7, (0, me, ready)));
             Assert.Equal(crashbot, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId);
             _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, crashbot));
-            _engine.Deliver(Lobby(3, 7, (0, me, ready), (1, 1, ready)));
+            _engine.Deliver(PlayTests.Connected(1));
+            _engine.Deliver(TournamentLobby(3, 7, (0, me, ready), (1, 1, ready)));
             FrameLoop.Run(60);
             var setup = Assert.IsType<MatchSetup_ViewController>(SceneDirector.Instance.CurrentVisibleView);
 
@@ -567,8 +570,9 @@ namespace Cyvavio.Tests
             byte me = ApplicationServices.PlayerService.MyPlayerId;
             var ready = Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;
             _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(PlayTests.Connected(me));
             _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
-            _engine.Deliver(Lobby(5, 7, (0, me, ready)));
+            _engine.Deliver(TournamentLobby(5, 7, (0, me, ready)));
             // The mission's Challenge: the engine seats its commander in slot 1, and match setup opens.
             void Challenge(ChapterMissionSelectVC mission, ulong gameId)
             {
@@ -576,10 +580,11 @@ namespace Cyvavio.Tests
                 UserTap(mission.transform.Find("_ChallengeButton").GetComponent<UnityEngine.UI.Button>());
                 if (gameId == 7) // the engine's first lobby has another goal
                     Assert.Equal(3, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.valueToReach);
-                _engine.Deliver(Lobby(3, gameId, (0, me, ready)));
+                _engine.Deliver(TournamentLobby(3, gameId, (0, me, ready)));
                 Assert.Equal(commander, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId);
                 _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, commander));
-                _engine.Deliver(Lobby(3, gameId, (0, me, ready), (1, 1, ready)));
+                _engine.Deliver(PlayTests.Connected(1));
+                _engine.Deliver(TournamentLobby(3, gameId, (0, me, ready), (1, 1, ready)));
                 FrameLoop.Run(60);
             }
             // From match setup the race started; the engine moves the track scan on to the countdown, then ends the game:
@@ -608,7 +613,7 @@ namespace Cyvavio.Tests
                 Challenge(mission, gameId);
                 Race(mission.SelectedMission.Commander.CommanderId, true);
                 Press(SceneDirector.Instance.CurrentVisibleView, "_ContinueButton");
-                _engine.Deliver(Lobby(3, gameId + 1, (0, me, ready)));
+                _engine.Deliver(TournamentLobby(3, gameId + 1, (0, me, ready)));
                 FrameLoop.Run(60);
             }
 
@@ -617,11 +622,11 @@ namespace Cyvavio.Tests
             Challenge(missions, 7);
             Race(crashbot, false);
             UserTap(SceneDirector.Instance.CurrentVisibleView.transform.Find("_RematchButton").GetComponent<UnityEngine.UI.Button>());
-            _engine.Deliver(Lobby(3, 8, (0, me, ready), (1, 1, ready)));
+            _engine.Deliver(TournamentLobby(3, 8, (0, me, ready), (1, 1, ready)));
             FrameLoop.Run(60);
             Race(crashbot, true);
             Press(SceneDirector.Instance.CurrentVisibleView, "_ContinueButton");
-            _engine.Deliver(Lobby(3, 9, (0, me, ready)));
+            _engine.Deliver(TournamentLobby(3, 9, (0, me, ready)));
             FrameLoop.Run(60);
 
             // The chapter select shows the stars, the second chapter open.
@@ -652,7 +657,7 @@ namespace Cyvavio.Tests
             var crashbot = CampaignData.CurrentCampaign.GetAllMissions()[0].Commander.CommanderId;
             var ready = Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;
             // The engine's lobby: the player's car fully charged (the engine's battery state that the app reads so).
-            var charged = Lobby(3, 7, (0, me, ready), (1, 1, ready));
+            var charged = TournamentLobby(3, 7, (0, me, ready), (1, 1, ready));
             charged.gameLobbyUpdate.batteryStates[0] = (Cyvavio.DriveEngine.VehicleBatteryState)Cyvavio.BatteryState.Full;
             _engine.Deliver(charged);
 
@@ -670,7 +675,7 @@ namespace Cyvavio.Tests
 
             // The winner's Continue: the engine's rematch lobby, and the chapter select shows the stars, the second chapter open.
             Press(SceneDirector.Instance.CurrentVisibleView, "_ContinueButton");
-            _engine.Deliver(Lobby(3, 8, (0, me, ready)));
+            _engine.Deliver(TournamentLobby(3, 8, (0, me, ready)));
             FrameLoop.Run(60);
             var cells = Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView).GetComponentsInChildren<ChapterSelectCell>();
             Assert.Equal("2/3", cells[0].StarsCount.text);
@@ -708,11 +713,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void AModeUnlockedByAWonMissionIsCelebratedOverTheNewCampaignThatHomesHostButtonAndThePlayModesCampaignCellReach()
         {
-            // The content packs' manifest, as the engine downloads it into RAMS: no packs.
-            Application.persistentDataPath = Path.GetDirectoryName(TempFile("x"));
-            var bundle = Path.Combine(ApplicationServices.RAMSAssetRoot, ApplicationServices.Sku, "asset-bundles", "dynamicdownloadmanifest");
-            Directory.CreateDirectory(Path.GetDirectoryName(bundle));
-            File.WriteAllText(bundle, "DynamicDownloadManifest\tDynamicDownloadManifestScriptableObject\t{\"ProjectsToDisplayAndOrder\":[]}\n");
+            Application.persistentDataPath = Path.GetDirectoryName(TempFile("x")); // a clean machine: the start downloads the content packs' manifest
             CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.HasPassedFTUE, 1); // a returning player
             ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System, true); // as the engine's toggles set it
             var sbHome = BootToHome<sb_Home_ViewController>();
@@ -726,10 +727,19 @@ namespace Cyvavio.Tests
             var playMode = Assert.IsType<imf_PlayMode_ViewController>(nav.NavigationView.ViewController);
             playMode.GetComponentsInChildren<imf_PlayModeListViewCell>()[0].transform.Find("_Button").GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); // the campaign's cell
             byte me = ApplicationServices.PlayerService.MyPlayerId;
-            _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            // The engine's tournament lobby holds the player and its Skull; the mission's set-up has it set the goal and
+            // seat the mission's commander.
+            var ready = Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;
+            _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 200)); // no commander of this test's engine
+            _engine.Deliver(PlayTests.Connected(me));
             _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
-            var lobby = PlayTests.LobbyUpdate(6, (0, me, Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady));
-            lobby.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1 }; // the engine's tournament lobby, the player's Skull in it
+            _engine.Deliver(TournamentLobby(5, 7, (0, me, ready)));
+            FrameLoop.Run(60);
+            _engine.Deliver(TournamentLobby(3, 7, (0, me, ready)));
+            var commander = (uint)_engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId;
+            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, commander));
+            _engine.Deliver(PlayTests.Connected(1));
+            var lobby = TournamentLobby(3, 7, (0, me, ready), (1, 1, ready));
             _engine.Deliver(lobby);
             FrameLoop.Run(60);
 
@@ -744,6 +754,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { onDirectedTaskComplete = new OnDirectedTaskComplete(501) });
             _engine.Deliver(new FromEngineMessage { onDirectedTaskGameEventsComplete = new CLAD.Void() });
             _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(me, 0, 25) });
+            _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(1, 1, 0) });
             _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
             FrameLoop.Run(60);
             Press(Assert.IsType<ResultsVC>(nav.NavigationView.ViewController).GetComponentInChildren<ResultsButtonsView>(), "_SecondaryButton"); // Continue
@@ -789,12 +800,7 @@ namespace Cyvavio.Tests
         [InlineData(2, 4u, "Weapons", typeof(sb_BattleGamepadView))]
         public void ATrainingGameEndedMarksItsModuleCompletedAndTheTrainingListShowsItsResultsUntilContinue(int module, uint gameType, string name, System.Type gamepad)
         {
-            var home = BootToHome();
-            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
-                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 0, new uint[0]) }); // the engine's profile: no module done
-            _engine.Deliver(new FromEngineMessage { updateGameTypes = new EngineMetaGame.UpdateGameTypes(new[] {
-                new EngineMetaGame.GameDefinition((byte)gameType, 2, name, "points", new string[0], new int[0]) }) }); // the module's game type
-            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) }); // the car's data
+            var home = BootPlayerToHome(); // on the start data: a new player (no module done), the modules' game types, the car's data
             Press(home, "_OpenPlayButton");
             Press(home.NavigationController.VisibleViewController(), "_TrainingButton");
             var training = Assert.IsType<TrainingModule_VC>(SceneDirector.Instance.CurrentVisibleView);
@@ -805,10 +811,19 @@ namespace Cyvavio.Tests
             training.Storyboard.OnNavigationSegue += segue => ((GameV2_Storyboard)segue.DestinationViewController).SetAlternativeInitalNode("GamePad");
             training.GetComponentsInChildren<TrainingModuleCell>()[module].Button.onClick.Invoke();
             var me = ApplicationServices.PlayerService.MyPlayerId;
-            _engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate(1, 77, Cyvavio.DriveEngine.GameService.GameLobbyState.CollectingData,
-                default(Cyvavio.DriveEngine.GameService.HostPreGameLobbyState), default(Cyvavio.DriveEngine.GameService.GameLobbyFailedReason), default(Cyvavio.DriveEngine.GameService.GameLobbyType), gameType, 3, true, false,
-                new[] { (9UL << 32) | 1 }, new Cyvavio.DriveEngine.VehicleAssignmentState[1], new Cyvavio.DriveEngine.VehicleConnectionState[1], new Cyvavio.DriveEngine.VehicleBatteryState[1], new byte[1], new byte[1],
-                new[] { me }, new byte[] { 0 }, new uint[1], new Cyvavio.DriveEngine.NetworkService.ConnectionType[1], new sbyte[1], new MG.MutatorData[0], "") });
+            FromEngineMessage Lobby(params (byte, byte, Cyvavio.DriveEngine.GameService.ClientLobbyState)[] players)
+            {
+                var update = PlayTests.LobbyUpdate(gameType, players);
+                update.gameLobbyUpdate.vehicleIds = players.Select((p, i) => (9UL - (ulong)i) << 32 | (uint)(i + 1)).ToArray(); // a Skull, a Groundshock
+                return update;
+            }
+            var inLobby = Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby;
+            _engine.Deliver(Lobby((0, me, inLobby)));
+            _engine.Deliver(Lobby((0, me, inLobby))); // the module's game type selected
+            // The engine seats the module's opponent.
+            var opponent = (uint)_engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId;
+            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, opponent));
+            _engine.Deliver(Lobby((0, me, inLobby), (1, 1, inLobby)));
             FrameLoop.Run(30);
             var game = Assert.IsType<GameV2_Storyboard>(training.Storyboard.VisibleViewController());
             Assert.IsType(gamepad, game.VisibleViewController().GetComponentInChildren<sb_BaseGamepad_View>());
@@ -816,6 +831,7 @@ namespace Cyvavio.Tests
             // The engine ends the game: the player's result, then the normal end.
             _engine.Deliver(new FromEngineMessage { gameCompleted = new GameCompleted(me, 0, 0, 0, 0, 0, 0, 0, 60, 3, 0, new uint[0], new uint[0], new ushort[0],
                 new uint[0], new uint[0], new uint[0], new uint[0], new uint[0], 0, 0) });
+            _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(1, 1, 0) }); // the opponent's
             _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
             Assert.Equal(gameType, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.addTrainingModuleAsCompleted).addTrainingModuleAsCompleted.trainingModuleID);
             FrameLoop.Run(60);
@@ -832,13 +848,9 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void FromHomeTheHostPicksARaceAndItsGoalThenACommanderAndItsCarInMatchSetupsSlotPickers()
+        public void FromHomeTheHostPicksARaceAndItsGoalThenACommanderAndItsCarInMatchSetupsSlotPickersAndCreatesTheGameOnceConnected()
         {
-            var home = BootToHome();
-            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
-                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 0, new uint[0]) }); // the engine's profile
-            foreach (var id in Cyvavio.Models.VehiclePool.ModelIds) // the profile's data of every car
-                _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(id, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
+            var home = BootPlayerToHome(); // on the start data: the engine's modes and cars, a new player's profile and its cars' data
             // The host: an id no commander of the test's holds.
             _engine.Deliver(PlayTests.NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 200));
             Press(home, "_OpenPlayButton");
@@ -885,6 +897,11 @@ namespace Cyvavio.Tests
             var players = Assert.IsType<SlotPlayerSelect_ViewController>(setup.PresentedViewController);
             var cells = ((Cyvavio.Core.UI.ListView)typeof(SlotPlayerSelect_ViewController).GetField("_CommandersList", fields).GetValue(players)).GetComponentsInChildren<SlotPlayerCell>();
             Assert.Equal(new[] { "Viper", "Gaston" }, cells.Select(c => c.PlayerNameText.text)); // the last one shown locked
+            UserTap(cells.Last().SelectButton); // the locked one: its pop-up on the UI root, which its OK closes
+            var locked = Assert.Single(GameObject.FindGameObjectWithTag("RootCanvas").GetComponentsInChildren<OpenPlayLockedCharacter_PopUp>());
+            UserTap((Cyvavio.UI.OverdriveButton)typeof(OpenPlayLockedCharacter_PopUp).GetField("_OkButton", fields).GetValue(locked));
+            FrameLoop.Step();
+            Assert.True(locked == null);
             cells.First().SelectButton.onClick.Invoke();
             var seat = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI;
             Assert.Equal(3u, seat.commanderId);
@@ -892,14 +909,11 @@ namespace Cyvavio.Tests
             _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, 3));
             lobby = PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby), (1, 1, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby));
             lobby.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1, 0UL };
+            lobby.gameLobbyUpdate.connectionStates[0] = Cyvavio.DriveEngine.VehicleConnectionState.Disconnected;
             _engine.Deliver(lobby);
             FrameLoop.Run(30);
             Assert.Null(setup.PresentedViewController);
             // The vehicle picker lists the engine's cars: the first, the Skull the pool holds, is connected for the commander's slot.
-            Cyvavio.Models.Vehicle.RefreshVehicleTypes(); // the engine's catalogue of every car and truck
-            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new EngineMetaGame.UpdateVehicleTypes(
-                Cyvavio.MatchService.Vehicle.DriveTypeIds.Concat(Cyvavio.MatchService.Vehicle.OverDriveTypeIds).Concat(Cyvavio.MatchService.Vehicle.TruckTypeIds)
-                .Select(id => new EngineMetaGame.VehicleType(id, "vehicle" + id, "Vehicle" + id, "vehicle_" + id, "", MG.VehicleClass.Car)).ToArray()) });
             var viper = setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == 1);
             ((Cyvavio.UI.OverdriveButton)typeof(MatchSetupSlotView).GetField("_VehicleButton", fields).GetValue(viper)).onClick.Invoke();
             FrameLoop.Run(30);
@@ -927,6 +941,15 @@ namespace Cyvavio.Tests
             Assert.Equal(0, car.slotId);
             Assert.Equal(Cyvavio.DriveEngine.GameService.VehicleSelectCommand.Connect, car.command);
             Assert.Equal(new[] { 8UL << 32 | 2 }, car.vehicleIds);
+
+            // The engine connects both players and their cars: the host can create the game.
+            _engine.Deliver(PlayTests.Connected(0));
+            _engine.Deliver(PlayTests.Connected(1));
+            lobby.gameLobbyUpdate.vehicleIds = new[] { 8UL << 32 | 2, 9UL << 32 | 1 };
+            lobby.gameLobbyUpdate.connectionStates[0] = Cyvavio.DriveEngine.VehicleConnectionState.Connected;
+            _engine.Deliver(lobby);
+            FrameLoop.Run(30);
+            Assert.True(((Cyvavio.UI.OverdriveButton)typeof(MatchSetup_ViewController).GetField("_CreateGameButton", fields).GetValue(setup)).gameObject.activeInHierarchy);
         }
 
         [Fact]

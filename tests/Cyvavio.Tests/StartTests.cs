@@ -1,5 +1,6 @@
 using System.Linq;
 using Cyvavio.Util.CyvavioLab;
+using Cyvavio.DriveEngine.ExternalInterface;
 using UnityEngine;
 using Xunit;
 using Engine = Cyvavio.DriveEngine.DriveEngine;
@@ -109,7 +110,7 @@ namespace Cyvavio.Tests
             Assert.False(ApplicationServices.FeatureGate.IsFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System));
             var mission = CampaignData.CurrentCampaign.GetMissionWithIndex(0);
             Assert.Equal(new[] { "crashbot", "Race" }, new[] { mission.Commander.Name, mission.GameType.Name });
-            Assert.Equal(MG.VehicleClass.Truck, Cyvavio.Models.Vehicle.GetVehicleType(20).vehicleClass);
+            Assert.Equal(MG.VehicleClass.Truck, Cyvavio.Models.Vehicle.GetVehicleType(Cyvavio.Models.VehiclePool.MODEL_ID_FREEWHEEL).vehicleClass);
 
             // Home's coin shop asks for the next mission's commander's shop.
             var root = SceneDirector.Instance.RootNavigationController;
@@ -123,6 +124,124 @@ namespace Cyvavio.Tests
         {
             Application.logMessageReceived -= Logged;
             Engine.Destroy(); // the engine's commanders go with it
+        }
+    }
+
+    /// <summary>A new player's start from the player's boot, on the engine's start data alone (EngineStart.json).</summary>
+    public class StartDataTests : EngineTest
+    {
+        static T Field<T>(object screen, string name)
+        {
+            return (T)screen.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(screen);
+        }
+
+        Home_ViewController BootToHome()
+        {
+            Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x")); // a clean machine
+            typeof(Cyvavio.Models.VehiclePool).GetField("_PlaceholderVehicles", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null); // a fresh run's pool
+            return BootPlayerToHome();
+        }
+
+        [Fact]
+        public void ANewPlayersProfileShowsTheEnginesNewProfile()
+        {
+            var home = BootToHome();
+            var nav = home.NavigationController;
+            UserTap(home.GetComponentInChildren<ProgressionOverlayView>().ProfileButton);
+            FrameLoop.Run(60);
+            var profile = Assert.IsType<ProfileHome_ViewController>(Assert.IsType<Profile_Storyboard>(nav.VisibleViewController()).VisibleViewController());
+            Assert.Equal("PLAYER", Field<UnityEngine.UI.Text>(profile, "_PlayerNameText").text);
+            Assert.Equal("0", Field<UnityEngine.UI.Text>(profile, "_PointsText").text);
+        }
+
+        [Fact]
+        public void TheGarageListsTheCarsAndTheTrucksWhoseDetailOpens()
+        {
+            var home = BootToHome();
+            var nav = home.NavigationController;
+            UserTap(home.GetComponentInChildren<ProgressionOverlayView>().GarageButton);
+            FrameLoop.Run(60);
+            var garage = Assert.IsType<Garage_Storyboard>(nav.VisibleViewController());
+            var tabs = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController())._TabController;
+            System.Func<int, byte[]> listed = i => tabs.TabContents[i].GetComponentsInChildren<GarageHome_ListViewCell>(true).Select(c => c.ModelId).ToArray();
+            UserTap(tabs.Tabs[1].Button);
+            Assert.Contains(Cyvavio.Models.VehiclePool.MODEL_ID_SKULL, listed(1));
+            UserTap(tabs.Tabs[2].Button);
+            Assert.Equal(new[] { Cyvavio.Models.VehiclePool.MODEL_ID_FREEWHEEL, Cyvavio.Models.VehiclePool.MODEL_ID_X52 }, listed(2).OrderBy(b => b)); // the ice truck once driven
+            UserTap(tabs.TabContents[2].GetComponentInChildren<GarageHome_ListViewCell>().SelectButton);
+            FrameLoop.Run(60);
+            var detail = Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController());
+            Assert.True(Field<GarageVehicleDetailView_Trucks>(detail, "_TruckView").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void TheCoinShopShowsTheEnginesSlotsAsCards()
+        {
+            var home = BootToHome();
+            UserTap(Field<Cyvavio.UI.OverdriveButton>(home, "_CoinShopButton"));
+            FrameLoop.Run(60);
+            var shop = Assert.IsType<ItemShop_ViewController>(home.NavigationController.VisibleViewController());
+            // The engine's shop: its boost upgrade and a rocket weapon (from its tables).
+            StoreGarageTests.BoostForCar9FromTheEngine(_engine);
+            GameItem.RefreshGameItems();
+            _engine.Deliver(new FromEngineMessage { updateGameItems = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameItems(new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameVehicleAddOn(21, 300, 150, 2, 1, 0, "Rocket", "rocket", Cyvavio.DriveEngine.ExternalInterface.MetaGame.InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), 1, 0f, true, "", "", 0.5f) }) });
+            _engine.Deliver(new FromEngineMessage { currentShopItemsCallback = new CurrentShopItemsCallback(new[] {
+                new ItemShopSlot("slot1", new ItemShopItem(7, "boost", ItemShopType.Upgrade, 250), false),
+                new ItemShopSlot("slot2", new ItemShopItem(21, "rocket", ItemShopType.Item, 300), false) }, false, new CommanderPickItem(), 3600000, 0) });
+            Assert.Equal(2, Field<Cyvavio.Core.UI.ListView>(shop, "_ItemListView").GetComponentsInChildren<ItemCard_View>().Length);
+        }
+
+        [Fact]
+        public void TheGaragesUpgradesListShowsTheEnginesUpgradeForTheCarAsACard()
+        {
+            var home = BootToHome();
+            StoreGarageTests.BoostForCar9FromTheEngine(_engine); // the engine's boost for the car, which the player has won
+            _engine.Deliver(new FromEngineMessage { upgradesInventoryUpdated = new UpgradesInventoryUpdated(new[] { new Upgrade(7, 1) }) });
+            UserTap(home.GetComponentInChildren<ProgressionOverlayView>().GarageButton);
+            FrameLoop.Run(60);
+            var garage = Assert.IsType<Garage_Storyboard>(home.NavigationController.VisibleViewController());
+            var tabs = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController())._TabController;
+            UserTap(tabs.Tabs[1].Button);
+            UserTap(tabs.TabContents[1].GetComponentsInChildren<GarageHome_ListViewCell>().Single(c => c.ModelId == Cyvavio.Models.VehiclePool.MODEL_ID_SKULL).SelectButton);
+            FrameLoop.Run(60);
+            UserTap(Field<GarageVehicleDetailView_Cars>(Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController()), "_CarView").UpgradesButton);
+            FrameLoop.Run(60);
+            var upgrades = Assert.IsType<GarageUpgrades_ViewController>(garage.VisibleViewController());
+            Assert.Single(upgrades.UpgradeListView.GetComponentsInChildren<ItemCard_View>());
+        }
+
+        [Fact]
+        public void SettingsContentPacksGetAllOffersTheServersPackWhoseDownloadSaysTheDeviceIsOffline()
+        {
+            var home = BootToHome();
+            UserTap(Field<Cyvavio.UI.OverdriveButton>(home, "_SettingsButton"));
+            FrameLoop.Run(60);
+            var settings = Assert.IsType<AppSettings_ViewController>(home.NavigationController.VisibleViewController());
+            // The engine keeps the server's pack, not downloaded yet.
+            _engine.Deliver(new FromEngineMessage { ramsProjectCount = new RamsProjectCount(1) });
+            UserTap(Field<Cyvavio.UI.OverdriveButton>(settings, "_ContentPacksButton"));
+            _engine.Deliver(new FromEngineMessage { ramsProjectStatus = new RamsProjectStatus("od-chapter-2", "Chapter 2", "", 1, 1,
+                Cyvavio.DriveEngine.AssetService.RamsProjectState.Registered, Cyvavio.DriveEngine.AssetService.RamsProjectUpdateStatus.CommittedManifest, 0, true, 1000, 0, 1000, 0) });
+            FrameLoop.Run(5);
+            Assert.Single(settings.GetComponentsInChildren<DynamicDownload_ElementView>());
+
+            UserTap(Field<Cyvavio.UI.OverdriveButton>(settings, "_GetAllButton"));
+            FrameLoop.Run(5);
+            var popUp = Assert.Single(GameObject.FindGameObjectWithTag("RootCanvas").GetComponentsInChildren<DynamicDownload_PopUp>());
+            // A device offline: its download says so on the plain pop-up.
+            UserTap(Field<Cyvavio.UI.OverdriveButton>(popUp, "_StartDownloadButton"));
+            var ok = Assert.Single(GameObject.FindGameObjectWithTag("RootCanvas").GetComponentsInChildren<GenericOk_PopUp>());
+            Assert.Equal(Cyvavio.Core.Utilities.Localization.Get("store.error.noInternet"), Field<Cyvavio.UI.OverdriveText>(ok, "_DisplayText").text);
+        }
+
+        [Fact]
+        public void WithTheEnginesTrainingModuleOnTheStartReachesHomeWithTheCrashCourseFirst()
+        {
+            ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Training_Module, true); // as the engine's toggles set it
+            BootToHome();
+            var first = CampaignData.CurrentCampaign.GetMissionWithIndex(0);
+            Assert.Equal(new[] { "crashbot", "Crash Course" }, new[] { first.Commander.Name, first.GameType.Name });
         }
     }
 }
