@@ -656,9 +656,9 @@ namespace Cyvavio.Tests
             byte me = ApplicationServices.PlayerService.MyPlayerId;
             var crashbot = CampaignData.CurrentCampaign.GetAllMissions()[0].Commander.CommanderId;
             var ready = Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;
-            // The engine's lobby: the player's car fully charged (the engine's battery state that the app reads so).
+            // The engine's lobby: the player's car fully charged (the engine's own Full).
             var charged = TournamentLobby(3, 7, (0, me, ready), (1, 1, ready));
-            charged.gameLobbyUpdate.batteryStates[0] = (Cyvavio.DriveEngine.VehicleBatteryState)Cyvavio.BatteryState.Full;
+            charged.gameLobbyUpdate.batteryStates[0] = Cyvavio.DriveEngine.VehicleBatteryState.Full;
             _engine.Deliver(charged);
 
             // The engine ends the game: the player first, crashbot's two stars for the player, its rewards, the normal
@@ -809,6 +809,9 @@ namespace Cyvavio.Tests
             // The module picked and the engine's lobby up: its game storyboard opens (on its gamepad, as the
             // track scan's Push enters it).
             training.Storyboard.OnNavigationSegue += segue => ((GameV2_Storyboard)segue.DestinationViewController).SetAlternativeInitalNode("GamePad");
+            var exceptions = new List<string>(); // the game screen's title bar names the module's mode from the shipped display data
+            System.Action<string, LogType> logged = (message, type) => { if (type == LogType.Exception) exceptions.Add(message); };
+            Debug.onLog += logged;
             training.GetComponentsInChildren<TrainingModuleCell>()[module].Button.onClick.Invoke();
             var me = ApplicationServices.PlayerService.MyPlayerId;
             FromEngineMessage Lobby(params (byte, byte, Cyvavio.DriveEngine.GameService.ClientLobbyState)[] players)
@@ -825,6 +828,8 @@ namespace Cyvavio.Tests
             _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, opponent));
             _engine.Deliver(Lobby((0, me, inLobby), (1, 1, inLobby)));
             FrameLoop.Run(30);
+            Debug.onLog -= logged;
+            Assert.Empty(exceptions);
             var game = Assert.IsType<GameV2_Storyboard>(training.Storyboard.VisibleViewController());
             Assert.IsType(gamepad, game.VisibleViewController().GetComponentInChildren<sb_BaseGamepad_View>());
 

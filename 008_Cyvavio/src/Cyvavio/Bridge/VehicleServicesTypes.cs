@@ -37,15 +37,16 @@ namespace Cyvavio
   }
 
   /// <summary>
-  /// Read as flags (Vehicle.IsLowBattery, IsCharging).
+  /// Read as flags (Vehicle.IsLowBattery, IsCharging). Numbered as the engine's VehicleBatteryState (Low 1, Full 2,
+  /// OnCharger 4), which GameService casts into it.
   /// </summary>
   [Flags]
   public enum BatteryState : int
   {
     None = 0,
     LowBattery = 1 << 0,
-    Charging = 1 << 1,
-    Full = 1 << 2,
+    Full = 1 << 1,
+    Charging = 1 << 2,
     // The name the garage's detail screen reads the charging flag by.
     OnCharger = Charging,
   }
