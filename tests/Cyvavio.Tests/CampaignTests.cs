@@ -490,6 +490,7 @@ namespace Cyvavio.Tests
             ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor, false);
             ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System, false);
             CyvavioPrefs.DeleteKey(CyvavioPrefs.Prefs.HasPassedFTUE);
+            CyvavioPrefs.DeleteKey(CyvavioPrefs.Prefs.HasSeenTakeoverNux);
             Application.persistentDataPath = _appData;
             GameType.GetGameTypes().Clear();
             CommanderType.GetCommanderTypes().Clear();
@@ -955,6 +956,65 @@ namespace Cyvavio.Tests
             _engine.Deliver(lobby);
             FrameLoop.Run(30);
             Assert.True(((Cyvavio.UI.OverdriveButton)typeof(MatchSetup_ViewController).GetField("_CreateGameButton", fields).GetValue(setup)).gameObject.activeInHierarchy);
+        }
+
+        [Fact]
+        public void TakeoverFromHomeAfterTruckPracticeSeatsTheEnginesAutopilotDroneWithATruckAndReachesItsGamepad()
+        {
+            var home = BootPlayerToHome(); // on the start data: the modes, the trucks and cars, the autopilot drone 45
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            // The engine's profile: truck practice (game type 15) done; the host, connected.
+            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
+                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 0, new uint[] { 15 }) });
+            _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(PlayTests.Connected(me));
+            var inLobby = Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby;
+            FromEngineMessage Lobby(params (byte, byte, Cyvavio.DriveEngine.GameService.ClientLobbyState)[] players)
+            {
+                var update = PlayTests.LobbyUpdate(14, players);
+                update.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1, 15UL << 32 | 3, 8UL << 32 | 2 }.Take(players.Length).ToArray(); // Skull, Freewheel, Groundshock
+                update.gameLobbyUpdate.connectionStates = players.Select(p => Cyvavio.DriveEngine.VehicleConnectionState.Connected).ToArray();
+                return update;
+            }
+            Press(home, "_OpenPlayButton");
+            Press(home.NavigationController.VisibleViewController(), "_OpenPlayButton");
+            var openPlay = Assert.IsType<OpenPlayV2_Storyboard>(home.NavigationController.VisibleViewController());
+            var modes = Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController());
+
+            // Takeover: its slides on this first visit, then its detail once the engine's lobby holds the mode.
+            UserTap(modes.GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text.ToUpper().EndsWith("TAKEOVER")).GetComponent<UnityEngine.UI.Button>());
+            FrameLoop.Run(30);
+            var slides = Assert.IsType<NextPrevViewController>(modes.PresentedViewController);
+            UserTap(slides.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_NextButton"));
+            FrameLoop.Run(60);
+            UserTap(slides.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_ContinueButton"));
+            FrameLoop.Run(30);
+            // The lobby set up for takeover: the engine's new game takes its mode and seats the autopilot drone where the app asks.
+            _engine.Deliver(PlayTests.LobbyUpdate(6, (0, me, inLobby))); // the host's new game
+            Assert.Equal(14u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
+            _engine.Deliver(Lobby((0, me, inLobby)));
+            var drone = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI;
+            Assert.Equal(45u, (uint)drone.commanderId);
+            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Drone, 45));
+            _engine.Deliver(PlayTests.Connected(1));
+            _engine.Deliver(Lobby((0, me, inLobby), (drone.slotId, 1, inLobby)));
+            FrameLoop.Run(60);
+            var detail = Assert.IsType<GameModeDetailVC>(openPlay.VisibleViewController());
+
+            // A guest joins with a car; Select opens match setup.
+            _engine.Deliver(PlayTests.NewPlayer(2, Cyvavio.DriveEngine.GamePlayerType.Remote, 0));
+            _engine.Deliver(PlayTests.Connected(2));
+            _engine.Deliver(Lobby((0, me, inLobby), (drone.slotId, 1, inLobby), (2, 2, Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady)));
+            UserTap(detail.GetComponentsInChildren<Cyvavio.UI.OverdriveButton>(true).Single(b => b.name == "_SelectButton"));
+            FrameLoop.Run(60);
+            var game = Assert.IsType<GameV2_Storyboard>(openPlay.VisibleViewController());
+            var setup = Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController());
+
+            // Create, and the engine moves the track scan on to the countdown: takeover's gamepad.
+            Press(setup, "_CreateGameButton");
+            _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
+            FrameLoop.Run(60);
+            Assert.IsType<sb_TakeoverGamepadView>(game.VisibleViewController().GetComponentInChildren<sb_BaseGamepad_View>());
         }
 
         [Fact]
