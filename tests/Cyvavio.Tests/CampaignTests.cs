@@ -255,8 +255,8 @@ namespace Cyvavio.Tests
             EngineNoStarsYet();
 
             LoadCampaignData.LoadData(); // the shipped cutscenes and overlays
-            CampaignData.CurrentCampaign = CampaignData.ParseJson(new JSONObject("[" + Mission("m1", "") + "," + Mission("m2", "\"m1\"") + "]"),
-                new JSONObject("[{\"id\":\"act one\",\"image_key\":\"a1\",\"tint\":\"#FF0000\",\"missions\":[\"m1\"]},{\"id\":\"act two\",\"image_key\":\"a2\",\"tint\":\"#00FF00\",\"missions\":[\"m2\"]}]"));
+            CampaignData.CurrentCampaign = CampaignData.ParseJson(new JSONObject("[" + Mission("mission_1", "") + "," + Mission("mission_2", "\"mission_1\"") + "]"), // their shipped cutscenes
+                new JSONObject("[{\"id\":\"act one\",\"image_key\":\"a1\",\"tint\":\"#FF0000\",\"missions\":[\"mission_1\"]},{\"id\":\"act two\",\"image_key\":\"a2\",\"tint\":\"#00FF00\",\"missions\":[\"mission_2\"]}]"));
             var profile = ApplicationServices.ProfileService.GetLocalProfile();
             profile.MissionData = new MissionUserData(CampaignData.CurrentCampaign.GetAllMissions());
             profile.Chapters = CampaignData.CurrentCampaign.GetAllChapters();
@@ -272,6 +272,15 @@ namespace Cyvavio.Tests
             GameManager.RequestDirector.Initialize();
             FrameLoop.Run(30);
             return storyboard;
+        }
+
+        // On the first visit the chapters wait for the next mission's cutscene, which opens a second in: its Next ends it.
+        protected static void CutsceneWatched()
+        {
+            var overlays = SceneDirector.Instance.OverlayDirector;
+            Assert.True(FrameLoop.RunUntil(() => overlays.CurrentOverlay != null, 60));
+            UserTap(overlays.CurrentOverlay.NextButton);
+            FrameLoop.Step();
         }
 
         public new void Dispose()
@@ -294,13 +303,15 @@ namespace Cyvavio.Tests
             var cells = chapters.GetComponentsInChildren<ChapterSelectCell>();
             Assert.Equal(new[] { "MISSIONSELECT.CHAPTER ACT ONE", "MISSIONSELECT.CHAPTER ACT TWO" }, cells.Select(c => c.ChapterSelectLabel.text));
             Assert.Equal(new[] { "0/3", "0/3" }, cells.Select(c => c.StarsCount.text));
-            Assert.False(cells[1].CellButton.interactable); // m2 needs m1 won first
+            Assert.False(cells[1].CellButton.interactable); // mission_2 needs mission_1 won first
+            Assert.False(cells[0].CellButton.interactable); // until the cutscene is watched
 
-            cells[0].CellButton.onClick.Invoke();
+            CutsceneWatched();
+            UserTap(cells[0].CellButton);
             FrameLoop.Run(60);
             var missions = Assert.IsType<ChapterMissionSelectVC>(storyboard.VisibleViewController());
             var cell = Assert.Single(missions.GetComponentsInChildren<MissionSelectCommanderCell>());
-            Assert.Equal("m1", cell.Mission.MissionId);
+            Assert.Equal("mission_1", cell.Mission.MissionId);
             Assert.Same(cell.Mission, missions.SelectedMission);
         }
 
@@ -321,7 +332,8 @@ namespace Cyvavio.Tests
             GameManager.RequestDirector.Initialize();
             FrameLoop.Run(30);
             var storyboard = Assert.IsType<ChapterSelect_Storyboard>(tournament.VisibleViewController());
-            storyboard.GetComponentInChildren<ChapterSelectCell>().CellButton.onClick.Invoke();
+            CutsceneWatched();
+            UserTap(storyboard.GetComponentInChildren<ChapterSelectCell>().CellButton);
             FrameLoop.Run(60);
             var missions = Assert.IsType<ChapterMissionSelectVC>(storyboard.VisibleViewController());
             ApplicationServices.GameConfig = GameConfig.GetGameConfigForMission(missions.SelectedMission);
@@ -346,7 +358,7 @@ namespace Cyvavio.Tests
             var storyboard = OpenChapterSelect();
             var chapters = storyboard.VisibleViewController().GetComponentsInChildren<ChapterSelectCell>();
             Assert.Equal("2/3", chapters[0].StarsCount.text);
-            Assert.True(chapters[1].CellButton.interactable); // m1 won: m2's chapter opens
+            Assert.True(chapters[1].CellButton.interactable); // mission_1 won: mission_2's chapter opens
 
             chapters[0].CellButton.onClick.Invoke();
             FrameLoop.Run(60);
@@ -368,11 +380,12 @@ namespace Cyvavio.Tests
         {
             CampaignLoaded();
             var storyboard = OpenChapterSelect();
-            storyboard.VisibleViewController().GetComponentsInChildren<ChapterSelectCell>()[0].CellButton.onClick.Invoke();
+            CutsceneWatched();
+            UserTap(storyboard.VisibleViewController().GetComponentsInChildren<ChapterSelectCell>()[0].CellButton);
             FrameLoop.Run(60);
             var missions = Assert.IsType<ChapterMissionSelectVC>(storyboard.VisibleViewController());
 
-            missions.transform.Find("_InfoButton").GetComponent<Cyvavio.UI.OverdriveButton>().onClick.Invoke();
+            UserTap(missions.transform.Find("_InfoButton").GetComponent<Cyvavio.UI.OverdriveButton>());
             FrameLoop.Run(30);
             var detail = missions.GetComponentInChildren<MissionDetailModal_VC>();
             Assert.Same(missions, detail.PresentingViewController);
@@ -382,7 +395,7 @@ namespace Cyvavio.Tests
             Assert.Equal(DirectedTaskPrimaryType.UIInteractionCompleted, raised.primaryEvent.primaryType);
             Assert.Equal((ushort)DirectedTaskUIInteractionType.ObjectivesInfoModal, raised.primaryEvent.primaryData);
 
-            detail.transform.Find("_BackButton").GetComponent<Cyvavio.UI.OverdriveButton>().onClick.Invoke();
+            UserTap(detail.transform.Find("_BackButton").GetComponent<Cyvavio.UI.OverdriveButton>());
             FrameLoop.Run(30);
             Assert.True(detail == null);
             Assert.Same(missions, storyboard.VisibleViewController());
@@ -860,19 +873,18 @@ namespace Cyvavio.Tests
 
             // Race, its goal set to 5 laps: the lobby takes both; the engine's lobby holds the host with its Skull.
             var modes = Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController());
-            modes.GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text == "RACE").GetComponent<Cyvavio.UI.OverdriveButton>().onClick.Invoke();
+            UserTap(modes.GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text == "RACE").GetComponent<Cyvavio.UI.OverdriveButton>());
             var lobby = PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby));
             lobby.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1 };
             _engine.Deliver(lobby);
             FrameLoop.Run(60);
             var detail = Assert.IsType<GameModeDetailVC>(openPlay.VisibleViewController());
             var buttons = detail.GetComponentsInChildren<Cyvavio.UI.OverdriveButton>(true);
-            buttons.Single(b => b.name == "_DecreaseScoreButton").onClick.Invoke(); // down to the lowest goal, then a step up
-            buttons.Single(b => b.name == "_DecreaseScoreButton").onClick.Invoke();
-            buttons.Single(b => b.name == "_IncreaseScoreButton").onClick.Invoke();
+            Assert.False(buttons.Single(b => b.name == "_DecreaseScoreButton").interactable); // a new player's race opens on its lowest goal: a step up
+            UserTap(buttons.Single(b => b.name == "_IncreaseScoreButton"));
             var select = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType;
             Assert.Equal(new[] { 6, 5 }, new[] { (int)select.gameTypeId, (int)select.valueToReach });
-            buttons.Single(b => b.name == "_SelectButton").onClick.Invoke();
+            UserTap(buttons.Single(b => b.name == "_SelectButton"));
             FrameLoop.Run(60);
             var game = Assert.IsType<GameV2_Storyboard>(openPlay.VisibleViewController());
             var setup = Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController());
@@ -892,7 +904,7 @@ namespace Cyvavio.Tests
                 new EngineMetaGame.Commander(5, 3, 1, 9, 6, 3, 0, true, "Gaston", "Gaston", "", "", "", new[] { "", "", "", "" }, "", stars, new string[0], new[] { EngineMetaGame.DrivingLicenseCategory.CAR }, 0, 1) }) });
             var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
             var empty = setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == Cyvavio.MatchService.Slot.InvalidID);
-            ((Cyvavio.UI.OverdriveButton)typeof(MatchSetupSlotView).GetField("_PlayerButton", fields).GetValue(empty)).onClick.Invoke();
+            UserTap((Cyvavio.UI.OverdriveButton)typeof(MatchSetupSlotView).GetField("_PlayerButton", fields).GetValue(empty));
             FrameLoop.Run(30);
             var players = Assert.IsType<SlotPlayerSelect_ViewController>(setup.PresentedViewController);
             var cells = ((Cyvavio.Core.UI.ListView)typeof(SlotPlayerSelect_ViewController).GetField("_CommandersList", fields).GetValue(players)).GetComponentsInChildren<SlotPlayerCell>();
@@ -902,7 +914,7 @@ namespace Cyvavio.Tests
             UserTap((Cyvavio.UI.OverdriveButton)typeof(OpenPlayLockedCharacter_PopUp).GetField("_OkButton", fields).GetValue(locked));
             FrameLoop.Step();
             Assert.True(locked == null);
-            cells.First().SelectButton.onClick.Invoke();
+            UserTap(cells.First().SelectButton);
             var seat = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI;
             Assert.Equal(3u, seat.commanderId);
             // The engine seats it in slot 1: the picker closes, and its slot's vehicle button opens the vehicle picker.
@@ -915,11 +927,11 @@ namespace Cyvavio.Tests
             Assert.Null(setup.PresentedViewController);
             // The vehicle picker lists the engine's cars: the first, the Skull the pool holds, is connected for the commander's slot.
             var viper = setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == 1);
-            ((Cyvavio.UI.OverdriveButton)typeof(MatchSetupSlotView).GetField("_VehicleButton", fields).GetValue(viper)).onClick.Invoke();
+            UserTap((Cyvavio.UI.OverdriveButton)typeof(MatchSetupSlotView).GetField("_VehicleButton", fields).GetValue(viper));
             FrameLoop.Run(30);
             var cars = Assert.IsType<SlotVehicleSelect_ViewController>(setup.PresentedViewController);
             var carCells = cars.GetComponentsInChildren<SlotVehicleCell>();
-            carCells[0].SelectButton.onClick.Invoke();
+            UserTap(carCells[0].SelectButton);
             var car = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest).vehicleSelectRequest;
             Assert.Equal(1, car.slotId);
             Assert.Equal(Cyvavio.DriveEngine.GameService.VehicleSelectCommand.Connect, car.command);
@@ -933,10 +945,10 @@ namespace Cyvavio.Tests
             AccountTests.Heard(8UL << 32 | 2, 3387, Cyvavio.BatteryState.Charging, -40);
             FrameLoop.Run(30);
             var host = setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == 0);
-            ((Cyvavio.UI.OverdriveButton)typeof(MatchSetupSlotView).GetField("_VehicleButton", fields).GetValue(host)).onClick.Invoke();
+            UserTap((Cyvavio.UI.OverdriveButton)typeof(MatchSetupSlotView).GetField("_VehicleButton", fields).GetValue(host));
             FrameLoop.Run(30);
             cars = Assert.IsType<SlotVehicleSelect_ViewController>(setup.PresentedViewController);
-            cars.GetComponentsInChildren<SlotVehicleCell>()[0].SelectButton.onClick.Invoke(); // the first, the Groundshock
+            UserTap(cars.GetComponentsInChildren<SlotVehicleCell>()[0].SelectButton); // the first, the Groundshock
             car = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest).vehicleSelectRequest;
             Assert.Equal(0, car.slotId);
             Assert.Equal(Cyvavio.DriveEngine.GameService.VehicleSelectCommand.Connect, car.command);

@@ -132,14 +132,20 @@ namespace Cyvavio.Tests
         [Fact]
         public void GarageItemsEquipAWeaponFromItsCardAndUnequipItFromItsBay()
         {
-            // Car 9 owns weapon 21 (top bay) and has nothing equipped yet; the skins come from the app's data.
+            // Car 9 owns weapons 21 and 22 (top bay); an upgrade gives its top bay a second slot, where 22 is already:
+            // a bay's only weapon can't be unequipped. The skins come from the app's data.
             StoreGarageTests.EveryPoolVehicleFromTheEngine(_engine);
             GameItem.RefreshGameItems();
-            _engine.Deliver(new FromEngineMessage { updateGameItems = new UpdateGameItems(new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(
-                new GameVehicleAddOn(21, 300, 150, 1, 1, 0, "Rocket", "rocket", InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), 1, 0f, true, "", "", 0.5f) }) });
+            GameUpgradeGen2.RefreshGameUpgrades();
+            System.Func<ushort, byte, Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem> weapon = (id, style) => new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(
+                new GameVehicleAddOn(id, 300, 150, 1, 1, style, "Rocket", "rocket", InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), 1, 0f, true, "", "", 0.5f);
+            _engine.Deliver(new FromEngineMessage { updateGameItems = new UpdateGameItems(new[] { weapon(21, 0), weapon(22, 1) }) });
+            _engine.Deliver(new FromEngineMessage { updateGameUpgrades = new UpdateGameUpgrades(new[] {
+                new GameUpgrade(new GameVehicleAddOn(8, 250, 125, 1, 1, 0, "bay", "bay", InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), "top_item_bay_slot", "1") }) });
             _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
-            _engine.Deliver(new FromEngineMessage { itemsInventoryUpdated = new ItemsInventoryUpdated(new[] { new Item(21, 1) }) });
-            _engine.Deliver(new FromEngineMessage { vehicleItemsUpdated = new VehicleItemsUpdated(9, new Item[0]) });
+            _engine.Deliver(new FromEngineMessage { vehicleUpgradesUpdated = new VehicleUpgradesUpdated(9, new[] { new Upgrade(8, 1) }) });
+            _engine.Deliver(new FromEngineMessage { itemsInventoryUpdated = new ItemsInventoryUpdated(new[] { new Item(21, 1), new Item(22, 1) }) });
+            _engine.Deliver(new FromEngineMessage { vehicleItemsUpdated = new VehicleItemsUpdated(9, new[] { new Item(22, 1) }) });
 
             // The garage storyboard: its home, the car's detail, then the car's items.
             var garage = PrefabLoader.Instance.InstantiatePrefab("Garage_Storyboard_OD").GetComponent<Garage_Storyboard>();
@@ -154,22 +160,22 @@ namespace Cyvavio.Tests
 
             // The weapon's card in the list opens its detail, which equips it on the car.
             var card = Assert.Single(items.ItemListView.GetComponentsInChildren<ItemCard_View>());
-            Field<OverdriveButton>(card, "_CardButton").onClick.Invoke();
+            UserTap(Field<OverdriveButton>(card, "_CardButton"));
             var modal = Assert.IsType<ItemDetailModal_VC>(items.PresentedViewController);
-            Field<OverdriveButton>(modal, "_EquipButton").onClick.Invoke();
+            UserTap(Field<OverdriveButton>(modal, "_EquipButton"));
             var sent = _engine.Sent.Last().equipItemsToVehicleInventory;
             Assert.Equal(9, sent.vehicleTypeId);
             Assert.Equal(21u, sent.items.Single().id);
 
-            // The engine puts it on the car: the first weapon bay shows it, and its detail there unequips it.
-            _engine.Deliver(new FromEngineMessage { vehicleItemsUpdated = new VehicleItemsUpdated(9, new[] { new Item(21, 1) }) });
+            // The engine puts it on the car: the second weapon bay shows it, and its detail there unequips it.
+            _engine.Deliver(new FromEngineMessage { vehicleItemsUpdated = new VehicleItemsUpdated(9, new[] { new Item(22, 1), new Item(21, 1) }) });
             FrameLoop.Run(30);
-            var bay = items._EquippedWeaponsSlots[0];
+            var bay = items._EquippedWeaponsSlots[1];
             Assert.True(bay.itemImage.enabled);
             Assert.Empty(items.ItemListView.GetComponentsInChildren<ItemCard_View>());
-            bay.infoButton.onClick.Invoke();
+            UserTap(bay.infoButton);
             modal = Assert.IsType<ItemDetailModal_VC>(items.PresentedViewController);
-            Field<OverdriveButton>(modal, "_EquipButton").onClick.Invoke();
+            UserTap(Field<OverdriveButton>(modal, "_EquipButton"));
             var removed = _engine.Sent.Last().unequipItemsFromVehicleInventory;
             Assert.Equal(9, removed.vehicleTypeId);
             Assert.Equal(21u, removed.items.Single().id);
