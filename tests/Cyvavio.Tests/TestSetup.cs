@@ -15,16 +15,15 @@ namespace Cyvavio.Tests
     /// <summary>Each test starts on a fresh player: no objects, the clock at zero, every feature off.</summary>
     public abstract class PlayerTest
     {
-        // The test run's own player files (prefs, downloads), as on a new machine.
-        static PlayerTest()
-        {
-            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "cyvavio-tests", System.Guid.NewGuid().ToString("N"));
-        }
+        // The test run's own player files (prefs, downloads), as on a new machine; each test starts on them (a test
+        // that puts back the path it found may have read it, in its field initializers, before this constructor ran).
+        static readonly string s_runData = Path.Combine(Path.GetTempPath(), "cyvavio-tests", System.Guid.NewGuid().ToString("N"));
 
         [System.Runtime.InteropServices.DllImport("DriveEngine")] static extern void DriveEnginePluginDestroy();
 
         protected PlayerTest()
         {
+            Application.persistentDataPath = s_runData;
             FrameLoop.Reset();
             Resources.ClearCache();
             DriveEnginePluginDestroy(); // the engine plug-in as a fresh run has it: no messages on their way, no commanders named
