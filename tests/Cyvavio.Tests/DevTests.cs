@@ -112,8 +112,16 @@ namespace Cyvavio.Tests
     }
 
     /// <summary>The SDK panels of the developer pad: commands to the vehicles the engine lists.</summary>
-    public class DevSdkTests : EngineTest
+    public class DevSdkTests : EngineTest, System.IDisposable
     {
+        [DllImport("DriveEngine")] static extern void StandInSetDevFeaturesEnabled(int enabled);
+
+        public new void Dispose()
+        {
+            StandInSetDevFeaturesEnabled(0);
+            base.Dispose();
+        }
+
         static BaseStation.WorldVehicleData Car(byte id, string type)
         {
             return new BaseStation.WorldVehicleData(type, 11UL + id, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, id, false);
@@ -144,8 +152,7 @@ namespace Cyvavio.Tests
         // The SDK game's gamepad, as the scan screen opens it when the engine moves an SDK game on to its countdown.
         GamepadSDKVC_OD OpenSdkGamepad()
         {
-            LoadServices(() => ApplicationServices.GameService);
-            var scan = TrackMapTests.OpenTrackScan(_engine, GameType.GAME_DEFINITION_ID_SDK);
+            var scan = TrackMapTests.TrackScanFromHome(_engine, GameType.GAME_DEFINITION_ID_SDK);
             _engine.Deliver(new Cyvavio.DriveEngine.ExternalInterface.FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
             FrameLoop.Run(30);
             return Assert.IsType<GamepadSDKVC_OD>(scan.NavigationController.VisibleViewController());
@@ -533,10 +540,7 @@ namespace Cyvavio.Tests
             Assert.Equal(60, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.AudioVolumeMusic, -1));
             Assert.Equal(kept[1], Cyvavio.Audio.GameAudioClient.VolumeSFX);
 
-            // Each board lists its events (and the commanders, cars or items they are for): the cars of the engine's catalogue of every model.
-            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
-            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateVehicleTypes(Cyvavio.Models.VehiclePool.ModelIds
-                .Select(id => new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(id, "vehicle" + id, "Vehicle" + id, "vehicle_" + id, "", MG.VehicleClass.Car)).ToArray()) });
+            // Each board lists its events (and the commanders, cars or items they are for): the cars of the start's catalogue of every model.
             int Count(System.Type t) { return System.Enum.GetValues(t).Length; }
             var boards = new (string button, System.Type screen, int[] lists)[] {
                 ("_CommanderVOButton", typeof(Cyvavio.Dev.SoundBoard_CommanderVO_ViewController), new[] { CommanderType.GetCommanderTypes().Count, Count(typeof(Cyvavio.DriveEngine.EmotionService.CommanderEmotionEvent)) }),

@@ -104,6 +104,18 @@ namespace Cyvavio.Tests
     {
         public List<ToEngineMessage> Sent { get { return _messages; } }
 
+        // What the app's frames have handed on to the engine (the dispatcher's Update empties Sent).
+        readonly List<ToEngineMessage> _handedOn = new List<ToEngineMessage>();
+
+        /// <summary>All that the app sent during the test, also what its frames have handed on to the engine.</summary>
+        public IEnumerable<ToEngineMessage> AllSent { get { return _handedOn.Concat(_messages); } }
+
+        public override void Update()
+        {
+            _handedOn.AddRange(_messages);
+            base.Update();
+        }
+
         public void Deliver(FromEngineMessage message)
         {
             var stream = new MemoryStream();

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Cyvavio.Tests
 {
-    public class TrackMapTests : EngineTest
+    public class TrackMapTests : EngineTest, System.IDisposable
     {
         // A world message of the base station, as the engine hands it to the app.
         internal static FromEngineMessage World(WorldMessageContents contents)
@@ -33,30 +33,22 @@ namespace Cyvavio.Tests
         [Fact]
         public void TheCrashCourseOpensTheTrackScanScreenOnItsBuildStepWhosePromptSpeaksOnlyThere()
         {
-            LoadServices(() => ApplicationServices.GameService);
-            // A player who has seen the capsule overlay: its data comes with the campaign that Home loads, and this test opens the game storyboard alone.
-            CampaignData.CutscenesDisplayed.Add("onboardingScene_SetupCapsulePrompt");
-            try
-            {
-                var scan = OpenTrackScan(_engine, GameType.GAME_DEFINITION_ID_CRASHCOURSE);
-                GameObject build = scan.transform.Find("_OnboardingBuildCapsule").gameObject, initiate = scan.transform.Find("_InitiateScan").gameObject;
-                Assert.Single(_engine.Sent, IsBuildTrackPrompt);
+            var scan = TrackScanFromHome(_engine, GameType.GAME_DEFINITION_ID_CRASHCOURSE);
+            GameObject build = scan.transform.Find("_OnboardingBuildCapsule").gameObject, initiate = scan.transform.Find("_InitiateScan").gameObject;
+            Assert.Single(_engine.AllSent, IsBuildTrackPrompt);
 
-                // "Built it" goes on to the scan, and the build step is not prompted again.
-                _engine.Sent.Clear();
-                UserTap(build.transform.Find("_OnboardingBuiltItButton").GetComponent<Button>());
-                Assert.True(initiate.activeSelf);
-                Assert.False(build.activeSelf);
-                Assert.DoesNotContain(_engine.Sent, IsBuildTrackPrompt);
-            }
-            finally { CampaignData.CutscenesDisplayed.Clear(); }
+            // "Built it" goes on to the scan, and the build step is not prompted again.
+            UserTap(build.transform.Find("_OnboardingBuiltItButton").GetComponent<Button>());
+            Assert.True(initiate.activeSelf);
+            Assert.False(build.activeSelf);
+            Assert.Single(_engine.AllSent, IsBuildTrackPrompt);
         }
-    
+
         [Fact]
         public void TheWorldMapDrawsTheScannedTrackAndItsCarsAndPassesOnATapOnAPiece()
         {
-            LoadServices(() => ApplicationServices.GameService);
-            var scan = OpenTrackScan(_engine, GameType.GAME_DEFINITION_ID_RACE);
+            var scan = TrackScanFromHome(_engine, GameType.GAME_DEFINITION_ID_RACE);
+            _engine.Sent.Clear();
             _engine.Deliver(new FromEngineMessage { preGameStateUpdated = new PreGameStateUpdated(PreGameState.ScanningTrack) });
             // The scanning view shows the world map, which asks the engine for the cars.
             var panel = scan.transform.Find("_TrackScan").GetComponentInChildren<sb_FTUE_WorldMap_Panel>();
@@ -92,40 +84,70 @@ namespace Cyvavio.Tests
             Assert.Equal(0.25f, tapped.inputRelativePosition.x, 2);
         }
 
-        // The local host's lobby of one car for this game, then the game storyboard entered at its scan
-        // node, as a storyboard-to-storyboard segue enters it.
-        internal static TrackScan_VC OpenTrackScan(EngineSide engine, uint gameDefinitionId)
+        [DllImport("DriveEngine")] static extern void StandInSetDevFeaturesEnabled(int enabled);
+
+        public new void Dispose()
         {
-            // The game types, as the engine answers the app's request for them (the navigation bar reads their display data).
-            var ids = new[] { GameType.GAME_DEFINITION_ID_RACE, GameType.GAME_DEFINITION_ID_BATTLE, gameDefinitionId }.Distinct();
-            GameTypesFromTheEngine(engine, ids.Select(id => new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition((byte)id, 2, "gameMode." + id, "laps", new string[0], new[] { 3 })).ToArray());
-            engine.Deliver(new FromEngineMessage { newPlayerData = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerData(
-                0, Cyvavio.DriveEngine.GamePlayerType.Host, 0, "host", "", 0, 0, "", 0, new AvatarPaperDoll()) });
-            engine.Deliver(new FromEngineMessage { gameLobbyUpdate = new GameLobbyUpdate {
-                numObjects = 1, gameId = 7, gameLobbyState = Cyvavio.DriveEngine.GameService.GameLobbyState.CollectingData,
-                hostState = Cyvavio.DriveEngine.GameService.HostPreGameLobbyState.LobbyReady, gameDefinitionId = gameDefinitionId, valueToReach = 5, isLocal = true,
-                vehicleIds = new ulong[1], assignmentStates = new Cyvavio.DriveEngine.VehicleAssignmentState[1],
-                connectionStates = new Cyvavio.DriveEngine.VehicleConnectionState[1], batteryStates = new Cyvavio.DriveEngine.VehicleBatteryState[1],
-                firmwareStates = new byte[1], vehicleLevels = new byte[1], gamePlayerIds = new byte[] { 0 }, slotIds = new byte[] { 0 },
-                clientLobbyStates = new[] { (uint)Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady },
-                connectionTypes = new Cyvavio.DriveEngine.NetworkService.ConnectionType[1], teamIds = new sbyte[1],
-                activeMutators = new MG.MutatorData[0], roadMapFileName = "" } });
-            var game = PrefabLoader.Instance.InstantiatePrefab("GameV2_Storyboard_OD").GetComponent<GameV2_Storyboard>();
-            game.SetAlternativeInitalNode("TrackScan");
+            StandInSetDevFeaturesEnabled(0);
+            base.Dispose();
+        }
+
+        // From the player's boot to Home, then as a user goes: Play, open play, the mode (Race's cell, else with dev
+        // features on the mode screen's dev row) and its Select; the engine's lobby then holds the host and a commander,
+        // each with a connected car (and the engine's other word given), and match setup's Create opens the track scan.
+        internal static TrackScan_VC TrackScanFromHome(EngineSide engine, uint mode, params FromEngineMessage[] engineSays)
+        {
+            var devRow = new Dictionary<uint, string> { { GameType.GAME_DEFINITION_ID_CRASHCOURSE, "CrashCourse" }, { GameType.GAME_DEFINITION_ID_SDK, "SDK Mode" } };
+            StandInSetDevFeaturesEnabled(devRow.ContainsKey(mode) ? 1 : 0);
+            var home = BootPlayerToHome();
+            engine.Deliver(PlayTests.NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 200));
+            Tap(home, "_OpenPlayButton");
+            Tap((Component)home.NavigationController.VisibleViewController(), "_OpenPlayButton");
+            var openPlay = Assert.IsType<OpenPlayV2_Storyboard>(home.NavigationController.VisibleViewController());
+            if (devRow.ContainsKey(mode))
+            {
+                var dev = SceneDirector.Instance.Context.NewGuyDev;
+                if (GameType.GetGameType(mode) == null) // a dev mode, which the engine lists where the start's list lacks it
+                    engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition((byte)mode, 2, "gameMode." + mode, "laps", new string[0], new[] { 3 }) }) });
+                UserTap(dev.DevToggleButton);
+                FrameLoop.Run(30);
+                UserTap(dev.GetComponentsInChildren<Transform>(true).First(t => t.name == "_TestButtonList").GetComponentsInChildren<Button>(true).Single(b => b.GetComponentInChildren<Text>(true).text == devRow[mode]));
+            }
+            else
+                UserTap(openPlay.VisibleViewController().GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text == "RACE").GetComponent<Button>());
+            engine.Deliver(PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby))); // the host's new game, then the mode
+            engine.Deliver(PlayTests.LobbyUpdate(mode, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby)));
+            // The engine seats the commander that the mode asks for (crash course's), else the start data's crashbot.
+            var seat = engine.Sent.LastOrDefault(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI);
+            engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, seat != null ? seat.setSlotAI.commanderId : 1));
+            engine.Deliver(PlayTests.Connected(0));
+            engine.Deliver(PlayTests.Connected(1));
+            var lobby = PlayTests.LobbyUpdate(mode, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby), (1, 1, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby));
+            lobby.gameLobbyUpdate.vehicleIds = new[] { 8UL << 32 | 2, 9UL << 32 | 1 };
+            lobby.gameLobbyUpdate.connectionStates = new[] { Cyvavio.DriveEngine.VehicleConnectionState.Connected, Cyvavio.DriveEngine.VehicleConnectionState.Connected };
+            engine.Deliver(lobby);
+            FrameLoop.Run(60);
+            Tap(Assert.IsType<GameModeDetailVC>(openPlay.VisibleViewController()), "_SelectButton");
+            var game = Assert.IsType<GameV2_Storyboard>(openPlay.VisibleViewController());
+            foreach (var message in engineSays)
+                engine.Deliver(message);
             FrameLoop.Run(30);
+            Tap(Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController()), "_CreateGameButton");
             return Assert.IsType<TrackScan_VC>(game.VisibleViewController());
+        }
+
+        // A user's tap on the screen's button of that name, and the frames after it.
+        static void Tap(Component screen, string button)
+        {
+            UserTap(screen.GetComponentsInChildren<Button>(true).Single(b => b.name == button));
+            FrameLoop.Run(60);
         }
 
         [Fact]
         public void AHostWhoseTrackIsKnownSeesOnlyTheSkipStepWithThatTrackDrawnSkipsToLineUpOnItAndGoesBackToMatchSetup()
         {
-            // The asset cache and the theme system, as the boot scene holds them: the pieces' images pick their sprites through them.
-            new GameObject("ResourceCache").AddComponent<ResourceCache>();
-            new GameObject("ThemeSystem").AddComponent<OverdriveThemeSystem>();
-            LoadServices(() => ApplicationServices.GameService);
-            _engine.Deliver(new FromEngineMessage { skipScanAvailable = new SkipScanAvailable(true) });
-            _engine.Deliver(new FromEngineMessage { trackDetectionComplete = new TrackDetectionComplete(new int[0], Gen1TrackCode.Invalid, false, "BRRSRRE") });
-            var scan = OpenTrackScan(_engine, GameType.GAME_DEFINITION_ID_RACE);
+            var scan = TrackScanFromHome(_engine, GameType.GAME_DEFINITION_ID_RACE, new FromEngineMessage { skipScanAvailable = new SkipScanAvailable(true) },
+                new FromEngineMessage { trackDetectionComplete = new TrackDetectionComplete(new int[0], Gen1TrackCode.Invalid, false, "BRRSRRE") });
 
             Assert.Equal(new[] { false, true, false, false }, PhaseViews(scan).Select(v => v.activeSelf));
             var previous = scan.GetComponentInChildren<TrackTopologyView>();
@@ -140,8 +162,8 @@ namespace Cyvavio.Tests
             var game = (GameV2_Storyboard)scan.NavigationController;
             _engine.Sent.Clear();
             UserTap(game.NavigationBar.BackButton);
-            FrameLoop.Run(60);
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.resetGame);
+            FrameLoop.Run(60);
             Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController());
         }
 
@@ -154,9 +176,8 @@ namespace Cyvavio.Tests
         [Fact]
         public void TheTrackScanScreenFollowsTheEnginesScanAndShowsItsErrorAsTheCodeSays()
         {
-            LoadServices(() => ApplicationServices.GameService);
+            var scan = TrackScanFromHome(_engine, GameType.GAME_DEFINITION_ID_RACE);
             var gs = ApplicationServices.GameService;
-            var scan = OpenTrackScan(_engine, GameType.GAME_DEFINITION_ID_RACE);
             var game = (GameV2_Storyboard)scan.NavigationController;
             GameObject initiate = scan.transform.Find("_InitiateScan").gameObject, scanning = scan.transform.Find("_TrackScan").gameObject;
             Assert.Equal(new[] { false, false, true, false }, PhaseViews(scan).Select(v => v.activeSelf)); // a new track: ready to scan
