@@ -68,6 +68,8 @@ public class ChapterSelectVC : ViewController
         
         SceneDirector.Instance.OverlayDirector.OnSceneStart -= SceneStarted;
         SceneDirector.Instance.OverlayDirector.OnSceneEnd -= SceneEnded;
+        ((ChapterSelectCellBinding)_ChapterList.CellBinding).DidSelectChapter -= _DidSelectChapter;
+        _ChapterList.OnLayoutListView -= HandleDidLayoutListView;
     }
 
 	public override void NavigationControllerBackPressed(NavigationController navigationController)

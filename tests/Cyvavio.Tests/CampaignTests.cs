@@ -560,6 +560,17 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void BackFromAChaptersMissionsWithTheBarsBackButtonTheChapterTappedAgainOpensOneMissionScreen()
+        {
+            var nav = FirstMissionFromHome().NavigationController;
+            UserTap(nav.NavigationBar.BackButton);
+            FrameLoop.Run(60);
+            UserTap(Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView).GetComponentsInChildren<ChapterSelectCell>()[0].CellButton);
+            FrameLoop.Run(60);
+            Assert.Single(Enumerable.Range(0, nav.ViewControllerCount()), i => nav.ViewControllerAtIndex(i) is ChapterMissionSelectVC);
+        }
+
+        [Fact]
         public void TheTournamentsChapterSelectOnTheFirstVisitShowsTheNextMissionsShippedCutsceneThenEntersItsChapterTheNextLockedUntilItsMissionIsWonOnARematchAndTheLastMissionsWinShowsTheChampion()
         {
             var missions = FirstMissionFromHome();
