@@ -78,17 +78,20 @@ namespace Cyvavio.Tests
             CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.HasSeenNotificationOptInPrePrompt, 1);
             try
             {
-                // The start schedules the downloaded prompt, already due. The player plays four matches the engine ends
-                // normally and one it ends on a crash; then Home's dev button starts the second navigation system.
+                // The start schedules the downloaded prompt, already due. The player plays three matches the engine ends
+                // normally and one it ends on a crash; then Home's dev button starts the second navigation system (the start
+                // again), after which a fourth match ends normally, counted once.
                 void GameEnds(GameEndState end) { _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(end) }); }
                 void AppComesBack() { FrameLoop.ApplicationPause(true); FrameLoop.ApplicationPause(false); FrameLoop.Run(30); }
                 var home = BootPlayerToHome();
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < 3; i++)
                     GameEnds(GameEndState.GameEndStateNormal);
                 GameEnds(GameEndState.GameEndStateCrashed);
                 home.LoadNewStoryboardSystem();
                 Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return GameManager.NavigationController != null
                     && UnityEngine.Object.FindObjectsOfType<sb_Home_ViewController>().Any(vc => vc.isActiveAndEnabled); }, 3600));
+                GameEnds(GameEndState.GameEndStateNormal);
+                Assert.Equal(4, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.MatchesSinceFeedbackFeature, 0));
                 Assert.Equal(new List<string> { "rate_us" }, UserFeedbackController.CurrentlyLoadedPendingFeedback.FeedbackList);
                 _engine.Deliver(new FromEngineMessage { accountUpdatedCallback = new AccountUpdatedCallback(
                     "u-2", "p-9", "ACE", "ace@cars.com", true, ProfileAccountConnectionState.ProfileAccountConnectionStateValidSession, "active", "2001-03-09", true) });

@@ -89,6 +89,8 @@ namespace Cyvavio {
 
     private static void InitializeService<T>(ref T service, string name) where T : IService, new() {
       DAS.Debug("ApplicationServices.Initialize", name);
+      // The start again (a later boot scene) replaces the service: the one it replaces leaves the engine's messages.
+      if (service != null) ExternalInterfaceMessageDispatcher.Dispatcher.UnsubscribeAll(service);
       service = new T();
       service.Initialize();
     }
