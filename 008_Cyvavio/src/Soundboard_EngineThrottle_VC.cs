@@ -112,6 +112,7 @@ public class Soundboard_EngineThrottle_VC : ViewController
     // were.
     SendThrottleModeMsg(ThrottleMode.Off);
     AudioController.PostSoundboardActionMessage(ActionType.UnloadSoundboard);
+    ExternalInterfaceMessageDispatcher.Dispatcher.Unsubscribe(FromEngineMessage.Tag.devThrottleUpdateMessage, this);
   }
 
   protected override void RegisterCallbacks()
@@ -126,6 +127,20 @@ public class Soundboard_EngineThrottle_VC : ViewController
     _LongCurveButton.onClick.AddListener(new UnityEngine.Events.UnityAction(OnLongCurve));
     _JumpButton.onClick.AddListener(new UnityEngine.Events.UnityAction(OnJump));
     _UseWeaponButton.onClick.AddListener(new UnityEngine.Events.UnityAction(OnTractorBeam));
+  }
+
+  protected override void UnregisterCallbacks()
+  {
+    _ThrottleSlider.onValueChanged.RemoveListener(new UnityEngine.Events.UnityAction<float>(OnThrottleChanged));
+    _StartStopButton.onClick.RemoveListener(new UnityEngine.Events.UnityAction(OnStartStop));
+    _LockDecelButton.onClick.RemoveListener(new UnityEngine.Events.UnityAction(OnToggleLockDecelState));
+    _BrakeButton.onClick.RemoveListener(new UnityEngine.Events.UnityAction(OnBrake));
+    _LaneChangeButton.onClick.RemoveListener(new UnityEngine.Events.UnityAction(OnLaneChange));
+    _StartingLineButton.onClick.RemoveListener(new UnityEngine.Events.UnityAction(OnStartingLine));
+    _SingleCurveButton.onClick.RemoveListener(new UnityEngine.Events.UnityAction(OnSingleCurve));
+    _LongCurveButton.onClick.RemoveListener(new UnityEngine.Events.UnityAction(OnLongCurve));
+    _JumpButton.onClick.RemoveListener(new UnityEngine.Events.UnityAction(OnJump));
+    _UseWeaponButton.onClick.RemoveListener(new UnityEngine.Events.UnityAction(OnTractorBeam));
   }
 
   private void HandleThrottleUpdateMessage(FromEngineMessage message)

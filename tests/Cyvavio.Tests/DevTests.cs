@@ -522,43 +522,51 @@ namespace Cyvavio.Tests
         [Fact]
         public void TheSoundBoardShowsTheKeptVolumesSavesAMovedSliderAndEachOfItsBoardsListsItsEvents()
         {
-            var board = OpenSoundBoard();
-            var panels = board.GetComponentsInChildren<Cyvavio.Dev.VolumeChannelPanel>();
-            Assert.Equal(new[] { "Music Volume", "SFX Volume", "Voice Volume", "Vehicle Throttle" }, panels.Select(p => Part<Text>(p, "_Title").text));
-            var kept = new float[] { Cyvavio.Audio.GameAudioClient.VolumeMusic, Cyvavio.Audio.GameAudioClient.VolumeSFX, Cyvavio.Audio.GameAudioClient.VolumeVoice, Cyvavio.Audio.GameAudioClient.VolumeVehicleThrottle };
-            Assert.Equal(kept, panels.Select(p => p.VolumeValue)); // the volumes the player keeps
-            Assert.Equal("Play", Part<Text>(panels[0], "Title").text); // the title under its play button
-            Part<Slider>(panels[0], "VolumeSlider").value = 60.4f;
-            Assert.Equal(60, Cyvavio.Audio.GameAudioClient.VolumeMusic);
-            Assert.Equal(60, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.AudioVolumeMusic, -1));
-            Assert.Equal(kept[1], Cyvavio.Audio.GameAudioClient.VolumeSFX);
-
-            // Each board lists its events (and the commanders, cars or items they are for): the cars of the engine's catalogue of every model.
-            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
-            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateVehicleTypes(Cyvavio.Models.VehiclePool.ModelIds
-                .Select(id => new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(id, "vehicle" + id, "Vehicle" + id, "vehicle_" + id, "", MG.VehicleClass.Car)).ToArray()) });
-            int Count(System.Type t) { return System.Enum.GetValues(t).Length; }
-            var boards = new (string button, System.Type screen, int[] lists)[] {
-                ("_CommanderVOButton", typeof(Cyvavio.Dev.SoundBoard_CommanderVO_ViewController), new[] { CommanderType.GetCommanderTypes().Count, Count(typeof(Cyvavio.DriveEngine.EmotionService.CommanderEmotionEvent)) }),
-                ("_VehicleVOButton", typeof(Cyvavio.Dev.Soundboard_VehicleVO_ViewController), new[] { Cyvavio.Models.VehiclePool.ModelIds.Length, Count(typeof(Cyvavio.DriveEngine.EmotionService.VehicleEmotionEvent)) }),
-                ("_VehicleItemButton", typeof(Cyvavio.Dev.VehicleItem_ViewController), new[] { GameItem.GetItems().Count, Count(typeof(Cyvavio.DriveEngine.Audio.Soundboard.ItemEventType)) }),
-                ("_EngineThrottleButton", typeof(Soundboard_EngineThrottle_VC), new[] { Cyvavio.Models.VehiclePool.ModelIds.Length }),
-                ("_AnnouncerButton", typeof(Cyvavio.Dev.Soundboard_VO_ViewController), new[] { Count(typeof(Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent)), 1 }) };
-            foreach (var b in boards)
+            // The sound board and each of its boards open and close with no error logged (no subscription duplicated).
+            var errors = new List<string>();
+            System.Action<string, LogType> logged = (message, type) => { if (type == LogType.Error) errors.Add(message); };
+            Debug.onLog += logged;
+            try
             {
-                UserTap(Part<Button>(board, b.button));
-                FrameLoop.Run(60);
-                var screen = board.NavigationController.VisibleViewController();
-                Assert.IsType(b.screen, screen);
-                Assert.Equal(b.lists, screen.GetComponentsInChildren<Cyvavio.Core.UI.ListView>().Select(l => (int)l.Count));
-                UserTap(board.NavigationController.NavigationBar.BackButton); // back to the dev settings, which open the sound board again
-                FrameLoop.Run(60);
-                var settings = Assert.IsType<Cyvavio.Dev.AppSettings_Dev_ViewController>(board.NavigationController.VisibleViewController());
-                UserTap(Part<Button>(settings, "SoundBoardButton"));
-                FrameLoop.Run(60);
-                board = Assert.IsType<Cyvavio.Dev.SoundBoard_Root_ViewController>(settings.PresentedViewController);
+                var board = OpenSoundBoard();
+                var panels = board.GetComponentsInChildren<Cyvavio.Dev.VolumeChannelPanel>();
+                Assert.Equal(new[] { "Music Volume", "SFX Volume", "Voice Volume", "Vehicle Throttle" }, panels.Select(p => Part<Text>(p, "_Title").text));
+                var kept = new float[] { Cyvavio.Audio.GameAudioClient.VolumeMusic, Cyvavio.Audio.GameAudioClient.VolumeSFX, Cyvavio.Audio.GameAudioClient.VolumeVoice, Cyvavio.Audio.GameAudioClient.VolumeVehicleThrottle };
+                Assert.Equal(kept, panels.Select(p => p.VolumeValue)); // the volumes the player keeps
+                Assert.Equal("Play", Part<Text>(panels[0], "Title").text); // the title under its play button
+                Part<Slider>(panels[0], "VolumeSlider").value = 60.4f;
+                Assert.Equal(60, Cyvavio.Audio.GameAudioClient.VolumeMusic);
+                Assert.Equal(60, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.AudioVolumeMusic, -1));
+                Assert.Equal(kept[1], Cyvavio.Audio.GameAudioClient.VolumeSFX);
+
+                // Each board lists its events (and the commanders, cars or items they are for): the cars of the engine's catalogue of every model.
+                _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateVehicleTypes(Cyvavio.Models.VehiclePool.ModelIds
+                    .Select(id => new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(id, "vehicle" + id, "Vehicle" + id, "vehicle_" + id, "", MG.VehicleClass.Car)).ToArray()) });
+                int Count(System.Type t) { return System.Enum.GetValues(t).Length; }
+                var boards = new (string button, System.Type screen, int[] lists)[] {
+                    ("_CommanderVOButton", typeof(Cyvavio.Dev.SoundBoard_CommanderVO_ViewController), new[] { CommanderType.GetCommanderTypes().Count, Count(typeof(Cyvavio.DriveEngine.EmotionService.CommanderEmotionEvent)) }),
+                    ("_VehicleVOButton", typeof(Cyvavio.Dev.Soundboard_VehicleVO_ViewController), new[] { Cyvavio.Models.VehiclePool.ModelIds.Length, Count(typeof(Cyvavio.DriveEngine.EmotionService.VehicleEmotionEvent)) }),
+                    ("_VehicleItemButton", typeof(Cyvavio.Dev.VehicleItem_ViewController), new[] { GameItem.GetItems().Count, Count(typeof(Cyvavio.DriveEngine.Audio.Soundboard.ItemEventType)) }),
+                    ("_EngineThrottleButton", typeof(Soundboard_EngineThrottle_VC), new[] { Cyvavio.Models.VehiclePool.ModelIds.Length }),
+                    ("_AnnouncerButton", typeof(Cyvavio.Dev.Soundboard_VO_ViewController), new[] { Count(typeof(Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent)), 1 }) };
+                foreach (var b in boards)
+                {
+                    UserTap(Part<Button>(board, b.button));
+                    FrameLoop.Run(60);
+                    var screen = board.NavigationController.VisibleViewController();
+                    Assert.IsType(b.screen, screen);
+                    Assert.Equal(b.lists, screen.GetComponentsInChildren<Cyvavio.Core.UI.ListView>().Select(l => (int)l.Count));
+                    UserTap(board.NavigationController.NavigationBar.BackButton); // back to the dev settings, which open the sound board again
+                    FrameLoop.Run(60);
+                    var settings = Assert.IsType<Cyvavio.Dev.AppSettings_Dev_ViewController>(board.NavigationController.VisibleViewController());
+                    UserTap(Part<Button>(settings, "SoundBoardButton"));
+                    FrameLoop.Run(60);
+                    board = Assert.IsType<Cyvavio.Dev.SoundBoard_Root_ViewController>(settings.PresentedViewController);
+                }
+                Assert.Equal(new[] { 60f, kept[1], kept[2], kept[3] }, board.GetComponentsInChildren<Cyvavio.Dev.VolumeChannelPanel>().Select(p => p.VolumeValue)); // kept
             }
-            Assert.Equal(new[] { 60f, kept[1], kept[2], kept[3] }, board.GetComponentsInChildren<Cyvavio.Dev.VolumeChannelPanel>().Select(p => p.VolumeValue)); // kept
+            finally { Debug.onLog -= logged; }
+            Assert.Empty(errors);
         }
 
         [Fact]
