@@ -573,6 +573,23 @@ namespace Cyvavio.Tests
             return Assert.IsType<sb_Gamepad_ViewController>(SceneDirector.Instance.CurrentVisibleView);
         }
 
+        // The engine ends the mission's game against the commander in slot 1: the ranks, for a win the commander's two
+        // stars for the player, its rewards, the normal end. The results follow the versus screen.
+        void GameEnded(uint commander, bool win)
+        {
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(me, (byte)(win ? 0 : 1), 25) });
+            _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(1, (byte)(win ? 1 : 0), 0) });
+            if (win)
+                _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars((ushort)commander, (byte)ECommanderStarType.eCST_2, 1) });
+            _engine.Deliver(new FromEngineMessage { commanderRewardsUpdatedCallback = new CommanderRewardsUpdatedCallback((ushort)commander, new EngineMetaGame.LootReceived[0]) });
+            _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
+            FrameLoop.Run(60);
+            var versus = Assert.IsType<ResultVersus_ViewController>(SceneDirector.Instance.CurrentVisibleView);
+            UserTap(versus.GetComponentInChildren<UnityEngine.UI.Button>()); // its one button, Continue
+            Assert.True(FrameLoop.RunUntil(() => SceneDirector.Instance.CurrentVisibleView is Results_ViewController, 900)); // after the medals
+        }
+
         [Fact]
         public void BackFromAChaptersMissionsWithTheBarsBackButtonTheChapterTappedAgainOpensOneMissionScreen()
         {
@@ -612,25 +629,14 @@ namespace Cyvavio.Tests
                 _engine.Deliver(TournamentLobby(3, gameId, (0, me, ready), (1, 1, ready)));
                 FrameLoop.Run(60);
             }
-            // From match setup the race started; the engine moves the track scan on to the countdown, then ends the game:
-            // the ranks, for a win the commander's two stars for the player, its rewards, the normal end. The results
-            // follow the versus screen.
+            // From match setup the race started; the engine moves the track scan on to the countdown, then ends the game.
             void Race(uint commander, bool win)
             {
                 Press(Assert.IsType<MatchSetup_ViewController>(SceneDirector.Instance.CurrentVisibleView), "_CreateGameButton");
                 _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
                 FrameLoop.Run(60);
                 Assert.IsType<sb_Gamepad_ViewController>(SceneDirector.Instance.CurrentVisibleView);
-                _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(me, (byte)(win ? 0 : 1), 25) });
-                _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(1, (byte)(win ? 1 : 0), 0) });
-                if (win)
-                    _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars((ushort)commander, (byte)ECommanderStarType.eCST_2, 1) });
-                _engine.Deliver(new FromEngineMessage { commanderRewardsUpdatedCallback = new CommanderRewardsUpdatedCallback((ushort)commander, new EngineMetaGame.LootReceived[0]) });
-                _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
-                FrameLoop.Run(60);
-                var versus = Assert.IsType<ResultVersus_ViewController>(SceneDirector.Instance.CurrentVisibleView);
-                versus.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke(); // its one button, Continue
-                Assert.True(FrameLoop.RunUntil(() => SceneDirector.Instance.CurrentVisibleView is Results_ViewController, 900)); // after the medals
+                GameEnded(commander, win);
             }
             // The winner's Continue: the engine's rematch lobby, and the chapter select.
             void PlayToAWin(ChapterMissionSelectVC mission, ulong gameId)
@@ -686,17 +692,7 @@ namespace Cyvavio.Tests
             charged.gameLobbyUpdate.batteryStates[0] = Cyvavio.DriveEngine.VehicleBatteryState.Full;
             _engine.Deliver(charged);
 
-            // The engine ends the game: the player first, crashbot's two stars for the player, its rewards, the normal
-            // end. The results follow the versus screen.
-            _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(me, 0, 25) });
-            _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(1, 1, 0) });
-            _engine.Deliver(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars((ushort)crashbot, (byte)ECommanderStarType.eCST_2, 1) });
-            _engine.Deliver(new FromEngineMessage { commanderRewardsUpdatedCallback = new CommanderRewardsUpdatedCallback((ushort)crashbot, new EngineMetaGame.LootReceived[0]) });
-            _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
-            FrameLoop.Run(60);
-            var versus = Assert.IsType<ResultVersus_ViewController>(SceneDirector.Instance.CurrentVisibleView);
-            versus.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke(); // its one button, Continue
-            Assert.True(FrameLoop.RunUntil(() => SceneDirector.Instance.CurrentVisibleView is Results_ViewController, 900)); // after the medals
+            GameEnded(crashbot, true);
 
             // The winner's Continue: the engine's rematch lobby, and the chapter select shows the stars, the second chapter open.
             Press(SceneDirector.Instance.CurrentVisibleView, "_ContinueButton");
