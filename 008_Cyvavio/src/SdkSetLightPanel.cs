@@ -24,15 +24,22 @@ public class SdkSetLightPanel : SdkPanel
     SetupUi();
   }
 
-  /// <summary>
-  /// Adds a listener on every enable, so repeated enables multiply sends.
-  /// </summary>
+  private bool _InitializedUI = false;
+
   private void SetupUi()
   {
+    // Listeners are added only once, because OnEnable runs on every activation and would otherwise
+    // stack duplicate listeners.
+    if (_InitializedUI)
+    {
+      return;
+    }
+
     _SendMessageButton.onClick.AddListener(() =>
     {
       SendLightCommand();
     });
+    _InitializedUI = true;
   }
 
   private void SendLightCommand()

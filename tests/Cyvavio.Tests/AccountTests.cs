@@ -659,5 +659,34 @@ namespace Cyvavio.Tests
                 CampaignData.CurrentCampaign = null;
             }
         }
+
+        [Fact]
+        public void TheProfilesAccountButtonAndManageAccountsEmailButtonReadTheirLabels()
+        {
+            var home = BootPlayerToHome();
+            UserTap(home.GetComponentInChildren<ProgressionOverlayView>().ProfileButton);
+            FrameLoop.Run(60);
+            var profile = Assert.IsType<ProfileHome_ViewController>(Assert.IsType<Profile_Storyboard>(home.NavigationController.VisibleViewController()).VisibleViewController());
+            System.Func<Component, string> label = button => button.GetComponentInChildren<Cyvavio.UI.OverdriveText>().DisplayText;
+            var account = Part<Cyvavio.UI.OverdriveButton>(profile, "_AccountSignupLogoutButton");
+            Assert.Equal("cyvavioButton.signUp / cyvavioButton.login", label(account));
+
+            // The engine's answer to the account data the profile asked for: a driver logged in, who may log out or manage the account.
+            Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestAccountData);
+            _engine.Deliver(new FromEngineMessage { accountUpdatedCallback = new AccountUpdatedCallback("u-2", "p-9", "ACE", "ace@cars.com", true,
+                ProfileAccountConnectionState.ProfileAccountConnectionStateValidSession, "active", "2001-03-09", true) });
+            Assert.Equal("cyvavioButton.logout", label(account));
+            UserTap(Part<Cyvavio.UI.OverdriveButton>(profile, "_ManageAccountButton"));
+            FrameLoop.Run(60);
+            var manage = Assert.IsType<ManageAccount_Storyboard>(profile.NavigationController.VisibleViewController());
+            var enter = Assert.IsType<ManageAccountEnterPassword_ViewController>(manage.VisibleViewController());
+            enter.PasswordInputField.text = "s3cretpw";
+            enter.PasswordInputField.OnSubmit(null);
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.verifyUsernamePassword);
+            _engine.Deliver(new FromEngineMessage { accountLoginCallback = new AccountLoginCallback("u-2", true, 0) });
+            FrameLoop.Run(60);
+            var manageHome = Assert.IsType<ManageAccountHome_ViewController>(manage.VisibleViewController());
+            Assert.Equal("account.manageAccountHomeScreen.changeEmailButton", label(manageHome.EmailButton));
+        }
     }
 }

@@ -204,6 +204,14 @@ namespace Cyvavio.Tests
             Assert.Equal(1, lights.vehicleId);
             Assert.Equal(BaseStation.ESdkLightId.MachineGuns, lights.lightId);
             Assert.False(lights.lightOn);
+
+            // The panel shown again (another panel, then Lights): one Send still sends one setLights.
+            var sdk = panel.GetComponentInParent<GamepadSDKVC_OD>();
+            UserTap(Part<Button>(sdk, "Control"));
+            UserTap(Part<Button>(sdk, "Lights"));
+            _engine.Sent.Clear();
+            UserTap(Part<Button>(panel, "_SendMessageButton"));
+            Assert.Equal(BaseStation.ESdkLightId.MachineGuns, Assert.Single(SentSdk()).setLights.lightId);
         }
 
         [Fact]
@@ -908,6 +916,73 @@ namespace Cyvavio.Tests
             Assert.False(Cyvavio.Core.Notifications.CyvavioNotificationsController.HasLocalNotificationBeenScheduled(12));
             Assert.True(Cyvavio.Core.Notifications.CyvavioNotificationsController.HasLocalNotificationBeenScheduled(9));
             Assert.Equal(new[] { "id: 9" }, buttons());
+        }
+    }
+
+    /// <summary>The dev menu of the app booted to Home with its dev features on: a row that takes parameters, and the car pool page.</summary>
+    public class DevMenuPageTests : EngineTest, System.IDisposable
+    {
+        [DllImport("DriveEngine")] static extern void StandInSetDevFeaturesEnabled(int enabled);
+
+        public new void Dispose()
+        {
+            StandInSetDevFeaturesEnabled(0);
+            base.Dispose();
+        }
+
+        static T Part<T>(Component owner, string name) where T : Component
+        {
+            return owner.GetComponentsInChildren<Transform>(true).First(t => t.name == name).GetComponent<T>();
+        }
+
+        // The dev menu, opened on Home.
+        NewGuyDev OpenDevMenu()
+        {
+            StandInSetDevFeaturesEnabled(1);
+            BootPlayerToHome();
+            var dev = SceneDirector.Instance.Context.NewGuyDev;
+            FrameLoop.Step();
+            UserTap(dev.DevToggleButton);
+            FrameLoop.Run(30);
+            return dev;
+        }
+
+        [Fact]
+        public void HomesFakeBuySkuRowAsksItsSkuInTheParameterDialogAndCallSendsItToTheEngine()
+        {
+            var dev = OpenDevMenu();
+            var dialog = Part<Transform>(dev, "ParameterDialog").gameObject;
+            Assert.False(dialog.activeInHierarchy);
+            UserTap(Part<Transform>(dev, "_TestButtonList").GetComponentsInChildren<Button>().Single(b => b.GetComponentInChildren<Text>().text == "FakeBuySku"));
+            Assert.True(dialog.activeInHierarchy);
+            Assert.Equal("FakeBuySku(ulong sku)", Part<Text>(dialog.transform, "Title").text);
+            var sku = Assert.Single(dialog.GetComponentsInChildren<DevParameterCell>());
+            Assert.Equal("ulong sku", sku.Label.text);
+
+            sku.Input.text = "1234";
+            _engine.Sent.Clear();
+            UserTap(Part<Button>(dialog.transform, "Call"));
+            Assert.Equal(new[] { "1234" }, Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.fakeBuySku).fakeBuySku.partialSkus);
+            Assert.False(dialog.activeInHierarchy);
+            Assert.Contains("FakeBuySku(ulong sku) => null", Part<Text>(dev, "_DevConsole").text);
+        }
+
+        [Fact]
+        public void TheCarPoolButtonOpensTheCarPoolWhoseConnectionToolOpensAndClosesBackToThePool()
+        {
+            var dev = OpenDevMenu();
+            UserTap(Part<Button>(dev, "_CarPoolButton"));
+            FrameLoop.Step();
+            var pool = Part<Transform>(dev, "_AlternateBody").GetComponentInChildren<OverDevCarPool>();
+            Assert.Same(dev, pool.NewGuyDev);
+
+            UserTap(Part<Button>(pool, "ConnectionToolButton"));
+            FrameLoop.Run(30);
+            var tool = Assert.IsType<ConnectionToolView>(pool.PresentedViewController);
+            UserTap(Part<Button>(tool, "_CloseButton"));
+            FrameLoop.Run(30);
+            Assert.Null(pool.PresentedViewController);
+            Assert.True(tool == null);
         }
     }
 }

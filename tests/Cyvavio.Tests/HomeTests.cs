@@ -217,7 +217,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void TheSettingsAcknowledgementsButtonShowsTheShippedAcknowledgementsAndBackReturnsToTheSettings()
+        public void TheSettingsAcknowledgementsButtonPagesThroughTheShippedAcknowledgementsAndBackReturnsToTheSettings()
         {
             var home = BootToHome();
             var nav = home.NavigationController;
@@ -227,8 +227,16 @@ namespace Cyvavio.Tests
             UserTap(Part<Button>(settings, "_acknowledgementsButton"));
             FrameLoop.Run(60);
             var acknowledgements = Assert.IsType<Acknowledgements_ViewController>(nav.VisibleViewController());
-            Assert.StartsWith("LitJSON", Part<Text>(acknowledgements, "AcknowledgementsText").text);
+            var text = Part<Text>(acknowledgements, "AcknowledgementsText");
+            Assert.StartsWith("DOTween", text.text);
             Assert.False(Part<Button>(acknowledgements, "_previousButton").interactable); // the first section
+
+            // A section for each outside library: Next shows the last, Previous the first again.
+            UserTap(Part<Button>(acknowledgements, "_nextButton"));
+            Assert.StartsWith("JSONObject", text.text);
+            Assert.False(Part<Button>(acknowledgements, "_nextButton").interactable);
+            UserTap(Part<Button>(acknowledgements, "_previousButton"));
+            Assert.StartsWith("DOTween", text.text);
 
             UserTap(nav.NavigationBar.BackButton);
             FrameLoop.Run(60);
@@ -456,7 +464,11 @@ namespace Cyvavio.Tests
                 _engine.Deliver(new FromEngineMessage { accountLoginCallback = new AccountLoginCallback("u-2", false, 2) });
                 FrameLoop.Run(30);
                 foreach (var alert in nav.ForegroundView.GetSubviews().OfType<Cyvavio.Core.UI.Navigation.AlertView>().ToList())
-                    UserTap(alert.GetComponentsInChildren<Button>().Single(b => b.name == "_OKButton")); // its alert, shown twice
+                {
+                    var ok = alert.GetComponentsInChildren<Button>().Single(b => b.name == "_OKButton");
+                    Assert.Equal("OK", ok.GetComponentInChildren<Text>().text); // the default alert's own label
+                    UserTap(ok); // its alert, shown twice
+                }
                 UserTap(login.Navbar.GetComponentInChildren<Button>()); // its back button
                 FrameLoop.Run(30);
                 choice = Assert.IsType<sb_FTUE_ProfileChoiceViewController>(nav.NavigationView.ViewController);
