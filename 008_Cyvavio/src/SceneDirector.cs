@@ -81,7 +81,8 @@ public class SceneDirector : MonoBehaviour {
     };
 
     // The NewGuyDev object is created only with dev features on and only when none with that tag
-    // exists, so repeat starts do not stack copies.
+    // exists, so repeat starts do not stack copies; the one that outlived a scene load serves the
+    // new scene.
     if (DriveEngineContext.sInstance && DriveEngineContext.sInstance.AreDevFeaturesEnabled()) {
       GameObject go = GameObject.FindWithTag("NewGuyDev");
       if (go == null) {
@@ -90,6 +91,8 @@ public class SceneDirector : MonoBehaviour {
         // Context is set in Awake, which Unity runs during AddComponent, so it is already assigned
         // here.
         _SceneDirectorInstance.Context.NewGuyDev = newGuyDev.GetComponent<NewGuyDev>();
+      } else {
+        _SceneDirectorInstance.Context.NewGuyDev = go.GetComponent<NewGuyDev>();
       }
     }
   }

@@ -267,12 +267,13 @@ EXPORT uint32_t StandInTakeAppMessages(unsigned char *bytes, uint32_t cap)
 /* ---------------------------------------------------------------------------------------
  * Console vars and functions (ConsoleVarMenu.cs)
  * Vars live in a table of name -> value string; numeric reads parse the string ("true" and
- * "false" read as 1 and 0). A var that was never set, or was reset, is at its default:
- * empty string, 0. The engine's own vars and functions are not rebuilt: the menu lists the vars
- * the table keeps, no functions, and calling a function writes no output.
+ * "false" read as 1 and 0). A var that was never set is at its default: empty string, 0; a reset
+ * var stays in the table at its kind's default ("false", "0", or empty) until it is set again. The
+ * engine's own vars and functions are not rebuilt: the menu lists the vars the table keeps, no
+ * functions, and calling a function writes no output.
  * ------------------------------------------------------------------------------------- */
 
-typedef struct { char *name; char *value; } ConsoleVar;
+typedef struct { char *name; char *value; int isDefault; } ConsoleVar;
 
 static ConsoleVar *g_vars = NULL;
 static size_t g_varCount = 0;
@@ -299,6 +300,7 @@ static void set_var(const char *name, const char *value)
   if (var != NULL) {
     free(var->value);
     var->value = v;
+    var->isDefault = 0;
     return;
   }
   if (g_varCount == g_varCap) {
@@ -312,17 +314,8 @@ static void set_var(const char *name, const char *value)
   if (n == NULL) { free(v); return; }
   g_vars[g_varCount].name = n;
   g_vars[g_varCount].value = v;
+  g_vars[g_varCount].isDefault = 0;
   g_varCount++;
-}
-
-static void remove_var(const char *name)
-{
-  ConsoleVar *var = find_var(name);
-  if (var == NULL)
-    return;
-  free(var->name);
-  free(var->value);
-  *var = g_vars[--g_varCount];
 }
 
 static const char *var_value(const char *name)
@@ -441,17 +434,29 @@ EXPORT void NativeCyvavioUtilConsoleResetAllToDefault(void)
   pthread_mutex_unlock(&g_lock);
 }
 
+/* The var stays listed, at the default of the kind its value has (as the menu reads it): a toggle
+ * "false", an integer "0", anything else empty. */
 EXPORT void NativeCyvavioUtilConsoleResetValueToDefault(const char *varName)
 {
   pthread_mutex_lock(&g_lock);
-  remove_var(varName);
+  ConsoleVar *var = find_var(varName);
+  if (var != NULL) {
+    const char *value = var->value;
+    char *end;
+    errno = 0;
+    (void)strtoll(value, &end, 0);
+    int integer = *value != '\0' && *end == '\0' && errno == 0;
+    set_var(varName, strcasecmp(value, "true") == 0 || strcasecmp(value, "false") == 0 ? "false" : integer ? "0" : "");
+    var->isDefault = 1;
+  }
   pthread_mutex_unlock(&g_lock);
 }
 
 EXPORT uint32_t NativeCyvavioUtilConsoleIsDefaultValue(const char *varName)
 {
   pthread_mutex_lock(&g_lock);
-  uint32_t isDefault = find_var(varName) == NULL ? 1u : 0u;
+  ConsoleVar *var = find_var(varName);
+  uint32_t isDefault = var == NULL || var->isDefault ? 1u : 0u;
   pthread_mutex_unlock(&g_lock);
   return isDefault;
 }

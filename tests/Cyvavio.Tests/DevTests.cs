@@ -749,6 +749,81 @@ namespace Cyvavio.Tests
             FrameLoop.Run(2);
             Assert.Equal("CurrentTime: 0.00\nTimeRange: 0.00~1.00", text.text);
         }
+
+        static string[] DevRows(NewGuyDev dev)
+        {
+            return Part<Transform>(dev, "_TestButtonList").GetComponentsInChildren<Button>(true).Select(r => r.GetComponentInChildren<Text>(true).text).ToArray();
+        }
+
+        [Fact]
+        public void AfterHomesDevRebootProfileOpensAndTheDevRowsFollowEachScreen()
+        {
+            var home = BootToHomeWithDevFeatures();
+            UserTap(Part<Button>(home, "_DevRebootButton"));
+            FrameLoop.Run(40);
+            UserTap(Part<Button>(Assert.Single(home.GetComponentsInChildren<Cyvavio.Core.UI.Navigation.AlertView>()), "_OKButton"));
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); UnityPlayer.Player.AnswerEngine(); return UnityPlayer.Player.HomeReached(); }, 3600));
+            home = UnityEngine.Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
+            var dev = SceneDirector.Instance.Context.NewGuyDev;
+            Func<int> homesRows = () => DevRows(dev).Count(r => r == "LoadNewStoryboardSystem");
+            Assert.Equal(2, homesRows()); // the first Home's, which the menu keeps across the load, and this one's
+
+            UserTap(home.GetComponentInChildren<ProgressionOverlayView>().ProfileButton);
+            FrameLoop.Run(60);
+            Assert.IsType<Profile_Storyboard>(home.NavigationController.VisibleViewController());
+            Assert.Equal(1, homesRows()); // this Home's left with it
+        }
+
+        [Fact]
+        public void HomesDevRowLoadNewStoryboardSystemReachesTheSecondSystemsHomeWhoseCoinShopRerolls()
+        {
+            BootToHomeWithDevFeatures();
+            var dev = SceneDirector.Instance.Context.NewGuyDev;
+            FrameLoop.Step();
+            UserTap(dev.DevToggleButton);
+            UserTap(Part<Transform>(dev, "_TestButtonList").GetComponentsInChildren<Button>(true).Single(b => b.GetComponentInChildren<Text>(true).text == "LoadNewStoryboardSystem"));
+            sb_Home_ViewController sbHome = null;
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); UnityPlayer.Player.AnswerEngine();
+                sbHome = UnityEngine.Object.FindObjectsOfType<sb_Home_ViewController>().FirstOrDefault(vc => vc.isActiveAndEnabled); return sbHome != null; }, 3600));
+            FrameLoop.Run(30);
+            Assert.Contains("ShowCelebrationUnlockView", DevRows(dev)); // the second system's Home's
+
+            // Its coin shop, with the coins the engine's profile gives: a reroll goes to the engine at the shipped cost.
+            _engine.Deliver(StoreCacheTests.Coins(150));
+            var nav = sbHome.NavigationController;
+            UserTap(Part<Button>(sbHome, "_CoinShopButton"));
+            FrameLoop.Run(60);
+            var shop = Assert.IsType<sb_CoinShop_ViewController>(nav.NavigationView.ViewController);
+            Assert.Contains("LoadYesterday", DevRows(dev));
+            _engine.Deliver(new FromEngineMessage { currentShopItemsCallback = new CurrentShopItemsCallback(new ItemShopSlot[0], false, new CommanderPickItem(), 3725000, 0) });
+            UserTap(Part<Button>(shop, "_RefreshButton"));
+            Assert.Equal(100u, _engine.Sent.Last().reRoll.rollCost);
+        }
+
+        [Fact]
+        public void AVarResetInTheConsoleVarMenuIsListedAtItsDefaultWhenTheMenuOpensAgain()
+        {
+            BootToHomeWithDevFeatures();
+            var menu = SceneDirector.Instance.Context.NewGuyDev.GetComponentInChildren<ConsoleVarMenu>();
+            var button = menu.GetComponent<Button>();
+            ConsoleVarMenu.SetVarWithString("DevTest.Laps", "7");
+            UserTap(button);
+            GUI.Tap("Reset All"); // every var listed at its default; then the one the player sets again, and resets with its "*"
+            FrameLoop.Step();
+            ConsoleVarMenu.SetVarWithString("DevTest.Laps", "9");
+            FrameLoop.Step();
+            GUI.Tap("*");
+            FrameLoop.Step();
+            Assert.Equal(0, ConsoleVarMenu.GetVarAsInt64("DevTest.Laps"));
+
+            UserTap(button);
+            UserTap(button);
+            var entries = (ConsoleVarMenu.IConsoleVarMenuEntry[])typeof(ConsoleVarMenu).GetField("_consoleMenuEntries",
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(menu);
+            var laps = Assert.Single(entries.OfType<ConsoleVarMenu.ConsoleVarEntry>(), e => e._name == "DevTest.Laps");
+            Assert.Equal("0", laps._valueString);
+            Assert.True(laps._isDefaultValue);
+        }
     }
     /// <summary>The developers' game setup scene, opened from the dev settings of the app started to Home with its campaign.</summary>
     public class OverDevHomeTests : CampaignHomeTest, System.IDisposable
@@ -796,9 +871,7 @@ namespace Cyvavio.Tests
             Assert.Equal(new[] { "Complete TruckPractice", "CrashCourse", "Parade Mode", "Practice Mode", "Pure Race", "SDK Mode", "Takeover" },
                 DevRows(dev).Select(r => r.GetComponentInChildren<Text>(true).text).OrderBy(n => n, StringComparer.Ordinal));
 
-            // The engine's SDK game type; its row has the lobby take it, then its details show.
-            _engine.Deliver(new FromEngineMessage { updateGameTypes = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameTypes(new[] {
-                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(20, 2, "gameMode.sdk", "laps", new string[0], new[] { 3 }) }) });
+            // The SDK game type that the engine lists at the start: its row has the lobby take it, then its details show.
             UserTap(DevRow(dev, "SDK Mode"));
             _engine.Deliver(PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby))); // the host's new game
             Assert.Equal(20u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
