@@ -18,11 +18,15 @@ namespace Cyvavio.Core.UI.Navigation
     /// <summary>Raised when a storyboard performs a segue, after the source prepared for it.</summary>
     public event System.Action<NavigationSegue> OnNavigationSegue;
 
+    /// <summary>The segue reaches the listeners on this controller and on those it is nested in.</summary>
     protected void NotifyNavigationSegue(NavigationSegue segue)
     {
-      if (OnNavigationSegue != null)
+      for (NavigationController owner = this; owner != null; owner = owner.NavigationController != owner ? owner.NavigationController : null)
       {
-        OnNavigationSegue(segue);
+        if (owner.OnNavigationSegue != null)
+        {
+          owner.OnNavigationSegue(segue);
+        }
       }
     }
 

@@ -103,7 +103,7 @@ namespace Cyvavio.Core.UI.Navigation {
 			PerformTransition(ti, NavigationDirection.Forward, DisplayMode.Default);
 		}
 		
-		View InitializeView(string name, Transform parent)
+		protected View InitializeView(string name, Transform parent)
 		{
 			GameObject obj = new GameObject(name, typeof(RectTransform), typeof(View));
 

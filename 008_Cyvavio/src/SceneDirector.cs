@@ -99,10 +99,6 @@ public class SceneDirector : MonoBehaviour {
     // parent.
     RootNavigationController.gameObject.transform.SetParent(parentTransform, false);
     RootNavigationController.BackgroundView = StaticBackground.View;
-    // Alerts by description show on the root's foreground view, which the storyboard made in code has not built.
-    RootNavigationController.ForegroundView = View.CreateInstance("Foreground View");
-    RootNavigationController.ForegroundView.Initialize(RootNavigationController);
-    RootNavigationController.View.AddSubview(RootNavigationController.ForegroundView);
     // The screens' request session (GameManager.RequestSession) comes from the request director,
     // renewed on the root navigation's transitions; nothing else starts it in this scene.
     GameManager.NavigationController = RootNavigationController;

@@ -543,19 +543,29 @@ namespace Cyvavio.Tests
             return missions;
         }
 
+        // The app's own request on the way into the chapters, a tournament lobby, answered as the engine would: the lobby
+        // holds the player and its Skull.
+        void TournamentLobbyAsked()
+        {
+            Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.createLocalGame);
+            Assert.Equal(Cyvavio.DriveEngine.GameService.GameLobbyType.Tournament, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.setGameLobbyType).setGameLobbyType.lobbyType);
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(PlayTests.Connected(me));
+            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
+            _engine.Deliver(TournamentLobby(5, 7, (0, me, Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady)));
+        }
+
         // The first mission's Challenge and match setup's Create: the mission's game, on its gamepad.
         sb_Gamepad_ViewController MissionGameFromHome()
         {
             var missions = FirstMissionFromHome();
-            // The engine's tournament lobby (made on the way in) holds the player and its Skull; the mission's Challenge
-            // has the engine set its goal and seat its commander (the start data's crashbot) in slot 1: match setup.
+            // The engine's tournament lobby, which the app asked for on the way in; the mission's Challenge has the engine
+            // set its goal and seat its commander (the start data's crashbot) in slot 1: match setup.
+            TournamentLobbyAsked();
             byte me = ApplicationServices.PlayerService.MyPlayerId;
             var crashbot = missions.SelectedMission.Commander.CommanderId;
             var ready = Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;
-            _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
-            _engine.Deliver(PlayTests.Connected(me));
-            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
-            _engine.Deliver(TournamentLobby(5, 7, (0, me, ready)));
             UserTap(missions.transform.Find("_ChallengeButton").GetComponent<UnityEngine.UI.Button>());
             Assert.Equal(3, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.valueToReach);
             _engine.Deliver(TournamentLobby(3, 7, (0, me, ready)));
@@ -607,14 +617,11 @@ namespace Cyvavio.Tests
             var missions = FirstMissionFromHome();
             var overlays = SceneDirector.Instance.OverlayDirector;
 
-            // The engine's tournament lobby (made on the way in) holds the player and its Skull; the mission's Challenge
-            // has the engine set its goal and seat its commander (the start data's crashbot) in slot 1: match setup.
+            // The engine's tournament lobby, which the app asked for on the way in; the mission's Challenge has the engine
+            // set its goal and seat its commander (the start data's crashbot) in slot 1: match setup.
+            TournamentLobbyAsked();
             byte me = ApplicationServices.PlayerService.MyPlayerId;
             var ready = Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;
-            _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
-            _engine.Deliver(PlayTests.Connected(me));
-            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
-            _engine.Deliver(TournamentLobby(5, 7, (0, me, ready)));
             // The mission's Challenge: the engine seats its commander in slot 1, and match setup opens.
             void Challenge(ChapterMissionSelectVC mission, ulong gameId)
             {
@@ -727,6 +734,19 @@ namespace Cyvavio.Tests
             UserTap(layout.PauseView.QuitButton);
             Assert.Equal(me, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.exitGame).exitGame.playerId);
             _engine.Deliver(new FromEngineMessage { gameExited = new GameExited(me) });
+            FrameLoop.Run(60);
+            Assert.IsType<Home_ViewController>(SceneDirector.Instance.CurrentVisibleView);
+        }
+
+        [Fact]
+        public void AMissionsGameTheEngineEndsOnACrashShowsItsAlertWhoseQuitGoesHome()
+        {
+            var gamepad = MissionGameFromHome();
+            _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateCrashed) });
+            FrameLoop.Run(30);
+            var alert = Assert.Single(gamepad.NavigationController.ForegroundView.GetComponentsInChildren<AlertView>());
+            Assert.Equal(Cyvavio.Core.Utilities.Localization.Get("gamepad.alertTitle.genericError"), alert.Title);
+            UserTap(Assert.Single(alert.GetComponentsInChildren<UnityEngine.UI.Button>(), b => b.GetComponentInChildren<UnityEngine.UI.Text>().text == Cyvavio.Core.Utilities.Localization.Get("cyvavioButton.quit")));
             FrameLoop.Run(60);
             Assert.IsType<Home_ViewController>(SceneDirector.Instance.CurrentVisibleView);
         }

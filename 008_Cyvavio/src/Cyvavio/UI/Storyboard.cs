@@ -57,6 +57,8 @@ namespace Cyvavio.UI
     protected override void OnLoad()
     {
       base.OnLoad();
+      // Alerts by description show on the foreground view, as NavigationController.Initialize makes it.
+      ForegroundView = InitializeView("Foreground View", transform);
       EnsureStoryboardLoaded();
       if (ViewControllerCount() == 0)
       {
