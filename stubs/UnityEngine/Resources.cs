@@ -180,13 +180,14 @@ namespace UnityEngine
                 f.SetValue(c, JsonUtility.FromJson(v.Substring(v.IndexOf(':') + 1), f.FieldType));
             }
             foreach (var c in go.m_components.ToArray())
-                foreach (var f in CloneUtil.AllFields(c.GetType(), typeof(Component)))
+                // A "field=^other" field last, once the field other holds its part (whichever is declared first).
+                foreach (var f in CloneUtil.AllFields(c.GetType(), typeof(Component)).OrderBy(f => links.Any(l => l[0] == f.Name && l[1].StartsWith("^"))))
                 {
                     if (IsSerialized(f) && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
                         && links.Any(l => l[0] == f.Name && (l[1].StartsWith(">") || l[1].StartsWith("^"))))
                     {
                         // "field=>path" repeated on a list or array field: it holds those parts (children), in the line's order;
-                        // "field=^other", the part that field other (set before it) holds.
+                        // "field=^other", the part that field other holds.
                         var et = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
                         var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(et));
                         foreach (var l in links.Where(l => l[0] == f.Name))
@@ -205,7 +206,7 @@ namespace UnityEngine
                     var link = links.FirstOrDefault(l => l[0] == f.Name);
                     if (link != null && link[1].StartsWith("^"))
                     {
-                        // "field=^other": the same part that field other (set before it) holds, as a prefab wires two fields to one child.
+                        // "field=^other": the same part that field other holds, as a prefab wires two fields to one child.
                         var other = c.GetType().GetField(link[1].Substring(1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(c) as Component;
                         f.SetValue(c, other == null ? null : other.GetComponent(f.FieldType));
                         continue;

@@ -255,7 +255,7 @@ namespace Cyvavio.Tests
                 new uint[0], new uint[0], new uint[0], new uint[0], new uint[0], 0, coins);
         }
 
-        static FromEngineMessage WithMutators(FromEngineMessage update, params MG.MutatorType[] active)
+        internal static FromEngineMessage WithMutators(FromEngineMessage update, params MG.MutatorType[] active)
         {
             update.gameLobbyUpdate.activeMutators = active.Select(t => new MG.MutatorData(t, new MG.MutatorConfigData[0])).ToArray();
             return update;

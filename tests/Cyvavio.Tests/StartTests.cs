@@ -212,6 +212,66 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void ATrucksBayItemOpensItsPageAndItsPowerUpPage()
+        {
+            var home = BootToHome();
+            // The engine's rocket for the x52, which carries it in its top bay.
+            GameItem.RefreshGameItems();
+            _engine.Deliver(new FromEngineMessage { updateGameItems = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameItems(new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameVehicleAddOn(21, 300, 150, 2, 1, 0, "Rocket", "rocket", Cyvavio.DriveEngine.ExternalInterface.MetaGame.InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 16 }), 1, 0f, true, "", "", 0.5f) }) });
+            _engine.Deliver(new FromEngineMessage { vehicleItemsUpdated = new VehicleItemsUpdated(Cyvavio.Models.VehiclePool.MODEL_ID_X52, new[] { new Item(21, 1) }) });
+            UserTap(home.GetComponentInChildren<ProgressionOverlayView>().GarageButton);
+            FrameLoop.Run(60);
+            var garage = Assert.IsType<Garage_Storyboard>(home.NavigationController.VisibleViewController());
+            var tabs = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController())._TabController;
+            UserTap(tabs.Tabs[2].Button);
+            UserTap(tabs.TabContents[2].GetComponentsInChildren<GarageHome_ListViewCell>().Single(c => c.ModelId == Cyvavio.Models.VehiclePool.MODEL_ID_X52).SelectButton);
+            FrameLoop.Run(60);
+            var detail = Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController());
+
+            // The bay's rocket opens its page; Power Up turns to the power-up page.
+            var truck = Field<GarageVehicleDetailView_Trucks>(detail, "_TruckView");
+            UserTap(Assert.Single(truck.TopBayRootGameObj.GetComponentsInChildren<GarageVehicleDetail_TruckItemElement>()).GetComponent<Cyvavio.UI.OverdriveButton>());
+            FrameLoop.Run(30);
+            var page = Assert.IsType<GarageVehicleUpgradeViewController>(detail.PresentedViewController);
+            Assert.Equal("rocket", page.WeaponTitleText.text);
+            Assert.True(page.ItemDescriptionRootGameObj.activeInHierarchy);
+            UserTap(page.PowerUpButton);
+            Assert.True(page.ItemPowerUpRootGameObj.activeInHierarchy);
+            Assert.False(page.ItemDescriptionRootGameObj.activeInHierarchy);
+        }
+
+        [Fact]
+        public void TheLootStashsBoxOpensThroughTheEngineOnACardForEachPrize()
+        {
+            var home = BootToHome();
+            // The engine's silver box (coins or the boost upgrade), of which the profile holds one.
+            LootDrop.RefreshLootDrops();
+            _engine.Deliver(new FromEngineMessage { updateLootDrops = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateLootDrops(new[] {
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.LootDropBox(4, "silver box", "Loot_Silver", new[] {
+                    new Cyvavio.DriveEngine.ExternalInterface.MetaGame.LootDropReward(0, 50, 1f, Cyvavio.DriveEngine.ExternalInterface.MetaGame.ELootDropRewardType.Coins),
+                    new Cyvavio.DriveEngine.ExternalInterface.MetaGame.LootDropReward(7, 1, 1f, Cyvavio.DriveEngine.ExternalInterface.MetaGame.ELootDropRewardType.Upgrade) }) }) });
+            StoreGarageTests.BoostForCar9FromTheEngine(_engine);
+            _engine.Deliver(new FromEngineMessage { looseLootUpdatedCallback = new LooseLootUpdatedCallback(new uint[] { 4 }) });
+
+            // Home's prize button shows the stash; its box opens on the loot drop screen, whose box the engine opens.
+            UserTap(Field<Cyvavio.UI.OverdriveButton>(home, "_PrizeButton"));
+            FrameLoop.Run(30);
+            var stash = Assert.IsType<LootStash_ViewController>(home.PresentedViewController);
+            UserTap(Assert.Single(stash.GetComponentsInChildren<LootStash_LootCell>()).OpenButton);
+            FrameLoop.Run(30);
+            var drop = Assert.Single(Object.FindObjectsOfType<OpenPlayLootDrop_ViewController>());
+            UserTap(Field<UnityEngine.UI.Button>(drop, "_BoxButton"));
+            Assert.Equal(0u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.requestOpenLooseLootDrop).requestOpenLooseLootDrop.lootIndex);
+            _engine.Deliver(new FromEngineMessage { lootOpenedContentsCallback = new LootOpenedContentsCallback(new[] {
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.LootReceived(0, 50, Cyvavio.DriveEngine.ExternalInterface.MetaGame.ELootDropRewardType.Coins, 0),
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.LootReceived(7, 1, Cyvavio.DriveEngine.ExternalInterface.MetaGame.ELootDropRewardType.Upgrade, 0) }) });
+            FrameLoop.Step();
+            var cards = Field<Cyvavio.Core.UI.ListView>(drop, "_CardListView").GetComponentsInChildren<ItemCard_View>();
+            Assert.Equal(2, cards.Length);
+        }
+
+        [Fact]
         public void SettingsContentPacksGetAllOffersTheServersPackWhoseDownloadSaysTheDeviceIsOffline()
         {
             var home = BootToHome();

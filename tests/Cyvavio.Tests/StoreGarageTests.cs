@@ -18,7 +18,9 @@ namespace Cyvavio.Tests
     {
         public StoreGarageTests()
         {
-            // The boot scene's resource cache and the theme its start loads.
+            // What the engine's download at the boot leaves on disk (the cache's manifest, naming the item cards), the boot
+            // scene's resource cache and the theme its start loads.
+            UnityPlayer.AssetServer.Download();
             new GameObject("ResourceCache").AddComponent<ResourceCache>();
             Cyvavio.Core.UI.Components.ThemeSystem.Create();
             DriveEngineContext.Initialize();

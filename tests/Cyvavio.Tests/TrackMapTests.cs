@@ -97,6 +97,12 @@ namespace Cyvavio.Tests
         // each with a connected car (and the engine's other word given), and match setup's Create opens the track scan.
         internal static TrackScan_VC TrackScanFromHome(EngineSide engine, uint mode, params FromEngineMessage[] engineSays)
         {
+            return TrackScanFromHome(engine, mode, null, engineSays);
+        }
+
+        // The same, with what the host does on the mode's detail (the engine's last lobby given) before its Select.
+        internal static TrackScan_VC TrackScanFromHome(EngineSide engine, uint mode, Action<GameModeDetailVC, FromEngineMessage> atDetail, params FromEngineMessage[] engineSays)
+        {
             var devRow = new Dictionary<uint, string> { { GameType.GAME_DEFINITION_ID_CRASHCOURSE, "CrashCourse" }, { GameType.GAME_DEFINITION_ID_SDK, "SDK Mode" } };
             StandInSetDevFeaturesEnabled(devRow.ContainsKey(mode) ? 1 : 0);
             var home = BootPlayerToHome();
@@ -127,13 +133,58 @@ namespace Cyvavio.Tests
             lobby.gameLobbyUpdate.connectionStates = new[] { Cyvavio.DriveEngine.VehicleConnectionState.Connected, Cyvavio.DriveEngine.VehicleConnectionState.Connected };
             engine.Deliver(lobby);
             FrameLoop.Run(60);
-            Tap(Assert.IsType<GameModeDetailVC>(openPlay.VisibleViewController()), "_SelectButton");
+            var detail = Assert.IsType<GameModeDetailVC>(openPlay.VisibleViewController());
+            atDetail?.Invoke(detail, lobby);
+            Tap(detail, "_SelectButton");
             var game = Assert.IsType<GameV2_Storyboard>(openPlay.VisibleViewController());
             foreach (var message in engineSays)
                 engine.Deliver(message);
             FrameLoop.Run(30);
             Tap(Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController()), "_CreateGameButton");
             return Assert.IsType<TrackScan_VC>(game.VisibleViewController());
+        }
+
+        [Fact]
+        public void AHostsRaceWithNoWeaponsOnReachesItsGamepadWhoseCountdownShowsTheMutator()
+        {
+            var scan = TrackScanFromHome(_engine, GameType.GAME_DEFINITION_ID_RACE, (detail, lobby) =>
+            {
+                // The mode's mutators: NoWeapons switched on, which the engine's lobby then carries; the modal closed.
+                Tap(detail, "_MutatorsButton");
+                var modal = Assert.IsType<MutatorModalViewController>(detail.PresentedViewController);
+                UserTap(modal.GetComponentsInChildren<MutatorListViewCell>().Single(c => c.mutatorName.text.ToLower().Contains("noweapons")).cellButton);
+                Assert.True(_engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setMutatorState).setMutatorState.enabled);
+                _engine.Deliver(PlayTests.WithMutators(lobby, MG.MutatorType.NoWeapons));
+                Tap(modal, "_closeButton");
+            });
+
+            // Begin Scan; the engine scans the track and moves on to the countdown, over the gamepad, which names the mutator.
+            UserTap(scan.transform.Find("_InitiateScan/_BeginScanButton").GetComponent<Button>());
+            _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
+            FrameLoop.Run(60);
+            Assert.IsType<sb_Gamepad_ViewController>(SceneDirector.Instance.CurrentVisibleView);
+            var countdown = Assert.Single(UnityEngine.Object.FindObjectsOfType<sb_Countdown_ViewController>());
+            Assert.Single(countdown.GetComponentsInChildren<MutatorCountdownCell>());
+        }
+
+        [Fact]
+        public void AHostsFirstScanOfANewTrackWithAJumpShowsTheJumpMessageAndWithATruckInTheGameItsPopUp()
+        {
+            Application.persistentDataPath = Path.GetDirectoryName(TempFile("x")); // a new install: no jump seen yet
+            var scan = TrackScanFromHome(_engine, GameType.GAME_DEFINITION_ID_RACE, (detail, lobby) =>
+            {
+                lobby.gameLobbyUpdate.vehicleIds[1] = 16UL << 32 | 3; // the engine gives the commander an x52, a truck
+                _engine.Deliver(lobby);
+            });
+
+            // A new track: Begin Scan, no Line Up.
+            GameObject lineUp = scan.transform.Find("_InitiateScan/_LineUpButton").gameObject, beginScan = scan.transform.Find("_InitiateScan/_BeginScanButton").gameObject;
+            Assert.Equal(new[] { false, true }, new[] { lineUp, beginScan }.Select(b => b.activeInHierarchy));
+            UserTap(beginScan.GetComponent<Button>());
+            _engine.Deliver(new FromEngineMessage { preGameStateUpdated = new PreGameStateUpdated(PreGameState.ScanningTrack) });
+            _engine.Deliver(new FromEngineMessage { trackDetectionComplete = new TrackDetectionComplete(new int[0], Gen1TrackCode.Invalid, false, "SRRJSRR") });
+            Assert.Equal("Jump_Messaging_VC_OD", SceneDirector.Instance.OverlayViewLayer.name);
+            Assert.True(Assert.Single(UnityEngine.Object.FindObjectsOfType<TrucksDontJump_PopUp>()).gameObject.activeInHierarchy);
         }
 
         // A user's tap on the screen's button of that name, and the frames after it.
