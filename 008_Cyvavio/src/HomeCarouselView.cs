@@ -93,6 +93,7 @@ public class HomeCarouselView : View {
     if (_QuestRulesEnabled)
     {
       ApplicationServices.QuestService.OnRulesChanged += HandleRulesChanged;
+      ApplicationServices.QuestService.SendRequestQuestRules(true);
     }
   }
 

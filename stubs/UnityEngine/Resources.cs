@@ -6,7 +6,7 @@
 //   "part.field=^other" wires a field of the part that field part holds to the part that field other holds; "part.field.event=@Method",
 //   a persistent listener of the event reached through those fields (a button's onClick) that calls this prefab's Method (no argument). "field=/A/B" is the
 //   prefab's own child A/B (named objects the code finds by name), made empty where the line names no part; "/A=>path" is its own child A built from that line, a part no field holds (a button a script finds as its parent's child). The prefab is built with those components; each serialized
-//   reference field still null gets a blank placeholder of its type, as a prefab wires them, and a serialized string still null is "".
+//   reference field still null gets a blank placeholder of its type, as a prefab wires them (but a Toggle's group: none), and a serialized string still null is "".
 //   "field:JSON", in a tab column of its own (kept whole), is the serialized value a prefab stores in that field (a number, a list of
 //   structs, ...), read as JsonUtility reads it; "m_IsActive:false" stores the prefab inactive; "m_TagString:Tag" is its tag.
 // - ScriptableObject assets from "path.json", read into their serialized fields.
@@ -233,6 +233,7 @@ namespace UnityEngine
                         f.SetValue(c, f.FieldType == typeof(GameObject) || linked == null ? (object)linked : linked.GetComponent(f.FieldType));
                         continue;
                     }
+                    if (c is UI.Toggle && f.Name == "m_Group") continue; // a toggle the prefab puts in no group has none, as in Unity
                     var blank = Blank(f.FieldType, f.Name, go);
                     if (blank != null) f.SetValue(c, blank);
                 }

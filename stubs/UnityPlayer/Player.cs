@@ -62,6 +62,7 @@ namespace UnityPlayer
             LoadedScene = null;
             s_togglesSent = false;
             s_profileSentTo = null;
+            s_projectsSentTo = null;
             SceneManager.sceneBuilder = BuildScene;
             AssetServer.Download(); // what the engine has downloaded from the asset server
             return BuildBootScene();
@@ -308,6 +309,9 @@ namespace UnityPlayer
         /// <summary>The profile service that the engine has sent the local profile to.</summary>
         static object s_profileSentTo;
 
+        /// <summary>The asset service that the engine has reported its content projects to.</summary>
+        static object s_projectsSentTo;
+
         /// <summary>The app's messages to the engine since the last frame.</summary>
         static readonly byte[] s_sent = new byte[1 << 20];
 
@@ -350,12 +354,26 @@ namespace UnityPlayer
             return answers;
         }
 
+        /// <summary>
+        /// The engine's content projects, the asset server's packs (none downloaded yet): how many, and the status of
+        /// the one named (of each, where no name is given).
+        /// </summary>
+        static List<FromEngineMessage> ProjectStatus(string name)
+        {
+            var projects = AssetServer.Projects;
+            var answers = new List<FromEngineMessage> { new FromEngineMessage { ramsProjectCount = new RamsProjectCount((ulong)projects.Count) } };
+            foreach (var p in projects.Where(p => string.IsNullOrEmpty(name) || p.name == name))
+                answers.Add(new FromEngineMessage { ramsProjectStatus = new RamsProjectStatus(p.name, p.displayName, "", p.revision, p.revision,
+                    Cyvavio.DriveEngine.AssetService.RamsProjectState.Registered, Cyvavio.DriveEngine.AssetService.RamsProjectUpdateStatus.CommittedManifest, 0, true, p.size, 0, p.size, 0) });
+            return answers;
+        }
+
         static readonly JsonSerializerOptions s_json = new JsonSerializerOptions { Converters = { new JsonStringEnumConverter() } };
 
         /// <summary>
         /// What the native engine answers the app at the start (the plug-in stand-in sends nothing of its own): once
-        /// it has loaded its data (LoadInit), its feature toggles, the local profile and its vehicles' data, and it knows its commanders' string ids; and each
-        /// table the app asks for, from the start data. The answers go to the plug-in stand-in, which hands them to
+        /// it has loaded its data (LoadInit), its feature toggles, the local profile and its vehicles' data, its content projects, and it knows its commanders' string ids; and each
+        /// table the app asks for, from the start data, and each content project's status asked for. The answers go to the plug-in stand-in, which hands them to
         /// the app's dispatcher as the engine's messages on its next frame. Called after each frame.
         /// </summary>
         public static void AnswerEngine()
@@ -378,12 +396,21 @@ namespace UnityPlayer
                 foreach (var member in new[] { "profileUpdatedCallback", "vehicleDataUpdated", "vehicleUpgradesUpdated", "vehicleItemsUpdated" })
                     answers.AddRange(StartMessages(member));
             }
+            // Its content projects, as it reports them once it has registered them, to the asset service that the start
+            // makes after the engine's load (again to the one a later start makes).
+            if (s_togglesSent && ApplicationServices.AssetService != null && s_projectsSentTo != ApplicationServices.AssetService)
+            {
+                s_projectsSentTo = ApplicationServices.AssetService;
+                answers.AddRange(ProjectStatus(null));
+            }
             var stream = new MemoryStream(s_sent, 0, (int)StandInTakeAppMessages(s_sent, (uint)s_sent.Length));
             while (stream.Position < stream.Length)
             {
                 var request = new ToEngineMessage();
                 request.Unpack(stream);
                 answers.AddRange(AnswerTo(request));
+                if (request.GetTag() == ToEngineMessage.Tag.requestRamsProjectStatus)
+                    answers.AddRange(ProjectStatus(request.requestRamsProjectStatus.projectName));
             }
             foreach (var answer in answers)
             {

@@ -907,21 +907,15 @@ namespace Cyvavio.Tests
             var status = (UnityEngine.UI.Text)typeof(MatchSetup_ViewController).GetField("_StatusText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(setup);
             Assert.Equal("#matchSetup.feedbackPlayer", status.text);
 
-            // The engine's commanders (these alone): the host's empty cell opens the player picker, whose first open commander is seated.
-            CommanderType.GetCommanderTypes().Clear();
-            CommanderType.RefreshCommanderTypes();
-            var stars = new[] { new EngineMetaGame.CommanderStar(10, ""), new EngineMetaGame.CommanderStar(10, ""), new EngineMetaGame.CommanderStar(10, "") };
-            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new EngineMetaGame.UpdateCommanderInfo(new[] {
-                new EngineMetaGame.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "", "", new[] { "", "", "", "" }, "", stars, new string[0], new[] { EngineMetaGame.DrivingLicenseCategory.CAR }, 0, 1),
-                new EngineMetaGame.Commander(3, 2, 1, 9, 6, 3, 0, true, "Viper", "Viper", "", "", "", new[] { "", "", "", "" }, "", stars, new string[0], new[] { EngineMetaGame.DrivingLicenseCategory.CAR }, 0, 1),
-                new EngineMetaGame.Commander(5, 3, 1, 9, 6, 3, 0, true, "Gaston", "Gaston", "", "", "", new[] { "", "", "", "" }, "", stars, new string[0], new[] { EngineMetaGame.DrivingLicenseCategory.CAR }, 0, 1) }) });
+            // The start's commanders: the host's empty cell opens the player picker, which offers the campaign's (not takeover's
+            // drone or crash course's) and seats its first open one.
             var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
             var empty = setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == Cyvavio.MatchService.Slot.InvalidID);
             UserTap((Cyvavio.UI.OverdriveButton)typeof(MatchSetupSlotView).GetField("_PlayerButton", fields).GetValue(empty));
             FrameLoop.Run(30);
             var players = Assert.IsType<SlotPlayerSelect_ViewController>(setup.PresentedViewController);
             var cells = ((Cyvavio.Core.UI.ListView)typeof(SlotPlayerSelect_ViewController).GetField("_CommandersList", fields).GetValue(players)).GetComponentsInChildren<SlotPlayerCell>();
-            Assert.Equal(new[] { "Viper", "Gaston" }, cells.Select(c => c.PlayerNameText.text)); // the last one shown locked
+            Assert.Equal(new[] { "crashbot", "cam" }, cells.Select(c => c.PlayerNameText.text)); // the last one shown locked
             UserTap(cells.Last().SelectButton); // the locked one: its pop-up on the UI root, which its OK closes
             var locked = Assert.Single(GameObject.FindGameObjectWithTag("RootCanvas").GetComponentsInChildren<OpenPlayLockedCharacter_PopUp>());
             UserTap((Cyvavio.UI.OverdriveButton)typeof(OpenPlayLockedCharacter_PopUp).GetField("_OkButton", fields).GetValue(locked));
@@ -929,9 +923,9 @@ namespace Cyvavio.Tests
             Assert.True(locked == null);
             UserTap(cells.First().SelectButton);
             var seat = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI;
-            Assert.Equal(3u, seat.commanderId);
+            Assert.Equal(1u, seat.commanderId);
             // The engine seats it in slot 1: the picker closes, and its slot's vehicle button opens the vehicle picker.
-            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, 3));
+            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, 1));
             lobby = PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby), (1, 1, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby));
             lobby.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1, 0UL };
             lobby.gameLobbyUpdate.connectionStates[0] = Cyvavio.DriveEngine.VehicleConnectionState.Disconnected;
@@ -939,8 +933,8 @@ namespace Cyvavio.Tests
             FrameLoop.Run(30);
             Assert.Null(setup.PresentedViewController);
             // The vehicle picker lists the engine's cars: the first, the Skull the pool holds, is connected for the commander's slot.
-            var viper = setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == 1);
-            UserTap((Cyvavio.UI.OverdriveButton)typeof(MatchSetupSlotView).GetField("_VehicleButton", fields).GetValue(viper));
+            var crashbot = setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == 1);
+            UserTap((Cyvavio.UI.OverdriveButton)typeof(MatchSetupSlotView).GetField("_VehicleButton", fields).GetValue(crashbot));
             FrameLoop.Run(30);
             var cars = Assert.IsType<SlotVehicleSelect_ViewController>(setup.PresentedViewController);
             var carCells = cars.GetComponentsInChildren<SlotVehicleCell>();

@@ -404,18 +404,18 @@ namespace Cyvavio.Tests
             var rams = Part<Transform>(fixtures, "_ButtonContainer").GetComponentsInChildren<Button>(true)
                 .Single(b => b.GetComponentInChildren<Text>(true).text == "RamsDevUI");
 
-            // What the engine reports of its content projects.
+            // What the engine reports of its content projects: the base and the server's pack, now downloading.
             _engine.Deliver(new FromEngineMessage { ramsProjectCount = new RamsProjectCount(2) });
             _engine.Deliver(new FromEngineMessage { ramsProjectStatus = new RamsProjectStatus("od-base", "Base", "", 3, 1,
                 RamsProjectState.Committed, RamsProjectUpdateStatus.CommittedManifest, 0, false, 2500, 0, 0, 100) });
-            _engine.Deliver(new FromEngineMessage { ramsProjectStatus = new RamsProjectStatus("od-chapter-3", "Chapter 3", "", 1, 1,
+            _engine.Deliver(new FromEngineMessage { ramsProjectStatus = new RamsProjectStatus("od-chapter-2", "Chapter 2", "", 1, 1,
                 RamsProjectState.Registered, RamsProjectUpdateStatus.FetchingAssets, 0, false, 1000, 0, 0, 45) });
 
             rams.onClick.Invoke();
             FrameLoop.Run(60);
             var screen = Assert.IsType<RamsDevUI_ViewController>(home.NavigationController.VisibleViewController());
             var projects = screen.GetComponentsInChildren<RamsDevUI_ProjectView>().OrderBy(p => p.ProjectNameText.text).ToList();
-            Assert.Equal(new[] { "od-base", "od-chapter-3" }, projects.Select(p => p.ProjectNameText.text));
+            Assert.Equal(new[] { "od-base", "od-chapter-2" }, projects.Select(p => p.ProjectNameText.text));
             Assert.Equal(new[] { "100%", "45%" }, projects.Select(p => p.DownloadProgressText.text));
             Assert.Equal("Total Cached Size: 2.5KB", Part<Text>(screen, "_TotalSizeText").text);
             Assert.False(projects[0].DownloadAssetsButton.interactable);
@@ -423,7 +423,7 @@ namespace Cyvavio.Tests
             _engine.Sent.Clear();
             projects[1].DownloadAssetsButton.onClick.Invoke();
             var request = Assert.Single(_engine.Sent).requestAssetUpdate;
-            Assert.Equal(new object[] { "od-chapter-3", UpdateMode.FetchAssets }, new object[] { request.projectName, request.updateMode });
+            Assert.Equal(new object[] { "od-chapter-2", UpdateMode.FetchAssets }, new object[] { request.projectName, request.updateMode });
         }
 
         // Home's settings, then their dev button.

@@ -88,6 +88,33 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void HomesPromoCarouselAsksForTheEnginesQuestRulesAgainAfterSettingsBackAndShowsItsCellsAgain()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentUICulture;
+            System.Globalization.CultureInfo.CurrentUICulture = new System.Globalization.CultureInfo("en-US"); // a country the promos name
+            try
+            {
+                var home = BootToHomeOnACleanMachine();
+                var nav = home.NavigationController;
+                System.Func<int> asked = () => _engine.AllSent.Count(m => m.GetTag() == ToEngineMessage.Tag.requestQuestRules);
+                UserTap(Field<OverdriveButton>(home, "_SettingsButton"));
+                FrameLoop.Run(60);
+                Assert.IsType<AppSettings_ViewController>(nav.VisibleViewController());
+                int before = asked();
+                UserTap(nav.NavigationBar.BackButton);
+                FrameLoop.Run(60);
+                var again = Assert.IsType<Home_ViewController>(nav.VisibleViewController());
+                Assert.True(asked() > before); // Home's carousel asks for the rules again
+                _engine.Deliver(new FromEngineMessage { questRulesUpdated = new QuestRulesUpdated(new QuestRule[0]) });
+                Assert.Equal(3, again.GetComponentsInChildren<HomeCarouselViewCell>().Count(c => c.RuleId != "logo"));
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentUICulture = culture;
+            }
+        }
+
+        [Fact]
         public void HomesDirectedPlayListClaimsATaskAndClosesBackToHome()
         {
             ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Directed_Play, true);

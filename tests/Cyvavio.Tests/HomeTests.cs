@@ -236,7 +236,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void TheGuideFromHomeCoversHomeAndOpensTheTappedSection()
+        public void TheGuideFromHomeCoversHomeAndOpensAndClosesTheTappedSection()
         {
             var home = BootToHome();
             Part<Button>(home, "_GuideButton").onClick.Invoke();
@@ -247,10 +247,14 @@ namespace Cyvavio.Tests
             var panels = new[] { "_AboutPanel", "_HowToPanel", "_TracksPanel", "_LootPanel", "_GaragePanel", "_ModesPanel", "_TipsPanel", "_TrucksPanel" };
             Assert.All(panels, p => Assert.False(Part<Transform>(guide, p).gameObject.activeSelf)); // every section starts closed
 
-            Part<Toggle>(guide, "_TrucksToggle").isOn = true;
+            var trucks = Part<Toggle>(guide, "_TrucksToggle");
+            trucks.OnPointerClick(null); // a user's tap
             FrameLoop.Step();
             Assert.True(Part<Transform>(guide, "_TrucksPanel").gameObject.activeSelf);
             Assert.Equal(Color.white, Part<OverdriveImage>(guide, "_TrucksToggle").color);
+            trucks.OnPointerClick(null); // tapped again: the section closes
+            FrameLoop.Step();
+            Assert.False(Part<Transform>(guide, "_TrucksPanel").gameObject.activeSelf);
         }
 
         [Fact]

@@ -215,16 +215,18 @@ namespace Cyvavio.Tests
         public void SettingsContentPacksGetAllOffersTheServersPackWhoseDownloadSaysTheDeviceIsOffline()
         {
             var home = BootToHome();
+            var exceptions = new System.Collections.Generic.List<string>();
+            System.Action<string, string, LogType> logged = (message, stack, type) => { if (type == LogType.Exception) exceptions.Add(message); };
+            Application.logMessageReceived += logged;
             UserTap(Field<Cyvavio.UI.OverdriveButton>(home, "_SettingsButton"));
             FrameLoop.Run(60);
             var settings = Assert.IsType<AppSettings_ViewController>(home.NavigationController.VisibleViewController());
-            // The engine keeps the server's pack, not downloaded yet.
-            _engine.Deliver(new FromEngineMessage { ramsProjectCount = new RamsProjectCount(1) });
+            // The server's pack, as the engine has reported it at the start: not downloaded yet.
             UserTap(Field<Cyvavio.UI.OverdriveButton>(settings, "_ContentPacksButton"));
-            _engine.Deliver(new FromEngineMessage { ramsProjectStatus = new RamsProjectStatus("od-chapter-2", "Chapter 2", "", 1, 1,
-                Cyvavio.DriveEngine.AssetService.RamsProjectState.Registered, Cyvavio.DriveEngine.AssetService.RamsProjectUpdateStatus.CommittedManifest, 0, true, 1000, 0, 1000, 0) });
             FrameLoop.Run(5);
-            Assert.Single(settings.GetComponentsInChildren<DynamicDownload_ElementView>());
+            Application.logMessageReceived -= logged;
+            Assert.Equal("Chapter 2", Field<Cyvavio.UI.OverdriveText>(Assert.Single(settings.GetComponentsInChildren<DynamicDownload_ElementView>()), "_TitleText").text);
+            Assert.Empty(exceptions);
 
             UserTap(Field<Cyvavio.UI.OverdriveButton>(settings, "_GetAllButton"));
             FrameLoop.Run(5);
