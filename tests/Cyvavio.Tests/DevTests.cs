@@ -42,7 +42,6 @@ namespace Cyvavio.Tests
             return row.GetComponentsInChildren<Text>(true).Single(t => t.name == name);
         }
 
-        [DllImport("DriveEngine")] static extern void StandInSetDevFeaturesEnabled(int enabled);
 
         static string[] Rows(Component page)
         {
@@ -114,7 +113,6 @@ namespace Cyvavio.Tests
     /// <summary>The SDK panels of the developer pad: commands to the vehicles the engine lists.</summary>
     public class DevSdkTests : EngineTest, System.IDisposable
     {
-        [DllImport("DriveEngine")] static extern void StandInSetDevFeaturesEnabled(int enabled);
 
         public new void Dispose()
         {
@@ -313,7 +311,6 @@ namespace Cyvavio.Tests
     {
         readonly string _appData = Application.persistentDataPath;
 
-        [DllImport("DriveEngine")] static extern void StandInSetDevFeaturesEnabled(int enabled);
 
         public new void Dispose()
         {
@@ -787,13 +784,7 @@ namespace Cyvavio.Tests
         {
             BootToHomeWithDevFeatures();
             var dev = SceneDirector.Instance.Context.NewGuyDev;
-            FrameLoop.Step();
-            UserTap(dev.DevToggleButton);
-            UserTap(Part<Transform>(dev, "_TestButtonList").GetComponentsInChildren<Button>(true).Single(b => b.GetComponentInChildren<Text>(true).text == "LoadNewStoryboardSystem"));
-            sb_Home_ViewController sbHome = null;
-            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); UnityPlayer.Player.AnswerEngine();
-                sbHome = UnityEngine.Object.FindObjectsOfType<sb_Home_ViewController>().FirstOrDefault(vc => vc.isActiveAndEnabled); return sbHome != null; }, 3600));
-            FrameLoop.Run(30);
+            var sbHome = HomesDevRowLoadNewStoryboardSystem();
             Assert.Contains("ShowCelebrationUnlockView", DevRows(dev)); // the second system's Home's
 
             // Its coin shop, with the coins the engine's profile gives: a reroll goes to the engine at the shipped cost.
@@ -803,9 +794,18 @@ namespace Cyvavio.Tests
             FrameLoop.Run(60);
             var shop = Assert.IsType<sb_CoinShop_ViewController>(nav.NavigationView.ViewController);
             Assert.Contains("LoadYesterday", DevRows(dev));
-            _engine.Deliver(new FromEngineMessage { currentShopItemsCallback = new CurrentShopItemsCallback(new ItemShopSlot[0], false, new CommanderPickItem(), 3725000, 0) });
-            UserTap(Part<Button>(shop, "_RefreshButton"));
+            var slots = new ItemShopSlot[0]; // today's slots sold out
+            _engine.Deliver(new FromEngineMessage { currentShopItemsCallback = new CurrentShopItemsCallback(slots, false, new CommanderPickItem(), 3725000, 0) });
+            var reroll = Part<Button>(shop, "_RefreshButton");
+            UserTap(reroll);
             Assert.Equal(100u, _engine.Sent.Last().reRoll.rollCost);
+            Assert.Equal(1, _engine.Sent.Last().reRoll.rollIndex);
+
+            // The engine takes the coins and sends the new slots; the 50 left fall short of the next one.
+            _engine.Deliver(StoreCacheTests.Coins(50));
+            _engine.Deliver(new FromEngineMessage { currentShopItemsCallback = new CurrentShopItemsCallback(slots, false, new CommanderPickItem(), 3725000, 1) });
+            FrameLoop.Run(150);
+            Assert.False(reroll.interactable);
         }
 
         [Fact]
@@ -836,7 +836,6 @@ namespace Cyvavio.Tests
     /// <summary>The developers' game setup scene, opened from the dev settings of the app started to Home with its campaign.</summary>
     public class OverDevHomeTests : CampaignHomeTest, System.IDisposable
     {
-        [DllImport("DriveEngine")] static extern void StandInSetDevFeaturesEnabled(int enabled);
 
         public new void Dispose()
         {
@@ -995,7 +994,6 @@ namespace Cyvavio.Tests
     /// <summary>The dev menu of the app booted to Home with its dev features on: a row that takes parameters, and the car pool page.</summary>
     public class DevMenuPageTests : EngineTest, System.IDisposable
     {
-        [DllImport("DriveEngine")] static extern void StandInSetDevFeaturesEnabled(int enabled);
 
         public new void Dispose()
         {

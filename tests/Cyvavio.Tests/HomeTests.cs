@@ -176,20 +176,6 @@ namespace Cyvavio.Tests
             return BootPlayerToHome();
         }
 
-        // The engine's game mode, car and commander of the shipped campaign's mission, whose commander's items the shop offers.
-        void TheNextMissionsCommanderFromTheEngine()
-        {
-            GameType.RefreshGameTypes();
-            _engine.Deliver(new FromEngineMessage { updateGameTypes = new Meta.UpdateGameTypes(new[] { new Meta.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]) }) });
-            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
-            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new Meta.UpdateVehicleTypes(new[] { new Meta.VehicleType(9, "skull", "Skull", "vehicle_9", "", MG.VehicleClass.Car) }) });
-            CommanderType.RefreshCommanderTypes();
-            var stars = new[] { new Meta.CommanderStar(10, "star_desc_wingame"), new Meta.CommanderStar(10, "star_desc_no_deaths"), new Meta.CommanderStar(10, "star_desc_lapped") };
-            _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new Meta.UpdateCommanderInfo(new[] {
-                new Meta.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "", "", new[] { "", "", "", "" }, "",
-                    stars, new string[0], new Meta.DrivingLicenseCategory[0], 0, 1) }) });
-        }
-
         [Fact]
         public void HomeButtonsLeadToTheScreensOfTheRootStoryboard()
         {
@@ -507,10 +493,6 @@ namespace Cyvavio.Tests
             // The resource cache's manifest (downloaded by the engine into RAMS) names the store badge's prefab.
             var appData = Application.persistentDataPath;
             Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x"));
-            var bundle = System.IO.Path.Combine(Application.persistentDataPath, "rams", "asset-bundles", "resourcecachemanifest");
-            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(bundle));
-            System.IO.File.WriteAllText(bundle, "ResourceCacheManifest\tResourceCacheManifestScriptableObject\t{\"Assets\":[{\"Key\":\"uiprefabs/globalnav_storebadge\",\"Type\":"
-                + (int)ResourceRequestHandler.RequestType.ResourcesLoad + ",\"FileLocation\":\"UIPrefabs/GlobalNav_StoreBadge\",\"PrefabCount\":1}]}\n");
             var culture = System.Globalization.CultureInfo.CurrentCulture;
             System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US"); // a store country
             bool storeOn = ApplicationServices.FeatureGate.IsFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Store);
@@ -518,10 +500,10 @@ namespace Cyvavio.Tests
             CyvavioPrefs.DeleteKey(CyvavioPrefs.Prefs.HasEnteredStore); // who never opened the store
             try
             {
-                var home = BootToHome();
+                StandInSetDevFeaturesEnabled(1);
+                BootToHome();
                 ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Store, true); // as the engine's toggles set it
-                home.LoadNewStoryboardSystem(); // Home's dev button: the start again, on the second navigation system
-                var sbHome = FirstScreenOnTheSecondSystem<sb_Home_ViewController>();
+                var sbHome = HomesDevRowLoadNewStoryboardSystem();
                 var nav = sbHome.NavigationController;
                 var globalNav = Assert.IsType<GlobalNavView>(nav.ForegroundView.GetSubview("global_nav_view"));
 
@@ -547,50 +529,6 @@ namespace Cyvavio.Tests
                 CyvavioPrefs.DeleteKey(CyvavioPrefs.Prefs.HasPassedFTUE);
                 System.Globalization.CultureInfo.CurrentCulture = culture;
                 Application.persistentDataPath = appData;
-            }
-        }
-
-        [Fact]
-        public void TheStoryboardHomesCoinShopRerollsWhenTheCoinsCoverTheShippedCostAndNotWhenTheyFallShort()
-        {
-            TheNextMissionsCommanderFromTheEngine();
-            var slots = new ItemShopSlot[0]; // today's slots sold out
-            try
-            {
-                BootToHome(onThisEngine: true).LoadNewStoryboardSystem(); // Home's dev button: the start again, on the second navigation system
-                var sbHome = FirstScreenOnTheSecondSystem<sb_Home_ViewController>();
-                EngineNoStarsYet();
-                _engine.Deliver(StoreCacheTests.Coins(150));
-                var nav = sbHome.NavigationController;
-                Part<Button>(sbHome, "_CoinShopButton").onClick.Invoke();
-                FrameLoop.Run(60);
-                var shop = Assert.IsType<sb_CoinShop_ViewController>(nav.NavigationView.ViewController);
-                _engine.Deliver(new FromEngineMessage { currentShopItemsCallback = new CurrentShopItemsCallback(slots, false, new CommanderPickItem(), 3725000, 0) });
-                Assert.Equal("100", Part<Cyvavio.UI.OverdriveText>(shop, "_RefreshAmount").text); // ItemShopReroll.json's cost
-
-                // 150 coins cover it: the reroll goes to the engine with its cost and index.
-                var reroll = Part<Button>(shop, "_RefreshButton");
-                Assert.True(reroll.interactable);
-                reroll.onClick.Invoke();
-                var sent = _engine.Sent.Last().reRoll;
-                Assert.Equal(100u, sent.rollCost);
-                Assert.Equal(1, sent.rollIndex);
-
-                // The engine takes the coins and sends the new slots; the 50 left fall short of the next one.
-                _engine.Deliver(StoreCacheTests.Coins(50));
-                _engine.Deliver(new FromEngineMessage { currentShopItemsCallback = new CurrentShopItemsCallback(slots, false, new CommanderPickItem(), 3725000, 1) });
-                FrameLoop.Run(150);
-                Assert.False(reroll.interactable);
-                _engine.Sent.Clear();
-                Assert.False(ApplicationServices.ItemShopService.Reroll());
-                Assert.Empty(_engine.Sent);
-            }
-            finally
-            {
-                ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System, false);
-                GameType.GetGameTypes().Clear();
-                CommanderType.GetCommanderTypes().Clear();
-                CampaignData.CurrentCampaign = null;
             }
         }
     }

@@ -20,6 +20,7 @@ namespace Cyvavio.Tests
         static readonly string s_runData = Path.Combine(Path.GetTempPath(), "cyvavio-tests", System.Guid.NewGuid().ToString("N"));
 
         [System.Runtime.InteropServices.DllImport("DriveEngine")] static extern void DriveEnginePluginDestroy();
+        [System.Runtime.InteropServices.DllImport("DriveEngine")] protected static extern void StandInSetDevFeaturesEnabled(int enabled);
 
         protected PlayerTest()
         {
@@ -27,6 +28,7 @@ namespace Cyvavio.Tests
             FrameLoop.Reset();
             Resources.ClearCache();
             DriveEnginePluginDestroy(); // the engine plug-in as a fresh run has it: no messages on their way, no commanders named
+            StandInSetDevFeaturesEnabled(0); // a release build's engine
             foreach (Cyvavio.DriveEngine.FeatureType feature in System.Enum.GetValues(typeof(Cyvavio.DriveEngine.FeatureType)))
                 ApplicationServices.FeatureGate.SetFeatureEnabled(feature, false); // no engine toggles yet
         }
@@ -77,6 +79,22 @@ namespace Cyvavio.Tests
             BootPlayer();
             Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); UnityPlayer.Player.AnswerEngine(); return UnityPlayer.Player.HomeReached(); }, 3600));
             return Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
+        }
+
+        /// <summary>From Home, with dev features on, the dev menu's row LoadNewStoryboardSystem tapped: the start again, on
+        /// the second navigation system, up to its Home.</summary>
+        protected static sb_Home_ViewController HomesDevRowLoadNewStoryboardSystem()
+        {
+            var dev = SceneDirector.Instance.Context.NewGuyDev;
+            FrameLoop.Step();
+            UserTap(dev.DevToggleButton);
+            UserTap(dev.GetComponentsInChildren<Transform>(true).First(t => t.name == "_TestButtonList").GetComponentsInChildren<UnityEngine.UI.Button>(true)
+                .Single(b => b.GetComponentInChildren<UnityEngine.UI.Text>(true).text == "LoadNewStoryboardSystem"));
+            sb_Home_ViewController sbHome = null;
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); UnityPlayer.Player.AnswerEngine();
+                sbHome = Object.FindObjectsOfType<sb_Home_ViewController>().FirstOrDefault(vc => vc.isActiveAndEnabled); return sbHome != null; }, 3600));
+            FrameLoop.Run(30);
+            return sbHome;
         }
 
         /// <summary>A user's tap on a button: refused (the test fails) where the button is hidden or can't be used.</summary>

@@ -84,7 +84,6 @@ namespace Cyvavio.Tests
             Assert.Equal(0.25f, tapped.inputRelativePosition.x, 2);
         }
 
-        [DllImport("DriveEngine")] static extern void StandInSetDevFeaturesEnabled(int enabled);
 
         public new void Dispose()
         {
@@ -113,8 +112,6 @@ namespace Cyvavio.Tests
             if (devRow.ContainsKey(mode))
             {
                 var dev = SceneDirector.Instance.Context.NewGuyDev;
-                if (GameType.GetGameType(mode) == null) // a dev mode, which the engine lists where the start's list lacks it
-                    engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition((byte)mode, 2, "gameMode." + mode, "laps", new string[0], new[] { 3 }) }) });
                 UserTap(dev.DevToggleButton);
                 FrameLoop.Run(30);
                 UserTap(dev.GetComponentsInChildren<Transform>(true).First(t => t.name == "_TestButtonList").GetComponentsInChildren<Button>(true).Single(b => b.GetComponentInChildren<Text>(true).text == devRow[mode]));

@@ -79,17 +79,16 @@ namespace Cyvavio.Tests
             try
             {
                 // The start schedules the downloaded prompt, already due. The player plays three matches the engine ends
-                // normally and one it ends on a crash; then Home's dev button starts the second navigation system (the start
+                // normally and one it ends on a crash; then Home's dev row starts the second navigation system (the start
                 // again), after which a fourth match ends normally, counted once.
                 void GameEnds(GameEndState end) { _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(end) }); }
                 void AppComesBack() { FrameLoop.ApplicationPause(true); FrameLoop.ApplicationPause(false); FrameLoop.Run(30); }
-                var home = BootPlayerToHome();
+                StandInSetDevFeaturesEnabled(1);
+                BootPlayerToHome();
                 for (int i = 0; i < 3; i++)
                     GameEnds(GameEndState.GameEndStateNormal);
                 GameEnds(GameEndState.GameEndStateCrashed);
-                home.LoadNewStoryboardSystem();
-                Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return GameManager.NavigationController != null
-                    && UnityEngine.Object.FindObjectsOfType<sb_Home_ViewController>().Any(vc => vc.isActiveAndEnabled); }, 3600));
+                HomesDevRowLoadNewStoryboardSystem();
                 GameEnds(GameEndState.GameEndStateNormal);
                 Assert.Equal(4, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.MatchesSinceFeedbackFeature, 0));
                 Assert.Equal(new List<string> { "rate_us" }, UserFeedbackController.CurrentlyLoadedPendingFeedback.FeedbackList);
