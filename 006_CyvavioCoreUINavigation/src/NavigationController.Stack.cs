@@ -55,6 +55,18 @@ namespace Cyvavio.Core.UI.Navigation
     public void PushViewController(ViewController vc, SegueAnimationTransition.AnimationType animationType,
                                    float animationDuration = SegueAnimationTransition.DefaultAnimationDuration)
     {
+      PushViewController(vc, animationType, animationDuration, null);
+    }
+
+    /// <summary>
+    /// Pushes vc. A storyboard's segue hands in the segue its source prepared for; a push of its own is
+    /// prepared for by the visible controller once vc has loaded (a storyboard shows its first screen by
+    /// then). The covered controller is destroyed once the transition ends, where its storyboard node
+    /// makes it anew when it is gone back to; one pushed without a node is kept, hidden.
+    /// </summary>
+    public void PushViewController(ViewController vc, SegueAnimationTransition.AnimationType animationType,
+                                   float animationDuration, NavigationSegue segue)
+    {
       if (vc == null)
       {
         Debug.LogError("NavigationController.PushViewController: null view controller");
@@ -63,9 +75,22 @@ namespace Cyvavio.Core.UI.Navigation
       ViewController src = VisibleViewController();
       AttachViewController(vc);
       _ViewControllers.Add(vc);
+      if (segue == null && src != null)
+      {
+        src.PrepareForSegue(new NavigationSegue(null, src, vc, NavigationSegueDirection.Forward));
+      }
       RunTransition(src, vc, NavigationSegueDirection.Forward, animationType, animationDuration, () => {
-        if (src != null) src.gameObject.SetActive(false);
+        if (src != null)
+        {
+          if (HasNode(src)) Destroy(src.gameObject); else src.gameObject.SetActive(false);
+        }
       });
+    }
+
+    /// <summary>A controller made from a node of its storyboard, which makes it anew.</summary>
+    private static bool HasNode(ViewController vc)
+    {
+      return vc.Storyboard != null && vc.Storyboard.GetStoryboardNode(vc.StoryboardIdentifier) != null;
     }
 
     /// <summary>Pops the top controller; the root of the stack is never popped.</summary>
@@ -92,7 +117,7 @@ namespace Cyvavio.Core.UI.Navigation
 
     /// <summary>
     /// Goes back to vc, which must be in the stack: the controllers above it are removed, and only
-    /// the visible one animates out.
+    /// the visible one animates out. A covered vc is gone: its storyboard node makes it anew.
     /// </summary>
     public void PopToViewController(ViewController vc, SegueAnimationTransition.AnimationType animationType,
                                     float animationDuration = SegueAnimationTransition.DefaultAnimationDuration)
@@ -102,10 +127,15 @@ namespace Cyvavio.Core.UI.Navigation
       {
         return;
       }
+      if (vc == null)
+      {
+        PopToViewController(vc, vc.Storyboard.InstantiateViewControllerWithIdentifier(vc.StoryboardIdentifier), animationType, animationDuration);
+        return;
+      }
       ViewController src = VisibleViewController();
       for (int i = _ViewControllers.Count - 2; i > index; i--)
       {
-        Destroy(_ViewControllers[i].gameObject);
+        if (_ViewControllers[i] != null) Destroy(_ViewControllers[i].gameObject);
       }
       _ViewControllers.RemoveRange(index + 1, _ViewControllers.Count - index - 1);
       vc.gameObject.SetActive(true);
@@ -122,14 +152,14 @@ namespace Cyvavio.Core.UI.Navigation
                                     float animationDuration = SegueAnimationTransition.DefaultAnimationDuration)
     {
       int index = _ViewControllers.IndexOf(vc);
-      if (index < 0)
+      if (index < 0 || replacement == null)
       {
         return;
       }
       ViewController src = VisibleViewController();
       for (int i = _ViewControllers.Count - 2; i >= index; i--)
       {
-        Destroy(_ViewControllers[i].gameObject);
+        if (_ViewControllers[i] != null) Destroy(_ViewControllers[i].gameObject);
       }
       _ViewControllers.RemoveRange(index, _ViewControllers.Count - index);
       AttachViewController(replacement);

@@ -115,9 +115,10 @@ namespace Cyvavio.Core.UI.Navigation {
 
 		public void OnNavigationBackButtonPressed()
 		{
-			// A storyboard made in code has no stack controller: its visible screen takes the back press.
+			// A storyboard made in code has no stack controller: the innermost screen shown takes the back press.
 			if (_StackController == null) {
-				VisibleViewController().NavigationControllerBackPressed(this);
+				ViewController shown = ScreenShown(VisibleViewController());
+				shown.NavigationControllerBackPressed(shown.NavigationController);
 				return;
 			}
 			Pop();

@@ -77,7 +77,9 @@ namespace Cyvavio.Core.UI.Navigation
 
     /// <summary>
     /// Called with this controller's navigation controller when its back button is pressed. By
-    /// default it performs the node's unwind segue, or pops when there is none.
+    /// default it performs the node's unwind segue, or pops when there is none. At its storyboard's
+    /// first screen, the storyboard's way out in its parent takes the press: the exit this node
+    /// declares that the storyboard's node there takes, else the storyboard's own back there.
     /// </summary>
     public virtual void NavigationControllerBackPressed(NavigationController navigationController)
     {
@@ -85,6 +87,24 @@ namespace Cyvavio.Core.UI.Navigation
       if (node != null && !string.IsNullOrEmpty(node.UnwindSegueIdentifier))
       {
         PerformSegueWithIdentifier(node.UnwindSegueIdentifier);
+      }
+      else if (navigationController != null && navigationController.ViewControllerCount() < 2 &&
+               navigationController.NavigationController != null && navigationController.NavigationController != navigationController)
+      {
+        StoryboardNode outer = navigationController.Storyboard != null ? navigationController.Storyboard.GetStoryboardNode(navigationController.StoryboardIdentifier) : null;
+        if (node != null && outer != null)
+        {
+          foreach (StoryboardSegueDescription d in node.SegueDescriptions)
+          {
+            StoryboardExitSegueDescription exit = d as StoryboardExitSegueDescription;
+            if (exit != null && outer.GetSegueDescription(exit.ExitSegueIdentifier) != null)
+            {
+              PerformSegueWithIdentifier(exit.Identifier);
+              return;
+            }
+          }
+        }
+        navigationController.NavigationControllerBackPressed(navigationController.NavigationController);
       }
       else if (navigationController != null)
       {
@@ -212,7 +232,10 @@ namespace Cyvavio.Core.UI.Navigation
       {
         for (int i = 0; i < nav.ViewControllerCount(); i++)
         {
-          nav.ViewControllerAtIndex(i).DismissAllChildModals();
+          if (nav.ViewControllerAtIndex(i) != null) // a covered screen is gone, with its modals
+          {
+            nav.ViewControllerAtIndex(i).DismissAllChildModals();
+          }
         }
       }
       while (PresentedViewController != null)

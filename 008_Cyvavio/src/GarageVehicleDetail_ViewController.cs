@@ -53,25 +53,6 @@ public class GarageVehicleDetail_ViewController : ViewController {
 
     if (Vehicle != null)
     {
-      // Any other class leaves the active view unset, and PopulateVehicleData would then fail when
-      // it reads it.
-      switch (Vehicle.VehicleClass)
-      {
-      case VehicleClass.Car:
-        _ActiveView = _CarView;
-        break;
-      case VehicleClass.Truck:
-        _ActiveView = _TruckView;
-        break;
-      default:
-        // unsupported vehicle type??
-        break;
-      }
-
-      // Both views are toggled here so only the one matching the class stays visible.
-      _TruckView.gameObject.SetActive(Vehicle.VehicleClass == VehicleClass.Truck);
-      _CarView.gameObject.SetActive(Vehicle.VehicleClass == VehicleClass.Car);
-
       // Populate the data for the body
       PopulateVehicleData();
 
@@ -196,6 +177,26 @@ public class GarageVehicleDetail_ViewController : ViewController {
 
   public void PopulateVehicleData()
   {
+    // The view is picked with the data, so a vehicle handed in once the screen is in (Home's
+    // garage detail link) shows in its view too. Any other class leaves the active view unset, and
+    // the rest of this method would then fail when it reads it.
+    switch (Vehicle.VehicleClass)
+    {
+    case VehicleClass.Car:
+      _ActiveView = _CarView;
+      break;
+    case VehicleClass.Truck:
+      _ActiveView = _TruckView;
+      break;
+    default:
+      // unsupported vehicle type??
+      break;
+    }
+
+    // Both views are toggled here so only the one matching the class stays visible.
+    _TruckView.gameObject.SetActive(Vehicle.VehicleClass == VehicleClass.Truck);
+    _CarView.gameObject.SetActive(Vehicle.VehicleClass == VehicleClass.Car);
+
     // Stays 0 unless the vehicle-select storyboard supplies an ID.
     ulong vehicleID = 0;
 

@@ -29,8 +29,8 @@ public class ManageAccountHome_ViewController : ViewController {
   private AlertView _LogoutAlertView;
 
 	/// <summary>
-	/// Button listeners are added in RegisterCallbacks and removed in UnregisterCallbacks, so a screen
-	/// shown again gets no duplicate handlers from this class.
+	/// Button listeners are added here and removed in UnregisterCallbacks, so a screen shown again
+	/// gets no duplicate handlers from this class.
 	/// </summary>
 	protected override void ViewDidLoad() {
 		base.ViewDidLoad();
@@ -50,6 +50,11 @@ public class ManageAccountHome_ViewController : ViewController {
     {
       EmailButton.TextLabel = "#account.manageAccountHomeScreen.changeEmailButton";
     }
+    
+    EmailButton.onClick.AddListener(OnEmailButtonPressed);
+    BillingAndShippingButton.onClick.AddListener(OnBillingAndShippingButtonPressed);
+    PasswordButton.onClick.AddListener(OnPasswordButtonPressed);
+    LogoutButton.onClick.AddListener(OnLogoutButtonPressed);
 	}
 
   /// <summary>
@@ -61,11 +66,6 @@ public class ManageAccountHome_ViewController : ViewController {
   {
     ApplicationServices.AccountService.OnAccountDataUpdated += HandleAccountDataUpdated;
     ApplicationServices.AccountService.OnAccountLogoutCallback += HandleAccountLogoutCallback;
-
-    EmailButton.onClick.AddListener(OnEmailButtonPressed);
-    BillingAndShippingButton.onClick.AddListener(OnBillingAndShippingButtonPressed);
-    PasswordButton.onClick.AddListener(OnPasswordButtonPressed);
-    LogoutButton.onClick.AddListener(OnLogoutButtonPressed);
   }
 
   protected override void UnregisterCallbacks()

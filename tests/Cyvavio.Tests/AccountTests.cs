@@ -145,7 +145,7 @@ namespace Cyvavio.Tests
             var sent = Assert.Single(forgot.GetComponentsInChildren<Cyvavio.Core.UI.Navigation.AlertView>());
             sent.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_OKButton").onClick.Invoke();
             FrameLoop.Run(30);
-            Assert.Same(login, storyboard.VisibleViewController());
+            Assert.IsType<AccountLogin_ViewController>(storyboard.VisibleViewController());
         }
     
 
@@ -266,8 +266,8 @@ namespace Cyvavio.Tests
             Assert.Equal("", update.password);
             _engine.Deliver(new FromEngineMessage { accountPatchedCallback = new AccountPatchedCallback("u-2", true, 0) });
             FrameLoop.Run(30);
-            Assert.Same(home, storyboard.VisibleViewController());
-            home.PasswordButton.onClick.Invoke(); // the home's buttons still work after the screen it pushed is gone
+            home = Assert.IsType<ManageAccountHome_ViewController>(storyboard.VisibleViewController());
+            home.PasswordButton.onClick.Invoke(); // the home's buttons work on the home made anew
             FrameLoop.Run(30);
             Assert.IsType<ManageAccountChangePassword_ViewController>(storyboard.VisibleViewController());
         }

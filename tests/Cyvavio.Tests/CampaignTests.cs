@@ -602,6 +602,22 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void TheBarsBackGoesOneStepFromTheChapterSelectAndFromTheTrainingListToThePlayModes()
+        {
+            var home = BootPlayerToHome();
+            Press(home, "_OpenPlayButton");
+            Press(Assert.IsType<PlayModeSelectVC>(SceneDirector.Instance.CurrentVisibleView), "_TournamentButton");
+            var chapters = Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView);
+            UserTap(chapters.NavigationController.NavigationBar.BackButton); // the chapter select's way out, Exit_PlayMode_Pop
+            FrameLoop.Run(60);
+            Press(Assert.IsType<PlayModeSelectVC>(SceneDirector.Instance.CurrentVisibleView), "_TrainingButton");
+            var training = Assert.IsType<TrainingModule_VC>(SceneDirector.Instance.CurrentVisibleView);
+            UserTap(training.NavigationController.NavigationBar.BackButton);
+            FrameLoop.Run(60);
+            Assert.IsType<PlayModeSelectVC>(SceneDirector.Instance.CurrentVisibleView);
+        }
+
+        [Fact]
         public void TheTournamentsChapterSelectOnTheFirstVisitShowsTheNextMissionsShippedCutsceneThenEntersItsChapterTheNextLockedUntilItsMissionIsWonOnARematchAndTheLastMissionsWinShowsTheChampion()
         {
             var missions = FirstMissionFromHome();
@@ -861,7 +877,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
             Assert.Equal(gameType, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.addTrainingModuleAsCompleted).addTrainingModuleAsCompleted.trainingModuleID);
             FrameLoop.Run(60);
-            Assert.Same(training, SceneDirector.Instance.CurrentVisibleView);
+            training = Assert.IsType<TrainingModule_VC>(SceneDirector.Instance.CurrentVisibleView); // made anew
             Assert.True(game == null); // popped and gone
 
             var parts = training.GetComponentsInChildren<Transform>(true);

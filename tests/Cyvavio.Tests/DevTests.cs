@@ -561,10 +561,12 @@ namespace Cyvavio.Tests
                     var screen = board.NavigationController.VisibleViewController();
                     Assert.IsType(b.screen, screen);
                     Assert.Equal(b.lists, screen.GetComponentsInChildren<Cyvavio.Core.UI.ListView>().Select(l => (int)l.Count));
-                    UserTap(board.NavigationController.NavigationBar.BackButton); // back to the dev settings, which open the sound board again
+                    var nav = board.NavigationController;
+                    UserTap(nav.NavigationBar.BackButton); // one step back: the dev settings the board was pushed over, made anew (their sound board went with them)
                     FrameLoop.Run(60);
-                    var settings = Assert.IsType<Cyvavio.Dev.AppSettings_Dev_ViewController>(board.NavigationController.VisibleViewController());
-                    UserTap(Part<Button>(settings, "SoundBoardButton"));
+                    var settings = Assert.IsType<Cyvavio.Dev.AppSettings_Dev_ViewController>(nav.VisibleViewController());
+                    Assert.Null(settings.PresentedViewController);
+                    UserTap(Part<Button>(settings, "SoundBoardButton")); // which open the sound board again
                     FrameLoop.Run(60);
                     board = Assert.IsType<Cyvavio.Dev.SoundBoard_Root_ViewController>(settings.PresentedViewController);
                 }

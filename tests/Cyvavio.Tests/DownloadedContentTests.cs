@@ -88,6 +88,60 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void TheCartEmptiedOnItsSummaryLeavesTheStoreHomeWithoutABadge()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US"); // a store country
+            try
+            {
+                ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Store, true);
+                var home = BootToHomeOnACleanMachine();
+                var boost = new StoreItem("boost", "Boost", "", "", "", "$4.99", "$4.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, false, new ushort[0]);
+                Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestStore);
+                _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost }) });
+                UserTap(Field<OverdriveButton>(home, "_StoreButton"));
+                FrameLoop.Run(60);
+                var store = Assert.IsType<Store_Storyboard>(home.NavigationController.VisibleViewController());
+                var storeHome = Assert.IsType<StoreHome_ViewController>(store.VisibleViewController());
+                UserTap(Assert.Single(storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>()).AddToCartButton);
+                Assert.True(storeHome.NotificationBadge.activeSelf);
+                UserTap(storeHome.ReviewCartButton);
+                _engine.Deliver(new FromEngineMessage { cartUpdated = new CartUpdated(true, 0, "", new[] { new CartItem(7, "boost", 1, "Boost", "$4.99", "USD", "4.99", "$4.99", "USD", "4.99") }, "4.99") });
+                FrameLoop.Run(60);
+
+                // The summary's minus empties the cart; back to the store sends it, and the engine's empty cart goes back.
+                var summary = Assert.IsType<StoreCheckoutSummary_ViewController>(store.VisibleViewController());
+                UserTap(Assert.Single(summary.CartItemsListView.GetComponentsInChildren<CartSummary_ItemCell>()).RemoveButton);
+                UserTap(summary.StoreButton);
+                Assert.Equal(ToEngineMessage.Tag.setCartItemQuantity, _engine.Sent.Last().GetTag());
+                _engine.Deliver(new FromEngineMessage { cartUpdated = new CartUpdated(true, 0, "", new CartItem[0], "0.00") });
+                FrameLoop.Run(60);
+                storeHome = Assert.IsType<StoreHome_ViewController>(store.VisibleViewController());
+                Assert.False(storeHome.NotificationBadge.activeSelf);
+                Assert.Equal("0", storeHome.ReviewCartButtonQuantityText.text);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void AnEnginePromoCellForACarsDetailOpensTheGarageOnThatCarsDetail()
+        {
+            var home = BootToHomeOnACleanMachine();
+            // The engine's quest rules: a promo cell for the Skull's detail.
+            _engine.Deliver(new FromEngineMessage { questRulesUpdated = new QuestRulesUpdated(new[] {
+                new QuestRule("promo-skull", false, "home.promo.garage.title", "", "", "HomeNoticeTitleCaptionView", "garagedetail-9") }) });
+            UserTap(home.GetComponentsInChildren<HomeCarouselViewCell>().Single(c => c.RuleId == "promo-skull").CellButton);
+            FrameLoop.Run(60);
+            var garage = Assert.IsType<Garage_Storyboard>(home.NavigationController.VisibleViewController());
+            var detail = Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController());
+            Assert.Equal(Cyvavio.Models.VehiclePool.MODEL_ID_SKULL, detail.Vehicle.ModelId);
+            Assert.True(Field<GarageVehicleDetailView_Cars>(detail, "_CarView").gameObject.activeSelf);
+        }
+
+        [Fact]
         public void HomesDirectedPlayListClaimsATaskAndClosesBackToHome()
         {
             ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Directed_Play, true);
@@ -112,9 +166,10 @@ namespace Cyvavio.Tests
             Assert.Equal(77ul, _engine.Sent[0].claimDirectedTask.eventId);
             FrameLoop.Run(30);
 
+            var nav = home.NavigationController;
             Field<OverdriveButton>(tasks, "_CloseButton").onClick.Invoke();
             FrameLoop.Run(60);
-            Assert.Same(home, home.NavigationController.VisibleViewController());
+            Assert.IsType<Home_ViewController>(nav.VisibleViewController());
         }
     }
 }

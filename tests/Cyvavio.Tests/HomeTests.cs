@@ -206,7 +206,7 @@ namespace Cyvavio.Tests
                 Assert.IsType(e.screen, nav.VisibleViewController());
                 nav.PopViewController(Cyvavio.UI.SegueAnimationTransition.AnimationType.Slide);
                 FrameLoop.Run(60);
-                Assert.Same(home, nav.VisibleViewController());
+                home = Assert.IsType<Home_ViewController>(nav.VisibleViewController()); // made anew
             }
 
             // The prize button shows the loot stash over Home, which holds back notices while it is up.
@@ -267,7 +267,7 @@ namespace Cyvavio.Tests
             var prompt = Assert.IsType<NotificationPrompt_ViewController>(nav.VisibleViewController());
             Part<Button>(prompt, "_LaterButton").onClick.Invoke();
             FrameLoop.Run(60);
-            Assert.Same(home, nav.VisibleViewController());
+            home = Assert.IsType<Home_ViewController>(nav.VisibleViewController());
             Assert.Equal(1, PlayerPrefs.GetInt(NotificationPrompt_ViewController.LAST_PROMPT_INCREMENT));
             var next = System.DateTime.FromBinary(long.Parse(PlayerPrefs.GetString(NotificationPrompt_ViewController.NEXT_PROMPT)));
             Assert.Equal(System.DateTime.Now.AddDays(1).Date, next.Date);
@@ -278,7 +278,7 @@ namespace Cyvavio.Tests
             FrameLoop.Run(60);
             Part<Button>((Component)nav.VisibleViewController(), "_ContinueButton").onClick.Invoke();
             FrameLoop.Run(60);
-            Assert.Same(home, nav.VisibleViewController());
+            Assert.IsType<Home_ViewController>(nav.VisibleViewController());
             Assert.Equal(1, PlayerPrefs.GetInt(NotificationPrompt_ViewController.ACKNOWLEDGED_PROMPT));
         }
 
@@ -383,9 +383,9 @@ namespace Cyvavio.Tests
             var cells = colours.GetComponentsInChildren<AvatarColorListCell>();
             Assert.Equal(new AvatarColorData().Colors.Count, cells.Length);
             cells[3].cellButton.onClick.Invoke();
-            colours.NavigationControllerBackPressed(storyboard);
+            UserTap(storyboard.NavigationBar.BackButton);
             FrameLoop.Run(30);
-            Assert.Same(detail, storyboard.VisibleViewController());
+            detail = Assert.IsType<ProfileAvatarDetail_ViewController>(storyboard.VisibleViewController()); // made anew
 
             Part<Button>(detail, "_EquipArmor").onClick.Invoke();
             FrameLoop.Run(30);
@@ -394,13 +394,13 @@ namespace Cyvavio.Tests
             var plate = gear.GetComponentsInChildren<AvatarEquipListCell>();
             Assert.Equal(2, plate.Length); // the two chest parts
             plate[1].cellButton.onClick.Invoke();
-            gear.NavigationControllerBackPressed(storyboard);
+            UserTap(storyboard.NavigationBar.BackButton);
             FrameLoop.Run(30);
-            Assert.Same(detail, storyboard.VisibleViewController());
+            Assert.IsType<ProfileAvatarDetail_ViewController>(storyboard.VisibleViewController());
 
             // Back from the detail screen saves the edited doll to the engine.
             _engine.Sent.Clear();
-            detail.NavigationControllerBackPressed(storyboard);
+            UserTap(storyboard.NavigationBar.BackButton);
             var saved = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.setAvatarPaperDoll).setAvatarPaperDoll.avatarPaperDoll;
             Assert.Equal(3, saved.color1);
             Assert.Equal(2, saved.chest);

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Cyvavio.Core.UI.Navigation;
+using Cyvavio.DriveEngine.ExternalInterface;
+using Cyvavio.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -161,6 +163,107 @@ namespace Cyvavio.Tests
             Assert.Equal("urgent", Shown(nav));
             nav.DismissAlert(nav.ForegroundView.GetSubviews().OfType<AlertView>().Single());
             Assert.False(nav.IsAlertBeingShown);
+        }
+    }
+
+    /// <summary>
+    /// The app's storyboards as a user goes through them from the player's boot: a screen gone back to is made
+    /// anew from its node, and the bar's back goes one step from the screen shown.
+    /// </summary>
+    public class StoryboardBackTests : EngineTest
+    {
+        static T Field<T>(object screen, string name)
+        {
+            return (T)screen.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public).GetValue(screen);
+        }
+
+        static int Alive<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectsOfType<T>().Length; }
+
+        [Fact]
+        public void TheGaragesBackGoesOneStepAndACarUpgradesOrItemsShownAgainOpensOneScreen()
+        {
+            var home = BootPlayerToHome();
+            var root = home.NavigationController;
+            UserTap(home.GetComponentInChildren<ProgressionOverlayView>().GarageButton);
+            FrameLoop.Run(60);
+            var garage = Assert.IsType<Garage_Storyboard>(root.VisibleViewController());
+            for (int i = 0; i < 2; i++)
+            {
+                var tabs = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController())._TabController;
+                UserTap(tabs.Tabs[1].Button);
+                UserTap(tabs.TabContents[1].GetComponentsInChildren<GarageHome_ListViewCell>().Single(c => c.ModelId == Cyvavio.Models.VehiclePool.MODEL_ID_SKULL).SelectButton);
+                FrameLoop.Run(60);
+                foreach (var (button, screen) in new[] { ("UpgradesButton", typeof(GarageUpgrades_ViewController)), ("ItemsButton", typeof(GarageItems_ViewController)), ("UpgradesButton", typeof(GarageUpgrades_ViewController)) })
+                {
+                    var detail = Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController());
+                    Assert.Equal(Cyvavio.Models.VehiclePool.MODEL_ID_SKULL, detail.Vehicle.ModelId);
+                    UserTap(Field<Button>(Field<GarageVehicleDetailView_Cars>(detail, "_CarView"), button));
+                    FrameLoop.Run(60);
+                    Assert.IsType(screen, garage.VisibleViewController());
+                    Assert.Equal(3, garage.ViewControllerCount()); // one screen pushed
+                    UserTap(root.NavigationBar.BackButton);
+                    FrameLoop.Run(60);
+                }
+                Assert.Equal(1, Alive<GarageVehicleDetail_ViewController>()); // the detail gone back to, made anew
+                UserTap(root.NavigationBar.BackButton); // one step, to the garage's home
+                FrameLoop.Run(60);
+                Assert.Equal(1, garage.ViewControllerCount());
+            }
+        }
+
+        [Fact]
+        public void TheLoginsBackGoesOneStepAndAfterForgotPasswordsOkTheLoginMadeAnewLogsIn()
+        {
+            var home = BootPlayerToHome();
+            UserTap(home.GetComponentInChildren<ProgressionOverlayView>().ProfileButton);
+            FrameLoop.Run(60);
+            var profile = Assert.IsType<Profile_Storyboard>(home.NavigationController.VisibleViewController());
+            UserTap(Field<OverdriveButton>(profile.VisibleViewController(), "_AccountSignupLogoutButton"));
+            FrameLoop.Run(60);
+            var accounts = Assert.IsType<Account_Storyboard>(profile.VisibleViewController());
+            UserTap(Assert.IsType<AccountHome_ViewController>(accounts.VisibleViewController()).LoginButton);
+            FrameLoop.Run(60);
+            Assert.IsType<AccountLogin_ViewController>(accounts.VisibleViewController());
+            UserTap(accounts.NavigationBar.BackButton); // one step, to the account home
+            FrameLoop.Run(60);
+            UserTap(Assert.IsType<AccountHome_ViewController>(accounts.VisibleViewController()).LoginButton);
+            FrameLoop.Run(60);
+
+            UserTap(Assert.IsType<AccountLogin_ViewController>(accounts.VisibleViewController()).ForgotPasswordButton);
+            FrameLoop.Run(60);
+            var forgot = Assert.IsType<AccountForgotPassword>(accounts.VisibleViewController());
+            forgot.PasswordRecoveryEmailInputField.text = "ace@cars.com";
+            UserTap(forgot.SendButton);
+            Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.forgotPassword);
+            _engine.Deliver(new FromEngineMessage { forgotPasswordCallback = new ForgotPasswordCallback(true, 0) });
+            UserTap(forgot.GetComponentsInChildren<Button>().Single(b => b.name == "_OKButton"));
+            FrameLoop.Run(60);
+
+            var login = Assert.IsType<AccountLogin_ViewController>(accounts.VisibleViewController());
+            login.DriverNameInputField.text = "ACE";
+            login.PasswordInputField.text = "s3cretpw";
+            UserTap(login.LoginButton);
+            var sent = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.loginWithUsernamePassword).loginWithUsernamePassword;
+            Assert.Equal("ACE", sent.driverName);
+        }
+
+        [Fact]
+        public void TheProfilesBackGoesOneStepFromMedalsAndFromItsHomeToHome()
+        {
+            var home = BootPlayerToHome();
+            var root = home.NavigationController;
+            UserTap(home.GetComponentInChildren<ProgressionOverlayView>().ProfileButton);
+            FrameLoop.Run(60);
+            var profile = Assert.IsType<Profile_Storyboard>(root.VisibleViewController());
+            UserTap(Field<OverdriveButton>(profile.VisibleViewController(), "_MedalsButton"));
+            FrameLoop.Run(60);
+            Assert.IsType<ProfileMedals_ViewController>(profile.VisibleViewController());
+            UserTap(root.NavigationBar.BackButton); // one step, to the profile's home
+            FrameLoop.Run(60);
+            Assert.IsType<ProfileHome_ViewController>(profile.VisibleViewController());
+            UserTap(root.NavigationBar.BackButton);
+            FrameLoop.Run(60);
+            Assert.IsType<Home_ViewController>(root.VisibleViewController());
         }
     }
 }

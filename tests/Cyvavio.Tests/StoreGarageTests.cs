@@ -191,12 +191,12 @@ namespace Cyvavio.Tests
             var element = Assert.Single(truck.TopBayRootGameObj.GetComponentsInChildren<GarageVehicleDetail_TruckItemElement>());
             Assert.Equal(new[] { true, true, false }, element.ProgressImages.Select(p => p.gameObject.activeSelf));
 
-            // Back on the garage home again and again, its tabs switched each time: one tap on a car opens one detail.
+            // Back on the garage home (the bar's back) again and again, its tabs switched each time: one tap on a car opens one detail.
             for (int i = 0; i < 3; i++)
             {
-                garage.VisibleViewController().NavigationControllerBackPressed(garage);
+                UserTap(root.NavigationBar.BackButton);
                 FrameLoop.Run(60);
-                Assert.Same(garageHome, garage.VisibleViewController());
+                tabs = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController())._TabController; // made anew
                 UserTap(tabs.Tabs[1].Button);
                 UserTap(tabs.Tabs[2].Button);
                 UserTap(tabs.Tabs[1].Button);

@@ -167,6 +167,16 @@ namespace Cyvavio.Tests
             Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController());
         }
 
+        [Fact]
+        public void BackFromTheTrackScanMatchSetupsCreateOpensItAgain()
+        {
+            var game = (GameV2_Storyboard)TrackScanFromHome(_engine, GameType.GAME_DEFINITION_ID_RACE).NavigationController;
+            UserTap(game.NavigationBar.BackButton);
+            FrameLoop.Run(60);
+            Tap(Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController()), "_CreateGameButton");
+            Assert.IsType<TrackScan_VC>(game.VisibleViewController());
+        }
+
         // The scan screen's phase views: the build capsule, skip, ready to scan and scanning.
         static GameObject[] PhaseViews(TrackScan_VC scan)
         {

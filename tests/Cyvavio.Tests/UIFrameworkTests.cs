@@ -45,13 +45,15 @@ namespace Cyvavio.Tests
             Assert.Empty(log); // the Did* callbacks wait for the animation
             FrameLoop.RunUntil(() => log.Count == 2);
             Assert.Equal(new[] { "out:1", "in:2" }, log);
-            Assert.False(root.gameObject.activeSelf);
+            FrameLoop.Step();
+            Assert.True(root == null); // the covered screen is destroyed once the push ends
 
             storyboard.PopViewController(SegueAnimationTransition.AnimationType.Slide);
+            var back = storyboard.VisibleViewController(); // its node's screen made anew
+            Record(back, log);
             FrameLoop.RunUntil(() => log.Count == 4);
             Assert.Equal(new[] { "out:1", "in:2", "out:2", "in:1" }, log);
-            Assert.Same(root, storyboard.VisibleViewController());
-            Assert.True(root.gameObject.activeSelf);
+            Assert.True(back.gameObject.activeSelf);
             Assert.Equal(1, storyboard.ViewControllerCount());
         }
 
@@ -73,8 +75,8 @@ namespace Cyvavio.Tests
 
             view2.performClickWithKey("Pop");
             FrameLoop.Run(30);
-            Assert.Same(view1, storyboard.VisibleViewController());
-            Assert.True(view2 == null); // destroyed, not kept under the stack
+            Assert.Equal("2", storyboard.VisibleViewController().StoryboardIdentifier); // made anew
+            Assert.True(view1 == null && view2 == null); // destroyed, not kept under the stack
             Assert.Equal(2, storyboard.ViewControllerCount());
         }
 
@@ -94,7 +96,7 @@ namespace Cyvavio.Tests
             view1.NavigationControllerBackPressed(storyboard);
             FrameLoop.Run(30);
             Assert.Equal(new[] { "POP_A" }, segues); // the node's unwind segue, not a plain pop
-            Assert.Same(root, storyboard.VisibleViewController());
+            Assert.Equal("1", storyboard.VisibleViewController().StoryboardIdentifier);
             Assert.Equal(1, storyboard.ViewControllerCount());
         }
 
@@ -119,7 +121,7 @@ namespace Cyvavio.Tests
 
             storyboard.PopViewController(SegueAnimationTransition.AnimationType.Fade);
             FrameLoop.Run(30);
-            Assert.Same(view2, storyboard.VisibleViewController());
+            Assert.Equal("3", storyboard.VisibleViewController().StoryboardIdentifier);
             Assert.True(bar.gameObject.activeSelf);
         }
 

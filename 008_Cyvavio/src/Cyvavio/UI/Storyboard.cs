@@ -100,8 +100,8 @@ namespace Cyvavio.UI
 
     /// <summary>
     /// Performs the segue with that identifier from source's node: an exit segue is handed to the
-    /// storyboard above, Forward pushes the destination and Reverse goes back to it (a storyboard
-    /// back on its initial node, or on the node a storyboard-to-storyboard segue names).
+    /// storyboard above, Forward pushes the destination and Reverse goes back to it, made anew (a
+    /// storyboard on its initial node, or on the node a storyboard-to-storyboard segue names).
     /// </summary>
     public void PerformSegue(ViewController source, string identifier)
     {
@@ -129,33 +129,27 @@ namespace Cyvavio.UI
         ? ((StoryboardToStoryboardSegueDescription)description).SubStoryboardInitialNodeIdentifier : null;
       float duration = description.AnimationDuration.HasValue ? description.AnimationDuration.Value : SegueAnimationTransition.DefaultAnimationDuration;
 
-      ViewController dest = null;
+      // The destination is made anew from its node, going back too (a storyboard at the node the segue names).
+      ViewController dest = InstantiateViewControllerWithIdentifier(description.DestinationStoryboardNodeIdentifier);
+      if (dest == null)
+      {
+        return;
+      }
+      if (subNode != null && dest is Storyboard)
+      {
+        ((Storyboard)dest)._EntryNodeIdentifier = subNode;
+      }
+      // The node's screen in the stack, if any (a covered one is gone, its entry kept).
+      int inStack = -1;
       if (description.Direction == NavigationSegueDirection.Reverse)
       {
-        for (int i = ViewControllerCount() - 1; i >= 0 && dest == null; i--)
+        for (int i = ViewControllerCount() - 1; i >= 0 && inStack < 0; i--)
         {
           if (ViewControllerAtIndex(i).StoryboardIdentifier == description.DestinationStoryboardNodeIdentifier)
           {
-            dest = ViewControllerAtIndex(i);
+            inStack = i;
           }
         }
-      }
-      bool inStack = dest != null;
-      if (dest == null)
-      {
-        dest = InstantiateViewControllerWithIdentifier(description.DestinationStoryboardNodeIdentifier);
-        if (dest == null)
-        {
-          return;
-        }
-        if (subNode != null && dest is Storyboard)
-        {
-          ((Storyboard)dest)._EntryNodeIdentifier = subNode;
-        }
-      }
-      else if (dest is Storyboard)
-      {
-        ((Storyboard)dest).ShowNode(subNode ?? ((Storyboard)dest)._InitialNode.Identifier, description.AnimationType, duration);
       }
 
       NavigationSegue segue = new NavigationSegue(identifier, source, dest, description.Direction);
@@ -164,38 +158,16 @@ namespace Cyvavio.UI
 
       if (description.Direction == NavigationSegueDirection.Forward)
       {
-        PushViewController(dest, description.AnimationType, duration);
+        PushViewController(dest, description.AnimationType, duration, segue);
       }
-      else if (inStack)
+      else if (inStack >= 0)
       {
-        PopToViewController(dest, description.AnimationType, duration);
+        PopToViewController(ViewControllerAtIndex(inStack), dest, description.AnimationType, duration);
       }
       else
       {
         ReplaceVisibleViewController(dest, description.AnimationType, duration);
       }
-    }
-
-    /// <summary>
-    /// Goes back to the node with a new screen of it in place of the one in the stack (a storyboard
-    /// on its initial node, as the node's screen is made anew when it is shown), else pushes one.
-    /// </summary>
-    private void ShowNode(string identifier, SegueAnimationTransition.AnimationType animationType, float duration)
-    {
-      ViewController vc = InstantiateViewControllerWithIdentifier(identifier);
-      if (vc == null)
-      {
-        return;
-      }
-      for (int i = ViewControllerCount() - 1; i >= 0; i--)
-      {
-        if (ViewControllerAtIndex(i).StoryboardIdentifier == identifier)
-        {
-          PopToViewController(ViewControllerAtIndex(i), vc, animationType, duration);
-          return;
-        }
-      }
-      PushViewController(vc, animationType, duration);
     }
 
     /// <summary>Has the storyboard open on this node instead of its initial one; set before it loads.</summary>
