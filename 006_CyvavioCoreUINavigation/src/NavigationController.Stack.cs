@@ -41,6 +41,17 @@ namespace Cyvavio.Core.UI.Navigation
     }
     private bool _NavigationBarHidden;
 
+    /// <summary>A navigation controller's prefab may hold its root screen as a child: it shows it once loaded.</summary>
+    protected override void ViewDidLoad()
+    {
+      base.ViewDidLoad();
+      for (int i = 0; i < transform.childCount && ViewControllerCount() == 0; i++)
+      {
+        ViewController root = transform.GetChild(i).GetComponent<ViewController>();
+        if (root != null) PushViewController(root, SegueAnimationTransition.AnimationType.Fade, 0.0f);
+      }
+    }
+
     public ViewController VisibleViewController()
     {
       return _ViewControllers.Count > 0 ? _ViewControllers[_ViewControllers.Count - 1] : null;

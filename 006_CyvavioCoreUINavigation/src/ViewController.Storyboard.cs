@@ -79,7 +79,8 @@ namespace Cyvavio.Core.UI.Navigation
     /// Called with this controller's navigation controller when its back button is pressed. By
     /// default it performs the node's unwind segue, or pops when there is none. At its storyboard's
     /// first screen, the storyboard's way out in its parent takes the press: the exit this node
-    /// declares that the storyboard's node there takes, else the storyboard's own back there.
+    /// declares that the storyboard's node there takes, else the storyboard's own back there (a
+    /// navigation controller presented as a modal has none: its screen dismisses it).
     /// </summary>
     public virtual void NavigationControllerBackPressed(NavigationController navigationController)
     {
@@ -88,7 +89,7 @@ namespace Cyvavio.Core.UI.Navigation
       {
         PerformSegueWithIdentifier(node.UnwindSegueIdentifier);
       }
-      else if (navigationController != null && navigationController.ViewControllerCount() < 2 &&
+      else if (navigationController != null && navigationController.ViewControllerCount() < 2 && navigationController.PresentingViewController == null &&
                navigationController.NavigationController != null && navigationController.NavigationController != navigationController)
       {
         StoryboardNode outer = navigationController.Storyboard != null ? navigationController.Storyboard.GetStoryboardNode(navigationController.StoryboardIdentifier) : null;

@@ -462,16 +462,16 @@ namespace Cyvavio.Tests
             Assert.False(CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.OnboardingEnabled));
         }
 
-        // The app dev settings' dev settings, then their sound board.
+        // The app dev settings' dev settings, then their sound board: its navigation controller, presented over them, shows the boards list.
         Cyvavio.Dev.SoundBoard_Root_ViewController OpenSoundBoard()
         {
             var nav = OpenAppSettingsDev().NavigationController;
-            Part<Button>((Component)nav.VisibleViewController(), "DevSettingsButton").onClick.Invoke();
+            UserTap(Part<Button>((Component)nav.VisibleViewController(), "DevSettingsButton"));
             FrameLoop.Run(60);
             var settings = Assert.IsType<Cyvavio.Dev.AppSettings_Dev_ViewController>(nav.VisibleViewController());
-            Part<Button>(settings, "SoundBoardButton").onClick.Invoke();
+            UserTap(Part<Button>(settings, "SoundBoardButton"));
             FrameLoop.Run(60);
-            return Assert.IsType<Cyvavio.Dev.SoundBoard_Root_ViewController>(settings.PresentedViewController);
+            return Assert.IsType<Cyvavio.Dev.SoundBoard_Root_ViewController>(Assert.IsType<Cyvavio.Core.UI.Navigation.NavigationController>(settings.PresentedViewController).VisibleViewController());
         }
 
         [Fact]
@@ -532,7 +532,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void TheSoundBoardShowsTheKeptVolumesSavesAMovedSliderAndEachOfItsBoardsListsItsEvents()
+        public void TheSoundBoardShowsTheKeptVolumesEachBoardListsItsEventsOneStepInAndItsBackLeavesForTheDevSettingsWithTheMovedSliderSaved()
         {
             // The sound board and each of its boards open and close with no error logged (no subscription duplicated).
             var errors = new List<string>();
@@ -559,23 +559,26 @@ namespace Cyvavio.Tests
                     ("_VehicleItemButton", typeof(Cyvavio.Dev.VehicleItem_ViewController), new[] { GameItem.GetItems().Count, Count(typeof(Cyvavio.DriveEngine.Audio.Soundboard.ItemEventType)) }),
                     ("_EngineThrottleButton", typeof(Soundboard_EngineThrottle_VC), new[] { Cyvavio.Models.VehiclePool.ModelIds.Length }),
                     ("_AnnouncerButton", typeof(Cyvavio.Dev.Soundboard_VO_ViewController), new[] { Count(typeof(Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent)), 1 }) };
+                var nav = board.NavigationController;
+                var settings = (Cyvavio.Dev.AppSettings_Dev_ViewController)nav.PresentingViewController;
                 foreach (var b in boards)
                 {
                     UserTap(Part<Button>(board, b.button));
                     FrameLoop.Run(60);
-                    var screen = board.NavigationController.VisibleViewController();
+                    var screen = nav.VisibleViewController();
                     Assert.IsType(b.screen, screen);
                     Assert.Equal(b.lists, screen.GetComponentsInChildren<Cyvavio.Core.UI.ListView>().Select(l => (int)l.Count));
-                    var nav = board.NavigationController;
-                    UserTap(nav.NavigationBar.BackButton); // one step back: the dev settings the board was pushed over, made anew (their sound board went with them)
+                    UserTap(nav.NavigationBar.BackButton); // one step back: the boards list, over the dev settings still
                     FrameLoop.Run(60);
-                    var settings = Assert.IsType<Cyvavio.Dev.AppSettings_Dev_ViewController>(nav.VisibleViewController());
-                    Assert.Null(settings.PresentedViewController);
-                    UserTap(Part<Button>(settings, "SoundBoardButton")); // which open the sound board again
-                    FrameLoop.Run(60);
-                    board = Assert.IsType<Cyvavio.Dev.SoundBoard_Root_ViewController>(settings.PresentedViewController);
+                    Assert.Same(board, nav.VisibleViewController());
+                    Assert.Same(nav, settings.PresentedViewController);
                 }
                 Assert.Equal(new[] { 60f, kept[1], kept[2], kept[3] }, board.GetComponentsInChildren<Cyvavio.Dev.VolumeChannelPanel>().Select(p => p.VolumeValue)); // kept
+                UserTap(nav.NavigationBar.BackButton); // the boards list's back leaves the sound board for the dev settings
+                FrameLoop.Run(60);
+                Assert.Null(settings.PresentedViewController);
+                Assert.Same(settings, settings.NavigationController.VisibleViewController());
+                Assert.Equal(new[] { 60, kept[1], kept[2], kept[3] }, new float[] { Cyvavio.Audio.GameAudioClient.VolumeMusic, Cyvavio.Audio.GameAudioClient.VolumeSFX, Cyvavio.Audio.GameAudioClient.VolumeVoice, Cyvavio.Audio.GameAudioClient.VolumeVehicleThrottle });
             }
             finally { Debug.onLog -= logged; }
             Assert.Empty(errors);
