@@ -683,7 +683,7 @@ namespace Cyvavio.Tests
             finally { Debug.onLog -= logged; }
             Assert.DoesNotContain(log, m => m.Contains("duplicating an existing subscription"));
             foreach (var table in new[] { "GameTypeDelegate.receivedGameTypes", "VehicleTypeDelegate.receivedVehicleTypes", "GameItemDelegate.receivedItems",
-                "GameUpgradeGen2.ReceiveUpgradeList", "LootDrops.ReceiveLootDropList", "MedalTypeDelegate.receivedMedals", "AvatarData.ReceiveAvatarMetaData" })
+                "GameUpgradeGen2.ReceiveUpgradeList", "LootDrops.ReceiveLootDropList", "MedalTypeDelegate.receivedMedals", "AvatarData.ReceiveAvatarMetaData: CharCount" })
                 Assert.Single(log, m => m.Contains(table));
             Assert.Single(UnityEngine.Object.FindObjectsOfType<NewGuyDev>()); // the dev menu lives on, one
         }

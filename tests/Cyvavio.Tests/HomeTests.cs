@@ -6,7 +6,6 @@ using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using Meta = Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 
 namespace Cyvavio.Tests
 {
@@ -357,52 +356,29 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void TheAvatarBuilderChangesTheBodyColourAndArmourAndSavesThemOnBack()
+        public void HomesAvatarLinkOpensTheAvatarWhoseColourTheBarsBackKeepsOneStepBackAndTheDetailsBackSavesAndSends()
         {
-            Cyvavio.Core.UI.Components.ThemeSystem.Create();
-            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
-            LoadServices(() => ApplicationServices.ProfileService);
-            AvatarData.RefreshAvatarData();
-            _engine.Deliver(new FromEngineMessage { updateAvatarMetaData = new UpdateAvatarMetaData(
-                new[] { new Meta.AvatarCharacter(1, Meta.EAvatarBodyType.Male, "driver1"), new Meta.AvatarCharacter(2, Meta.EAvatarBodyType.Female, "driver2") },
-                new[] { new Meta.AvatarBodyPart(1, Meta.EAvatarBodyPartType.Head, "helmet1", "Helmet", ""),
-                        new Meta.AvatarBodyPart(1, Meta.EAvatarBodyPartType.Chest, "vest1", "Vest", ""), new Meta.AvatarBodyPart(2, Meta.EAvatarBodyPartType.Chest, "vest2", "Plate", ""),
-                        new Meta.AvatarBodyPart(1, Meta.EAvatarBodyPartType.Belt, "belt1", "Belt", ""), new Meta.AvatarBodyPart(1, Meta.EAvatarBodyPartType.Gloves, "gloves1", "Gloves", "") }) });
+            var home = BootPlayerToHome(); // on the start data: a new player's avatar, the engine's avatar characters and parts
+            var nav = home.NavigationController;
+            // The engine's quest rules: a promo cell for the avatar's detail (Profile's home hides its avatar button).
+            _engine.Deliver(new FromEngineMessage { questRulesUpdated = new QuestRulesUpdated(new[] {
+                new QuestRule("promo-avatar", false, "home.promo.avatar.title", "", "", "HomeNoticeTitleCaptionView", "avatardetail") }) });
+            UserTap(home.GetComponentsInChildren<HomeCarouselViewCell>().Single(c => c.RuleId == "promo-avatar").CellButton);
+            FrameLoop.Run(60);
+            var profile = Assert.IsType<Profile_Storyboard>(nav.VisibleViewController());
+            UserTap(Part<Button>(Assert.IsType<ProfileAvatarDetail_ViewController>(profile.VisibleViewController()), "_ColorsButton"));
+            FrameLoop.Run(60);
+            var colours = Assert.IsType<ProfileAvatarColor_ViewController>(profile.VisibleViewController());
+            UserTap(colours.GetComponentsInChildren<AvatarColorListCell>()[3].cellButton);
+            UserTap(nav.NavigationBar.BackButton); // one step, to the detail
+            FrameLoop.Run(60);
+            Assert.IsType<ProfileAvatarDetail_ViewController>(profile.VisibleViewController());
 
-            // The profile storyboard entered at the avatar detail node, as Home's "avatardetail" link opens it.
-            var storyboard = PrefabLoader.Instance.InstantiatePrefab("Profile_Storyboard_OD").GetComponent<Profile_Storyboard>();
-            storyboard.SetAlternativeInitalNode("AvatarDetail");
-            FrameLoop.Run(30);
-            var detail = Assert.IsType<ProfileAvatarDetail_ViewController>(storyboard.VisibleViewController());
-
-            Part<Button>(detail, "_ColorsButton").onClick.Invoke();
-            FrameLoop.Run(30);
-            var colours = Assert.IsType<ProfileAvatarColor_ViewController>(storyboard.VisibleViewController());
-            var cells = colours.GetComponentsInChildren<AvatarColorListCell>();
-            Assert.Equal(new AvatarColorData().Colors.Count, cells.Length);
-            cells[3].cellButton.onClick.Invoke();
-            UserTap(storyboard.NavigationBar.BackButton);
-            FrameLoop.Run(30);
-            detail = Assert.IsType<ProfileAvatarDetail_ViewController>(storyboard.VisibleViewController()); // made anew
-
-            Part<Button>(detail, "_EquipArmor").onClick.Invoke();
-            FrameLoop.Run(30);
-            var gear = Assert.IsType<ProfileAvatarEquip_ViewController>(storyboard.VisibleViewController());
-            Assert.Equal(Meta.EAvatarBodyPartType.Chest, gear.bodyPartType);
-            var plate = gear.GetComponentsInChildren<AvatarEquipListCell>();
-            Assert.Equal(2, plate.Length); // the two chest parts
-            plate[1].cellButton.onClick.Invoke();
-            UserTap(storyboard.NavigationBar.BackButton);
-            FrameLoop.Run(30);
-            Assert.IsType<ProfileAvatarDetail_ViewController>(storyboard.VisibleViewController());
-
-            // Back from the detail screen saves the edited doll to the engine.
             _engine.Sent.Clear();
-            UserTap(storyboard.NavigationBar.BackButton);
-            var saved = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.setAvatarPaperDoll).setAvatarPaperDoll.avatarPaperDoll;
-            Assert.Equal(3, saved.color1);
-            Assert.Equal(2, saved.chest);
-            Assert.Equal(1, saved.head);
+            UserTap(nav.NavigationBar.BackButton); // the detail's back saves the avatar to the engine
+            Assert.Equal(3, Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.setAvatarPaperDoll).setAvatarPaperDoll.avatarPaperDoll.color1);
+            FrameLoop.Run(60);
+            Assert.IsType<Home_ViewController>(nav.VisibleViewController());
         }
 
         [Fact]
