@@ -39,29 +39,6 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void HomesStoreButtonOpensTheStoreHomeWithAStoreCell()
-        {
-            var culture = System.Globalization.CultureInfo.CurrentCulture;
-            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US"); // a store country
-            try
-            {
-                ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Store, true);
-                var home = BootToHomeOnACleanMachine();
-                var boost = new StoreItem("boost", "Boost", "https://store.example/boost.png", "", "", "$4.99", "$4.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, false, new ushort[0]);
-                _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost }) });
-                Field<OverdriveButton>(home, "_StoreButton").onClick.Invoke();
-                FrameLoop.Run(60);
-                var store = Assert.IsType<Store_Storyboard>(home.NavigationController.VisibleViewController());
-                var storeHome = Assert.IsType<StoreHome_ViewController>(store.VisibleViewController());
-                Assert.Equal("Boost", Assert.Single(storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>()).ItemNameText.text);
-            }
-            finally
-            {
-                System.Globalization.CultureInfo.CurrentCulture = culture;
-            }
-        }
-
-        [Fact]
         public void HomesPromoCarouselShowsACellOfEachKindTheServerHoldsAndATappedCellOpensItsLink()
         {
             var culture = System.Globalization.CultureInfo.CurrentUICulture;
@@ -115,7 +92,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void TheCartEmptiedOnItsSummaryLeavesTheStoreHomeWithoutABadge()
+        public void HomesStoreButtonOpensTheStoreHomeWithAStoreCellWhoseCartEmptiedOnItsSummaryLeavesNoBadge()
         {
             var culture = System.Globalization.CultureInfo.CurrentCulture;
             System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US"); // a store country
@@ -130,7 +107,9 @@ namespace Cyvavio.Tests
                 FrameLoop.Run(60);
                 var store = Assert.IsType<Store_Storyboard>(home.NavigationController.VisibleViewController());
                 var storeHome = Assert.IsType<StoreHome_ViewController>(store.VisibleViewController());
-                UserTap(Assert.Single(storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>()).AddToCartButton);
+                var cell = Assert.Single(storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>());
+                Assert.Equal("Boost", cell.ItemNameText.text);
+                UserTap(cell.AddToCartButton);
                 Assert.True(storeHome.NotificationBadge.activeSelf);
                 UserTap(storeHome.ReviewCartButton);
                 _engine.Deliver(new FromEngineMessage { cartUpdated = new CartUpdated(true, 0, "", new[] { new CartItem(7, "boost", 1, "Boost", "$4.99", "USD", "4.99", "$4.99", "USD", "4.99") }, "4.99") });
