@@ -423,32 +423,33 @@ EXPORT void NativeCyvavioUtilConsoleToggleValue(const char *varName)
   pthread_mutex_unlock(&g_lock);
 }
 
+/* A reset var stays listed, at the default of the kind its value has (as the menu reads it): a
+ * toggle "false", an integer "0", anything else empty. */
+static void reset_var(ConsoleVar *var)
+{
+  const char *value = var->value;
+  char *end;
+  errno = 0;
+  (void)strtoll(value, &end, 0);
+  int integer = *value != '\0' && *end == '\0' && errno == 0;
+  set_var(var->name, strcasecmp(value, "true") == 0 || strcasecmp(value, "false") == 0 ? "false" : integer ? "0" : "");
+  var->isDefault = 1;
+}
+
 EXPORT void NativeCyvavioUtilConsoleResetAllToDefault(void)
 {
   pthread_mutex_lock(&g_lock);
-  for (size_t i = 0; i < g_varCount; ++i) {
-    free(g_vars[i].name);
-    free(g_vars[i].value);
-  }
-  g_varCount = 0;
+  for (size_t i = 0; i < g_varCount; ++i)
+    reset_var(&g_vars[i]);
   pthread_mutex_unlock(&g_lock);
 }
 
-/* The var stays listed, at the default of the kind its value has (as the menu reads it): a toggle
- * "false", an integer "0", anything else empty. */
 EXPORT void NativeCyvavioUtilConsoleResetValueToDefault(const char *varName)
 {
   pthread_mutex_lock(&g_lock);
   ConsoleVar *var = find_var(varName);
-  if (var != NULL) {
-    const char *value = var->value;
-    char *end;
-    errno = 0;
-    (void)strtoll(value, &end, 0);
-    int integer = *value != '\0' && *end == '\0' && errno == 0;
-    set_var(varName, strcasecmp(value, "true") == 0 || strcasecmp(value, "false") == 0 ? "false" : integer ? "0" : "");
-    var->isDefault = 1;
-  }
+  if (var != NULL)
+    reset_var(var);
   pthread_mutex_unlock(&g_lock);
 }
 
