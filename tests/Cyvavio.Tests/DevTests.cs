@@ -1029,7 +1029,7 @@ namespace Cyvavio.Tests
             var dev = OpenDevMenu();
             var dialog = Part<Transform>(dev, "ParameterDialog").gameObject;
             Assert.False(dialog.activeInHierarchy);
-            UserTap(Part<Transform>(dev, "_TestButtonList").GetComponentsInChildren<Button>().Single(b => b.GetComponentInChildren<Text>().text == "FakeBuySku"));
+            UserTap(DevRow(dev, "FakeBuySku"));
             Assert.True(dialog.activeInHierarchy);
             Assert.Equal("FakeBuySku(ulong sku)", Part<Text>(dialog.transform, "Title").text);
             var sku = Assert.Single(dialog.GetComponentsInChildren<DevParameterCell>());

@@ -88,13 +88,19 @@ namespace Cyvavio.Tests
             var dev = SceneDirector.Instance.Context.NewGuyDev;
             FrameLoop.Step();
             UserTap(dev.DevToggleButton);
-            UserTap(dev.GetComponentsInChildren<Transform>(true).First(t => t.name == "_TestButtonList").GetComponentsInChildren<UnityEngine.UI.Button>(true)
-                .Single(b => b.GetComponentInChildren<UnityEngine.UI.Text>(true).text == "LoadNewStoryboardSystem"));
+            UserTap(DevRow(dev, "LoadNewStoryboardSystem"));
             sb_Home_ViewController sbHome = null;
             Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); UnityPlayer.Player.AnswerEngine();
                 sbHome = Object.FindObjectsOfType<sb_Home_ViewController>().FirstOrDefault(vc => vc.isActiveAndEnabled); return sbHome != null; }, 3600));
             FrameLoop.Run(30);
             return sbHome;
+        }
+
+        /// <summary>The dev menu's row with that label.</summary>
+        protected static UnityEngine.UI.Button DevRow(NewGuyDev dev, string label)
+        {
+            return dev.GetComponentsInChildren<Transform>(true).First(t => t.name == "_TestButtonList").GetComponentsInChildren<UnityEngine.UI.Button>(true)
+                .Single(b => b.GetComponentInChildren<UnityEngine.UI.Text>(true).text == label);
         }
 
         /// <summary>A user's tap on a button: refused (the test fails) where the button is hidden or can't be used.</summary>

@@ -114,7 +114,7 @@ namespace Cyvavio.Tests
                 var dev = SceneDirector.Instance.Context.NewGuyDev;
                 UserTap(dev.DevToggleButton);
                 FrameLoop.Run(30);
-                UserTap(dev.GetComponentsInChildren<Transform>(true).First(t => t.name == "_TestButtonList").GetComponentsInChildren<Button>(true).Single(b => b.GetComponentInChildren<Text>(true).text == devRow[mode]));
+                UserTap(DevRow(dev, devRow[mode]));
             }
             else
                 UserTap(openPlay.VisibleViewController().GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text == "RACE").GetComponent<Button>());
