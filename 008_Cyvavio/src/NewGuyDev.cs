@@ -143,6 +143,11 @@ public class NewGuyDev : BaseBehaviour {
     if (!_Loaded) {
       return;
     }
+    // The menu outlives scene loads (Start), so a screen destroyed with an earlier scene, which no
+    // transition left, leaves it before the next object joins.
+    foreach (object gone in _registerObjects.FindAll(o => o is UnityEngine.Object && (UnityEngine.Object)o == null)) {
+      Unregister(gone);
+    }
     // Registering the same object twice is a no-op, so its buttons and labels are never
     // duplicated.
     if (!_registerObjects.Contains(obj)) {

@@ -775,13 +775,13 @@ namespace Cyvavio.Tests
             Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); UnityPlayer.Player.AnswerEngine(); return UnityPlayer.Player.HomeReached(); }, 3600));
             home = UnityEngine.Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
             var dev = SceneDirector.Instance.Context.NewGuyDev;
-            Func<int> homesRows = () => DevRows(dev).Count(r => r == "LoadNewStoryboardSystem");
-            Assert.Equal(2, homesRows()); // the first Home's, which the menu keeps across the load, and this one's
+            Assert.Equal(8, DevRows(dev).Length); // this Home's rows, once: the first Home's left the menu with its scene
+            Assert.Single(DevRows(dev), "LoadNewStoryboardSystem");
 
             UserTap(home.GetComponentInChildren<ProgressionOverlayView>().ProfileButton);
             FrameLoop.Run(60);
             Assert.IsType<Profile_Storyboard>(home.NavigationController.VisibleViewController());
-            Assert.Equal(1, homesRows()); // this Home's left with it
+            Assert.Empty(DevRows(dev)); // Home's left with it; Profile has none of its own
         }
 
         [Fact]
