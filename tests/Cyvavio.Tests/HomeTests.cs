@@ -360,12 +360,7 @@ namespace Cyvavio.Tests
         {
             var home = BootPlayerToHome(); // on the start data: a new player's avatar, the engine's avatar characters and parts
             var nav = home.NavigationController;
-            // The engine's quest rules: a promo cell for the avatar's detail (Profile's home hides its avatar button).
-            _engine.Deliver(new FromEngineMessage { questRulesUpdated = new QuestRulesUpdated(new[] {
-                new QuestRule("promo-avatar", false, "home.promo.avatar.title", "", "", "HomeNoticeTitleCaptionView", "avatardetail") }) });
-            UserTap(home.GetComponentsInChildren<HomeCarouselViewCell>().Single(c => c.RuleId == "promo-avatar").CellButton);
-            FrameLoop.Run(60);
-            var profile = Assert.IsType<Profile_Storyboard>(nav.VisibleViewController());
+            var profile = AvatarDetailFromHomesLink(home);
             UserTap(Part<Button>(Assert.IsType<ProfileAvatarDetail_ViewController>(profile.VisibleViewController()), "_ColorsButton"));
             FrameLoop.Run(60);
             var colours = Assert.IsType<ProfileAvatarColor_ViewController>(profile.VisibleViewController());
@@ -379,6 +374,31 @@ namespace Cyvavio.Tests
             Assert.Equal(3, Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.setAvatarPaperDoll).setAvatarPaperDoll.avatarPaperDoll.color1);
             FrameLoop.Run(60);
             Assert.IsType<Home_ViewController>(nav.VisibleViewController());
+        }
+
+        // The avatar detail in Profile's storyboard, from Home's promo link: the engine's quest rules give the cell
+        // (Profile's home hides its avatar button).
+        Profile_Storyboard AvatarDetailFromHomesLink(Home_ViewController home)
+        {
+            _engine.Deliver(new FromEngineMessage { questRulesUpdated = new QuestRulesUpdated(new[] {
+                new QuestRule("promo-avatar", false, "home.promo.avatar.title", "", "", "HomeNoticeTitleCaptionView", "avatardetail") }) });
+            UserTap(home.GetComponentsInChildren<HomeCarouselViewCell>().Single(c => c.RuleId == "promo-avatar").CellButton);
+            FrameLoop.Run(60);
+            return Assert.IsType<Profile_Storyboard>(home.NavigationController.VisibleViewController());
+        }
+
+        [Fact]
+        public void TheAvatarDetailsChangeCharacterOpensTheAvatarSelectWhosePickShowsOnTheDetail()
+        {
+            var profile = AvatarDetailFromHomesLink(BootPlayerToHome());
+            System.Func<string> chest = () => (string)typeof(OverdriveImage).GetField("_CurrentResourceCacheKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .GetValue(Part<OverdriveImage>(Assert.IsType<ProfileAvatarDetail_ViewController>(profile.VisibleViewController()), "_ArmorImg"));
+            Assert.Equal("AvatarImages/chest_1_female", chest()); // a new profile's avatar: the female character
+            UserTap(Part<Button>(profile.VisibleViewController(), "_ChangeCharacterButton"));
+            FrameLoop.Run(60);
+            UserTap(Part<Button>(Assert.IsType<ProfileAvatarSelect_ViewController>(profile.VisibleViewController()), "_maleButton"));
+            FrameLoop.Run(60);
+            Assert.Equal("AvatarImages/chest_1_male", chest()); // the detail the pick opens wears the male's
         }
 
         [Fact]
