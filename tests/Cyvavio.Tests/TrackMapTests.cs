@@ -165,7 +165,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void AHostsFirstScanOfANewTrackWithAJumpShowsTheJumpMessageAndWithATruckInTheGameItsPopUp()
+        public void AHostsFirstScanOfANewTrackWithAJumpShowsTheJumpMessageAndWithATruckInTheGameItsPopUpEachWithItsTextAndAClose()
         {
             Application.persistentDataPath = Path.GetDirectoryName(TempFile("x")); // a new install: no jump seen yet
             var scan = TrackScanFromHome(_engine, GameType.GAME_DEFINITION_ID_RACE, (detail, lobby) =>
@@ -180,8 +180,19 @@ namespace Cyvavio.Tests
             UserTap(beginScan.GetComponent<Button>());
             _engine.Deliver(new FromEngineMessage { preGameStateUpdated = new PreGameStateUpdated(PreGameState.ScanningTrack) });
             _engine.Deliver(new FromEngineMessage { trackDetectionComplete = new TrackDetectionComplete(new int[0], Gen1TrackCode.Invalid, false, "SRRJSRR") });
-            Assert.Equal("Jump_Messaging_VC_OD", SceneDirector.Instance.OverlayViewLayer.name);
-            Assert.True(Assert.Single(UnityEngine.Object.FindObjectsOfType<TrucksDontJump_PopUp>()).gameObject.activeInHierarchy);
+            var jump = SceneDirector.Instance.OverlayViewLayer.transform;
+            Assert.Equal("Jump_Messaging_VC_OD", jump.name);
+            var popUp = Assert.Single(UnityEngine.Object.FindObjectsOfType<TrucksDontJump_PopUp>()).transform;
+            Assert.True(popUp.gameObject.activeInHierarchy);
+
+            // Each reads its text and its OK (keys: no string table ships); the pop-up's OK closes it, the message's close clears the overlay.
+            Func<Transform, string, string> label = (owner, part) => owner.Find(part).GetComponentInChildren<Cyvavio.UI.OverdriveText>().DisplayText;
+            Assert.Equal(new[] { "scanTrackScreen.jumpMessaging", "cyvavioButton.ok" }, new[] { label(jump, "Text"), label(jump, "CloseButton") });
+            Assert.Equal(new[] { "scanTrackScreen.trucksDontJump", "cyvavioButton.ok" }, new[] { label(popUp, "_DisplayText"), label(popUp, "_OkButton") });
+            UserTap(popUp.Find("_OkButton").GetComponent<Button>());
+            UserTap(jump.Find("CloseButton").GetComponent<Button>());
+            FrameLoop.Step();
+            Assert.True(popUp == null && jump == null);
         }
 
         // A user's tap on the screen's button of that name, and the frames after it.
