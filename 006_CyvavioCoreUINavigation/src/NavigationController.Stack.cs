@@ -31,8 +31,8 @@ namespace Cyvavio.Core.UI.Navigation
     }
 
     /// <summary>
-    /// Whether the navigation bar is hidden; a storyboard sets it from each node it shows, on the
-    /// outermost navigation controller, and a screen may set it to show or hide the bar.
+    /// Whether the navigation bar is hidden; a storyboard sets it from each node it shows, on its own
+    /// bar, and a screen may set it to show or hide the bar.
     /// </summary>
     public bool NavigationBarHidden
     {
@@ -108,16 +108,30 @@ namespace Cyvavio.Core.UI.Navigation
       return vc.Storyboard != null && vc.Storyboard.GetStoryboardNode(vc.StoryboardIdentifier) != null;
     }
 
-    /// <summary>Pops the top controller; the root of the stack is never popped.</summary>
+    /// <summary>
+    /// Pops the top controller; the root of the stack is never popped. At its first screen in another's
+    /// stack, this controller is left as the bar's back leaves it there.
+    /// </summary>
     public void PopViewController(SegueAnimationTransition.AnimationType animationType,
                                   float animationDuration = SegueAnimationTransition.DefaultAnimationDuration, string reason = null)
     {
+      if (AtFirstScreenInAnother())
+      {
+        NavigationControllerBackPressed(NavigationController);
+        return;
+      }
       if (_ViewControllers.Count < 2)
       {
         Debug.LogWarning("NavigationController.PopViewController: nothing to pop in " + name + (reason != null ? " (" + reason + ")" : ""));
         return;
       }
       PopToViewController(_ViewControllers[_ViewControllers.Count - 2], animationType, animationDuration);
+    }
+
+    /// <summary>Shown at its first screen in another navigation controller's stack, not presented as a modal.</summary>
+    internal bool AtFirstScreenInAnother()
+    {
+      return _ViewControllers.Count < 2 && PresentingViewController == null && NavigationController != null && NavigationController != this;
     }
 
     public void PopToRootViewController(SegueAnimationTransition.AnimationType animationType,
@@ -234,13 +248,8 @@ namespace Cyvavio.Core.UI.Navigation
       {
         return;
       }
-      NavigationController owner = this;
-      while (owner.NavigationController != null && owner.NavigationController != owner)
-      {
-        owner = owner.NavigationController;
-      }
-      owner.NavigationBarHidden = node.NavigationBarHidden;
-      owner.ShowNavigationBar(node);
+      vc.Storyboard.NavigationBarHidden = node.NavigationBarHidden;
+      vc.Storyboard.ShowNavigationBar(node);
     }
 
     /// <summary>Shows the navigation bar as the node wants it (NavigationController.NavigationBar.cs).</summary>

@@ -89,8 +89,7 @@ namespace Cyvavio.Core.UI.Navigation
       {
         PerformSegueWithIdentifier(node.UnwindSegueIdentifier);
       }
-      else if (navigationController != null && navigationController.ViewControllerCount() < 2 && navigationController.PresentingViewController == null &&
-               navigationController.NavigationController != null && navigationController.NavigationController != navigationController)
+      else if (navigationController != null && navigationController.AtFirstScreenInAnother())
       {
         StoryboardNode outer = navigationController.Storyboard != null ? navigationController.Storyboard.GetStoryboardNode(navigationController.StoryboardIdentifier) : null;
         if (node != null && outer != null)

@@ -370,12 +370,12 @@ namespace Cyvavio.Tests
             FrameLoop.Run(60);
             var colours = Assert.IsType<ProfileAvatarColor_ViewController>(profile.VisibleViewController());
             UserTap(colours.GetComponentsInChildren<AvatarColorListCell>()[3].cellButton);
-            UserTap(nav.NavigationBar.BackButton); // one step, to the detail
+            UserTap(profile.NavigationBar.BackButton); // one step, to the detail
             FrameLoop.Run(60);
             Assert.IsType<ProfileAvatarDetail_ViewController>(profile.VisibleViewController());
 
             _engine.Sent.Clear();
-            UserTap(nav.NavigationBar.BackButton); // the detail's back saves the avatar to the engine
+            UserTap(profile.NavigationBar.BackButton); // the detail's back saves the avatar to the engine
             Assert.Equal(3, Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.setAvatarPaperDoll).setAvatarPaperDoll.avatarPaperDoll.color1);
             FrameLoop.Run(60);
             Assert.IsType<Home_ViewController>(nav.VisibleViewController());

@@ -179,12 +179,23 @@ namespace Cyvavio.Tests
 
         static int Alive<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectsOfType<T>().Length; }
 
+        /// <summary>The one back button shown: on that storyboard's own bar.</summary>
+        static Button BackShown(NavigationController storyboard)
+        {
+            Assert.Equal(storyboard.NavigationBar, Assert.Single(UnityEngine.Object.FindObjectsOfType<NavigationBar>(), b => !b.BackButtonHidden));
+            return storyboard.NavigationBar.BackButton;
+        }
+
         [Fact]
-        public void TheGaragesBackGoesOneStepAndACarUpgradesOrItemsShownAgainOpensOneScreen()
+        public void TheGaragesBackGoesOneStepAndACarUpgradesOrItemsShownAgainOpensOneScreenAndItsHomesBackGoesHome()
         {
             var home = BootPlayerToHome();
             var root = home.NavigationController;
             UserTap(home.GetComponentInChildren<ProgressionOverlayView>().GarageButton);
+            FrameLoop.Run(60);
+            UserTap(BackShown(Assert.IsType<Garage_Storyboard>(root.VisibleViewController()))); // the first visit's back
+            FrameLoop.Run(60);
+            UserTap(Assert.IsType<Home_ViewController>(root.VisibleViewController()).GetComponentInChildren<ProgressionOverlayView>().GarageButton);
             FrameLoop.Run(60);
             var garage = Assert.IsType<Garage_Storyboard>(root.VisibleViewController());
             for (int i = 0; i < 2; i++)
@@ -201,14 +212,17 @@ namespace Cyvavio.Tests
                     FrameLoop.Run(60);
                     Assert.IsType(screen, garage.VisibleViewController());
                     Assert.Equal(3, garage.ViewControllerCount()); // one screen pushed
-                    UserTap(root.NavigationBar.BackButton);
+                    UserTap(BackShown(garage));
                     FrameLoop.Run(60);
                 }
                 Assert.Equal(1, Alive<GarageVehicleDetail_ViewController>()); // the detail gone back to, made anew
-                UserTap(root.NavigationBar.BackButton); // one step, to the garage's home
+                UserTap(BackShown(garage)); // one step, to the garage's home
                 FrameLoop.Run(60);
                 Assert.Equal(1, garage.ViewControllerCount());
             }
+            UserTap(BackShown(garage));
+            FrameLoop.Run(60);
+            Assert.IsType<Home_ViewController>(root.VisibleViewController());
         }
 
         [Fact]
@@ -258,12 +272,54 @@ namespace Cyvavio.Tests
             UserTap(Field<OverdriveButton>(profile.VisibleViewController(), "_MedalsButton"));
             FrameLoop.Run(60);
             Assert.IsType<ProfileMedals_ViewController>(profile.VisibleViewController());
-            UserTap(root.NavigationBar.BackButton); // one step, to the profile's home
+            UserTap(BackShown(profile)); // one step, to the profile's home
             FrameLoop.Run(60);
             Assert.IsType<ProfileHome_ViewController>(profile.VisibleViewController());
-            UserTap(root.NavigationBar.BackButton);
+            UserTap(BackShown(profile));
             FrameLoop.Run(60);
             Assert.IsType<Home_ViewController>(root.VisibleViewController());
+        }
+
+        [Fact]
+        public void OpenPlaysBackGoesOneStepFromAModesDetailAndFromTheModesToThePlayModes()
+        {
+            var home = BootPlayerToHome();
+            var root = home.NavigationController;
+            UserTap(home.transform.Find("_OpenPlayButton").GetComponent<Button>());
+            FrameLoop.Run(60);
+            UserTap(root.VisibleViewController().transform.Find("_OpenPlayButton").GetComponent<Button>());
+            FrameLoop.Run(60);
+            var openPlay = Assert.IsType<OpenPlayV2_Storyboard>(root.VisibleViewController());
+            UserTap(Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController()).GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text == "RACE").GetComponent<OverdriveButton>());
+            _engine.Deliver(PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby))); // the lobby takes race
+            FrameLoop.Run(60);
+            Assert.IsType<GameModeDetailVC>(openPlay.VisibleViewController());
+            UserTap(BackShown(openPlay)); // one step, to the modes
+            FrameLoop.Run(60);
+            Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController());
+            UserTap(BackShown(openPlay));
+            FrameLoop.Run(60);
+            Assert.IsType<PlayModeSelectVC>(root.VisibleViewController());
+        }
+
+        [Fact]
+        public void AStoryboardPushedByItsPrefabGoesBackHomeTheTracksFromHomesButtonOrItsPromoCellAndThePromoCellsGarage()
+        {
+            var root = BootPlayerToHome().NavigationController;
+            Func<Home_ViewController, string, Button> cell = (home, link) => {
+                _engine.Deliver(new FromEngineMessage { questRulesUpdated = new QuestRulesUpdated(new[] {
+                    new QuestRule("promo", false, "home.promo.title", "", "", "HomeNoticeTitleCaptionView", link) }) });
+                return home.GetComponentsInChildren<HomeCarouselViewCell>().Single(c => c.RuleId == "promo").CellButton;
+            };
+            foreach (var open in new Func<Home_ViewController, Button>[] { home => home.GetComponentInChildren<ProgressionOverlayView>().TracksButton,
+                home => cell(home, "track"), home => cell(home, "garage") })
+            {
+                UserTap(open(Assert.IsType<Home_ViewController>(root.VisibleViewController())));
+                FrameLoop.Run(60);
+                UserTap(BackShown(Assert.IsAssignableFrom<Storyboard>(root.VisibleViewController())));
+                FrameLoop.Run(60);
+                Assert.IsType<Home_ViewController>(root.VisibleViewController());
+            }
         }
     }
 }

@@ -196,7 +196,7 @@ namespace Cyvavio.Tests
             // Back on the garage home (the bar's back) again and again, its tabs switched each time: one tap on a car opens one detail.
             for (int i = 0; i < 3; i++)
             {
-                UserTap(root.NavigationBar.BackButton);
+                UserTap(garage.NavigationBar.BackButton);
                 FrameLoop.Run(60);
                 tabs = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController())._TabController; // made anew
                 UserTap(tabs.Tabs[1].Button);

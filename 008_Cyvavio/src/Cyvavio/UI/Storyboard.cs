@@ -102,8 +102,9 @@ namespace Cyvavio.UI
 
     /// <summary>
     /// Performs the segue with that identifier from source's node: an exit segue is handed to the
-    /// storyboard above, Forward pushes the destination and Reverse goes back to it, made anew (a
-    /// storyboard on its initial node, or on the node a storyboard-to-storyboard segue names).
+    /// storyboard above (one that no node holds is popped from the controller that pushed it),
+    /// Forward pushes the destination and Reverse goes back to it, made anew (a storyboard on its
+    /// initial node, or on the node a storyboard-to-storyboard segue names).
     /// </summary>
     public void PerformSegue(ViewController source, string identifier)
     {
@@ -118,6 +119,12 @@ namespace Cyvavio.UI
       if (description is StoryboardExitSegueDescription)
       {
         string exitIdentifier = ((StoryboardExitSegueDescription)description).ExitSegueIdentifier;
+        if (Storyboard == null && NavigationController != null && NavigationController != this)
+        {
+          // Pushed by its prefab, no node holds it: it leaves the controller that pushed it.
+          NavigationController.PopViewController(description.AnimationType);
+          return;
+        }
         if (Storyboard == null)
         {
           Debug.LogWarning("Storyboard.PerformSegue: " + GetType().Name + " has no parent storyboard for exit " + exitIdentifier);
