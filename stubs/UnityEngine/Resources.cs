@@ -4,7 +4,7 @@
 //   code instantiates from, "field=prefab path"; "field=>prefab path" makes that prefab a child part of this
 //   one (a list inside a screen; "field=>!prefab path", a part stored inactive), and repeated on a List or array field, its parts in order; "field=^other" is the part that field other holds;
 //   "part.field=^other" wires a field of the part that field part holds to the part that field other holds; "part.field.event=@Method",
-//   a persistent listener of the event reached through those fields (a button's onClick) that calls this prefab's Method (no argument). "field=/A/B" is the
+//   a persistent listener of the event reached through those fields (a button's onClick) that calls this prefab's Method (no argument; "/A.event=@Method", the event of its own child A). "field=/A/B" is the
 //   prefab's own child A/B (named objects the code finds by name), made empty where the line names no part; "/A=>path" is its own child A built from that line, a part no field holds (a button a script finds as its parent's child). The prefab is built with those components; each serialized
 //   reference field still null gets a blank placeholder of its type, as a prefab wires them (but a Toggle's group: none), and a serialized string still null is "".
 //   "field:JSON", in a tab column of its own (kept whole), is the serialized value a prefab stores in that field (a number, a list of
@@ -250,11 +250,14 @@ namespace UnityEngine
             }
             foreach (var link in links.Where(l => l[0].Contains('.') && l[1].StartsWith("@")))
             {
-                // "part.field.event=@Method": the event that path of fields reaches calls this prefab's Method, as a prefab's button is wired.
+                // "part.field.event=@Method": the event that path of fields reaches calls this prefab's Method, as a prefab's button is wired
+                // ("/A.event=@Method": the event of its own child A's component); Unity finds a private Method too.
                 var names = link[0].Split('.');
-                var at = go.m_components.Select(x => Member(x, names[0])).First(v => v != null);
-                foreach (var name in names.Skip(1)) at = Member(at, name);
-                var target = go.m_components.First(x => x.GetType().GetMethod(link[1].Substring(1), Type.EmptyTypes) != null);
+                int first = names[0].StartsWith("/") ? 1 : 0;
+                var holders = first == 1 ? ChildAt(go, names[0].Substring(1)).m_components : go.m_components;
+                var at = holders.Select(x => Member(x, names[first])).First(v => v != null);
+                foreach (var name in names.Skip(first + 1)) at = Member(at, name);
+                var target = go.m_components.First(x => x.GetType().GetMethod(link[1].Substring(1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null);
                 ((Events.UnityEventBase)at).AddPersistentListener(target, link[1].Substring(1));
             }
             return go;

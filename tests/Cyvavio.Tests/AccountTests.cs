@@ -688,5 +688,148 @@ namespace Cyvavio.Tests
             var manageHome = Assert.IsType<ManageAccountHome_ViewController>(manage.VisibleViewController());
             Assert.Equal("account.manageAccountHomeScreen.changeEmailButton", label(manageHome.EmailButton));
         }
+
+        // From the player's boot on a clean machine, Home's dev row to the second system's Home, whose PROFILE promo (a cell of
+        // the engine's quest rules, which its carousel asks for) pushes the profile.
+        sb_Profile_ViewController SecondSystemsProfileFromHomesPromo()
+        {
+            Application.persistentDataPath = Path.GetDirectoryName(TempFile("x"));
+            StandInSetDevFeaturesEnabled(1);
+            BootPlayerToHome();
+            var sbHome = HomesDevRowLoadNewStoryboardSystem();
+            var nav = sbHome.NavigationController;
+            _engine.Deliver(new FromEngineMessage { questRulesUpdated = new QuestRulesUpdated(new[] {
+                new QuestRule("promo-profile", false, "home.promo.profile.title", "", "", "HomeNoticeTitleCaptionView", "profile") }) });
+            UserTap(sbHome.GetComponentsInChildren<HomeCarouselViewCell>().Single(c => c.RuleId == "promo-profile").CellButton);
+            FrameLoop.Run(60);
+            return Assert.IsType<sb_Profile_ViewController>(nav.NavigationView.ViewController);
+        }
+
+        // The second system's bar's back button, as a user taps it.
+        static void BarsBack(Cyvavio.Core.UI.Navigation.NavigationController nav)
+        {
+            UserTap(nav.ForegroundView.GetSubview("navbar").GetComponentInChildren<UnityEngine.UI.Button>());
+            FrameLoop.Run(60);
+        }
+
+        [Fact]
+        public void TheSecondSystemsProfilePromoOpensTheProfileWhoseMedalsAndAvatarGoBackToItAndItsBarsBackToHome()
+        {
+            var profile = SecondSystemsProfileFromHomesPromo();
+            var nav = profile.NavigationController;
+            _engine.Deliver(new FromEngineMessage { updateMedals = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateMedals(new[] { // the later start's table
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.Medal(801, 1, 0, 50, false, true, "medal801", "img801", "") }) });
+
+            UserTap(Part<UnityEngine.UI.Button>(profile, "_MedalsButton"));
+            FrameLoop.Run(60);
+            var medals = Assert.IsType<sb_Medals_ViewController>(nav.NavigationView.ViewController);
+            var panels = medals.GetComponentsInChildren<Cyvavio.UI.OverdriveButton>().Where(b => b.transform.Find("IconImage") != null).ToList();
+            Assert.Equal(MedalType.GetSortedMedalList().Count, panels.Count); // a panel for each medal
+            UserTap(panels[MedalType.GetSortedMedalList().FindIndex(m => m.MedalId == 801)]);
+            FrameLoop.Run(30);
+            var detail = Assert.IsType<sb_MedalsDetail_Modal>(nav.ModalView.ViewController);
+            Assert.Equal("MEDAL801", Part<UnityEngine.UI.Text>(detail, "_MedalTitle").text);
+            Assert.Equal("XP: 50", Part<UnityEngine.UI.Text>(detail, "_MedalXPCount").text);
+            UserTap(Part<UnityEngine.UI.Button>(detail, "_ExitButton"));
+            FrameLoop.Run(30);
+            BarsBack(nav);
+            profile = Assert.IsType<sb_Profile_ViewController>(nav.NavigationView.ViewController);
+
+            // The avatar: the male one picked is saved to the engine, and the screen goes back to the profile.
+            UserTap(Part<UnityEngine.UI.Button>(profile, "_AvatarSelectButton"));
+            FrameLoop.Run(60);
+            var avatar = Assert.IsType<sb_AvatarSelect_ViewController>(nav.NavigationView.ViewController);
+            UserTap(Part<UnityEngine.UI.Button>(avatar, "_MaleButton"));
+            Assert.Equal(2, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setAvatarPaperDoll).setAvatarPaperDoll.avatarPaperDoll.character);
+            FrameLoop.Run(60);
+            profile = Assert.IsType<sb_Profile_ViewController>(nav.NavigationView.ViewController);
+
+            BarsBack(nav);
+            Assert.IsType<sb_Home_ViewController>(nav.NavigationView.ViewController);
+        }
+
+        [Fact]
+        public void TheSecondSystemsAccountScreensSendALoginAndASignUpAsTheFirstSystemsAndTheSignUpGoesBackToHome()
+        {
+            var profile = SecondSystemsProfileFromHomesPromo();
+            var nav = profile.NavigationController;
+            UserTap(Part<UnityEngine.UI.Button>(profile, "_AccountSignupLogoutButton")); // a guest's sign up / login
+            FrameLoop.Run(60);
+            var accountHome = Assert.IsType<sb_AccountHome_ViewController>(nav.NavigationView.ViewController);
+
+            // A login: the name, upper-cased, and the password go to the engine, which refuses them; the bar goes back.
+            UserTap(accountHome.LoginButton);
+            FrameLoop.Run(60);
+            var login = Assert.IsType<sb_AccountLogin_ViewController>(nav.NavigationView.ViewController);
+            login.DriverNameInputField.text = "ace";
+            login.PasswordInputField.text = "s3cretpw";
+            UserTap(login.LoginButton);
+            var sent = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.loginWithUsernamePassword).loginWithUsernamePassword;
+            Assert.Equal("ACE", sent.driverName);
+            Assert.Equal("s3cretpw", sent.password);
+            _engine.Deliver(new FromEngineMessage { accountLoginCallback = new AccountLoginCallback("", false, 2) });
+            FrameLoop.Run(30);
+            UserTap(Part<UnityEngine.UI.Button>(Assert.Single(nav.ForegroundView.GetSubviews().OfType<Cyvavio.Core.UI.Navigation.AlertView>()), "_OKButton"));
+            FrameLoop.Run(30);
+            BarsBack(nav);
+            accountHome = Assert.IsType<sb_AccountHome_ViewController>(nav.NavigationView.ViewController);
+
+            // A sign-up: a new driver's free name, birthday, e-mail and password, and the terms accepted, go to the engine.
+            UserTap(accountHome.SignupButton);
+            FrameLoop.Run(60);
+            UserTap(Part<UnityEngine.UI.Button>(Assert.IsType<sb_AccountNewOrExisting_ViewController>(nav.NavigationView.ViewController), "NewAccountButton"));
+            FrameLoop.Run(60);
+            var check = Assert.IsType<sb_AccountNameCheck_ViewController>(nav.NavigationView.ViewController);
+            check.DriverNameInputField.text = "racer9";
+            Assert.Equal("RACER9", _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.checkName).checkName.name);
+            _engine.Deliver(new FromEngineMessage { nameAvailabilityCallback = new NameAvailabilityCallback(true, true, "RACER9") });
+            UserTap(check.ContinueButton);
+            FrameLoop.Run(60);
+            var dob = Assert.IsType<sb_AccountDOB_ViewController>(nav.NavigationView.ViewController);
+            dob.datePicker.date = new DateTime(2001, 3, 9);
+            UserTap(dob.ContinueButton);
+            FrameLoop.Run(60);
+            var email = Assert.IsType<sb_AccountEmail_ViewController>(nav.NavigationView.ViewController);
+            email.EmailAddressInputField.text = "racer9@cars.com";
+            email.EmailAddressInputField.OnSubmit(null);
+            FrameLoop.Run(60);
+            var password = Assert.IsType<sb_AccountPassword_ViewController>(nav.NavigationView.ViewController);
+            password.PasswordInputField.text = "s3cretpw";
+            password.PasswordInputField.OnSubmit(null);
+            FrameLoop.Run(60);
+            var confirmation = Assert.IsType<sb_AccountConfirmation_ViewController>(nav.NavigationView.ViewController);
+            confirmation.PolicyTermsToggle.isOn = true;
+            UserTap(confirmation.CreateAccountButton);
+            var create = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.createAccount).createAccount;
+            Assert.Equal(new[] { "RACER9", "racer9@cars.com", "s3cretpw", "2001-03-09" }, new[] { create.driverName, create.email, create.password, create.dateOfBirth });
+            Assert.False(create.signupForMailingList);
+
+            // The engine creates it: the e-mail confirmation's Continue goes back to Home.
+            _engine.Deliver(new FromEngineMessage { accountCreatedCallback = new AccountCreatedCallback("u-5", true, 0) });
+            FrameLoop.Run(60);
+            UserTap(Assert.IsType<sb_AccountEmailConfirmation_ViewController>(nav.NavigationView.ViewController).ContinueButton);
+            FrameLoop.Run(60);
+            Assert.IsType<sb_Home_ViewController>(nav.NavigationView.ViewController);
+        }
+
+        [Fact]
+        public void WithTheEnginesNewAccountFlowTheProfilesAccountButtonShowsTheAccountFlowWhoseBackGoesBackThroughTheProfileToHome()
+        {
+            var profile = SecondSystemsProfileFromHomesPromo();
+            var nav = profile.NavigationController;
+            _engine.Deliver(new FromEngineMessage { featureToggles = new FeatureToggles(new[] { new FeatureToggle("New_Account_Flow", true) }) });
+            UserTap(Part<UnityEngine.UI.Button>(profile, "_AccountSignupLogoutButton"));
+            FrameLoop.Run(60);
+            var flow = Assert.IsType<sb_AccountFlow_ViewController>(nav.NavigationView.ViewController);
+            var choice = flow.GetComponentInChildren<sb_AccountFlow_VTwoButton_View>();
+            Assert.Equal(new[] { "accounts.unified.login", "accounts.unified.newDriver" },
+                new[] { "_TopButtonText", "_BottomButtonText" }.Select(t => Part<UnityEngine.UI.Text>(choice, t).text));
+
+            UserTap(Part<UnityEngine.UI.Button>(flow, "_BackButton")); // shown: the flow came from the profile
+            FrameLoop.Run(60);
+            Assert.IsType<sb_Profile_ViewController>(nav.NavigationView.ViewController);
+            BarsBack(nav);
+            Assert.IsType<sb_Home_ViewController>(nav.NavigationView.ViewController);
+        }
     }
 }

@@ -93,5 +93,58 @@ namespace Cyvavio.Tests
             Assert.True(boost.IsEligibleForVehicle(9));
             Assert.Equal("upgradeImages/ui_icon_boost", boost.GetUpgradeResourceKey(ItemImageSize.Medium));
         }
+
+        [Fact]
+        public void TheSecondSystemsStoreReviewsItsCartOnTheSummaryWhoseUnpaidCheckoutIsRefusedAndGoesBackToHome()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US"); // a store country
+            try
+            {
+                Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x")); // a clean machine
+                StandInSetDevFeaturesEnabled(1);
+                BootPlayerToHome();
+                var nav = HomesDevRowLoadNewStoryboardSystem().NavigationController;
+                Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestStore);
+                var boost = new StoreItem("boost", "Boost", "", "", "", "$4.99", "$4.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, false, new ushort[0]);
+                _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost }) });
+
+                // The waffle menu's store: its item added, Review cart sends it, and the engine's cart opens the summary.
+                var globalNav = nav.ForegroundView.GetSubview("global_nav_view");
+                UserTap(globalNav.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_MenuButton"));
+                FrameLoop.Run(30);
+                UserTap(globalNav.GetComponentsInChildren<GlobalNavCell>().Single(c => c.CellLabel.text == "Store").CellButton);
+                FrameLoop.Run(60);
+                var storeHome = Assert.IsType<sb_StoreHome_ViewController>(nav.NavigationView.ViewController);
+                Assert.False(storeHome.ReviewCartButton.interactable);
+                UserTap(Assert.Single(storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>()).AddToCartButton);
+                UserTap(storeHome.ReviewCartButton);
+                Assert.Equal("boost", Assert.Single(_engine.Sent.Last().addMultipleCartItems.cartItemUpdates).sku);
+                _engine.Deliver(new FromEngineMessage { cartUpdated = new CartUpdated(true, 0, "", new[] { new CartItem(7, "boost", 1, "Boost", "$4.99", "USD", "4.99", "$4.99", "USD", "4.99") }, "4.99") });
+                FrameLoop.Run(60);
+                var summary = Assert.IsType<sb_StoreCheckoutSummary_ViewController>(nav.NavigationView.ViewController);
+                Assert.Equal("Boost", Assert.Single(summary.CartItemsListView.GetComponentsInChildren<CartSummary_ItemCell>()).NameText.text);
+
+                // Checkout asks the engine for the cart's page; billing answers unpaid: refused, no confirmation.
+                UserTap(summary.WebCheckoutButton);
+                Assert.Equal(ToEngineMessage.Tag.fetchCartUrl, _engine.Sent.Last().GetTag());
+                _engine.Deliver(new FromEngineMessage { fetchCartUrlCallback = new FetchCartUrlCallback(false, "unpaid", "") });
+                FrameLoop.Run(30);
+                Assert.Same(summary, nav.NavigationView.ViewController);
+                var alert = Assert.Single(nav.ForegroundView.GetSubviews().OfType<Cyvavio.Core.UI.Navigation.AlertView>());
+
+                // The alert's OK goes back to the store, whose tab bar's back goes to Home.
+                UserTap(alert.GetComponentsInChildren<UnityEngine.UI.Button>().Single(b => b.name == "_OKButton"));
+                FrameLoop.Run(60);
+                storeHome = Assert.IsType<sb_StoreHome_ViewController>(nav.NavigationView.ViewController);
+                UserTap(storeHome.StoreTabView.BackButton);
+                FrameLoop.Run(60);
+                Assert.IsType<sb_Home_ViewController>(nav.NavigationView.ViewController);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+        }
     }
 }
