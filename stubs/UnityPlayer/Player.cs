@@ -289,7 +289,7 @@ namespace UnityPlayer
         /// <summary>The engine's start data, beside the player: its feature toggles and its tables, each under the name of the engine message that carries it.</summary>
         public const string StartDataFile = "EngineStart.json";
 
-        /// <summary>The table the engine answers each of the app's start requests with (request*UpdateAll -> update*; the profile's campaign progress).</summary>
+        /// <summary>The table the engine answers each of the app's start requests with (request*UpdateAll -> update*; the profile's campaign progress; the directed tasks).</summary>
         static readonly Dictionary<ToEngineMessage.Tag, string> s_tableAnswers = new Dictionary<ToEngineMessage.Tag, string>
         {
             { ToEngineMessage.Tag.requestGameTypeUpdateAll, "updateGameTypes" },
@@ -302,6 +302,7 @@ namespace UnityPlayer
             { ToEngineMessage.Tag.requestAchievementUpdateAll, "updateAchievementsCallback" },
             { ToEngineMessage.Tag.requestGameAvatarMetaDataUpdateAll, "updateAvatarMetaData" },
             { ToEngineMessage.Tag.requestCampaignProfileDataMessage, "requestCampaignProfileDataCallback" },
+            { ToEngineMessage.Tag.getDirectedTaskMeta, "onGetDirectedTaskMeta" },
         };
 
         static bool s_togglesSent;

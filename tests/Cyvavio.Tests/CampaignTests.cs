@@ -773,10 +773,7 @@ namespace Cyvavio.Tests
             Application.persistentDataPath = Path.GetDirectoryName(TempFile("x")); // a clean machine: the start downloads the content packs' manifest
             CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.HasPassedFTUE, 1); // a returning player
             ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System, true); // as the engine's toggles set it
-            var sbHome = BootToHome<sb_Home_ViewController>();
-            var win = new DirectedTaskMeta(501, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.TestPrimaryEvent, 0), new DirectedTaskEventModifier[0]), 50, "", "", "crashbot_win");
-            _engine.Deliver(new FromEngineMessage { onGetDirectedTaskMeta = new OnGetDirectedTaskMeta(new[] { win }) }); // the engine's task of the shipped mission
-            FrameLoop.Run(30);
+            var sbHome = BootToHome<sb_Home_ViewController>(); // the engine's directed tasks from the start data: the shipped mission's, 1
             var nav = sbHome.NavigationController;
 
             sbHome.transform.Find("_HostButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
@@ -808,7 +805,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
             FrameLoop.Run(60);
             Assert.IsType<sb_Gamepad_ViewController>(nav.NavigationView.ViewController);
-            _engine.Deliver(new FromEngineMessage { onDirectedTaskComplete = new OnDirectedTaskComplete(501) });
+            _engine.Deliver(new FromEngineMessage { onDirectedTaskComplete = new OnDirectedTaskComplete(1) });
             _engine.Deliver(new FromEngineMessage { onDirectedTaskGameEventsComplete = new CLAD.Void() });
             _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(me, 0, 25) });
             _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(1, 1, 0) });
@@ -1078,6 +1075,86 @@ namespace Cyvavio.Tests
             Assert.Equal(1, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.OpenPlayVisitCount, 0));
             FrameLoop.Run(60);
             Assert.IsType<OpenPlayV2_Storyboard>(home.NavigationController.VisibleViewController());
+        }
+
+        [Fact]
+        public void TheSecondSystemsCampaignGoesOnTheStartsDirectedTasksToMatchSetupWhosePickersSeatAPlayerAndACarForTheGame()
+        {
+            Application.persistentDataPath = Path.GetDirectoryName(TempFile("x")); // a clean machine
+            StandInSetDevFeaturesEnabled(1);
+            BootPlayerToHome();
+            var sbHome = HomesDevRowLoadNewStoryboardSystem();
+            var nav = sbHome.NavigationController;
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            var ready = Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;
+            ulong groundshock = 8UL << 32 | 1, skull = 9UL << 32 | 2, boson = 2UL << 32 | 3;
+            // The engine's tournament lobby: the seated players and their cars (0: none).
+            FromEngineMessage Lobby(params (byte slot, byte player, Cyvavio.DriveEngine.GameService.ClientLobbyState state, ulong car)[] seats)
+            {
+                var update = TournamentLobby(3, 7, seats.Select(p => (p.slot, p.player, p.state)).ToArray());
+                update.gameLobbyUpdate.vehicleIds = seats.Select(p => p.car).ToArray();
+                update.gameLobbyUpdate.connectionStates = seats.Select(p => p.car != 0 ? Cyvavio.DriveEngine.VehicleConnectionState.Connected : Cyvavio.DriveEngine.VehicleConnectionState.Disconnected).ToArray();
+                return update;
+            }
+
+            // The play modes' campaign: the engine's new lobby holds the host and its car; the mission has it seat its
+            // commander. Go is enabled on the directed tasks the engine gave at the start.
+            Press(sbHome, "_HostButton");
+            var playMode = Assert.IsType<imf_PlayMode_ViewController>(nav.NavigationView.ViewController);
+            UserTap(playMode.GetComponentsInChildren<imf_PlayModeListViewCell>()[0].transform.Find("_Button").GetComponent<UnityEngine.UI.Button>());
+            _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 200));
+            _engine.Deliver(PlayTests.Connected(me));
+            _engine.Deliver(TournamentLobby(5, 7, (0, me, ready)));
+            FrameLoop.Run(60);
+            _engine.Deliver(Lobby((0, me, ready, groundshock)));
+            var campaign = Assert.IsType<sb_Campaign_ViewController>(nav.NavigationView.ViewController);
+            var commander = (uint)_engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId;
+            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, commander));
+            _engine.Deliver(PlayTests.Connected(1));
+            _engine.Deliver(Lobby((0, me, ready, groundshock), (1, 1, ready, 0)));
+            FrameLoop.Run(60);
+            Press(campaign, "_GoButton");
+            var setup = Assert.IsType<sb_MatchSetup_ViewController>(nav.NavigationView.ViewController);
+            var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            System.Func<byte, string, Cyvavio.UI.OverdriveButton> slotButton = (slot, name) => (Cyvavio.UI.OverdriveButton)typeof(MatchSetupSlotView)
+                .GetField(name, fields).GetValue(setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == slot));
+
+            // The empty slot's player button: a mission's picker lists the players nearby (the engine's guest 2), not
+            // commanders; the picked one is asked to connect, and once the engine seats it the picker closes.
+            UserTap(slotButton(Cyvavio.MatchService.Slot.InvalidID, "_PlayerButton"));
+            FrameLoop.Run(30);
+            var players = Assert.IsType<sb_PlayerSelect_View>(nav.ForegroundView.GetSubview("playerselect"));
+            _engine.Deliver(PlayTests.NewPlayer(2, Cyvavio.DriveEngine.GamePlayerType.Remote, 0));
+            _engine.Deliver(new FromEngineMessage { playerConnectionStateChanged = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerConnectionStateUpdate(
+                2, Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerConnectionState.Available, default(Cyvavio.DriveEngine.ExternalInterface.PlayerService.ConnectionFlags)) });
+            FrameLoop.Run(30);
+            UserTap(Assert.Single(players.GetComponentsInChildren<SlotPlayerCell>()).SelectButton);
+            Assert.Equal(2, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.requestConnectToPlayer).requestConnectToPlayer.playerId);
+            _engine.Deliver(PlayTests.Connected(2));
+            _engine.Deliver(Lobby((0, me, ready, groundshock), (1, 1, ready, 0), (2, 2, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby, 0)));
+            FrameLoop.Run(30);
+            Assert.Null(nav.ForegroundView.GetSubview("playerselect"));
+
+            // The commander's vehicle button: the picker lists the car the phone hears, which is connected in its slot.
+            UserTap(slotButton(1, "_VehicleButton"));
+            AccountTests.Heard(skull, 3387, Cyvavio.BatteryState.Charging, -40);
+            FrameLoop.Run(30);
+            var cars = Assert.IsType<sb_VehicleSelect_View>(nav.ForegroundView.GetSubview("vehicleselect"));
+            UserTap(cars.GetComponentsInChildren<SlotVehicleCell>().Single(c => c.SelectButtonText.text == "slotVehicleSelect.select").SelectButton); // the one free (the host's is reserved)
+            var car = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest).vehicleSelectRequest;
+            Assert.Equal(new[] { 1UL, skull }, new[] { car.slotId, car.vehicleIds.Single() });
+            Assert.Equal(Cyvavio.DriveEngine.GameService.VehicleSelectCommand.Connect, car.command);
+            FrameLoop.Run(30);
+            Assert.Null(nav.ForegroundView.GetSubview("vehicleselect"));
+
+            // The engine connects it, and the guest readies its own car: the host creates the game, which starts.
+            _engine.Deliver(Lobby((0, me, ready, groundshock), (1, 1, ready, skull), (2, 2, ready, boson)));
+            FrameLoop.Run(30);
+            Press(setup, "_CreateGameButton");
+            Assert.IsType<sb_TrackScan_ViewController>(nav.NavigationView.ViewController);
+            _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
+            FrameLoop.Run(60);
+            Assert.IsType<sb_Gamepad_ViewController>(nav.NavigationView.ViewController);
         }
     }
 }
