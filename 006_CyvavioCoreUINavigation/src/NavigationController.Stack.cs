@@ -243,15 +243,12 @@ namespace Cyvavio.Core.UI.Navigation
       owner.ShowNavigationBar(node);
     }
 
-    /// <summary>Shows the navigation bar as the node wants it (NavigationController.NavigationBar.cs).</summary>
-    partial void ShowNavigationBar(StoryboardNode node);
-
-    private void RunTransition(ViewController src, ViewController dest, NavigationSegueDirection direction,
-                               SegueAnimationTransition.AnimationType animationType, float animationDuration, System.Action after)
+    /// <summary>
+    /// The new screen's parts have started by the time it transitions in (an avatar binding hands
+    /// its holder the avatar in OnLoad); lists load with their data, and load their cells then.
+    /// </summary>
+    static void LoadParts(ViewController dest)
     {
-      ApplyNavigationBar(dest);
-      // The new screen's parts have started by the time it transitions in (an avatar binding hands
-      // its holder the avatar in OnLoad); lists load with their data, and load their cells then.
       foreach (var part in dest.GetComponentsInChildren<Cyvavio.BaseBehaviour>())
       {
         if (part != dest && part.GetComponentInParent<Cyvavio.Core.UI.ListView>() == null)
@@ -259,6 +256,16 @@ namespace Cyvavio.Core.UI.Navigation
           part.Load();
         }
       }
+    }
+
+    /// <summary>Shows the navigation bar as the node wants it (NavigationController.NavigationBar.cs).</summary>
+    partial void ShowNavigationBar(StoryboardNode node);
+
+    private void RunTransition(ViewController src, ViewController dest, NavigationSegueDirection direction,
+                               SegueAnimationTransition.AnimationType animationType, float animationDuration, System.Action after)
+    {
+      ApplyNavigationBar(dest);
+      LoadParts(dest);
       // The transition starts for the directors listening on this controller and on those it is nested in,
       // between the screens shown (the visible screen of a storyboard that is left or entered).
       for (NavigationController owner = this; owner != null; owner = owner.NavigationController != owner ? owner.NavigationController : null)

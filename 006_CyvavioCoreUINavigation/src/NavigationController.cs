@@ -178,6 +178,7 @@ namespace Cyvavio.Core.UI.Navigation {
 			GameObject goObj = ((GameObject)Instantiate(prefab));
 			goObj.name = "viewController[" + identifier + ": " + prefab.name + "]";
 			ViewController vc = goObj.GetComponent<ViewController>();
+			LoadParts(vc);
 			view = InitializeView("view[" + identifier + ": " + prefab.name + "]", parent);
 			vc.SetView(view);
 			view.AddGameObject(vc.gameObject);

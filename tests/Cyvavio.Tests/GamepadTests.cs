@@ -355,6 +355,28 @@ namespace Cyvavio.Tests
             Assert.Equal(_me, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.exitGame).exitGame.playerId);
         }
 
+        [Fact]
+        public void ATimeTrialFromHomeShowsTheWaitForTheCommandersTurnThenTheLiningUpForThePlayers()
+        {
+            // From the boot, open play's time trial with the start data's crashbot: Begin Scan, and the engine moves
+            // the track scan on to the game, which the host starts at once.
+            var scan = TrackMapTests.TrackScanFromHome(_engine, GameType.GAME_DEFINITION_ID_TIME_TRIAL);
+            UserTap(scan.transform.Find("_InitiateScan/_BeginScanButton").GetComponent<UnityEngine.UI.Button>());
+            _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
+            FrameLoop.Run(60);
+            var game = Assert.IsType<sb_Gamepad_ViewController>(SceneDirector.Instance.CurrentVisibleView);
+            Assert.IsType<sb_TimeTrialGamepadView>(game.GetComponentInChildren<sb_BaseGamepad_View>());
+
+            // The engine counts in the commander's turn: the player waits for it.
+            _engine.Deliver(new FromEngineMessage { requestTimeTrialCountdown = new RequestTimeTrialCountdown(1) });
+            FrameLoop.Run(10);
+            Assert.IsType<sb_TimeTrialWaitForPlayerModal>(game.NavigationController.ModalView.ViewController);
+            // Its intermission before the player's turn: the player's car lines up.
+            _engine.Deliver(new FromEngineMessage { timeTrialIntermission = new TimeTrialIntermission(0) });
+            FrameLoop.Run(10);
+            Assert.IsType<sb_TimeTrialLiningUpModal>(game.NavigationController.ModalView.ViewController);
+        }
+
         static string Text(Component part, string name)
         {
             return part.GetComponentsInChildren<UnityEngine.UI.Text>(true).Single(t => t.name == name).text;

@@ -91,7 +91,7 @@ namespace Cyvavio.Tests
             base.Dispose();
         }
 
-        // From the player's boot to Home, then as a user goes: Play, open play, the mode (Race's cell, else with dev
+        // From the player's boot to Home, then as a user goes: Play, open play, the mode (its cell, else with dev
         // features on the mode screen's dev row) and its Select; the engine's lobby then holds the host and a commander,
         // each with a connected car (and the engine's other word given), and match setup's Create opens the track scan.
         internal static TrackScan_VC TrackScanFromHome(EngineSide engine, uint mode, params FromEngineMessage[] engineSays)
@@ -117,7 +117,7 @@ namespace Cyvavio.Tests
                 UserTap(DevRow(dev, devRow[mode]));
             }
             else
-                UserTap(openPlay.VisibleViewController().GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text == "RACE").GetComponent<Button>());
+                UserTap(openPlay.VisibleViewController().GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text == GameType.GetGameType(mode).Name.ToUpper()).GetComponent<Button>());
             engine.Deliver(PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby))); // the host's new game, then the mode
             engine.Deliver(PlayTests.LobbyUpdate(mode, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby)));
             // The engine seats the commander that the mode asks for (crash course's), else the start data's crashbot.
