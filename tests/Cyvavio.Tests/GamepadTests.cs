@@ -377,6 +377,41 @@ namespace Cyvavio.Tests
             Assert.IsType<sb_TimeTrialLiningUpModal>(game.NavigationController.ModalView.ViewController);
         }
 
+        // Truck practice's steps, each over the paused game once its time has come or the engine reports what it waits
+        // for, its Try Now resuming the game; then the practice's end.
+        [Fact]
+        public void TruckPracticeShowsEachStepsSlidesWhereItsDueAndItsCompleteModalAtTheEnd()
+        {
+            var screen = OpenGamepadScreen(GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE);
+            _engine.Deliver(UnityPlayer.Player.StartMessage("profileUpdatedCallback")); // a new player's, as the engine sends it once loaded
+            RunTheCountdown();
+            var nav = screen.NavigationController;
+            System.Action<string> tryNow = modal =>
+            {
+                Assert.Equal(modal, nav.Modal);
+                Assert.Equal(_me, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.pauseGame).pauseGame.playerId);
+                var slides = Assert.IsType<sb_TruckPracticeFTUEView>(nav.ModalView.ViewController);
+                UserTap(slides.GetComponentsInChildren<Cyvavio.UI.OverdriveButton>().Single(b => b.name == "_PracticeButton"));
+                Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.resumeGame);
+                _engine.Sent.Clear();
+                FrameLoop.Run(10);
+                Assert.Equal("", nav.Modal);
+            };
+            FrameLoop.Run((int)(30 / FrameLoop.FrameTime) + 1); // the first step after 30 s
+            tryNow("truckpractice1_modal");
+            FrameLoop.Run((int)(20 / FrameLoop.FrameTime) + 1); // the second 20 s later
+            tryNow("truckpractice2_modal");
+            // The engine fills the rage meter: the third step; the rage item used up: the practice is done.
+            _engine.Deliver(new FromEngineMessage { rageModeMeterUpdated = new RageModeMeterUpdated(_me, true, 0f, 1f) });
+            FrameLoop.Run(40);
+            tryNow("truckpractice3_modal");
+            _engine.Deliver(new FromEngineMessage { rageModeItemControlUpdated = new RageModeItemControlUpdated(_me, true, 0.5f, 1f) });
+            _engine.Deliver(new FromEngineMessage { rageModeItemControlUpdated = new RageModeItemControlUpdated(_me, false, 0f, 0f) });
+            FrameLoop.Run(40);
+            Assert.IsType<sb_TruckPracticeCompleteModal>(nav.ModalView.ViewController);
+            Assert.Equal(15u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.addTrainingModuleAsCompleted).addTrainingModuleAsCompleted.trainingModuleID);
+        }
+
         static string Text(Component part, string name)
         {
             return part.GetComponentsInChildren<UnityEngine.UI.Text>(true).Single(t => t.name == name).text;
