@@ -1078,7 +1078,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void TheSecondSystemsCampaignGoesOnTheStartsDirectedTasksToMatchSetupWhosePickersSeatAPlayerAndACarForTheGame()
+        public void TheSecondSystemsCampaignGoesOnTheStartsDirectedTasksToMatchSetupWhosePickersSeatAPlayerAndACarThenThroughTheScansPowerZoneToTheGame()
         {
             Application.persistentDataPath = Path.GetDirectoryName(TempFile("x")); // a clean machine
             StandInSetDevFeaturesEnabled(1);
@@ -1151,7 +1151,14 @@ namespace Cyvavio.Tests
             _engine.Deliver(Lobby((0, me, ready, groundshock), (1, 1, ready, skull), (2, 2, ready, boson)));
             FrameLoop.Run(30);
             Press(setup, "_CreateGameButton");
-            Assert.IsType<sb_TrackScan_ViewController>(nav.NavigationView.ViewController);
+            var scan = Assert.IsType<sb_TrackScan_ViewController>(nav.NavigationView.ViewController);
+            // The engine scans a track with a power zone and is ready: the scan's power zone button opens its details.
+            _engine.Deliver(new FromEngineMessage { preGameStateUpdated = new PreGameStateUpdated(BaseStation.PreGameState.ScanningTrack) });
+            _engine.Deliver(new FromEngineMessage { trackDetectionComplete = new TrackDetectionComplete(new int[0], BaseStation.Gen1TrackCode.Invalid, false, "SRZRSRR") });
+            _engine.Deliver(new FromEngineMessage { preGameStateUpdated = new PreGameStateUpdated(BaseStation.PreGameState.ReadyForGame) });
+            UserTap((Cyvavio.UI.OverdriveButton)typeof(sb_TrackScan_ViewController).GetField("_FXZButtonReal", fields).GetValue(scan));
+            UserTap(Assert.IsType<ZFXDetails_ViewController>(nav.ModalView.ViewController)._CloseButton);
+            Assert.Equal("", nav.Modal);
             _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
             FrameLoop.Run(60);
             Assert.IsType<sb_Gamepad_ViewController>(nav.NavigationView.ViewController);
