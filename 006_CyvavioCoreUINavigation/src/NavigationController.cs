@@ -282,21 +282,22 @@ namespace Cyvavio.Core.UI.Navigation {
 			if (_IsTransitionPending) {
 				return;
 			}
-			// A storyboard made in code has no stack controller: it goes back, through the storyboards it
-			// sits in, to the screen made from the identifier's prefab in the storyboard graph's map; where
-			// none is, it takes the exit named for the identifier ("home": Exit_Home_Pop), as Segue does.
+			// A storyboard made in code has no stack controller: it takes the exit named for the identifier
+			// ("home": Exit_Home_Pop), as Segue does; where none is, it goes back, through the storyboards it
+			// sits in, to the screen whose prefab bears the name ("training": TrainingModule_VC).
 			if (_StackController == null) {
-				string prefab = System.IO.Path.GetFileName(GetPrefabNameFromIdentifier(identifier));
+				if (TakeExitNamed(identifier)) {
+					return;
+				}
 				for (NavigationController nav = this; nav != null; nav = nav.NavigationController != nav ? nav.NavigationController : null) {
 					for (int i = nav.ViewControllerCount() - 1; i >= 0; i--) {
 						ViewController vc = nav.ViewControllerAtIndex(i);
-						if (vc.Storyboard != null && vc.Storyboard.GetStoryboardNode(vc.StoryboardIdentifier).PrefabName == prefab) {
+						if (vc.Storyboard != null && vc.Storyboard.GetStoryboardNode(vc.StoryboardIdentifier).PrefabName.IndexOf(identifier, StringComparison.OrdinalIgnoreCase) >= 0) {
 							nav.PopToViewController(vc, Cyvavio.UI.SegueAnimationTransition.AnimationType.Slide);
 							return;
 						}
 					}
 				}
-				TakeExitNamed(identifier);
 				return;
 			}
 			
@@ -353,7 +354,7 @@ namespace Cyvavio.Core.UI.Navigation {
 		// The visible screen, or a storyboard it sits in, takes the exit its storyboard declares under the name
 		// ("results": Exit_..._Result_Push) that the node holding that storyboard in its parent takes (open play's or
 		// the tournament's results; "home": Exit_Home_Pop, up to the root's Home).
-		void TakeExitNamed(string name)
+		bool TakeExitNamed(string name)
 		{
 			for (ViewController vc = VisibleViewController(); vc != null && vc.Storyboard != null && vc.Storyboard.Storyboard != null; vc = vc.Storyboard) {
 				Cyvavio.UI.StoryboardNode outer = vc.Storyboard.Storyboard.GetStoryboardNode(vc.Storyboard.StoryboardIdentifier);
@@ -362,10 +363,11 @@ namespace Cyvavio.Core.UI.Navigation {
 					if (exit != null && exit.ExitSegueIdentifier.IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0 &&
 					    outer != null && outer.GetSegueDescription(exit.ExitSegueIdentifier) != null) {
 						vc.Storyboard.PerformSegue(vc, d.Identifier);
-						return;
+						return true;
 					}
 				}
 			}
+			return false;
 		}
 
 		// Alert view stuff.

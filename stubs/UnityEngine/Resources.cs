@@ -2,7 +2,7 @@
 // (Resources/ under AppContext.BaseDirectory, or the folder that UNITY_RESOURCES names):
 // - prefabs through its manifest prefabs.tsv: "path<TAB>root component class[es]" and, for a field that the
 //   code instantiates from, "field=prefab path"; "field=>prefab path" makes that prefab a child part of this
-//   one (a list inside a screen; "field=>!prefab path", a part stored inactive), and repeated on a List or array field, its parts in order; "field=^other" is the part that field other holds;
+//   one (a list inside a screen; "field=>!prefab path", a part stored inactive), and repeated on a List or array field, its parts in order; "field=^other" is the part that field other holds ("field=^" on a List or array, the prefab's own component);
 //   "part.field=^other" wires a field of the part that field part holds to the part that field other holds; "part.field.event=@Method",
 //   a persistent listener of the event reached through those fields (a button's onClick) that calls this prefab's Method (no argument). "field=/A/B" is the
 //   prefab's own child A/B (named objects the code finds by name), made empty where the line names no part; "/A=>path" is its own child A built from that line, a part no field holds (a button a script finds as its parent's child). The prefab is built with those components; each serialized
@@ -192,7 +192,7 @@ namespace UnityEngine
                         var list = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(et));
                         foreach (var l in links.Where(l => l[0] == f.Name))
                         {
-                            if (l[1].StartsWith("^")) { var held = c.GetType().GetField(l[1].Substring(1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(c) as Component; list.Add(held == null ? null : held.GetComponent(et)); continue; }
+                            if (l[1].StartsWith("^")) { var held = l[1] == "^" ? c : c.GetType().GetField(l[1].Substring(1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(c) as Component; list.Add(held == null ? null : held.GetComponent(et)); continue; }
                             string[] partEntries;
                             var part = Manifest.TryGetValue(l[1].Substring(1), out partEntries) ? BuildPrefab(l[1].Substring(1), partEntries) : null;
                             if (part != null) { part.m_isAsset = false; part.transform.SetParent(go.transform, false); }

@@ -1158,4 +1158,101 @@ namespace Cyvavio.Tests
             Assert.True(unlocks.IsGameModeBadged(1));
         }
     }
+
+    /// <summary>The second navigation system's tournament, training and campaign from the player's boot.</summary>
+    public class SecondSystemCampaignTests : SecondSystemTest
+    {
+        [Fact]
+        public void WithCampaignRefactorOffSbPlayModesTournamentOpensTheChaptersAMissionsDetailAndStartsItsGame()
+        {
+            Tap(Part(SbPlayMode(("Campaign_Refactor", false)), "_TournamentButton"));
+            HostedLobby(ToEngineMessage.Tag.createHostGame, 6);
+            var chapters = Shown<sb_ChapterSelect_ViewController>().GetComponentsInChildren<ChapterSelectCell>();
+            Assert.Equal(new[] { true, false }, chapters.Select(c => c.CellButton.interactable)); // the second chapter's mission needs the first won
+            Tap(chapters[0].CellButton);
+            var missions = Shown<sb_ChapterMissionSelect_ViewController>();
+            Tap(Part(missions, "_InfoButton"));
+            Assert.Equal("missiondetail", _nav.Modal);
+            Assert.Equal("crashbot", Field<UnityEngine.UI.Text>(_nav.ModalView.GetComponentInChildren<sb_MissionDetail_View>(), "_Title").text);
+
+            // Challenge: the engine sets the mission's goal and seats its commander; match setup's Create, the track scan, the game.
+            UserTap(Part(missions, "_ChallengeButton"));
+            Assert.Equal(3, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.valueToReach);
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            var ready = Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;
+            _engine.Deliver(TournamentLobby(3, 7, (0, me, ready)));
+            var crashbot = missions.SelectedMission.Commander.CommanderId;
+            Assert.Equal(crashbot, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId);
+            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, crashbot));
+            _engine.Deliver(PlayTests.Connected(me));
+            _engine.Deliver(PlayTests.Connected(1));
+            _engine.Deliver(TournamentLobby(3, 7, (0, me, ready), (1, 1, ready)));
+            FrameLoop.Run(60);
+            Tap(Part(Shown<sb_MatchSetup_ViewController>(), "_CreateGameButton"));
+            Shown<sb_TrackScan_ViewController>();
+            _engine.Deliver(new FromEngineMessage { promptUserStartGameTriggered = new PromptUserStartGameTriggered(me) });
+            _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
+            FrameLoop.Run(60);
+            Shown<sb_Gamepad_ViewController>();
+        }
+
+        [Fact]
+        public void SbPlayModesTrainingStartsAModuleWhoseGameEndsOnTheTrainingListWithItsCompletedViewUntilContinue()
+        {
+            Tap(Part(SbPlayMode(), "_TrainingButton"));
+            var modules = Shown<sb_Training_ViewController>().GetComponentsInChildren<TrainingModuleCell>();
+            Assert.Equal(new[] { "training.basics.title", "training.practice.title", "training.weapons.title" }, modules.Select(m => m.Title.text));
+
+            // The basics module: its lobby, its game type and opponent; then match setup, the track scan and its game.
+            UserTap(modules[0].Button);
+            HostedLobby(ToEngineMessage.Tag.createHostGame, 19);
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            var opponent = (uint)_engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId;
+            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, opponent));
+            _engine.Deliver(PlayTests.Connected(me));
+            _engine.Deliver(PlayTests.Connected(1));
+            var ready = Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;
+            var lobby = PlayTests.LobbyUpdate(19, (0, me, ready), (1, 1, ready));
+            lobby.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1, 8UL << 32 | 2 }; // a Skull, a Groundshock
+            lobby.gameLobbyUpdate.connectionStates = new[] { Cyvavio.DriveEngine.VehicleConnectionState.Connected, Cyvavio.DriveEngine.VehicleConnectionState.Connected };
+            _engine.Deliver(lobby);
+            FrameLoop.Run(60);
+            Assert.True(ApplicationServices.GameConfig.Match.IsTraining);
+            Assert.Equal(19u, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
+            Tap(Part(Shown<sb_MatchSetup_ViewController>(), "_CreateGameButton"));
+            _engine.Deliver(new FromEngineMessage { promptUserStartGameTriggered = new PromptUserStartGameTriggered(me) });
+            _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
+            FrameLoop.Run(60);
+            Shown<sb_Gamepad_ViewController>();
+
+            // The engine ends it: the module done, back on the training list with its completed view until Continue.
+            _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(me, 0, 25) });
+            _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(1, 1, 0) });
+            _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
+            FrameLoop.Run(60);
+            Assert.Equal(19u, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.addTrainingModuleAsCompleted).addTrainingModuleAsCompleted.trainingModuleID);
+            Shown<sb_Training_ViewController>();
+            Tap(Part(Assert.IsType<sb_TrainingComplete_View>(_nav.ForegroundView.GetSubview("training_basics_complete_view")), "_ContinueButton"));
+            Assert.Null(_nav.ForegroundView.GetSubview("training_basics_complete_view"));
+        }
+
+        [Fact]
+        public void TheCampaignsAboutOpensTheMissionsDetailUntilItsBack()
+        {
+            var home = SecondSystemHome();
+            // The engine's directed tasks, which the start asked for: the shipped mission's.
+            Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.getDirectedTaskMeta);
+            var win = new DirectedTaskMeta(501, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.TestPrimaryEvent, 0), new DirectedTaskEventModifier[0]), 50, "", "", "crashbot_win");
+            _engine.Deliver(new FromEngineMessage { onGetDirectedTaskMeta = new OnGetDirectedTaskMeta(new[] { win }) });
+            Tap(Part(home, "_HostButton"));
+            Tap(Part(Shown<imf_PlayMode_ViewController>().GetComponentsInChildren<imf_PlayModeListViewCell>()[0], "_Button")); // the campaign
+            HostedLobby(ToEngineMessage.Tag.createLocalGame, 6);
+            var mission = Shown<sb_Campaign_ViewController>().GetComponentsInChildren<sb_CampaignListViewCell>().Single(c => c.IsPanelShown);
+            Tap(Part(mission._StarObjectivesView, "_AboutButton"));
+            var detail = Assert.IsType<sb_MissionDetail_View>(_nav.ForegroundView.GetSubview("missiondetail"));
+            Assert.Equal("crashbot", Field<UnityEngine.UI.Text>(detail, "_Title").text);
+            Tap(Part(detail, "_BackButton"));
+            Assert.Null(_nav.ForegroundView.GetSubview("missiondetail"));
+        }
+    }
 }

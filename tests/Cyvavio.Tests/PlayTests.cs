@@ -603,4 +603,150 @@ namespace Cyvavio.Tests
             Assert.IsType<Results_ViewController>(results.VisibleViewController());
         }
     }
+
+    /// <summary>
+    /// The second navigation system from the player's boot on a clean machine, dev features on, through Home's dev
+    /// row LoadNewStoryboardSystem: its screens tapped as a user, the engine's replies handed in after the app asked.
+    /// </summary>
+    public abstract class SecondSystemTest : CampaignHomeTest, System.IDisposable
+    {
+        readonly System.Globalization.CultureInfo _culture = System.Globalization.CultureInfo.CurrentUICulture;
+        protected NavigationController _nav;
+
+        protected sb_Home_ViewController SecondSystemHome()
+        {
+            System.Globalization.CultureInfo.CurrentUICulture = new System.Globalization.CultureInfo("en-US"); // a country the promos name
+            Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x"));
+            StandInSetDevFeaturesEnabled(1);
+            BootPlayerToHome();
+            var home = HomesDevRowLoadNewStoryboardSystem();
+            _nav = home.NavigationController;
+            return home;
+        }
+
+        public new void Dispose()
+        {
+            System.Globalization.CultureInfo.CurrentUICulture = _culture;
+            StandInSetDevFeaturesEnabled(0);
+            base.Dispose();
+        }
+
+        protected T Shown<T>() { return Assert.IsType<T>(_nav.NavigationView.ViewController); }
+
+        protected static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        protected static UnityEngine.UI.Button Part(Component owner, string name)
+        {
+            return owner.GetComponentsInChildren<Transform>(true).First(t => t.name == name).GetComponent<UnityEngine.UI.Button>();
+        }
+
+        protected static void Tap(UnityEngine.UI.Button button) { UserTap(button); FrameLoop.Run(60); }
+
+        // The second system's bar's back button.
+        protected void Back() { Tap(Field<OverdriveButton>(_nav.ForegroundView.GetSubview("navbar"), "_BackButton")); }
+
+        protected void EngineToggles(params (string name, bool on)[] toggles)
+        {
+            _engine.Deliver(new FromEngineMessage { featureToggles = new FeatureToggles(toggles.Select(t => new FeatureToggle(t.name, t.on)).ToArray()) });
+        }
+
+        // Home's OPENPLAY promo, shown once the engine's quest rules (none of its own) come in after Home asked.
+        protected void OpenPlayPromo(sb_Home_ViewController home)
+        {
+            Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestQuestRules);
+            _engine.Deliver(new FromEngineMessage { questRulesUpdated = new QuestRulesUpdated(new QuestRule[0]) });
+            Tap(home.GetComponentsInChildren<HomeCarouselViewCell>().Single(c => c.RuleId == "promo-openplay").CellButton);
+        }
+
+        // The engine's lobby of that game type hosted by the player, once the app asked for its game.
+        protected void HostedLobby(ToEngineMessage.Tag asked, uint gameType)
+        {
+            Assert.Contains(_engine.AllSent, m => m.GetTag() == asked);
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(PlayTests.LobbyUpdate(gameType, (0, me, ClientLobbyState.InLobby)));
+            FrameLoop.Run(60);
+        }
+
+        // With the engine's content unlock off (and the toggles given), the OPENPLAY promo opens open play's mode grid
+        // over sb_PlayMode, which the bar's back goes to.
+        protected sb_PlayMode_ViewController SbPlayMode(params (string, bool)[] toggles)
+        {
+            var home = SecondSystemHome();
+            EngineToggles(toggles.Concat(new[] { ("Content_Unlock", false) }).ToArray());
+            OpenPlayPromo(home);
+            Shown<sb_GameMode_ViewController>();
+            Back();
+            return Shown<sb_PlayMode_ViewController>();
+        }
+    }
+
+    public class SecondSystemPlayTests : SecondSystemTest
+    {
+        [Fact]
+        public void OpenPlayFromThePromoAndThePlayModesListsTheModesWithBattleLockedAndARaceReachesMatchSetupWhoseBladeSetsItsGoal()
+        {
+            var home = SecondSystemHome();
+            OpenPlayPromo(home);
+            HostedLobby(ToEngineMessage.Tag.createHostGame, 6);
+            Shown<imf_GameMode_ViewController>();
+            Back();
+            Tap(Part(Shown<imf_PlayMode_ViewController>().GetComponentsInChildren<imf_PlayModeListViewCell>()[1], "_Button")); // open play
+            var modes = Shown<imf_GameMode_ViewController>().GetComponentsInChildren<imf_GameModeListViewCell>();
+            Assert.Equal(new[] { "Race", "Time Trial", "King of the Hill", "Takeover", "Battle" }, modes.Select(m => Field<OverdriveText>(m, "_Title").text));
+
+            // Battle waits for the campaign's crashbot to be beaten.
+            Tap(Part(modes[4], "_Button"));
+            Assert.IsType<ContentLockedView>(_nav.ForegroundView.GetSubview("locked_content"));
+
+            // Race (the engine's lobby's): match setup, whose bar's blade opens the mode's detail; its goal goes to the lobby.
+            Tap(Part(modes[0], "_Button"));
+            Shown<sb_MatchSetup_ViewController>();
+            Tap(_nav.ForegroundView.GetSubview("navbar").GetComponentInChildren<BladeView>().ConfigureButton);
+            var detail = Assert.IsType<sb_GameModeDetail_Modal>(_nav.ModalView.ViewController);
+            Tap(Part(detail.GetComponentsInChildren<GameModeDetailPoints_ListViewCell>()[1], "_Button"));
+            Tap(Part(detail, "_SelectButton"));
+            var goal = _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType;
+            Assert.Equal(new[] { 6, 5 }, new[] { (int)goal.gameTypeId, goal.valueToReach });
+            Assert.Equal("", _nav.Modal);
+        }
+
+        [Fact]
+        public void WithContentUnlockOffOpenPlayFromThePromoAndSbPlayModeOpensARacesDetailWithItsMutatorsAndReachesMatchSetup()
+        {
+            Tap(Part(SbPlayMode(), "_OpenPlayButton"));
+            var modes = Shown<sb_GameMode_ViewController>().GetComponentsInChildren<GameModeSelectCell>();
+            Assert.Equal(new[] { "BATTLE", "TIME TRIAL", "RACE", "KING OF THE HILL", "TAKEOVER" }, modes.Select(c => c.Label.text));
+            Tap(modes[2].GetComponent<OverdriveButton>());
+            HostedLobby(ToEngineMessage.Tag.createHostGame, 6);
+            var detail = Shown<sb_GameModeDetail_ViewController>();
+
+            // Its mutators: the ones race allows; one picked goes on in the engine's lobby.
+            Tap(Part(detail, "_MutatorsButton"));
+            var mutators = Assert.IsType<sb_Mutator_View>(_nav.ModalView.ViewController);
+            var cells = mutators.GetComponentsInChildren<MutatorListViewCell>();
+            Assert.Equal(new[] { "mutators.balanceCars.name", "mutators.noWeapons.name" }, cells.Select(c => c.mutatorName.text));
+            UserTap(cells[1].cellButton);
+            var on = _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.setMutatorState).setMutatorState;
+            Assert.Equal(MG.MutatorType.NoWeapons, on.mutatorData.mutatorType);
+            Assert.True(on.enabled);
+            Tap(Part(mutators, "_closeButton"));
+            Tap(Part(detail, "_SelectButton"));
+            Shown<sb_MatchSetup_ViewController>();
+        }
+
+        [Fact]
+        public void ThePlayModesTestTrackReachesMatchSetupOnAPracticeLobby()
+        {
+            Tap(Part(SecondSystemHome(), "_HostButton"));
+            Tap(Part(Shown<imf_PlayMode_ViewController>().GetComponentsInChildren<imf_PlayModeListViewCell>()[2], "_Button"));
+            HostedLobby(ToEngineMessage.Tag.createHostGame, 6);
+            Assert.Equal(17u, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
+            HostedLobby(ToEngineMessage.Tag.selectGameType, 17);
+            Shown<sb_MatchSetup_ViewController>();
+        }
+    }
 }
