@@ -475,13 +475,15 @@ namespace Cyvavio.Tests
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestCampaignProfileDataMessage);
             _engine.Deliver(new FromEngineMessage { requestCampaignProfileDataCallback = new CampaignProfileDataMessage(new CampaignProfileData(new CampaignSaveData[0])) });
             EngineNoStarsYet();
+            foreach (var vehicle in UnityPlayer.Player.StartMessages("vehicleDataUpdated"))
+                _engine.Deliver(vehicle); // the new profile's data of each vehicle model, as the engine sends it (the waffle menu's garage badge reads the trucks')
             T home = null;
             Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); home = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(vc => vc.isActiveAndEnabled); return home != null; }, 3600));
             return home;
         }
 
         /// <summary>The engine's tournament lobby: its goal, the players in their slots, each with a connected Skull.</summary>
-        protected static FromEngineMessage TournamentLobby(uint goal, ulong gameId, params (byte, byte, Cyvavio.DriveEngine.GameService.ClientLobbyState)[] players)
+        internal static FromEngineMessage TournamentLobby(uint goal, ulong gameId, params (byte, byte, Cyvavio.DriveEngine.GameService.ClientLobbyState)[] players)
         {
             var update = PlayTests.LobbyUpdate(6, players);
             update.gameLobbyUpdate.valueToReach = goal;

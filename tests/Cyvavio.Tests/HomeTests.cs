@@ -403,6 +403,11 @@ namespace Cyvavio.Tests
                 Part<Button>(soundCheck, "_ContinueButton").onClick.Invoke();
                 FrameLoop.Run(30);
                 var welcome = Assert.IsType<sb_FTUE_WelcomeViewController>(nav.NavigationView.ViewController);
+                // Learn More: the guide, whose bar's back leads back to the welcome.
+                UserTap(Part<Button>(welcome, "_LearnMoreButton"));
+                FrameLoop.Run(30);
+                Assert.IsType<sb_Guide_ViewController>(nav.NavigationView.ViewController);
+                welcome = BarsBack<sb_FTUE_WelcomeViewController>(nav);
                 Part<Button>(welcome, "_GetStartedButton").onClick.Invoke();
                 System.Func<ToEngineMessage, bool> prompted = m => m.GetTag() == ToEngineMessage.Tag.casterEmotion
                     && m.casterEmotion.emotionEvent == Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.OnboardingDiscoverHardwareStart01;
@@ -490,10 +495,32 @@ namespace Cyvavio.Tests
                 globalNav.GetComponentsInChildren<Button>(true).Single(b => b.name == "_MenuButton").onClick.Invoke();
                 FrameLoop.Run(30);
                 var tabs = globalNav.GetComponentsInChildren<GlobalNavCell>();
-                tabs[0].CellButton.onClick.Invoke(); // the loot stash, over Home
+                Assert.Equal(new[] { "Garage", "Inbox", "Guide", "Store" }, tabs.Select(t => t.CellLabel.text));
+                tabs[0].CellButton.onClick.Invoke(); // the garage, whose bar's back goes Home
+                FrameLoop.Run(60);
+                Assert.IsType<sb_GarageHome_ViewController>(nav.NavigationView.ViewController);
+                BarsBack<sb_Home_ViewController>(nav);
+                globalNav = Assert.IsType<GlobalNavView>(nav.ForegroundView.GetSubview("global_nav_view"));
+                globalNav.GetComponentsInChildren<Button>(true).Single(b => b.name == "_MenuButton").onClick.Invoke();
+                FrameLoop.Run(30);
+                tabs = globalNav.GetComponentsInChildren<GlobalNavCell>();
+
+                // The guide opens the web guide, the menu closing over Home.
+                string opened = null;
+                System.Action<string, LogType> logged = (message, type) => { if (message.StartsWith("OpenURL: ")) opened = message.Substring(9); };
+                Debug.onLog += logged;
+                tabs[2].CellButton.onClick.Invoke();
+                Debug.onLog -= logged;
+                Assert.Equal(GlobalNavView.GUIDE_URL, opened);
+                FrameLoop.Run(30);
+                Assert.True(globalNav.GetComponentsInChildren<Button>(true).Single(b => b.name == "_MenuButton").gameObject.activeSelf);
+
+                globalNav.GetComponentsInChildren<Button>(true).Single(b => b.name == "_MenuButton").onClick.Invoke();
+                FrameLoop.Run(30);
+                tabs[1].CellButton.onClick.Invoke(); // the loot stash, over Home
                 FrameLoop.Run(30);
                 Assert.IsType<sb_LootStash_Modal>(nav.ModalView.ViewController);
-                tabs[1].CellButton.onClick.Invoke(); // the store
+                tabs[3].CellButton.onClick.Invoke(); // the store
                 FrameLoop.Run(60);
                 Assert.IsType<sb_StoreHome_ViewController>(nav.NavigationView.ViewController);
                 Assert.True(ApplicationServices.StoreService.HasVisitedStore());
@@ -506,6 +533,191 @@ namespace Cyvavio.Tests
                 System.Globalization.CultureInfo.CurrentCulture = culture;
                 Application.persistentDataPath = appData;
             }
+        }
+
+        /// <summary>A clean machine's player, dev features on, from its boot through Home's dev row to the second system's Home.</summary>
+        sb_Home_ViewController SecondSystemsHome()
+        {
+            Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x"));
+            StandInSetDevFeaturesEnabled(1);
+            BootToHome(onThisEngine: true);
+            return HomesDevRowLoadNewStoryboardSystem();
+        }
+
+        /// <summary>The second system's bar's back button tapped: the screen it leads to.</summary>
+        static T BarsBack<T>(Cyvavio.Core.UI.Navigation.NavigationController nav)
+        {
+            UserTap(Assert.IsType<sb_NavBar>(nav.ForegroundView.GetSubview("navbar")).GetComponentInChildren<Button>());
+            FrameLoop.Run(60);
+            return Assert.IsType<T>(nav.NavigationView.ViewController);
+        }
+
+        [Fact]
+        public void TheSecondSystemsGarageOpensACarsAndATrucksDetailAndGoesBackToHome()
+        {
+            var sbHome = SecondSystemsHome();
+            var nav = sbHome.NavigationController;
+            // The x52 truck (16) carries item 21, level 2, in its front bay.
+            StoreGarageTests.EveryPoolVehicleFromTheEngine(_engine, Cyvavio.Models.VehiclePool.MODEL_ID_X52);
+            _engine.Deliver(new FromEngineMessage { updateGameItems = new UpdateGameItems(new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(
+                new GameVehicleAddOn(21, 300, 150, 2, 1, 0, "Rocket", "rocket", InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 16 }), 1, 0f, true, "", "", 0.5f) }) });
+            _engine.Deliver(new FromEngineMessage { vehicleItemsUpdated = new VehicleItemsUpdated(16, new[] { new Item(21, 1) }) });
+
+            // Garage: the garage home, on the cars tab (none driven yet), under the bar.
+            UserTap(Part<Button>(sbHome, "_GarageButton"));
+            FrameLoop.Run(60);
+            var garage = Assert.IsType<sb_GarageHome_ViewController>(nav.NavigationView.ViewController);
+            var car = garage.GetComponentsInChildren<GarageHome_ListViewCell>().First();
+            Assert.False(Cyvavio.MatchService.Vehicle.GetIsTruck(car.ModelId));
+
+            // A car's detail, with its upgrades and items, and back.
+            UserTap(car.SelectButton);
+            FrameLoop.Run(60);
+            var carDetail = Assert.IsType<sb_GarageVehicleDetailsCar_ViewController>(nav.NavigationView.ViewController);
+            Assert.Equal(Cyvavio.Models.Vehicle.GetVehicleDisplayName(car.ModelId).ToUpper(), Part<Text>(carDetail, "_VehicleName").text);
+            Assert.Equal(8, carDetail.GetComponentsInChildren<EquippedItem_Slot>().Length); // the items view's bays
+
+            // The trucks tab: the x52's detail shows its item, whose power-up opens over it and closes.
+            garage = BarsBack<sb_GarageHome_ViewController>(nav);
+            UserTap(garage.GetComponentsInChildren<OverdriveTab>().Single(t => t.Index == 2).GetComponentInChildren<Button>()); // the trucks
+            UserTap(garage.GetComponentsInChildren<GarageHome_ListViewCell>().Single(c => c.ModelId == 16).SelectButton);
+            FrameLoop.Run(60);
+            var truck = Assert.IsType<sb_GarageVehicleDetailsTruck_ViewController>(nav.NavigationView.ViewController);
+            var element = Assert.Single(truck.GetComponentsInChildren<sb_GarageVehicleDetail_TruckItemElement>());
+            Assert.Equal(new[] { true, true, false }, element.ProgressImages.Select(p => p.gameObject.activeSelf));
+            UserTap(element.GetComponent<Button>());
+            FrameLoop.Run(30);
+            var upgrade = Assert.IsType<sb_GarageTruckUpgrade_ViewController>(nav.ModalView.ViewController);
+            Assert.Equal("rocket", upgrade.WeaponTitleText.text); // its name key
+            UserTap(upgrade.CloseButton);
+            FrameLoop.Run(30);
+            Assert.Null(nav.ModalView);
+
+            // The bar's back: the garage, then Home.
+            BarsBack<sb_GarageHome_ViewController>(nav);
+            BarsBack<sb_Home_ViewController>(nav);
+        }
+
+        [Fact]
+        public void TheSecondSystemsCoinShopCardOpensItsDetailWhichBuysAndTheBarGoesBackToHome()
+        {
+            var sbHome = SecondSystemsHome();
+            var nav = sbHome.NavigationController;
+            _engine.Deliver(StoreCacheTests.Coins(150));
+            UserTap(Part<Button>(sbHome, "_CoinShopButton"));
+            FrameLoop.Run(60);
+            var shop = Assert.IsType<sb_CoinShop_ViewController>(nav.NavigationView.ViewController);
+            Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestCurrentShopItems);
+            var slot = new ItemShopSlot("slot1", new ItemShopItem(3, "nitro", ItemShopType.Consumable, 100), false);
+            _engine.Deliver(new FromEngineMessage { currentShopItemsCallback = new CurrentShopItemsCallback(new[] { slot }, false, new CommanderPickItem(), 3725000, 0) });
+
+            // The slot's card opens its detail over the shop; the coins cover it, and Buy goes to the engine.
+            var card = Assert.Single(shop.GetComponentsInChildren<ItemCard_View>());
+            UserTap(Part<Button>(card, "CardButton"));
+            FrameLoop.Run(30);
+            var detail = Assert.IsType<sb_CardDetail_Modal>(nav.ModalView.ViewController);
+            UserTap(Part<Button>(detail, "_BuyButton"));
+            Assert.Equal("slot1", _engine.Sent.Last().buyItem.slot.slotId);
+            FrameLoop.Run(30);
+            Assert.Null(nav.ModalView);
+            _engine.Deliver(new FromEngineMessage { buyItemCallback = new BuyItemCallback(true, "slot1") });
+            Assert.False(Part<Button>(card, "CardButton").interactable); // bought
+
+            // The bar's back goes Home.
+            BarsBack<sb_Home_ViewController>(nav);
+        }
+
+        [Fact]
+        public void TheSecondSystemsJoinOpensTheGuestsWaitingScreenAndTheBarGoesBackToHome()
+        {
+            var sbHome = SecondSystemsHome();
+            var nav = sbHome.NavigationController;
+            UserTap(Part<Button>(sbHome, "_JoinButton"));
+            FrameLoop.Run(60);
+            var joinOrHost = Assert.IsType<sb_JoinHost_ViewController>(nav.NavigationView.ViewController);
+            UserTap(Part<Button>(joinOrHost, "_JoinButton"));
+            FrameLoop.Run(120);
+            Assert.IsType<sb_Client_ViewController>(nav.NavigationView.ViewController);
+            Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.createClientGame); // a guest's game, no lobby yet
+
+            BarsBack<sb_JoinHost_ViewController>(nav);
+            BarsBack<sb_Home_ViewController>(nav);
+        }
+
+        [Fact]
+        public void TheSecondSystemsDirectedPlayWidgetOpensDirectedPlayWhoseCloseGoesBackToHome()
+        {
+            var sbHome = SecondSystemsHome();
+            var nav = sbHome.NavigationController;
+            // The engine's answer to Home's request for the directed tasks: one, not seen yet.
+            var task = new DirectedTaskContainer(501, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.TestPrimaryEvent, 0), new DirectedTaskEventModifier[0]),
+                DirectedTaskStatus.Active, 0, 50, "task.win.title", "task.win.body");
+            System.Action tasksFromTheEngine = () => _engine.Deliver(new FromEngineMessage { directedTaskDataSync = new DirectedTaskDataSync(new[] { task }, 60000) });
+            Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestDirectedTaskDataSync);
+            tasksFromTheEngine();
+            var widget = sbHome.GetComponentInChildren<sb_DirectedPlay_Widget>();
+            Assert.Equal("1 directedPlay.homeWidget.new", Part<Text>(widget, "_TextNew").text);
+
+            UserTap(Part<Button>(widget, "_ButtonNew"));
+            FrameLoop.Run(60);
+            var directedPlay = Assert.IsType<sb_DirectedPlay_ViewController>(nav.NavigationView.ViewController);
+            tasksFromTheEngine();
+            Assert.Single(directedPlay.GetComponentsInChildren<DirectedTaskController>());
+
+            // Its close goes Home, whose widget now shows the task as seen.
+            UserTap(Part<Button>(directedPlay, "_CloseButton"));
+            FrameLoop.Run(60);
+            sbHome = Assert.IsType<sb_Home_ViewController>(nav.NavigationView.ViewController);
+            tasksFromTheEngine();
+            Assert.True(Part<Button>(sbHome.GetComponentInChildren<sb_DirectedPlay_Widget>(), "_ButtonStandard").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void TheSecondSystemsPlayModesAndTournamentShowTheBarWhoseBackLeadsHome()
+        {
+            var sbHome = SecondSystemsHome();
+            var nav = sbHome.NavigationController;
+            var win = new DirectedTaskMeta(501, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.TestPrimaryEvent, 0), new DirectedTaskEventModifier[0]), 50, "", "", "crashbot_win");
+            _engine.Deliver(new FromEngineMessage { onGetDirectedTaskMeta = new OnGetDirectedTaskMeta(new[] { win }) }); // the engine's task of the shipped mission
+            UserTap(Part<Button>(sbHome, "_HostButton"));
+            FrameLoop.Run(60);
+            var playModes = Assert.IsType<imf_PlayMode_ViewController>(nav.NavigationView.ViewController);
+
+            // The tournament's cell: once the engine's tournament lobby is up, the campaign.
+            UserTap(Part<Button>(playModes.GetComponentsInChildren<imf_PlayModeListViewCell>()[0], "_Button"));
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 200));
+            _engine.Deliver(PlayTests.Connected(me));
+            _engine.Deliver(CampaignHomeTest.TournamentLobby(5, 7, (0, me, Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady)));
+            FrameLoop.Run(60);
+            Assert.IsType<sb_Campaign_ViewController>(nav.NavigationView.ViewController);
+
+            BarsBack<imf_PlayMode_ViewController>(nav);
+            BarsBack<sb_Home_ViewController>(nav);
+        }
+
+        [Fact]
+        public void APurchasesVirtualRewardsShowOverTheSecondSystemsHomeWhoseLootStashButtonOpensTheStash()
+        {
+            var sbHome = SecondSystemsHome();
+            var nav = sbHome.NavigationController;
+            ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Virtual_Rewards, true); // as the engine's toggles set it
+            LootDrop.RefreshLootDrops();
+            _engine.Deliver(new FromEngineMessage { updateLootDrops = new UpdateLootDrops(new[] {
+                new LootDropBox(4, "silver box", "Loot_Silver", new[] { new LootDropReward(0, 50, 1f, ELootDropRewardType.Coins) }) }) });
+
+            // Home asked the engine whether a purchase was made: one was, and the rewards it polls for are two boxes.
+            Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.wasPurchaseMade);
+            _engine.Deliver(new FromEngineMessage { didUserMakePurchaseCallback = new DidUserMakePurchaseCallback(true) });
+            Assert.False(_engine.Sent.Last().requestPollVRS.specificGuid);
+            _engine.Deliver(new FromEngineMessage { virtualRewardsReceivedCallback = new VirtualRewardsReceivedCallback(new ushort[] { 4, 4 }) });
+            FrameLoop.Run(30);
+            var rewards = Assert.IsType<sb_VirtualRewardsModal>(nav.ModalView.ViewController);
+            Assert.Equal(2, rewards.GetComponentsInChildren<LootStash_LootCell>().Length);
+
+            UserTap(Part<Button>(rewards, "_VirtualRewardsLootStashButton"));
+            FrameLoop.Run(30);
+            Assert.IsType<sb_LootStash_Modal>(nav.ModalView.ViewController);
         }
     }
 }
