@@ -1325,11 +1325,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void TheCampaignsAboutOpensTheMissionsDetailUntilItsBack()
         {
-            var home = SecondSystemHome();
-            // The engine's directed tasks, which the start asked for: the shipped mission's.
-            Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.getDirectedTaskMeta);
-            var win = new DirectedTaskMeta(501, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.TestPrimaryEvent, 0), new DirectedTaskEventModifier[0]), 50, "", "", "crashbot_win");
-            _engine.Deliver(new FromEngineMessage { onGetDirectedTaskMeta = new OnGetDirectedTaskMeta(new[] { win }) });
+            var home = SecondSystemHome(); // on the start's directed tasks
             Tap(Part(home, "_HostButton"));
             Tap(Part(Shown<imf_PlayMode_ViewController>().GetComponentsInChildren<imf_PlayModeListViewCell>()[0], "_Button")); // the campaign
             HostedLobby(ToEngineMessage.Tag.createLocalGame, 6);
