@@ -25,6 +25,7 @@ namespace Cyvavio.Tests
         protected PlayerTest()
         {
             Application.persistentDataPath = s_runData;
+            PlayerPrefs.DeleteAll(); // a new player's prefs: nothing an earlier test saved (a mode's goal, the first run passed)
             FrameLoop.Reset();
             Resources.ClearCache();
             DriveEnginePluginDestroy(); // the engine plug-in as a fresh run has it: no messages on their way, no commanders named
