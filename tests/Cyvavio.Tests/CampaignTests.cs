@@ -755,6 +755,25 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void AMissionsRaceCountsInThreeTwoOneAndTheHostSendsATickALight()
+        {
+            MissionGameFromHome();
+            var countdown = UnityEngine.Object.FindObjectsOfType<sb_Countdown_ViewController>().Single();
+            var text = (UnityEngine.UI.Text)typeof(sb_Countdown_ViewController).GetField("CountDownText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(countdown);
+            _engine.Deliver(new FromEngineMessage { lobbySyncAllPlayersReady = new LobbySyncAllPlayersReady(Cyvavio.DriveEngine.GameService.LobbySyncType.WaitForGamepadBeforeCountdown) });
+            var call = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.publicAddressEmotion).publicAddressEmotion;
+            _engine.Deliver(new FromEngineMessage { emotionServiceCompleteResponse = new Cyvavio.DriveEngine.EmotionService.EmotionServiceCompleteResponse(
+                call.callbackId, Cyvavio.DriveEngine.EmotionService.CallbackStatusType.SuccessfulPlay) });
+            var shown = new List<string>();
+            Assert.True(FrameLoop.RunUntil(() => { if (countdown == null) return true; if (shown.LastOrDefault() != text.text) shown.Add(text.text); return false; }, 600));
+            Assert.Equal(new[] { "3", "2", "1", "countdownScreen.go" }, shown);
+            // The host's ticks, one a light (of the gamepad's four), then the last as the countdown ends.
+            var ticks = _engine.AllSent.Where(m => m.GetTag() == ToEngineMessage.Tag.bsMessage && m.bsMessage.msg.GetTag() == BaseStation.BsMessageContents.Tag.countdownTick)
+                .Select(m => m.bsMessage.msg.countdownTick).ToList();
+            Assert.Equal(new[] { "0/4", "1/4", "2/4", "3/4", "4/4" }, ticks.Select(t => t.latestTickNum + "/" + t.expectedTotalTicks));
+        }
+
+        [Fact]
         public void AMissionsGameTheEngineEndsOnACrashShowsItsAlertWhoseQuitGoesHome()
         {
             var gamepad = MissionGameFromHome();
@@ -1007,6 +1026,24 @@ namespace Cyvavio.Tests
             Assert.True(((Cyvavio.UI.OverdriveButton)typeof(MatchSetup_ViewController).GetField("_CreateGameButton", fields).GetValue(setup)).gameObject.activeInHierarchy);
         }
 
+        // The engine's lobby of the picked mode (lobby: its update for these players) with the host: the app has the engine
+        // seat the mode's commander (this id, as this player type, player 1) in the slot it names; the mode's detail shows.
+        GameModeDetailVC ModesCommanderSeated(System.Func<(byte, byte, Cyvavio.DriveEngine.GameService.ClientLobbyState)[], FromEngineMessage> lobby,
+            uint commanderId, Cyvavio.DriveEngine.GamePlayerType type, OpenPlayV2_Storyboard openPlay, out byte slot)
+        {
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            var inLobby = Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby;
+            _engine.Deliver(lobby(new[] { ((byte)0, me, inLobby) }));
+            var seat = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI;
+            Assert.Equal(commanderId, (uint)seat.commanderId);
+            _engine.Deliver(PlayTests.NewPlayer(1, type, commanderId));
+            _engine.Deliver(PlayTests.Connected(1));
+            _engine.Deliver(lobby(new[] { ((byte)0, me, inLobby), (seat.slotId, (byte)1, inLobby) }));
+            FrameLoop.Run(60);
+            slot = seat.slotId;
+            return Assert.IsType<GameModeDetailVC>(openPlay.VisibleViewController());
+        }
+
         [Fact]
         public void TakeoverFromHomeAfterTruckPracticeSeatsTheEnginesAutopilotDroneWithATruckAndReachesItsGamepad()
         {
@@ -1041,19 +1078,13 @@ namespace Cyvavio.Tests
             // The lobby set up for takeover: the engine's new game takes its mode and seats the autopilot drone where the app asks.
             _engine.Deliver(PlayTests.LobbyUpdate(6, (0, me, inLobby))); // the host's new game
             Assert.Equal(14u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
-            _engine.Deliver(Lobby((0, me, inLobby)));
-            var drone = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI;
-            Assert.Equal(45u, (uint)drone.commanderId);
-            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Drone, 45));
-            _engine.Deliver(PlayTests.Connected(1));
-            _engine.Deliver(Lobby((0, me, inLobby), (drone.slotId, 1, inLobby)));
-            FrameLoop.Run(60);
-            var detail = Assert.IsType<GameModeDetailVC>(openPlay.VisibleViewController());
+            byte droneSlot;
+            var detail = ModesCommanderSeated(Lobby, 45, Cyvavio.DriveEngine.GamePlayerType.Drone, openPlay, out droneSlot);
 
             // A guest joins with a car; Select opens match setup.
             _engine.Deliver(PlayTests.NewPlayer(2, Cyvavio.DriveEngine.GamePlayerType.Remote, 0));
             _engine.Deliver(PlayTests.Connected(2));
-            _engine.Deliver(Lobby((0, me, inLobby), (drone.slotId, 1, inLobby), (2, 2, Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady)));
+            _engine.Deliver(Lobby((0, me, inLobby), (droneSlot, 1, inLobby), (2, 2, Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady)));
             UserTap(detail.GetComponentsInChildren<Cyvavio.UI.OverdriveButton>(true).Single(b => b.name == "_SelectButton"));
             FrameLoop.Run(60);
             var game = Assert.IsType<GameV2_Storyboard>(openPlay.VisibleViewController());
@@ -1064,6 +1095,94 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
             FrameLoop.Run(60);
             Assert.IsType<sb_TakeoverGamepadView>(game.VisibleViewController().GetComponentInChildren<sb_BaseGamepad_View>());
+        }
+
+        [Fact]
+        public void ATruckHeardOnItsChargerLetsTakeoversPracticeStartTruckPracticeAgainstItsCommanderAndFinishingItOpensTakeoversSlides()
+        {
+            var home = BootPlayerToHome(); // a new player: truck practice not done
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            Press(home, "_OpenPlayButton");
+            Press(home.NavigationController.VisibleViewController(), "_OpenPlayButton");
+            var openPlay = Assert.IsType<OpenPlayV2_Storyboard>(home.NavigationController.VisibleViewController());
+            var modes = Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController());
+            System.Func<UnityEngine.UI.Button> takeover = () => modes.GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text.ToUpper().EndsWith("TAKEOVER")).GetComponent<UnityEngine.UI.Button>();
+
+            // Takeover's first visit: the truck detect; Continue, and the phone hears a Freewheel on its charger: Practice.
+            UserTap(takeover());
+            FrameLoop.Run(30);
+            var detect = Assert.IsType<TruckDetect_ViewController>(modes.PresentedViewController);
+            System.Func<Component, string, UnityEngine.UI.Button> part = (screen, name) => screen.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == name);
+            UserTap(part(detect, "_ContinueButton"));
+            const ulong freewheel = 15UL << 32 | 0x1551; // a truck no other lobby has held (the app keeps a vehicle's record for its run)
+            AccountTests.Heard(freewheel, 3387, Cyvavio.BatteryState.Charging, -40);
+            UserTap(part(detect, "_PracticeButton"));
+            FrameLoop.Run(30);
+
+            // The lobby set up for truck practice: the host's new game, its mode, and the engine seats the practice commander (51).
+            var inLobby = Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby;
+            _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(PlayTests.Connected(me));
+            _engine.Deliver(PlayTests.LobbyUpdate(6, (0, me, inLobby)));
+            Assert.Equal(15u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
+            FromEngineMessage Lobby(params (byte, byte, Cyvavio.DriveEngine.GameService.ClientLobbyState)[] players)
+            {
+                var update = PlayTests.LobbyUpdate(15, players);
+                update.gameLobbyUpdate.vehicleIds = new[] { freewheel, 9UL << 32 | 1 }.Take(players.Length).ToArray(); // the Freewheel, a Skull
+                update.gameLobbyUpdate.connectionStates = players.Select(p => Cyvavio.DriveEngine.VehicleConnectionState.Connected).ToArray();
+                return update;
+            }
+            byte slot;
+            var detail = ModesCommanderSeated(Lobby, 51, Cyvavio.DriveEngine.GamePlayerType.Ai, openPlay, out slot);
+            UserTap(detail.GetComponentsInChildren<Cyvavio.UI.OverdriveButton>(true).Single(b => b.name == "_SelectButton"));
+            FrameLoop.Run(60);
+            var game = Assert.IsType<GameV2_Storyboard>(openPlay.VisibleViewController());
+            Press(Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController()), "_CreateGameButton");
+            _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
+            FrameLoop.Run(60);
+            var practice = Assert.IsType<sb_TruckPracticeGamepadView>(game.VisibleViewController().GetComponentInChildren<sb_BaseGamepad_View>());
+            // Everyone ready, the announcer's call played: the countdown runs out.
+            _engine.Deliver(new FromEngineMessage { lobbySyncAllPlayersReady = new LobbySyncAllPlayersReady(Cyvavio.DriveEngine.GameService.LobbySyncType.WaitForGamepadBeforeCountdown) });
+            var call = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.publicAddressEmotion).publicAddressEmotion;
+            _engine.Deliver(new FromEngineMessage { emotionServiceCompleteResponse = new Cyvavio.DriveEngine.EmotionService.EmotionServiceCompleteResponse(
+                call.callbackId, Cyvavio.DriveEngine.EmotionService.CallbackStatusType.SuccessfulPlay) });
+            FrameLoop.Run(300);
+
+            // Its three steps, each a pop-up whose Practice goes on: the first after half a minute, the second 20 s
+            // later, the third once the engine's rage meter is full; the rage item used up, training is complete.
+            var nav = practice.NavigationController;
+            void Step(string modal, int seconds)
+            {
+                FrameLoop.Run(60 * seconds);
+                Assert.Equal(modal, nav.Modal);
+                UserTap(part(nav.ModalView, "_PracticeButton"));
+                FrameLoop.Run(30);
+            }
+            Step("truckpractice1_modal", 30);
+            Step("truckpractice2_modal", 20);
+            _engine.Deliver(new FromEngineMessage { rageModeMeterUpdated = new RageModeMeterUpdated(me, true, 0.1f, 1f) });
+            Step("truckpractice3_modal", 1);
+            _engine.Deliver(new FromEngineMessage { rageModeItemControlUpdated = new RageModeItemControlUpdated(me, true, 0.2f, 1f) });
+            _engine.Deliver(new FromEngineMessage { rageModeItemControlUpdated = new RageModeItemControlUpdated(me, false, 0.2f, 0f) });
+            FrameLoop.Run(90);
+            Assert.Equal("truckpractice_complete", nav.Modal);
+            Assert.Equal(15u, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.addTrainingModuleAsCompleted).addTrainingModuleAsCompleted.trainingModuleID);
+
+            // Quit: the engine hears the player leave and says the player has left; Home.
+            UserTap(part(nav.ModalView, "_QuitPracticeButton"));
+            Assert.Equal(me, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.exitGame).exitGame.playerId);
+            _engine.Deliver(new FromEngineMessage { gameExited = new GameExited(me) });
+            FrameLoop.Run(60);
+            home = Assert.IsType<Home_ViewController>(SceneDirector.Instance.CurrentVisibleView);
+
+            // Takeover again, with no profile from the engine: its first visit's slides.
+            Press(home, "_OpenPlayButton");
+            Press(home.NavigationController.VisibleViewController(), "_OpenPlayButton");
+            openPlay = Assert.IsType<OpenPlayV2_Storyboard>(home.NavigationController.VisibleViewController());
+            modes = Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController());
+            UserTap(takeover());
+            FrameLoop.Run(30);
+            Assert.IsType<NextPrevViewController>(modes.PresentedViewController);
         }
 
         [Fact]

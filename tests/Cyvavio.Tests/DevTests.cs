@@ -875,21 +875,26 @@ namespace Cyvavio.Tests
             return DevRows(dev).Single(b => b.GetComponentInChildren<Text>(true).text == title);
         }
 
-        [Fact]
-        public void TheDevMenuListsTheModeScreensRowsAndItsSdkModeRowOpensTheSdkGamesDetails()
+        [Theory]
+        [InlineData("SDK Mode", 20u)]
+        [InlineData("Parade Mode", 13u)]
+        [InlineData("Pure Race", 18u)] // with the damage immunity mutator on
+        public void TheDevMenuListsTheModeScreensRowsAndItsModeRowsOpenTheirGamesDetails(string row, uint gameType)
         {
             NewGuyDev dev;
             var modes = OpenTheModeScreenAndTheDevMenu(out dev);
             Assert.Equal(new[] { "Complete TruckPractice", "CrashCourse", "Parade Mode", "Practice Mode", "Pure Race", "SDK Mode", "Takeover" },
                 DevRows(dev).Select(r => r.GetComponentInChildren<Text>(true).text).OrderBy(n => n, StringComparer.Ordinal));
 
-            // The SDK game type that the engine lists at the start: its row has the lobby take it, then its details show.
-            UserTap(DevRow(dev, "SDK Mode"));
+            // A game type that the engine lists at the start: its row has the lobby take it, then its details show.
+            UserTap(DevRow(dev, row));
+            if (gameType == 18)
+                Assert.Equal(MG.MutatorType.DamageImmunity, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setMutatorState).setMutatorState.mutatorData.mutatorType);
             _engine.Deliver(PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby))); // the host's new game
-            Assert.Equal(20u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
-            _engine.Deliver(PlayTests.LobbyUpdate(20, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby)));
+            Assert.Equal(gameType, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
+            _engine.Deliver(PlayTests.LobbyUpdate(gameType, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby)));
             FrameLoop.Run(60);
-            Assert.Equal(20u, Assert.IsType<GameModeDetailVC>(modes.NavigationController.VisibleViewController()).GameMode.GameTypeId);
+            Assert.Equal(gameType, Assert.IsType<GameModeDetailVC>(modes.NavigationController.VisibleViewController()).GameMode.GameTypeId);
         }
 
         static Button Part(Component screen, string name)

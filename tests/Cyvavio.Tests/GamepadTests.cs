@@ -232,7 +232,7 @@ namespace Cyvavio.Tests
             Assert.Equal(Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent.ChallengeBeginsIn, call.emotionEvent);
             _engine.Deliver(new FromEngineMessage { emotionServiceCompleteResponse = new Cyvavio.DriveEngine.EmotionService.EmotionServiceCompleteResponse(
                 call.callbackId, Cyvavio.DriveEngine.EmotionService.CallbackStatusType.SuccessfulPlay) });
-            FrameLoop.Run(10);
+            FrameLoop.Run(300); // a light a second
         }
 
         List<Driving_SetSpeedMessage> Throttle()
