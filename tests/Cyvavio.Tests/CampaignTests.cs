@@ -1186,6 +1186,89 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void AWonRacesLootDropFollowsTheMedalsItsPrizeCardOpensItsDetailAndItsCoinsAreTheMatchsRewardOnTheWayToTheResults()
+        {
+            var home = BootPlayerToHome();
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            // The engine's tables gain a silver box (coins or the boost upgrade).
+            _engine.Deliver(new FromEngineMessage { updateLootDrops = new EngineMetaGame.UpdateLootDrops(new[] {
+                new EngineMetaGame.LootDropBox(4, "silver box", "Loot_Silver", new[] { new EngineMetaGame.LootDropReward(0, 50, 1f, EngineMetaGame.ELootDropRewardType.Coins),
+                    new EngineMetaGame.LootDropReward(7, 1, 1f, EngineMetaGame.ELootDropRewardType.Upgrade) }) }) });
+            StoreGarageTests.BoostForCar9FromTheEngine(_engine);
+
+            // Race from the mode screen; the engine's lobby holds the host's Skull and a guest's Groundshock, both ready.
+            Press(home, "_OpenPlayButton");
+            Press(home.NavigationController.VisibleViewController(), "_OpenPlayButton");
+            var openPlay = Assert.IsType<OpenPlayV2_Storyboard>(home.NavigationController.VisibleViewController());
+            UserTap(Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController()).GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text == "RACE").GetComponent<Cyvavio.UI.OverdriveButton>());
+            var ready = Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;
+            _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(PlayTests.Connected(me));
+            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Remote, 0));
+            _engine.Deliver(PlayTests.Connected(1));
+            var lobby = PlayTests.LobbyUpdate(6, (0, me, ready), (1, 1, ready));
+            lobby.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1, 8UL << 32 | 2 };
+            lobby.gameLobbyUpdate.connectionStates = new[] { Cyvavio.DriveEngine.VehicleConnectionState.Connected, Cyvavio.DriveEngine.VehicleConnectionState.Connected };
+            _engine.Deliver(lobby);
+            FrameLoop.Run(60);
+            UserTap(Assert.IsType<GameModeDetailVC>(openPlay.VisibleViewController()).GetComponentsInChildren<Cyvavio.UI.OverdriveButton>(true).Single(b => b.name == "_SelectButton"));
+            FrameLoop.Run(60);
+            var game = Assert.IsType<GameV2_Storyboard>(openPlay.VisibleViewController());
+            Press(Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController()), "_CreateGameButton");
+            _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
+            FrameLoop.Run(60);
+            Assert.NotNull(game.VisibleViewController().GetComponentInChildren<sb_BaseGamepad_View>());
+
+            // The host wins and the engine awards it a loose loot drop; the results open on the versus screen.
+            var won = PlayTests.Finished(me, 0, 40);
+            won.looseLootDropsAwarded = 1;
+            _engine.Deliver(new FromEngineMessage { gameCompleted = won });
+            _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(1, 1, 25) });
+            _engine.Deliver(new FromEngineMessage { looseLootUpdatedCallback = new LooseLootUpdatedCallback(new uint[] { 4 }) });
+            _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
+            FrameLoop.Run(60);
+            var results = Assert.IsType<OpenPlay_GameResults_Storyboard>(openPlay.VisibleViewController());
+            UserTap(Assert.IsType<ResultVersus_ViewController>(results.VisibleViewController()).GetComponentInChildren<UnityEngine.UI.Button>()); // Continue
+            FrameLoop.Run(30);
+            Assert.IsType<Medals_ViewController>(results.VisibleViewController());
+
+            // When the medals have played, the loot drop, which loads with its prize cards not yet listed: its box opens
+            // through the engine, on a card for each prize.
+            OpenPlayLootDrop_ViewController loot = null;
+            var exceptions = new List<string>();
+            System.Action<string, LogType> logged = (message, type) => { if (type == LogType.Exception) exceptions.Add(message); };
+            Debug.onLog += logged;
+            Assert.True(FrameLoop.RunUntil(() => (loot = results.VisibleViewController() as OpenPlayLootDrop_ViewController) != null, 300));
+            FrameLoop.Run(30);
+            Debug.onLog -= logged;
+            Assert.Empty(exceptions);
+            var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            System.Func<string, object> field = name => typeof(OpenPlayLootDrop_ViewController).GetField(name, fields).GetValue(loot);
+            UserTap((UnityEngine.UI.Button)field("_BoxButton"));
+            FrameLoop.Step();
+            Assert.Equal(0u, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.requestOpenLooseLootDrop).requestOpenLooseLootDrop.lootIndex);
+            _engine.Deliver(new FromEngineMessage { lootOpenedContentsCallback = new LootOpenedContentsCallback(new[] {
+                new EngineMetaGame.LootReceived(0, 50, EngineMetaGame.ELootDropRewardType.Coins, 0), new EngineMetaGame.LootReceived(7, 1, EngineMetaGame.ELootDropRewardType.Upgrade, 0) }) });
+            FrameLoop.Step();
+            var cards = ((Cyvavio.Core.UI.ListView)field("_CardListView")).GetComponentsInChildren<ItemCard_View>();
+            Assert.Equal(2, cards.Length);
+
+            // The upgrade's card opens its detail, whose close dismisses it.
+            UserTap((Cyvavio.UI.OverdriveButton)typeof(ItemCard_View).GetField("_CardButton", fields).GetValue(cards[1]));
+            FrameLoop.Run(30);
+            var detail = Assert.IsType<ItemDetailModal_VC>(loot.PresentedViewController);
+            UserTap((Cyvavio.UI.OverdriveButton)typeof(ItemDetailModal_VC).GetField("_CloseButton", fields).GetValue(detail));
+            FrameLoop.Run(30);
+            Assert.Null(loot.PresentedViewController);
+
+            // Continue keeps the first prize, its coins, as the match's reward and goes on to the results.
+            UserTap((Cyvavio.UI.OverdriveButton)field("_ContinueButton"));
+            Assert.Equal(50u, ApplicationServices.GameConfig.Match.RewardData.PointsAwarded);
+            FrameLoop.Run(30);
+            Assert.IsType<Results_ViewController>(results.VisibleViewController());
+        }
+
+        [Fact]
         public void AFirstVisitToOpenPlayFromHomeShowsTheOpenPlayOnboardingOverTheModeScreen()
         {
             var home = BootToHome();

@@ -557,50 +557,5 @@ namespace Cyvavio.Tests
             Assert.Equal("7", progression.VehicleLevelView.LevelText.text);
             Assert.Equal("40", ((UnityEngine.UI.Text)typeof(ProgressionOverlayView).GetField("_PointsText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(progression)).text);
         }
-        [Fact]
-        public void TheWinnersLootDropFollowsTheMedalsAndItsCoinsAreTheMatchsRewardOnTheWayToTheResults()
-        {
-            Cyvavio.Core.UI.Components.ThemeSystem.Create();
-            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
-            GameTypesFromTheEngine();
-            Cyvavio.Models.Vehicle.RefreshVehicleTypes();
-            _engine.Deliver(new FromEngineMessage { updateVehicleTypes = new UpdateVehicleTypes(new[] {
-                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.VehicleType(9, "skull", "Skull", "vehicle_9", "", default(MG.VehicleClass)) }) });
-            LootDrop.RefreshLootDrops();
-            _engine.Deliver(new FromEngineMessage { updateLootDrops = new UpdateLootDrops(new[] {
-                new LootDropBox(4, "silver box", "Loot_Silver", new[] { new LootDropReward(0, 50, 1f, ELootDropRewardType.Coins) }) }) });
-            _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
-            _engine.Deliver(NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
-            var update = LobbyUpdate(6, (0, 0, ClientLobbyState.InLobby));
-            update.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1 };
-            _engine.Deliver(update);
-            ApplicationServices.GameConfig = GameConfig.GetGameConfigForGameMode(6); // as the mode screen sets it
-            SceneDirector.Instance.Context.prevProfData = new PreResultsProfileValues(); // as the gamepad takes it at the start
-
-            // The local player wins and the engine awards it a loose loot drop.
-            var won = Finished(0, 0, 40);
-            won.looseLootDropsAwarded = 1;
-            _engine.Deliver(new FromEngineMessage { gameCompleted = won });
-            _engine.Deliver(new FromEngineMessage { looseLootUpdatedCallback = new LooseLootUpdatedCallback(new uint[] { 4 }) });
-
-            // The results storyboard at its medals node; when the medals have played, the winner's loot drop follows.
-            var results = PrefabLoader.Instance.InstantiatePrefab("OpenPlayGameResults_Storyboard_OD").GetComponent<OpenPlay_GameResults_Storyboard>();
-            results.SetAlternativeInitalNode("MedalNodeKey");
-            FrameLoop.Run(30);
-            Assert.IsType<Medals_ViewController>(results.VisibleViewController());
-            FrameLoop.Run(150);
-            var loot = Assert.IsType<OpenPlayLootDrop_ViewController>(results.VisibleViewController());
-
-            // The box opens through the engine; continuing keeps its coins as the match's reward and goes on to the results.
-            var fields = BindingFlags.NonPublic | BindingFlags.Instance;
-            ((UnityEngine.UI.Button)typeof(OpenPlayLootDrop_ViewController).GetField("_BoxButton", fields).GetValue(loot)).onClick.Invoke();
-            Assert.NotNull(_engine.Sent.Last().requestOpenLooseLootDrop);
-            _engine.Deliver(new FromEngineMessage { lootOpenedContentsCallback = new LootOpenedContentsCallback(new[] {
-                new LootReceived(0, 50, ELootDropRewardType.Coins, 0) }) });
-            ((OverdriveButton)typeof(OpenPlayLootDrop_ViewController).GetField("_ContinueButton", fields).GetValue(loot)).onClick.Invoke();
-            Assert.Equal(50u, ApplicationServices.GameConfig.Match.RewardData.PointsAwarded);
-            FrameLoop.Run(30);
-            Assert.IsType<Results_ViewController>(results.VisibleViewController());
-        }
     }
 }
