@@ -212,6 +212,10 @@ public class CampaignService : IService {
 	private CampaignSaveData CurrentCampaignSaveData {
 		get
 		{
+			// With Campaign_Refactor off no campaign is loaded, nor its save data asked for: none.
+			if (!ApplicationServices.FeatureGate.IsFeatureEnabled(FeatureType.Campaign_Refactor)) {
+				return null;
+			}
 			var saveData = ApplicationServices.ProfileService.GetLocalProfile ().CampaignProfileData.campaignSaveData;
 			// This returns null when the profile has no save data for the current campaign.
 			// Callers check for that.

@@ -103,6 +103,10 @@ public class ContentUnlockService : IService {
 	/// indices ask for.
 	/// </summary>
 	private CampaignMission GetMissionForIndices(int chapterIndex, int missionIndex) {
+		// With Campaign_Refactor off the campaign service loads no campaign: no mission either.
+		if (!ApplicationServices.FeatureGate.IsFeatureEnabled(FeatureType.Campaign_Refactor)) {
+			return null;
+		}
 		if (ApplicationServices.CampaignService.CurrentCampaign.Chapters.Length <= chapterIndex) {
 			return null;
 		}

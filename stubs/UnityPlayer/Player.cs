@@ -340,7 +340,8 @@ namespace UnityPlayer
 
         /// <summary>
         /// The engine's answers from the start data to one of the app's start requests: a table, or for the missions
-        /// each commander's stars (a new player has faced none); none for any other message.
+        /// each of their commanders' stars (a new player has faced none; the commanders the engine gives a display order,
+        /// not takeover's drone, crash course's or truck practice's); none for any other message.
         /// </summary>
         public static List<FromEngineMessage> AnswerTo(ToEngineMessage request)
         {
@@ -349,7 +350,7 @@ namespace UnityPlayer
                 return new List<FromEngineMessage> { StartMessage(member) };
             var answers = new List<FromEngineMessage>();
             if (request.GetTag() == ToEngineMessage.Tag.requestMissions)
-                foreach (var commander in StartMessage("updateCommanderInfoCallback").updateCommanderInfoCallback.commanders)
+                foreach (var commander in StartMessage("updateCommanderInfoCallback").updateCommanderInfoCallback.commanders.Where(c => c.displayOrder != 0))
                     answers.Add(new FromEngineMessage { localPlayerCommanderStars = new LocalPlayerCommanderStars(commander.commanderId, (byte)ECommanderStarType.eCST_Invalid, 0) });
             return answers;
         }

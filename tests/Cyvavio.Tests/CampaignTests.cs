@@ -465,12 +465,14 @@ namespace Cyvavio.Tests
         {
             RaceSkullAndCrashbotFromTheEngine(_engine, new[] { 3, 5, 10 });
 
-            // The engine's feature toggles turn the campaign service on (the lobby reads its campaign for the unlocks).
-            ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor, true);
-
+            // Once the engine has loaded, its feature toggles turn the refactored campaign on: the campaign service loads it.
             var before = ApplicationServices.CampaignService;
             BootPlayer();
-            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return ApplicationServices.CampaignService != before; }, 3600));
+            bool toggled = false;
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState();
+                if (!toggled && ApplicationServices.DriveEngineState == ApplicationServices.RushHourState.LoadInit)
+                    _engine.Deliver(RefactoredCampaignOn(toggled = true));
+                return ApplicationServices.CampaignService != before; }, 3600));
             // The engine answers the campaign service's request for the profile's campaign save: a new profile's, empty.
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestCampaignProfileDataMessage);
             _engine.Deliver(new FromEngineMessage { requestCampaignProfileDataCallback = new CampaignProfileDataMessage(new CampaignProfileData(new CampaignSaveData[0])) });
@@ -478,6 +480,12 @@ namespace Cyvavio.Tests
             T home = null;
             Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); home = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(vc => vc.isActiveAndEnabled); return home != null; }, 3600));
             return home;
+        }
+
+        /// <summary>The engine's feature toggles with the refactored campaign on (or off).</summary>
+        internal static FromEngineMessage RefactoredCampaignOn(bool on)
+        {
+            return new FromEngineMessage { featureToggles = new FeatureToggles(new[] { new FeatureToggle("Campaign_Refactor", on) }) };
         }
 
         /// <summary>The engine's tournament lobby: its goal, the players in their slots, each with a connected Skull.</summary>
@@ -661,11 +669,15 @@ namespace Cyvavio.Tests
                 Assert.IsType<sb_Gamepad_ViewController>(SceneDirector.Instance.CurrentVisibleView);
                 GameEnded(commander, win);
             }
-            // The winner's Continue: the engine's rematch lobby, and the chapter select.
+            // The winner's Continue: the engine's rematch lobby, and the chapter select. The results show the stars from before
+            // the game.
+            string resultsStars = null;
             void PlayToAWin(ChapterMissionSelectVC mission, ulong gameId)
             {
                 Challenge(mission, gameId);
                 Race(mission.SelectedMission.Commander.CommanderId, true);
+                resultsStars = ((UnityEngine.UI.Text)typeof(ProgressionOverlayView).GetField("_StarsText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .GetValue(SceneDirector.Instance.CurrentVisibleView.GetComponentInChildren<ProgressionOverlayView>())).text;
                 Press(SceneDirector.Instance.CurrentVisibleView, "_ContinueButton");
                 _engine.Deliver(TournamentLobby(3, gameId + 1, (0, me, ready)));
                 FrameLoop.Run(60);
@@ -700,7 +712,10 @@ namespace Cyvavio.Tests
             PlayToAWin(missions, 10);
             var chapters2 = Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView);
             Assert.Equal(new[] { "2/3", "2/3" }, chapters2.GetComponentsInChildren<ChapterSelectCell>().Select(c => c.StarsCount.text));
-            Assert.Single(chapters2.GetComponentsInChildren<ChampionSlotCell>());
+            // The results and the champion count the tournament's stars as its chapters do: 2 of 6 before that game, 4 after.
+            Assert.Equal("2 / 6", resultsStars);
+            var champion = Assert.Single(chapters2.GetComponentsInChildren<ChampionSlotCell>());
+            Assert.Equal("4/6", ((UnityEngine.UI.Text)typeof(ChampionSlotCell).GetField("_StarLabel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(champion)).text);
         }
 
         [Fact]
@@ -1301,7 +1316,6 @@ namespace Cyvavio.Tests
         [Fact]
         public void AMissionsDirectedTasksAreActivatedAtTheGameStartCountTheirProgressAndAfterTheGameEarnStarsCoinsAndTheUnlocks()
         {
-            ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor, true);
             GameTypesFromTheEngine(_engine, new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
                 new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]));
             CommanderType.RefreshCommanderTypes();
@@ -1309,7 +1323,11 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new EngineMetaGame.UpdateCommanderInfo(new[] {
                 new EngineMetaGame.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "", "", new[] { "", "", "", "" }, "",
                     stars, new string[0], new EngineMetaGame.DrivingLicenseCategory[0], 0, 1) }) });
+            // The engine started as the app's start starts it (a fresh run's), whose toggles turn the refactored campaign on.
+            Cyvavio.DriveEngine.DriveEngine.Destroy();
             DriveEngineContext.Initialize();
+            DriveEngineContext.sInstance.InitializeDriveEngine();
+            _engine.Deliver(CampaignHomeTest.RefactoredCampaignOn(true));
             var services = DriveEngineContext.sInstance.LoadServices();
             Assert.True(FrameLoop.RunUntil(() => services.State == LoadDataAsyncRequest.States.Success, 100));
             // The engine's answers: the profile's campaign save (new, empty) and its directed tasks.

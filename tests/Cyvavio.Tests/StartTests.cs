@@ -106,7 +106,7 @@ namespace Cyvavio.Tests
 
             // The engine's toggles and the tables the start asked for are kept: the shipped campaign's mission
             // is against the engine's commander, in its race mode.
-            Assert.True(ApplicationServices.FeatureGate.IsFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor));
+            Assert.False(ApplicationServices.FeatureGate.IsFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor)); // the first system's tournament
             Assert.False(ApplicationServices.FeatureGate.IsFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System));
             var mission = CampaignData.CurrentCampaign.GetMissionWithIndex(0);
             Assert.Equal(new[] { "crashbot", "Race" }, new[] { mission.Commander.Name, mission.GameType.Name });
