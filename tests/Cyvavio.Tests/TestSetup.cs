@@ -184,7 +184,7 @@ namespace Cyvavio.Tests
 
         /// <summary>The engine's missions (its answer to requestMissions, which it also sends as it starts), once the
         /// app's profile service is up (one other than the one the test saw before the start), frames run meanwhile as the
-        /// player runs them: the start data's commanders, and the commander 0 that a name the engine wasn't given gets,
+        /// player runs them: the start data's campaign commanders (those with a display order), and the commander 0 that a name the engine wasn't given gets,
         /// not faced yet.</summary>
         protected void EngineNoStarsYet(object profileServiceBeforeTheStart = null)
         {
