@@ -465,12 +465,14 @@ namespace Cyvavio.Tests
         {
             RaceSkullAndCrashbotFromTheEngine(_engine, new[] { 3, 5, 10 });
 
-            // The engine's feature toggles turn the campaign service on (the lobby reads its campaign for the unlocks).
-            ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor, true);
-
+            // Once the engine has loaded, its feature toggles turn the refactored campaign on: the campaign service loads it.
             var before = ApplicationServices.CampaignService;
             BootPlayer();
-            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); return ApplicationServices.CampaignService != before; }, 3600));
+            bool toggled = false;
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState();
+                if (!toggled && ApplicationServices.DriveEngineState == ApplicationServices.RushHourState.LoadInit)
+                    _engine.Deliver(RefactoredCampaignOn(toggled = true));
+                return ApplicationServices.CampaignService != before; }, 3600));
             // The engine answers the campaign service's request for the profile's campaign save: a new profile's, empty.
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestCampaignProfileDataMessage);
             _engine.Deliver(new FromEngineMessage { requestCampaignProfileDataCallback = new CampaignProfileDataMessage(new CampaignProfileData(new CampaignSaveData[0])) });
@@ -480,6 +482,12 @@ namespace Cyvavio.Tests
             T home = null;
             Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); home = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(vc => vc.isActiveAndEnabled); return home != null; }, 3600));
             return home;
+        }
+
+        /// <summary>The engine's feature toggles with the refactored campaign on (or off).</summary>
+        internal static FromEngineMessage RefactoredCampaignOn(bool on)
+        {
+            return new FromEngineMessage { featureToggles = new FeatureToggles(new[] { new FeatureToggle("Campaign_Refactor", on) }) };
         }
 
         /// <summary>The engine's tournament lobby: its goal, the players in their slots, each with a connected Skull.</summary>
@@ -663,11 +671,15 @@ namespace Cyvavio.Tests
                 Assert.IsType<sb_Gamepad_ViewController>(SceneDirector.Instance.CurrentVisibleView);
                 GameEnded(commander, win);
             }
-            // The winner's Continue: the engine's rematch lobby, and the chapter select.
+            // The winner's Continue: the engine's rematch lobby, and the chapter select. The results show the stars from before
+            // the game.
+            string resultsStars = null;
             void PlayToAWin(ChapterMissionSelectVC mission, ulong gameId)
             {
                 Challenge(mission, gameId);
                 Race(mission.SelectedMission.Commander.CommanderId, true);
+                resultsStars = ((UnityEngine.UI.Text)typeof(ProgressionOverlayView).GetField("_StarsText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .GetValue(SceneDirector.Instance.CurrentVisibleView.GetComponentInChildren<ProgressionOverlayView>())).text;
                 Press(SceneDirector.Instance.CurrentVisibleView, "_ContinueButton");
                 _engine.Deliver(TournamentLobby(3, gameId + 1, (0, me, ready)));
                 FrameLoop.Run(60);
@@ -702,7 +714,10 @@ namespace Cyvavio.Tests
             PlayToAWin(missions, 10);
             var chapters2 = Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView);
             Assert.Equal(new[] { "2/3", "2/3" }, chapters2.GetComponentsInChildren<ChapterSelectCell>().Select(c => c.StarsCount.text));
-            Assert.Single(chapters2.GetComponentsInChildren<ChampionSlotCell>());
+            // The results and the champion count the tournament's stars as its chapters do: 2 of 6 before that game, 4 after.
+            Assert.Equal("2 / 6", resultsStars);
+            var champion = Assert.Single(chapters2.GetComponentsInChildren<ChampionSlotCell>());
+            Assert.Equal("4/6", ((UnityEngine.UI.Text)typeof(ChampionSlotCell).GetField("_StarLabel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(champion)).text);
         }
 
         [Fact]
@@ -754,6 +769,25 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { gameExited = new GameExited(me) });
             FrameLoop.Run(60);
             Assert.IsType<Home_ViewController>(SceneDirector.Instance.CurrentVisibleView);
+        }
+
+        [Fact]
+        public void AMissionsRaceCountsInThreeTwoOneAndTheHostSendsATickALight()
+        {
+            MissionGameFromHome();
+            var countdown = UnityEngine.Object.FindObjectsOfType<sb_Countdown_ViewController>().Single();
+            var text = (UnityEngine.UI.Text)typeof(sb_Countdown_ViewController).GetField("CountDownText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(countdown);
+            _engine.Deliver(new FromEngineMessage { lobbySyncAllPlayersReady = new LobbySyncAllPlayersReady(Cyvavio.DriveEngine.GameService.LobbySyncType.WaitForGamepadBeforeCountdown) });
+            var call = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.publicAddressEmotion).publicAddressEmotion;
+            _engine.Deliver(new FromEngineMessage { emotionServiceCompleteResponse = new Cyvavio.DriveEngine.EmotionService.EmotionServiceCompleteResponse(
+                call.callbackId, Cyvavio.DriveEngine.EmotionService.CallbackStatusType.SuccessfulPlay) });
+            var shown = new List<string>();
+            Assert.True(FrameLoop.RunUntil(() => { if (countdown == null) return true; if (shown.LastOrDefault() != text.text) shown.Add(text.text); return false; }, 600));
+            Assert.Equal(new[] { "3", "2", "1", "countdownScreen.go" }, shown);
+            // The host's ticks, one a light (of the gamepad's four), then the last as the countdown ends.
+            var ticks = _engine.AllSent.Where(m => m.GetTag() == ToEngineMessage.Tag.bsMessage && m.bsMessage.msg.GetTag() == BaseStation.BsMessageContents.Tag.countdownTick)
+                .Select(m => m.bsMessage.msg.countdownTick).ToList();
+            Assert.Equal(new[] { "0/4", "1/4", "2/4", "3/4", "4/4" }, ticks.Select(t => t.latestTickNum + "/" + t.expectedTotalTicks));
         }
 
         [Fact]
@@ -1006,6 +1040,24 @@ namespace Cyvavio.Tests
             Assert.True(((Cyvavio.UI.OverdriveButton)typeof(MatchSetup_ViewController).GetField("_CreateGameButton", fields).GetValue(setup)).gameObject.activeInHierarchy);
         }
 
+        // The engine's lobby of the picked mode (lobby: its update for these players) with the host: the app has the engine
+        // seat the mode's commander (this id, as this player type, player 1) in the slot it names; the mode's detail shows.
+        GameModeDetailVC ModesCommanderSeated(System.Func<(byte, byte, Cyvavio.DriveEngine.GameService.ClientLobbyState)[], FromEngineMessage> lobby,
+            uint commanderId, Cyvavio.DriveEngine.GamePlayerType type, OpenPlayV2_Storyboard openPlay, out byte slot)
+        {
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            var inLobby = Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby;
+            _engine.Deliver(lobby(new[] { ((byte)0, me, inLobby) }));
+            var seat = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI;
+            Assert.Equal(commanderId, (uint)seat.commanderId);
+            _engine.Deliver(PlayTests.NewPlayer(1, type, commanderId));
+            _engine.Deliver(PlayTests.Connected(1));
+            _engine.Deliver(lobby(new[] { ((byte)0, me, inLobby), (seat.slotId, (byte)1, inLobby) }));
+            FrameLoop.Run(60);
+            slot = seat.slotId;
+            return Assert.IsType<GameModeDetailVC>(openPlay.VisibleViewController());
+        }
+
         [Fact]
         public void TakeoverFromHomeAfterTruckPracticeSeatsTheEnginesAutopilotDroneWithATruckAndReachesItsGamepad()
         {
@@ -1040,19 +1092,13 @@ namespace Cyvavio.Tests
             // The lobby set up for takeover: the engine's new game takes its mode and seats the autopilot drone where the app asks.
             _engine.Deliver(PlayTests.LobbyUpdate(6, (0, me, inLobby))); // the host's new game
             Assert.Equal(14u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
-            _engine.Deliver(Lobby((0, me, inLobby)));
-            var drone = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI;
-            Assert.Equal(45u, (uint)drone.commanderId);
-            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Drone, 45));
-            _engine.Deliver(PlayTests.Connected(1));
-            _engine.Deliver(Lobby((0, me, inLobby), (drone.slotId, 1, inLobby)));
-            FrameLoop.Run(60);
-            var detail = Assert.IsType<GameModeDetailVC>(openPlay.VisibleViewController());
+            byte droneSlot;
+            var detail = ModesCommanderSeated(Lobby, 45, Cyvavio.DriveEngine.GamePlayerType.Drone, openPlay, out droneSlot);
 
             // A guest joins with a car; Select opens match setup.
             _engine.Deliver(PlayTests.NewPlayer(2, Cyvavio.DriveEngine.GamePlayerType.Remote, 0));
             _engine.Deliver(PlayTests.Connected(2));
-            _engine.Deliver(Lobby((0, me, inLobby), (drone.slotId, 1, inLobby), (2, 2, Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady)));
+            _engine.Deliver(Lobby((0, me, inLobby), (droneSlot, 1, inLobby), (2, 2, Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady)));
             UserTap(detail.GetComponentsInChildren<Cyvavio.UI.OverdriveButton>(true).Single(b => b.name == "_SelectButton"));
             FrameLoop.Run(60);
             var game = Assert.IsType<GameV2_Storyboard>(openPlay.VisibleViewController());
@@ -1063,6 +1109,177 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
             FrameLoop.Run(60);
             Assert.IsType<sb_TakeoverGamepadView>(game.VisibleViewController().GetComponentInChildren<sb_BaseGamepad_View>());
+        }
+
+        [Fact]
+        public void ATruckHeardOnItsChargerLetsTakeoversPracticeStartTruckPracticeAgainstItsCommanderAndFinishingItOpensTakeoversSlides()
+        {
+            var home = BootPlayerToHome(); // a new player: truck practice not done
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            Press(home, "_OpenPlayButton");
+            Press(home.NavigationController.VisibleViewController(), "_OpenPlayButton");
+            var openPlay = Assert.IsType<OpenPlayV2_Storyboard>(home.NavigationController.VisibleViewController());
+            var modes = Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController());
+            System.Func<UnityEngine.UI.Button> takeover = () => modes.GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text.ToUpper().EndsWith("TAKEOVER")).GetComponent<UnityEngine.UI.Button>();
+
+            // Takeover's first visit: the truck detect; Continue, and the phone hears a Freewheel on its charger: Practice.
+            UserTap(takeover());
+            FrameLoop.Run(30);
+            var detect = Assert.IsType<TruckDetect_ViewController>(modes.PresentedViewController);
+            System.Func<Component, string, UnityEngine.UI.Button> part = (screen, name) => screen.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == name);
+            UserTap(part(detect, "_ContinueButton"));
+            const ulong freewheel = 15UL << 32 | 0x1551; // a truck no other lobby has held (the app keeps a vehicle's record for its run)
+            AccountTests.Heard(freewheel, 3387, Cyvavio.BatteryState.Charging, -40);
+            UserTap(part(detect, "_PracticeButton"));
+            FrameLoop.Run(30);
+
+            // The lobby set up for truck practice: the host's new game, its mode, and the engine seats the practice commander (51).
+            var inLobby = Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby;
+            _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(PlayTests.Connected(me));
+            _engine.Deliver(PlayTests.LobbyUpdate(6, (0, me, inLobby)));
+            Assert.Equal(15u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
+            FromEngineMessage Lobby(params (byte, byte, Cyvavio.DriveEngine.GameService.ClientLobbyState)[] players)
+            {
+                var update = PlayTests.LobbyUpdate(15, players);
+                update.gameLobbyUpdate.vehicleIds = new[] { freewheel, 9UL << 32 | 1 }.Take(players.Length).ToArray(); // the Freewheel, a Skull
+                update.gameLobbyUpdate.connectionStates = players.Select(p => Cyvavio.DriveEngine.VehicleConnectionState.Connected).ToArray();
+                return update;
+            }
+            byte slot;
+            var detail = ModesCommanderSeated(Lobby, 51, Cyvavio.DriveEngine.GamePlayerType.Ai, openPlay, out slot);
+            UserTap(detail.GetComponentsInChildren<Cyvavio.UI.OverdriveButton>(true).Single(b => b.name == "_SelectButton"));
+            FrameLoop.Run(60);
+            var game = Assert.IsType<GameV2_Storyboard>(openPlay.VisibleViewController());
+            Press(Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController()), "_CreateGameButton");
+            _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
+            FrameLoop.Run(60);
+            var practice = Assert.IsType<sb_TruckPracticeGamepadView>(game.VisibleViewController().GetComponentInChildren<sb_BaseGamepad_View>());
+            // Everyone ready, the announcer's call played: the countdown runs out.
+            _engine.Deliver(new FromEngineMessage { lobbySyncAllPlayersReady = new LobbySyncAllPlayersReady(Cyvavio.DriveEngine.GameService.LobbySyncType.WaitForGamepadBeforeCountdown) });
+            var call = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.publicAddressEmotion).publicAddressEmotion;
+            _engine.Deliver(new FromEngineMessage { emotionServiceCompleteResponse = new Cyvavio.DriveEngine.EmotionService.EmotionServiceCompleteResponse(
+                call.callbackId, Cyvavio.DriveEngine.EmotionService.CallbackStatusType.SuccessfulPlay) });
+            FrameLoop.Run(300);
+
+            // Its three steps, each a pop-up whose Practice goes on: the first after half a minute, the second 20 s
+            // later, the third once the engine's rage meter is full; the rage item used up, training is complete.
+            var nav = practice.NavigationController;
+            void Step(string modal, int seconds)
+            {
+                FrameLoop.Run(60 * seconds);
+                Assert.Equal(modal, nav.Modal);
+                UserTap(part(nav.ModalView, "_PracticeButton"));
+                FrameLoop.Run(30);
+            }
+            Step("truckpractice1_modal", 30);
+            Step("truckpractice2_modal", 20);
+            _engine.Deliver(new FromEngineMessage { rageModeMeterUpdated = new RageModeMeterUpdated(me, true, 0.1f, 1f) });
+            Step("truckpractice3_modal", 1);
+            _engine.Deliver(new FromEngineMessage { rageModeItemControlUpdated = new RageModeItemControlUpdated(me, true, 0.2f, 1f) });
+            _engine.Deliver(new FromEngineMessage { rageModeItemControlUpdated = new RageModeItemControlUpdated(me, false, 0.2f, 0f) });
+            FrameLoop.Run(90);
+            Assert.Equal("truckpractice_complete", nav.Modal);
+            Assert.Equal(15u, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.addTrainingModuleAsCompleted).addTrainingModuleAsCompleted.trainingModuleID);
+
+            // Quit: the engine hears the player leave and says the player has left; Home.
+            UserTap(part(nav.ModalView, "_QuitPracticeButton"));
+            Assert.Equal(me, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.exitGame).exitGame.playerId);
+            _engine.Deliver(new FromEngineMessage { gameExited = new GameExited(me) });
+            FrameLoop.Run(60);
+            home = Assert.IsType<Home_ViewController>(SceneDirector.Instance.CurrentVisibleView);
+
+            // Takeover again, with no profile from the engine: its first visit's slides.
+            Press(home, "_OpenPlayButton");
+            Press(home.NavigationController.VisibleViewController(), "_OpenPlayButton");
+            openPlay = Assert.IsType<OpenPlayV2_Storyboard>(home.NavigationController.VisibleViewController());
+            modes = Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController());
+            UserTap(takeover());
+            FrameLoop.Run(30);
+            Assert.IsType<NextPrevViewController>(modes.PresentedViewController);
+        }
+
+        [Fact]
+        public void AWonRacesLootDropFollowsTheMedalsItsPrizeCardOpensItsDetailAndItsCoinsAreTheMatchsRewardOnTheWayToTheResults()
+        {
+            var home = BootPlayerToHome();
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            // The engine's tables gain a silver box (coins or the boost upgrade).
+            _engine.Deliver(new FromEngineMessage { updateLootDrops = new EngineMetaGame.UpdateLootDrops(new[] {
+                new EngineMetaGame.LootDropBox(4, "silver box", "Loot_Silver", new[] { new EngineMetaGame.LootDropReward(0, 50, 1f, EngineMetaGame.ELootDropRewardType.Coins),
+                    new EngineMetaGame.LootDropReward(7, 1, 1f, EngineMetaGame.ELootDropRewardType.Upgrade) }) }) });
+            StoreGarageTests.BoostForCar9FromTheEngine(_engine);
+
+            // Race from the mode screen; the engine's lobby holds the host's Skull and a guest's Groundshock, both ready.
+            Press(home, "_OpenPlayButton");
+            Press(home.NavigationController.VisibleViewController(), "_OpenPlayButton");
+            var openPlay = Assert.IsType<OpenPlayV2_Storyboard>(home.NavigationController.VisibleViewController());
+            UserTap(Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController()).GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text == "RACE").GetComponent<Cyvavio.UI.OverdriveButton>());
+            var ready = Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;
+            _engine.Deliver(PlayTests.NewPlayer(me, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(PlayTests.Connected(me));
+            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Remote, 0));
+            _engine.Deliver(PlayTests.Connected(1));
+            var lobby = PlayTests.LobbyUpdate(6, (0, me, ready), (1, 1, ready));
+            lobby.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1, 8UL << 32 | 2 };
+            lobby.gameLobbyUpdate.connectionStates = new[] { Cyvavio.DriveEngine.VehicleConnectionState.Connected, Cyvavio.DriveEngine.VehicleConnectionState.Connected };
+            _engine.Deliver(lobby);
+            FrameLoop.Run(60);
+            UserTap(Assert.IsType<GameModeDetailVC>(openPlay.VisibleViewController()).GetComponentsInChildren<Cyvavio.UI.OverdriveButton>(true).Single(b => b.name == "_SelectButton"));
+            FrameLoop.Run(60);
+            var game = Assert.IsType<GameV2_Storyboard>(openPlay.VisibleViewController());
+            Press(Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController()), "_CreateGameButton");
+            _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
+            FrameLoop.Run(60);
+            Assert.NotNull(game.VisibleViewController().GetComponentInChildren<sb_BaseGamepad_View>());
+
+            // The host wins and the engine awards it a loose loot drop; the results open on the versus screen.
+            var won = PlayTests.Finished(me, 0, 40);
+            won.looseLootDropsAwarded = 1;
+            _engine.Deliver(new FromEngineMessage { gameCompleted = won });
+            _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(1, 1, 25) });
+            _engine.Deliver(new FromEngineMessage { looseLootUpdatedCallback = new LooseLootUpdatedCallback(new uint[] { 4 }) });
+            _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
+            FrameLoop.Run(60);
+            var results = Assert.IsType<OpenPlay_GameResults_Storyboard>(openPlay.VisibleViewController());
+            UserTap(Assert.IsType<ResultVersus_ViewController>(results.VisibleViewController()).GetComponentInChildren<UnityEngine.UI.Button>()); // Continue
+            FrameLoop.Run(30);
+            Assert.IsType<Medals_ViewController>(results.VisibleViewController());
+
+            // When the medals have played, the loot drop, which loads with its prize cards not yet listed: its box opens
+            // through the engine, on a card for each prize.
+            OpenPlayLootDrop_ViewController loot = null;
+            var exceptions = new List<string>();
+            System.Action<string, LogType> logged = (message, type) => { if (type == LogType.Exception) exceptions.Add(message); };
+            Debug.onLog += logged;
+            Assert.True(FrameLoop.RunUntil(() => (loot = results.VisibleViewController() as OpenPlayLootDrop_ViewController) != null, 300));
+            FrameLoop.Run(30);
+            Debug.onLog -= logged;
+            Assert.Empty(exceptions);
+            var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            System.Func<string, object> field = name => typeof(OpenPlayLootDrop_ViewController).GetField(name, fields).GetValue(loot);
+            UserTap((UnityEngine.UI.Button)field("_BoxButton"));
+            FrameLoop.Step();
+            Assert.Equal(0u, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.requestOpenLooseLootDrop).requestOpenLooseLootDrop.lootIndex);
+            _engine.Deliver(new FromEngineMessage { lootOpenedContentsCallback = new LootOpenedContentsCallback(new[] {
+                new EngineMetaGame.LootReceived(0, 50, EngineMetaGame.ELootDropRewardType.Coins, 0), new EngineMetaGame.LootReceived(7, 1, EngineMetaGame.ELootDropRewardType.Upgrade, 0) }) });
+            FrameLoop.Step();
+            var cards = ((Cyvavio.Core.UI.ListView)field("_CardListView")).GetComponentsInChildren<ItemCard_View>();
+            Assert.Equal(2, cards.Length);
+
+            // The upgrade's card opens its detail, whose close dismisses it.
+            UserTap((Cyvavio.UI.OverdriveButton)typeof(ItemCard_View).GetField("_CardButton", fields).GetValue(cards[1]));
+            FrameLoop.Run(30);
+            var detail = Assert.IsType<ItemDetailModal_VC>(loot.PresentedViewController);
+            UserTap((Cyvavio.UI.OverdriveButton)typeof(ItemDetailModal_VC).GetField("_CloseButton", fields).GetValue(detail));
+            FrameLoop.Run(30);
+            Assert.Null(loot.PresentedViewController);
+
+            // Continue keeps the first prize, its coins, as the match's reward and goes on to the results.
+            UserTap((Cyvavio.UI.OverdriveButton)field("_ContinueButton"));
+            Assert.Equal(50u, ApplicationServices.GameConfig.Match.RewardData.PointsAwarded);
+            FrameLoop.Run(30);
+            Assert.IsType<Results_ViewController>(results.VisibleViewController());
         }
 
         [Fact]
@@ -1185,7 +1402,6 @@ namespace Cyvavio.Tests
         [Fact]
         public void AMissionsDirectedTasksAreActivatedAtTheGameStartCountTheirProgressAndAfterTheGameEarnStarsCoinsAndTheUnlocks()
         {
-            ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Campaign_Refactor, true);
             GameTypesFromTheEngine(_engine, new EngineMetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
                 new EngineMetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]));
             CommanderType.RefreshCommanderTypes();
@@ -1193,7 +1409,11 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { updateCommanderInfoCallback = new EngineMetaGame.UpdateCommanderInfo(new[] {
                 new EngineMetaGame.Commander(0, 1, 1, 9, 6, 3, 0, true, "Crashbot", "Crashbot", "", "", "", new[] { "", "", "", "" }, "",
                     stars, new string[0], new EngineMetaGame.DrivingLicenseCategory[0], 0, 1) }) });
+            // The engine started as the app's start starts it (a fresh run's), whose toggles turn the refactored campaign on.
+            Cyvavio.DriveEngine.DriveEngine.Destroy();
             DriveEngineContext.Initialize();
+            DriveEngineContext.sInstance.InitializeDriveEngine();
+            _engine.Deliver(CampaignHomeTest.RefactoredCampaignOn(true));
             var services = DriveEngineContext.sInstance.LoadServices();
             Assert.True(FrameLoop.RunUntil(() => services.State == LoadDataAsyncRequest.States.Success, 100));
             // The engine's answers: the profile's campaign save (new, empty) and its directed tasks.
