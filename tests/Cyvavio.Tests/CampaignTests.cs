@@ -1301,7 +1301,7 @@ namespace Cyvavio.Tests
         {
             Application.persistentDataPath = Path.GetDirectoryName(TempFile("x")); // a clean machine
             StandInSetDevFeaturesEnabled(1);
-            BootPlayerToHome();
+            BootPlayerToHome(("Campaign_Refactor", true));
             var sbHome = HomesDevRowLoadNewStoryboardSystem();
             var nav = sbHome.NavigationController;
             byte me = ApplicationServices.PlayerService.MyPlayerId;

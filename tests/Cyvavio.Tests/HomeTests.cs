@@ -168,11 +168,11 @@ namespace Cyvavio.Tests
         }
 
         // The app from its boot scene to Home, as the player starts it.
-        static Home_ViewController BootToHome(bool onThisEngine = false)
+        static Home_ViewController BootToHome(bool onThisEngine = false, params (string feature, bool on)[] engineToggles)
         {
             if (!onThisEngine)
                 ExternalInterfaceMessageDispatcher.Dispatcher = new ExternalInterfaceMessageDispatcher();
-            return BootPlayerToHome();
+            return BootPlayerToHome(engineToggles);
         }
 
         [Fact]
@@ -560,7 +560,7 @@ namespace Cyvavio.Tests
         {
             Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x"));
             StandInSetDevFeaturesEnabled(1);
-            BootToHome(onThisEngine: true);
+            BootToHome(true, ("Campaign_Refactor", true));
             return HomesDevRowLoadNewStoryboardSystem();
         }
 
@@ -697,8 +697,6 @@ namespace Cyvavio.Tests
         {
             var sbHome = SecondSystemsHome();
             var nav = sbHome.NavigationController;
-            var win = new DirectedTaskMeta(501, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.TestPrimaryEvent, 0), new DirectedTaskEventModifier[0]), 50, "", "", "crashbot_win");
-            _engine.Deliver(new FromEngineMessage { onGetDirectedTaskMeta = new OnGetDirectedTaskMeta(new[] { win }) }); // the engine's task of the shipped mission
             UserTap(Part<Button>(sbHome, "_HostButton"));
             FrameLoop.Run(60);
             var playModes = Assert.IsType<imf_PlayMode_ViewController>(nav.NavigationView.ViewController);

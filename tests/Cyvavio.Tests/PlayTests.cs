@@ -573,7 +573,7 @@ namespace Cyvavio.Tests
             System.Globalization.CultureInfo.CurrentUICulture = new System.Globalization.CultureInfo("en-US"); // a country the promos name
             Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x"));
             StandInSetDevFeaturesEnabled(1);
-            BootPlayerToHome();
+            BootPlayerToHome(("Campaign_Refactor", true));
             var home = HomesDevRowLoadNewStoryboardSystem();
             _nav = home.NavigationController;
             return home;

@@ -26,6 +26,8 @@ namespace Cyvavio.Tests
         {
             Application.persistentDataPath = s_runData;
             PlayerPrefs.DeleteAll(); // a new player's prefs: nothing an earlier test saved (a mode's goal, the first run passed)
+            if (GameManager.RequestDirector != null && GameManager.RequestDirector.Session != null)
+                GameManager.RequestDirector.Session.EndSession(); // an earlier test's second-system requests end as a transition ends them
             FrameLoop.Reset();
             Resources.ClearCache();
             DriveEnginePluginDestroy(); // the engine plug-in as a fresh run has it: no messages on their way, no commanders named
@@ -74,11 +76,24 @@ namespace Cyvavio.Tests
             Assert.NotNull(UnityPlayer.Player.Boot());
         }
 
-        /// <summary>The player from its boot scene to Home, reporting the engine's state and answering as the engine would.</summary>
-        protected static Home_ViewController BootPlayerToHome()
+        [System.Runtime.InteropServices.DllImport("DriveEngine")] static extern void StandInSendEngineMessages(byte[] bytes, uint len);
+
+        /// <summary>The player from its boot scene to Home, reporting the engine's state and answering as the engine would;
+        /// an engine set up otherwise sends these feature toggles after the start data's (the second system's screens
+        /// read the refactored campaign: Campaign_Refactor on).</summary>
+        protected static Home_ViewController BootPlayerToHome(params (string feature, bool on)[] engineToggles)
         {
             BootPlayer();
-            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); UnityPlayer.Player.AnswerEngine(); return UnityPlayer.Player.HomeReached(); }, 3600));
+            bool toggled = engineToggles.Length == 0;
+            Assert.True(FrameLoop.RunUntil(() => { UnityPlayer.Player.ReportEngineState(); UnityPlayer.Player.AnswerEngine();
+                if (!toggled && ApplicationServices.DriveEngineState == ApplicationServices.RushHourState.LoadInit)
+                {
+                    var packed = new MemoryStream();
+                    new FromEngineMessage { featureToggles = new FeatureToggles(engineToggles.Select(t => new FeatureToggle(t.feature, t.on)).ToArray()) }.Pack(packed);
+                    StandInSendEngineMessages(packed.ToArray(), (uint)packed.Length); // on the plug-in's next frame, after the start data's
+                    toggled = true;
+                }
+                return UnityPlayer.Player.HomeReached(); }, 3600));
             return Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
         }
 
