@@ -76,7 +76,7 @@ public class sb_MissionDetail_View : View
     _DescriptionText.text = Localization.Get(commanderType.Description);
 
     // Wire up button events
-    _BackButton.onClick.AddListener(() => NavigationController.ForegroundView.RemoveSubview("missiondetail"));
+    _BackButton.onClick.AddListener(() => { NavigationController.ForegroundView.RemoveSubview("missiondetail"); NavigationController.DismissModal("missiondetail"); });
 
     // This raises the view-mission-detail directed task each time the view is set up, not just the
     // first time.

@@ -1297,7 +1297,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void TheSecondSystemsCampaignGoesOnTheStartsDirectedTasksToMatchSetupWhosePickersSeatAPlayerAndACarThenThroughTheScansPowerZoneToTheGame()
+        public void TheSecondSystemsCampaignGoesOnTheStartsDirectedTasksToMatchSetupWhosePlayerPickerSeatsAGuestThenThroughTheScansPowerZoneToTheGame()
         {
             Application.persistentDataPath = Path.GetDirectoryName(TempFile("x")); // a clean machine
             StandInSetDevFeaturesEnabled(1);
@@ -1354,19 +1354,14 @@ namespace Cyvavio.Tests
             FrameLoop.Run(30);
             Assert.Null(nav.ForegroundView.GetSubview("playerselect"));
 
-            // The commander's vehicle button: the picker lists the car the phone hears, which is connected in its slot.
-            UserTap(slotButton(1, "_VehicleButton"));
+            // The guest readies its own car; the car the phone hears then goes to the commander by itself, and the engine
+            // connects it: the host creates the game, which starts.
+            _engine.Deliver(Lobby((0, me, ready, groundshock), (1, 1, ready, 0), (2, 2, ready, boson)));
+            FrameLoop.Run(30);
             AccountTests.Heard(skull, 3387, Cyvavio.BatteryState.Charging, -40);
             FrameLoop.Run(30);
-            var cars = Assert.IsType<sb_VehicleSelect_View>(nav.ForegroundView.GetSubview("vehicleselect"));
-            UserTap(cars.GetComponentsInChildren<SlotVehicleCell>().Single(c => c.SelectButtonText.text == "slotVehicleSelect.select").SelectButton); // the one free (the host's is reserved)
-            var car = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest).vehicleSelectRequest;
+            var car = _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest).vehicleSelectRequest;
             Assert.Equal(new[] { 1UL, skull }, new[] { car.slotId, car.vehicleIds.Single() });
-            Assert.Equal(Cyvavio.DriveEngine.GameService.VehicleSelectCommand.Connect, car.command);
-            FrameLoop.Run(30);
-            Assert.Null(nav.ForegroundView.GetSubview("vehicleselect"));
-
-            // The engine connects it, and the guest readies its own car: the host creates the game, which starts.
             _engine.Deliver(Lobby((0, me, ready, groundshock), (1, 1, ready, skull), (2, 2, ready, boson)));
             FrameLoop.Run(30);
             Press(setup, "_CreateGameButton");
@@ -1469,7 +1464,7 @@ namespace Cyvavio.Tests
     public class SecondSystemCampaignTests : SecondSystemTest
     {
         [Fact]
-        public void WithCampaignRefactorOffSbPlayModesTournamentOpensTheChaptersAMissionsDetailAndStartsItsGame()
+        public void WithCampaignRefactorOffSbPlayModesTournamentOpensTheChaptersAMissionsDetailWhoseBackClosesItAndStartsItsGame()
         {
             Tap(Part(SbPlayMode(("Campaign_Refactor", false)), "_TournamentButton"));
             HostedLobby(ToEngineMessage.Tag.createHostGame, 6);
@@ -1479,7 +1474,10 @@ namespace Cyvavio.Tests
             var missions = Shown<sb_ChapterMissionSelect_ViewController>();
             Tap(Part(missions, "_InfoButton"));
             Assert.Equal("missiondetail", _nav.Modal);
-            Assert.Equal("crashbot", Field<UnityEngine.UI.Text>(_nav.ModalView.GetComponentInChildren<sb_MissionDetail_View>(), "_Title").text);
+            var detail = _nav.ModalView.GetComponentInChildren<sb_MissionDetail_View>();
+            Assert.Equal("crashbot", Field<UnityEngine.UI.Text>(detail, "_Title").text);
+            Tap(Part(detail, "_BackButton"));
+            Assert.Equal("", _nav.Modal);
 
             // Challenge: the engine sets the mission's goal and seats its commander; match setup's Create, the track scan, the game.
             UserTap(Part(missions, "_ChallengeButton"));
@@ -1503,7 +1501,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void SbPlayModesTrainingStartsAModuleWhoseGameEndsOnTheTrainingListWithItsCompletedViewUntilContinue()
+        public void SbPlayModesTrainingStartsAModuleWhoseGameEndsOnTheTrainingListWithItsCompletedViewUntilContinueThenTheBarsBackGoesBack()
         {
             Tap(Part(SbPlayMode(), "_TrainingButton"));
             var modules = Shown<sb_Training_ViewController>().GetComponentsInChildren<TrainingModuleCell>();
@@ -1540,6 +1538,8 @@ namespace Cyvavio.Tests
             Shown<sb_Training_ViewController>();
             Tap(Part(Assert.IsType<sb_TrainingComplete_View>(_nav.ForegroundView.GetSubview("training_basics_complete_view")), "_ContinueButton"));
             Assert.Null(_nav.ForegroundView.GetSubview("training_basics_complete_view"));
+            Back();
+            Shown<sb_PlayMode_ViewController>();
         }
 
         [Fact]

@@ -694,6 +694,75 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void OpenPlaysTimeTrialSeatsACommanderAndACarWithMatchSetupsPickersAndItsGameShowsTheWaitThenTheLiningUp()
+        {
+            Tap(Part(SecondSystemHome(), "_HostButton"));
+            Tap(Part(Shown<imf_PlayMode_ViewController>().GetComponentsInChildren<imf_PlayModeListViewCell>()[1], "_Button")); // open play
+            Tap(Part(Shown<imf_GameMode_ViewController>().GetComponentsInChildren<imf_GameModeListViewCell>()[1], "_Button")); // time trial
+            HostedLobby(ToEngineMessage.Tag.createHostGame, 6);
+            HostedLobby(ToEngineMessage.Tag.selectGameType, 38);
+            var setup = Shown<sb_MatchSetup_ViewController>();
+            MatchSetupSlotView SlotView(byte slot) { return setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == slot); }
+
+            // The empty slot's player button: time trial's picker offers the start data's commanders, cam locked.
+            Tap(Field<OverdriveButton>(SlotView(Cyvavio.MatchService.Slot.InvalidID), "_PlayerButton"));
+            var cells = Assert.IsType<sb_PlayerSelect_View>(_nav.ForegroundView.GetSubview("playerselect")).GetComponentsInChildren<SlotPlayerCell>();
+            Assert.Equal(new[] { "crashbot", "cam" }, cells.Select(c => c.PlayerNameText.text));
+            Assert.Equal(new[] { false, true }, cells.Select(c => c.LockedImage.activeSelf));
+            UserTap(cells[0].SelectButton);
+            Assert.Equal(1u, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId);
+            // The engine seats crashbot: the picker closes.
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            ulong groundshock = 8UL << 32 | 1, skull = 9UL << 32 | 2;
+            FromEngineMessage Lobby(ulong hostsCar, ulong crashbotsCar)
+            {
+                var update = PlayTests.LobbyUpdate(38, (0, me, ClientLobbyState.LobbyReady), (1, 1, ClientLobbyState.LobbyReady));
+                update.gameLobbyUpdate.vehicleIds = new[] { hostsCar, crashbotsCar };
+                update.gameLobbyUpdate.connectionStates = update.gameLobbyUpdate.vehicleIds.Select(c => c != 0 ? Cyvavio.DriveEngine.VehicleConnectionState.Connected : Cyvavio.DriveEngine.VehicleConnectionState.Disconnected).ToArray();
+                return update;
+            }
+            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, 1));
+            _engine.Deliver(PlayTests.Connected(1));
+            _engine.Deliver(Lobby(0, 0));
+            FrameLoop.Run(30);
+            Assert.Null(_nav.ForegroundView.GetSubview("playerselect"));
+
+            // The host's vehicle button: the picker lists the car the phone hears; picked, it is connected in the host's slot.
+            Tap(Field<OverdriveButton>(SlotView(0), "_VehicleButton"));
+            AccountTests.Heard(groundshock, 3387, Cyvavio.BatteryState.Charging, -40);
+            FrameLoop.Run(30);
+            UserTap(Assert.IsType<sb_VehicleSelect_View>(_nav.ForegroundView.GetSubview("vehicleselect")).GetComponentsInChildren<SlotVehicleCell>()
+                .Single(c => c.SelectButtonText.text == "slotVehicleSelect.select").SelectButton); // the one the phone hears
+            var car = _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest).vehicleSelectRequest;
+            Assert.Equal(new[] { 0UL, groundshock }, new[] { car.slotId, car.vehicleIds.Single() });
+            FrameLoop.Run(30);
+            Assert.Null(_nav.ForegroundView.GetSubview("vehicleselect"));
+
+            // The engine connects it; the next car heard goes to crashbot by itself, and the engine connects that too.
+            _engine.Deliver(Lobby(groundshock, 0));
+            FrameLoop.Run(30);
+            AccountTests.Heard(skull, 3387, Cyvavio.BatteryState.Charging, -40);
+            FrameLoop.Run(30);
+            car = _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest).vehicleSelectRequest;
+            Assert.Equal(new[] { 1UL, skull }, new[] { car.slotId, car.vehicleIds.Single() });
+            _engine.Deliver(Lobby(groundshock, skull));
+            FrameLoop.Run(30);
+            Tap(Part(setup, "_CreateGameButton"));
+            Shown<sb_TrackScan_ViewController>();
+            _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
+            FrameLoop.Run(60);
+            Assert.IsType<sb_TimeTrialGamepadView>(Field<sb_BaseGamepad_View>(Shown<sb_Gamepad_ViewController>(), "_CurrentGamepadView"));
+
+            // The engine counts in crashbot's turn: the player waits for it; its intermission: the player's car lines up.
+            _engine.Deliver(new FromEngineMessage { requestTimeTrialCountdown = new RequestTimeTrialCountdown(1) });
+            FrameLoop.Run(10);
+            Assert.Equal("timetrial_waitforplayer_modal", _nav.Modal);
+            _engine.Deliver(new FromEngineMessage { timeTrialIntermission = new TimeTrialIntermission(me) });
+            FrameLoop.Run(10);
+            Assert.IsType<sb_TimeTrialLiningUpModal>(_nav.ModalView.ViewController);
+        }
+
+        [Fact]
         public void ThePlayModesTestTrackReachesMatchSetupOnAPracticeLobby()
         {
             Tap(Part(SecondSystemHome(), "_HostButton"));
