@@ -1299,10 +1299,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void TheSecondSystemsCampaignGoesOnTheStartsDirectedTasksToMatchSetupWhosePlayerPickerSeatsAGuestThenThroughTheScansPowerZoneToTheGame()
         {
-            Application.persistentDataPath = Path.GetDirectoryName(TempFile("x")); // a clean machine
-            StandInSetDevFeaturesEnabled(1);
-            BootPlayerToHome(("Campaign_Refactor", true));
-            var sbHome = HomesDevRowLoadNewStoryboardSystem();
+            var sbHome = SecondSystemsHomeOnACleanMachine();
             var nav = sbHome.NavigationController;
             byte me = ApplicationServices.PlayerService.MyPlayerId;
             var ready = Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;

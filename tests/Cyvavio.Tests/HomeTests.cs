@@ -168,11 +168,11 @@ namespace Cyvavio.Tests
         }
 
         // The app from its boot scene to Home, as the player starts it.
-        static Home_ViewController BootToHome(bool onThisEngine = false, params (string feature, bool on)[] engineToggles)
+        static Home_ViewController BootToHome(bool onThisEngine = false)
         {
             if (!onThisEngine)
                 ExternalInterfaceMessageDispatcher.Dispatcher = new ExternalInterfaceMessageDispatcher();
-            return BootPlayerToHome(engineToggles);
+            return BootPlayerToHome();
         }
 
         [Fact]
@@ -555,15 +555,6 @@ namespace Cyvavio.Tests
             }
         }
 
-        /// <summary>A clean machine's player, dev features on, from its boot through Home's dev row to the second system's Home.</summary>
-        sb_Home_ViewController SecondSystemsHome()
-        {
-            Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x"));
-            StandInSetDevFeaturesEnabled(1);
-            BootToHome(true, ("Campaign_Refactor", true));
-            return HomesDevRowLoadNewStoryboardSystem();
-        }
-
         /// <summary>The second system's bar's back button tapped: the screen it leads to.</summary>
         static T BarsBack<T>(Cyvavio.Core.UI.Navigation.NavigationController nav)
         {
@@ -575,7 +566,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void TheSecondSystemsGarageOpensACarsAndATrucksDetailAndGoesBackToHome()
         {
-            var sbHome = SecondSystemsHome();
+            var sbHome = SecondSystemsHomeOnACleanMachine();
             var nav = sbHome.NavigationController;
             // The x52 truck (16) carries item 21, level 2, in its front bay.
             StoreGarageTests.EveryPoolVehicleFromTheEngine(_engine, Cyvavio.Models.VehiclePool.MODEL_ID_X52);
@@ -621,7 +612,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void TheSecondSystemsCoinShopCardOpensItsDetailWhichBuysAndTheBarGoesBackToHome()
         {
-            var sbHome = SecondSystemsHome();
+            var sbHome = SecondSystemsHomeOnACleanMachine();
             var nav = sbHome.NavigationController;
             _engine.Deliver(StoreCacheTests.Coins(150));
             UserTap(Part<Button>(sbHome, "_CoinShopButton"));
@@ -650,7 +641,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void TheSecondSystemsJoinOpensTheGuestsWaitingScreenAndTheBarGoesBackToHome()
         {
-            var sbHome = SecondSystemsHome();
+            var sbHome = SecondSystemsHomeOnACleanMachine();
             var nav = sbHome.NavigationController;
             UserTap(Part<Button>(sbHome, "_JoinButton"));
             FrameLoop.Run(60);
@@ -667,7 +658,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void TheSecondSystemsDirectedPlayWidgetOpensDirectedPlayWhoseCloseGoesBackToHome()
         {
-            var sbHome = SecondSystemsHome();
+            var sbHome = SecondSystemsHomeOnACleanMachine();
             var nav = sbHome.NavigationController;
             // The engine's answer to Home's request for the directed tasks: one, not seen yet.
             var task = new DirectedTaskContainer(501, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.TestPrimaryEvent, 0), new DirectedTaskEventModifier[0]),
@@ -695,7 +686,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void TheSecondSystemsPlayModesAndTournamentShowTheBarWhoseBackLeadsHome()
         {
-            var sbHome = SecondSystemsHome();
+            var sbHome = SecondSystemsHomeOnACleanMachine();
             var nav = sbHome.NavigationController;
             UserTap(Part<Button>(sbHome, "_HostButton"));
             FrameLoop.Run(60);
@@ -717,7 +708,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void APurchasesVirtualRewardsShowOverTheSecondSystemsHomeWhoseLootStashButtonOpensTheStash()
         {
-            var sbHome = SecondSystemsHome();
+            var sbHome = SecondSystemsHomeOnACleanMachine();
             var nav = sbHome.NavigationController;
             ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Virtual_Rewards, true); // as the engine's toggles set it
             LootDrop.RefreshLootDrops();

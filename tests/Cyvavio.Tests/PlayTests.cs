@@ -571,10 +571,7 @@ namespace Cyvavio.Tests
         protected sb_Home_ViewController SecondSystemHome()
         {
             System.Globalization.CultureInfo.CurrentUICulture = new System.Globalization.CultureInfo("en-US"); // a country the promos name
-            Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x"));
-            StandInSetDevFeaturesEnabled(1);
-            BootPlayerToHome(("Campaign_Refactor", true));
-            var home = HomesDevRowLoadNewStoryboardSystem();
+            var home = SecondSystemsHomeOnACleanMachine();
             _nav = home.NavigationController;
             return home;
         }

@@ -112,6 +112,16 @@ namespace Cyvavio.Tests
             return sbHome;
         }
 
+        /// <summary>A clean machine's player, dev features on, on an engine that turns the refactored campaign on (the
+        /// second system's play modes read it), from its boot through Home's dev row to the second system's Home.</summary>
+        protected static sb_Home_ViewController SecondSystemsHomeOnACleanMachine()
+        {
+            Application.persistentDataPath = Path.GetDirectoryName(TempFile("x"));
+            StandInSetDevFeaturesEnabled(1);
+            BootPlayerToHome(("Campaign_Refactor", true));
+            return HomesDevRowLoadNewStoryboardSystem();
+        }
+
         /// <summary>The dev menu's row with that label.</summary>
         protected static UnityEngine.UI.Button DevRow(NewGuyDev dev, string label)
         {
