@@ -48,6 +48,7 @@ public class ChapterSelect_Storyboard : Storyboard {
     accountCreationNode.AddSegueDescription(new StoryboardSegueDescription("Exit_Home_Pop", "MissionsNode",
                                                             NavigationSegueDirection.Reverse,
                                                             SegueAnimationTransition.AnimationType.Fade));
+    accountCreationNode.NavigationBarHidden = true;
     AddStoryboardNode(accountCreationNode);
   }
 }

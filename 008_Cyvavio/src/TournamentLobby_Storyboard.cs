@@ -74,6 +74,7 @@ public class TournamentLobby_Storyboard : Storyboard
 
 		var AccountCreation = new StoryboardNode(AccountCreationSB, "OnboardingAccountCreation_Storyboard_OD");
 		AccountCreation.AddSegueDescription(new StoryboardSegueDescription("Exit_Home_Pop", SelectMissionsSB, NavigationSegueDirection.Reverse, SegueAnimationTransition.AnimationType.Fade));
+		AccountCreation.NavigationBarHidden = true;
 		// This sets the client wait node again, not the account creation node, which keeps no
 		// unwind identifier of its own.
 		ClientWaitSB.UnwindSegueIdentifier = "Pop";

@@ -746,7 +746,13 @@ namespace Cyvavio.Tests
             var prompt = Assert.IsType<AccountCreationOverlay_ViewController>(SceneDirector.Instance.OverlayDirector.CurrentOverlay);
             UserTap(prompt.NextButton);
             FrameLoop.Run(60);
-            Assert.IsType<OnboardingAccountCreation_Storyboard>(SceneDirector.Instance.CurrentVisibleView.Storyboard);
+            var creation = Assert.IsType<OnboardingAccountCreation_Storyboard>(SceneDirector.Instance.CurrentVisibleView.Storyboard);
+            // One back shows, the creation's own; on its first screen it goes one step, to the mission select.
+            var bar = Assert.Single(UnityEngine.Object.FindObjectsOfType<Cyvavio.UI.NavigationBar>(), b => !b.BackButtonHidden);
+            Assert.Equal(creation.NavigationBar, bar);
+            UserTap(bar.BackButton);
+            FrameLoop.Run(60);
+            Assert.IsType<ChapterMissionSelectVC>(SceneDirector.Instance.CurrentVisibleView);
         }
 
         [Fact]
