@@ -371,7 +371,10 @@ namespace UnityEngine.UI
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
         [SerializeField] string m_Text = "";
         public string text { get { return m_Text; } set { var v = value ?? ""; if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit); if (m_Text == v) return; m_Text = v; if (textComponent != null) textComponent.text = v; onValueChanged.Invoke(v); } }
-        public Text textComponent { get; set; }
+        // The label it shows its text in, as its prefab wires it; it shows the stored text once enabled.
+        [SerializeField] Text m_TextComponent;
+        public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; } }
+        protected override void OnEnable() { base.OnEnable(); if (m_TextComponent != null) m_TextComponent.text = m_Text; }
         public Graphic placeholder { get; set; }
         public int characterLimit { get; set; }
         public ContentType contentType { get; set; }

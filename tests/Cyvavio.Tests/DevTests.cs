@@ -608,7 +608,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void DevMenusPlaybackPageRecordsATapOnHomeIntoTheNamedFileListsItPlaysItBackAndDeletesItAfterALongPress()
+        public void DevMenusPlaybackPageRecordsTapsOnHomeIntoTwoFilesNamedByTypingListsBothPlaysEachBackAndDeletesOneAfterALongPress()
         {
             var home = BootToHomeWithDevFeatures();
             var dev = SceneDirector.Instance.Context.NewGuyDev;
@@ -617,43 +617,52 @@ namespace Cyvavio.Tests
             Part<Button>(dev, "_PlaybackButton").onClick.Invoke();
             FrameLoop.Step();
             var playback = Part<Transform>(dev, "_AlternateBody").GetComponentInChildren<OverDevPlayback>(true);
-
-            Part<Text>(playback, "FileName").text = "DevTest";
+            var fileName = Part<InputField>(playback, "FileName");
+            Assert.Equal("Playback", fileName.text); // the field's name to begin with
             var record = Part<Button>(playback, "Record");
-            record.onClick.Invoke();
-            Assert.True(Cyvavio.Core.UI.Automation.Automation.Instance.IsRecording);
-            Assert.Equal("Stop", record.GetComponentInChildren<Text>().text);
 
-            // A tap on Home's prize button is recorded (the scene's event system selects what is pressed); it shows the
-            // loot stash, which the player closes.
-            var prize = Part<Button>(home, "_PrizeButton").gameObject;
-            ExecuteEvents.Execute(prize, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
-            Input.PressMouseButton(0);
-            FrameLoop.Step();
-            ExecuteEvents.Execute(prize, new PointerEventData(EventSystem.current), ExecuteEvents.pointerUpHandler);
-            ExecuteEvents.Execute(prize, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
-            FrameLoop.Run(30);
-            UserTap(Part<Button>(Assert.IsType<LootStash_ViewController>(home.PresentedViewController), "_closeButton"));
-            FrameLoop.Run(30);
-            Assert.Null(home.PresentedViewController);
-            record.onClick.Invoke();
-            Assert.True(Cyvavio.Core.UI.Automation.Automation.Instance.IsIdle);
-            Assert.Equal("Record", record.GetComponentInChildren<Text>().text);
-            FrameLoop.Step();
-            // The page lists the recordings, and nothing else the player keeps there.
-            var file = Assert.Single(Part<Transform>(playback, "Files").GetComponentsInChildren<Button>(), b => b.GetComponentInChildren<Text>().text.EndsWith(".txt"));
-            Assert.Equal("DevTest.txt", file.GetComponentInChildren<Text>().text);
+            foreach (var name in new[] { "DevTest", "DevTest2" })
+            {
+                fileName.text = name; // typed
+                record.onClick.Invoke();
+                Assert.True(Cyvavio.Core.UI.Automation.Automation.Instance.IsRecording);
+                Assert.Equal("Stop", record.GetComponentInChildren<Text>().text);
 
-            // The recording's cell, pressed and let go, plays the tap back: the loot stash shows again.
-            ExecuteEvents.Execute(file.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
-            ExecuteEvents.Execute(file.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerUpHandler);
-            Assert.True(FrameLoop.RunUntil(() => Cyvavio.Core.UI.Automation.Automation.Instance.IsIdle, 300));
-            FrameLoop.Run(30);
-            UserTap(Part<Button>(Assert.IsType<LootStash_ViewController>(home.PresentedViewController), "_closeButton"));
-            FrameLoop.Run(30);
+                // A tap on Home's prize button is recorded (the scene's event system selects what is pressed); it shows the
+                // loot stash, which the player closes.
+                var prize = Part<Button>(home, "_PrizeButton").gameObject;
+                ExecuteEvents.Execute(prize, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
+                Input.PressMouseButton(0);
+                FrameLoop.Step();
+                ExecuteEvents.Execute(prize, new PointerEventData(EventSystem.current), ExecuteEvents.pointerUpHandler);
+                ExecuteEvents.Execute(prize, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+                FrameLoop.Run(30);
+                UserTap(Part<Button>(Assert.IsType<LootStash_ViewController>(home.PresentedViewController), "_closeButton"));
+                FrameLoop.Run(30);
+                Assert.Null(home.PresentedViewController);
+                record.onClick.Invoke();
+                Assert.True(Cyvavio.Core.UI.Automation.Automation.Instance.IsIdle);
+                Assert.Equal("Record", record.GetComponentInChildren<Text>().text);
+                FrameLoop.Step();
+            }
+            // The page lists both recordings, and nothing else the player keeps there.
+            var files = Part<Transform>(playback, "Files").GetComponentsInChildren<Button>().Select(b => b.GetComponentInChildren<Text>().text).Where(n => n.EndsWith(".txt"));
+            Assert.Equal(new[] { "DevTest.txt", "DevTest2.txt" }, files.OrderBy(n => n));
+
+            // Each recording's cell, pressed and let go, plays its tap back: the loot stash shows again.
+            foreach (var name in new[] { "DevTest.txt", "DevTest2.txt" })
+            {
+                var cell = Part<Transform>(playback, "Files").GetComponentsInChildren<Button>().Single(b => b.GetComponentInChildren<Text>().text == name);
+                ExecuteEvents.Execute(cell.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
+                ExecuteEvents.Execute(cell.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerUpHandler);
+                Assert.True(FrameLoop.RunUntil(() => Cyvavio.Core.UI.Automation.Automation.Instance.IsIdle, 300));
+                FrameLoop.Run(30);
+                UserTap(Part<Button>(Assert.IsType<LootStash_ViewController>(home.PresentedViewController), "_closeButton"));
+                FrameLoop.Run(30);
+            }
 
             // A press held over a second asks on the root's foreground view; Yes deletes the file.
-            file = Assert.Single(Part<Transform>(playback, "Files").GetComponentsInChildren<Button>(), b => b.GetComponentInChildren<Text>().text == "DevTest.txt");
+            var file = Assert.Single(Part<Transform>(playback, "Files").GetComponentsInChildren<Button>(), b => b.GetComponentInChildren<Text>().text == "DevTest.txt");
             var press = new PointerEventData(null);
             ExecuteEvents.Execute(file.gameObject, press, ExecuteEvents.pointerDownHandler);
             FrameLoop.Run(90);
