@@ -613,8 +613,8 @@ namespace Cyvavio.Tests
             var home = BootToHomeWithDevFeatures();
             var dev = SceneDirector.Instance.Context.NewGuyDev;
             FrameLoop.Step();
-            dev.DevToggleButton.onClick.Invoke();
-            Part<Button>(dev, "_PlaybackButton").onClick.Invoke();
+            UserTap(dev.DevToggleButton);
+            UserTap(Part<Button>(dev, "_PlaybackButton"));
             FrameLoop.Step();
             var playback = Part<Transform>(dev, "_AlternateBody").GetComponentInChildren<OverDevPlayback>(true);
             var fileName = Part<InputField>(playback, "FileName");
@@ -624,7 +624,7 @@ namespace Cyvavio.Tests
             foreach (var name in new[] { "DevTest", "DevTest2" })
             {
                 fileName.text = name; // typed
-                record.onClick.Invoke();
+                UserTap(record);
                 Assert.True(Cyvavio.Core.UI.Automation.Automation.Instance.IsRecording);
                 Assert.Equal("Stop", record.GetComponentInChildren<Text>().text);
 
@@ -640,7 +640,7 @@ namespace Cyvavio.Tests
                 UserTap(Part<Button>(Assert.IsType<LootStash_ViewController>(home.PresentedViewController), "_closeButton"));
                 FrameLoop.Run(30);
                 Assert.Null(home.PresentedViewController);
-                record.onClick.Invoke();
+                UserTap(record);
                 Assert.True(Cyvavio.Core.UI.Automation.Automation.Instance.IsIdle);
                 Assert.Equal("Record", record.GetComponentInChildren<Text>().text);
                 FrameLoop.Step();
