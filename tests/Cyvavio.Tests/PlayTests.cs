@@ -769,5 +769,13 @@ namespace Cyvavio.Tests
             HostedLobby(ToEngineMessage.Tag.selectGameType, 17);
             Shown<sb_MatchSetup_ViewController>();
         }
+
+        [Fact]
+        public void WithContentUnlockOffSbPlayModeShowsTheBarWhoseBackGoesHome()
+        {
+            SbPlayMode();
+            Back();
+            Shown<sb_Home_ViewController>();
+        }
     }
 }
