@@ -777,5 +777,30 @@ namespace Cyvavio.Tests
             Back();
             Shown<sb_Home_ViewController>();
         }
+
+        [Fact]
+        public void ALockedCommanderInMatchSetupsPlayerPickerShowsItsAlertWhoseOkLeavesThePickerOpen()
+        {
+            Tap(Part(SecondSystemHome(), "_HostButton"));
+            Tap(Part(Shown<imf_PlayMode_ViewController>().GetComponentsInChildren<imf_PlayModeListViewCell>()[1], "_Button")); // open play
+            Tap(Part(Shown<imf_GameMode_ViewController>().GetComponentsInChildren<imf_GameModeListViewCell>()[0], "_Button")); // race
+            HostedLobby(ToEngineMessage.Tag.createHostGame, 6);
+            var setup = Shown<sb_MatchSetup_ViewController>();
+            Tap(Field<OverdriveButton>(setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == Cyvavio.MatchService.Slot.InvalidID), "_PlayerButton"));
+            var picker = Assert.IsType<sb_PlayerSelect_View>(_nav.ForegroundView.GetSubview("playerselect"));
+            var cam = picker.GetComponentsInChildren<SlotPlayerCell>().Single(c => c.PlayerNameText.text == "cam");
+            Assert.True(cam.LockedImage.activeSelf);
+
+            // Cam, locked: its alert, and nothing goes to the engine; OK closes it over the picker.
+            int sent = _engine.AllSent.Count();
+            UserTap(cam.SelectButton);
+            FrameLoop.Run(30);
+            var alert = Assert.IsType<OpenPlayLockedCharacter_AlertView>(_nav.ForegroundView.GetSubview("openplaylocked"));
+            Assert.Equal("playerSelect.alertMessage.commanderLocked", alert.Message);
+            Assert.Equal(sent, _engine.AllSent.Count());
+            Tap(Part(alert, "_OKButton"));
+            Assert.Null(_nav.ForegroundView.GetSubview("openplaylocked"));
+            Assert.Same(picker, _nav.ForegroundView.GetSubview("playerselect"));
+        }
     }
 }
