@@ -728,5 +728,35 @@ namespace Cyvavio.Tests
             FrameLoop.Run(30);
             Assert.IsType<sb_LootStash_Modal>(nav.ModalView.ViewController);
         }
+
+        [Fact]
+        public void APurchasesLootBoxesAreListedInTheSecondSystemsInbox()
+        {
+            var nav = SecondSystemsHomeOnACleanMachine().NavigationController;
+            // The engine turns its virtual rewards on; its loot drop table, which the start asked for, holds a silver box.
+            _engine.Deliver(new FromEngineMessage { featureToggles = new FeatureToggles(new[] { new FeatureToggle("Virtual_Rewards", true) }) });
+            Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestGameLootDropsUpdateAll);
+            _engine.Deliver(new FromEngineMessage { updateLootDrops = new UpdateLootDrops(new[] {
+                new LootDropBox(4, "silver box", "Loot_Silver", new[] { new LootDropReward(0, 50, 1f, ELootDropRewardType.Coins) }) }) });
+
+            // Home asked whether a purchase was made: one was, and the rewards it polls for, two boxes, go to the player's loot.
+            Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.wasPurchaseMade);
+            _engine.Deliver(new FromEngineMessage { didUserMakePurchaseCallback = new DidUserMakePurchaseCallback(true) });
+            Assert.Equal(ToEngineMessage.Tag.requestPollVRS, _engine.Sent.Last().GetTag());
+            _engine.Deliver(new FromEngineMessage { virtualRewardsReceivedCallback = new VirtualRewardsReceivedCallback(new ushort[] { 4, 4 }) });
+            _engine.Deliver(new FromEngineMessage { looseLootUpdatedCallback = new LooseLootUpdatedCallback(new uint[] { 4, 4 }) });
+            FrameLoop.Run(30);
+            UserTap(Part<Button>(Assert.IsType<sb_VirtualRewardsModal>(nav.ModalView.ViewController), "_VirtualRewardsCloseButton"));
+            FrameLoop.Run(30);
+
+            // The waffle menu's Inbox: the loot stash lists both.
+            var globalNav = Assert.IsType<GlobalNavView>(nav.ForegroundView.GetSubview("global_nav_view"));
+            UserTap(globalNav.GetComponentsInChildren<Button>(true).Single(b => b.name == "_MenuButton"));
+            FrameLoop.Run(30);
+            UserTap(globalNav.GetComponentsInChildren<GlobalNavCell>().Single(c => c.CellLabel.text == "Inbox").CellButton);
+            FrameLoop.Run(30);
+            var stash = Assert.IsType<sb_LootStash_Modal>(nav.ModalView.ViewController);
+            Assert.Equal(new[] { "silver box", "silver box" }, stash.GetComponentsInChildren<LootStash_LootCell>().Select(c => c.TitleText.text));
+        }
     }
 }
