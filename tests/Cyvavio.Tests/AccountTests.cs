@@ -815,12 +815,8 @@ namespace Cyvavio.Tests
         [Fact]
         public void WithTheEnginesNewAccountFlowTheProfilesAccountButtonShowsTheAccountFlowWhoseBackGoesBackThroughTheProfileToHome()
         {
-            var profile = SecondSystemsProfileFromHomesPromo();
-            var nav = profile.NavigationController;
-            _engine.Deliver(new FromEngineMessage { featureToggles = new FeatureToggles(new[] { new FeatureToggle("New_Account_Flow", true) }) });
-            UserTap(Part<UnityEngine.UI.Button>(profile, "_AccountSignupLogoutButton"));
-            FrameLoop.Run(60);
-            var flow = Assert.IsType<sb_AccountFlow_ViewController>(nav.NavigationView.ViewController);
+            var flow = AccountFlowFromTheProfile();
+            var nav = flow.NavigationController;
             var choice = flow.GetComponentInChildren<sb_AccountFlow_VTwoButton_View>();
             Assert.Equal(new[] { "accounts.unified.login", "accounts.unified.newDriver" },
                 new[] { "_TopButtonText", "_BottomButtonText" }.Select(t => Part<UnityEngine.UI.Text>(choice, t).text));
@@ -830,6 +826,34 @@ namespace Cyvavio.Tests
             Assert.IsType<sb_Profile_ViewController>(nav.NavigationView.ViewController);
             BarsBack(nav);
             Assert.IsType<sb_Home_ViewController>(nav.NavigationView.ViewController);
+        }
+
+        [Fact]
+        public void TheAccountFlowsLoginForgotPasswordRecoverSendsTheEnginesRecoveryMail()
+        {
+            var flow = AccountFlowFromTheProfile();
+            UserTap(flow.GetComponentInChildren<sb_AccountFlow_VTwoButton_View>().TopButton); // Login
+            FrameLoop.Run(60);
+            UserTap(flow.GetComponentInChildren<sb_AccountFlow_Input_View>().MessageButton); // its forgotten password
+            FrameLoop.Run(60);
+            var recovery = flow.GetComponentInChildren<sb_AccountFlow_Input_View>();
+            recovery.LeftInputField.text = "ace@cars.com";
+            UserTap(recovery.ActionButton);
+            Assert.Equal("ace@cars.com", _engine.AllSent.Single(m => m.GetTag() == ToEngineMessage.Tag.forgotPassword).forgotPassword.email);
+            FrameLoop.Run(60);
+            var login = flow.GetComponentInChildren<sb_AccountFlow_Input_View>();
+            Assert.True(login != recovery && login.RightInputField.gameObject.activeSelf); // back on the login: driver name and password
+        }
+
+        // The second system's profile's account button, on an engine whose New_Account_Flow is on.
+        sb_AccountFlow_ViewController AccountFlowFromTheProfile()
+        {
+            var profile = SecondSystemsProfileFromHomesPromo();
+            var nav = profile.NavigationController;
+            _engine.Deliver(new FromEngineMessage { featureToggles = new FeatureToggles(new[] { new FeatureToggle("New_Account_Flow", true) }) });
+            UserTap(Part<UnityEngine.UI.Button>(profile, "_AccountSignupLogoutButton"));
+            FrameLoop.Run(60);
+            return Assert.IsType<sb_AccountFlow_ViewController>(nav.NavigationView.ViewController);
         }
     }
 }

@@ -272,7 +272,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void SettingsContentPacksGetAllOffersTheServersPackWhoseDownloadSaysTheDeviceIsOffline()
+        public void SettingsContentPacksGetAllOffersTheServersPackWhoseStartDownloadAsksTheEngineForIt()
         {
             var home = BootToHome();
             var exceptions = new System.Collections.Generic.List<string>();
@@ -291,10 +291,12 @@ namespace Cyvavio.Tests
             UserTap(Field<Cyvavio.UI.OverdriveButton>(settings, "_GetAllButton"));
             FrameLoop.Run(5);
             var popUp = Assert.Single(GameObject.FindGameObjectWithTag("RootCanvas").GetComponentsInChildren<DynamicDownload_PopUp>());
-            // A device offline: its download says so on the plain pop-up.
+            // The device is on the network: the engine is asked to fetch the pack.
             UserTap(Field<Cyvavio.UI.OverdriveButton>(popUp, "_StartDownloadButton"));
-            var ok = Assert.Single(GameObject.FindGameObjectWithTag("RootCanvas").GetComponentsInChildren<GenericOk_PopUp>());
-            Assert.Equal(Cyvavio.Core.Utilities.Localization.Get("store.error.noInternet"), Field<Cyvavio.UI.OverdriveText>(ok, "_DisplayText").text);
+            FrameLoop.Run(5);
+            var request = _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.requestAssetUpdate).requestAssetUpdate;
+            Assert.Equal(new object[] { "od-chapter-2", Cyvavio.DriveEngine.AssetService.UpdateMode.FetchAssets }, new object[] { request.projectName, request.updateMode });
+            Assert.Empty(GameObject.FindGameObjectWithTag("RootCanvas").GetComponentsInChildren<GenericOk_PopUp>());
         }
 
         [Fact]
