@@ -378,9 +378,8 @@ public class ItemDetailModal_VC : ViewController {
 		// Any count other than one, including zero, uses the plural text.
 		string _InfoStringKey = "garage.upgradeDetailView.slotsRequired." + (gameUpgrade.NumSlotsUsed != 1 ? "multiple" : "single");
 
-		// Slots remaining are read from a new instance built from the local profile, not from the
-		// profile's own EquippedAddons.
-		ProfileEquippedAddons equippedAddons = new ProfileEquippedAddons(ApplicationServices.ProfileService.GetLocalProfile());
+		// Slots remaining are read from the local profile's EquippedAddons, what its cars have equipped.
+		ProfileEquippedAddons equippedAddons = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons;
 
 		// Example: NumSlotsUsed 2 with 3 slots left gives the plural line, then " (3 " and the
 		// points text and ")".

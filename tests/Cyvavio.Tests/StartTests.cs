@@ -193,11 +193,16 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void TheGaragesUpgradesListShowsTheEnginesUpgradeForTheCarAsACard()
+        public void TheGaragesUpgradesListShowsTheEnginesUpgradeForTheCarAsACardWhoseDetailCountsTheCarsFreeSlots()
         {
             var home = BootToHome();
-            StoreGarageTests.BoostForCar9FromTheEngine(_engine); // the engine's boost for the car, which the player has won
-            _engine.Deliver(new FromEngineMessage { upgradesInventoryUpdated = new UpgradesInventoryUpdated(new[] { new Upgrade(7, 1) }) });
+            // The engine's boost and armor for the car (one slot each), both won; the armor takes the car's one slot.
+            GameUpgradeGen2.RefreshGameUpgrades();
+            _engine.Deliver(new FromEngineMessage { updateGameUpgrades = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameUpgrades(new[] { "boost", "armor" }.Select((name, i) =>
+                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameUpgrade(new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameVehicleAddOn((ushort)(7 + i), 250, 125, 1, 1, 0, name, name,
+                    Cyvavio.DriveEngine.ExternalInterface.MetaGame.InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), name, "1")).ToArray()) });
+            _engine.Deliver(new FromEngineMessage { upgradesInventoryUpdated = new UpgradesInventoryUpdated(new[] { new Upgrade(7, 1), new Upgrade(8, 1) }) });
+            _engine.Deliver(new FromEngineMessage { vehicleUpgradesUpdated = new VehicleUpgradesUpdated(9, new[] { new Upgrade(8, 1) }) });
             UserTap(home.GetComponentInChildren<ProgressionOverlayView>().GarageButton);
             FrameLoop.Run(60);
             var garage = Assert.IsType<Garage_Storyboard>(home.NavigationController.VisibleViewController());
@@ -208,7 +213,9 @@ namespace Cyvavio.Tests
             UserTap(Field<GarageVehicleDetailView_Cars>(Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController()), "_CarView").UpgradesButton);
             FrameLoop.Run(60);
             var upgrades = Assert.IsType<GarageUpgrades_ViewController>(garage.VisibleViewController());
-            Assert.Single(upgrades.UpgradeListView.GetComponentsInChildren<ItemCard_View>());
+            UserTap(Field<Cyvavio.UI.OverdriveButton>(Assert.Single(upgrades.UpgradeListView.GetComponentsInChildren<ItemCard_View>()), "_CardButton"));
+            var detail = Assert.IsType<ItemDetailModal_VC>(upgrades.PresentedViewController);
+            Assert.EndsWith(" (0 garageVehicleDetail.pointsAvailable)", Field<Cyvavio.UI.OverdriveText>(detail, "_InfoLabel").text);
         }
 
         [Fact]
