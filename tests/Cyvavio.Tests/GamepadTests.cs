@@ -356,7 +356,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void ATimeTrialFromHomeShowsTheWaitForTheCommandersTurnThenTheLiningUpForThePlayers()
+        public void ATimeTrialFromHomeShowsTheWaitForTheCommandersTurnThenTheLiningUpForThePlayersWhoseScoreReadsInLaps()
         {
             // From the boot, open play's time trial with the start data's crashbot: Begin Scan, and the engine moves
             // the track scan on to the game, which the host starts at once.
@@ -375,6 +375,15 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { timeTrialIntermission = new TimeTrialIntermission(0) });
             FrameLoop.Run(10);
             Assert.IsType<sb_TimeTrialLiningUpModal>(game.NavigationController.ModalView.ViewController);
+
+            // The player's count-in shows the goal in laps; two of its laps, and the score reads in laps.
+            _engine.Deliver(new FromEngineMessage { requestTimeTrialCountdown = new RequestTimeTrialCountdown(0) });
+            FrameLoop.Run(10);
+            Assert.Equal("TIME TRIAL 5 LAPS", Text(Assert.IsType<sb_Countdown_ViewController>(game.NavigationController.ModalView.ViewController), "_GameInfoText"));
+            _engine.Deliver(new FromEngineMessage { timeTrialScoreUpdated = new TimeTrialScoreUpdated(0, 61.5f, 2, 0, 0f) });
+            FrameLoop.Step();
+            var pad = game.GetComponentInChildren<sb_BaseGamepad_View>();
+            Assert.Equal(new[] { "2", "/ 5", "LAPS" }, new[] { "_ScoreFieldText", "_ScoreThresholdText", "_ScoreTypeText" }.Select(n => Text(pad, n)));
         }
 
         // Truck practice's steps, each over the paused game once its time has come or the engine reports what it waits
