@@ -709,6 +709,8 @@ namespace Cyvavio.Core.UI.Navigation {
 					_CurrentAlert = null;
 					_CurrentAlertDescription = null;
 				}
+				// An alert still fading in (shown as a transition starts) ends its fade first: a view in transition refuses another.
+				_AnimationController.EndAnimation(alertView.Animation);
 				ForegroundView.RemoveSubview(alertView, Animation.FadeOut);
 			}
 			

@@ -146,5 +146,32 @@ namespace Cyvavio.Tests
                 System.Globalization.CultureInfo.CurrentCulture = culture;
             }
         }
+
+        [Fact]
+        public void LeavingTheSecondSystemsStoreBeforeItsCatalogLeavesHomeWithNoAlert()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US"); // a store country
+            try
+            {
+                var nav = SecondSystemsHomeOnACleanMachine().NavigationController;
+                var globalNav = nav.ForegroundView.GetSubview("global_nav_view");
+                UserTap(globalNav.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_MenuButton"));
+                FrameLoop.Run(30);
+                UserTap(globalNav.GetComponentsInChildren<GlobalNavCell>().Single(c => c.CellLabel.text == "Store").CellButton);
+                FrameLoop.Run(60);
+
+                // The tab bar's back before the engine answers the catalog: the request ends with the store, whose
+                // no-internet alert the transition dismisses.
+                UserTap(Assert.IsType<sb_StoreHome_ViewController>(nav.NavigationView.ViewController).StoreTabView.BackButton);
+                FrameLoop.Run(60);
+                Assert.IsType<sb_Home_ViewController>(nav.NavigationView.ViewController);
+                Assert.Empty(Object.FindObjectsOfType<Cyvavio.Core.UI.Navigation.AlertView>());
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+        }
     }
 }
