@@ -426,12 +426,24 @@ namespace UnityPlayer
         [System.Runtime.InteropServices.DllImport("DriveEngine")] static extern void StandInSendEngineMessages(byte[] bytes, uint len);
         [System.Runtime.InteropServices.DllImport("DriveEngine")] static extern void StandInSetCommanderId(string stringId, uint id);
 
-        /// <summary>True once the Home screen's view controller is up and active.</summary>
+        /// <summary>True once the start's first screen is up and active (ScreenReached).</summary>
         public static bool HomeReached()
         {
+            return ScreenReached() != null;
+        }
+
+        /// <summary>
+        /// The start's first screen once its view controller is up and active: "Home", the Home screen's; in the second
+        /// navigation system's scene, the screen its navigation controller shows first, by its class (the first run's on
+        /// a clean machine, its Home once the first run is passed); null before.
+        /// </summary>
+        public static string ScreenReached()
+        {
             var home = FindType("Home_ViewController");
-            if (home == null) return false;
-            return UnityEngine.Object.FindObjectsOfType(home).OfType<Behaviour>().Any(b => b.isActiveAndEnabled);
+            if (home != null && UnityEngine.Object.FindObjectsOfType(home).OfType<Behaviour>().Any(b => b.isActiveAndEnabled)) return "Home";
+            var nav = LoadedScene == StoryboardScene ? GameManager.NavigationController : null;
+            var screen = nav != null && nav.NavigationView != null ? nav.NavigationView.ViewController : null;
+            return screen != null && screen.isActiveAndEnabled ? screen.GetType().Name : null;
         }
 
         static Image AddImage(GameObject parent, string name)
@@ -483,7 +495,7 @@ namespace UnityPlayer
             }, maxFrames);
             if (home)
             {
-                Debug.Log("UnityPlayer: Home reached at frame " + FrameLoop.FrameCount + " (" + Time.time.ToString("0.0") + " s)");
+                Debug.Log("UnityPlayer: " + Player.ScreenReached() + " reached at frame " + FrameLoop.FrameCount + " (" + Time.time.ToString("0.0") + " s)");
                 return 0;
             }
             Debug.Log("UnityPlayer: Home not reached after " + FrameLoop.FrameCount + " frames (" + Time.time.ToString("0.0") + " s); scene: " + (Player.LoadedScene ?? Player.BootScene));

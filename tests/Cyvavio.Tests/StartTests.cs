@@ -120,6 +120,15 @@ namespace Cyvavio.Tests
             Assert.Empty(_exceptions);
         }
 
+        [Fact]
+        public void OnAnEngineThatTurnsTheSecondSystemOnTheStartReachesItsFirstRunOnACleanMachine()
+        {
+            Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x")); // a clean machine
+            Assert.Null(BootPlayerToHome(("Navigation_System", true), ("Campaign_Refactor", true)));
+            Assert.Equal("sb_FTUE_StartViewController", UnityPlayer.Player.ScreenReached());
+            Assert.Empty(_exceptions);
+        }
+
         public void Dispose()
         {
             Application.logMessageReceived -= Logged;

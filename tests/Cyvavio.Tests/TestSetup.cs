@@ -80,7 +80,7 @@ namespace Cyvavio.Tests
 
         /// <summary>The player from its boot scene to Home, reporting the engine's state and answering as the engine would;
         /// an engine set up otherwise sends these feature toggles after the start data's (the second system's screens
-        /// read the refactored campaign: Campaign_Refactor on).</summary>
+        /// read the refactored campaign: Campaign_Refactor on). None where it turns Navigation_System on (the second system's first screen).</summary>
         protected static Home_ViewController BootPlayerToHome(params (string feature, bool on)[] engineToggles)
         {
             BootPlayer();
@@ -94,7 +94,7 @@ namespace Cyvavio.Tests
                     toggled = true;
                 }
                 return UnityPlayer.Player.HomeReached(); }, 3600));
-            return Object.FindObjectsOfType<Home_ViewController>().Single(vc => vc.isActiveAndEnabled);
+            return Object.FindObjectsOfType<Home_ViewController>().SingleOrDefault(vc => vc.isActiveAndEnabled);
         }
 
         /// <summary>From Home, with dev features on, the dev menu's row LoadNewStoryboardSystem tapped: the start again, on
