@@ -125,7 +125,8 @@ public class sb_CardDetail_Modal : ViewController
 
   /// <summary>
   /// A bay type counts as locked until its unlock mission is completed: the weapons mission for
-  /// weapons, the special mission for everything else.
+  /// weapons, the special mission for everything else. A missing mission counts as unlocked, as
+  /// ContentUnlockService has it.
   /// </summary>
   private bool IsBayTypeLocked( bool isWeapon )
   {
@@ -139,7 +140,7 @@ public class sb_CardDetail_Modal : ViewController
       mission = ApplicationServices.ContentUnlockService.SpecialMission;
     }
 
-    return !mission.IsCompleted;
+    return mission != null && !mission.IsCompleted;
   }
 
   private void ShowLockedModal( bool isWeapon )

@@ -728,5 +728,46 @@ namespace Cyvavio.Tests
             FrameLoop.Run(30);
             Assert.IsType<sb_LootStash_Modal>(nav.ModalView.ViewController);
         }
+
+        // The second system's garage, from its Home, on a car's detail, its items tab shown: the engine's weapon for
+        // that car (item 21) in the player's inventory.
+        sb_GarageVehicleItems_View SecondSystemsCarItemsWithAWeaponInTheInventory(out Cyvavio.Core.UI.Navigation.NavigationController nav)
+        {
+            var sbHome = SecondSystemsHomeOnACleanMachine();
+            nav = sbHome.NavigationController;
+            StoreGarageTests.EveryPoolVehicleFromTheEngine(_engine);
+            UserTap(Part<Button>(sbHome, "_GarageButton"));
+            FrameLoop.Run(60);
+            var garage = Assert.IsType<sb_GarageHome_ViewController>(nav.NavigationView.ViewController);
+            UserTap(garage.GetComponentsInChildren<OverdriveTab>().Single(t => t.Index == 1).GetComponentInChildren<Button>()); // the cars
+            FrameLoop.Run(30);
+            var car = garage.GetComponentsInChildren<GarageHome_ListViewCell>().First();
+            _engine.Deliver(new FromEngineMessage { updateGameItems = new UpdateGameItems(new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(
+                new GameVehicleAddOn(21, 300, 150, 1, 1, 0, "Rocket", "rocket", InteractionStyle.singleshot, "", "", "", "", "", new[] { car.ModelId }), 1, 0f, true, "", "", 0.5f) }) });
+            _engine.Deliver(new FromEngineMessage { itemsInventoryUpdated = new ItemsInventoryUpdated(new[] { new Item(21, 1) }) });
+            UserTap(car.SelectButton);
+            FrameLoop.Run(60);
+            var carDetail = Assert.IsType<sb_GarageVehicleDetailsCar_ViewController>(nav.NavigationView.ViewController);
+            UserTap(carDetail.GetComponentsInChildren<OverdriveTab>().Single(t => t.Index == 1).GetComponentInChildren<Button>()); // the items
+            FrameLoop.Run(30);
+            return carDetail.GetComponentInChildren<sb_GarageVehicleItems_View>();
+        }
+
+        [Fact]
+        public void TheSecondSystemsGarageItemCardsEquipSendsItsEquipToTheEngine()
+        {
+            Cyvavio.Core.UI.Navigation.NavigationController nav;
+            var items = SecondSystemsCarItemsWithAWeaponInTheInventory(out nav);
+            var card = Assert.Single(items.ItemListView.GetComponentsInChildren<ItemCard_View>());
+            UserTap(Part<Button>(card, "CardButton"));
+            FrameLoop.Run(30);
+            var detail = Assert.IsType<sb_CardDetail_Modal>(nav.ModalView.ViewController);
+            UserTap(Part<Button>(detail, "_EquipButton"));
+            var sent = _engine.Sent.Last().equipItemsToVehicleInventory;
+            Assert.Equal(GameManager.CurrentGarageVehicle.ModelId, sent.vehicleTypeId);
+            Assert.Equal(21u, sent.items.Single().id);
+            FrameLoop.Run(30);
+            Assert.Null(nav.ModalView);
+        }
     }
 }
