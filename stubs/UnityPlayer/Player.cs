@@ -163,6 +163,8 @@ namespace UnityPlayer
             canvas.SetActive(false);
             canvas.AddComponent<RectTransform>();
             canvas.AddComponent<Canvas>();
+            canvas.tag = "RootCanvas"; // the UI root, as the first system's (pop-ups and the account flow's keyboard find it by the tag)
+            canvas.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1920, 1080);
             var animations = canvas.AddComponent(FindType("Cyvavio.Core.UI.Navigation.AnimationController"));
             var nav = canvas.AddComponent(navType);
             JsonUtility.FromJsonOverwrite("{\"_Initial\":\"root\",\"_JsonPath\":\"storyboard\"}", nav);

@@ -769,5 +769,19 @@ namespace Cyvavio.Tests
             FrameLoop.Run(30);
             Assert.Null(nav.ModalView);
         }
+
+        [Fact]
+        public void TheSecondSystemsGaragesLockedBayShowsTheUpgradeNeededPopUpWhoseOkClosesIt()
+        {
+            Cyvavio.Core.UI.Navigation.NavigationController nav;
+            var items = SecondSystemsCarItemsWithAWeaponInTheInventory(out nav);
+            var lockedBay = items.GetComponentsInChildren<EquippedItem_Slot>().First(s => s.bayType == 1u && s.LockImage.activeSelf); // past the car's bays open
+            UserTap(lockedBay.infoButton);
+            var popUp = Assert.Single(Object.FindObjectsOfType<GarageUpgradeNeeded_PopUp>());
+            Assert.True(popUp.gameObject.activeInHierarchy);
+            UserTap(popUp.GetComponentsInChildren<Cyvavio.UI.OverdriveButton>().First(b => b.name == "_OkButton"));
+            FrameLoop.Run(2);
+            Assert.Empty(Object.FindObjectsOfType<GarageUpgradeNeeded_PopUp>());
+        }
     }
 }
