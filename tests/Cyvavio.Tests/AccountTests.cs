@@ -689,14 +689,11 @@ namespace Cyvavio.Tests
             Assert.Equal("account.manageAccountHomeScreen.changeEmailButton", label(manageHome.EmailButton));
         }
 
-        // From the player's boot on a clean machine, Home's dev row to the second system's Home, whose PROFILE promo (a cell of
-        // the engine's quest rules, which its carousel asks for) pushes the profile.
+        // From the player's boot on a clean machine, Home's dev row to the second system's Home (SecondSystemsHomeOnACleanMachine),
+        // whose PROFILE promo (a cell of the engine's quest rules, which its carousel asks for) pushes the profile.
         sb_Profile_ViewController SecondSystemsProfileFromHomesPromo()
         {
-            Application.persistentDataPath = Path.GetDirectoryName(TempFile("x"));
-            StandInSetDevFeaturesEnabled(1);
-            BootPlayerToHome();
-            var sbHome = HomesDevRowLoadNewStoryboardSystem();
+            var sbHome = SecondSystemsHomeOnACleanMachine();
             var nav = sbHome.NavigationController;
             _engine.Deliver(new FromEngineMessage { questRulesUpdated = new QuestRulesUpdated(new[] {
                 new QuestRule("promo-profile", false, "home.promo.profile.title", "", "", "HomeNoticeTitleCaptionView", "profile") }) });
@@ -815,12 +812,8 @@ namespace Cyvavio.Tests
         [Fact]
         public void WithTheEnginesNewAccountFlowTheProfilesAccountButtonShowsTheAccountFlowWhoseBackGoesBackThroughTheProfileToHome()
         {
-            var profile = SecondSystemsProfileFromHomesPromo();
-            var nav = profile.NavigationController;
-            _engine.Deliver(new FromEngineMessage { featureToggles = new FeatureToggles(new[] { new FeatureToggle("New_Account_Flow", true) }) });
-            UserTap(Part<UnityEngine.UI.Button>(profile, "_AccountSignupLogoutButton"));
-            FrameLoop.Run(60);
-            var flow = Assert.IsType<sb_AccountFlow_ViewController>(nav.NavigationView.ViewController);
+            var flow = SecondSystemsAccountFlowFromTheProfile();
+            var nav = flow.NavigationController;
             var choice = flow.GetComponentInChildren<sb_AccountFlow_VTwoButton_View>();
             Assert.Equal(new[] { "accounts.unified.login", "accounts.unified.newDriver" },
                 new[] { "_TopButtonText", "_BottomButtonText" }.Select(t => Part<UnityEngine.UI.Text>(choice, t).text));
@@ -830,6 +823,62 @@ namespace Cyvavio.Tests
             Assert.IsType<sb_Profile_ViewController>(nav.NavigationView.ViewController);
             BarsBack(nav);
             Assert.IsType<sb_Home_ViewController>(nav.NavigationView.ViewController);
+        }
+
+        // The second system's profile's account button, on an engine that turns New_Account_Flow on: the account flow.
+        sb_AccountFlow_ViewController SecondSystemsAccountFlowFromTheProfile()
+        {
+            var profile = SecondSystemsProfileFromHomesPromo();
+            var nav = profile.NavigationController;
+            _engine.Deliver(new FromEngineMessage { featureToggles = new FeatureToggles(new[] { new FeatureToggle("New_Account_Flow", true) }) });
+            UserTap(Part<UnityEngine.UI.Button>(profile, "_AccountSignupLogoutButton"));
+            FrameLoop.Run(60);
+            return Assert.IsType<sb_AccountFlow_ViewController>(nav.NavigationView.ViewController);
+        }
+
+        [Fact]
+        public void AnAdultSignsUpInTheSecondSystemsAccountFlowFromTheProfileWhichSlidesUpAsATextFieldIsTapped()
+        {
+            var flow = SecondSystemsAccountFlowFromTheProfile();
+            var nav = flow.NavigationController;
+            UserTap(flow.GetComponentInChildren<sb_AccountFlow_VTwoButton_View>().BottomButton); // a new driver
+            FrameLoop.Run(30);
+
+            // The name field tapped: the flow slides up over the keyboard. A free name and a grown-up's birthday.
+            var nameAndBirthday = flow.GetComponentInChildren<sb_AccountFlow_Input_View>();
+            Assert.True(nameAndBirthday.LeftInputField.gameObject.activeInHierarchy);
+            UnityEngine.EventSystems.ExecuteEvents.Execute(nameAndBirthday.LeftInputField.gameObject,
+                new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current), UnityEngine.EventSystems.ExecuteEvents.pointerDownHandler);
+            Assert.True(Part<Transform>(flow, "_SlideContainerRootGameObj").localPosition.y > 0);
+            nameAndBirthday.LeftInputField.text = "racer9";
+            nameAndBirthday.MonthInputField.text = "3";
+            nameAndBirthday.DayInputField.text = "9";
+            nameAndBirthday.YearInputField.text = "2001";
+            UserTap(nameAndBirthday.ActionButton);
+            var name = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.checkName).checkName.name;
+            _engine.Deliver(new FromEngineMessage { nameAvailabilityCallback = new NameAvailabilityCallback(true, true, name) });
+            FrameLoop.Run(30);
+
+            // The e-mail and password, then the two toggles (an adult in a country with no data collection opt-out): the terms accepted.
+            var credentials = flow.GetComponentInChildren<sb_AccountFlow_Input_View>();
+            credentials.LeftInputField.text = "racer9@cars.com";
+            credentials.RightInputField.text = "s3cretpw";
+            UserTap(credentials.ActionButton);
+            FrameLoop.Run(30);
+            var toggles = flow.GetComponentInChildren<sb_AccountFlow_Toggles_View>();
+            Assert.False(toggles.Toggle2.gameObject.activeInHierarchy);
+            Assert.True(toggles.Toggle1.gameObject.activeInHierarchy);
+            toggles.Toggle1.OnPointerClick(null); // a user's tap
+            UserTap(toggles.SignUpButton);
+            var create = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.createAccount).createAccount;
+            Assert.Equal(new[] { name, "racer9@cars.com", "s3cretpw", "2001-03-09" }, new[] { create.driverName, create.email, create.password, create.dateOfBirth });
+
+            // The engine creates it: the welcome's Start goes back to the profile.
+            _engine.Deliver(new FromEngineMessage { accountCreatedCallback = new AccountCreatedCallback("u-9", true, 0) });
+            FrameLoop.Run(30);
+            UserTap(flow.GetComponentInChildren<sb_AccountFlow_OneButton_View>().StartButton);
+            FrameLoop.Run(60);
+            Assert.IsType<sb_Profile_ViewController>(nav.NavigationView.ViewController);
         }
     }
 }
