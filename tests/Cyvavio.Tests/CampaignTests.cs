@@ -1214,7 +1214,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { updateLootDrops = new EngineMetaGame.UpdateLootDrops(new[] {
                 new EngineMetaGame.LootDropBox(4, "silver box", "Loot_Silver", new[] { new EngineMetaGame.LootDropReward(0, 50, 1f, EngineMetaGame.ELootDropRewardType.Coins),
                     new EngineMetaGame.LootDropReward(7, 1, 1f, EngineMetaGame.ELootDropRewardType.Upgrade) }) }) });
-            StoreGarageTests.BoostForCar9FromTheEngine(_engine);
+            StoreGarageTests.UpgradesForCar9FromTheEngine(_engine, "boost");
 
             // Race from the mode screen; the engine's lobby holds the host's Skull and a guest's Groundshock, both ready.
             Press(home, "_OpenPlayButton");

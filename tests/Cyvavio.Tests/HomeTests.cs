@@ -750,11 +750,7 @@ namespace Cyvavio.Tests
             FrameLoop.Run(30);
 
             // The waffle menu's Inbox: the loot stash lists both.
-            var globalNav = Assert.IsType<GlobalNavView>(nav.ForegroundView.GetSubview("global_nav_view"));
-            UserTap(globalNav.GetComponentsInChildren<Button>(true).Single(b => b.name == "_MenuButton"));
-            FrameLoop.Run(30);
-            UserTap(globalNav.GetComponentsInChildren<GlobalNavCell>().Single(c => c.CellLabel.text == "Inbox").CellButton);
-            FrameLoop.Run(30);
+            WaffleMenuCellTapped(nav, "Inbox");
             var stash = Assert.IsType<sb_LootStash_Modal>(nav.ModalView.ViewController);
             Assert.Equal(new[] { "silver box", "silver box" }, stash.GetComponentsInChildren<LootStash_LootCell>().Select(c => c.TitleText.text));
         }

@@ -191,7 +191,7 @@ namespace Cyvavio.Tests
             FrameLoop.Run(60);
             var shop = Assert.IsType<ItemShop_ViewController>(home.NavigationController.VisibleViewController());
             // The engine's shop: its boost upgrade and a rocket weapon (from its tables).
-            StoreGarageTests.BoostForCar9FromTheEngine(_engine);
+            StoreGarageTests.UpgradesForCar9FromTheEngine(_engine, "boost");
             GameItem.RefreshGameItems();
             _engine.Deliver(new FromEngineMessage { updateGameItems = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameItems(new[] { new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameItem(
                 new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameVehicleAddOn(21, 300, 150, 2, 1, 0, "Rocket", "rocket", Cyvavio.DriveEngine.ExternalInterface.MetaGame.InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), 1, 0f, true, "", "", 0.5f) }) });
@@ -206,10 +206,7 @@ namespace Cyvavio.Tests
         {
             var home = BootToHome();
             // The engine's boost and armor for the car (one slot each), both won; the armor takes the car's one slot.
-            GameUpgradeGen2.RefreshGameUpgrades();
-            _engine.Deliver(new FromEngineMessage { updateGameUpgrades = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.UpdateGameUpgrades(new[] { "boost", "armor" }.Select((name, i) =>
-                new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameUpgrade(new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameVehicleAddOn((ushort)(7 + i), 250, 125, 1, 1, 0, name, name,
-                    Cyvavio.DriveEngine.ExternalInterface.MetaGame.InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), name, "1")).ToArray()) });
+            StoreGarageTests.UpgradesForCar9FromTheEngine(_engine, "boost", "armor");
             _engine.Deliver(new FromEngineMessage { upgradesInventoryUpdated = new UpgradesInventoryUpdated(new[] { new Upgrade(7, 1), new Upgrade(8, 1) }) });
             _engine.Deliver(new FromEngineMessage { vehicleUpgradesUpdated = new VehicleUpgradesUpdated(9, new[] { new Upgrade(8, 1) }) });
             UserTap(home.GetComponentInChildren<ProgressionOverlayView>().GarageButton);
@@ -267,7 +264,7 @@ namespace Cyvavio.Tests
                 new Cyvavio.DriveEngine.ExternalInterface.MetaGame.LootDropBox(4, "silver box", "Loot_Silver", new[] {
                     new Cyvavio.DriveEngine.ExternalInterface.MetaGame.LootDropReward(0, 50, 1f, Cyvavio.DriveEngine.ExternalInterface.MetaGame.ELootDropRewardType.Coins),
                     new Cyvavio.DriveEngine.ExternalInterface.MetaGame.LootDropReward(7, 1, 1f, Cyvavio.DriveEngine.ExternalInterface.MetaGame.ELootDropRewardType.Upgrade) }) }) });
-            StoreGarageTests.BoostForCar9FromTheEngine(_engine);
+            StoreGarageTests.UpgradesForCar9FromTheEngine(_engine, "boost");
             _engine.Deliver(new FromEngineMessage { looseLootUpdatedCallback = new LooseLootUpdatedCallback(new uint[] { 4 }) });
 
             // Home's prize button shows the stash; its box opens on the loot drop screen, whose box the engine opens.

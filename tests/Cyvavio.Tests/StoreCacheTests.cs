@@ -103,7 +103,7 @@ namespace Cyvavio.Tests
         public void GarageEquipsAnUpgradeThenUnequipsItThroughTheEngine()
         {
             // Upgrade 7 (one slot) for car 9, which has three upgrade slots and none equipped yet.
-            StoreGarageTests.BoostForCar9FromTheEngine(_engine);
+            StoreGarageTests.UpgradesForCar9FromTheEngine(_engine, "boost");
             _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
             _engine.Deliver(new FromEngineMessage { vehicleUpgradesUpdated = new VehicleUpgradesUpdated(9, new Upgrade[0]) });
             var item = new ItemShopItem(7, "boost", ItemShopType.Upgrade, 250);
@@ -235,7 +235,7 @@ namespace Cyvavio.Tests
             StoreGarageTests.EveryPoolVehicleFromTheEngine(_engine);
             foreach (var id in Cyvavio.Models.VehiclePool.ModelIds)
                 _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(id, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
-            StoreGarageTests.BoostForCar9FromTheEngine(_engine);
+            StoreGarageTests.UpgradesForCar9FromTheEngine(_engine, "boost");
             _engine.Deliver(new FromEngineMessage { vehicleUpgradesUpdated = new VehicleUpgradesUpdated(9, new Upgrade[0]) });
 
             // Home's coin shop sells the boost; 40 coins fall short of its 250.

@@ -71,19 +71,19 @@ namespace Cyvavio.Tests
             typeof(Cyvavio.Models.VehiclePool).GetField("_PlaceholderVehicles", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
-        /// <summary>The engine's upgrades: boost (id 7, 250 coins, one slot) for car 9.</summary>
-        internal static void BoostForCar9FromTheEngine(EngineSide engine)
+        /// <summary>The engine's upgrades for car 9, by name, from id 7 on (250 coins, one slot each): boost, the first.</summary>
+        internal static void UpgradesForCar9FromTheEngine(EngineSide engine, params string[] names)
         {
             GameUpgradeGen2.RefreshGameUpgrades();
-            engine.Deliver(new FromEngineMessage { updateGameUpgrades = new UpdateGameUpgrades(new[] {
-                new GameUpgrade(new GameVehicleAddOn(7, 250, 125, 1, 1, 0, "boost", "boost", InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), "boost", "1") }) });
+            engine.Deliver(new FromEngineMessage { updateGameUpgrades = new UpdateGameUpgrades(names.Select((name, i) =>
+                new GameUpgrade(new GameVehicleAddOn((ushort)(7 + i), 250, 125, 1, 1, 0, name, name, InteractionStyle.singleshot, "", "", "", "", "", new byte[] { 9 }), name, "1")).ToArray()) });
         }
 
         [Fact]
         public void GarageHomeOpensAVehiclesDetailWithWhatTheEngineSaysIsEquipped()
         {
             EveryPoolVehicleFromTheEngine(_engine);
-            BoostForCar9FromTheEngine(_engine);
+            UpgradesForCar9FromTheEngine(_engine, "boost");
             // A player past the onboarding (level 6: rank 5) with one upgrade on car 9.
             _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
             _engine.Deliver(new FromEngineMessage { vehicleUpgradesUpdated = new VehicleUpgradesUpdated(9, new[] { new Upgrade(7, 1) }) });
@@ -113,7 +113,7 @@ namespace Cyvavio.Tests
                 new LootDropBox(4, "silver box", "Loot_Silver", new[] { new LootDropReward(7, 1, 1f, ELootDropRewardType.Upgrade) }) }) });
             _engine.Deliver(new FromEngineMessage { looseLootUpdatedCallback = new LooseLootUpdatedCallback(new uint[] { 4 }) });
             EveryPoolVehicleFromTheEngine(_engine);
-            BoostForCar9FromTheEngine(_engine);
+            UpgradesForCar9FromTheEngine(_engine, "boost");
 
             // The home scene's root storyboard opens on Home; its prize button shows the loot stash over it.
             new GameObject("RootUI_Scene").AddComponent<SceneLoader>();

@@ -110,11 +110,7 @@ namespace Cyvavio.Tests
                 _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost }) });
 
                 // The waffle menu's store: its item added, Review cart sends it, and the engine's cart opens the summary.
-                var globalNav = nav.ForegroundView.GetSubview("global_nav_view");
-                UserTap(globalNav.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_MenuButton"));
-                FrameLoop.Run(30);
-                UserTap(globalNav.GetComponentsInChildren<GlobalNavCell>().Single(c => c.CellLabel.text == "Store").CellButton);
-                FrameLoop.Run(60);
+                WaffleMenuCellTapped(nav, "Store");
                 var storeHome = Assert.IsType<sb_StoreHome_ViewController>(nav.NavigationView.ViewController);
                 Assert.False(storeHome.ReviewCartButton.interactable);
                 UserTap(Assert.Single(storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>()).AddToCartButton);
@@ -155,11 +151,7 @@ namespace Cyvavio.Tests
             try
             {
                 var nav = SecondSystemsHomeOnACleanMachine().NavigationController;
-                var globalNav = nav.ForegroundView.GetSubview("global_nav_view");
-                UserTap(globalNav.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_MenuButton"));
-                FrameLoop.Run(30);
-                UserTap(globalNav.GetComponentsInChildren<GlobalNavCell>().Single(c => c.CellLabel.text == "Store").CellButton);
-                FrameLoop.Run(60);
+                WaffleMenuCellTapped(nav, "Store");
 
                 // The tab bar's back before the engine answers the catalog: the request ends with the store, whose
                 // no-internet alert the transition dismisses.

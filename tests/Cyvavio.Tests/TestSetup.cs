@@ -122,6 +122,16 @@ namespace Cyvavio.Tests
             return HomesDevRowLoadNewStoryboardSystem();
         }
 
+        /// <summary>The second system's waffle menu opened from its bar and its cell with that label tapped, as a user.</summary>
+        protected static void WaffleMenuCellTapped(Cyvavio.Core.UI.Navigation.NavigationController nav, string label)
+        {
+            var globalNav = Assert.IsType<GlobalNavView>(nav.ForegroundView.GetSubview("global_nav_view"));
+            UserTap(globalNav.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_MenuButton"));
+            FrameLoop.Run(30);
+            UserTap(globalNav.GetComponentsInChildren<GlobalNavCell>().Single(c => c.CellLabel.text == label).CellButton);
+            FrameLoop.Run(60);
+        }
+
         /// <summary>The dev menu's row with that label.</summary>
         protected static UnityEngine.UI.Button DevRow(NewGuyDev dev, string label)
         {
