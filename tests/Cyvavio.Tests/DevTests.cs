@@ -879,11 +879,6 @@ namespace Cyvavio.Tests
             return dev.GetComponentsInChildren<Transform>(true).First(t => t.name == "_TestButtonList").GetComponentsInChildren<Button>(true);
         }
 
-        static Button DevRow(NewGuyDev dev, string title)
-        {
-            return DevRows(dev).Single(b => b.GetComponentInChildren<Text>(true).text == title);
-        }
-
         [Theory]
         [InlineData("SDK Mode", 20u)]
         [InlineData("Parade Mode", 13u)]

@@ -83,7 +83,8 @@ namespace Cyvavio.RequestService
           r.UnregisterServerEvent();
           r.ExecuteCallback(false);
         }
-        _requests.Clear();
+        _requests.RemoveAll(copy.Contains);
+        if (_requests.Count > 0) EndSession(); // what a callback above sent through this session
       }
     }
 
@@ -266,7 +267,7 @@ namespace Cyvavio.RequestService
     protected static bool GetExpired(Request r) { return r.IsExpired; }
     protected static void SetInGroup(Request r, bool isInGroup) { r._IsInGroup = isInGroup; }
     protected static void SendRequest (Request r) { r.Send(); }
-    protected static void EndRequest (Request r) { r.UnregisterServerEvent(); }
+    protected static void EndRequest (Request r) { r.UnregisterServerEvent(); if (r._Timer != null) { r._Timer.Stop(); r._Timer.Dispose(); } }
     #endregion
   }
 
@@ -318,8 +319,8 @@ namespace Cyvavio.RequestService
       }
     }
     /// <summary>
-    /// Unhooks from the members and also detaches each member from the lobby event, since grouped
-    /// members never unhook themselves.
+    /// Unhooks from the members and also detaches each member from the lobby event and stops its
+    /// timer, since grouped members never unhook themselves.
     /// </summary>
     protected override void UnregisterServerEvent()
     {
