@@ -94,9 +94,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void HomesStoreButtonOpensTheStoreHomeWithAStoreCellWhoseCartEmptiedOnItsSummaryLeavesNoBadge()
         {
-            var culture = System.Globalization.CultureInfo.CurrentCulture;
-            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US"); // a store country
-            try
+            using (StoreCountry())
             {
                 ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Store, true);
                 var home = BootToHomeOnACleanMachine();
@@ -125,10 +123,6 @@ namespace Cyvavio.Tests
                 storeHome = Assert.IsType<StoreHome_ViewController>(store.VisibleViewController());
                 Assert.False(storeHome.NotificationBadge.activeSelf);
                 Assert.Equal("0", storeHome.ReviewCartButtonQuantityText.text);
-            }
-            finally
-            {
-                System.Globalization.CultureInfo.CurrentCulture = culture;
             }
         }
 

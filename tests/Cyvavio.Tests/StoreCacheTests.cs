@@ -299,9 +299,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void HomesStoreButtonOpensTheStoreWhoseCartGoesToTheSummaryAndCheckoutStaysUnpaidUntilAPageIsReturned()
         {
-            var culture = System.Globalization.CultureInfo.CurrentCulture;
-            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US"); // a store country
-            try
+            using (StoreCountry())
             {
                 ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Store, true);
                 var boost = new StoreItem("boost", "Boost", "https://store.example/boost.png", "", "", "$4.99", "$4.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, false, new ushort[0]);
@@ -363,10 +361,6 @@ namespace Cyvavio.Tests
                 _engine.Deliver(new FromEngineMessage { fetchCartUrlCallback = new FetchCartUrlCallback(true, "", "https://store.example/cart/1") });
                 FrameLoop.Run(60);
                 Assert.IsType<StoreOnlineCheckoutConfirmation_ViewController>(store.VisibleViewController());
-            }
-            finally
-            {
-                System.Globalization.CultureInfo.CurrentCulture = culture;
             }
         }
     }

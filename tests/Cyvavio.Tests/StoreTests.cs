@@ -97,9 +97,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void TheSecondSystemsStoreReviewsItsCartOnTheSummaryWhoseUnpaidCheckoutIsRefusedAndGoesBackToHome()
         {
-            var culture = System.Globalization.CultureInfo.CurrentCulture;
-            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US"); // a store country
-            try
+            using (StoreCountry())
             {
                 Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x")); // a clean machine
                 StandInSetDevFeaturesEnabled(1);
@@ -137,18 +135,12 @@ namespace Cyvavio.Tests
                 FrameLoop.Run(60);
                 Assert.IsType<sb_Home_ViewController>(nav.NavigationView.ViewController);
             }
-            finally
-            {
-                System.Globalization.CultureInfo.CurrentCulture = culture;
-            }
         }
 
         [Fact]
         public void LeavingTheSecondSystemsStoreBeforeItsCatalogLeavesHomeWithNoAlert()
         {
-            var culture = System.Globalization.CultureInfo.CurrentCulture;
-            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US"); // a store country
-            try
+            using (StoreCountry())
             {
                 var nav = SecondSystemsHomeOnACleanMachine().NavigationController;
                 WaffleMenuCellTapped(nav, "Store");
@@ -159,10 +151,6 @@ namespace Cyvavio.Tests
                 FrameLoop.Run(60);
                 Assert.IsType<sb_Home_ViewController>(nav.NavigationView.ViewController);
                 Assert.Empty(Object.FindObjectsOfType<Cyvavio.Core.UI.Navigation.AlertView>());
-            }
-            finally
-            {
-                System.Globalization.CultureInfo.CurrentCulture = culture;
             }
         }
     }

@@ -68,6 +68,20 @@ namespace Cyvavio.Tests
             Assert.True(FrameLoop.RunUntil(() => request.State == LoadDataAsyncRequest.States.Success, 100));
         }
 
+        /// <summary>A store country (en-US) as the current culture, until the returned scope is disposed.</summary>
+        protected static System.IDisposable StoreCountry()
+        {
+            var scope = new CultureScope { Culture = System.Globalization.CultureInfo.CurrentCulture };
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            return scope;
+        }
+
+        sealed class CultureScope : System.IDisposable
+        {
+            public System.Globalization.CultureInfo Culture;
+            public void Dispose() { System.Globalization.CultureInfo.CurrentCulture = Culture; }
+        }
+
         /// <summary>The player's boot scene, on a fresh engine.</summary>
         protected static void BootPlayer()
         {
