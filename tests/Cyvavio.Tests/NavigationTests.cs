@@ -198,6 +198,19 @@ namespace Cyvavio.Tests
             UserTap(Assert.IsType<Home_ViewController>(root.VisibleViewController()).GetComponentInChildren<ProgressionOverlayView>().GarageButton);
             FrameLoop.Run(60);
             var garage = Assert.IsType<Garage_Storyboard>(root.VisibleViewController());
+            var garageHome = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController());
+            foreach (var learn in new[] { "_LearnCarsButton", "_LearnTrucksButton" })
+            {
+                // Learn Cars, then Learn Trucks, opens a modal over the garage's home; its close closes it.
+                UserTap(Field<Button>(garageHome, learn));
+                FrameLoop.Run(30);
+                var modal = garageHome.PresentedViewController;
+                Assert.True(modal != null && modal.gameObject.activeInHierarchy, learn + " opens no modal");
+                UserTap(modal.GetComponentInChildren<Button>());
+                FrameLoop.Run(30);
+                Assert.Null(garageHome.PresentedViewController);
+                Assert.True(modal == null);
+            }
             for (int i = 0; i < 2; i++)
             {
                 var tabs = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController())._TabController;
