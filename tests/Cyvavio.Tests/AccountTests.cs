@@ -826,7 +826,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void TheAccountFlowsLoginForgotPasswordRecoverSendsTheEnginesRecoveryMail()
+        public void TheAccountFlowsLoginForgotPasswordRecoverSendsTheEnginesRecoveryMailAndAWrongLoginsMessageStays()
         {
             var flow = SecondSystemsAccountFlowFromTheProfile();
             UserTap(flow.GetComponentInChildren<sb_AccountFlow_VTwoButton_View>().TopButton); // Login
@@ -840,6 +840,17 @@ namespace Cyvavio.Tests
             FrameLoop.Run(60);
             var login = flow.GetComponentInChildren<sb_AccountFlow_Input_View>();
             Assert.True(login != recovery && login.RightInputField.gameObject.activeSelf); // back on the login: driver name and password
+            Assert.Equal(Localization.Get("accounts.unified.error.recovery"), login.MessageText.text);
+
+            // A wrong login: the engine refuses it, and its message still reads a second later.
+            login.LeftInputField.text = "ace";
+            login.RightInputField.text = "wrongpw";
+            UserTap(login.ActionButton);
+            Assert.Single(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.loginWithUsernamePassword);
+            _engine.Deliver(new FromEngineMessage { accountLoginCallback = new AccountLoginCallback("", false, 2) });
+            FrameLoop.Run(30);
+            Assert.True(login.MessageText.gameObject.activeInHierarchy);
+            Assert.Equal(Localization.Get("accounts.unified.error.loginFailed"), login.MessageText.text);
         }
 
         // The second system's profile's account button, on an engine that turns New_Account_Flow on: the account flow.
