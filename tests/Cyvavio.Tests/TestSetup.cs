@@ -140,8 +140,11 @@ namespace Cyvavio.Tests
         protected static void WaffleMenuCellTapped(Cyvavio.Core.UI.Navigation.NavigationController nav, string label)
         {
             var globalNav = Assert.IsType<GlobalNavView>(nav.ForegroundView.GetSubview("global_nav_view"));
+            var blocker = globalNav.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_BlockerButton");
+            Assert.False(blocker.gameObject.activeInHierarchy); // a closed menu catches no tap meant for the screen
             UserTap(globalNav.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_MenuButton"));
             FrameLoop.Run(30);
+            Assert.True(blocker.gameObject.activeInHierarchy); // the open menu's blocker, which closes it
             UserTap(globalNav.GetComponentsInChildren<GlobalNavCell>().Single(c => c.CellLabel.text == label).CellButton);
             FrameLoop.Run(60);
         }
