@@ -98,15 +98,26 @@ namespace Cyvavio.Tests
             {
                 ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Store, true);
                 var home = BootToHomeOnACleanMachine();
-                var boost = new StoreItem("boost", "Boost", "", "", "", "$4.99", "$4.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, false, new ushort[0]);
+                var boost = new StoreItem("boost", "Boost", "", "", "", "$4.99", "$4.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, false, new ushort[] { 4 });
                 Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestStore);
                 _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost }) });
+                // The engine's virtual rewards on, and its loot table (which the start asked for) with the boost's bonus box.
+                _engine.Deliver(new FromEngineMessage { featureToggles = new FeatureToggles(new[] { new FeatureToggle("Virtual_Rewards", true) }) });
+                _engine.Deliver(new FromEngineMessage { updateLootDrops = new UpdateLootDrops(new[] { new LootDropBox(4, "silver box", "Loot_Silver", new LootDropReward[0]) }) });
                 UserTap(Field<OverdriveButton>(home, "_StoreButton"));
                 FrameLoop.Run(60);
                 var store = Assert.IsType<Store_Storyboard>(home.NavigationController.VisibleViewController());
                 var storeHome = Assert.IsType<StoreHome_ViewController>(store.VisibleViewController());
+                Assert.False(storeHome.Spinner.activeInHierarchy); // the catalogue is drawn
                 var cell = Assert.Single(storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>());
                 Assert.Equal("Boost", cell.ItemNameText.text);
+                Assert.Equal("store.addToCart", cell.AddToCartButton.GetComponentInChildren<OverdriveText>().DisplayText);
+
+                // The cell's bonus lists its box on the rewards pop-up, which its close hides.
+                UserTap(cell.VirtualRewardsButton);
+                Assert.Equal("silver box", Assert.Single(storeHome.VirtualRewardsPopup.GetComponentsInChildren<LootStash_LootCell>()).TitleText.text);
+                UserTap(storeHome.VirtualRewardsCloseButton);
+                Assert.False(storeHome.VirtualRewardsCloseButton.gameObject.activeInHierarchy);
                 UserTap(cell.AddToCartButton);
                 Assert.True(storeHome.NotificationBadge.activeSelf);
                 UserTap(storeHome.ReviewCartButton);

@@ -706,6 +706,36 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void APurchasesVirtualRewardsPopUpOverHomeListsEachBoxAndItsCloseHidesItWithItsButtons()
+        {
+            var home = BootPlayerToHome();
+            var nav = home.NavigationController;
+            // The engine turns its virtual rewards on; its loot drop table, which the start asked for, holds two boxes.
+            _engine.Deliver(new FromEngineMessage { featureToggles = new FeatureToggles(new[] { new FeatureToggle("Virtual_Rewards", true) }) });
+            Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestGameLootDropsUpdateAll);
+            _engine.Deliver(new FromEngineMessage { updateLootDrops = new UpdateLootDrops(new[] {
+                new LootDropBox(4, "silver box", "Loot_Silver", new LootDropReward[0]), new LootDropBox(5, "gold box", "Loot_Gold", new LootDropReward[0]) }) });
+            System.Func<bool> popUpButtonsShown = () => new[] { "VirtualRewardsCloseButton", "VirtualRewardsLootStashButton" }
+                .Any(b => Part<Button>(home, "VirtualRewardsPopup/" + b).gameObject.activeInHierarchy);
+            Assert.False(popUpButtonsShown());
+
+            // Back on Home from its settings, Home asks whether a purchase was made: one was, and its rewards are the two boxes.
+            UserTap(Part<Button>(home, "_SettingsButton"));
+            FrameLoop.Run(60);
+            UserTap(nav.NavigationBar.BackButton);
+            FrameLoop.Run(60);
+            home = Assert.IsType<Home_ViewController>(nav.VisibleViewController());
+            Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.wasPurchaseMade);
+            _engine.Deliver(new FromEngineMessage { didUserMakePurchaseCallback = new DidUserMakePurchaseCallback(true) });
+            Assert.Equal(ToEngineMessage.Tag.requestPollVRS, _engine.Sent.Last().GetTag());
+            _engine.Deliver(new FromEngineMessage { virtualRewardsReceivedCallback = new VirtualRewardsReceivedCallback(new ushort[] { 4, 5 }) });
+            Assert.Equal(new[] { "silver box", "gold box" }, home.transform.Find("VirtualRewardsPopup").GetComponentsInChildren<LootStash_LootCell>().Select(c => c.TitleText.text));
+
+            UserTap(Part<Button>(home, "VirtualRewardsPopup/VirtualRewardsCloseButton"));
+            Assert.False(popUpButtonsShown());
+        }
+
+        [Fact]
         public void APurchasesVirtualRewardsShowOverTheSecondSystemsHomeWhoseLootStashButtonOpensTheStash()
         {
             var sbHome = SecondSystemsHomeOnACleanMachine();
@@ -722,7 +752,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { virtualRewardsReceivedCallback = new VirtualRewardsReceivedCallback(new ushort[] { 4, 4 }) });
             FrameLoop.Run(30);
             var rewards = Assert.IsType<sb_VirtualRewardsModal>(nav.ModalView.ViewController);
-            Assert.Equal(2, rewards.GetComponentsInChildren<LootStash_LootCell>().Length);
+            Assert.Equal(new[] { "silver box", "silver box" }, rewards.GetComponentsInChildren<LootStash_LootCell>().Select(c => c.TitleText.text));
 
             UserTap(Part<Button>(rewards, "_VirtualRewardsLootStashButton"));
             FrameLoop.Run(30);

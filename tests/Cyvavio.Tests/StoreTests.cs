@@ -111,6 +111,7 @@ namespace Cyvavio.Tests
                 WaffleMenuCellTapped(nav, "Store");
                 var storeHome = Assert.IsType<sb_StoreHome_ViewController>(nav.NavigationView.ViewController);
                 Assert.False(storeHome.ReviewCartButton.interactable);
+                Assert.False(storeHome.Spinner.activeInHierarchy); // the catalogue is drawn
                 UserTap(Assert.Single(storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>()).AddToCartButton);
                 UserTap(storeHome.ReviewCartButton);
                 Assert.Equal("boost", Assert.Single(_engine.Sent.Last().addMultipleCartItems.cartItemUpdates).sku);
