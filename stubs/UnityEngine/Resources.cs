@@ -180,8 +180,9 @@ namespace UnityEngine
                 f.SetValue(c, JsonUtility.FromJson(v.Substring(v.IndexOf(':') + 1), f.FieldType));
             }
             foreach (var c in go.m_components.ToArray())
-                // A "field=^other" field last, once the field other holds its part (whichever is declared first).
-                foreach (var f in CloneUtil.AllFields(c.GetType(), typeof(Component)).OrderBy(f => links.Any(l => l[0] == f.Name && l[1].StartsWith("^"))))
+                // A "field=/A/B" field once the line's parts are built, as Unity wires a prefab's references after its hierarchy;
+                // a "field=^other" field last, once the field other holds its part (whichever is declared first).
+                foreach (var f in CloneUtil.AllFields(c.GetType(), typeof(Component)).OrderBy(f => links.Any(l => l[0] == f.Name && l[1].StartsWith("^"))).ThenBy(f => links.Any(l => l[0] == f.Name && l[1].StartsWith("/"))))
                 {
                     if (IsSerialized(f) && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
                         && links.Any(l => l[0] == f.Name && (l[1].StartsWith(">") || l[1].StartsWith("^"))))

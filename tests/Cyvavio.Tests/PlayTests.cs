@@ -691,7 +691,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void OpenPlaysTimeTrialSeatsACommanderAndACarWithMatchSetupsPickersAndItsGameShowsTheWaitThenTheLiningUp()
+        public void OpenPlaysTimeTrialSeatsACommanderAndACarWithMatchSetupsPickersWhoseScanCancelsBackToItsStartAndItsGameShowsTheWaitThenTheLiningUp()
         {
             Tap(Part(SecondSystemHome(), "_HostButton"));
             Tap(Part(Shown<imf_PlayMode_ViewController>().GetComponentsInChildren<imf_PlayModeListViewCell>()[1], "_Button")); // open play
@@ -745,7 +745,26 @@ namespace Cyvavio.Tests
             _engine.Deliver(Lobby(groundshock, skull));
             FrameLoop.Run(30);
             Tap(Part(setup, "_CreateGameButton"));
-            Shown<sb_TrackScan_ViewController>();
+
+            // Begin Scan, no Rescan or Begin Match yet; the engine scans. The scan's cancel, shown after its delay, resets the game;
+            // the engine's lobby back to collecting, the ready-to-scan step is back with the bar's back.
+            var scan = Shown<sb_TrackScan_ViewController>();
+            Assert.DoesNotContain(scan.GetComponentsInChildren<OverdriveButton>(), b => b.name == "_ReScanButton" || b.name == "_BeginMatchButton");
+            UserTap(Part(scan, "_BeginScanButton"));
+            var scanning = Lobby(groundshock, skull);
+            scanning.gameLobbyUpdate.gameLobbyState = Cyvavio.DriveEngine.GameService.GameLobbyState.Initializing;
+            _engine.Deliver(scanning);
+            _engine.Deliver(new FromEngineMessage { preGameStateUpdated = new PreGameStateUpdated(BaseStation.PreGameState.ScanningTrack) });
+            FrameLoop.Run(120);
+            var navBar = (sb_NavBar)_nav.ForegroundView.GetSubview("navbar");
+            Assert.True(navBar.BackButtonHidden);
+            _engine.Sent.Clear();
+            UserTap(Part(scan, "_CancelButton"));
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.resetGame);
+            _engine.Deliver(Lobby(groundshock, skull));
+            FrameLoop.Run(30);
+            Assert.Equal(new[] { true, false }, new[] { "_InitiateScan", "_TrackScan" }.Select(v => scan.transform.Find(v).gameObject.activeSelf));
+            Assert.False(navBar.BackButtonHidden);
             _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
             FrameLoop.Run(60);
             Assert.IsType<sb_TimeTrialGamepadView>(Field<sb_BaseGamepad_View>(Shown<sb_Gamepad_ViewController>(), "_CurrentGamepadView"));

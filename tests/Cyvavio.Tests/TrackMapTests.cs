@@ -243,22 +243,52 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void TheTrackScanScreenFollowsTheEnginesScanAndShowsItsErrorAsTheCodeSays()
+        public void TheTrackScanScreenFollowsTheEnginesScanWhoseCancelGoesBackToItsStartAndShowsItsErrorAsTheCodeSays()
         {
-            var scan = TrackScanFromHome(_engine, GameType.GAME_DEFINITION_ID_RACE);
+            FromEngineMessage lobby = null;
+            var scan = TrackScanFromHome(_engine, GameType.GAME_DEFINITION_ID_RACE, (detail, last) => lobby = last);
             var gs = ApplicationServices.GameService;
             var game = (GameV2_Storyboard)scan.NavigationController;
             GameObject initiate = scan.transform.Find("_InitiateScan").gameObject, scanning = scan.transform.Find("_TrackScan").gameObject;
+            Func<string[]> rescanAndBeginMatch = () => scan.GetComponentsInChildren<Button>().Select(b => b.name).Where(n => n == "_ReScanButton" || n == "_BeginMatchButton").ToArray();
             Assert.Equal(new[] { false, false, true, false }, PhaseViews(scan).Select(v => v.activeSelf)); // a new track: ready to scan
+            Assert.Empty(rescanAndBeginMatch());
+            // Begin Scan: the engine starts the game and scans.
+            Action beginScan = () =>
+            {
+                UserTap(initiate.transform.Find("_BeginScanButton").GetComponent<Button>());
+                lobby.gameLobbyUpdate.gameLobbyState = Cyvavio.DriveEngine.GameService.GameLobbyState.Initializing;
+                _engine.Deliver(lobby);
+                _engine.Deliver(new FromEngineMessage { preGameStateUpdated = new PreGameStateUpdated(PreGameState.ScanningTrack) });
+            };
 
-            _engine.Deliver(new FromEngineMessage { preGameStateUpdated = new PreGameStateUpdated(PreGameState.ScanningTrack) });
+            beginScan();
             Assert.Equal(new[] { false, false, false, true }, PhaseViews(scan).Select(v => v.activeSelf));
             Assert.False(game.NavigationBar.BackButtonHidden); // hidden once its fade ends
             FrameLoop.Run(30);
             Assert.True(game.NavigationBar.BackButtonHidden);
+            // A scan that doesn't end: the scan's cancel shows after its delay and resets the game; the engine's lobby
+            // back to collecting, the ready-to-scan step is back, and so is the bar's back.
+            var cancel = scanning.transform.Find("_CancelButton").GetComponent<Button>();
+            Assert.False(cancel.gameObject.activeSelf);
+            FrameLoop.Run(90);
+            _engine.Sent.Clear();
+            UserTap(cancel);
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.resetGame);
+            lobby.gameLobbyUpdate.gameLobbyState = Cyvavio.DriveEngine.GameService.GameLobbyState.CollectingData;
+            _engine.Deliver(lobby);
+            FrameLoop.Run(30);
+            Assert.Equal(new[] { false, false, true, false }, PhaseViews(scan).Select(v => v.activeSelf));
+            Assert.False(game.NavigationBar.BackButtonHidden);
+            Assert.Empty(rescanAndBeginMatch());
+
+            // Scanned again: the engine finds the track and is ready; Rescan and Begin Match show.
+            beginScan();
             _engine.Deliver(new FromEngineMessage { trackDetectionComplete = new TrackDetectionComplete(new[] { 33, 17, 18 }, Gen1TrackCode.Invalid, false, "SRR") });
             Assert.Equal("SRR", gs.PreviousTrackString);
+            _engine.Deliver(new FromEngineMessage { preGameStateUpdated = new PreGameStateUpdated(PreGameState.ReadyForGame) });
             Assert.True(scanning.activeSelf);
+            Assert.Equal(new[] { "_ReScanButton", "_BeginMatchButton" }, rescanAndBeginMatch());
 
             // A scan error resets the game and shows the alert named after the error.
             _engine.Sent.Clear();
