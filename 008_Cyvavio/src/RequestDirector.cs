@@ -2,12 +2,13 @@ using static Cyvavio.RequestService.Request;
 using Cyvavio.Core.UI.Navigation;
 
 /// <summary>
-/// Gives each screen a fresh request session, ending the previous one whenever a transition starts.
+/// Gives each screen a fresh request session, ending the previous one whenever a transition to another screen starts.
 /// </summary>
 public class RequestDirector : IGameDirector
 {
 	public RequestSession Session { get { return _Session; } }
 	RequestSession _Session;
+	ViewController _Dest;
 
 	public RequestDirector()
 	{
@@ -21,6 +22,10 @@ public class RequestDirector : IGameDirector
 
 	public void HandleTransitionStarted(ViewController src, ViewController dest, NavigationDirection dir)
 	{
+		// A pushed storyboard's first screen starts its own transition (and sends its requests) before the push's
+		// start, to the same screen: its session stays.
+		if (dest == _Dest) return;
+		_Dest = dest;
 		// The old session is ended before it is replaced, so requests from the screen being left
 		// are not carried into the next one.
 		_Session.EndSession();

@@ -92,21 +92,28 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void HomesStoreButtonOpensTheStoreHomeWithAStoreCellWhoseCartEmptiedOnItsSummaryLeavesNoBadge()
+        public void HomesStoreButtonOnAFirstVisitAsksForTheCatalogueDrawsTheEnginesItemsAndACellsCartEmptiedOnItsSummaryLeavesNoBadge()
         {
             using (StoreCountry())
             {
                 ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Store, true);
                 var home = BootToHomeOnACleanMachine();
                 var boost = new StoreItem("boost", "Boost", "", "", "", "$4.99", "$4.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, false, new ushort[0]);
-                Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestStore);
-                _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost }) });
+                var shield = new StoreItem("shield", "Shield", "", "", "", "$2.99", "$2.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, false, new ushort[0]);
+                Assert.Single(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestStore);
+
+                // Home's catalogue preload unanswered: the store's first visit asks again, and draws the engine's answer.
                 UserTap(Field<OverdriveButton>(home, "_StoreButton"));
                 FrameLoop.Run(60);
                 var store = Assert.IsType<Store_Storyboard>(home.NavigationController.VisibleViewController());
                 var storeHome = Assert.IsType<StoreHome_ViewController>(store.VisibleViewController());
-                var cell = Assert.Single(storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>());
-                Assert.Equal("Boost", cell.ItemNameText.text);
+                Assert.Equal(2, _engine.AllSent.Count(m => m.GetTag() == ToEngineMessage.Tag.requestStore));
+                _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost, shield }) });
+                FrameLoop.Run(30);
+                var cells = storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>();
+                Assert.Equal(new[] { "Boost", "Shield" }, cells.Select(c => c.ItemNameText.text));
+                Assert.Empty(Object.FindObjectsOfType<Cyvavio.Core.UI.Navigation.AlertView>());
+                var cell = cells[0];
                 UserTap(cell.AddToCartButton);
                 Assert.True(storeHome.NotificationBadge.activeSelf);
                 UserTap(storeHome.ReviewCartButton);
