@@ -611,14 +611,45 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void BackFromAChaptersMissionsWithTheBarsBackButtonTheChapterTappedAgainOpensOneMissionScreen()
+        public void AMissionsChallengeLeftWithTheBarsBackBeforeTheEngineAnswersSendsNothingAndTheChapterTappedAgainOpensOneMissionScreen()
         {
-            var nav = FirstMissionFromHome().NavigationController;
-            UserTap(nav.NavigationBar.BackButton);
+            var missions = FirstMissionFromHome();
+            var nav = missions.NavigationController;
+            UnityEngine.UI.Button Challenge(ChapterMissionSelectVC mission) { return mission.transform.Find("_ChallengeButton").GetComponent<UnityEngine.UI.Button>(); }
+            // The mission's Challenge, then the bar's back before the engine answers: the chapter select, no commander sent as
+            // the mission is left (only its detail's deselected emotion); its chapter tapped again opens one mission screen.
+            ChapterMissionSelectVC ChallengeThenBack(ChapterMissionSelectVC mission)
+            {
+                UserTap(Challenge(mission));
+                int sent = _engine.AllSent.Count();
+                UserTap(nav.NavigationBar.BackButton);
+                FrameLoop.Run(60);
+                Assert.DoesNotContain(_engine.AllSent.Skip(sent), m => m.GetTag() == ToEngineMessage.Tag.setSlotAI);
+                UserTap(Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView).GetComponentsInChildren<ChapterSelectCell>()[0].CellButton);
+                FrameLoop.Run(60);
+                Assert.Single(Enumerable.Range(0, nav.ViewControllerCount()), i => nav.ViewControllerAtIndex(i) is ChapterMissionSelectVC);
+                return Assert.IsType<ChapterMissionSelectVC>(SceneDirector.Instance.CurrentVisibleView);
+            }
+            missions = ChallengeThenBack(missions); // before the engine has made the lobby
+            TournamentLobbyAsked();
+            missions = ChallengeThenBack(missions);
+
+            // The Challenge answered: the engine seats the mission's commander, match setup; its back goes to the mission,
+            // where the commander is still seated when the Challenge is left again.
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            var ready = Cyvavio.DriveEngine.GameService.ClientLobbyState.LobbyReady;
+            var crashbot = missions.SelectedMission.Commander.CommanderId;
+            UserTap(Challenge(missions));
+            _engine.Deliver(TournamentLobby(3, 7, (0, me, ready)));
+            Assert.Equal(crashbot, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId);
+            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, crashbot));
+            _engine.Deliver(PlayTests.Connected(1));
+            _engine.Deliver(TournamentLobby(3, 7, (0, me, ready), (1, 1, ready)));
             FrameLoop.Run(60);
-            UserTap(Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView).GetComponentsInChildren<ChapterSelectCell>()[0].CellButton);
+            Assert.IsType<MatchSetup_ViewController>(SceneDirector.Instance.CurrentVisibleView);
+            UserTap(Assert.Single(UnityEngine.Object.FindObjectsOfType<Cyvavio.UI.NavigationBar>(), b => !b.BackButtonHidden).BackButton);
             FrameLoop.Run(60);
-            Assert.Single(Enumerable.Range(0, nav.ViewControllerCount()), i => nav.ViewControllerAtIndex(i) is ChapterMissionSelectVC);
+            ChallengeThenBack(Assert.IsType<ChapterMissionSelectVC>(SceneDirector.Instance.CurrentVisibleView));
         }
 
         [Fact]

@@ -46,6 +46,7 @@ namespace Cyvavio.RequestService
 
       private Cyvavio.Core.UI.Navigation.ViewController _ViewController;
       private List<Request> _requests = new List<Request>();
+      private bool _Ending;
 
       public RequestSession(Cyvavio.Core.UI.Navigation.ViewController view)
       {
@@ -60,6 +61,7 @@ namespace Cyvavio.RequestService
       public Cyvavio.Core.UI.Navigation.ViewController ViewController { get { return _ViewController; } }
       public void SendRequest (Request r)
       {
+        if (_Ending) { r.ExecuteCallback(false); return; } // sent by a callback as the session ends: fails unsent
         _requests.Add (r);
         r.Session = this;
         r.Send();
@@ -67,10 +69,11 @@ namespace Cyvavio.RequestService
 
       /// <summary>
       /// Stops timers and unhooks every request sent through this session, then reports failure to
-      /// any request whose callback has not run yet.
+      /// any request whose callback has not run yet; one sent while it ends fails at once.
       /// </summary>
       public void EndSession()
       {
+        _Ending = true;
         List<Request> copy = _requests.ToList();
 
         foreach (var r in copy)
@@ -83,8 +86,8 @@ namespace Cyvavio.RequestService
           r.UnregisterServerEvent();
           r.ExecuteCallback(false);
         }
-        _requests.RemoveAll(copy.Contains);
-        if (_requests.Count > 0) EndSession(); // what a callback above sent through this session
+        _requests.Clear();
+        _Ending = false;
       }
     }
 
