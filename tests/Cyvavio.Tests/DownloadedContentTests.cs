@@ -92,25 +92,32 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void HomesStoreButtonOpensTheStoreHomeWithAStoreCellWhoseCartEmptiedOnItsSummaryLeavesNoBadge()
+        public void HomesStoreButtonOnAFirstVisitAsksForTheCatalogueDrawsTheEnginesItemsAndACellsCartEmptiedOnItsSummaryLeavesNoBadge()
         {
             using (StoreCountry())
             {
                 ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Store, true);
                 var home = BootToHomeOnACleanMachine();
                 var boost = new StoreItem("boost", "Boost", "", "", "", "$4.99", "$4.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, false, new ushort[] { 4 });
-                Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestStore);
-                _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost }) });
+                var shield = new StoreItem("shield", "Shield", "", "", "", "$2.99", "$2.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, false, new ushort[0]);
+                Assert.Single(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestStore);
                 // The engine's virtual rewards on, and its loot table (which the start asked for) with the boost's bonus box.
                 _engine.Deliver(new FromEngineMessage { featureToggles = new FeatureToggles(new[] { new FeatureToggle("Virtual_Rewards", true) }) });
                 _engine.Deliver(new FromEngineMessage { updateLootDrops = new UpdateLootDrops(new[] { new LootDropBox(4, "silver box", "Loot_Silver", new LootDropReward[0]) }) });
+
+                // Home's catalogue preload unanswered: the store's first visit asks again, and draws the engine's answer.
                 UserTap(Field<OverdriveButton>(home, "_StoreButton"));
                 FrameLoop.Run(60);
                 var store = Assert.IsType<Store_Storyboard>(home.NavigationController.VisibleViewController());
                 var storeHome = Assert.IsType<StoreHome_ViewController>(store.VisibleViewController());
+                Assert.Equal(2, _engine.AllSent.Count(m => m.GetTag() == ToEngineMessage.Tag.requestStore));
+                _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost, shield }) });
+                FrameLoop.Run(30);
                 Assert.False(storeHome.Spinner.activeInHierarchy); // the catalogue is drawn
-                var cell = Assert.Single(storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>());
-                Assert.Equal("Boost", cell.ItemNameText.text);
+                var cells = storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>();
+                Assert.Equal(new[] { "Boost", "Shield" }, cells.Select(c => c.ItemNameText.text));
+                Assert.Empty(Object.FindObjectsOfType<Cyvavio.Core.UI.Navigation.AlertView>());
+                var cell = cells[0];
                 Assert.Equal("store.addToCart", cell.AddToCartButton.GetComponentInChildren<OverdriveText>().DisplayText);
 
                 // The cell's bonus lists its box on the rewards pop-up, which its close hides.
