@@ -8,7 +8,6 @@ public class RequestDirector : IGameDirector
 {
 	public RequestSession Session { get { return _Session; } }
 	RequestSession _Session;
-	ViewController _Dest;
 
 	public RequestDirector()
 	{
@@ -24,11 +23,10 @@ public class RequestDirector : IGameDirector
 	{
 		// A pushed storyboard's first screen starts its own transition (and sends its requests) before the push's
 		// start, to the same screen: its session stays.
-		if (dest == _Dest) return;
-		_Dest = dest;
+		if (dest == _Session.ViewController) return;
 		// The old session is ended before it is replaced, so requests from the screen being left
 		// are not carried into the next one.
 		_Session.EndSession();
-		_Session = new RequestSession();
+		_Session = new RequestSession(dest);
 	}
 }
