@@ -649,16 +649,25 @@ namespace Cyvavio.Tests
             var files = Part<Transform>(playback, "Files").GetComponentsInChildren<Button>().Select(b => b.GetComponentInChildren<Text>().text).Where(n => n.EndsWith(".txt"));
             Assert.Equal(new[] { "DevTest.txt", "DevTest2.txt" }, files.OrderBy(n => n));
 
-            // Each recording's cell, pressed and let go, plays its tap back: the loot stash shows again.
-            foreach (var name in new[] { "DevTest.txt", "DevTest2.txt" })
+            // Each recording's cell, pressed and let go, plays its tap back as many times as the page's count field says (empty:
+            // once): the loot stash shows again, once a play, each over the last; the player closes each.
+            var count = Part<InputField>(playback, "PlayTimes");
+            foreach (var (name, typed, plays) in new[] { ("DevTest.txt", "", 1), ("DevTest2.txt", "2", 2) })
             {
+                count.text = typed; // typed
                 var cell = Part<Transform>(playback, "Files").GetComponentsInChildren<Button>().Single(b => b.GetComponentInChildren<Text>().text == name);
                 ExecuteEvents.Execute(cell.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
                 ExecuteEvents.Execute(cell.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerUpHandler);
                 Assert.True(FrameLoop.RunUntil(() => Cyvavio.Core.UI.Automation.Automation.Instance.IsIdle, 300));
                 FrameLoop.Run(30);
-                UserTap(Part<Button>(Assert.IsType<LootStash_ViewController>(home.PresentedViewController), "_closeButton"));
-                FrameLoop.Run(30);
+                Assert.IsType<LootStash_ViewController>(home.PresentedViewController);
+                var stashes = home.GetComponentsInChildren<LootStash_ViewController>();
+                Assert.Equal(plays, stashes.Length);
+                foreach (var stash in stashes.Reverse())
+                {
+                    UserTap(Part<Button>(stash, "_closeButton"));
+                    FrameLoop.Run(30);
+                }
             }
 
             // A press held over a second asks on the root's foreground view; Yes deletes the file.
