@@ -711,7 +711,7 @@ namespace Cyvavio.Tests
                 Race(mission.SelectedMission.Commander.CommanderId, true);
                 resultsStars = ((UnityEngine.UI.Text)typeof(ProgressionOverlayView).GetField("_StarsText", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                     .GetValue(SceneDirector.Instance.CurrentVisibleView.GetComponentInChildren<ProgressionOverlayView>())).text;
-                Press(SceneDirector.Instance.CurrentVisibleView, "_ContinueButton");
+                Press(SceneDirector.Instance.CurrentVisibleView, "_ButtonsContainer/_ContinueButton");
                 _engine.Deliver(TournamentLobby(3, gameId + 1, (0, me, ready)));
                 FrameLoop.Run(60);
             }
@@ -720,11 +720,11 @@ namespace Cyvavio.Tests
             var crashbot = missions.SelectedMission.Commander.CommanderId;
             Challenge(missions, 7);
             Race(crashbot, false);
-            UserTap(SceneDirector.Instance.CurrentVisibleView.transform.Find("_RematchButton").GetComponent<UnityEngine.UI.Button>());
+            UserTap(SceneDirector.Instance.CurrentVisibleView.transform.Find("_ButtonsContainer/_RematchButton").GetComponent<UnityEngine.UI.Button>());
             _engine.Deliver(TournamentLobby(3, 8, (0, me, ready), (1, 1, ready)));
             FrameLoop.Run(60);
             Race(crashbot, true);
-            Press(SceneDirector.Instance.CurrentVisibleView, "_ContinueButton");
+            Press(SceneDirector.Instance.CurrentVisibleView, "_ButtonsContainer/_ContinueButton");
             _engine.Deliver(TournamentLobby(3, 9, (0, me, ready)));
             FrameLoop.Run(60);
 
@@ -765,9 +765,19 @@ namespace Cyvavio.Tests
 
             GameEnded(crashbot, true);
 
-            // The winner's Continue: the engine's rematch lobby, and the chapter select shows the stars, the second chapter open.
-            Press(SceneDirector.Instance.CurrentVisibleView, "_ContinueButton");
+            // The winner's Continue sends one rematch: until the engine's rematch lobby answers it, Continue tapped again and Home
+            // are refused (UserTap fails on them), and the answer lifts that lock. The chapter select shows the stars, the second
+            // chapter open.
+            var results = SceneDirector.Instance.CurrentVisibleView;
+            UnityEngine.UI.Button Button(string name) { return results.transform.Find("_ButtonsContainer/" + name).GetComponent<UnityEngine.UI.Button>(); }
+            int sent = _engine.AllSent.Count();
+            Press(results, "_ButtonsContainer/_ContinueButton");
+            Assert.ThrowsAny<Xunit.Sdk.XunitException>(() => UserTap(Button("_ContinueButton")));
+            Assert.ThrowsAny<Xunit.Sdk.XunitException>(() => UserTap(Button("_HomeButton")));
+            FrameLoop.Run(60);
+            Assert.Single(_engine.AllSent.Skip(sent), m => m.GetTag() == ToEngineMessage.Tag.rematch);
             _engine.Deliver(TournamentLobby(3, 8, (0, me, ready)));
+            Assert.True(Button("_HomeButton").IsInteractable());
             FrameLoop.Run(60);
             var cells = Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView).GetComponentsInChildren<ChapterSelectCell>();
             Assert.Equal("2/3", cells[0].StarsCount.text);
