@@ -666,6 +666,47 @@ namespace Cyvavio.Tests
             Assert.Equal("", _nav.Modal);
         }
 
+        // Open play from the promo, its host lobby made, and the bar's back twice to Home: Home drops that lobby, so
+        // Join makes a guest's game which the host found takes in, and the TOURNAMENT promo makes its tournament game.
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AfterOpenPlayFromThePromoAndBackHomeJoinJoinsAHostAndTheTournamentPromoMakesItsGame(bool tournament)
+        {
+            var home = SecondSystemHome();
+            OpenPlayPromo(home);
+            HostedLobby(ToEngineMessage.Tag.createHostGame, 6);
+            Shown<imf_GameMode_ViewController>();
+            Back();
+            Back();
+            home = Shown<sb_Home_ViewController>();
+            int before = _engine.AllSent.Count();
+            if (tournament)
+            {
+                _engine.Deliver(new FromEngineMessage { questRulesUpdated = new QuestRulesUpdated(new[] {
+                    new QuestRule("promo-tournament", false, "home.promo.tournament.title", "", "", "HomeNoticeTitleCaptionView", "tournament") }) });
+                Tap(home.GetComponentsInChildren<HomeCarouselViewCell>().Single(c => c.RuleId == "promo-tournament").CellButton);
+                Assert.Contains(_engine.AllSent.Skip(before), m => m.GetTag() == ToEngineMessage.Tag.setGameLobbyType && m.setGameLobbyType.lobbyType == GameLobbyType.Tournament);
+                return;
+            }
+            Tap(Part(home, "_JoinButton"));
+            Tap(Part(Shown<sb_JoinHost_ViewController>(), "_JoinButton"));
+            FrameLoop.Run(60);
+            Shown<sb_Client_ViewController>();
+            Assert.Contains(_engine.AllSent.Skip(before), m => m.GetTag() == ToEngineMessage.Tag.createClientGame);
+
+            // A host takes this device in as player 1: while the host picks players the guest says it is in the lobby.
+            _engine.Deliver(new FromEngineMessage { clientIdUpdated = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerId(1) });
+            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Remote, 0));
+            _engine.Deliver(PlayTests.NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+            _engine.Deliver(PlayTests.Connected(1));
+            var lobby = PlayTests.LobbyUpdate(6, (0, 0, ClientLobbyState.LobbyReady), (1, 1, ClientLobbyState.PreLobby));
+            lobby.gameLobbyUpdate.isLocal = false;
+            lobby.gameLobbyUpdate.hostState = HostPreGameLobbyState.PlayerSelection;
+            _engine.Deliver(lobby);
+            Assert.Equal(ClientLobbyState.InLobby, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.setClientState).setClientState.clientState);
+        }
+
         [Fact]
         public void WithContentUnlockOffOpenPlayFromThePromoAndSbPlayModeOpensARacesDetailWithItsMutatorsAndReachesMatchSetup()
         {
