@@ -187,9 +187,9 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void TheGaragesBackGoesOneStepAndACarUpgradesOrItemsShownAgainOpensOneScreenAndItsHomesBackGoesHome()
+        public void TheGaragesBackGoesOneStepAndACarUpgradesOrItemsShownAgainOpensOneScreenAndItsStoreShowsItsOwnBackAloneAndItsHomesBackGoesHome()
         {
-            var home = BootPlayerToHome();
+            var home = BootPlayerToHome(("Store", true));
             var root = home.NavigationController;
             UserTap(home.GetComponentInChildren<ProgressionOverlayView>().GarageButton);
             FrameLoop.Run(60);
@@ -232,6 +232,16 @@ namespace Cyvavio.Tests
                 UserTap(BackShown(garage)); // one step, to the garage's home
                 FrameLoop.Run(60);
                 Assert.Equal(1, garage.ViewControllerCount());
+            }
+            using (StoreCountry())
+            {
+                // The garage home's Store shows one back, its own, over no bar's; it goes back to the garage's home, whose bar's back shows again.
+                UserTap(Field<OverdriveButton>(garage.VisibleViewController(), "_StoreButton"));
+                FrameLoop.Run(60);
+                var storeHome = Assert.IsType<StoreHome_ViewController>(Assert.IsType<Store_Storyboard>(garage.VisibleViewController()).VisibleViewController());
+                Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<NavigationBar>(), b => !b.BackButtonHidden);
+                UserTap(storeHome.StoreTabView.BackButton);
+                FrameLoop.Run(60);
             }
             UserTap(BackShown(garage));
             FrameLoop.Run(60);
