@@ -32,10 +32,10 @@ namespace Cyvavio.Tests
             return (T)screen.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
         }
 
-        Home_ViewController BootToHomeOnACleanMachine()
+        Home_ViewController BootToHomeOnACleanMachine(params (string feature, bool on)[] engineToggles)
         {
             Application.persistentDataPath = Path.GetDirectoryName(TempFile("x"));
-            return BootPlayerToHome();
+            return BootPlayerToHome(engineToggles);
         }
 
         [Fact]
@@ -162,16 +162,19 @@ namespace Cyvavio.Tests
         [Fact]
         public void HomesDirectedPlayListClaimsATaskAndClosesBackToHome()
         {
-            ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Directed_Play, true);
-            var home = BootToHomeOnACleanMachine();
+            var home = BootToHomeOnACleanMachine(("Directed_Play", true));
+            // Before the engine's tasks, the widget shows one button: the standard one.
+            var widget = Field<DirectedPlay_Widget>(home, "_DirectedPlayWidgetController");
+            Assert.Same(Field<OverdriveButton>(widget, "_ButtonStandard"), Assert.Single(widget.GetComponentsInChildren<OverdriveButton>()));
             GameType.RefreshGameTypes(); // the engine's game types, which the list's game modes name
             _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] {
                 new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
                 new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]) }) });
             var done = new DirectedTaskContainer(77, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.Navigation__ItemShop, 0),
                 new DirectedTaskEventModifier[0]), DirectedTaskStatus.CompletedNotClaimed, 0, 250, "", "");
+            FrameLoop.Step(); // the engine answers Home's request for its tasks a frame later at the soonest
             _engine.Deliver(new FromEngineMessage { directedTaskDataSync = new DirectedTaskDataSync(new[] { done }, 3600) });
-            Field<OverdriveButton>(Field<DirectedPlay_Widget>(home, "_DirectedPlayWidgetController"), "_ButtonClaim").onClick.Invoke();
+            UserTap(Field<OverdriveButton>(widget, "_ButtonClaim"));
             FrameLoop.Run(60);
             var tasks = Assert.IsType<DirectedPlay_VC>(home.NavigationController.VisibleViewController());
             _engine.Deliver(new FromEngineMessage { directedTaskDataSync = new DirectedTaskDataSync(new[] { done }, 3600) });

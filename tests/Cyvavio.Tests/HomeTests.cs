@@ -179,6 +179,8 @@ namespace Cyvavio.Tests
         public void HomeButtonsLeadToTheScreensOfTheRootStoryboard()
         {
             var home = BootToHome();
+            // Directed play is off (the start's toggles): none of its widget's buttons shows.
+            Assert.Empty(home.GetComponentInChildren<DirectedPlay_Widget>(true).GetComponentsInChildren<Button>());
             var nav = home.NavigationController;
             var expected = new (string button, System.Type screen)[] {
                 ("_JoinAFriendButton", typeof(Client_Storyboard)),
