@@ -111,7 +111,7 @@ namespace Cyvavio.Tests
                 var store = Assert.IsType<Store_Storyboard>(home.NavigationController.VisibleViewController());
                 var storeHome = Assert.IsType<StoreHome_ViewController>(store.VisibleViewController());
                 Assert.Equal(2, _engine.AllSent.Count(m => m.GetTag() == ToEngineMessage.Tag.requestStore));
-                _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost, shield }) });
+                _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost, shield, StoreCatalogTests.TrackPack() }) });
                 FrameLoop.Run(30);
                 Assert.False(storeHome.Spinner.activeInHierarchy); // the catalogue is drawn
                 var cells = storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>();
@@ -141,6 +141,10 @@ namespace Cyvavio.Tests
                 storeHome = Assert.IsType<StoreHome_ViewController>(store.VisibleViewController());
                 Assert.False(storeHome.NotificationBadge.activeSelf);
                 Assert.Equal("0", storeHome.ReviewCartButtonQuantityText.text);
+
+                // The tab bar's tracks tab shows the track pack, and its back goes to Home.
+                StoreCatalogTests.TracksTabShowsTheTrackPackThenBack(storeHome.StoreTabView);
+                Assert.IsType<Home_ViewController>(home.NavigationController.VisibleViewController());
             }
         }
 

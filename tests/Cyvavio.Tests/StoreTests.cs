@@ -76,6 +76,24 @@ namespace Cyvavio.Tests
             return new GameUpgrade(addOn, effect, "1");
         }
 
+        /// <summary>The catalogue's item of a second category: its tab is the store's second.</summary>
+        internal static StoreItem TrackPack()
+        {
+            return new StoreItem("pack", "Track pack", "", "", "", "$9.99", "$9.99", true, StoreCategory.StoreCategoryTracks, "tracks", "", 3, false, new ushort[0]);
+        }
+
+        /// <summary>The store's tab bar lists the categories of a catalogue of cars and the track pack; its tracks tab,
+        /// tapped, shows the track pack alone; then the bar's back is tapped.</summary>
+        internal static void TracksTabShowsTheTrackPackThenBack(TabView storeTabView)
+        {
+            var tabs = storeTabView.TabBarListView.GetComponentsInChildren<TabBar_ItemCell>();
+            Assert.Equal(new[] { "cars", "tracks", "", "", "" }, tabs.Select(t => t.TabText.text));
+            UserTap(tabs[1].TabButton);
+            Assert.Equal("Track pack", Assert.Single(storeTabView.GetComponentsInChildren<StoreItem_Cell>()).ItemNameText.text);
+            UserTap(storeTabView.BackButton);
+            FrameLoop.Run(60);
+        }
+
         [Fact]
         public void ItemShopUpgradesComeFromTheEngineAndADuplicateIdKeepsTheFirst()
         {
@@ -105,7 +123,7 @@ namespace Cyvavio.Tests
                 var nav = HomesDevRowLoadNewStoryboardSystem().NavigationController;
                 Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestStore);
                 var boost = new StoreItem("boost", "Boost", "", "", "", "$4.99", "$4.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, false, new ushort[0]);
-                _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost }) });
+                _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost, TrackPack() }) });
 
                 // The waffle menu's store: its item added, Review cart sends it, and the engine's cart opens the summary.
                 WaffleMenuCellTapped(nav, "Store");
@@ -128,12 +146,10 @@ namespace Cyvavio.Tests
                 Assert.Same(summary, nav.NavigationView.ViewController);
                 var alert = Assert.Single(nav.ForegroundView.GetSubviews().OfType<Cyvavio.Core.UI.Navigation.AlertView>());
 
-                // The alert's OK goes back to the store, whose tab bar's back goes to Home.
+                // The alert's OK goes back to the store, whose tab bar's tracks tab shows the track pack, and whose back goes to Home.
                 UserTap(alert.GetComponentsInChildren<UnityEngine.UI.Button>().Single(b => b.name == "_OKButton"));
                 FrameLoop.Run(60);
-                storeHome = Assert.IsType<sb_StoreHome_ViewController>(nav.NavigationView.ViewController);
-                UserTap(storeHome.StoreTabView.BackButton);
-                FrameLoop.Run(60);
+                TracksTabShowsTheTrackPackThenBack(Assert.IsType<sb_StoreHome_ViewController>(nav.NavigationView.ViewController).StoreTabView);
                 Assert.IsType<sb_Home_ViewController>(nav.NavigationView.ViewController);
             }
         }

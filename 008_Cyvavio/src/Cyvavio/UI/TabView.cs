@@ -75,6 +75,11 @@ namespace Cyvavio.UI
     {
       base.Awake();
       OnLayoutListView += HandleLayout;
+      if (TabBarListView != null)
+      {
+        // The bar's own data source reloads it when it starts, so its cells are labelled at each layout.
+        TabBarListView.OnLayoutListView += HandleTabBarLayout;
+      }
       if (BackButton != null)
       {
         BackButton.onClick.AddListener(() => {
@@ -118,6 +123,16 @@ namespace Cyvavio.UI
         barDataSource.TabBarItems = items;
       }
       TabBarListView.ReloadData();
+    }
+
+    private void HandleTabBarLayout()
+    {
+      TabViewDataSource dataSource = DataSource as TabViewDataSource;
+      if (dataSource == null)
+      {
+        return;
+      }
+      List<TabBarItem> items = dataSource.GetTabBarItems();
       for (int i = 0; i < TabBarListView.Count; i++)
       {
         ListViewCell tabCell = TabBarListView.Get(i);
