@@ -78,12 +78,7 @@ namespace Cyvavio.RequestService
 
         foreach (var r in copy)
         {
-          if (r._Timer != null)
-          {
-            r._Timer.Stop();
-            r._Timer.Dispose();
-          }
-          r.UnregisterServerEvent();
+          EndRequest(r);
           r.ExecuteCallback(false);
         }
         _requests.Clear();
@@ -270,7 +265,7 @@ namespace Cyvavio.RequestService
     protected static bool GetExpired(Request r) { return r.IsExpired; }
     protected static void SetInGroup(Request r, bool isInGroup) { r._IsInGroup = isInGroup; }
     protected static void SendRequest (Request r) { r.Send(); }
-    protected static void EndRequest (Request r) { r.UnregisterServerEvent(); if (r._Timer != null) { r._Timer.Stop(); r._Timer.Dispose(); } }
+    protected static void EndRequest (Request r) { if (r._Timer != null) { r._Timer.Stop(); r._Timer.Dispose(); } r.UnregisterServerEvent(); }
     #endregion
   }
 
