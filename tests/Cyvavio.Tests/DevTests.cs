@@ -60,7 +60,7 @@ namespace Cyvavio.Tests
                 Cyvavio.Core.UI.Components.ThemeSystem.Create();
                 new GameObject("ResourceCache").AddComponent<ResourceCache>();
                 var dev = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/Dev/ODDev")).GetComponent<ODDev>();
-                // The pages the prefab lists.
+                // No prefab line or code gives the panel its tabs: the test hands it two, the info pages' prefabs.
                 dev.titles.AddRange(new[] { "System", "Game" });
                 dev.canvases.Add(Resources.Load<GameObject>("UIPrefabs/Dev/ODDSysInfo"));
                 dev.canvases.Add(Resources.Load<GameObject>("UIPrefabs/Dev/ODDGameInfo"));
