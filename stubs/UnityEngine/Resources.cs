@@ -8,7 +8,8 @@
 //   prefab's own child A/B (named objects the code finds by name), made empty where the line names no part; "/A=>path" is its own child A built from that line, a part no field holds (a button a script finds as its parent's child). The prefab is built with those components; each serialized
 //   reference field still null gets a blank placeholder of its type, as a prefab wires them (but a Toggle's group: none), and a serialized string still null is "".
 //   "field:JSON", in a tab column of its own (kept whole), is the serialized value a prefab stores in that field (a number, a list of
-//   structs, ...), read as JsonUtility reads it; "m_IsActive:false" stores the prefab inactive; "m_TagString:Tag" is its tag.
+//   structs, ...), read as JsonUtility reads it; "m_IsActive:false" stores the prefab inactive; "m_TagString:Tag" is its tag;
+//   "m_AnchoredPosition:{"x":0,"y":100}" is where its RectTransform is stored.
 // - ScriptableObject assets from "path.json", read into their serialized fields.
 // - text from "path.txt/.json/.bytes/.xml/.csv".
 // - art (Sprite, Texture2D, AudioClip, Font, Material, ...) as a blank placeholder.
@@ -174,6 +175,8 @@ namespace UnityEngine
                 if (name == "m_IsActive") { go.m_activeSelf = bool.Parse(v.Substring(v.IndexOf(':') + 1).Trim()); continue; }
                 // "m_TagString:Tag": the prefab's tag (GameObject.FindWithTag finds its instances by it).
                 if (name == "m_TagString") { go.tag = v.Substring(v.IndexOf(':') + 1).Trim(); continue; }
+                // "m_AnchoredPosition:{...}": the place its RectTransform is stored at (a panel a script slides in from there).
+                if (name == "m_AnchoredPosition") { ((RectTransform)go.transform).anchoredPosition = JsonUtility.FromJson<Vector2>(v.Substring(v.IndexOf(':') + 1)); continue; }
                 var c = go.m_components.FirstOrDefault(x => x.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
                 if (c == null) throw new InvalidOperationException("prefabs.tsv: no field " + name + " for " + path);
                 var f = c.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);

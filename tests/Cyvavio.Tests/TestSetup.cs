@@ -136,15 +136,29 @@ namespace Cyvavio.Tests
             return HomesDevRowLoadNewStoryboardSystem();
         }
 
-        /// <summary>The second system's waffle menu opened from its bar and its cell with that label tapped, as a user.</summary>
+        /// <summary>The second system's waffle menu opened from its bar, closed by its blocker, opened again and its cell
+        /// with that label tapped, as a user.</summary>
         protected static void WaffleMenuCellTapped(Cyvavio.Core.UI.Navigation.NavigationController nav, string label)
         {
             var globalNav = Assert.IsType<GlobalNavView>(nav.ForegroundView.GetSubview("global_nav_view"));
             var blocker = globalNav.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_BlockerButton");
+            var menuButton = globalNav.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_MenuButton");
+            var cells = globalNav.GetComponentsInChildren<GlobalNavCell>();
+            System.Func<float[]> cellsHeights = () => cells.Select(c => globalNav.transform.InverseTransformPoint(c.transform.position).y).ToArray();
+            var closed = cellsHeights();
             Assert.False(blocker.gameObject.activeInHierarchy); // a closed menu catches no tap meant for the screen
-            UserTap(globalNav.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_MenuButton"));
+            UserTap(menuButton);
             FrameLoop.Run(30);
             Assert.True(blocker.gameObject.activeInHierarchy); // the open menu's blocker, which closes it
+            // The menu's panel slides its cells in from its hidden place, one view height off, and back there on close.
+            var height = ((RectTransform)globalNav.transform).rect.height;
+            var hidden = cellsHeights().Select(y => y + height).ToArray();
+            Assert.Equal(hidden, closed);
+            UserTap(blocker);
+            FrameLoop.Run(30);
+            Assert.Equal(hidden, cellsHeights());
+            UserTap(menuButton);
+            FrameLoop.Run(30);
             UserTap(globalNav.GetComponentsInChildren<GlobalNavCell>().Single(c => c.CellLabel.text == label).CellButton);
             FrameLoop.Run(60);
         }
