@@ -190,6 +190,9 @@ public class HomeCarouselView : View {
   {
     DAS.Debug("Home.HandleRulesChanged", "Rules Changed");
     ClearCarousel();
+    _ContentCells = new List<HomeCarouselViewCell>();
+    _RotatorList = new List<GameObject>();
+    SetupLogo();
     InitCarousel();
   }
 

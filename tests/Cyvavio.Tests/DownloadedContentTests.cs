@@ -53,6 +53,7 @@ namespace Cyvavio.Tests
                 Assert.Equal(new[] { "HomeNoticeTitleCaptionIconView", "HomeNoticeTitleCaptionView", "HomeNoticeIconView" }, cells.Select(c => c.name.Replace("(Clone)", "")));
                 Assert.Equal(new[] { "home.promo.garage.title", "home.promo.tracks.title", "" }, cells.Select(c => c.TitleText.text));
                 Assert.All(cells, c => Assert.NotNull(c.IconImage.sprite)); // its image from the server
+                CarouselListsTheLogoAndCellsOnceAndScrollsPastItsFirstInterval(home, "promo-garage", "promo-tracks", "promo-openplay");
 
                 UserTap(cells[1].CellButton);
                 FrameLoop.Run(60);
@@ -62,6 +63,21 @@ namespace Cyvavio.Tests
             {
                 System.Globalization.CultureInfo.CurrentUICulture = culture;
             }
+        }
+
+        // The carousel as filled: the logo, the cells, the logo its scroll ends on; the user stays on Home past one scroll
+        // interval (the start's config: 5 s), and the carousel turns to its next cell with no exception.
+        internal static void CarouselListsTheLogoAndCellsOnceAndScrollsPastItsFirstInterval(Component home, params string[] cells)
+        {
+            var shown = home.GetComponentsInChildren<HomeCarouselViewCell>();
+            Assert.Equal(new[] { "logo" }.Concat(cells).Concat(new[] { "logo" }), shown.Select(c => c.RuleId));
+            var exceptions = new System.Collections.Generic.List<string>();
+            System.Action<string, LogType> logged = (message, type) => { if (type == LogType.Exception) exceptions.Add(message); };
+            Debug.onLog += logged;
+            try { FrameLoop.Run(6 * 30); }
+            finally { Debug.onLog -= logged; }
+            Assert.Empty(exceptions);
+            Assert.True(shown[0].transform.parent.localPosition.x < 0); // turned away from the logo
         }
 
         [Fact]

@@ -605,11 +605,13 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { featureToggles = new FeatureToggles(toggles.Select(t => new FeatureToggle(t.name, t.on)).ToArray()) });
         }
 
-        // Home's OPENPLAY promo, shown once the engine's quest rules (none of its own) come in after Home asked.
-        protected void OpenPlayPromo(sb_Home_ViewController home)
+        // Home's OPENPLAY promo, shown once the engine's quest rules (none of its own) come in after Home asked; where the
+        // user first stays on Home, its carousel as Home's (the same view).
+        protected void OpenPlayPromo(sb_Home_ViewController home, bool staysOnHome = false)
         {
             Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestQuestRules);
             _engine.Deliver(new FromEngineMessage { questRulesUpdated = new QuestRulesUpdated(new QuestRule[0]) });
+            if (staysOnHome) DownloadedContentTests.CarouselListsTheLogoAndCellsOnceAndScrollsPastItsFirstInterval(home, "promo-garage", "promo-tracks", "promo-openplay");
             Tap(home.GetComponentsInChildren<HomeCarouselViewCell>().Single(c => c.RuleId == "promo-openplay").CellButton);
         }
 
@@ -642,7 +644,7 @@ namespace Cyvavio.Tests
         public void OpenPlayFromThePromoAndThePlayModesListsTheModesWithBattleLockedAndARaceReachesMatchSetupWhoseBladeSetsItsGoal()
         {
             var home = SecondSystemHome();
-            OpenPlayPromo(home);
+            OpenPlayPromo(home, staysOnHome: true);
             HostedLobby(ToEngineMessage.Tag.createHostGame, 6);
             Shown<imf_GameMode_ViewController>();
             Back();
