@@ -174,25 +174,30 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { updateGameTypes = new UpdateGameTypes(new[] {
                 new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(6, 2, "Race", "laps", new string[0], new int[0]),
                 new Cyvavio.DriveEngine.ExternalInterface.MetaGame.GameDefinition(1, 2, "Battle", "points", new string[0], new int[0]) }) });
-            var done = new DirectedTaskContainer(77, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.Navigation__ItemShop, 0),
-                new DirectedTaskEventModifier[0]), DirectedTaskStatus.CompletedNotClaimed, 0, 250, "", "");
+            // The start's task (a race won against commander 1), done, and one to host a game: each has icons.
+            var start = UnityPlayer.Player.StartMessage("onGetDirectedTaskMeta").onGetDirectedTaskMeta.taskMetas.Single(m => m.name == "crashbot_win");
+            var done = new DirectedTaskContainer(start.eventId, start.eventData, DirectedTaskStatus.CompletedNotClaimed, 0, 250, start.titleKey, start.bodyKey);
+            var host = new DirectedTaskContainer(78, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.HostGame, 0),
+                new DirectedTaskEventModifier[0]), DirectedTaskStatus.NotCompletedNotClaimed, 1, 100, "", "");
             FrameLoop.Step(); // the engine answers Home's request for its tasks a frame later at the soonest
-            _engine.Deliver(new FromEngineMessage { directedTaskDataSync = new DirectedTaskDataSync(new[] { done }, 3600) });
+            _engine.Deliver(new FromEngineMessage { directedTaskDataSync = new DirectedTaskDataSync(new[] { done, host }, 3600) });
             UserTap(Field<OverdriveButton>(widget, "_ButtonClaim"));
             FrameLoop.Run(60);
             var tasks = Assert.IsType<DirectedPlay_VC>(home.NavigationController.VisibleViewController());
-            _engine.Deliver(new FromEngineMessage { directedTaskDataSync = new DirectedTaskDataSync(new[] { done }, 3600) });
-            var row = Assert.Single(tasks.GetComponentsInChildren<DirectedTaskController>());
+            _engine.Deliver(new FromEngineMessage { directedTaskDataSync = new DirectedTaskDataSync(new[] { done, host }, 3600) });
+            var rows = tasks.GetComponentsInChildren<DirectedTaskController>();
+            Assert.Equal(2, rows.Length);
+            Assert.Equal(new[] { 2, 1 }, rows.Select(r => r.GetComponentsInChildren<DirectedTaskIconView>().Length)); // mode and commander; host
 
-            Field<OverdriveButton>(row, "_FooterClaimButton").onClick.Invoke();
+            UserTap(Field<OverdriveButton>(rows[0], "_FooterClaimButton"));
             var overlay = Assert.IsType<DirectedPlayClaimOverlay_VC>(tasks.PresentedViewController);
             _engine.Sent.Clear();
-            overlay.ClaimOverlayButton.onClick.Invoke();
-            Assert.Equal(77ul, _engine.Sent[0].claimDirectedTask.eventId);
+            UserTap(overlay.ClaimOverlayButton);
+            Assert.Equal(start.eventId, _engine.Sent[0].claimDirectedTask.eventId);
             FrameLoop.Run(30);
 
             var nav = home.NavigationController;
-            Field<OverdriveButton>(tasks, "_CloseButton").onClick.Invoke();
+            UserTap(Field<OverdriveButton>(tasks, "_CloseButton"));
             FrameLoop.Run(60);
             Assert.IsType<Home_ViewController>(nav.VisibleViewController());
         }

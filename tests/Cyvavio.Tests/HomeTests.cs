@@ -662,11 +662,13 @@ namespace Cyvavio.Tests
         {
             var sbHome = SecondSystemsHomeOnACleanMachine();
             var nav = sbHome.NavigationController;
-            // The engine's answer to Home's request for the directed tasks: one, not seen yet.
-            var task = new DirectedTaskContainer(501, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.TestPrimaryEvent, 0), new DirectedTaskEventModifier[0]),
-                DirectedTaskStatus.Active, 0, 50, "task.win.title", "task.win.body");
-            System.Action tasksFromTheEngine = () => _engine.Deliver(new FromEngineMessage { directedTaskDataSync = new DirectedTaskDataSync(new[] { task }, 60000) });
-            Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestDirectedTaskDataSync);
+            // The engine's answer to Home's request for the directed tasks: one, to host a game (it has an icon), not seen yet.
+            var task = new DirectedTaskContainer(501, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.HostGame, 0), new DirectedTaskEventModifier[0]),
+                DirectedTaskStatus.NotCompletedNotClaimed, 0, 50, "task.win.title", "task.win.body");
+            var tasks = new[] { task };
+            int answered = 0; // each answer only once the app has asked again
+            System.Action tasksFromTheEngine = () => { Assert.True(_engine.AllSent.Count(m => m.GetTag() == ToEngineMessage.Tag.requestDirectedTaskDataSync) > answered++);
+                _engine.Deliver(new FromEngineMessage { directedTaskDataSync = new DirectedTaskDataSync(tasks, 60000) }); };
             tasksFromTheEngine();
             var widget = sbHome.GetComponentInChildren<sb_DirectedPlay_Widget>();
             Assert.Equal("1 directedPlay.homeWidget.new", Part<Text>(widget, "_TextNew").text);
@@ -677,7 +679,29 @@ namespace Cyvavio.Tests
             tasksFromTheEngine();
             Assert.Single(directedPlay.GetComponentsInChildren<DirectedTaskController>());
 
-            // Its close goes Home, whose widget now shows the task as seen.
+            // Back at Home, the start's task (a race won against commander 1) is done: Claim, to the list, whose row for it claims it.
+            UserTap(Part<Button>(directedPlay, "_CloseButton"));
+            FrameLoop.Run(60);
+            sbHome = Assert.IsType<sb_Home_ViewController>(nav.NavigationView.ViewController);
+            var start = UnityPlayer.Player.StartMessage("onGetDirectedTaskMeta").onGetDirectedTaskMeta.taskMetas.Single(m => m.name == "crashbot_win");
+            var done = new DirectedTaskContainer(start.eventId, start.eventData, DirectedTaskStatus.CompletedNotClaimed, 1, 50, start.titleKey, start.bodyKey);
+            tasks = new[] { done, task };
+            tasksFromTheEngine();
+            UserTap(Part<Button>(sbHome.GetComponentInChildren<sb_DirectedPlay_Widget>(), "_ButtonClaim"));
+            FrameLoop.Run(60);
+            directedPlay = Assert.IsType<sb_DirectedPlay_ViewController>(nav.NavigationView.ViewController);
+            tasksFromTheEngine();
+            var rows = directedPlay.GetComponentsInChildren<DirectedTaskController>();
+            Assert.Equal(2, rows.Length);
+            UserTap(Part<Button>(rows[0], "_FooterClaimButton"));
+            FrameLoop.Run(30);
+            UserTap(Assert.IsType<sb_DirectedPlayClaim_Modal>(nav.ModalView.ViewController).ClaimOverlayButton);
+            Assert.Equal(start.eventId, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.claimDirectedTask).claimDirectedTask.eventId);
+            FrameLoop.Run(30);
+            done.status = DirectedTaskStatus.Claimed;
+            tasksFromTheEngine();
+
+            // Its close goes Home, whose widget now shows the tasks as seen, none left to claim.
             UserTap(Part<Button>(directedPlay, "_CloseButton"));
             FrameLoop.Run(60);
             sbHome = Assert.IsType<sb_Home_ViewController>(nav.NavigationView.ViewController);
