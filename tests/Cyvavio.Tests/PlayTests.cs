@@ -654,8 +654,10 @@ namespace Cyvavio.Tests
             Tap(Part(modes[4], "_Button"));
             Assert.IsType<ContentLockedView>(_nav.ForegroundView.GetSubview("locked_content"));
 
-            // Race (the engine's lobby's): match setup, whose bar's blade opens the mode's detail; its goal goes to the lobby.
+            // Race, on a lobby of its own (the back to the play modes dropped the promo's): match setup, whose bar's blade
+            // opens the mode's detail; its goal goes to the lobby.
             Tap(Part(modes[0], "_Button"));
+            HostedLobby(ToEngineMessage.Tag.createHostGame, 6);
             Shown<sb_MatchSetup_ViewController>();
             Tap(_nav.ForegroundView.GetSubview("navbar").GetComponentInChildren<BladeView>().ConfigureButton);
             var detail = Assert.IsType<sb_GameModeDetail_Modal>(_nav.ModalView.ViewController);
@@ -819,15 +821,32 @@ namespace Cyvavio.Tests
             Assert.IsType<sb_TimeTrialLiningUpModal>(_nav.ModalView.ViewController);
         }
 
+        // The bar's back to the play modes drops the mode's lobby: the tournament then makes its own game, and back from it
+        // the test track its own practice lobby, neither taking the request's shortcut onto the lobby left behind.
         [Fact]
-        public void ThePlayModesTestTrackReachesMatchSetupOnAPracticeLobby()
+        public void ThePlayModesTestTrackReachesMatchSetupOnAPracticeLobbyAndBackTheTournamentAndThenTheTestTrackMakeLobbiesOfTheirOwn()
         {
+            // The test track makes its practice lobby (the engine's, once asked) and reaches match setup.
+            void TestTrack()
+            {
+                int asked = _engine.AllSent.Count();
+                Tap(Part(Shown<imf_PlayMode_ViewController>().GetComponentsInChildren<imf_PlayModeListViewCell>()[2], "_Button"));
+                Assert.Contains(_engine.AllSent.Skip(asked), m => m.GetTag() == ToEngineMessage.Tag.createHostGame);
+                HostedLobby(ToEngineMessage.Tag.createHostGame, 6);
+                Assert.Equal(17u, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
+                HostedLobby(ToEngineMessage.Tag.selectGameType, 17);
+                Shown<sb_MatchSetup_ViewController>();
+            }
             Tap(Part(SecondSystemHome(), "_HostButton"));
-            Tap(Part(Shown<imf_PlayMode_ViewController>().GetComponentsInChildren<imf_PlayModeListViewCell>()[2], "_Button"));
-            HostedLobby(ToEngineMessage.Tag.createHostGame, 6);
-            Assert.Equal(17u, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
-            HostedLobby(ToEngineMessage.Tag.selectGameType, 17);
-            Shown<sb_MatchSetup_ViewController>();
+            TestTrack();
+            Back();
+            int before = _engine.AllSent.Count();
+            Tap(Part(Shown<imf_PlayMode_ViewController>().GetComponentsInChildren<imf_PlayModeListViewCell>()[0], "_Button")); // the tournament
+            Assert.Contains(_engine.AllSent.Skip(before), m => m.GetTag() == ToEngineMessage.Tag.setGameLobbyType && m.setGameLobbyType.lobbyType == GameLobbyType.Tournament);
+            HostedLobby(ToEngineMessage.Tag.createLocalGame, 6);
+            Shown<sb_Campaign_ViewController>();
+            Back();
+            TestTrack();
         }
 
         [Fact]
