@@ -398,18 +398,33 @@ namespace Cyvavio.Tests
             }
         }
 
-        [Fact]
-        public void AGuestWaitsForAHostThenJoinsItsLobbyAndMovesOnWhenTheHostPicksTheGame()
+        // Home's Join a Friend, from the boot: the wait's one back returns to Home; joined, the back asks first, and
+        // the confirm leaves for Home, or else the guest moves on when the host picks the game.
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AGuestWaitsForAHostThenJoinsItsLobbyAndMovesOnWhenTheHostPicksTheGame(bool leave)
         {
-            Cyvavio.Core.UI.Components.ThemeSystem.Create();
-            new GameObject("ResourceCache").AddComponent<ResourceCache>(); // the boot scene's cache
-            GameTypesFromTheEngine();
-            var join = PrefabLoader.Instance.InstantiatePrefab("Client_Storyboard_OD").GetComponent<Client_Storyboard>();
+            var home = BootPlayerToHome();
+            var nav = home.NavigationController;
+            System.Func<OverdriveButton> join = () => (OverdriveButton)typeof(Home_ViewController).GetField("_JoinAFriendButton", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(Assert.IsType<Home_ViewController>(nav.VisibleViewController())); // Home is made anew on each return
+            System.Func<OverdriveButton> back = () => Assert.Single(Object.FindObjectsOfType<NavigationBar>(), b => b.BackButton != null && b.BackButton.gameObject.activeInHierarchy).BackButton;
+            UserTap(join());
             FrameLoop.Run(90);
-            var wait = Assert.IsType<ClientWait_ViewController>(join.VisibleViewController());
+            Assert.IsType<ClientWait_ViewController>(Assert.IsType<Client_Storyboard>(nav.VisibleViewController()).VisibleViewController());
+            UserTap(back());
+            FrameLoop.Run(60);
+            Assert.IsType<Home_ViewController>(nav.VisibleViewController());
+
+            int before = _engine.AllSent.Count();
+            UserTap(join());
+            FrameLoop.Run(90);
+            var client = Assert.IsType<Client_Storyboard>(nav.VisibleViewController());
+            var wait = Assert.IsType<ClientWait_ViewController>(client.VisibleViewController());
             // No lobby after a second: the guest's game is made anew and waits before the lobby.
-            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.createClientGame);
-            Assert.Equal(ClientLobbyState.PreLobby, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setClientState).setClientState.clientState);
+            Assert.Contains(_engine.AllSent.Skip(before), m => m.GetTag() == ToEngineMessage.Tag.createClientGame);
+            Assert.Equal(ClientLobbyState.PreLobby, _engine.AllSent.Skip(before).Last(m => m.GetTag() == ToEngineMessage.Tag.setClientState).setClientState.clientState);
 
             // A host takes this device in as player 1; while the host picks players the guest says it is in the lobby.
             _engine.Deliver(new FromEngineMessage { clientIdUpdated = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerId(1) });
@@ -421,8 +436,21 @@ namespace Cyvavio.Tests
             lobby.gameLobbyUpdate.isLocal = false;
             lobby.gameLobbyUpdate.hostState = HostPreGameLobbyState.PlayerSelection;
             _engine.Deliver(lobby);
-            Assert.Equal(ClientLobbyState.InLobby, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setClientState).setClientState.clientState);
+            Assert.Equal(ClientLobbyState.InLobby, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.setClientState).setClientState.clientState);
             Assert.EndsWith("player0", ((UnityEngine.UI.Text)typeof(ClientWait_ViewController).GetField("_HostName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wait)).text);
+
+            if (leave)
+            {
+                // Joined, the back asks first; its confirm leaves for Home.
+                UserTap(back());
+                FrameLoop.Run(60);
+                var alert = Assert.Single(wait.GetComponentsInChildren<AlertView>());
+                Assert.Same(wait, client.VisibleViewController());
+                UserTap(Assert.Single(alert.GetComponentsInChildren<UnityEngine.UI.Button>(), b => b.GetComponentInChildren<UnityEngine.UI.Text>().text == "cyvavioButton.confirm"));
+                FrameLoop.Run(60);
+                Assert.IsType<Home_ViewController>(nav.VisibleViewController());
+                return;
+            }
 
             // The host moves on to the game: so does the guest, whose match setup tells the engine it is ready.
             lobby = LobbyUpdate(6, (0, 0, ClientLobbyState.LobbyReady), (1, 1, ClientLobbyState.InLobby));
@@ -430,9 +458,9 @@ namespace Cyvavio.Tests
             lobby.gameLobbyUpdate.hostState = HostPreGameLobbyState.GameSelection;
             _engine.Deliver(lobby);
             FrameLoop.Run(60);
-            var game = Assert.IsType<GameV2_Storyboard>(join.VisibleViewController());
+            var game = Assert.IsType<GameV2_Storyboard>(client.VisibleViewController());
             Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController());
-            Assert.Equal(ClientLobbyState.LobbyReady, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setClientState).setClientState.clientState);
+            Assert.Equal(ClientLobbyState.LobbyReady, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.setClientState).setClientState.clientState);
         }
 
         [Fact]
