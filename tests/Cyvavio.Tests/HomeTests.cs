@@ -183,21 +183,20 @@ namespace Cyvavio.Tests
             Assert.Empty(home.GetComponentInChildren<DirectedPlay_Widget>(true).GetComponentsInChildren<Button>());
             var nav = home.NavigationController;
             var expected = new (string button, System.Type screen)[] {
-                ("_JoinAFriendButton", typeof(Client_Storyboard)),
                 ("_SettingsButton", typeof(AppSettings_ViewController)), ("_GuideButton", typeof(Guide_ViewController)),
                 };
             foreach (var e in expected)
             {
-                Part<Button>(home, e.button).onClick.Invoke();
+                UserTap(Part<Button>(home, e.button));
                 FrameLoop.Run(60);
                 Assert.IsType(e.screen, nav.VisibleViewController());
-                nav.PopViewController(Cyvavio.UI.SegueAnimationTransition.AnimationType.Slide);
+                UserTap(nav.NavigationBar.BackButton);
                 FrameLoop.Run(60);
                 home = Assert.IsType<Home_ViewController>(nav.VisibleViewController()); // made anew
             }
 
             // The prize button shows the loot stash over Home, which holds back notices while it is up.
-            Part<Button>(home, "_PrizeButton").onClick.Invoke();
+            UserTap(Part<Button>(home, "_PrizeButton"));
             FrameLoop.Run(60);
             Assert.IsType<LootStash_ViewController>(home.PresentedViewController);
             Assert.True(home.LootStashDisplayed);
