@@ -346,12 +346,15 @@ public class StoreHome_ViewController : ViewController
       }
     }
     StoreTabView.ReloadData();
-    // Handlers are attached to the binding of the active tab cell after each reload. Every call
-    // adds them again and nothing here removes them.
-    var storeTabCell = (StoreTab_Cell)StoreTabView.ActiveTabCell;
-    var binding = (StoreItem_CellBinding)storeTabCell.StoreItemListView.CellBinding;
-    binding.DidPressApplePay += OnApplePayButtonPressed;
-    binding.DidPressVirtualRewards += OnVirtualRewardsPressed;
+    // The reload makes each tab's page anew, with its own item list and binding: each page's
+    // binding gets the handlers once, as the tab bar shows every page.
+    for (i = 0; i < StoreTabView.Count; i++)
+    {
+      var storeTabCell = (StoreTab_Cell)StoreTabView.Get(i);
+      var binding = (StoreItem_CellBinding)storeTabCell.StoreItemListView.CellBinding;
+      binding.DidPressApplePay += OnApplePayButtonPressed;
+      binding.DidPressVirtualRewards += OnVirtualRewardsPressed;
+    }
   }
 
   private void UpdateCartUI()

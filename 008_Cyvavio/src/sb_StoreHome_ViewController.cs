@@ -288,12 +288,15 @@ public class sb_StoreHome_ViewController : ViewController
 
     StoreTabView.ReloadData();
 
-    // Handlers are attached only to the tab cell active after the reload. Each call to
-    // UpdateStoreUI adds them again.
-    StoreTab_Cell tabCell = (StoreTab_Cell)StoreTabView.ActiveTabCell;
-    StoreItem_CellBinding cellBinding = (StoreItem_CellBinding)tabCell.StoreItemListView.CellBinding;
-    cellBinding.DidPressApplePay += OnApplePayButtonPressed;
-    cellBinding.DidPressVirtualRewards += OnVirtualRewardsPressed;
+    // The reload makes each tab's page anew, with its own item list and binding: each page's
+    // binding gets the handlers once, as the tab bar shows every page.
+    for (int i = 0; i < StoreTabView.Count; i++)
+    {
+      StoreTab_Cell tabCell = (StoreTab_Cell)StoreTabView.Get(i);
+      StoreItem_CellBinding cellBinding = (StoreItem_CellBinding)tabCell.StoreItemListView.CellBinding;
+      cellBinding.DidPressApplePay += OnApplePayButtonPressed;
+      cellBinding.DidPressVirtualRewards += OnVirtualRewardsPressed;
+    }
   }
 
   private void UpdateCartUI()

@@ -98,12 +98,12 @@ namespace Cyvavio.Tests
             {
                 ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Store, true);
                 var home = BootToHomeOnACleanMachine();
-                var boost = new StoreItem("boost", "Boost", "", "", "", "$4.99", "$4.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, false, new ushort[] { 4 });
+                var boost = new StoreItem("boost", "Boost", "", "", "", "$4.99", "$4.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, true, new ushort[] { 4 });
                 var shield = new StoreItem("shield", "Shield", "", "", "", "$2.99", "$2.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, false, new ushort[0]);
                 Assert.Single(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestStore);
-                // The engine's virtual rewards on, and its loot table (which the start asked for) with the boost's bonus box.
+                // The engine's virtual rewards on, and its loot table (which the start asked for) with the bonus boxes.
                 _engine.Deliver(new FromEngineMessage { featureToggles = new FeatureToggles(new[] { new FeatureToggle("Virtual_Rewards", true) }) });
-                _engine.Deliver(new FromEngineMessage { updateLootDrops = new UpdateLootDrops(new[] { new LootDropBox(4, "silver box", "Loot_Silver", new LootDropReward[0]) }) });
+                _engine.Deliver(StoreCatalogTests.LootTable());
 
                 // Home's catalogue preload unanswered: the store's first visit asks again, and draws the engine's answer.
                 UserTap(Field<OverdriveButton>(home, "_StoreButton"));
@@ -143,8 +143,17 @@ namespace Cyvavio.Tests
                 Assert.Equal("0", storeHome.ReviewCartButtonQuantityText.text);
 
                 // The tab bar's tracks tab shows the track pack, and its back goes to Home.
-                StoreCatalogTests.TracksTabShowsTheTrackPackThenBack(storeHome.StoreTabView);
-                Assert.IsType<Home_ViewController>(home.NavigationController.VisibleViewController());
+                StoreCatalogTests.TracksTabShowsTheTrackPackThenBack(storeHome);
+                home = Assert.IsType<Home_ViewController>(home.NavigationController.VisibleViewController());
+
+                // Home's store-tracks promo opens the store on its tracks tab, whose bar's cars tab shows the kit, whose bonus lists its box.
+                _engine.Deliver(new FromEngineMessage { questRulesUpdated = new QuestRulesUpdated(new[] {
+                    new QuestRule("promo-store", false, "home.promo.store.title", "", "", "HomeNoticeTitleCaptionView", "store-tracks") }) });
+                UserTap(home.GetComponentsInChildren<HomeCarouselViewCell>().Single(c => c.RuleId == "promo-store").CellButton);
+                FrameLoop.Run(60);
+                storeHome = Assert.IsType<StoreHome_ViewController>(Assert.IsType<Store_Storyboard>(home.NavigationController.VisibleViewController()).VisibleViewController());
+                Assert.Equal(1u, storeHome.StoreTabView.CurrentTab);
+                StoreCatalogTests.TabsBonusListsItsBox(storeHome, 0, "Boost", "silver box");
             }
         }
 

@@ -76,21 +76,43 @@ namespace Cyvavio.Tests
             return new GameUpgrade(addOn, effect, "1");
         }
 
-        /// <summary>The catalogue's item of a second category: its tab is the store's second.</summary>
+        /// <summary>The catalogue's item of a second category: its tab is the store's second; its bonus, the gold box.</summary>
         internal static StoreItem TrackPack()
         {
-            return new StoreItem("pack", "Track pack", "", "", "", "$9.99", "$9.99", true, StoreCategory.StoreCategoryTracks, "tracks", "", 3, false, new ushort[0]);
+            return new StoreItem("pack", "Track pack", "", "", "", "$9.99", "$9.99", true, StoreCategory.StoreCategoryTracks, "tracks", "", 3, false, new ushort[] { 5 });
         }
 
-        /// <summary>The store's tab bar lists the categories of a catalogue of cars and the track pack; its tracks tab,
-        /// tapped, shows the track pack alone; then the bar's back is tapped.</summary>
-        internal static void TracksTabShowsTheTrackPackThenBack(TabView storeTabView)
+        /// <summary>The engine's loot table, which the start asked for: the boxes of the store's bonuses.</summary>
+        internal static FromEngineMessage LootTable()
         {
-            var tabs = storeTabView.TabBarListView.GetComponentsInChildren<TabBar_ItemCell>();
+            return new FromEngineMessage { updateLootDrops = new UpdateLootDrops(new[] {
+                new LootDropBox(4, "silver box", "Loot_Silver", new LootDropReward[0]), new LootDropBox(5, "gold box", "Loot_Gold", new LootDropReward[0]) }) };
+        }
+
+        /// <summary>The store's tab bar lists the categories of a catalogue of a kit on sale (cars) and the track pack, the
+        /// sale banner on the cars tab alone; that tab, tapped, shows the item, whose bonus lists its box on the store's
+        /// rewards pop-up, once, which the pop-up's close hides; the tab's items are returned.</summary>
+        internal static StoreItem_Cell[] TabsBonusListsItsBox(Component storeHome, int tab, string item, string box)
+        {
+            var tabView = storeHome.GetComponentInChildren<TabView>();
+            var tabs = tabView.TabBarListView.GetComponentsInChildren<TabBar_ItemCell>();
             Assert.Equal(new[] { "cars", "tracks", "", "", "" }, tabs.Select(t => t.TabText.text));
-            UserTap(tabs[1].TabButton);
-            Assert.Equal("Track pack", Assert.Single(storeTabView.GetComponentsInChildren<StoreItem_Cell>()).ItemNameText.text);
-            UserTap(storeTabView.BackButton);
+            Assert.Equal(new[] { true, false, false, false, false }, tabs.Select(t => t.BannerImage.gameObject.activeInHierarchy));
+            UserTap(tabs[tab].TabButton);
+            var cells = tabView.GetComponentsInChildren<StoreItem_Cell>();
+            UserTap(cells.Single(c => c.ItemNameText.text == item).VirtualRewardsButton);
+            var popup = storeHome.transform.Find("VirtualRewardsPopup");
+            Assert.Equal(box, Assert.Single(popup.GetComponentsInChildren<LootStash_LootCell>()).TitleText.text);
+            UserTap(popup.GetComponentsInChildren<UnityEngine.UI.Button>().Single(b => b.name == "VirtualRewardsCloseButton"));
+            return cells;
+        }
+
+        /// <summary>The store's tracks tab, tapped on its bar, shows the track pack alone, whose bonus lists its box; then the
+        /// bar's back is tapped.</summary>
+        internal static void TracksTabShowsTheTrackPackThenBack(Component storeHome)
+        {
+            Assert.Equal("Track pack", Assert.Single(TabsBonusListsItsBox(storeHome, 1, "Track pack", "gold box")).ItemNameText.text);
+            UserTap(storeHome.GetComponentInChildren<TabView>().BackButton);
             FrameLoop.Run(60);
         }
 
@@ -119,10 +141,11 @@ namespace Cyvavio.Tests
             {
                 Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x")); // a clean machine
                 StandInSetDevFeaturesEnabled(1);
-                BootPlayerToHome();
+                BootPlayerToHome(("Virtual_Rewards", true));
                 var nav = HomesDevRowLoadNewStoryboardSystem().NavigationController;
                 Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestStore);
-                var boost = new StoreItem("boost", "Boost", "", "", "", "$4.99", "$4.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, false, new ushort[0]);
+                _engine.Deliver(LootTable());
+                var boost = new StoreItem("boost", "Boost", "", "", "", "$4.99", "$4.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, true, new ushort[] { 4 });
                 _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost, TrackPack() }) });
 
                 // The waffle menu's store: its item added, Review cart sends it, and the engine's cart opens the summary.
@@ -149,8 +172,17 @@ namespace Cyvavio.Tests
                 // The alert's OK goes back to the store, whose tab bar's tracks tab shows the track pack, and whose back goes to Home.
                 UserTap(alert.GetComponentsInChildren<UnityEngine.UI.Button>().Single(b => b.name == "_OKButton"));
                 FrameLoop.Run(60);
-                TracksTabShowsTheTrackPackThenBack(Assert.IsType<sb_StoreHome_ViewController>(nav.NavigationView.ViewController).StoreTabView);
-                Assert.IsType<sb_Home_ViewController>(nav.NavigationView.ViewController);
+                TracksTabShowsTheTrackPackThenBack(Assert.IsType<sb_StoreHome_ViewController>(nav.NavigationView.ViewController));
+                var home = Assert.IsType<sb_Home_ViewController>(nav.NavigationView.ViewController);
+
+                // Home's store-tracks promo opens the store on its tracks tab, whose bar's cars tab shows the kit, whose bonus lists its box.
+                _engine.Deliver(new FromEngineMessage { questRulesUpdated = new QuestRulesUpdated(new[] {
+                    new QuestRule("promo-store", false, "home.promo.store.title", "", "", "HomeNoticeTitleCaptionView", "store-tracks") }) });
+                UserTap(home.GetComponentsInChildren<HomeCarouselViewCell>().Single(c => c.RuleId == "promo-store").CellButton);
+                FrameLoop.Run(60);
+                storeHome = Assert.IsType<sb_StoreHome_ViewController>(nav.NavigationView.ViewController);
+                Assert.Equal(1u, storeHome.StoreTabView.CurrentTab);
+                TabsBonusListsItsBox(storeHome, 0, "Boost", "silver box");
             }
         }
 

@@ -141,6 +141,11 @@ namespace Cyvavio.UI
         {
           label.text = items[i].TabTitle;
         }
+        TabBar_ItemCell barCell = tabCell as TabBar_ItemCell;
+        if (barCell != null && barCell.BannerImage != null)
+        {
+          barCell.BannerImage.gameObject.SetActive(i < items.Count && items[i].ShouldShowBanner);
+        }
         Button button = tabCell.GetComponentInChildren<Button>(true);
         if (button != null)
         {
