@@ -1590,6 +1590,10 @@ namespace Cyvavio.Tests
         public void TheCampaignsAboutOpensTheMissionsDetailUntilItsBack()
         {
             var home = SecondSystemHome(); // on the start's directed tasks
+            // The engine's answer to Home's request for the tasks: one, to view a mission's detail.
+            var task = new DirectedTaskContainer(77, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.ViewMissionDetail, 3), new DirectedTaskEventModifier[0]),
+                DirectedTaskStatus.Active, 0, 50, "task.detail.title", "task.detail.body");
+            TasksFromTheEngine(_engine, task);
             Tap(Part(home, "_HostButton"));
             Tap(Part(Shown<imf_PlayMode_ViewController>().GetComponentsInChildren<imf_PlayModeListViewCell>()[0], "_Button")); // the campaign
             HostedLobby(ToEngineMessage.Tag.createLocalGame, 6);
@@ -1597,8 +1601,35 @@ namespace Cyvavio.Tests
             Tap(Part(mission._StarObjectivesView, "_AboutButton"));
             var detail = Assert.IsType<sb_MissionDetail_View>(_nav.ForegroundView.GetSubview("missiondetail"));
             Assert.Equal("crashbot", Field<UnityEngine.UI.Text>(detail, "_Title").text);
+            // The detail raises its task, which the engine reports done: the celebration, claimed, closes over the detail.
+            Assert.Equal(DirectedTaskPrimaryType.ViewMissionDetail, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.raiseDirectedTaskEvent).raiseDirectedTaskEvent.eventData.primaryEvent.primaryType);
+            TheCelebrationsClaimShowsTheCoinCardAndClaimsTheTaskOnce(_engine, _nav, task);
             Tap(Part(detail, "_BackButton"));
             Assert.Null(_nav.ForegroundView.GetSubview("missiondetail"));
+        }
+
+        // The engine's answer to the app's request for the directed tasks.
+        internal static void TasksFromTheEngine(EngineSide engine, params DirectedTaskContainer[] tasks)
+        {
+            Assert.Contains(engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestDirectedTaskDataSync);
+            engine.Deliver(new FromEngineMessage { directedTaskDataSync = new DirectedTaskDataSync(tasks, 60000) });
+        }
+
+        // The engine reports the task done: its celebration over that navigation, whose Claim shows the task's coins on a coin
+        // card, whose tap claims the task once and closes the celebration.
+        internal static void TheCelebrationsClaimShowsTheCoinCardAndClaimsTheTaskOnce(EngineSide engine, NavigationController nav, DirectedTaskContainer task)
+        {
+            engine.Deliver(new FromEngineMessage { onDirectedTaskComplete = new OnDirectedTaskComplete(task.eventId) });
+            Assert.Equal("unlock_celebration_modal", nav.Modal);
+            FrameLoop.Run(30);
+            var celebration = nav.ModalView.GetComponentInChildren<CelebrationDirectedTaskView>();
+            Tap(Part(celebration, "_FooterClaimButton"));
+            var claim = Assert.IsType<CoinClaimView>(celebration.GetSubview("coin_claim_view"));
+            Assert.Equal("\u00a2" + task.coinReward, Field<UnityEngine.UI.Text>(claim.CoinCardContainer.GetComponentInChildren<ItemCard_View>(), "ItemName").text);
+            Tap(claim.ClaimOverlayButton);
+            Assert.Equal(task.eventId, Assert.Single(engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.claimDirectedTask).claimDirectedTask.eventId);
+            Assert.Null(nav.ModalView);
+            Assert.True(celebration == null);
         }
     }
 }

@@ -503,11 +503,15 @@ namespace Cyvavio.Tests
             try
             {
                 StandInSetDevFeaturesEnabled(1);
-                BootToHome();
+                BootToHome(onThisEngine: true);
                 ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Store, true); // as the engine's toggles set it
                 var sbHome = HomesDevRowLoadNewStoryboardSystem();
                 var nav = sbHome.NavigationController;
                 var globalNav = Assert.IsType<GlobalNavView>(nav.ForegroundView.GetSubview("global_nav_view"));
+                // The engine's answer to Home's request for the tasks: one, to drive a power-up around, which the guide raises.
+                var task = new DirectedTaskContainer(78, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.DrivePowerUpAround, 2), new DirectedTaskEventModifier[0]),
+                    DirectedTaskStatus.Active, 0, 50, "task.guide.title", "task.guide.body");
+                SecondSystemCampaignTests.TasksFromTheEngine(_engine, task);
 
                 // The store tab's badge says "new" (nothing in the cart, no sale).
                 var storeBadge = globalNav.GetComponentInChildren<GlobalNavStoreBadge>();
@@ -522,7 +526,7 @@ namespace Cyvavio.Tests
                 Assert.IsType<sb_GarageHome_ViewController>(nav.NavigationView.ViewController);
                 BarsBack<sb_Home_ViewController>(nav);
                 globalNav = Assert.IsType<GlobalNavView>(nav.ForegroundView.GetSubview("global_nav_view"));
-                globalNav.GetComponentsInChildren<Button>(true).Single(b => b.name == "_MenuButton").onClick.Invoke();
+                UserTap(globalNav.GetComponentsInChildren<Button>(true).Single(b => b.name == "_MenuButton"));
                 FrameLoop.Run(30);
                 tabs = globalNav.GetComponentsInChildren<GlobalNavCell>();
 
@@ -530,11 +534,14 @@ namespace Cyvavio.Tests
                 string opened = null;
                 System.Action<string, LogType> logged = (message, type) => { if (message.StartsWith("OpenURL: ")) opened = message.Substring(9); };
                 Debug.onLog += logged;
-                tabs[2].CellButton.onClick.Invoke();
+                UserTap(tabs[2].CellButton);
                 Debug.onLog -= logged;
                 Assert.Equal(GlobalNavView.GUIDE_URL, opened);
                 FrameLoop.Run(30);
                 Assert.True(globalNav.GetComponentsInChildren<Button>(true).Single(b => b.name == "_MenuButton").gameObject.activeSelf);
+                // Its task raised, which the engine reports done: the celebration over Home, claimed, closes.
+                Assert.Equal(DirectedTaskPrimaryType.DrivePowerUpAround, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.raiseDirectedTaskEvent).raiseDirectedTaskEvent.eventData.primaryEvent.primaryType);
+                SecondSystemCampaignTests.TheCelebrationsClaimShowsTheCoinCardAndClaimsTheTaskOnce(_engine, nav, task);
 
                 globalNav.GetComponentsInChildren<Button>(true).Single(b => b.name == "_MenuButton").onClick.Invoke();
                 FrameLoop.Run(30);
