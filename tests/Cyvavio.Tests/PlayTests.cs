@@ -740,7 +740,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void WithContentUnlockOffOpenPlayFromThePromoAndSbPlayModeOpensARacesDetailWithItsMutatorsAndReachesMatchSetup()
+        public void WithContentUnlockOffOpenPlayFromThePromoAndSbPlayModeOpensARacesDetailWithItsMutatorsAndReachesMatchSetupAndBackTheTournamentMakesALobbyOfItsOwn()
         {
             Tap(Part(SbPlayMode(), "_OpenPlayButton"));
             var modes = Shown<sb_GameMode_ViewController>().GetComponentsInChildren<GameModeSelectCell>();
@@ -761,6 +761,17 @@ namespace Cyvavio.Tests
             Tap(Part(mutators, "_closeButton"));
             Tap(Part(detail, "_SelectButton"));
             Shown<sb_MatchSetup_ViewController>();
+
+            // The bar's back to the play modes drops the race's lobby: the tournament makes a game of its own, not taking
+            // the request's shortcut onto the race's game with its mutator.
+            Back();
+            Back();
+            Back();
+            int before = _engine.AllSent.Count();
+            Tap(Part(Shown<sb_PlayMode_ViewController>(), "_TournamentButton"));
+            Assert.Contains(_engine.AllSent.Skip(before), m => m.GetTag() == ToEngineMessage.Tag.createHostGame);
+            HostedLobby(ToEngineMessage.Tag.createHostGame, 6);
+            Shown<sb_Campaign_ViewController>();
         }
 
         [Fact]
