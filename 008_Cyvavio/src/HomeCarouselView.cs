@@ -190,6 +190,7 @@ public class HomeCarouselView : View {
   {
     DAS.Debug("Home.HandleRulesChanged", "Rules Changed");
     ClearCarousel();
+    _currentIndex = 0;
     _ContentCells = new List<HomeCarouselViewCell>();
     _RotatorList = new List<GameObject>();
     SetupLogo();

@@ -38,11 +38,14 @@ namespace Cyvavio.Tests
             return BootPlayerToHome(engineToggles);
         }
 
-        [Fact]
-        public void HomesPromoCarouselShowsACellOfEachKindTheServerHoldsAndATappedCellOpensItsLink()
+        [Theory]
+        [InlineData("en-US")]
+        [InlineData("en-GB")]
+        [InlineData("de-DE")]
+        public void HomesPromoCarouselShowsACellOfEachKindTheServerHoldsAndATappedCellOpensItsLink(string device)
         {
             var culture = System.Globalization.CultureInfo.CurrentUICulture;
-            System.Globalization.CultureInfo.CurrentUICulture = new System.Globalization.CultureInfo("en-US"); // a country the promos name
+            System.Globalization.CultureInfo.CurrentUICulture = new System.Globalization.CultureInfo(device); // a country the promos name
             try
             {
                 var home = BootToHomeOnACleanMachine();
@@ -53,9 +56,9 @@ namespace Cyvavio.Tests
                 Assert.Equal(new[] { "HomeNoticeTitleCaptionIconView", "HomeNoticeTitleCaptionView", "HomeNoticeIconView" }, cells.Select(c => c.name.Replace("(Clone)", "")));
                 Assert.Equal(new[] { "home.promo.garage.title", "home.promo.tracks.title", "" }, cells.Select(c => c.TitleText.text));
                 Assert.All(cells, c => Assert.NotNull(c.IconImage.sprite)); // its image from the server
-                CarouselListsTheLogoAndCellsOnceAndScrollsPastItsFirstInterval(home, "promo-garage", "promo-tracks", "promo-openplay");
+                CarouselListsTheLogoAndCellsOnceAndScrollsPastItsFirstInterval(home, _engine, "promo-garage", "promo-tracks", "promo-openplay");
 
-                UserTap(cells[1].CellButton);
+                UserTap(home.GetComponentsInChildren<HomeCarouselViewCell>().Single(c => c.RuleId == "promo-tracks").CellButton);
                 FrameLoop.Run(60);
                 Assert.IsType<Tracks_Storyboard>(home.NavigationController.VisibleViewController());
             }
@@ -66,18 +69,33 @@ namespace Cyvavio.Tests
         }
 
         // The carousel as filled: the logo, the cells, the logo its scroll ends on; the user stays on Home past one scroll
-        // interval (the start's config: 5 s), and the carousel turns to its next cell with no exception.
-        internal static void CarouselListsTheLogoAndCellsOnceAndScrollsPastItsFirstInterval(Component home, params string[] cells)
+        // interval (the start's config: 5 s), and the carousel turns to its next cell with no exception. At its third place
+        // the engine changes its rules (again none of its own): the carousel, filled anew, turns from its first place.
+        internal static void CarouselListsTheLogoAndCellsOnceAndScrollsPastItsFirstInterval(Component home, EngineSide engine, params string[] cells)
         {
             var shown = home.GetComponentsInChildren<HomeCarouselViewCell>();
             Assert.Equal(new[] { "logo" }.Concat(cells).Concat(new[] { "logo" }), shown.Select(c => c.RuleId));
+            var container = shown[0].transform.parent;
+            var places = new System.Collections.Generic.List<float>();
             var exceptions = new System.Collections.Generic.List<string>();
             System.Action<string, LogType> logged = (message, type) => { if (type == LogType.Exception) exceptions.Add(message); };
             Debug.onLog += logged;
-            try { FrameLoop.Run(6 * 30); }
+            try
+            {
+                FrameLoop.Run(6 * 30);
+                places.Add(container.localPosition.x);
+                FrameLoop.Run(5 * 30);
+                places.Add(container.localPosition.x);
+                Assert.Contains(engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestQuestRules);
+                engine.Deliver(new FromEngineMessage { questRulesUpdated = new QuestRulesUpdated(new QuestRule[0]) });
+                places.Add(container.localPosition.x);
+                FrameLoop.Run(6 * 30);
+                places.Add(container.localPosition.x);
+            }
             finally { Debug.onLog -= logged; }
             Assert.Empty(exceptions);
-            Assert.True(shown[0].transform.parent.localPosition.x < 0); // turned away from the logo
+            // One cell (100 wide) along, two, back at the logo on the rules change, then one along again.
+            Assert.Equal(new[] { -1, -2, 0, -1 }, places.Select(x => (int)System.Math.Round(x / 100)));
         }
 
         [Fact]

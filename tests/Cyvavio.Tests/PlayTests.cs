@@ -639,7 +639,7 @@ namespace Cyvavio.Tests
         {
             Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestQuestRules);
             _engine.Deliver(new FromEngineMessage { questRulesUpdated = new QuestRulesUpdated(new QuestRule[0]) });
-            if (staysOnHome) DownloadedContentTests.CarouselListsTheLogoAndCellsOnceAndScrollsPastItsFirstInterval(home, "promo-garage", "promo-tracks", "promo-openplay");
+            if (staysOnHome) DownloadedContentTests.CarouselListsTheLogoAndCellsOnceAndScrollsPastItsFirstInterval(home, _engine, "promo-garage", "promo-tracks", "promo-openplay");
             Tap(home.GetComponentsInChildren<HomeCarouselViewCell>().Single(c => c.RuleId == "promo-openplay").CellButton);
         }
 
