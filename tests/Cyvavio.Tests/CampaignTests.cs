@@ -856,7 +856,7 @@ namespace Cyvavio.Tests
             Application.persistentDataPath = Path.GetDirectoryName(TempFile("x")); // a clean machine: the start downloads the content packs' manifest
             CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.HasPassedFTUE, 1); // a returning player
             ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System, true); // as the engine's toggles set it
-            var sbHome = BootToHome<sb_Home_ViewController>(); // the engine's directed tasks from the start data: the shipped mission's, 1
+            var sbHome = BootToHome<sb_Home_ViewController>(); // the engine's directed tasks from the start data: the shipped mission's three, 1-3
             var nav = sbHome.NavigationController;
 
             sbHome.transform.Find("_HostButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
@@ -880,7 +880,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(lobby);
             FrameLoop.Run(60);
 
-            // The shipped campaign's mission started and won: its task done, which beats crashbot and unlocks battle.
+            // The shipped campaign's mission started and won: its first task done (id 1), which beats crashbot and unlocks battle.
             Press(Assert.IsType<sb_Campaign_ViewController>(nav.NavigationView.ViewController), "_GoButton");
             Press(Assert.IsType<sb_MatchSetup_ViewController>(nav.NavigationView.ViewController), "_CreateGameButton");
             Assert.IsType<sb_TrackScan_ViewController>(nav.NavigationView.ViewController);
@@ -898,7 +898,12 @@ namespace Cyvavio.Tests
             lobby.gameLobbyUpdate.gameId = 8; // the engine's rematch lobby
             _engine.Deliver(lobby);
             FrameLoop.Run(60);
-            Assert.IsType<sb_Campaign_ViewController>(nav.NavigationView.ViewController);
+            var campaign = Assert.IsType<sb_Campaign_ViewController>(nav.NavigationView.ViewController);
+            // One of the mission's three stars won: its star panel opens on the second.
+            var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            Assert.Equal("1/3", ((UnityEngine.UI.Text)typeof(sb_Campaign_ViewController).GetField("_TotalStarsText", fields).GetValue(campaign)).text);
+            var panel = Assert.Single(campaign.GetComponentsInChildren<sb_CampaignStaticObjectivePanel>());
+            Assert.Equal("campaign.crashbot_win_under_180_seconds", ((UnityEngine.UI.Text)typeof(sb_CampaignStaticObjectivePanel).GetField("_DescriptionText", fields).GetValue(panel)).text);
             Assert.IsType<CelebrationUnlockModal>(nav.ModalView.ViewController);
             CelebrationUnlockView unlock = null;
             Assert.True(FrameLoop.RunUntil(() => (unlock = nav.ModalView.GetComponentInChildren<CelebrationUnlockView>()) != null, 30));
@@ -1455,16 +1460,17 @@ namespace Cyvavio.Tests
             _engine.Deliver(CampaignHomeTest.RefactoredCampaignOn(true));
             var services = DriveEngineContext.sInstance.LoadServices();
             Assert.True(FrameLoop.RunUntil(() => services.State == LoadDataAsyncRequest.States.Success, 100));
-            // The engine's answers: the profile's campaign save (new, empty) and its directed tasks.
+            // The engine's answers: the profile's campaign save (new, empty) and its directed tasks (the start's, its win worth 50 coins here).
             _engine.Deliver(new FromEngineMessage { requestCampaignProfileDataCallback = new CampaignProfileDataMessage(new CampaignProfileData(new CampaignSaveData[0])) });
             var win = new DirectedTaskMeta(501, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.TestPrimaryEvent, 0), new DirectedTaskEventModifier[0]), 50, "", "", "crashbot_win");
-            _engine.Deliver(new FromEngineMessage { onGetDirectedTaskMeta = new OnGetDirectedTaskMeta(new[] { win }) });
+            var metas = UnityPlayer.Player.StartMessage("onGetDirectedTaskMeta").onGetDirectedTaskMeta.taskMetas.Select(m => m.name == win.name ? win : m).ToArray();
+            _engine.Deliver(new FromEngineMessage { onGetDirectedTaskMeta = new OnGetDirectedTaskMeta(metas) });
 
             // The shipped campaign's game, and a lobby with the local player's pad.
             var campaign = ApplicationServices.CampaignService;
             campaign.SetCampaignGame(campaign.CurrentCampaign.Identifier);
             var mission = campaign.CurrentCampaign.CurrentMission;
-            Assert.Equal(new[] { "crashbot_win" }, mission.DirectedTaskNames);
+            Assert.Equal(new[] { "crashbot_win", "crashbot_win_under_180_seconds", "crashbot_win_under_120_seconds" }, mission.DirectedTaskNames);
             // The shipped unlocks: beating crashbot unlocks battle (1), locked until then.
             var unlocks = ApplicationServices.ContentUnlockService;
             Assert.True(unlocks.IsGameModeLocked(1));
@@ -1478,9 +1484,9 @@ namespace Cyvavio.Tests
                 new byte[1], new byte[1], new[] { me }, new byte[] { 0 }, new uint[1], new Cyvavio.DriveEngine.NetworkService.ConnectionType[1], new sbyte[1], new MG.MutatorData[0], "") });
             campaign.RegisterForGamepadEvents();
 
-            // The game starts: the mission's task is activated.
+            // The game starts: the mission's three tasks are activated.
             _engine.Deliver(new FromEngineMessage { promptUserStartGameTriggered = new PromptUserStartGameTriggered(me) });
-            Assert.Equal(501ul, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.activateDirectedTask).activateDirectedTask.eventId);
+            Assert.Equal(new ulong[] { 501, 2, 3 }, _engine.Sent.Where(m => m.GetTag() == ToEngineMessage.Tag.activateDirectedTask).Select(m => m.activateDirectedTask.eventId));
             Assert.Equal(0u, campaign.StarsEarnedThisGame);
 
             // The engine reports the task done: a star this game; an id no active task has counts for nothing.
@@ -1489,9 +1495,9 @@ namespace Cyvavio.Tests
             Assert.Equal(1u, campaign.StarsEarnedThisGame);
             Assert.Equal(0u, mission.StarsEarned);
 
-            // After the game: the task is deactivated, its star saved, its coins paid, and the mission's unlock celebrated.
+            // After the game: the tasks are deactivated, the star saved, its coins paid, and the mission's unlock celebrated.
             _engine.Deliver(new FromEngineMessage { onDirectedTaskGameEventsComplete = new CLAD.Void() });
-            Assert.Equal(501ul, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.deactivateDirectedTask).deactivateDirectedTask.eventId);
+            Assert.Equal(new ulong[] { 501, 2, 3 }, _engine.Sent.Where(m => m.GetTag() == ToEngineMessage.Tag.deactivateDirectedTask).Select(m => m.deactivateDirectedTask.eventId));
             Assert.Equal(1u, campaign.NewStarsEarnedThisGame);
             Assert.Equal(50u, campaign.CoinsAwarded);
             Assert.Equal(1u, mission.StarsEarned);
@@ -1587,13 +1593,24 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void TheCampaignsAboutOpensTheMissionsDetailUntilItsBack()
+        public void TheCampaignShowsTheSelectedMissionsStarPanelAloneWhoseThreeStarsShowTheirObjectivesAndWhoseAboutOpensTheMissionsDetailUntilItsBack()
         {
             var home = SecondSystemHome(); // on the start's directed tasks
             Tap(Part(home, "_HostButton"));
             Tap(Part(Shown<imf_PlayMode_ViewController>().GetComponentsInChildren<imf_PlayModeListViewCell>()[0], "_Button")); // the campaign
             HostedLobby(ToEngineMessage.Tag.createLocalGame, 6);
-            var mission = Shown<sb_Campaign_ViewController>().GetComponentsInChildren<sb_CampaignListViewCell>().Single(c => c.IsPanelShown);
+            var campaign = Shown<sb_Campaign_ViewController>();
+            // The selected mission's row alone shows a star panel (the list's leading spacer none); the campaign counts its three stars.
+            var mission = campaign.GetComponentsInChildren<sb_CampaignListViewCell>().Single(c => c.IsPanelShown);
+            Assert.Same(mission._StarObjectivesView, Assert.Single(campaign.GetComponentsInChildren<sb_CampaignStaticObjectivePanel>()));
+            Assert.Equal("0/3", Field<UnityEngine.UI.Text>(campaign, "_TotalStarsText").text);
+            // Each star shows its objective, highlighted.
+            var objectives = new[] { 1, 2, 3 }.Select(star => {
+                Tap(Part(mission._StarObjectivesView, "_StarObjectiveButton" + star));
+                var shown = new[] { 1, 2, 3 }.Where(i => Field<GameObject>(mission._StarObjectivesView, "_StarObjectiveBG" + i).activeSelf);
+                return Assert.Single(shown) + " " + Field<UnityEngine.UI.Text>(mission._StarObjectivesView, "_DescriptionText").text;
+            }).ToArray();
+            Assert.Equal(new[] { "1 campaign.crashbot_win", "2 campaign.crashbot_win_under_180_seconds", "3 campaign.crashbot_win_under_120_seconds" }, objectives);
             Tap(Part(mission._StarObjectivesView, "_AboutButton"));
             var detail = Assert.IsType<sb_MissionDetail_View>(_nav.ForegroundView.GetSubview("missiondetail"));
             Assert.Equal("crashbot", Field<UnityEngine.UI.Text>(detail, "_Title").text);
