@@ -141,6 +141,9 @@ namespace Cyvavio.Core.UI.Navigation
           v.InternalWillTransitionOut();
         }
       }
+      // A navigation controller that is left passes the hook on to the screen it shows, where no child view did.
+      ViewController shown = this is NavigationController ? ((NavigationController)this).VisibleViewController() : null;
+      if (shown != null && !views.Contains(shown.View)) shown.InternalWillTransitionOut(dest);
     }
 
     internal void InternalDidTransitionOut()
@@ -158,6 +161,8 @@ namespace Cyvavio.Core.UI.Navigation
           v.InternalDidTransitionOut();
         }
       }
+      ViewController shown = this is NavigationController ? ((NavigationController)this).VisibleViewController() : null;
+      if (shown != null && !views.Contains(shown.View)) shown.InternalDidTransitionOut();
     }
 
     /// <summary>

@@ -1247,7 +1247,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void AWonRacesLootDropFollowsTheMedalsItsPrizeCardOpensItsDetailAndItsCoinsAreTheMatchsRewardOnTheWayToTheResults()
+        public void AWonRacesLootDropFollowsTheMedalsItsPrizeCardOpensItsDetailAndItsCoinsAreTheMatchsRewardOnTheWayToTheResultsWhoseContinuePlaysASecondGameWhoseFailedLobbyShowsOneAlert()
         {
             var home = BootPlayerToHome();
             byte me = ApplicationServices.PlayerService.MyPlayerId;
@@ -1326,7 +1326,29 @@ namespace Cyvavio.Tests
             UserTap((Cyvavio.UI.OverdriveButton)field("_ContinueButton"));
             Assert.Equal(50u, ApplicationServices.GameConfig.Match.RewardData.PointsAwarded);
             FrameLoop.Run(30);
-            Assert.IsType<Results_ViewController>(results.VisibleViewController());
+            var resultsScreen = Assert.IsType<Results_ViewController>(results.VisibleViewController());
+
+            // The game's gamepad heard once that it was left (its outro music). Continue: the rematch, which the engine's rematch
+            // lobby answers with match setup, whose race is a second game; the lobby failing in it is heard by its live gamepad
+            // alone: one alert, whose Quit goes Home, where the second gamepad has let go of the lobby's failure too.
+            var outros = new[] { Cyvavio.AudioMetaData.GameState.Musicstate.Racewin, Cyvavio.AudioMetaData.GameState.Musicstate.Racelose };
+            Assert.Single(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.audioMessageUnion && m.audioMessageUnion.GetTag() == AudioMessageUnion.Tag.postAudioMusicState
+                && outros.Contains((Cyvavio.AudioMetaData.GameState.Musicstate)(uint)m.audioMessageUnion.postAudioMusicState.gameState));
+            Press(resultsScreen, "_ButtonsContainer/_ContinueButton");
+            lobby.gameLobbyUpdate.gameId = 8; // the engine's rematch lobby
+            _engine.Deliver(lobby);
+            FrameLoop.Run(60);
+            game = Assert.IsType<GameV2_Storyboard>(openPlay.VisibleViewController());
+            Press(Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController()), "_CreateGameButton");
+            _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
+            FrameLoop.Run(60);
+            Assert.Same(game.VisibleViewController().GetComponentInChildren<sb_BaseGamepad_View>(), Assert.Single(PlayTests.LobbyFailedHandlers()).Target);
+            lobby.gameLobbyUpdate.gameLobbyState = Cyvavio.DriveEngine.GameService.GameLobbyState.Failed;
+            _engine.Deliver(lobby);
+            FrameLoop.Run(30);
+            PlayTests.QuitTheOneAlert();
+            Assert.IsType<Home_ViewController>(SceneDirector.Instance.CurrentVisibleView);
+            Assert.Empty(PlayTests.LobbyFailedHandlers());
         }
 
         [Fact]

@@ -70,6 +70,21 @@ namespace Cyvavio.Tests
                 id, Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerConnectionState.Connected, default(Cyvavio.DriveEngine.ExternalInterface.PlayerService.ConnectionFlags)) };
         }
 
+        /// <summary>The handlers that GameService.OnLobbyFailedEvent holds.</summary>
+        internal static System.Delegate[] LobbyFailedHandlers()
+        {
+            var handlers = (System.Delegate)typeof(Cyvavio.GameService).GetField("OnLobbyFailedEvent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ApplicationServices.GameService);
+            return handlers != null ? handlers.GetInvocationList() : new System.Delegate[0];
+        }
+
+        /// <summary>The one alert up in the scene: the user taps its Quit.</summary>
+        internal static void QuitTheOneAlert()
+        {
+            var alert = Assert.Single(Object.FindObjectsOfType<AlertView>());
+            UserTap(Assert.Single(alert.GetComponentsInChildren<UnityEngine.UI.Button>(), b => b.GetComponentInChildren<UnityEngine.UI.Text>().text == Cyvavio.Core.Utilities.Localization.Get("cyvavioButton.quit")));
+            FrameLoop.Run(60);
+        }
+
         /// <summary>A commander as the engine's commander list describes it: its id and the licences it drives under.</summary>
         static Commander CommanderInfo(byte id, DrivingLicenseCategory licence)
         {
@@ -399,11 +414,12 @@ namespace Cyvavio.Tests
         }
 
         // Home's Join a Friend, from the boot: the wait's one back returns to Home; joined, the back asks first, and
-        // the confirm leaves for Home, or else the guest moves on when the host picks the game.
+        // the confirm leaves for Home, or else the guest moves on when the host picks the game, plays it and its rematch,
+        // during which the host drops.
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void AGuestWaitsForAHostThenJoinsItsLobbyAndMovesOnWhenTheHostPicksTheGame(bool leave)
+        public void AGuestWaitsForAHostThenJoinsItsLobbyAndMovesOnWhenTheHostPicksTheGameAndTheHostDroppingDuringItsRematchGivesOneAlert(bool leave)
         {
             var home = BootPlayerToHome();
             var nav = home.NavigationController;
@@ -426,17 +442,23 @@ namespace Cyvavio.Tests
             Assert.Contains(_engine.AllSent.Skip(before), m => m.GetTag() == ToEngineMessage.Tag.createClientGame);
             Assert.Equal(ClientLobbyState.PreLobby, _engine.AllSent.Skip(before).Last(m => m.GetTag() == ToEngineMessage.Tag.setClientState).setClientState.clientState);
 
-            // A host takes this device in as player 1; while the host picks players the guest says it is in the lobby.
-            _engine.Deliver(new FromEngineMessage { clientIdUpdated = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerId(1) });
-            _engine.Deliver(NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Remote, 0));
-            _engine.Deliver(NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
-            _engine.Deliver(new FromEngineMessage { playerConnectionStateChanged = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerConnectionStateUpdate(
-                1, Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerConnectionState.Connected, default(Cyvavio.DriveEngine.ExternalInterface.PlayerService.ConnectionFlags)) });
-            var lobby = LobbyUpdate(6, (0, 0, ClientLobbyState.LobbyReady), (1, 1, ClientLobbyState.PreLobby));
-            lobby.gameLobbyUpdate.isLocal = false;
-            lobby.gameLobbyUpdate.hostState = HostPreGameLobbyState.PlayerSelection;
-            _engine.Deliver(lobby);
-            Assert.Equal(ClientLobbyState.InLobby, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.setClientState).setClientState.clientState);
+            // A host takes this device in as player 1 (again once a game is over, the guest's game made anew); while the host
+            // picks players the guest says it is in the lobby.
+            FromEngineMessage lobby = null;
+            void TakenIn()
+            {
+                _engine.Deliver(new FromEngineMessage { clientIdUpdated = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerId(1) });
+                _engine.Deliver(NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Remote, 0));
+                _engine.Deliver(NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 0));
+                _engine.Deliver(new FromEngineMessage { playerConnectionStateChanged = new Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerConnectionStateUpdate(
+                    1, Cyvavio.DriveEngine.ExternalInterface.PlayerService.PlayerConnectionState.Connected, default(Cyvavio.DriveEngine.ExternalInterface.PlayerService.ConnectionFlags)) });
+                lobby = LobbyUpdate(6, (0, 0, ClientLobbyState.LobbyReady), (1, 1, ClientLobbyState.PreLobby));
+                lobby.gameLobbyUpdate.isLocal = false;
+                lobby.gameLobbyUpdate.hostState = HostPreGameLobbyState.PlayerSelection;
+                _engine.Deliver(lobby);
+                Assert.Equal(ClientLobbyState.InLobby, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.setClientState).setClientState.clientState);
+            }
+            TakenIn();
             Assert.EndsWith("player0", ((UnityEngine.UI.Text)typeof(ClientWait_ViewController).GetField("_HostName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wait)).text);
 
             if (leave)
@@ -452,15 +474,50 @@ namespace Cyvavio.Tests
                 return;
             }
 
-            // The host moves on to the game: so does the guest, whose match setup tells the engine it is ready.
-            lobby = LobbyUpdate(6, (0, 0, ClientLobbyState.LobbyReady), (1, 1, ClientLobbyState.InLobby));
-            lobby.gameLobbyUpdate.isLocal = false;
-            lobby.gameLobbyUpdate.hostState = HostPreGameLobbyState.GameSelection;
-            _engine.Deliver(lobby);
+            // The host moves on to the game: so does the guest, whose match setup tells the engine it is ready; the host starts
+            // it: the guest's gamepad.
+            sb_BaseGamepad_View Play()
+            {
+                lobby = LobbyUpdate(6, (0, 0, ClientLobbyState.LobbyReady), (1, 1, ClientLobbyState.InLobby));
+                lobby.gameLobbyUpdate.isLocal = false;
+                lobby.gameLobbyUpdate.hostState = HostPreGameLobbyState.GameSelection;
+                _engine.Deliver(lobby);
+                FrameLoop.Run(60);
+                var game = Assert.IsType<GameV2_Storyboard>(client.VisibleViewController());
+                Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController());
+                Assert.Equal(ClientLobbyState.LobbyReady, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.setClientState).setClientState.clientState);
+                lobby.gameLobbyUpdate.hostState = HostPreGameLobbyState.GameReady;
+                lobby.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1, 8UL << 32 | 2 };
+                _engine.Deliver(lobby);
+                FrameLoop.Run(60);
+                Assert.IsType<TrackScan_VC>(game.VisibleViewController());
+                _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
+                FrameLoop.Run(60);
+                return Assert.IsType<sb_Gamepad_ViewController>(game.VisibleViewController()).GetComponentInChildren<sb_BaseGamepad_View>();
+            }
+            Play();
+
+            // The game ends on the results, whose Continue waits for the host again. The host picks its rematch and drops
+            // during that game: the live gamepad alone hears it (the first one heard that it was left), one alert, whose Quit
+            // goes Home.
+            _engine.Deliver(new FromEngineMessage { gameCompleted = Finished(0, 0, 25) });
+            _engine.Deliver(new FromEngineMessage { gameCompleted = Finished(1, 1, 10) });
+            _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
             FrameLoop.Run(60);
-            var game = Assert.IsType<GameV2_Storyboard>(client.VisibleViewController());
-            Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController());
-            Assert.Equal(ClientLobbyState.LobbyReady, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.setClientState).setClientState.clientState);
+            var results = Assert.IsType<OpenPlay_GameResults_Storyboard>(client.VisibleViewController());
+            UserTap(Assert.IsType<ResultVersus_ViewController>(results.VisibleViewController()).GetComponentInChildren<UnityEngine.UI.Button>()); // Continue
+            Assert.True(FrameLoop.RunUntil(() => results.VisibleViewController() is Results_ViewController, 900)); // after the medals
+            UserTap(results.VisibleViewController().transform.Find("_ButtonsContainer/_ContinueButton").GetComponent<UnityEngine.UI.Button>());
+            FrameLoop.Run(60);
+            Assert.IsType<ClientWait_ViewController>(client.VisibleViewController());
+            TakenIn();
+            Assert.Same(Play(), Assert.Single(LobbyFailedHandlers()).Target);
+            lobby.gameLobbyUpdate.gameLobbyState = GameLobbyState.Failed;
+            lobby.gameLobbyUpdate.failedReason = GameLobbyFailedReason.HostDisconnected;
+            _engine.Deliver(lobby);
+            FrameLoop.Run(30);
+            QuitTheOneAlert();
+            Assert.IsType<Home_ViewController>(nav.VisibleViewController());
         }
 
         [Fact]
