@@ -141,9 +141,9 @@ namespace Cyvavio.Core.UI.Navigation
           v.InternalWillTransitionOut();
         }
       }
-      // A navigation controller that is left passes the hook on to the screen it shows, where no child view did.
+      // A navigation controller that is left passes the hook on to the screen it shows.
       ViewController shown = this is NavigationController ? ((NavigationController)this).VisibleViewController() : null;
-      if (shown != null && !views.Contains(shown.View)) shown.InternalWillTransitionOut(dest);
+      if (shown != null) shown.InternalWillTransitionOut(dest);
     }
 
     internal void InternalDidTransitionOut()
@@ -162,7 +162,7 @@ namespace Cyvavio.Core.UI.Navigation
         }
       }
       ViewController shown = this is NavigationController ? ((NavigationController)this).VisibleViewController() : null;
-      if (shown != null && !views.Contains(shown.View)) shown.InternalDidTransitionOut();
+      if (shown != null) shown.InternalDidTransitionOut();
     }
 
     /// <summary>

@@ -514,8 +514,10 @@ namespace Cyvavio.Tests
             Assert.Same(Play(), Assert.Single(LobbyFailedHandlers()).Target);
             lobby.gameLobbyUpdate.gameLobbyState = GameLobbyState.Failed;
             lobby.gameLobbyUpdate.failedReason = GameLobbyFailedReason.HostDisconnected;
+            int sent = _engine.AllSent.Count();
             _engine.Deliver(lobby);
             FrameLoop.Run(30);
+            Assert.Single(_engine.AllSent.Skip(sent), m => m.GetTag() == ToEngineMessage.Tag.clearAllLobbies);
             QuitTheOneAlert();
             Assert.IsType<Home_ViewController>(nav.VisibleViewController());
         }
