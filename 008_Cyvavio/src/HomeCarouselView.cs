@@ -190,7 +190,6 @@ public class HomeCarouselView : View {
   {
     DAS.Debug("Home.HandleRulesChanged", "Rules Changed");
     ClearCarousel();
-    _currentIndex = 0;
     _ContentCells = new List<HomeCarouselViewCell>();
     _RotatorList = new List<GameObject>();
     SetupLogo();
@@ -410,6 +409,7 @@ public class HomeCarouselView : View {
         if (rect != null)
         {
           rect.localPosition = Vector3.zero;
+          _currentIndex = 0;
           // The flags are reset only when there were children to remove.
           Interactable = false;
           AutoScrollEnabled = false;
