@@ -851,7 +851,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void AModeUnlockedByAWonMissionIsCelebratedOverTheNewCampaignThatHomesHostButtonAndThePlayModesCampaignCellReach()
+        public void AWonMissionsResultsListTheOtherPlayersRankAndShowItsEarnedStarAndTheModeItUnlocksIsCelebratedOverTheNewCampaignThatHomesHostButtonAndThePlayModesCampaignCellReach()
         {
             Application.persistentDataPath = Path.GetDirectoryName(TempFile("x")); // a clean machine: the start downloads the content packs' manifest
             CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.HasPassedFTUE, 1); // a returning player
@@ -894,13 +894,22 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(1, 1, 0) });
             _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
             FrameLoop.Run(60);
-            Press(Assert.IsType<ResultsVC>(nav.NavigationView.ViewController).GetComponentInChildren<ResultsButtonsView>(), "_SecondaryButton"); // Continue
+            var results = Assert.IsType<ResultsVC>(nav.NavigationView.ViewController);
+            var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            // The results list the other player's rank (and two empty cards), and show the mission's star its first task earned.
+            var rows = results.GetComponentsInChildren<ResultsPlayerListCell>();
+            System.Func<string, string> rowText = name => ((UnityEngine.UI.Text)typeof(ResultsPlayerListCell).GetField(name, fields).GetValue(rows[0])).text;
+            Assert.Equal(3, rows.Length);
+            Assert.Equal(new[] { "Crashbot", "2nd" }, new[] { rowText("_NameText"), rowText("_PlaceText") });
+            var stars = results.GetComponentInChildren<sb_ResultsCampaignStarView>();
+            Assert.Equal(new[] { "Icons/ui_icon_star_earned_small", "Icons/ui_icon_star_unearned_small", "Icons/ui_icon_star_unearned_small" }, new[] { "_StarIcon1", "_StarIcon2", "_StarIcon3" }
+                .Select(n => (string)typeof(OverdriveImage).GetField("_CurrentResourceCacheKey", fields).GetValue(typeof(sb_ResultsCampaignStarView).GetField(n, fields).GetValue(stars))));
+            Press(results.GetComponentInChildren<ResultsButtonsView>(), "_SecondaryButton"); // Continue
             lobby.gameLobbyUpdate.gameId = 8; // the engine's rematch lobby
             _engine.Deliver(lobby);
             FrameLoop.Run(60);
             var campaign = Assert.IsType<sb_Campaign_ViewController>(nav.NavigationView.ViewController);
             // One of the mission's three stars won: its star panel opens on the second.
-            var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
             Assert.Equal("1/3", ((UnityEngine.UI.Text)typeof(sb_Campaign_ViewController).GetField("_TotalStarsText", fields).GetValue(campaign)).text);
             var panel = Assert.Single(campaign.GetComponentsInChildren<sb_CampaignStaticObjectivePanel>());
             Assert.Equal("campaign.crashbot_win_under_180_seconds", ((UnityEngine.UI.Text)typeof(sb_CampaignStaticObjectivePanel).GetField("_DescriptionText", fields).GetValue(panel)).text);
