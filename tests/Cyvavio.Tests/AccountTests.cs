@@ -400,26 +400,45 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void FirstRunGoesFromTheStartThroughTheSoundCheckToTheWelcome()
+        public void FirstRunFromTheDevSettingsGoesFromTheStartThroughTheSoundCheckToTheWelcomeWhoseGuideBacksToIt()
         {
-            LoadAccountService();
-            var storyboard = OpenStoryboard("FTUE_Storyboard_OD");
+            // From the player's boot, dev features on: Home's settings, their dev button, its FTUE button.
+            StandInSetDevFeaturesEnabled(1);
+            var nav = BootPlayerToHome().NavigationController;
+            foreach (var button in new[] { "_SettingsButton", "_devButton", "FTUEButton" })
+            {
+                UserTap(Part<UnityEngine.UI.Button>((Component)nav.VisibleViewController(), button));
+                FrameLoop.Run(60);
+            }
+            var storyboard = Assert.IsType<FTUE_Storyboard>(nav.VisibleViewController());
             var start = (OnboardingStartScreen_VC_OD)storyboard.VisibleViewController();
-            Tap(start, "_PrimaryButton");
+            UserTap(Part<UnityEngine.UI.Button>(start, "_PrimaryButton"));
+            FrameLoop.Run(30);
 
             var sound = (OnboardingTurnonSound_VC_OD)storyboard.VisibleViewController();
-            Tap(sound, "_InitialPlayButton");
+            _engine.Sent.Clear();
+            float tapped = Time.time;
+            UserTap(Part<UnityEngine.UI.Button>(sound, "_InitialPlayButton"));
             var played = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.audioMessageUnion).audioMessageUnion.postAudioEvent;
             Assert.Equal(Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx__Turn_On_Your_Sound, played.audioEvent);
+            FrameLoop.Run(30);
             var prompt = sound.GetComponentsInChildren<UnityEngine.UI.Text>(true).Single(t => t.name == "_SoundCompletePrompt");
             Assert.False(prompt.gameObject.activeSelf); // until the clip has played
             FrameLoop.RunUntil(() => prompt.gameObject.activeSelf, 1000);
-            Assert.True(Time.time >= 3.4f);
-            Tap(sound, "_ContinueButton");
+            Assert.True(Time.time >= tapped + 3.4f);
+            UserTap(Part<UnityEngine.UI.Button>(sound, "_ContinueButton"));
+            FrameLoop.Run(30);
 
             var welcome = (OnboardingWelcome_VC_OD)storyboard.VisibleViewController();
-            Assert.Equal(Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.PaOnboardingWelcome,
-                Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.casterEmotion).casterEmotion.emotionEvent);
+            Posted(_engine.AllSent, Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.PaOnboardingWelcome);
+
+            // Learn More: the Guide, whose bar shows the one back, to the Welcome.
+            UserTap(Part<UnityEngine.UI.Button>(welcome, "_LearnMoreButton"));
+            FrameLoop.Run(60);
+            Assert.IsType<Guide_ViewController>(storyboard.VisibleViewController());
+            UserTap(Assert.Single(UnityEngine.Object.FindObjectsOfType<Cyvavio.UI.NavigationBar>(), b => !b.BackButtonHidden).BackButton);
+            FrameLoop.Run(60);
+            Assert.IsType<OnboardingWelcome_VC_OD>(storyboard.VisibleViewController());
         }
 
         [Fact]

@@ -444,7 +444,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void AppDevSettingsOpenFromTheSettingsScreenSaveTheOnboardingSwitchAndResetThePrefs()
+        public void AppDevSettingsOpenFromTheSettingsScreenSaveTheOnboardingSwitchResetThePrefsAndOpenTheViewTestWhoseCloseDismissesIt()
         {
             var screen = OpenAppSettingsDev();
 
@@ -460,6 +460,15 @@ namespace Cyvavio.Tests
             Part<Button>(screen, "ResetPrefsButton").onClick.Invoke();
             Assert.False(CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.OpenPlayVisitCount));
             Assert.False(CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.OnboardingEnabled));
+
+            UserTap(Part<Button>(screen, "ViewControllerTestButton"));
+            FrameLoop.Run(60);
+            var viewTest = Assert.IsType<ViewTest_ViewController>(screen.PresentedViewController);
+            UserTap(viewTest.CloseButton);
+            FrameLoop.Run(60);
+            Assert.Null(screen.PresentedViewController);
+            Assert.True(viewTest == null); // destroyed
+            Assert.Same(screen, screen.NavigationController.VisibleViewController());
         }
 
         // The app dev settings' dev settings, then their sound board: its navigation controller, presented over them, shows the boards list.
