@@ -899,17 +899,30 @@ namespace Cyvavio.Tests
             _engine.Deliver(lobby);
             FrameLoop.Run(60);
             var campaign = Assert.IsType<sb_Campaign_ViewController>(nav.NavigationView.ViewController);
-            // One of the mission's three stars won: its star panel opens on the second.
+            // One of the campaign's six stars won. Its two missions' rows, each star panel on its first star not won (crashbot's
+            // second, cam's first): the list opens on cam's, which the win unlocked.
             var fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-            Assert.Equal("1/3", ((UnityEngine.UI.Text)typeof(sb_Campaign_ViewController).GetField("_TotalStarsText", fields).GetValue(campaign)).text);
-            var panel = Assert.Single(campaign.GetComponentsInChildren<sb_CampaignStaticObjectivePanel>());
-            Assert.Equal("campaign.crashbot_win_under_180_seconds", ((UnityEngine.UI.Text)typeof(sb_CampaignStaticObjectivePanel).GetField("_DescriptionText", fields).GetValue(panel)).text);
+            Assert.Equal("1/6", ((UnityEngine.UI.Text)typeof(sb_Campaign_ViewController).GetField("_TotalStarsText", fields).GetValue(campaign)).text);
+            var rows = campaign.GetComponentsInChildren<sb_CampaignListViewCell>().Where(c => c.Index > 0).ToArray(); // past the leading spacer
+            Assert.Equal(new[] { "campaign.crashbot_win_under_180_seconds", "campaign.cam_win" },
+                rows.Select(r => ((UnityEngine.UI.Text)typeof(sb_CampaignStaticObjectivePanel).GetField("_DescriptionText", fields).GetValue(r._StarObjectivesView)).text));
+            System.Action<sb_CampaignListViewCell> panelShownAlone = row => {
+                Assert.Equal(rows.Select(r => r == row), rows.Select(r => r.IsPanelShown));
+                Assert.Same(row._StarObjectivesView, Assert.Single(campaign.GetComponentsInChildren<sb_CampaignStaticObjectivePanel>()));
+            };
+            panelShownAlone(rows[1]);
             Assert.IsType<CelebrationUnlockModal>(nav.ModalView.ViewController);
             CelebrationUnlockView unlock = null;
             Assert.True(FrameLoop.RunUntil(() => (unlock = nav.ModalView.GetComponentInChildren<CelebrationUnlockView>()) != null, 30));
             Assert.Equal("Battle", unlock.UnlockLabel.text); // the engine's game type
             FrameLoop.Run(120); // shown for its seconds, then gone
             Assert.Equal("", nav.Modal);
+
+            // Each mission's row picked moves the star panel to it, hiding the other row's.
+            Press(rows[0], "_SelectButton");
+            panelShownAlone(rows[0]);
+            Press(rows[1], "_SelectButton");
+            panelShownAlone(rows[1]);
         }
 
         [Fact]
@@ -1517,13 +1530,13 @@ namespace Cyvavio.Tests
             Assert.Equal(1u, campaign.StarsEarnedThisGame);
             Assert.Equal(0u, mission.StarsEarned);
 
-            // After the game: the tasks are deactivated, the star saved, its coins paid, and the mission's unlock celebrated.
+            // After the game: the tasks are deactivated, the star saved, its coins paid, and the unlock of the mission after it celebrated.
             _engine.Deliver(new FromEngineMessage { onDirectedTaskGameEventsComplete = new CLAD.Void() });
             Assert.Equal(new ulong[] { 501, 2, 3 }, _engine.Sent.Where(m => m.GetTag() == ToEngineMessage.Tag.deactivateDirectedTask).Select(m => m.deactivateDirectedTask.eventId));
             Assert.Equal(1u, campaign.NewStarsEarnedThisGame);
             Assert.Equal(50u, campaign.CoinsAwarded);
             Assert.Equal(1u, mission.StarsEarned);
-            Assert.Same(mission, campaign.UnlockedCampaignMission);
+            Assert.Same(mission.Next, campaign.UnlockedCampaignMission);
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.saveCampaignProfileDataMessage);
             // Crashbot beaten: battle unlocked, and badged as new.
             Assert.False(unlocks.IsGameModeLocked(1));
@@ -1626,10 +1639,10 @@ namespace Cyvavio.Tests
             Tap(Part(Shown<imf_PlayMode_ViewController>().GetComponentsInChildren<imf_PlayModeListViewCell>()[0], "_Button")); // the campaign
             HostedLobby(ToEngineMessage.Tag.createLocalGame, 6);
             var campaign = Shown<sb_Campaign_ViewController>();
-            // The selected mission's row alone shows a star panel (the list's leading spacer none); the campaign counts its three stars.
+            // The selected mission's row alone shows a star panel (the list's leading spacer none); the campaign counts its two missions' six stars.
             var mission = campaign.GetComponentsInChildren<sb_CampaignListViewCell>().Single(c => c.IsPanelShown);
             Assert.Same(mission._StarObjectivesView, Assert.Single(campaign.GetComponentsInChildren<sb_CampaignStaticObjectivePanel>()));
-            Assert.Equal("0/3", Field<UnityEngine.UI.Text>(campaign, "_TotalStarsText").text);
+            Assert.Equal("0/6", Field<UnityEngine.UI.Text>(campaign, "_TotalStarsText").text);
             // Each star shows its objective, highlighted.
             var objectives = new[] { 1, 2, 3 }.Select(star => {
                 Tap(Part(mission._StarObjectivesView, "_StarObjectiveButton" + star));
