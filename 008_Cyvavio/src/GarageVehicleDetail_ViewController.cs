@@ -51,6 +51,12 @@ public class GarageVehicleDetail_ViewController : ViewController {
     // assign view to pass it to custom data
     _Profile = ApplicationServices.ProfileService.GetLocalProfile();
 
+    // Made anew from its node (gone back to from its store), the detail shows the car it showed.
+    if (Vehicle == null)
+    {
+      Vehicle = GameManager.CurrentGarageVehicle;
+    }
+
     if (Vehicle != null)
     {
       // Populate the data for the body
@@ -219,6 +225,7 @@ public class GarageVehicleDetail_ViewController : ViewController {
       dataSource.VehiclePool.TryGetVehicle(vehicleID, out Vehicle);
       nearbyVehicles = dataSource.VehiclePool.VehiclesForModelId(Vehicle.ModelId);
     }
+    GameManager.CurrentGarageVehicle = Vehicle;
 
     switch (Vehicle.VehicleClass)
     {

@@ -90,6 +90,7 @@ public class GlobalNavView : View
   protected override void WillTransitionOut() {
     _ListViewCellBinding.OnBadgeCountUpdate -= OnBadgeUpdate;
     _ListViewCellBinding.OnCellSelect -= OnCellSelect;
+    ApplicationServices.DirectedTaskService.OnDirectedTaskComplete -= OnDirectedTaskComplete;
     base.WillTransitionOut();
     StopAllCoroutines();
   }
@@ -131,8 +132,7 @@ public class GlobalNavView : View
 
     // Fire the Power Up Around the track directed task.
     if (cellData.DestinationViewName == "guide") {
-      // Adds a handler on each guide tap and never removes it, so repeated taps stack celebration
-      // handlers.
+      ApplicationServices.DirectedTaskService.OnDirectedTaskComplete -= OnDirectedTaskComplete;
       ApplicationServices.DirectedTaskService.OnDirectedTaskComplete += OnDirectedTaskComplete;
       ApplicationServices.DirectedTaskService.RequestRaiseTask(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.DrivePowerUpAround, 2), new DirectedTaskEventModifier[0]);
 

@@ -624,6 +624,9 @@ public class Home_ViewController : ViewController {
             // The second part must be a decimal number from 0 to 255, or byte.Parse throws. The
             // value is kept for PrepareForSegue, which uses it as the PlaceholderVehicles index.
             PushDestinationVehicleModelId = byte.Parse(destinationParts[1]);
+            // The detail's car is handed in PrepareForSegue, after its transition in, which so takes
+            // no car left from an earlier garage visit.
+            GameManager.CurrentGarageVehicle = null;
             NavigationController.PushViewController(vController, SegueAnimationTransition.AnimationType.Fade, 0.3f);
           }
         }

@@ -1662,6 +1662,7 @@ namespace Cyvavio.Tests
             Assert.Equal("unlock_celebration_modal", nav.Modal);
             FrameLoop.Run(30);
             var celebration = nav.ModalView.GetComponentInChildren<CelebrationDirectedTaskView>();
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<CelebrationUnlockModal>()); // one celebration
             Tap(Part(celebration, "_FooterClaimButton"));
             var claim = Assert.IsType<CoinClaimView>(celebration.GetSubview("coin_claim_view"));
             Assert.Equal("\u00a2" + task.coinReward, Field<UnityEngine.UI.Text>(claim.CoinCardContainer.GetComponentInChildren<ItemCard_View>(), "ItemName").text);

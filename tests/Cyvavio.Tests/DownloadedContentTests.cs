@@ -194,7 +194,20 @@ namespace Cyvavio.Tests
         [Fact]
         public void AnEnginePromoCellForACarsDetailOpensTheGarageOnThatCarsDetail()
         {
-            var home = BootToHomeOnACleanMachine();
+            var root = BootToHomeOnACleanMachine().NavigationController;
+            // Car 10's detail seen in the garage, whose bar's back goes Home.
+            UserTap(root.VisibleViewController().GetComponentInChildren<ProgressionOverlayView>().GarageButton);
+            FrameLoop.Run(60);
+            var tabs = Assert.IsType<GarageHome_ViewController>(((Garage_Storyboard)root.VisibleViewController()).VisibleViewController())._TabController;
+            UserTap(tabs.Tabs[1].Button);
+            UserTap(tabs.TabContents[1].GetComponentsInChildren<GarageHome_ListViewCell>().Single(c => c.ModelId == 10).SelectButton);
+            FrameLoop.Run(60);
+            for (int i = 0; i < 2; i++)
+            {
+                UserTap(((Garage_Storyboard)root.VisibleViewController()).NavigationBar.BackButton);
+                FrameLoop.Run(60);
+            }
+            var home = Assert.IsType<Home_ViewController>(root.VisibleViewController());
             // The engine's quest rules: a promo cell for the Skull's detail.
             _engine.Deliver(new FromEngineMessage { questRulesUpdated = new QuestRulesUpdated(new[] {
                 new QuestRule("promo-skull", false, "home.promo.garage.title", "", "", "HomeNoticeTitleCaptionView", "garagedetail-9") }) });
@@ -204,6 +217,10 @@ namespace Cyvavio.Tests
             var detail = Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController());
             Assert.Equal(Cyvavio.Models.VehiclePool.MODEL_ID_SKULL, detail.Vehicle.ModelId);
             Assert.True(Field<GarageVehicleDetailView_Cars>(detail, "_CarView").gameObject.activeSelf);
+            // Its Items opens one screen.
+            UserTap(Field<GarageVehicleDetailView_Cars>(detail, "_CarView").ItemsButton);
+            FrameLoop.Run(60);
+            Assert.Equal(2, garage.ViewControllerCount());
         }
 
         [Fact]

@@ -511,7 +511,10 @@ namespace Cyvavio.Tests
                 // The engine's answer to Home's request for the tasks: one, to drive a power-up around, which the guide raises.
                 var task = new DirectedTaskContainer(78, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.DrivePowerUpAround, 2), new DirectedTaskEventModifier[0]),
                     DirectedTaskStatus.Active, 0, 50, "task.guide.title", "task.guide.body");
-                SecondSystemCampaignTests.TasksFromTheEngine(_engine, task);
+                // And one to visit the coin shop, which the shop raises.
+                var shopTask = new DirectedTaskContainer(79, new DirectedTaskEvent(new DirectedTaskPrimaryEvent(DirectedTaskPrimaryType.Navigation__ItemShop, 0), new DirectedTaskEventModifier[0]),
+                    DirectedTaskStatus.Active, 0, 20, "task.shop.title", "task.shop.body");
+                SecondSystemCampaignTests.TasksFromTheEngine(_engine, task, shopTask);
 
                 // The store tab's badge says "new" (nothing in the cart, no sale).
                 var storeBadge = globalNav.GetComponentInChildren<GlobalNavStoreBadge>();
@@ -539,7 +542,9 @@ namespace Cyvavio.Tests
                 Assert.Equal(GlobalNavView.GUIDE_URL, opened);
                 FrameLoop.Run(30);
                 Assert.True(globalNav.GetComponentsInChildren<Button>(true).Single(b => b.name == "_MenuButton").gameObject.activeSelf);
-                // Its task raised, which the engine reports done: the celebration over Home, claimed, closes.
+                WaffleMenuCellTapped(nav, "Guide"); // twice more
+                WaffleMenuCellTapped(nav, "Guide");
+                // Its task raised, which the engine reports done: one celebration over Home, claimed, closes.
                 Assert.Equal(DirectedTaskPrimaryType.DrivePowerUpAround, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.raiseDirectedTaskEvent).raiseDirectedTaskEvent.eventData.primaryEvent.primaryType);
                 SecondSystemCampaignTests.TheCelebrationsClaimShowsTheCoinCardAndClaimsTheTaskOnce(_engine, nav, task);
 
@@ -550,8 +555,22 @@ namespace Cyvavio.Tests
                 Assert.IsType<sb_LootStash_Modal>(nav.ModalView.ViewController);
                 tabs[3].CellButton.onClick.Invoke(); // the store
                 FrameLoop.Run(60);
-                Assert.IsType<sb_StoreHome_ViewController>(nav.NavigationView.ViewController);
+                var store = Assert.IsType<sb_StoreHome_ViewController>(nav.NavigationView.ViewController);
                 Assert.True(ApplicationServices.StoreService.HasVisitedStore());
+
+                // Its back, then Home's coin shop: its task, which the engine reports done, shows one celebration, whose Dismiss closes it.
+                UserTap(store.StoreTabView.BackButton);
+                FrameLoop.Run(60);
+                UserTap(Part<Button>(Assert.IsType<sb_Home_ViewController>(nav.NavigationView.ViewController), "_CoinShopButton"));
+                FrameLoop.Run(60);
+                Assert.IsType<sb_CoinShop_ViewController>(nav.NavigationView.ViewController);
+                _engine.Deliver(new FromEngineMessage { onDirectedTaskComplete = new OnDirectedTaskComplete(shopTask.eventId) });
+                FrameLoop.Run(30);
+                var celebration = Assert.Single(Object.FindObjectsOfType<CelebrationDirectedTaskView>());
+                UserTap(celebration.GetComponentsInChildren<Button>().Single(b => b.name == "_DismissButton"));
+                FrameLoop.Run(30);
+                Assert.Null(nav.ModalView);
+                Assert.Empty(Object.FindObjectsOfType<CelebrationUnlockModal>());
             }
             finally
             {

@@ -235,6 +235,26 @@ namespace Cyvavio.Tests
             }
             using (StoreCountry())
             {
+                // Car 10's detail (a car the store sells): its Store, left by the store's own back, comes back to its detail made
+                // anew, which shows the car, and whose Store, Upgrades and Items open theirs.
+                var tabs = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController())._TabController;
+                UserTap(tabs.Tabs[1].Button);
+                UserTap(tabs.TabContents[1].GetComponentsInChildren<GarageHome_ListViewCell>().Single(c => c.ModelId == 10).SelectButton);
+                FrameLoop.Run(60);
+                Func<GarageVehicleDetailView_Cars> car = () => Field<GarageVehicleDetailView_Cars>(Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController()), "_CarView");
+                foreach (var (button, screen) in new[] { ("StoreButton", typeof(Store_Storyboard)), ("StoreButton", typeof(Store_Storyboard)), ("UpgradesButton", typeof(GarageUpgrades_ViewController)), ("ItemsButton", typeof(GarageItems_ViewController)) })
+                {
+                    UserTap(Field<Button>(car(), button));
+                    FrameLoop.Run(60);
+                    var opened = garage.VisibleViewController();
+                    Assert.IsType(screen, opened);
+                    UserTap(opened is Store_Storyboard ? Assert.IsType<StoreHome_ViewController>(((Store_Storyboard)opened).VisibleViewController()).StoreTabView.BackButton : BackShown(garage));
+                    FrameLoop.Run(60);
+                    Assert.Equal(new[] { "thermo", "1" }, new[] { car().NickName.text, car().VehicleLevelView.LevelText.text }); // its name and level
+                }
+                UserTap(BackShown(garage));
+                FrameLoop.Run(60);
+
                 // The garage home's Store shows one back, its own, over no bar's; it goes back to the garage's home, whose bar's back shows again.
                 UserTap(Field<OverdriveButton>(garage.VisibleViewController(), "_StoreButton"));
                 FrameLoop.Run(60);
