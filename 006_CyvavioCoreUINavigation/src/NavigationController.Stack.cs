@@ -223,9 +223,11 @@ namespace Cyvavio.Core.UI.Navigation
       {
         vc.View.InitializeStatic(this);
       }
-      if (vc.transform.parent != transform)
+      // In the screens' container where there is one (NavigationController.Initialize's, a storyboard's), over the screen it covers.
+      Transform container = _NavigationContainer != null ? _NavigationContainer : transform;
+      if (vc.transform.parent != container)
       {
-        vc.transform.SetParent(transform, false);
+        vc.transform.SetParent(container, false);
       }
       vc.transform.SetAsLastSibling();
       vc.gameObject.SetActive(true);

@@ -79,9 +79,7 @@ namespace Cyvavio.Core.UI.Navigation {
 		public void Initialize(string sb_identifier)
 		{			
 			BackgroundView = InitializeView("Background View", _Canvas);
-			_NavigationContainer = InitializeGameObject("Navigation Container", _Canvas);
-			ForegroundView = InitializeView("Foreground View", _Canvas);
-			_ModalContainer = InitializeGameObject("Modal Container", _Canvas);
+			InitializeContainers(_Canvas);
 
 			// A fully transparent Image stretched over the canvas that catches clicks while it is
 			// active. It is created after the other containers so it sits above them.
@@ -103,6 +101,15 @@ namespace Cyvavio.Core.UI.Navigation {
 			PerformTransition(ti, NavigationDirection.Forward, DisplayMode.Default);
 		}
 		
+		// The screens' container, then the foreground view and the modal container over it; returns the screens'.
+		protected Transform InitializeContainers(Transform parent)
+		{
+			_NavigationContainer = InitializeGameObject("Navigation Container", parent);
+			ForegroundView = InitializeView("Foreground View", parent);
+			_ModalContainer = InitializeGameObject("Modal Container", parent);
+			return _NavigationContainer;
+		}
+
 		protected View InitializeView(string name, Transform parent)
 		{
 			GameObject obj = new GameObject(name, typeof(RectTransform), typeof(View));

@@ -1216,11 +1216,13 @@ namespace Cyvavio.Tests
 
             // Its three steps, each a pop-up whose Practice goes on: the first after half a minute, the second 20 s
             // later, the third once the engine's rage meter is full; the rage item used up, training is complete.
+            // Each in the game storyboard's Modal Container, over its screen.
             var nav = practice.NavigationController;
             void Step(string modal, int seconds)
             {
                 FrameLoop.Run(60 * seconds);
                 Assert.Equal(modal, nav.Modal);
+                Assert.True(nav.ModalView.transform.IsChildOf(game.transform.Find("Modal Container")));
                 UserTap(part(nav.ModalView, "_PracticeButton"));
                 FrameLoop.Run(30);
             }
@@ -1348,12 +1350,19 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });
             FrameLoop.Run(60);
             Assert.Same(game.VisibleViewController().GetComponentInChildren<sb_BaseGamepad_View>(), Assert.Single(PlayTests.LobbyFailedHandlers()).Target);
+            // The count-in's countdown hangs in the game storyboard's Modal Container; the alert goes on its Foreground View, and
+            // the gamepad is drawn beneath them and its bar, as the game storyboard is in open play's. Quit: the countdown goes.
+            var countdown = Assert.Single(UnityEngine.Object.FindObjectsOfType<sb_Countdown_ViewController>());
+            Assert.True(countdown.transform.IsChildOf(game.transform.Find("Modal Container")));
             lobby.gameLobbyUpdate.gameLobbyState = Cyvavio.DriveEngine.GameService.GameLobbyState.Failed;
             _engine.Deliver(lobby);
             FrameLoop.Run(30);
+            PlayTests.ScreenBeneathBarAlertsAndModals(game);
+            PlayTests.ScreenBeneathBarAlertsAndModals(openPlay);
             PlayTests.QuitTheOneAlert();
             Assert.IsType<Home_ViewController>(SceneDirector.Instance.CurrentVisibleView);
             Assert.Empty(PlayTests.LobbyFailedHandlers());
+            Assert.True(countdown == null);
         }
 
         [Fact]

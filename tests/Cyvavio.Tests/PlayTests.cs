@@ -85,6 +85,16 @@ namespace Cyvavio.Tests
             FrameLoop.Run(60);
         }
 
+        /// <summary>The storyboard's screen shown is drawn beneath its bar, its Foreground View (alerts) and its Modal Container: a
+        /// device draws a canvas's objects in the order of its hierarchy.</summary>
+        internal static void ScreenBeneathBarAlertsAndModals(NavigationController storyboard)
+        {
+            var order = storyboard.GetComponentsInChildren<Transform>(true).ToList();
+            int screen = order.IndexOf(storyboard.VisibleViewController().transform);
+            Assert.All(new[] { storyboard.NavigationBar.transform, storyboard.ForegroundView.transform, storyboard.transform.Find("Modal Container") },
+                over => Assert.True(order.IndexOf(over) > screen, over.name + " is drawn beneath the screen"));
+        }
+
         /// <summary>A commander as the engine's commander list describes it: its id and the licences it drives under.</summary>
         static Commander CommanderInfo(byte id, DrivingLicenseCategory licence)
         {

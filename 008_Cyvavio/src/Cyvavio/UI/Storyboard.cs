@@ -57,8 +57,9 @@ namespace Cyvavio.UI
     protected override void OnLoad()
     {
       base.OnLoad();
-      // Alerts by description show on the foreground view, as NavigationController.Initialize makes it.
-      ForegroundView = InitializeView("Foreground View", transform);
+      // Its screens, alerts by description and modals in containers as NavigationController.Initialize makes them, its
+      // screens beneath its bar.
+      InitializeContainers(transform).SetAsFirstSibling();
       EnsureStoryboardLoaded();
       if (ViewControllerCount() == 0)
       {
