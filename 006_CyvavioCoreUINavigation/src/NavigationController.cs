@@ -85,10 +85,7 @@ namespace Cyvavio.Core.UI.Navigation {
 
 			// A fully transparent Image stretched over the canvas that catches clicks while it is
 			// active. It is created after the other containers so it sits above them.
-			_InputBlocker = new GameObject("Input Blocker", typeof(UnityEngine.UI.Image));
-			_InputBlocker.GetComponent<UnityEngine.UI.Image>().color = new Color(0, 0, 0, 0);
-			_InputBlocker.SetActive(false);
-			ConfigureGameObject(_InputBlocker, _Canvas);
+			InitializeInputBlocker(_Canvas);
 
 			// The JSON is read from Resources under "data/" plus _JsonPath; a missing asset fails
 			// here before any screen is built.
@@ -122,6 +119,14 @@ namespace Cyvavio.Core.UI.Navigation {
 				return;
 			}
 			Pop();
+		}
+
+		void InitializeInputBlocker(Transform parent)
+		{
+			_InputBlocker = new GameObject("Input Blocker", typeof(UnityEngine.UI.Image));
+			_InputBlocker.GetComponent<UnityEngine.UI.Image>().color = new Color(0, 0, 0, 0);
+			_InputBlocker.SetActive(false);
+			ConfigureGameObject(_InputBlocker, parent);
 		}
 
 		RectTransform InitializeGameObject(string name, Transform parent)
@@ -483,7 +488,7 @@ namespace Cyvavio.Core.UI.Navigation {
 				Invoke(_FAIL_SAFE_INPUT_BLOCKER_METHOD, _INPUT_BLOCKER_SHUTDOWN_SECONDS);
 			}
 
-			// A storyboard made in code has no input blocker object (Initialize builds it).
+			// A nested storyboard made in code has no input blocker object (Initialize, or a root storyboard's first RunTransition, builds it).
 			if (_InputBlocker != null) {
 				_InputBlocker.SetActive(shouldShow);
 			}

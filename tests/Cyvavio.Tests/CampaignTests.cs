@@ -608,6 +608,7 @@ namespace Cyvavio.Tests
             var versus = Assert.IsType<ResultVersus_ViewController>(SceneDirector.Instance.CurrentVisibleView);
             UserTap(versus.GetComponentInChildren<UnityEngine.UI.Button>()); // its one button, Continue
             Assert.True(FrameLoop.RunUntil(() => SceneDirector.Instance.CurrentVisibleView is Results_ViewController, 900)); // after the medals
+            FrameLoop.Run(30); // its transition ends
         }
 
         [Fact]
@@ -1442,6 +1443,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { trackDetectionComplete = new TrackDetectionComplete(new int[0], BaseStation.Gen1TrackCode.Invalid, false, "SRZRSRR") });
             _engine.Deliver(new FromEngineMessage { preGameStateUpdated = new PreGameStateUpdated(BaseStation.PreGameState.ReadyForGame) });
             UserTap((Cyvavio.UI.OverdriveButton)typeof(sb_TrackScan_ViewController).GetField("_FXZButtonReal", fields).GetValue(scan));
+            FrameLoop.Run(30); // the modal fades in
             UserTap(Assert.IsType<ZFXDetails_ViewController>(nav.ModalView.ViewController)._CloseButton);
             Assert.Equal("", nav.Modal);
             _engine.Deliver(new FromEngineMessage { proceedToGameCountdown = new CLAD.Void() });

@@ -461,6 +461,7 @@ namespace Cyvavio.Tests
                     Assert.Equal("OK", ok.GetComponentInChildren<Text>().text); // the default alert's own label
                     UserTap(ok); // its alert, shown twice
                 }
+                FrameLoop.Run(30); // the alerts fade out
                 UserTap(login.Navbar.GetComponentInChildren<Button>()); // its back button
                 FrameLoop.Run(30);
                 choice = Assert.IsType<sb_FTUE_ProfileChoiceViewController>(nav.NavigationView.ViewController);
@@ -473,6 +474,7 @@ namespace Cyvavio.Tests
                 UserTap(Part<Button>(create, "_DoneButton"));
                 Assert.IsType<Cyvavio.Core.UI.Navigation.AlertView>(nav.ForegroundView.GetSubviews().Single());
                 create.DatePickerField.date = new System.DateTime(2005, 6, 1);
+                FrameLoop.Run(30); // the alert fades in
                 UserTap(Part<Button>(create, "_DoneButton"));
                 FrameLoop.Run(30);
                 var welcomeCommander = Assert.IsType<sb_FTUE_WelcomeCommanderViewController>(nav.NavigationView.ViewController);

@@ -193,7 +193,7 @@ namespace Cyvavio.Tests
             var root = home.NavigationController;
             UserTap(home.GetComponentInChildren<ProgressionOverlayView>().GarageButton);
             FrameLoop.Run(60);
-            UserTap(BackShown(Assert.IsType<Garage_Storyboard>(root.VisibleViewController()))); // the first visit's back
+            BackTappedTwice(BackShown(Assert.IsType<Garage_Storyboard>(root.VisibleViewController()))); // the first visit's back
             FrameLoop.Run(60);
             UserTap(Assert.IsType<Home_ViewController>(root.VisibleViewController()).GetComponentInChildren<ProgressionOverlayView>().GarageButton);
             FrameLoop.Run(60);
@@ -225,7 +225,7 @@ namespace Cyvavio.Tests
                     FrameLoop.Run(60);
                     Assert.IsType(screen, garage.VisibleViewController());
                     Assert.Equal(3, garage.ViewControllerCount()); // one screen pushed
-                    UserTap(BackShown(garage));
+                    BackTappedTwice(BackShown(garage));
                     FrameLoop.Run(60);
                 }
                 Assert.Equal(1, Alive<GarageVehicleDetail_ViewController>()); // the detail gone back to, made anew

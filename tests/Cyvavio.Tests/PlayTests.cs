@@ -507,6 +507,7 @@ namespace Cyvavio.Tests
             var results = Assert.IsType<OpenPlay_GameResults_Storyboard>(client.VisibleViewController());
             UserTap(Assert.IsType<ResultVersus_ViewController>(results.VisibleViewController()).GetComponentInChildren<UnityEngine.UI.Button>()); // Continue
             Assert.True(FrameLoop.RunUntil(() => results.VisibleViewController() is Results_ViewController, 900)); // after the medals
+            FrameLoop.Run(30); // its transition ends
             UserTap(results.VisibleViewController().transform.Find("_ButtonsContainer/_ContinueButton").GetComponent<UnityEngine.UI.Button>());
             FrameLoop.Run(60);
             Assert.IsType<ClientWait_ViewController>(client.VisibleViewController());

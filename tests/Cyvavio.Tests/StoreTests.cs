@@ -108,11 +108,11 @@ namespace Cyvavio.Tests
         }
 
         /// <summary>The store's tracks tab, tapped on its bar, shows the track pack alone, whose bonus lists its box; then the
-        /// bar's back is tapped.</summary>
+        /// bar's back is tapped twice within its transition.</summary>
         internal static void TracksTabShowsTheTrackPackThenBack(Component storeHome)
         {
             Assert.Equal("Track pack", Assert.Single(TabsBonusListsItsBox(storeHome, 1, "Track pack", "gold box")).ItemNameText.text);
-            UserTap(storeHome.GetComponentInChildren<TabView>().BackButton);
+            BackTappedTwice(storeHome.GetComponentInChildren<TabView>().BackButton);
             FrameLoop.Run(60);
         }
 

@@ -170,11 +170,21 @@ namespace Cyvavio.Tests
                 .Single(b => b.GetComponentInChildren<UnityEngine.UI.Text>(true).text == label);
         }
 
-        /// <summary>A user's tap on a button: refused (the test fails) where the button is hidden or can't be used.</summary>
+        /// <summary>A user's tap on a button: refused (the test fails) where the button is hidden or can't be used, or the root's
+        /// input blocker shows over it (as during a transition).</summary>
         protected static void UserTap(UnityEngine.UI.Button button)
         {
             Assert.True(button.gameObject.activeInHierarchy && button.IsInteractable(), button.name + " is hidden or disabled: a user can't tap it");
+            Assert.True(GameObject.Find("Input Blocker") == null, button.name + " is under the input blocker: a user can't tap it");
             button.onClick.Invoke();
+        }
+
+        /// <summary>A back tapped, and again 0.1 s later, within its transition: the input blocker refuses the second tap.</summary>
+        protected static void BackTappedTwice(UnityEngine.UI.Button back)
+        {
+            UserTap(back);
+            FrameLoop.Run(3);
+            Assert.ThrowsAny<Xunit.Sdk.XunitException>(() => UserTap(back));
         }
 
         /// <summary>A file of its own for a test to hand the code.</summary>
