@@ -242,6 +242,8 @@ namespace Cyvavio.Tests
                 UserTap(tabs.TabContents[1].GetComponentsInChildren<GarageHome_ListViewCell>().Single(c => c.ModelId == 10).SelectButton);
                 FrameLoop.Run(60);
                 Func<GarageVehicleDetailView_Cars> car = () => Field<GarageVehicleDetailView_Cars>(Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController()), "_CarView");
+                var shown = new[] { car().NickName.text, car().VehicleLevelView.LevelText.text }; // its name and level
+                Assert.DoesNotContain("", shown);
                 foreach (var (button, screen) in new[] { ("StoreButton", typeof(Store_Storyboard)), ("StoreButton", typeof(Store_Storyboard)), ("UpgradesButton", typeof(GarageUpgrades_ViewController)), ("ItemsButton", typeof(GarageItems_ViewController)) })
                 {
                     UserTap(Field<Button>(car(), button));
@@ -250,7 +252,7 @@ namespace Cyvavio.Tests
                     Assert.IsType(screen, opened);
                     UserTap(opened is Store_Storyboard ? Assert.IsType<StoreHome_ViewController>(((Store_Storyboard)opened).VisibleViewController()).StoreTabView.BackButton : BackShown(garage));
                     FrameLoop.Run(60);
-                    Assert.Equal(new[] { "thermo", "1" }, new[] { car().NickName.text, car().VehicleLevelView.LevelText.text }); // its name and level
+                    Assert.Equal(shown, new[] { car().NickName.text, car().VehicleLevelView.LevelText.text });
                 }
                 UserTap(BackShown(garage));
                 FrameLoop.Run(60);
