@@ -566,6 +566,7 @@ namespace Cyvavio.Tests
                 UserTap(Part<Button>(Assert.IsType<sb_Home_ViewController>(nav.NavigationView.ViewController), "_CoinShopButton"));
                 FrameLoop.Run(60);
                 Assert.IsType<sb_CoinShop_ViewController>(nav.NavigationView.ViewController);
+                Assert.Equal(DirectedTaskPrimaryType.Navigation__ItemShop, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.raiseDirectedTaskEvent).raiseDirectedTaskEvent.eventData.primaryEvent.primaryType);
                 _engine.Deliver(new FromEngineMessage { onDirectedTaskComplete = new OnDirectedTaskComplete(shopTask.eventId) });
                 FrameLoop.Run(30);
                 var celebration = Assert.Single(Object.FindObjectsOfType<CelebrationDirectedTaskView>());
