@@ -773,7 +773,7 @@ namespace Cyvavio.Tests
             FrameLoop.Run(60);
             var accountHome = Assert.IsType<sb_AccountHome_ViewController>(nav.NavigationView.ViewController);
 
-            // A login: the name, upper-cased, and the password go to the engine, which refuses them; the bar goes back.
+            // A login: the name, upper-cased, and the password go to the engine, which refuses them: its alert, drawn over the bar; the bar goes back.
             UserTap(accountHome.LoginButton);
             FrameLoop.Run(60);
             var login = Assert.IsType<sb_AccountLogin_ViewController>(nav.NavigationView.ViewController);
@@ -785,7 +785,9 @@ namespace Cyvavio.Tests
             Assert.Equal("s3cretpw", sent.password);
             _engine.Deliver(new FromEngineMessage { accountLoginCallback = new AccountLoginCallback("", false, 2) });
             FrameLoop.Run(30);
-            UserTap(Part<UnityEngine.UI.Button>(Assert.Single(nav.ForegroundView.GetSubviews().OfType<Cyvavio.Core.UI.Navigation.AlertView>()), "_OKButton"));
+            var alert = Assert.Single(nav.ForegroundView.GetSubviews().OfType<Cyvavio.Core.UI.Navigation.AlertView>());
+            Assert.True(alert.transform.GetSiblingIndex() > nav.ForegroundView.GetSubview("navbar").transform.GetSiblingIndex(), "the alert is drawn beneath the bar");
+            UserTap(Part<UnityEngine.UI.Button>(alert, "_OKButton"));
             FrameLoop.Run(30);
             BarsBack(nav);
             accountHome = Assert.IsType<sb_AccountHome_ViewController>(nav.NavigationView.ViewController);

@@ -790,11 +790,24 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void APurchasesVirtualRewardsShowOverTheSecondSystemsHomeWhoseLootStashButtonOpensTheStash()
+        public void ADeepLinksRedeemedRewardsAlertAndAPurchasesVirtualRewardsShowOverTheSecondSystemsHomeWhoseLootStashButtonOpensTheStash()
         {
             var sbHome = SecondSystemsHomeOnACleanMachine();
             var nav = sbHome.NavigationController;
             ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Virtual_Rewards, true); // as the engine's toggles set it
+
+            // A deep link the engine hands in: Home polls for its rewards, already redeemed, says the engine: the alert,
+            // drawn over the waffle menu, whose Continue closes it.
+            _engine.Deliver(new FromEngineMessage { testDeepLinkReceived = new TestDeepLinkReceived("link-1") });
+            Assert.Equal("link-1", _engine.Sent.Last().requestPollVRS.guid);
+            _engine.Deliver(new FromEngineMessage { virtualRewardsAlreadyRedeemedCallback = new CLAD.Void() });
+            FrameLoop.Run(30);
+            var alert = Assert.Single(nav.ForegroundView.GetSubviews().OfType<Cyvavio.Core.UI.Navigation.AlertView>());
+            Assert.True(alert.transform.GetSiblingIndex() > nav.ForegroundView.GetSubview("global_nav_view").transform.GetSiblingIndex(), "the alert is drawn beneath the waffle menu");
+            UserTap(alert.GetComponentsInChildren<Button>().Single(b => b.name == "_OKButton"));
+            FrameLoop.Run(30);
+            Assert.Empty(nav.ForegroundView.GetSubviews().OfType<Cyvavio.Core.UI.Navigation.AlertView>());
+
             LootDrop.RefreshLootDrops();
             _engine.Deliver(new FromEngineMessage { updateLootDrops = new UpdateLootDrops(new[] {
                 new LootDropBox(4, "silver box", "Loot_Silver", new[] { new LootDropReward(0, 50, 1f, ELootDropRewardType.Coins) }) }) });
