@@ -1170,6 +1170,17 @@ namespace Cyvavio.Tests
             byte droneSlot;
             var detail = ModesCommanderSeated(Lobby, 45, Cyvavio.DriveEngine.GamePlayerType.Drone, openPlay, out droneSlot);
 
+            // Its detail's About: the slides again, which close.
+            UserTap(detail.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_AboutButton"));
+            FrameLoop.Run(30);
+            slides = Assert.IsType<NextPrevViewController>(detail.PresentedViewController);
+            UserTap(slides.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_NextButton"));
+            FrameLoop.Run(60);
+            UserTap(slides.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_ContinueButton"));
+            FrameLoop.Run(30);
+            Assert.Null(detail.PresentedViewController);
+            Assert.DoesNotContain(UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects(), g => g.name.EndsWith("(Clone)")); // none left behind
+
             // A guest joins with a car; Select opens match setup.
             _engine.Deliver(PlayTests.NewPlayer(2, Cyvavio.DriveEngine.GamePlayerType.Remote, 0));
             _engine.Deliver(PlayTests.Connected(2));

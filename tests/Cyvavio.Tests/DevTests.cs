@@ -916,7 +916,20 @@ namespace Cyvavio.Tests
             Assert.Equal(gameType, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
             _engine.Deliver(PlayTests.LobbyUpdate(gameType, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby)));
             FrameLoop.Run(60);
-            Assert.Equal(gameType, Assert.IsType<GameModeDetailVC>(modes.NavigationController.VisibleViewController()).GameMode.GameTypeId);
+            var detail = Assert.IsType<GameModeDetailVC>(modes.NavigationController.VisibleViewController());
+            Assert.Equal(gameType, detail.GameMode.GameTypeId);
+            if (gameType != 13)
+                return;
+
+            // Parade's Modifiers: its settings' list; a value typed there is sent with the parade config when it closes.
+            UserTap(Part(detail, "_MutatorsButton"));
+            FrameLoop.Run(30);
+            var parade = Assert.IsType<ParadeModalView>(detail.PresentedViewController);
+            var cells = parade.GetComponentsInChildren<ParadeListViewCell>();
+            Assert.Equal(8, cells.Length);
+            cells.Single(c => c.settingId == "primarySpeed").settingInput.text = "2.5";
+            UserTap(Part(parade, "_closeButton"));
+            Assert.Equal(2.5f, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.paradeConfig).paradeConfig.speedPrimary);
         }
 
         static Button Part(Component screen, string name)
