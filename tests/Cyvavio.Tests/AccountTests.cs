@@ -101,7 +101,7 @@ namespace Cyvavio.Tests
             var ace = (AccountSavedAccountList_ItemCell)list.Get(1);
             Assert.Equal("ACE", ace.DriverName.text);
             Assert.Equal("250", ace.DriverCoins.text);
-            ace.CellButton.onClick.Invoke();
+            UserTap(ace.CellButton);
             Assert.Equal("u-2", picked);
         }
     
@@ -121,29 +121,29 @@ namespace Cyvavio.Tests
         {
             var accounts = LoadAccountService();
             var storyboard = OpenAccountStoryboard();
-            ((AccountHome_ViewController)storyboard.VisibleViewController()).LoginButton.onClick.Invoke();
+            UserTap(((AccountHome_ViewController)storyboard.VisibleViewController()).LoginButton);
             FrameLoop.Run(30);
             var login = (AccountLogin_ViewController)storyboard.VisibleViewController();
-            login.ForgotPasswordButton.onClick.Invoke();
+            UserTap(login.ForgotPasswordButton);
             FrameLoop.Run(30);
             var forgot = (AccountForgotPassword)storyboard.VisibleViewController();
 
             forgot.PasswordRecoveryEmailInputField.text = "ace@cars";
-            forgot.SendButton.onClick.Invoke();
+            UserTap(forgot.SendButton);
             Assert.DoesNotContain(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.forgotPassword);
             var refused = Assert.Single(forgot.GetComponentsInChildren<Cyvavio.Core.UI.Navigation.AlertView>());
-            refused.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_OKButton").onClick.Invoke(); // its OK closes it
+            UserTap(refused.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_OKButton")); // its OK closes it
             FrameLoop.Step();
 
             forgot.PasswordRecoveryEmailInputField.text = "ace@cars.com";
-            forgot.SendButton.onClick.Invoke();
+            UserTap(forgot.SendButton);
             Assert.Equal("ace@cars.com", Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.forgotPassword).forgotPassword.email);
             Assert.True(forgot.SpinnerPanel.activeSelf);
 
             _engine.Deliver(new FromEngineMessage { forgotPasswordCallback = new ForgotPasswordCallback(true, 0) });
             Assert.False(forgot.SpinnerPanel.activeSelf);
             var sent = Assert.Single(forgot.GetComponentsInChildren<Cyvavio.Core.UI.Navigation.AlertView>());
-            sent.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_OKButton").onClick.Invoke();
+            UserTap(sent.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == "_OKButton"));
             FrameLoop.Run(30);
             Assert.IsType<AccountLogin_ViewController>(storyboard.VisibleViewController());
         }
@@ -199,7 +199,7 @@ namespace Cyvavio.Tests
         static void Press(Component screen, string button)
         {
             var alert = Assert.Single(screen.GetComponentsInChildren<Cyvavio.Core.UI.Navigation.AlertView>());
-            alert.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == button).onClick.Invoke();
+            UserTap(alert.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == button));
             FrameLoop.Step();
         }
 
@@ -236,7 +236,7 @@ namespace Cyvavio.Tests
             FrameLoop.Run(30);
             var home = (ManageAccountHome_ViewController)storyboard.VisibleViewController();
 
-            home.LogoutButton.onClick.Invoke();
+            UserTap(home.LogoutButton);
             Press(home, "_OKButton"); // confirm
             Assert.Equal("u-2", Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.logout).logout.userId);
             Assert.True(home.SpinnerPanel.activeSelf);
@@ -252,7 +252,7 @@ namespace Cyvavio.Tests
             SignedIn();
             var storyboard = OpenStoryboard("ManageAccount_Storyboard_OD", "ManageAccountHome");
             var home = (ManageAccountHome_ViewController)storyboard.VisibleViewController();
-            home.EmailButton.onClick.Invoke();
+            UserTap(home.EmailButton);
             FrameLoop.Run(30);
             var email = (ManageAccountChangeEmail_ViewController)storyboard.VisibleViewController();
             email.EmailAddressInputField.text = "ace@cars";
@@ -267,7 +267,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { accountPatchedCallback = new AccountPatchedCallback("u-2", true, 0) });
             FrameLoop.Run(30);
             home = Assert.IsType<ManageAccountHome_ViewController>(storyboard.VisibleViewController());
-            home.PasswordButton.onClick.Invoke(); // the home's buttons work on the home made anew
+            UserTap(home.PasswordButton); // the home's buttons work on the home made anew
             FrameLoop.Run(30);
             Assert.IsType<ManageAccountChangePassword_ViewController>(storyboard.VisibleViewController());
         }
@@ -277,7 +277,7 @@ namespace Cyvavio.Tests
         {
             SignedIn();
             var storyboard = OpenStoryboard("ManageAccount_Storyboard_OD", "ManageAccountHome");
-            ((ManageAccountHome_ViewController)storyboard.VisibleViewController()).PasswordButton.onClick.Invoke();
+            UserTap(((ManageAccountHome_ViewController)storyboard.VisibleViewController()).PasswordButton);
             FrameLoop.Run(30);
             var password = (ManageAccountChangePassword_ViewController)storyboard.VisibleViewController();
             password.PasswordInputField.text = "Ace"; // the driver name
@@ -298,9 +298,9 @@ namespace Cyvavio.Tests
         {
             LoadAccountService();
             var storyboard = OpenAccountStoryboard();
-            ((AccountHome_ViewController)storyboard.VisibleViewController()).LoginButton.onClick.Invoke();
+            UserTap(((AccountHome_ViewController)storyboard.VisibleViewController()).LoginButton);
             FrameLoop.Run(30);
-            ((AccountLogin_ViewController)storyboard.VisibleViewController()).SavedDriversButton.onClick.Invoke();
+            UserTap(((AccountLogin_ViewController)storyboard.VisibleViewController()).SavedDriversButton);
             FrameLoop.Run(30);
             var saved = (AccountSavedAccounts_ViewController)storyboard.VisibleViewController();
             Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.getSavedDrivers);
@@ -308,7 +308,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { savedDriversCallback = new SavedDriversCallback(new[] {
                 new SavedAccount("u-1", "Guest", 10, "guest"), new SavedAccount("u-2", "Ace", 250, "active") }) });
             Assert.Equal(2, saved.savedAccountsListView.Count);
-            ((AccountSavedAccountList_ItemCell)saved.savedAccountsListView.Get(1)).CellButton.onClick.Invoke();
+            UserTap(((AccountSavedAccountList_ItemCell)saved.savedAccountsListView.Get(1)).CellButton);
             Assert.Equal("u-2", Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.loginWithUserId).loginWithUserId.userId);
             Assert.True(saved.SpinnerPanel.activeSelf);
 
@@ -327,13 +327,13 @@ namespace Cyvavio.Tests
             SignedIn();
             ApplicationServices.ProfileService.GetLocalProfile().SetName("Guest7");
             var storyboard = OpenAccountStoryboard();
-            ((AccountHome_ViewController)storyboard.VisibleViewController()).SignupButton.onClick.Invoke();
+            UserTap(((AccountHome_ViewController)storyboard.VisibleViewController()).SignupButton);
             FrameLoop.Run(30);
             var choice = Assert.IsType<AccountNewOrExisting_ViewController>(storyboard.VisibleViewController());
             var useExisting = Part<Cyvavio.UI.OverdriveButton>(choice, "UseExistingButton");
             Assert.Equal(string.Format(Localization.Get("account.newOrExistingScreen.useGuestButtonText"), "GUEST7"), useExisting.TextLabel);
 
-            useExisting.onClick.Invoke();
+            UserTap(useExisting);
             FrameLoop.Run(30);
             Assert.IsType<AccountNameCheck>(storyboard.VisibleViewController());
             var data = ApplicationServices.AccountService.GetCurrentAccountCreationData();
@@ -348,7 +348,7 @@ namespace Cyvavio.Tests
             SignedIn();
             var storyboard = OpenStoryboard("ManageAccount_Storyboard_OD", "ManageAccountHome");
             var home = (ManageAccountHome_ViewController)storyboard.VisibleViewController();
-            home.LogoutButton.onClick.Invoke();
+            UserTap(home.LogoutButton);
             var alert = Assert.Single(home.GetComponentsInChildren<Cyvavio.Core.UI.Navigation.AlertView>());
             Assert.Equal("cyvavioButton.confirm", Part<UnityEngine.UI.Text>(alert, "_OKButton").text);
             Assert.Equal("cyvavioButton.cancel", Part<UnityEngine.UI.Text>(alert, "_CancelButton").text);
@@ -363,7 +363,7 @@ namespace Cyvavio.Tests
         {
             LoadAccountService();
             var ftue = OpenStoryboard("FTUE_Storyboard_OD", "OnboardingProfileChoiceSb");
-            ((OnboardingProfileCreationHome_ViewController)ftue.VisibleViewController()).LoginButton.onClick.Invoke();
+            UserTap(((OnboardingProfileCreationHome_ViewController)ftue.VisibleViewController()).LoginButton);
             FrameLoop.Run(30);
             var login = Assert.IsType<OnboardingAccountLogin_Storyboard>(ftue.VisibleViewController());
             Assert.IsType<AccountLogin_ViewController>(login.VisibleViewController());
@@ -385,7 +385,7 @@ namespace Cyvavio.Tests
             Assert.Equal("ACE", change.DriverNameInputField.text);
 
             change.DriverNameInputField.text = "AB";
-            change.OkButton.onClick.Invoke();
+            UserTap(change.OkButton);
             Assert.Equal(Color.red, change.StatusText.color);
             Assert.DoesNotContain(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.setName);
             change.DriverNameInputField.text = "RACER2";
@@ -395,7 +395,7 @@ namespace Cyvavio.Tests
 
         static void Tap(Component screen, string button)
         {
-            screen.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == button).onClick.Invoke();
+            UserTap(screen.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == button));
             FrameLoop.Run(30);
         }
 
@@ -448,7 +448,7 @@ namespace Cyvavio.Tests
             Cyvavio.Core.UI.Components.ThemeSystem.Create(); // the welcome's avatar image is picked through the theme's cache
             new GameObject("ResourceCache").AddComponent<ResourceCache>();
             var storyboard = OpenStoryboard("FTUE_Storyboard_OD", "OnboardingProfileChoiceSb");
-            ((OnboardingProfileCreationHome_ViewController)storyboard.VisibleViewController()).NewDriverbutton.onClick.Invoke();
+            UserTap(((OnboardingProfileCreationHome_ViewController)storyboard.VisibleViewController()).NewDriverbutton);
             FrameLoop.Run(30);
             var driver = (OnboardingProfileCreationNewDriver_ViewController)storyboard.VisibleViewController();
 
@@ -488,7 +488,7 @@ namespace Cyvavio.Tests
             Assert.False(check.ContinueButton.gameObject.activeSelf); // taken
             _engine.Deliver(new FromEngineMessage { nameAvailabilityCallback = new NameAvailabilityCallback(true, true, "RACER9") });
             Assert.True(check.ContinueButton.gameObject.activeSelf);
-            check.ContinueButton.onClick.Invoke();
+            UserTap(check.ContinueButton);
             FrameLoop.Run(30);
             Assert.Equal("RACER9", accounts.GetCurrentAccountCreationData().DriverName);
             Assert.IsType<AccountDateOfBirth_ViewController>(storyboard.VisibleViewController());
@@ -510,7 +510,7 @@ namespace Cyvavio.Tests
             confirmation.PolicyTermsToggle.isOn = true;
             Assert.True(confirmation.CreateAccountButton.gameObject.activeSelf);
 
-            confirmation.CreateAccountButton.onClick.Invoke();
+            UserTap(confirmation.CreateAccountButton);
             var create = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.createAccount).createAccount;
             Assert.True(create.signupForMailingList);
             Assert.Equal("RACER1", create.driverName);

@@ -40,7 +40,7 @@ namespace Cyvavio.Tests
             var row = (ScenarioListViewCell)list.Get(1);
             Assert.Equal("figure8", row.ScenarioText.text);
 
-            row.CellButton.onClick.Invoke();
+            UserTap(row.CellButton);
             var load = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.loadScenario);
             Assert.Equal("figure8", load.loadScenario.filename);
             FrameLoop.Run(60);
@@ -56,11 +56,11 @@ namespace Cyvavio.Tests
             var save = buttons.Single(b => b.name == "SaveButton");
 
             name.text = "my scenario";
-            save.onClick.Invoke();
+            UserTap(save);
             Assert.DoesNotContain(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.saveScenario);
 
             name.text = "my-scenario+2";
-            save.onClick.Invoke();
+            UserTap(save);
             Assert.Equal("my-scenario+2", _engine.Sent.Single(m => m.GetTag() == ToEngineMessage.Tag.saveScenario).saveScenario.filename);
         }
 
@@ -360,7 +360,7 @@ namespace Cyvavio.Tests
             Assert.Equal("2/3", chapters[0].StarsCount.text);
             Assert.True(chapters[1].CellButton.interactable); // mission_1 won: mission_2's chapter opens
 
-            chapters[0].CellButton.onClick.Invoke();
+            UserTap(chapters[0].CellButton);
             FrameLoop.Run(60);
             var missions = Assert.IsType<ChapterMissionSelectVC>(storyboard.VisibleViewController());
             var stars = missions.GetComponentInChildren<StarsEarnedComponent>();
@@ -370,7 +370,7 @@ namespace Cyvavio.Tests
             var objective = missions.transform.Find("_StarObjectiveText").GetComponent<UnityEngine.UI.Text>();
             Assert.Equal("star_desc_lapped", objective.text);
 
-            images[0].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            UserTap(images[0].GetComponent<UnityEngine.UI.Button>());
             Assert.Equal(0, stars.SelectedIndex);
             Assert.Equal("star_desc_wingame", objective.text);
         }
@@ -425,7 +425,7 @@ namespace Cyvavio.Tests
 
             FrameLoop.Run(300); // a task's celebration stays until tapped
             Assert.Equal("unlock_celebration_modal", storyboard.Modal);
-            celebration.GetComponentsInChildren<Cyvavio.UI.OverdriveButton>(true).Single(b => b.name == "_DismissButton").onClick.Invoke();
+            UserTap(celebration.GetComponentsInChildren<Cyvavio.UI.OverdriveButton>(true).Single(b => b.name == "_DismissButton"));
             FrameLoop.Run(30);
             Assert.Null(storyboard.ModalView);
             Assert.Equal("", storyboard.Modal);
@@ -541,12 +541,12 @@ namespace Cyvavio.Tests
             Assert.False(cells[0].CellButton.interactable); // until the story has been told
 
             FrameLoop.Run(90);
-            overlays.CurrentOverlay.NextButton.onClick.Invoke();
+            UserTap(overlays.CurrentOverlay.NextButton);
             FrameLoop.Step();
             Assert.Null(overlays.CurrentScene);
             Assert.True(cells[0].CellButton.interactable);
             Assert.False(cells[1].CellButton.interactable); // the second chapter's mission needs the first won
-            cells[0].CellButton.onClick.Invoke();
+            UserTap(cells[0].CellButton);
             FrameLoop.Run(60);
             var missions = Assert.IsType<ChapterMissionSelectVC>(SceneDirector.Instance.CurrentVisibleView);
             Assert.Equal("mission_1", missions.SelectedMission.MissionId);
@@ -741,7 +741,7 @@ namespace Cyvavio.Tests
             Assert.Equal("mission_2", missions.SelectedMission.MissionId);
             Assert.True(FrameLoop.RunUntil(() => overlays.CurrentOverlay != null, 120));
             FrameLoop.Run(90);
-            overlays.CurrentOverlay.NextButton.onClick.Invoke();
+            UserTap(overlays.CurrentOverlay.NextButton);
             FrameLoop.Step();
             PlayToAWin(missions, 10);
             var chapters2 = Assert.IsType<ChapterSelectVC>(SceneDirector.Instance.CurrentVisibleView);
@@ -859,11 +859,12 @@ namespace Cyvavio.Tests
             ApplicationServices.FeatureGate.SetFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Navigation_System, true); // as the engine's toggles set it
             var sbHome = BootToHome<sb_Home_ViewController>(); // the engine's directed tasks from the start data: the shipped mission's three, 1-3
             var nav = sbHome.NavigationController;
+            FrameLoop.Run(30); // the root's transition to Home ends: its input blocker goes
 
-            sbHome.transform.Find("_HostButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            UserTap(sbHome.transform.Find("_HostButton").GetComponent<UnityEngine.UI.Button>());
             FrameLoop.Run(60);
             var playMode = Assert.IsType<imf_PlayMode_ViewController>(nav.NavigationView.ViewController);
-            playMode.GetComponentsInChildren<imf_PlayModeListViewCell>()[0].transform.Find("_Button").GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); // the campaign's cell
+            UserTap(playMode.GetComponentsInChildren<imf_PlayModeListViewCell>()[0].transform.Find("_Button").GetComponent<UnityEngine.UI.Button>()); // the campaign's cell
             byte me = ApplicationServices.PlayerService.MyPlayerId;
             // The engine's tournament lobby holds the player and its Skull; the mission's set-up has it set the goal and
             // seat the mission's commander.
@@ -951,7 +952,7 @@ namespace Cyvavio.Tests
             Assert.Equal(new[] { "training.basics.title", "training.practice.title", "training.weapons.title" }, modules.Select(m => m.Title.text));
             Assert.Equal(new[] { true, false, false }, modules.Select(m => m.Badge.activeSelf)); // the endless practice has no badge
 
-            modules[1].Button.onClick.Invoke();
+            UserTap(modules[1].Button);
             Assert.IsType<PracticeModuleConfig>(ApplicationServices.GameConfig);
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.createHostGame);
             // The lobby takes what the campaign has unlocked: no mode is locked by the shipped unlocks, and the
@@ -977,7 +978,7 @@ namespace Cyvavio.Tests
             var exceptions = new List<string>(); // the game screen's title bar names the module's mode from the shipped display data
             System.Action<string, LogType> logged = (message, type) => { if (type == LogType.Exception) exceptions.Add(message); };
             Debug.onLog += logged;
-            training.GetComponentsInChildren<TrainingModuleCell>()[module].Button.onClick.Invoke();
+            UserTap(training.GetComponentsInChildren<TrainingModuleCell>()[module].Button);
             var me = ApplicationServices.PlayerService.MyPlayerId;
             FromEngineMessage Lobby(params (byte, byte, Cyvavio.DriveEngine.GameService.ClientLobbyState)[] players)
             {
@@ -1012,7 +1013,7 @@ namespace Cyvavio.Tests
             System.Func<string, GameObject> part = name => parts.Single(t => t.name == name).gameObject;
             Assert.Equal(new[] { name }, new[] { "Basics", "Weapons", "Specials" }.Where(n => part("_" + n + "ResultsGameObj").activeSelf));
             Assert.True(training.GetComponentsInChildren<TrainingModuleCell>()[module].Badge.activeSelf);
-            part("_" + name + "ResultsContinueButton").GetComponent<Cyvavio.UI.OverdriveButton>().onClick.Invoke();
+            UserTap(part("_" + name + "ResultsContinueButton").GetComponent<Cyvavio.UI.OverdriveButton>());
             Assert.False(part("_" + name + "ResultsGameObj").activeSelf);
             Assert.Null(TrainingModule_VC._sTrainingModulesCompletedCache);
         }

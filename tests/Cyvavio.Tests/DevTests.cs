@@ -67,7 +67,7 @@ namespace Cyvavio.Tests
                 dev.devPanel.SetActive(false);
                 FrameLoop.Run(2);
 
-                dev.devButton.onClick.Invoke();
+                UserTap(dev.devButton);
                 FrameLoop.Step();
                 Assert.True(dev.devPanel.activeSelf);
                 Assert.False(dev.devButton.gameObject.activeSelf);
@@ -79,7 +79,7 @@ namespace Cyvavio.Tests
                 Assert.True(pages.Get(0).gameObject.activeSelf);
                 Assert.False(pages.Get(1).gameObject.activeSelf);
 
-                tabs.Get(1).GetComponentInChildren<Button>(true).onClick.Invoke();
+                UserTap(tabs.Get(1).GetComponentInChildren<Button>(true));
                 Assert.False(pages.Get(0).gameObject.activeSelf);
                 Assert.True(pages.Get(1).gameObject.activeSelf);
             }
@@ -104,7 +104,7 @@ namespace Cyvavio.Tests
             Assert.Equal("4", Field(visits, "_PrefValueText").text);
             Assert.Equal("no value", Field(list.Get((int)CyvavioPrefs.Prefs.HasEnteredStore), "_PrefValueText").text);
 
-            visits.GetComponentsInChildren<Button>(true).Single(b => b.name == "_DeleteButton").onClick.Invoke();
+            UserTap(visits.GetComponentsInChildren<Button>(true).Single(b => b.name == "_DeleteButton"));
             Assert.False(CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.OpenPlayVisitCount));
             Assert.Equal("no value", Field(list.Get((int)CyvavioPrefs.Prefs.OpenPlayVisitCount), "_PrefValueText").text);
         }
@@ -137,8 +137,8 @@ namespace Cyvavio.Tests
             vehicles.value = 1;
             Assert.Equal(new[] { "500", "8" }, new[] { Field(panel, "_ThrottleField").text, Field(panel, "_LaneField").text });
             _engine.Sent.Clear();
-            panel.GetComponentsInChildren<Button>(true).Single(b => b.name == "_IncrementSpeedButton").onClick.Invoke();
-            panel.GetComponentsInChildren<Button>(true).Single(b => b.name == "_DecrementLaneButton").onClick.Invoke();
+            UserTap(panel.GetComponentsInChildren<Button>(true).Single(b => b.name == "_IncrementSpeedButton"));
+            UserTap(panel.GetComponentsInChildren<Button>(true).Single(b => b.name == "_DecrementLaneButton"));
 
             var sdk = _engine.Sent.Select(m => m.bsMessage.msg.sdkMessage.messageContents).ToList();
             Assert.Equal(2, sdk.Count);
@@ -160,7 +160,7 @@ namespace Cyvavio.Tests
         T Panel<T>(string button) where T : Component
         {
             var sdk = OpenSdkGamepad();
-            Part<Button>(sdk, button).onClick.Invoke();
+            UserTap(Part<Button>(sdk, button));
             var panel = sdk.GetComponentInChildren<T>();
             var contents = new BaseStation.WorldMessageContents { worldVehicleParams = new BaseStation.WorldVehicleParameters(new[] { Car(0, "Skull"), Car(1, "Freewheel") }) };
             _engine.Deliver(new Cyvavio.DriveEngine.ExternalInterface.FromEngineMessage { bsMessage = new BaseStation.Clad.BsMessage(0, 0,
@@ -196,7 +196,7 @@ namespace Cyvavio.Tests
             Part<Dropdown>(panel, "_LightIdDropDown").value = (int)BaseStation.ESdkLightId.MachineGuns;
             Part<Dropdown>(panel, "_LightStateDropDown").value = 1;
             _engine.Sent.Clear();
-            Part<Button>(panel, "_SendMessageButton").onClick.Invoke();
+            UserTap(Part<Button>(panel, "_SendMessageButton"));
 
             var lights = Assert.Single(SentSdk()).setLights;
             Assert.Equal(1, lights.vehicleId);
@@ -226,7 +226,7 @@ namespace Cyvavio.Tests
             panel.GetComponentsInChildren<SdkScriptConfigGenericElement>().Single(e => Part<Text>(e, "_LabelText").text == "targetLane")
                 .GetComponentInChildren<InputField>().text = "3";
             _engine.Sent.Clear();
-            Part<Button>(panel, "_CreateScriptButton").onClick.Invoke();
+            UserTap(Part<Button>(panel, "_CreateScriptButton"));
             var created = Assert.Single(SentSdk()).createScript;
             Assert.Equal(1, created.scriptToken);
             Assert.Equal(new byte[] { 1 }, created.scriptConfig.stopAtPosition.controlledVehicles.vehicles);
@@ -235,7 +235,7 @@ namespace Cyvavio.Tests
             FrameLoop.Step();
             panel.GetComponentInChildren<SdkActiveScriptElement>().Toggle.isOn = true;
             _engine.Sent.Clear();
-            Part<Button>(panel, "_RunScriptButton").onClick.Invoke();
+            UserTap(Part<Button>(panel, "_RunScriptButton"));
             Assert.Equal(1, Assert.Single(SentSdk()).runScript.scriptToken);
         }
 
@@ -251,8 +251,8 @@ namespace Cyvavio.Tests
             panel.GetComponentInChildren<SdkVehicleSelectionDropdown>().Dropdown.value = 1;
             sequences.value = 1;
             _engine.Sent.Clear();
-            Part<Button>(panel, "_LoadLoopingPlaybackSeqButton").onClick.Invoke();
-            Part<Button>(panel, "_RunPlaybackSeqOnceButton").onClick.Invoke();
+            UserTap(Part<Button>(panel, "_LoadLoopingPlaybackSeqButton"));
+            UserTap(Part<Button>(panel, "_RunPlaybackSeqOnceButton"));
 
             var sent = SentSdk();
             Assert.Equal(2, sent.Count);
@@ -281,7 +281,7 @@ namespace Cyvavio.Tests
             // The engine's answer places the cursor; sending makes a stop-there script for the picked car.
             DeliverSdk(new SdkMessageContents { trackPosResponse = new SdkTrackPositionResponse(0, 0.25f, 0f, 3, 2, 0.25f, 9) });
             _engine.Sent.Clear();
-            panel.GetComponentsInChildren<Button>(true).Single(b => b.name == "_SendMessageButton").onClick.Invoke();
+            UserTap(panel.GetComponentsInChildren<Button>(true).Single(b => b.name == "_SendMessageButton"));
             var create = Assert.Single(_engine.Sent).bsMessage.msg.sdkMessage.messageContents.createScript;
             var stop = create.scriptConfig.stopAtPosition;
             Assert.Equal(new byte[] { 1 }, stop.controlledVehicles.vehicles);
@@ -339,7 +339,7 @@ namespace Cyvavio.Tests
             Assert.NotNull(dev);
             FrameLoop.Step();
 
-            dev.DevToggleButton.onClick.Invoke();
+            UserTap(dev.DevToggleButton);
             FrameLoop.Run(30);
             Assert.Equal(660f, Part<RectTransform>(dev, "Panel").sizeDelta.y, 1);
 
@@ -350,7 +350,7 @@ namespace Cyvavio.Tests
                 rows.Select(r => r.GetComponentInChildren<Text>(true).text).OrderBy(n => n, System.StringComparer.Ordinal));
 
             ConsoleVarMenu.SetVarWithString("EnableTaunt", "false");
-            rows.Single(r => r.GetComponentInChildren<Text>(true).text == "ToggleTaunt").onClick.Invoke();
+            UserTap(rows.Single(r => r.GetComponentInChildren<Text>(true).text == "ToggleTaunt"));
             Assert.True(ConsoleVarMenu.GetVarAsBool("EnableTaunt"));
             Assert.Contains("ToggleTaunt() => True", Part<Text>(dev, "_DevConsole").text);
         }
@@ -402,8 +402,8 @@ namespace Cyvavio.Tests
             var home = BootToHomeWithDevFeatures();
             var dev = SceneDirector.Instance.Context.NewGuyDev;
             FrameLoop.Step();
-            dev.DevToggleButton.onClick.Invoke();
-            Part<Button>(dev, "_TestFixtureButton").onClick.Invoke();
+            UserTap(dev.DevToggleButton);
+            UserTap(Part<Button>(dev, "_TestFixtureButton"));
             FrameLoop.Step();
             var fixtures = Part<Transform>(dev, "_AlternateBody").GetComponentInChildren<TestFixtureController>(true);
             var rams = Part<Transform>(fixtures, "_ButtonContainer").GetComponentsInChildren<Button>(true)
@@ -416,7 +416,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { ramsProjectStatus = new RamsProjectStatus("od-chapter-2", "Chapter 2", "", 1, 1,
                 RamsProjectState.Registered, RamsProjectUpdateStatus.FetchingAssets, 0, false, 1000, 0, 0, 45) });
 
-            rams.onClick.Invoke();
+            UserTap(rams);
             FrameLoop.Run(60);
             var screen = Assert.IsType<RamsDevUI_ViewController>(home.NavigationController.VisibleViewController());
             var projects = screen.GetComponentsInChildren<RamsDevUI_ProjectView>().OrderBy(p => p.ProjectNameText.text).ToList();
@@ -426,7 +426,7 @@ namespace Cyvavio.Tests
             Assert.False(projects[0].DownloadAssetsButton.interactable);
 
             _engine.Sent.Clear();
-            projects[1].DownloadAssetsButton.onClick.Invoke();
+            UserTap(projects[1].DownloadAssetsButton);
             var request = Assert.Single(_engine.Sent).requestAssetUpdate;
             Assert.Equal(new object[] { "od-chapter-2", UpdateMode.FetchAssets }, new object[] { request.projectName, request.updateMode });
         }
@@ -436,9 +436,9 @@ namespace Cyvavio.Tests
         {
             var home = BootToHomeWithDevFeatures();
             var nav = home.NavigationController;
-            Part<Button>(home, "_SettingsButton").onClick.Invoke();
+            UserTap(Part<Button>(home, "_SettingsButton"));
             FrameLoop.Run(60);
-            Part<Button>((Component)nav.VisibleViewController(), "_devButton").onClick.Invoke();
+            UserTap(Part<Button>((Component)nav.VisibleViewController(), "_devButton"));
             FrameLoop.Run(60);
             return Assert.IsType<AppSettingsDev_ViewController>(nav.VisibleViewController());
         }
@@ -451,13 +451,13 @@ namespace Cyvavio.Tests
             bool wasEnabled = OnboardingDirector.IsOnboardingEnabled();
             var onboarding = (Button)typeof(AppSettingsDev_ViewController).GetField("ToggleOnboardingButton",
                 System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(screen);
-            onboarding.onClick.Invoke();
+            UserTap(onboarding);
             Assert.Equal(wasEnabled ? 0 : 1, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.OnboardingEnabled, -1));
             Assert.Equal(wasEnabled ? "Disabled" : "Enabled", onboarding.GetComponentInChildren<Text>().text);
             Assert.Equal(!wasEnabled, Part<Button>(screen, "FTUEButton").interactable);
 
             CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.OpenPlayVisitCount, 4);
-            Part<Button>(screen, "ResetPrefsButton").onClick.Invoke();
+            UserTap(Part<Button>(screen, "ResetPrefsButton"));
             Assert.False(CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.OpenPlayVisitCount));
             Assert.False(CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.OnboardingEnabled));
 
@@ -488,7 +488,7 @@ namespace Cyvavio.Tests
         {
             var board = OpenSoundBoard();
             var nav = board.NavigationController;
-            Part<Button>(board, "_UIAudioButton").onClick.Invoke();
+            UserTap(Part<Button>(board, "_UIAudioButton"));
             FrameLoop.Run(60);
             var lists = Assert.IsType<Cyvavio.Dev.Soundboard_UI_Music_VC>(nav.VisibleViewController()).GetComponentsInChildren<Cyvavio.Core.UI.ListView>();
             Cyvavio.Core.UI.ListView events = lists[0], music = lists[1];
@@ -497,9 +497,9 @@ namespace Cyvavio.Tests
 
             _engine.Sent.Clear();
             var eventCell = (Cyvavio.UI.ListViewDefaultCell)events.Get(3);
-            eventCell.CellButton.onClick.Invoke();
+            UserTap(eventCell.CellButton);
             var musicCell = (Cyvavio.UI.ListViewDefaultCell)music.Get(2);
-            musicCell.CellButton.onClick.Invoke();
+            UserTap(musicCell.CellButton);
             var sent = _engine.Sent.Where(m => m.GetTag() == ToEngineMessage.Tag.audioMessageUnion).Select(m => m.audioMessageUnion).ToList();
             Assert.Equal(2, sent.Count);
             Assert.Equal(eventCell.Title, sent[0].postAudioEvent.audioEvent.ToString());
@@ -600,7 +600,7 @@ namespace Cyvavio.Tests
             var menu = SceneDirector.Instance.Context.NewGuyDev.GetComponentInChildren<ConsoleVarMenu>();
             ConsoleVarMenu.SetVarWithString("EnableTaunt", "false"); // as Home's taunt toggle sets it
             ConsoleVarMenu.SetVarWithString("DevTest.Laps", "7");
-            menu.GetComponent<Button>().onClick.Invoke();
+            UserTap(menu.GetComponent<Button>());
 
             // The player's frames run the menu's window.
             GUI.Tap("Save All");
@@ -698,10 +698,10 @@ namespace Cyvavio.Tests
         public void HomesDevRebootButtonAsksThenStartsTheAppAgainFromTheLoadingScene()
         {
             var home = BootToHomeWithDevFeatures();
-            Part<Button>(home, "_DevRebootButton").onClick.Invoke();
+            UserTap(Part<Button>(home, "_DevRebootButton"));
             FrameLoop.Run(40);
             var alert = Assert.Single(home.GetComponentsInChildren<Cyvavio.Core.UI.Navigation.AlertView>());
-            alert.GetComponentsInChildren<Button>(true).Single(b => b.name == "_OKButton").onClick.Invoke();
+            UserTap(alert.GetComponentsInChildren<Button>(true).Single(b => b.name == "_OKButton"));
 
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<AppLoadingView>());
             Assert.True(home == null);
@@ -725,7 +725,7 @@ namespace Cyvavio.Tests
         // The dev settings' road view button: the UI scene with the world view beside it.
         void OpenWorldView()
         {
-            Part<Button>(OpenAppSettingsDev(), "RoadVizButton").onClick.Invoke();
+            UserTap(Part<Button>(OpenAppSettingsDev(), "RoadVizButton"));
             FrameLoop.Run(30);
         }
 
@@ -738,21 +738,21 @@ namespace Cyvavio.Tests
             Assert.NotNull(SceneDirector.Instance.RootNavigationController.GetComponentInParent<CanvasScaler>());
 
             // 1920 px at 326 dpi is under 6 inches: the world view takes the top-left three quarters.
-            switcher.GetComponent<Button>().onClick.Invoke();
+            UserTap(switcher.GetComponent<Button>());
             Assert.True(switcher.WorldVizCameraBSScene.enabled);
             Assert.Equal(new Rect(0f, 0.25f, 0.75f, 0.75f), switcher.WorldVizCameraBSScene.rect);
             Assert.Equal(3840f, scaler.referenceResolution.x);
 
-            UnityEngine.Object.FindObjectOfType<WorldVizCameraMode>().GetComponent<Button>().onClick.Invoke();
+            UserTap(UnityEngine.Object.FindObjectOfType<WorldVizCameraMode>().GetComponent<Button>());
             int m, w, h; float fov;
             StandInWorldVizCamera(out m, out w, out h, out fov);
             Assert.Equal(new object[] { 3, 1440, 810, 60f }, new object[] { m, w, h, fov });
 
-            UnityEngine.Object.FindObjectOfType<WorldVizCameraMode>().GetComponent<Button>().onClick.Invoke();
+            UserTap(UnityEngine.Object.FindObjectOfType<WorldVizCameraMode>().GetComponent<Button>());
             StandInWorldVizCamera(out m, out w, out h, out fov);
             Assert.Equal(2, m);
 
-            switcher.GetComponent<Button>().onClick.Invoke();
+            UserTap(switcher.GetComponent<Button>());
             Assert.False(switcher.WorldVizCameraBSScene.enabled);
             Assert.Equal(1920f, scaler.referenceResolution.x);
         }
@@ -965,18 +965,18 @@ namespace Cyvavio.Tests
             Press(home, "_SettingsButton");
             Press((Component)home.NavigationController.VisibleViewController(), "_devButton");
             var screen = Assert.IsType<AppSettingsDev_ViewController>(home.NavigationController.VisibleViewController());
-            screen.transform.Find("OverDevHomeButton").GetComponent<Button>().onClick.Invoke();
+            UserTap(screen.transform.Find("OverDevHomeButton").GetComponent<Button>());
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestMapFileUpdateAll);
             FrameLoop.Run(30);
             var overDev = UnityEngine.Object.FindObjectOfType<OverDevBehaviour>();
 
             _engine.Deliver(new FromEngineMessage { updateMapFileList = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.MapFileList(new[] { "oval.map", "figure8.map" }) });
-            overDev.transform.Find("TrackSelectButton").GetComponent<Button>().onClick.Invoke();
+            UserTap(overDev.transform.Find("TrackSelectButton").GetComponent<Button>());
             var rows = overDev.transform.Find("SelectionOverlay/ListContainer").GetComponentsInChildren<OverDevListObjectData>().Skip(1).ToList();
             Assert.Equal(new[] { "oval.map", "figure8.map" }, rows.Select(r => r.TextLabel.text));
 
             _engine.Sent.Clear();
-            rows[1].ListObjectButton.onClick.Invoke();
+            UserTap(rows[1].ListObjectButton);
             Assert.False(overDev.transform.Find("SelectionOverlay").gameObject.activeSelf);
             Assert.Equal("figure8.map", Assert.Single(_engine.Sent).setRoadMapFileName.filename);
         }
@@ -1010,12 +1010,12 @@ namespace Cyvavio.Tests
             Assert.Equal(new[] { "id: 9", "id: 12" }, buttons());
             Assert.Equal(new[] { true, false }, infos().Select(i => i.gameObject.activeSelf));
 
-            list.GetComponentsInChildren<NotificationDevUI_ScheduledNotifButton>()[1].GetComponentInChildren<Button>().onClick.Invoke();
+            UserTap(list.GetComponentsInChildren<NotificationDevUI_ScheduledNotifButton>()[1].GetComponentInChildren<Button>());
             var twelve = infos().Single(i => i.gameObject.activeSelf);
             Assert.Equal(12, twelve.MyId);
             Assert.StartsWith("when: 60 seconds after date: ", twelve.GetComponentsInChildren<Text>(true).Single(t => t.name == "_WhenText").text);
 
-            twelve.GetComponentsInChildren<Button>(true).Single(b => b.name == "_CancelNotifButton").onClick.Invoke();
+            UserTap(twelve.GetComponentsInChildren<Button>(true).Single(b => b.name == "_CancelNotifButton"));
             FrameLoop.Step();
             Assert.False(Cyvavio.Core.Notifications.CyvavioNotificationsController.HasLocalNotificationBeenScheduled(12));
             Assert.True(Cyvavio.Core.Notifications.CyvavioNotificationsController.HasLocalNotificationBeenScheduled(9));

@@ -337,21 +337,21 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { itemListUpdated = new ItemListUpdated(_me, new ushort[] { 7 }, 0, new ushort[0], 0) });
 
             // Pause goes to the engine; its pause shows the pause view with the bay's item, resumable by this player.
-            screen.GetComponentInChildren<sb_Vehicle_View>().PauseButton.onClick.Invoke();
+            UserTap(screen.GetComponentInChildren<sb_Vehicle_View>().PauseButton);
             Assert.Equal(_me, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.pauseGame).pauseGame.playerId);
             _engine.Deliver(new FromEngineMessage { gamePaused = new GamePaused(_me, _me, _me, true, GamePauseState.GamePauseStateUserRequested) });
             Assert.True(layout.PauseView.gameObject.activeSelf);
             Assert.Contains(layout.PauseView.GetComponentsInChildren<Cyvavio.UI.OverdriveText>(true), t => t.name == "ItemNameText" && t.text == "ITEM.BLASTER");
 
             // Resume goes to the engine, whose resume hides the view.
-            layout.PauseView.ResumeButton.onClick.Invoke();
+            UserTap(layout.PauseView.ResumeButton);
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.resumeGame);
             _engine.Deliver(new FromEngineMessage { gameResumed = new GameResumed(_me) });
             Assert.False(layout.PauseView.gameObject.activeSelf);
 
             // Paused again, Quit tells the engine this player leaves the game.
             _engine.Deliver(new FromEngineMessage { gamePaused = new GamePaused(_me, _me, _me, true, GamePauseState.GamePauseStateUserRequested) });
-            layout.PauseView.QuitButton.onClick.Invoke();
+            UserTap(layout.PauseView.QuitButton);
             Assert.Equal(_me, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.exitGame).exitGame.playerId);
         }
 

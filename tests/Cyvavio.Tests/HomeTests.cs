@@ -102,7 +102,7 @@ namespace Cyvavio.Tests
                 screen.TransitionIn();
                 FrameLoop.Step();
                 _engine.Deliver(new FromEngineMessage { ramsProjectCount = new RamsProjectCount(2) }); // the projects the engine keeps
-                Part<Button>(screen, "_ContentPacksButton").onClick.Invoke();
+                UserTap(Part<Button>(screen, "_ContentPacksButton"));
                 _engine.Deliver(new FromEngineMessage { ramsProjectStatus = new RamsProjectStatus("od-chapter-2", "Chapter 2", "", 1, 1,
                     RamsProjectState.Committed, RamsProjectUpdateStatus.CommittedManifest, 0, false, 1000, 0, 0, 100) });
                 _engine.Deliver(new FromEngineMessage { ramsProjectStatus = new RamsProjectStatus("od-chapter-3", "Chapter 3", "", 1, 1,
@@ -233,7 +233,7 @@ namespace Cyvavio.Tests
         public void TheGuideFromHomeCoversHomeAndOpensAndClosesTheTappedSection()
         {
             var home = BootToHome();
-            Part<Button>(home, "_GuideButton").onClick.Invoke();
+            UserTap(Part<Button>(home, "_GuideButton"));
             FrameLoop.Run(60);
             var guide = Assert.IsType<Guide_ViewController>(home.NavigationController.VisibleViewController());
             Assert.False(home.gameObject.activeInHierarchy); // the push has ended
@@ -263,7 +263,7 @@ namespace Cyvavio.Tests
             home.PerformSegueWithIdentifier("NotificationPrompt_Push");
             FrameLoop.Run(60);
             var prompt = Assert.IsType<NotificationPrompt_ViewController>(nav.VisibleViewController());
-            Part<Button>(prompt, "_LaterButton").onClick.Invoke();
+            UserTap(Part<Button>(prompt, "_LaterButton"));
             FrameLoop.Run(60);
             home = Assert.IsType<Home_ViewController>(nav.VisibleViewController());
             Assert.Equal(1, PlayerPrefs.GetInt(NotificationPrompt_ViewController.LAST_PROMPT_INCREMENT));
@@ -274,7 +274,7 @@ namespace Cyvavio.Tests
             // "Continue" the next time: acknowledged.
             home.PerformSegueWithIdentifier("NotificationPrompt_Push");
             FrameLoop.Run(60);
-            Part<Button>((Component)nav.VisibleViewController(), "_ContinueButton").onClick.Invoke();
+            UserTap(Part<Button>((Component)nav.VisibleViewController(), "_ContinueButton"));
             FrameLoop.Run(60);
             Assert.IsType<Home_ViewController>(nav.VisibleViewController());
             Assert.Equal(1, PlayerPrefs.GetInt(NotificationPrompt_ViewController.ACKNOWLEDGED_PROMPT));
@@ -289,7 +289,7 @@ namespace Cyvavio.Tests
             profile.Coins = 1250;
             profile.MedalsDictionary[501] = 2;
             profile.MedalsDictionary[502] = 1;
-            home.GetComponentInChildren<ProgressionOverlayView>().ProfileButton.onClick.Invoke();
+            UserTap(home.GetComponentInChildren<ProgressionOverlayView>().ProfileButton);
             FrameLoop.Run(60);
 
             var storyboard = Assert.IsType<Profile_Storyboard>(home.NavigationController.VisibleViewController());
@@ -341,7 +341,7 @@ namespace Cyvavio.Tests
             var storyboard = PrefabLoader.Instance.InstantiatePrefab("Profile_Storyboard_OD").GetComponent<Profile_Storyboard>();
             FrameLoop.Run(30);
             var profile = Assert.IsType<ProfileHome_ViewController>(storyboard.VisibleViewController());
-            Part<Button>(profile, "_MedalsButton").onClick.Invoke();
+            UserTap(Part<Button>(profile, "_MedalsButton"));
             FrameLoop.Run(30);
             var medals = Assert.IsType<ProfileMedals_ViewController>(storyboard.VisibleViewController());
             var panels = medals.GetComponentsInChildren<Cyvavio.UI.OverdriveButton>().Where(b => b.transform.Find("IconImage") != null).ToList();
@@ -349,7 +349,7 @@ namespace Cyvavio.Tests
             var earned = panels[MedalType.GetSortedMedalList().FindIndex(m => m.MedalId == 702)];
             Assert.Equal("x3", Part<Text>(earned, "CaptionText").text);
 
-            earned.onClick.Invoke();
+            UserTap(earned);
             FrameLoop.Run(30);
             var detail = Assert.IsType<ProfileMedalDetailView>(medals.PresentedViewController);
             Assert.Equal("MEDAL702", Part<Text>(detail, "_MedalTitle").text);
@@ -416,12 +416,12 @@ namespace Cyvavio.Tests
                 var start = FirstScreenOnTheSecondSystem<sb_FTUE_StartViewController>();
                 var nav = start.NavigationController;
 
-                Part<Button>(start, "_PrimaryButton").onClick.Invoke();
+                UserTap(Part<Button>(start, "_PrimaryButton"));
                 FrameLoop.Run(30);
                 var soundCheck = Assert.IsType<sb_FTUE_SoundCheckViewController>(nav.NavigationView.ViewController);
-                Part<Button>(soundCheck, "_InitialPlayButton").onClick.Invoke();
+                UserTap(Part<Button>(soundCheck, "_InitialPlayButton"));
                 Assert.True(FrameLoop.RunUntil(() => Part<Transform>(soundCheck, "_SoundCompletePrompt").gameObject.activeSelf, 600)); // the sound's 3.4 s
-                Part<Button>(soundCheck, "_ContinueButton").onClick.Invoke();
+                UserTap(Part<Button>(soundCheck, "_ContinueButton"));
                 FrameLoop.Run(30);
                 var welcome = Assert.IsType<sb_FTUE_WelcomeViewController>(nav.NavigationView.ViewController);
                 // Learn More: the guide, whose bar's back leads back to the welcome.
@@ -429,7 +429,7 @@ namespace Cyvavio.Tests
                 FrameLoop.Run(30);
                 Assert.IsType<sb_Guide_ViewController>(nav.NavigationView.ViewController);
                 welcome = BarsBack<sb_FTUE_WelcomeViewController>(nav);
-                Part<Button>(welcome, "_GetStartedButton").onClick.Invoke();
+                UserTap(Part<Button>(welcome, "_GetStartedButton"));
                 System.Func<ToEngineMessage, bool> prompted = m => m.GetTag() == ToEngineMessage.Tag.casterEmotion
                     && m.casterEmotion.emotionEvent == Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.OnboardingDiscoverHardwareStart01;
                 Assert.True(FrameLoop.RunUntil(() => _engine.Sent.Any(prompted), 60));
@@ -522,11 +522,11 @@ namespace Cyvavio.Tests
                 var storeBadge = globalNav.GetComponentInChildren<GlobalNavStoreBadge>();
                 Assert.Equal(new[] { false, false, true }, new[] { "_CountBadge", "_SaleBadge", "_NewBadge" }.Select(b => Part<Transform>(storeBadge, b).gameObject.activeSelf));
 
-                globalNav.GetComponentsInChildren<Button>(true).Single(b => b.name == "_MenuButton").onClick.Invoke();
+                UserTap(globalNav.GetComponentsInChildren<Button>(true).Single(b => b.name == "_MenuButton"));
                 FrameLoop.Run(30);
                 var tabs = globalNav.GetComponentsInChildren<GlobalNavCell>();
                 Assert.Equal(new[] { "Garage", "Inbox", "Guide", "Store" }, tabs.Select(t => t.CellLabel.text));
-                tabs[0].CellButton.onClick.Invoke(); // the garage, whose bar's back goes Home
+                UserTap(tabs[0].CellButton); // the garage, whose bar's back goes Home
                 FrameLoop.Run(60);
                 Assert.IsType<sb_GarageHome_ViewController>(nav.NavigationView.ViewController);
                 BarsBack<sb_Home_ViewController>(nav);
@@ -550,12 +550,12 @@ namespace Cyvavio.Tests
                 Assert.Equal(DirectedTaskPrimaryType.DrivePowerUpAround, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.raiseDirectedTaskEvent).raiseDirectedTaskEvent.eventData.primaryEvent.primaryType);
                 SecondSystemCampaignTests.TheCelebrationsClaimShowsTheCoinCardAndClaimsTheTaskOnce(_engine, nav, task);
 
-                globalNav.GetComponentsInChildren<Button>(true).Single(b => b.name == "_MenuButton").onClick.Invoke();
+                UserTap(globalNav.GetComponentsInChildren<Button>(true).Single(b => b.name == "_MenuButton"));
                 FrameLoop.Run(30);
-                tabs[1].CellButton.onClick.Invoke(); // the loot stash, over Home
+                UserTap(tabs[1].CellButton); // the loot stash, over Home
                 FrameLoop.Run(30);
                 Assert.IsType<sb_LootStash_Modal>(nav.ModalView.ViewController);
-                tabs[3].CellButton.onClick.Invoke(); // the store
+                UserTap(tabs[3].CellButton); // the store
                 FrameLoop.Run(60);
                 var store = Assert.IsType<sb_StoreHome_ViewController>(nav.NavigationView.ViewController);
                 Assert.True(ApplicationServices.StoreService.HasVisitedStore());

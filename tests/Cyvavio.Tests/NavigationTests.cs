@@ -129,7 +129,7 @@ namespace Cyvavio.Tests
             {
                 order.Add(Shown(nav));
                 var alert = nav.ForegroundView.GetSubviews().OfType<AlertView>().Single();
-                alert.GetComponentsInChildren<Button>().Single(b => b.name == "_OKButton").onClick.Invoke();
+                UserTap(alert.GetComponentsInChildren<Button>().Single(b => b.name == "_OKButton"));
                 FrameLoop.Run(10);
             }
             Assert.Equal(new[] { "server down", "sale", "update" }, order);

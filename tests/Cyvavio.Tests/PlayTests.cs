@@ -172,7 +172,7 @@ namespace Cyvavio.Tests
             var row = (PlaybackListViewCell)list.Get(1);
             Assert.Equal("battle-0413", row.PlaybackText.text);
 
-            row.CellButton.onClick.Invoke();
+            UserTap(row.CellButton);
             Assert.Equal("battle-0413", _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.startPlaybackGame).startPlaybackGame.filename);
             FrameLoop.Run(60);
             Assert.True(view == null); // dismissed
@@ -341,7 +341,7 @@ namespace Cyvavio.Tests
 
             // Race is picked: the lobby takes the mode, then its detail screen shows.
             var race = cells.Single(c => c.Label.text == "GAMEMODE.RACE");
-            race.GetComponent<OverdriveButton>().onClick.Invoke();
+            UserTap(race.GetComponent<OverdriveButton>());
             Assert.Equal(6u, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.gameTypeId);
             _engine.Deliver(LobbyUpdate(6, (0, 0, ClientLobbyState.InLobby)));
             FrameLoop.Run(60);
@@ -349,12 +349,12 @@ namespace Cyvavio.Tests
 
             // Its mutators button lists the mutators race allows; picking one switches it on.
             var buttons = detail.GetComponentsInChildren<OverdriveButton>(true);
-            buttons.Single(b => b.name == "_MutatorsButton").onClick.Invoke();
+            UserTap(buttons.Single(b => b.name == "_MutatorsButton"));
             FrameLoop.Run(30);
             var modal = Assert.IsType<MutatorModalViewController>(detail.PresentedViewController);
             var mutators = modal.GetComponentsInChildren<MutatorListViewCell>();
             Assert.Equal(new[] { "mutators.balanceCars.name", "mutators.noWeapons.name" }, mutators.Select(c => c.mutatorName.text));
-            mutators[1].cellButton.onClick.Invoke();
+            UserTap(mutators[1].cellButton);
             var on = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setMutatorState).setMutatorState;
             Assert.Equal(MG.MutatorType.NoWeapons, on.mutatorData.mutatorType);
             Assert.True(on.enabled);
@@ -369,11 +369,11 @@ namespace Cyvavio.Tests
             UserTap(bar.BackButton);
             FrameLoop.Run(60);
             modes = Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController());
-            modes.GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text == "GAMEMODE.KINGOFTHEHILL").GetComponent<OverdriveButton>().onClick.Invoke();
+            UserTap(modes.GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text == "GAMEMODE.KINGOFTHEHILL").GetComponent<OverdriveButton>());
             _engine.Deliver(LobbyUpdate(43, (0, 0, ClientLobbyState.InLobby)));
             FrameLoop.Run(60);
             detail = Assert.IsType<GameModeDetailVC>(openPlay.VisibleViewController());
-            detail.GetComponentsInChildren<OverdriveButton>(true).Single(b => b.name == "_IncreaseScoreButton").onClick.Invoke();
+            UserTap(detail.GetComponentsInChildren<OverdriveButton>(true).Single(b => b.name == "_IncreaseScoreButton"));
             var koth = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType;
             Assert.Equal(new[] { 43, 100 }, new[] { (int)koth.gameTypeId, koth.valueToReach });
         }
@@ -403,7 +403,7 @@ namespace Cyvavio.Tests
                 var commanders = (ListView)typeof(PlayerSelect_ViewController).GetField("_AvailableCommanderListView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
                 var cell = Assert.Single(commanders.GetComponentsInChildren<PlayerSelectAvailablePlayerListViewCell>());
 
-                cell.CellButton.onClick.Invoke();
+                UserTap(cell.CellButton);
                 var seat = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI;
                 Assert.Equal(3u, seat.commanderId);
                 Assert.Equal(1, seat.slotId);

@@ -114,7 +114,7 @@ namespace Cyvavio.Tests
 
             // Home's coin shop asks for the next mission's commander's shop.
             var root = SceneDirector.Instance.RootNavigationController;
-            root.VisibleViewController().transform.Find("_CoinShopButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            UserTap(root.VisibleViewController().transform.Find("_CoinShopButton").GetComponent<UnityEngine.UI.Button>());
             FrameLoop.Run(60);
             Assert.IsType<ItemShop_ViewController>(root.VisibleViewController());
             Assert.Empty(_exceptions);

@@ -112,7 +112,7 @@ namespace Cyvavio.Tests
 
             modal.Initialize(item, ItemAction.Equip, 9);
             Assert.True(equip.interactable);
-            equip.onClick.Invoke();
+            UserTap(equip);
             var sent = _engine.Sent.Last().equipUpgradesToVehicleInventory;
             Assert.Equal(9, sent.vehicleTypeId);
             Assert.Equal(7u, sent.upgrades.Single().id);
@@ -121,7 +121,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { vehicleUpgradesUpdated = new VehicleUpgradesUpdated(9, new[] { new Upgrade(7, 1) }) });
             Assert.NotNull(ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetUpgradesForVehicle(9).Find(7));
             modal.Initialize(item, ItemAction.Equip, 9);
-            equip.onClick.Invoke();
+            UserTap(equip);
             var removed = _engine.Sent.Last().unequipUpgradesFromVehicleInventory;
             Assert.Equal(9, removed.vehicleTypeId);
             Assert.Equal(7u, removed.upgrades.Single().id);
@@ -192,7 +192,7 @@ namespace Cyvavio.Tests
             FrameLoop.Run(30);
             var root = SceneDirector.Instance.RootNavigationController;
             var home = Assert.IsType<Home_ViewController>(root.VisibleViewController());
-            Field<OverdriveButton>(home, "_CoinShopButton").onClick.Invoke();
+            UserTap(Field<OverdriveButton>(home, "_CoinShopButton"));
             FrameLoop.Run(60);
             var shop = Assert.IsType<ItemShop_ViewController>(root.VisibleViewController());
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestCurrentShopItems);
@@ -206,11 +206,11 @@ namespace Cyvavio.Tests
             // The slot's card opens its detail; the coins cover the cost, and buying goes to the engine, which holds the coins.
             var list = Field<Cyvavio.Core.UI.ListView>(shop, "_ItemListView");
             var card = Assert.Single(list.GetComponentsInChildren<ItemCard_View>());
-            Field<OverdriveButton>(card, "_CardButton").onClick.Invoke();
+            UserTap(Field<OverdriveButton>(card, "_CardButton"));
             var modal = Assert.IsType<ItemDetailModal_VC>(shop.PresentedViewController);
             var buy = Field<OverdriveButton>(modal, "_BuyButton");
             Assert.True(buy.interactable);
-            buy.onClick.Invoke();
+            UserTap(buy);
             var sent = _engine.Sent.Last().buyItem;
             Assert.Equal("slot1", sent.slot.slotId);
             Assert.Equal(3u, sent.slot.item.itemId);
@@ -222,8 +222,8 @@ namespace Cyvavio.Tests
             Assert.Single(list.GetComponentsInChildren<ItemCard_View>());
 
             // Bought again, and the engine takes the coins: the card is no longer for sale.
-            Field<OverdriveButton>(card, "_CardButton").onClick.Invoke();
-            Field<OverdriveButton>(Assert.IsType<ItemDetailModal_VC>(shop.PresentedViewController), "_BuyButton").onClick.Invoke();
+            UserTap(Field<OverdriveButton>(card, "_CardButton"));
+            UserTap(Field<OverdriveButton>(Assert.IsType<ItemDetailModal_VC>(shop.PresentedViewController), "_BuyButton"));
             _engine.Deliver(new FromEngineMessage { buyItemCallback = new BuyItemCallback(true, "slot1") });
             Assert.False(Field<OverdriveButton>(card, "_CardButton").interactable);
         }
@@ -243,50 +243,51 @@ namespace Cyvavio.Tests
             FrameLoop.Run(30);
             var root = SceneDirector.Instance.RootNavigationController;
             var home = Assert.IsType<Home_ViewController>(root.VisibleViewController());
-            Field<OverdriveButton>(home, "_CoinShopButton").onClick.Invoke();
+            UserTap(Field<OverdriveButton>(home, "_CoinShopButton"));
             FrameLoop.Run(60);
             var shop = Assert.IsType<ItemShop_ViewController>(root.VisibleViewController());
             var slot = new ItemShopSlot("slot1", new ItemShopItem(7, "boost", ItemShopType.Upgrade, 250), false);
             _engine.Deliver(new FromEngineMessage { currentShopItemsCallback = new CurrentShopItemsCallback(new[] { slot }, false, new CommanderPickItem(), 3725000, 0) });
             var card = Assert.Single(Field<Cyvavio.Core.UI.ListView>(shop, "_ItemListView").GetComponentsInChildren<ItemCard_View>());
-            Field<OverdriveButton>(card, "_CardButton").onClick.Invoke();
+            UserTap(Field<OverdriveButton>(card, "_CardButton"));
             var modal = Assert.IsType<ItemDetailModal_VC>(shop.PresentedViewController);
             Assert.False(Field<OverdriveButton>(modal, "_BuyButton").interactable);
-            Field<OverdriveButton>(modal, "_CloseButton").onClick.Invoke();
+            UserTap(Field<OverdriveButton>(modal, "_CloseButton"));
             FrameLoop.Run(30);
 
             // With 300 it buys through the engine, which takes the coins and puts the boost in the inventory.
             _engine.Deliver(Coins(300));
-            Field<OverdriveButton>(card, "_CardButton").onClick.Invoke();
+            UserTap(Field<OverdriveButton>(card, "_CardButton"));
             modal = Assert.IsType<ItemDetailModal_VC>(shop.PresentedViewController);
             var buy = Field<OverdriveButton>(modal, "_BuyButton");
             Assert.True(buy.interactable);
-            buy.onClick.Invoke();
+            UserTap(buy);
             Assert.Equal(7u, _engine.Sent.Last().buyItem.slot.item.itemId);
             _engine.Deliver(new FromEngineMessage { buyItemCallback = new BuyItemCallback(true, "slot1") });
             _engine.Deliver(new FromEngineMessage { upgradesInventoryUpdated = new UpgradesInventoryUpdated(new[] { new Upgrade(7, 1) }) });
             _engine.Deliver(Coins(50));
 
             // Back on Home, its garage button; the car's detail opens its upgrades, which list the boost.
-            root.PopViewController(Cyvavio.UI.SegueAnimationTransition.AnimationType.Slide);
+            UserTap(root.NavigationBar.BackButton);
             FrameLoop.Run(60);
-            Field<ProgressionOverlayView>(home, "_ProgressionView").GarageButton.onClick.Invoke();
+            home = Assert.IsType<Home_ViewController>(root.VisibleViewController()); // made anew
+            UserTap(Field<ProgressionOverlayView>(home, "_ProgressionView").GarageButton);
             FrameLoop.Run(60);
             var garage = Assert.IsType<Garage_Storyboard>(root.VisibleViewController());
             var garageHome = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController());
-            garageHome.GetComponentsInChildren<GarageHome_ListViewCell>().Single(c => c.ModelId == 9).SelectButton.onClick.Invoke();
+            UserTap(garageHome.GetComponentsInChildren<GarageHome_ListViewCell>().Single(c => c.ModelId == 9).SelectButton);
             FrameLoop.Run(60);
             var detail = Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController());
-            Field<GarageVehicleDetailView_Cars>(detail, "_CarView").UpgradesButton.onClick.Invoke();
+            UserTap(Field<GarageVehicleDetailView_Cars>(detail, "_CarView").UpgradesButton);
             FrameLoop.Run(60);
             var upgrades = Assert.IsType<GarageUpgrades_ViewController>(garage.VisibleViewController());
             var listed = Assert.Single(upgrades.UpgradeListView.GetComponentsInChildren<ItemCard_View>());
             Assert.Empty(upgrades.EquippedUpgradeListView.GetComponentsInChildren<ItemCard_View>());
 
             // Its card equips it on the car through the engine; the equipped list then holds it.
-            Field<OverdriveButton>(listed, "_CardButton").onClick.Invoke();
+            UserTap(Field<OverdriveButton>(listed, "_CardButton"));
             modal = Assert.IsType<ItemDetailModal_VC>(upgrades.PresentedViewController);
-            Field<OverdriveButton>(modal, "_EquipButton").onClick.Invoke();
+            UserTap(Field<OverdriveButton>(modal, "_EquipButton"));
             var sent = _engine.Sent.Last().equipUpgradesToVehicleInventory;
             Assert.Equal(9, sent.vehicleTypeId);
             Assert.Equal(7u, sent.upgrades.Single().id);

@@ -47,7 +47,7 @@ namespace Cyvavio.Tests
             FrameLoop.Step();
             Assert.False(Field<OverdriveButton>(screen, "_ContinueButton").gameObject.activeSelf);
 
-            Field<Button>(screen, "_BoxButton").onClick.Invoke();
+            UserTap(Field<Button>(screen, "_BoxButton"));
             var open = _engine.Sent.Last().requestOpenLooseLootDrop;
             Assert.NotNull(open);
             Assert.Equal(0u, open.lootIndex);
@@ -119,7 +119,7 @@ namespace Cyvavio.Tests
             new GameObject("RootUI_Scene").AddComponent<SceneLoader>();
             FrameLoop.Run(30);
             var home = Assert.IsType<Home_ViewController>(SceneDirector.Instance.RootNavigationController.VisibleViewController());
-            Field<OverdriveButton>(home, "_PrizeButton").onClick.Invoke();
+            UserTap(Field<OverdriveButton>(home, "_PrizeButton"));
             FrameLoop.Run(30);
             var stash = Assert.IsType<LootStash_ViewController>(home.PresentedViewController);
             Assert.True(home.LootStashDisplayed);
@@ -128,10 +128,10 @@ namespace Cyvavio.Tests
             Assert.Equal("silver box", cell.TitleText.text);
 
             // Its box opens on the loot drop screen, through the engine.
-            cell.OpenButton.onClick.Invoke();
+            UserTap(cell.OpenButton);
             FrameLoop.Step();
             var drop = Object.FindObjectOfType<OpenPlayLootDrop_ViewController>();
-            Field<Button>(drop, "_BoxButton").onClick.Invoke();
+            UserTap(Field<Button>(drop, "_BoxButton"));
             Assert.Equal(0u, _engine.Sent.Last().requestOpenLooseLootDrop.lootIndex);
             _engine.Deliver(new FromEngineMessage { lootOpenedContentsCallback = new LootOpenedContentsCallback(new[] {
                 new LootReceived(7, 1, ELootDropRewardType.Upgrade, 0) }) });
@@ -142,7 +142,7 @@ namespace Cyvavio.Tests
             Assert.Equal("BOOST", Field<Text>(drop, "_LootItemNameText").text);
 
             // Continue closes the loot drop; the stash, now empty, closes and Home shows its notices again.
-            Field<OverdriveButton>(drop, "_ContinueButton").onClick.Invoke();
+            UserTap(Field<OverdriveButton>(drop, "_ContinueButton"));
             FrameLoop.Run(60);
             Assert.True(drop == null);
             Assert.Null(home.PresentedViewController);
@@ -165,7 +165,7 @@ namespace Cyvavio.Tests
             FrameLoop.Run(30);
             var root = SceneDirector.Instance.RootNavigationController;
             var home = Assert.IsType<Home_ViewController>(root.VisibleViewController());
-            Field<ProgressionOverlayView>(home, "_ProgressionView").GarageButton.onClick.Invoke();
+            UserTap(Field<ProgressionOverlayView>(home, "_ProgressionView").GarageButton);
             FrameLoop.Run(60);
             var garage = Assert.IsType<Garage_Storyboard>(root.VisibleViewController());
             var garageHome = Assert.IsType<GarageHome_ViewController>(garage.VisibleViewController());
@@ -176,16 +176,16 @@ namespace Cyvavio.Tests
             Assert.DoesNotContain((byte)16, listed(0));
 
             // The cars tab lists the pool's cars and not the truck; the trucks tab, the truck alone.
-            tabs.Tabs[1].Button.onClick.Invoke();
+            UserTap(tabs.Tabs[1].Button);
             Assert.True(tabs.TabContents[1].gameObject.activeSelf);
             Assert.False(tabs.TabContents[0].gameObject.activeSelf);
             Assert.Contains((byte)9, listed(1));
             Assert.DoesNotContain((byte)16, listed(1));
-            tabs.Tabs[2].Button.onClick.Invoke();
+            UserTap(tabs.Tabs[2].Button);
             Assert.Equal(new byte[] { 16 }, listed(2));
 
             // The truck's detail shows its item in the top bay, two level pips lit.
-            tabs.TabContents[2].GetComponentInChildren<GarageHome_ListViewCell>().SelectButton.onClick.Invoke();
+            UserTap(tabs.TabContents[2].GetComponentInChildren<GarageHome_ListViewCell>().SelectButton);
             FrameLoop.Run(60);
             var detail = Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController());
             var truck = Field<GarageVehicleDetailView_Trucks>(detail, "_TruckView");

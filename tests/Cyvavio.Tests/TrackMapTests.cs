@@ -307,12 +307,12 @@ namespace Cyvavio.Tests
             ExternalInterfaceMessageDispatcher.Dispatcher = new ExternalInterfaceMessageDispatcher();
             var home = BootPlayerToHome();
 
-            home.GetComponentInChildren<ProgressionOverlayView>().TracksButton.onClick.Invoke();
+            UserTap(home.GetComponentInChildren<ProgressionOverlayView>().TracksButton);
             FrameLoop.Run(60);
             var tracks = Assert.IsType<Tracks_Storyboard>(home.NavigationController.VisibleViewController());
             var browser = Assert.IsType<TracksHome_ViewController>(tracks.VisibleViewController());
 
-            browser.transform.Find("_TrackDetailButton").GetComponent<Button>().onClick.Invoke();
+            UserTap(browser.transform.Find("_TrackDetailButton").GetComponent<Button>());
             FrameLoop.Run(60);
             Assert.IsType<TrackDetail_ViewController>(tracks.VisibleViewController());
         }

@@ -15,7 +15,7 @@ namespace Cyvavio.Tests
             var screen = Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/Dev/TrackTopologyView_Test")).GetComponent<TrackTopologyView_Test>();
             FrameLoop.Step(); // Start hooks the buttons
 
-            screen.StartPieceButton.onClick.Invoke(); // "BRRSRRE"
+            UserTap(screen.StartPieceButton); // "BRRSRRE"
 
             var drawn = screen.View.transform.Cast<Transform>().Select(t => t.name).OrderBy(n => n).ToArray();
             Assert.Equal(new[] { "C1-1-0", "C1-2-0", "C3-1-0", "C3-2-0", "G2-2-0", "S2-1-0" }, drawn);
