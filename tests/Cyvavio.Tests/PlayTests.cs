@@ -968,6 +968,26 @@ namespace Cyvavio.Tests
             Shown<sb_Home_ViewController>();
         }
 
+        // Started with Campaign_Refactor off, the play modes' open play cell throws inside the root's transition, which took
+        // the input blocker: its 10 s fail-safe drops it; the bar's back can be tapped again, but the push never ended: no back.
+        [Fact]
+        public void WithCampaignRefactorOffTheOpenPlayCellsThrowLeavesTheInputBlockerFor10Seconds()
+        {
+            Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x"));
+            StandInSetDevFeaturesEnabled(1);
+            BootPlayerToHome();
+            var home = HomesDevRowLoadNewStoryboardSystem();
+            _nav = home.NavigationController;
+            Tap(Part(home, "_HostButton"));
+            var openPlay = Part(Shown<imf_PlayMode_ViewController>().GetComponentsInChildren<imf_PlayModeListViewCell>()[1], "_Button");
+            Assert.Throws<System.InvalidOperationException>(() => UserTap(openPlay));
+            FrameLoop.Run(270); // 9 s
+            Assert.NotNull(GameObject.Find("Input Blocker"));
+            FrameLoop.Run(40);
+            Back();
+            Shown<imf_GameMode_ViewController>();
+        }
+
         [Fact]
         public void ALockedCommanderInMatchSetupsPlayerPickerShowsItsAlertWhoseOkLeavesThePickerOpen()
         {
