@@ -297,9 +297,7 @@ namespace Cyvavio.Core.UI.Navigation
       }
       // As PerformTransition, the transition holds the input blocker for its length: the root's, which a
       // root storyboard made in code makes over its screens at its first (a nested storyboard has none).
-      NavigationController root = this;
-      while (root.NavigationController != null && root.NavigationController != root) root = root.NavigationController;
-      if (root._InputBlocker == null) root.InitializeInputBlocker(root.transform);
+      NavigationController root = RootWithInputBlocker();
       root.IncrementInputBlockerRefCount();
       SegueAnimationTransition.Create(animationType, animationDuration).Begin(this, src, dest, direction, () => {
         root.DecrementInputBlockerRefCount();

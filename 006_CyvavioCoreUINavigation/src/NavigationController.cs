@@ -136,6 +136,16 @@ namespace Cyvavio.Core.UI.Navigation {
 			ConfigureGameObject(_InputBlocker, parent);
 		}
 
+		// The root controller, whose input blocker a transition holds: a root storyboard made in code makes it
+		// over its screens at its first (a nested storyboard has none).
+		internal NavigationController RootWithInputBlocker()
+		{
+			NavigationController root = this;
+			while (root.NavigationController != null && root.NavigationController != root) root = root.NavigationController;
+			if (root._InputBlocker == null) root.InitializeInputBlocker(root.transform);
+			return root;
+		}
+
 		RectTransform InitializeGameObject(string name, Transform parent)
 		{
 			GameObject obj = new GameObject(name, typeof(RectTransform));
@@ -608,10 +618,11 @@ namespace Cyvavio.Core.UI.Navigation {
 				return false;
 			}
 			
-			// Hold Blockers
+			// Hold Blockers: this controller's, or its root's where it has none of its own (a storyboard made in code).
 			bool shouldBlock = view.ShouldBlockInputWhileTransitioning;
+			NavigationController blocker = _InputBlocker != null ? this : RootWithInputBlocker();
 			if (shouldBlock) {
-				IncrementInputBlockerRefCount();
+				blocker.IncrementInputBlockerRefCount();
 			}
 			
 			view.IsTransitioning = true;
@@ -624,7 +635,7 @@ namespace Cyvavio.Core.UI.Navigation {
 			Animation.AnimationCompletedDelegate callback = (Animation anim) => {
 				view.IsTransitioning = false;
 				if (shouldBlock) {
-					DecrementInputBlockerRefCount();
+					blocker.DecrementInputBlockerRefCount();
 				}
 				if (direction == TransitionDirection.Out) {
 					view.InternalDidTransitionOut();

@@ -1239,13 +1239,16 @@ namespace Cyvavio.Tests
 
             // Its three steps, each a pop-up whose Practice goes on: the first after half a minute, the second 20 s
             // later, the third once the engine's rage meter is full; the rage item used up, training is complete.
-            // Each in the game storyboard's Modal Container, over its screen.
+            // Each in the game storyboard's Modal Container, over its screen. Practice tapped in the frame its step
+            // shows, within its fade-in, is refused under the input blocker; tapped after the fade, it goes on.
             var nav = practice.NavigationController;
             void Step(string modal, int seconds)
             {
-                FrameLoop.Run(60 * seconds);
+                for (int frame = 0; frame < 60 * seconds && nav.Modal != modal; frame++) FrameLoop.Run(1);
                 Assert.Equal(modal, nav.Modal);
                 Assert.True(nav.ModalView.transform.IsChildOf(game.transform.Find("Modal Container")));
+                Assert.Contains("input blocker", Assert.ThrowsAny<Xunit.Sdk.XunitException>(() => UserTap(part(nav.ModalView, "_PracticeButton"))).Message);
+                FrameLoop.Run(30);
                 UserTap(part(nav.ModalView, "_PracticeButton"));
                 FrameLoop.Run(30);
             }
@@ -1257,6 +1260,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { rageModeItemControlUpdated = new RageModeItemControlUpdated(me, false, 0.2f, 0f) });
             FrameLoop.Run(90);
             Assert.Equal("truckpractice_complete", nav.Modal);
+            Assert.Equal(1, game.transform.Find("Modal Container").childCount); // no step left over the gamepad
             Assert.Equal(15u, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.addTrainingModuleAsCompleted).addTrainingModuleAsCompleted.trainingModuleID);
 
             // Quit: the engine hears the player leave and says the player has left; Home.
