@@ -71,24 +71,6 @@ public class GarageVehicleDetail_ViewController : ViewController {
   {
     base.DidTransitionIn();
 
-    // register button events
-    if (Vehicle != null)
-    {
-      switch (Vehicle.VehicleClass)
-      {
-      case VehicleClass.Car:
-        GarageVehicleDetailView_Cars carView = (GarageVehicleDetailView_Cars)_ActiveView;
-        // Added here and removed in UnregisterCallbacks, so each visit adds the store listener
-        // once.
-        carView.StoreButton.onClick.AddListener(OnStoreButtonClicked);
-        break;
-      case VehicleClass.Truck:
-        break;
-      default:
-        // unsupported vehicle type??
-        break;
-      }
-    }
     NavigationController.NavigationBar.BackButtonHidden = false;
   }
 
@@ -333,6 +315,10 @@ public class GarageVehicleDetail_ViewController : ViewController {
 
       // Disable store shortcut if this car is already purchased.
       detailView.StoreButton.gameObject.SetActive(shouldShowStore && inCatalog);
+      // Joined where it is shown (a car handed in after the transition in, as Home's garage detail
+      // link does, shows it too), once, and removed in UnregisterCallbacks.
+      detailView.StoreButton.onClick.RemoveListener(OnStoreButtonClicked);
+      detailView.StoreButton.onClick.AddListener(OnStoreButtonClicked);
 
       DAS.Event("ui.garage.vehicle", modelName);
       break;

@@ -192,35 +192,63 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void AnEnginePromoCellForACarsDetailOpensTheGarageOnThatCarsDetail()
+        public void AnEnginePromoCellForACarsDetailOpensTheGarageOnThatCarsDetailWhoseStoreOpensOnItsKit()
         {
-            var root = BootToHomeOnACleanMachine().NavigationController;
-            // Car 10's detail seen in the garage, whose bar's back goes Home.
-            UserTap(root.VisibleViewController().GetComponentInChildren<ProgressionOverlayView>().GarageButton);
-            FrameLoop.Run(60);
-            var tabs = Assert.IsType<GarageHome_ViewController>(((Garage_Storyboard)root.VisibleViewController()).VisibleViewController())._TabController;
-            UserTap(tabs.Tabs[1].Button);
-            UserTap(tabs.TabContents[1].GetComponentsInChildren<GarageHome_ListViewCell>().Single(c => c.ModelId == 10).SelectButton);
-            FrameLoop.Run(60);
-            for (int i = 0; i < 2; i++)
+            using (StoreCountry())
             {
-                UserTap(((Garage_Storyboard)root.VisibleViewController()).NavigationBar.BackButton);
+                var root = BootToHomeOnACleanMachine(("Store", true)).NavigationController;
+                // Car 10's detail seen in the garage, whose bar's back goes Home.
+                UserTap(root.VisibleViewController().GetComponentInChildren<ProgressionOverlayView>().GarageButton);
                 FrameLoop.Run(60);
+                var tabs = Assert.IsType<GarageHome_ViewController>(((Garage_Storyboard)root.VisibleViewController()).VisibleViewController())._TabController;
+                UserTap(tabs.Tabs[1].Button);
+                UserTap(tabs.TabContents[1].GetComponentsInChildren<GarageHome_ListViewCell>().Single(c => c.ModelId == 10).SelectButton);
+                FrameLoop.Run(60);
+                for (int i = 0; i < 2; i++)
+                {
+                    UserTap(((Garage_Storyboard)root.VisibleViewController()).NavigationBar.BackButton);
+                    FrameLoop.Run(60);
+                }
+                var home = Assert.IsType<Home_ViewController>(root.VisibleViewController());
+                // The engine's quest rules: a promo cell for the Skull's detail.
+                _engine.Deliver(new FromEngineMessage { questRulesUpdated = new QuestRulesUpdated(new[] {
+                    new QuestRule("promo-skull", false, "home.promo.garage.title", "", "", "HomeNoticeTitleCaptionView", "garagedetail-9") }) });
+                UserTap(home.GetComponentsInChildren<HomeCarouselViewCell>().Single(c => c.RuleId == "promo-skull").CellButton);
+                FrameLoop.Run(60);
+                var garage = Assert.IsType<Garage_Storyboard>(home.NavigationController.VisibleViewController());
+                var detail = Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController());
+                Assert.Equal(Cyvavio.Models.VehiclePool.MODEL_ID_SKULL, detail.Vehicle.ModelId);
+                Assert.True(Field<GarageVehicleDetailView_Cars>(detail, "_CarView").gameObject.activeSelf);
+                // Its Items opens one screen.
+                UserTap(Field<GarageVehicleDetailView_Cars>(detail, "_CarView").ItemsButton);
+                FrameLoop.Run(60);
+                Assert.Equal(2, garage.ViewControllerCount());
+                for (int i = 0; i < 3; i++) // Items', the detail's (to the garage's home), the garage's
+                {
+                    UserTap(garage.NavigationBar.BackButton);
+                    FrameLoop.Run(60);
+                }
+
+                // The engine's catalogue, which Home asked for, with each store car's kit; car 10's promo detail: its Store opens
+                // the store on that car's kit, and the store's back returns to the detail.
+                Assert.Contains(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.requestStore);
+                _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", Enumerable.Range(10, 5).Reverse().Select(id => new StoreItem(
+                    "kit" + id, "Kit " + id, "", "", "", "$99.99", "$99.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", id.ToString(), 1, false, new ushort[0])).ToArray()) });
+                _engine.Deliver(new FromEngineMessage { questRulesUpdated = new QuestRulesUpdated(new[] {
+                    new QuestRule("promo-10", false, "home.promo.garage.title", "", "", "HomeNoticeTitleCaptionView", "garagedetail-10") }) });
+                UserTap(Assert.IsType<Home_ViewController>(root.VisibleViewController()).GetComponentsInChildren<HomeCarouselViewCell>().Single(c => c.RuleId == "promo-10").CellButton);
+                FrameLoop.Run(60);
+                garage = Assert.IsType<Garage_Storyboard>(root.VisibleViewController());
+                UserTap(Field<GarageVehicleDetailView_Cars>(garage.VisibleViewController(), "_CarView").StoreButton);
+                FrameLoop.Run(60);
+                Assert.Equal(2, garage.ViewControllerCount()); // one store pushed
+                var storeHome = Assert.IsType<StoreHome_ViewController>(Assert.IsType<Store_Storyboard>(garage.VisibleViewController()).VisibleViewController());
+                Assert.Equal(0u, storeHome.StoreTabView.CurrentTab);
+                Assert.Equal("Kit 10", storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>()[0].ItemNameText.text);
+                UserTap(storeHome.StoreTabView.BackButton);
+                FrameLoop.Run(60);
+                Assert.Equal(10, Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController()).Vehicle.ModelId);
             }
-            var home = Assert.IsType<Home_ViewController>(root.VisibleViewController());
-            // The engine's quest rules: a promo cell for the Skull's detail.
-            _engine.Deliver(new FromEngineMessage { questRulesUpdated = new QuestRulesUpdated(new[] {
-                new QuestRule("promo-skull", false, "home.promo.garage.title", "", "", "HomeNoticeTitleCaptionView", "garagedetail-9") }) });
-            UserTap(home.GetComponentsInChildren<HomeCarouselViewCell>().Single(c => c.RuleId == "promo-skull").CellButton);
-            FrameLoop.Run(60);
-            var garage = Assert.IsType<Garage_Storyboard>(home.NavigationController.VisibleViewController());
-            var detail = Assert.IsType<GarageVehicleDetail_ViewController>(garage.VisibleViewController());
-            Assert.Equal(Cyvavio.Models.VehiclePool.MODEL_ID_SKULL, detail.Vehicle.ModelId);
-            Assert.True(Field<GarageVehicleDetailView_Cars>(detail, "_CarView").gameObject.activeSelf);
-            // Its Items opens one screen.
-            UserTap(Field<GarageVehicleDetailView_Cars>(detail, "_CarView").ItemsButton);
-            FrameLoop.Run(60);
-            Assert.Equal(2, garage.ViewControllerCount());
         }
 
         [Fact]
