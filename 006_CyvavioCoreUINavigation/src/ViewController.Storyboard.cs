@@ -165,8 +165,15 @@ namespace Cyvavio.Core.UI.Navigation
       vc.gameObject.SetActive(true);
       vc.LoadViewController();
       vc.InternalWillTransitionIn();
+      // As the navigation controller's transitions, the fade holds the root's input blocker for its length.
+      NavigationController root = NavigationController;
+      while (root != null && root.NavigationController != null && root.NavigationController != root) root = root.NavigationController;
+      if (root != null) root.IncrementInputBlockerRefCount();
       SegueAnimationTransition.Create(SegueAnimationTransition.AnimationType.Fade, SegueAnimationTransition.DefaultAnimationDuration)
-        .Begin(this, null, vc, NavigationSegueDirection.Forward, () => { vc.InternalDidTransitionIn(); });
+        .Begin(this, null, vc, NavigationSegueDirection.Forward, () => {
+          if (root != null) root.DecrementInputBlockerRefCount();
+          vc.InternalDidTransitionIn();
+        });
       return vc;
     }
 
@@ -186,8 +193,13 @@ namespace Cyvavio.Core.UI.Navigation
       presenter.PresentedViewController = null;
       modal.PresentingViewController = null;
       modal.InternalWillTransitionOut(presenter);
+      // As PresentModalViewController, the fade holds the root's input blocker for its length.
+      NavigationController root = presenter.NavigationController;
+      while (root != null && root.NavigationController != null && root.NavigationController != root) root = root.NavigationController;
+      if (root != null) root.IncrementInputBlockerRefCount();
       SegueAnimationTransition.Create(SegueAnimationTransition.AnimationType.Fade, SegueAnimationTransition.DefaultAnimationDuration)
         .Begin(presenter, modal, null, NavigationSegueDirection.Reverse, () => {
+          if (root != null) root.DecrementInputBlockerRefCount();
           modal.InternalDidTransitionOut();
           if (modal.gameObject == presenter.gameObject)
           {

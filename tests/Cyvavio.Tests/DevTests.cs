@@ -461,11 +461,13 @@ namespace Cyvavio.Tests
             Assert.False(CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.OpenPlayVisitCount));
             Assert.False(CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.OnboardingEnabled));
 
-            UserTap(Part<Button>(screen, "ViewControllerTestButton"));
+            BackTappedTwice(Part<Button>(screen, "ViewControllerTestButton")); // tapped again within its fade: refused
             FrameLoop.Run(60);
             var viewTest = Assert.IsType<ViewTest_ViewController>(screen.PresentedViewController);
-            UserTap(viewTest.CloseButton);
+            Assert.Single(screen.GetComponentsInChildren<ViewTest_ViewController>(true));
+            BackTappedTwice(viewTest.CloseButton);
             FrameLoop.Run(60);
+            Assert.Empty(screen.GetComponentsInChildren<ViewTest_ViewController>(true));
             Assert.Null(screen.PresentedViewController);
             Assert.True(viewTest == null); // destroyed
             Assert.Same(screen, screen.NavigationController.VisibleViewController());

@@ -251,6 +251,7 @@ namespace Cyvavio.Tests
 
             UserTap(Field<OverdriveButton>(rows[0], "_FooterClaimButton"));
             var overlay = Assert.IsType<DirectedPlayClaimOverlay_VC>(tasks.PresentedViewController);
+            FrameLoop.Run(30); // its fade in holds the input blocker
             _engine.Sent.Clear();
             UserTap(overlay.ClaimOverlayButton);
             Assert.Equal(start.eventId, _engine.Sent[0].claimDirectedTask.eventId);

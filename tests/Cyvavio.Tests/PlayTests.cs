@@ -366,6 +366,7 @@ namespace Cyvavio.Tests
 
             // The bar's back button goes back to the mode screen, where king of the hill is picked instead, with its highest goal.
             modal.DismissViewController();
+            FrameLoop.Run(30); // its fade out holds the input blocker
             UserTap(bar.BackButton);
             FrameLoop.Run(60);
             modes = Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController());

@@ -162,6 +162,7 @@ namespace Cyvavio.Tests
             var card = Assert.Single(items.ItemListView.GetComponentsInChildren<ItemCard_View>());
             UserTap(Field<OverdriveButton>(card, "_CardButton"));
             var modal = Assert.IsType<ItemDetailModal_VC>(items.PresentedViewController);
+            FrameLoop.Run(30); // its fade in holds the input blocker
             UserTap(Field<OverdriveButton>(modal, "_EquipButton"));
             var sent = _engine.Sent.Last().equipItemsToVehicleInventory;
             Assert.Equal(9, sent.vehicleTypeId);
@@ -175,6 +176,7 @@ namespace Cyvavio.Tests
             Assert.Empty(items.ItemListView.GetComponentsInChildren<ItemCard_View>());
             UserTap(bay.infoButton);
             modal = Assert.IsType<ItemDetailModal_VC>(items.PresentedViewController);
+            FrameLoop.Run(30);
             UserTap(Field<OverdriveButton>(modal, "_EquipButton"));
             var removed = _engine.Sent.Last().unequipItemsFromVehicleInventory;
             Assert.Equal(9, removed.vehicleTypeId);
