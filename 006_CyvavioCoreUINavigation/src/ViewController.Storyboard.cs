@@ -166,8 +166,7 @@ namespace Cyvavio.Core.UI.Navigation
       vc.LoadViewController();
       vc.InternalWillTransitionIn();
       // As the navigation controller's transitions, the fade holds the root's input blocker for its length.
-      NavigationController root = NavigationController;
-      while (root != null && root.NavigationController != null && root.NavigationController != root) root = root.NavigationController;
+      NavigationController root = NavigationController != null ? NavigationController.RootWithInputBlocker() : null;
       if (root != null) root.IncrementInputBlockerRefCount();
       SegueAnimationTransition.Create(SegueAnimationTransition.AnimationType.Fade, SegueAnimationTransition.DefaultAnimationDuration)
         .Begin(this, null, vc, NavigationSegueDirection.Forward, () => {
@@ -194,8 +193,7 @@ namespace Cyvavio.Core.UI.Navigation
       modal.PresentingViewController = null;
       modal.InternalWillTransitionOut(presenter);
       // As PresentModalViewController, the fade holds the root's input blocker for its length.
-      NavigationController root = presenter.NavigationController;
-      while (root != null && root.NavigationController != null && root.NavigationController != root) root = root.NavigationController;
+      NavigationController root = presenter.NavigationController != null ? presenter.NavigationController.RootWithInputBlocker() : null;
       if (root != null) root.IncrementInputBlockerRefCount();
       SegueAnimationTransition.Create(SegueAnimationTransition.AnimationType.Fade, SegueAnimationTransition.DefaultAnimationDuration)
         .Begin(presenter, modal, null, NavigationSegueDirection.Reverse, () => {

@@ -364,8 +364,8 @@ namespace Cyvavio.Tests
             var bar = openPlay.GetComponentInChildren<OverDriveNavigationBar>(true);
             Assert.Equal(1, bar.Mutators.transform.childCount);
 
-            // The bar's back button goes back to the mode screen, where king of the hill is picked instead, with its highest goal.
-            modal.DismissViewController();
+            // Its close, then the bar's back button goes back to the mode screen, where king of the hill is picked instead, with its highest goal.
+            UserTap(modal.GetComponentsInChildren<OverdriveButton>(true).Single(b => b.name == "_closeButton")); // its close
             FrameLoop.Run(30); // its fade out holds the input blocker
             UserTap(bar.BackButton);
             FrameLoop.Run(60);

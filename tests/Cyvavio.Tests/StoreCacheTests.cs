@@ -210,6 +210,7 @@ namespace Cyvavio.Tests
             var card = Assert.Single(list.GetComponentsInChildren<ItemCard_View>());
             UserTap(Field<OverdriveButton>(card, "_CardButton"));
             var modal = Assert.IsType<ItemDetailModal_VC>(shop.PresentedViewController);
+            FrameLoop.Run(30); // its fade in holds the input blocker
             var buy = Field<OverdriveButton>(modal, "_BuyButton");
             Assert.True(buy.interactable);
             UserTap(buy);
@@ -225,6 +226,7 @@ namespace Cyvavio.Tests
 
             // Bought again, and the engine takes the coins: the card is no longer for sale.
             UserTap(Field<OverdriveButton>(card, "_CardButton"));
+            FrameLoop.Run(30); // its fade in holds the input blocker
             UserTap(Field<OverdriveButton>(Assert.IsType<ItemDetailModal_VC>(shop.PresentedViewController), "_BuyButton"));
             _engine.Deliver(new FromEngineMessage { buyItemCallback = new BuyItemCallback(true, "slot1") });
             Assert.False(Field<OverdriveButton>(card, "_CardButton").interactable);
@@ -253,6 +255,7 @@ namespace Cyvavio.Tests
             var card = Assert.Single(Field<Cyvavio.Core.UI.ListView>(shop, "_ItemListView").GetComponentsInChildren<ItemCard_View>());
             UserTap(Field<OverdriveButton>(card, "_CardButton"));
             var modal = Assert.IsType<ItemDetailModal_VC>(shop.PresentedViewController);
+            FrameLoop.Run(30); // its fade in holds the input blocker
             Assert.False(Field<OverdriveButton>(modal, "_BuyButton").interactable);
             UserTap(Field<OverdriveButton>(modal, "_CloseButton"));
             FrameLoop.Run(30);
@@ -261,6 +264,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(Coins(300));
             UserTap(Field<OverdriveButton>(card, "_CardButton"));
             modal = Assert.IsType<ItemDetailModal_VC>(shop.PresentedViewController);
+            FrameLoop.Run(30); // its fade in holds the input blocker
             var buy = Field<OverdriveButton>(modal, "_BuyButton");
             Assert.True(buy.interactable);
             UserTap(buy);
@@ -270,6 +274,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(Coins(50));
 
             // Back on Home, its garage button; the car's detail opens its upgrades, which list the boost.
+            FrameLoop.Run(30); // the bought boost's detail closes: its fade out holds the input blocker
             UserTap(root.NavigationBar.BackButton);
             FrameLoop.Run(60);
             home = Assert.IsType<Home_ViewController>(root.VisibleViewController()); // made anew
@@ -289,6 +294,7 @@ namespace Cyvavio.Tests
             // Its card equips it on the car through the engine; the equipped list then holds it.
             UserTap(Field<OverdriveButton>(listed, "_CardButton"));
             modal = Assert.IsType<ItemDetailModal_VC>(upgrades.PresentedViewController);
+            FrameLoop.Run(30); // its fade in holds the input blocker
             UserTap(Field<OverdriveButton>(modal, "_EquipButton"));
             var sent = _engine.Sent.Last().equipUpgradesToVehicleInventory;
             Assert.Equal(9, sent.vehicleTypeId);
