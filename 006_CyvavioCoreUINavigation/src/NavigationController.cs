@@ -620,7 +620,7 @@ namespace Cyvavio.Core.UI.Navigation {
 			
 			// Hold Blockers: this controller's, or its root's where it has none of its own (a storyboard made in code).
 			bool shouldBlock = view.ShouldBlockInputWhileTransitioning;
-			NavigationController blocker = _InputBlocker != null ? this : RootWithInputBlocker();
+			NavigationController blocker = shouldBlock && _InputBlocker == null ? RootWithInputBlocker() : this;
 			if (shouldBlock) {
 				blocker.IncrementInputBlockerRefCount();
 			}
