@@ -1002,13 +1002,15 @@ namespace Cyvavio.Tests
             var cam = picker.GetComponentsInChildren<SlotPlayerCell>().Single(c => c.PlayerNameText.text == "cam");
             Assert.True(cam.LockedImage.activeSelf);
 
-            // Cam, locked: its alert, and nothing goes to the engine; OK closes it over the picker.
+            // Cam, locked: its alert, drawn over the picker and the bar, and nothing goes to the engine; OK closes it over the picker.
             int sent = _engine.AllSent.Count();
             UserTap(cam.SelectButton);
             FrameLoop.Run(30);
             var alert = Assert.IsType<OpenPlayLockedCharacter_AlertView>(_nav.ForegroundView.GetSubview("openplaylocked"));
             Assert.Equal("playerSelect.alertMessage.commanderLocked", alert.Message);
             Assert.Equal(sent, _engine.AllSent.Count());
+            Assert.True(alert.transform.GetSiblingIndex() > picker.transform.GetSiblingIndex(), "the alert is drawn beneath the picker");
+            Assert.True(alert.transform.GetSiblingIndex() > _nav.ForegroundView.GetSubview("navbar").transform.GetSiblingIndex(), "the alert is drawn beneath the bar");
             Tap(Part(alert, "_OKButton"));
             Assert.Null(_nav.ForegroundView.GetSubview("openplaylocked"));
             Assert.Same(picker, _nav.ForegroundView.GetSubview("playerselect"));
