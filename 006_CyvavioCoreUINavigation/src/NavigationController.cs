@@ -216,6 +216,8 @@ namespace Cyvavio.Core.UI.Navigation {
 		public void DismissModal()
 		{
 			if (ModalView != null) {
+				// A modal still fading in ends its fade first, as an alert does: a view in transition refuses another.
+				_AnimationController.EndAnimation(ModalView.Animation);
 				FadeAnimation anim = new FadeAnimation(ModalView.GetComponent<CanvasGroup>(), 1, 0);
 				anim.DurationMilliseconds = 150;
 				TransitionView(ModalView, TransitionDirection.Out, anim);

@@ -1252,19 +1252,28 @@ namespace Cyvavio.Tests
             // Its three steps, each a pop-up whose Practice goes on: the first after half a minute, the second 20 s
             // later, the third once the engine's rage meter is full; the rage item used up, training is complete.
             // Each in the game storyboard's Modal Container, over its screen. Practice tapped in the frame its step
-            // shows, within its fade-in, is refused under the input blocker; tapped after the fade, it goes on.
+            // shows, within its fade-in, is refused under the input blocker; tapped after the fade, it goes on. The
+            // engine pausing the game within the first's fade-in (its car dropped) closes it; its resume shows one.
             var nav = practice.NavigationController;
-            void Step(string modal, int seconds)
+            var container = game.transform.Find("Modal Container");
+            void Step(string modal, int seconds, bool dropped = false)
             {
                 for (int frame = 0; frame < 60 * seconds && nav.Modal != modal; frame++) FrameLoop.Run(1);
+                if (dropped) {
+                    _engine.Deliver(new FromEngineMessage { gamePaused = new GamePaused(me, me, me, false, GamePauseState.GamePauseStateVehicleDisconnected) });
+                    FrameLoop.Run(30);
+                    Assert.Equal(0, container.childCount);
+                    _engine.Deliver(new FromEngineMessage { gameResumed = new GameResumed(me) });
+                    Assert.Equal(1, container.childCount);
+                }
                 Assert.Equal(modal, nav.Modal);
-                Assert.True(nav.ModalView.transform.IsChildOf(game.transform.Find("Modal Container")));
+                Assert.True(nav.ModalView.transform.IsChildOf(container));
                 Assert.Contains("input blocker", Assert.ThrowsAny<Xunit.Sdk.XunitException>(() => UserTap(part(nav.ModalView, "_PracticeButton"))).Message);
                 FrameLoop.Run(30);
                 UserTap(part(nav.ModalView, "_PracticeButton"));
                 FrameLoop.Run(30);
             }
-            Step("truckpractice1_modal", 30);
+            Step("truckpractice1_modal", 30, dropped: true);
             Step("truckpractice2_modal", 20);
             _engine.Deliver(new FromEngineMessage { rageModeMeterUpdated = new RageModeMeterUpdated(me, true, 0.1f, 1f) });
             Step("truckpractice3_modal", 1);
@@ -1272,7 +1281,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { rageModeItemControlUpdated = new RageModeItemControlUpdated(me, false, 0.2f, 0f) });
             FrameLoop.Run(90);
             Assert.Equal("truckpractice_complete", nav.Modal);
-            Assert.Equal(1, game.transform.Find("Modal Container").childCount); // no step left over the gamepad
+            Assert.Equal(1, container.childCount); // no step left over the gamepad
             Assert.Equal(15u, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.addTrainingModuleAsCompleted).addTrainingModuleAsCompleted.trainingModuleID);
 
             // Quit: the engine hears the player leave and says the player has left; Home.
