@@ -152,7 +152,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
             pc.secondaryDist
         );
 
-        navbar.OnParadeModalDisplayed += () => {
+        navbar.OnParadeModalDisplayed = () => {
           var pm = NavigationController.PresentModal("paradeconfig") as sb_ParadeModalView;
           pm.gameMode = GameType.GetGameType(13);
           pm.paradeConfig = pc;

@@ -844,6 +844,58 @@ namespace Cyvavio.Tests
             HostedLobby(ToEngineMessage.Tag.createHostGame, 6);
             Shown<sb_Campaign_ViewController>();
         }
+        // Parade Mode from Home's dev row (its dialog's laps called): match setup, whose bar's configure opens the parade
+        // modal, whose close sends its config; so again on the match setup made anew after Create and the scan's back.
+        [Fact]
+        public void HomesDevRowParadeModeReachesMatchSetupWhoseConfigureOpensTheParadeModalAlsoAfterCreateAndTheScansBack()
+        {
+            SecondSystemHome();
+            var dev = SceneDirector.Instance.Context.NewGuyDev;
+            UserTap(DevRow(dev, "Parade Mode"));
+            UserTap(Field<UnityEngine.UI.Button>(dev, "_CallFunction"));
+            HostedLobby(ToEngineMessage.Tag.createHostGame, 6);
+            HostedLobby(ToEngineMessage.Tag.selectGameType, 13);
+            Assert.Equal(100, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType.valueToReach);
+            byte me = ApplicationServices.PlayerService.MyPlayerId;
+            FromEngineMessage Lobby(ulong car)
+            {
+                var update = PlayTests.LobbyUpdate(13, (0, me, ClientLobbyState.LobbyReady));
+                update.gameLobbyUpdate.valueToReach = 100;
+                update.gameLobbyUpdate.vehicleIds = new[] { car };
+                update.gameLobbyUpdate.connectionStates = new[] { car != 0 ? VehicleConnectionState.Connected : VehicleConnectionState.Disconnected };
+                return update;
+            }
+            _engine.Deliver(Lobby(0));
+            FrameLoop.Run(60);
+            var setup = Shown<sb_MatchSetup_ViewController>();
+            void ConfigureOpensTheParadeModalWhoseCloseSendsItsConfig()
+            {
+                Tap(_nav.ForegroundView.GetSubview("navbar").GetComponentInChildren<BladeView>().ConfigureButton);
+                var parade = Assert.IsType<sb_ParadeModalView>(_nav.ModalView.ViewController);
+                int before = _engine.AllSent.Count();
+                Tap(Part(parade, "_closeButton"));
+                Assert.Contains(_engine.AllSent.Skip(before), m => m.GetTag() == ToEngineMessage.Tag.paradeConfig);
+                Assert.Equal("", _nav.Modal);
+            }
+            ConfigureOpensTheParadeModalWhoseCloseSendsItsConfig();
+
+            // The host's car picked and connected, Create: the scan, whose bar's back goes to a match setup made anew.
+            Tap(Field<OverdriveButton>(setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == 0), "_VehicleButton"));
+            ulong groundshock = 8UL << 32 | 1;
+            AccountTests.Heard(groundshock, 3387, Cyvavio.BatteryState.Charging, -40);
+            FrameLoop.Run(30);
+            UserTap(Assert.IsType<sb_VehicleSelect_View>(_nav.ForegroundView.GetSubview("vehicleselect")).GetComponentsInChildren<SlotVehicleCell>()
+                .Single(c => c.SelectButtonText.text == "slotVehicleSelect.select").SelectButton);
+            Assert.Equal(groundshock, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest).vehicleSelectRequest.vehicleIds.Single());
+            _engine.Deliver(PlayTests.Connected(me));
+            _engine.Deliver(Lobby(groundshock));
+            FrameLoop.Run(30);
+            Tap(Part(setup, "_CreateGameButton"));
+            Shown<sb_TrackScan_ViewController>();
+            Back();
+            Assert.NotSame(setup, Shown<sb_MatchSetup_ViewController>());
+            ConfigureOpensTheParadeModalWhoseCloseSendsItsConfig();
+        }
 
         [Fact]
         public void OpenPlaysTimeTrialSeatsACommanderAndACarWithMatchSetupsPickersWhoseScanCancelsBackToItsStartAndItsGameShowsTheWaitThenTheLiningUp()
