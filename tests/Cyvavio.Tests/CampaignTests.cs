@@ -1272,6 +1272,10 @@ namespace Cyvavio.Tests
                 FrameLoop.Run(30);
                 UserTap(part(nav.ModalView, "_PracticeButton"));
                 FrameLoop.Run(30);
+                if (dropped) { // the engine's resume that Practice asked for shows no step again
+                    _engine.Deliver(new FromEngineMessage { gameResumed = new GameResumed(me) });
+                    Assert.Equal(0, container.childCount);
+                }
             }
             Step("truckpractice1_modal", 30, dropped: true);
             Step("truckpractice2_modal", 20);
