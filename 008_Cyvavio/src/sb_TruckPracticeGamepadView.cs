@@ -337,6 +337,7 @@ public class sb_TruckPracticeGamepadView : sb_BaseGamepad_View {
   protected override void ReceiveGameResumeEvent() {
     base.ReceiveGameResumeEvent();
     if (_ShouldShowTrainingOverlay) {
+      _ShouldShowTrainingOverlay = false;
       ShowTruckNUX();
     } 
   }
