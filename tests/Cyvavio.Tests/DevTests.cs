@@ -923,13 +923,17 @@ namespace Cyvavio.Tests
             if (gameType != 13)
                 return;
 
-            // Parade's Modifiers: its settings' list; a value typed there is sent with the parade config when it closes.
+            // Parade's Modifiers: its settings' list, showing the file's values; a value typed there shows and is sent with the
+            // parade config when it closes.
             UserTap(Part(detail, "_MutatorsButton"));
             FrameLoop.Run(30);
             var parade = Assert.IsType<ParadeModalView>(detail.PresentedViewController);
             var cells = parade.GetComponentsInChildren<ParadeListViewCell>();
             Assert.Equal(8, cells.Length);
-            cells.Single(c => c.settingId == "primarySpeed").settingInput.text = "2.5";
+            Assert.All(cells, c => Assert.Equal("0", c.settingInput.textComponent.text));
+            var speed = cells.Single(c => c.settingId == "primarySpeed").settingInput;
+            speed.text = "2.5";
+            Assert.Equal("2.5", speed.textComponent.text);
             UserTap(Part(parade, "_closeButton"));
             Assert.Equal(2.5f, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.paradeConfig).paradeConfig.speedPrimary);
         }

@@ -868,13 +868,18 @@ namespace Cyvavio.Tests
             _engine.Deliver(Lobby(0));
             FrameLoop.Run(60);
             var setup = Shown<sb_MatchSetup_ViewController>();
+            // Its cell shows the file's value and a typed one, which its close sends.
             void ConfigureOpensTheParadeModalWhoseCloseSendsItsConfig()
             {
                 Tap(_nav.ForegroundView.GetSubview("navbar").GetComponentInChildren<BladeView>().ConfigureButton);
                 var parade = Assert.IsType<sb_ParadeModalView>(_nav.ModalView.ViewController);
+                var lane = parade.GetComponentsInChildren<ParadeListViewCell>().Single(c => c.settingId == "lanePrimary").settingInput;
+                Assert.Equal("0", lane.textComponent.text);
+                lane.text = "1.5";
+                Assert.Equal("1.5", lane.textComponent.text);
                 int before = _engine.AllSent.Count();
                 Tap(Part(parade, "_closeButton"));
-                Assert.Contains(_engine.AllSent.Skip(before), m => m.GetTag() == ToEngineMessage.Tag.paradeConfig);
+                Assert.Equal(1.5f, _engine.AllSent.Skip(before).Last(m => m.GetTag() == ToEngineMessage.Tag.paradeConfig).paradeConfig.lanePrimary);
                 Assert.Equal("", _nav.Modal);
             }
             ConfigureOpensTheParadeModalWhoseCloseSendsItsConfig();
