@@ -252,6 +252,11 @@ namespace Cyvavio.Core.UI.Navigation {
 				return;
 			}
 			string cleanPath = ParseArguments(path);
+			// A storyboard made in code has no stack controller: it goes back to the path's last screen, as Pop does.
+			if (_StackController == null) {
+				Pop(cleanPath.Substring(cleanPath.LastIndexOfAny(new []{'/', ':'}) + 1));
+				return;
+			}
 			List<NavigationObject> objects = _StackController.GetNavigationObjectsFromPath(cleanPath);
 			// A path needs at least two navigation objects; the first is the storyboard the stack
 			// is reset to, and walking begins at index 2, so index 1 is never segued or pushed.

@@ -84,7 +84,19 @@ namespace Cyvavio.Tests
                 void GameEnds(GameEndState end) { _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(end) }); }
                 void AppComesBack() { FrameLoop.ApplicationPause(true); FrameLoop.ApplicationPause(false); FrameLoop.Run(30); }
                 StandInSetDevFeaturesEnabled(1);
-                BootPlayerToHome();
+                var home = BootPlayerToHome();
+
+                // On the settings, a push with 30 coins whose deep link leads Home arrives as the OS hands it in: the first
+                // system goes back Home, and the claim modal gives the coins.
+                UserTap(home.transform.Find("_SettingsButton").GetComponent<UnityEngine.UI.Button>());
+                FrameLoop.Run(60);
+                GameObject.Find("NativeLibMessageReceiver").SendMessage("OnNativeMessageReceived",
+                    "OnCyvavioNotificationReceivedBackground{\"id\":\"7\",\"coin_reward\":\"30\",\"deep_link\":\"[root]:home\"}");
+                FrameLoop.Run(60);
+                Assert.IsType<Home_ViewController>(home.NavigationController.VisibleViewController());
+                UserTap(UnityEngine.Object.FindObjectOfType<sb_DirectedPlayClaim_Modal>().ClaimOverlayButton);
+                Assert.Equal(30ul, _engine.AllSent.Single(m => m.GetTag() == ToEngineMessage.Tag.addPoints).addPoints.points);
+                FrameLoop.Run(30);
                 for (int i = 0; i < 3; i++)
                     GameEnds(GameEndState.GameEndStateNormal);
                 GameEnds(GameEndState.GameEndStateCrashed);
