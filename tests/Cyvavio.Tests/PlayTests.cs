@@ -724,6 +724,37 @@ namespace Cyvavio.Tests
             FrameLoop.Run(60);
         }
 
+        protected const ulong Truck = 15UL << 32 | 3;
+
+        // Match setup's host's vehicle button: its picker, while the phone hears these cars off their chargers.
+        protected sb_VehicleSelect_View HostsCarPicker(sb_MatchSetup_ViewController setup, params ulong[] heard)
+        {
+            Tap(Field<OverdriveButton>(setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == 0), "_VehicleButton"));
+            foreach (ulong car in heard) AccountTests.Heard(car, 3387, Cyvavio.BatteryState.Charging, -40);
+            FrameLoop.Run(30);
+            return Assert.IsType<sb_VehicleSelect_View>(_nav.ForegroundView.GetSubview("vehicleselect"));
+        }
+
+        // The picker's list that button shows: the select button of its one car that can be picked.
+        protected static OverdriveButton Pickable(sb_VehicleSelect_View cars, string listButton)
+        {
+            Tap(Field<OverdriveButton>(cars, listButton));
+            return cars.GetComponentsInChildren<SlotVehicleCell>().Single(c => c.SelectButtonText.text == "slotVehicleSelect.select").SelectButton;
+        }
+
+        // With the engine's content unlock off and truck training not done, the picker's truck picked: the trucks-locked
+        // alert, drawn over all, and no car asked for.
+        protected AlertView TrucksLocked(sb_VehicleSelect_View cars)
+        {
+            int asked = _engine.AllSent.Count();
+            UserTap(Pickable(cars, "_TrucksButton"));
+            FrameLoop.Run(30);
+            var alert = Assert.IsType<AlertView>(_nav.ForegroundView.GetSubview("truckslocked"));
+            Assert.Equal(alert.transform.parent.childCount - 1, alert.transform.GetSiblingIndex());
+            Assert.DoesNotContain(_engine.AllSent.Skip(asked), m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest);
+            return alert;
+        }
+
         // With the engine's content unlock off (and the toggles given), the OPENPLAY promo opens open play's mode grid
         // over sb_PlayMode, which the bar's back goes to.
         protected sb_PlayMode_ViewController SbPlayMode(params (string, bool)[] toggles)
@@ -811,7 +842,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void WithContentUnlockOffOpenPlayFromThePromoAndSbPlayModeOpensARacesDetailWithItsMutatorsAndReachesMatchSetupAndBackTheTournamentMakesALobbyOfItsOwn()
+        public void WithContentUnlockOffOpenPlayFromThePromoAndSbPlayModeOpensARacesDetailWithItsMutatorsAndReachesMatchSetupWhoseTrucksLockedAlertsOkGoesBackToTheModesAndBackTheTournamentMakesALobbyOfItsOwn()
         {
             Tap(Part(SbPlayMode(), "_OpenPlayButton"));
             var modes = Shown<sb_GameMode_ViewController>().GetComponentsInChildren<GameModeSelectCell>();
@@ -831,12 +862,13 @@ namespace Cyvavio.Tests
             Assert.True(on.enabled);
             Tap(Part(mutators, "_closeButton"));
             Tap(Part(detail, "_SelectButton"));
-            Shown<sb_MatchSetup_ViewController>();
+
+            // A truck picked (truck training not done): the trucks-locked alert, whose OK goes back to the mode grid.
+            Tap(Part(TrucksLocked(HostsCarPicker(Shown<sb_MatchSetup_ViewController>(), Truck)), "_OKButton"));
+            Shown<sb_GameMode_ViewController>();
 
             // The bar's back to the play modes drops the race's lobby: the tournament makes a game of its own, not taking
             // the request's shortcut onto the race's game with its mutator.
-            Back();
-            Back();
             Back();
             int before = _engine.AllSent.Count();
             Tap(Part(Shown<sb_PlayMode_ViewController>(), "_TournamentButton"));
@@ -1042,13 +1074,29 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void ALockedCommanderInMatchSetupsPlayerPickerShowsItsAlertWhoseOkLeavesThePickerOpen()
+        public void MatchSetupsVehiclePickerShowsTrucksAndDriveCarsAndItsTrucksLockedAlertCancelsAndALockedCommanderInThePlayerPickerShowsItsAlertWhoseOkLeavesThePickerOpen()
         {
             Tap(Part(SecondSystemHome(), "_HostButton"));
             Tap(Part(Shown<imf_PlayMode_ViewController>().GetComponentsInChildren<imf_PlayModeListViewCell>()[1], "_Button")); // open play
             Tap(Part(Shown<imf_GameMode_ViewController>().GetComponentsInChildren<imf_GameModeListViewCell>()[0], "_Button")); // race
             HostedLobby(ToEngineMessage.Tag.createHostGame, 6);
             var setup = Shown<sb_MatchSetup_ViewController>();
+
+            // The host's picker, a Drive car and a truck heard: its Drive and Trucks buttons show each one's list, where it
+            // can be picked; the truck picked is asked for (the engine's content unlock on).
+            var cars = HostsCarPicker(setup, 3UL << 32 | 4, Truck);
+            Pickable(cars, "_DriveButton");
+            UserTap(Pickable(cars, "_TrucksButton"));
+            Assert.Equal(Truck, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest).vehicleSelectRequest.vehicleIds.Single());
+            FrameLoop.Run(30);
+
+            // With it off (truck training not done): the trucks-locked alert, whose Cancel closes it over match setup.
+            EngineToggles(("Content_Unlock", false));
+            Tap(Part(TrucksLocked(HostsCarPicker(setup)), "_CancelButton"));
+            Assert.Null(_nav.ForegroundView.GetSubview("truckslocked"));
+            Assert.Same(setup, Shown<sb_MatchSetup_ViewController>());
+
+            // A later alert still shows: the locked commander's.
             Tap(Field<OverdriveButton>(setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == Cyvavio.MatchService.Slot.InvalidID), "_PlayerButton"));
             var picker = Assert.IsType<sb_PlayerSelect_View>(_nav.ForegroundView.GetSubview("playerselect"));
             var cam = picker.GetComponentsInChildren<SlotPlayerCell>().Single(c => c.PlayerNameText.text == "cam");
