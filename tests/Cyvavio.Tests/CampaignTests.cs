@@ -1088,14 +1088,37 @@ namespace Cyvavio.Tests
             Assert.Equal(1, car.slotId);
             Assert.Equal(Cyvavio.DriveEngine.GameService.VehicleSelectCommand.Connect, car.command);
             Assert.Equal(new[] { 9UL << 32 | 1 }, car.vehicleIds);
-            // The engine connects the Skull in the commander's slot; the vehicle plug-in hears a Groundshock, and the
-            // host's vehicle picker connects it for the host.
+            // The engine connects the Skull in the commander's slot; the vehicle plug-in hears a Groundshock.
             lobby = PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby), (1, 1, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby));
             lobby.gameLobbyUpdate.vehicleIds = new[] { 0UL, 9UL << 32 | 1 };
             lobby.gameLobbyUpdate.connectionStates[1] = Cyvavio.DriveEngine.VehicleConnectionState.Connected;
             _engine.Deliver(lobby);
             AccountTests.Heard(8UL << 32 | 2, 3387, Cyvavio.BatteryState.Charging, -40);
             FrameLoop.Run(30);
+            // Truck training not done: on the host's vehicle picker's Trucks tab the plug-in hears an X52 Ice (a host's list shows
+            // it once heard there, GameConfig.cs:84); picked, it shows the truck unlock modal, whose Close closes it, no car requested.
+            const ulong ice = 17UL << 32 | 0x7604;
+            System.Func<MatchSetup_ViewController, object> pickTheIce = at =>
+            {
+                UserTap((Cyvavio.UI.OverdriveButton)typeof(MatchSetupSlotView).GetField("_VehicleButton", fields).GetValue(at.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == 0)));
+                FrameLoop.Run(30);
+                var picker = Assert.IsType<SlotVehicleSelect_ViewController>(at.PresentedViewController);
+                UserTap((Cyvavio.UI.OverdriveButton)typeof(SlotVehicleSelect_ViewController).GetField("_TrucksButton", fields).GetValue(picker));
+                AccountTests.Heard(ice, 3387, Cyvavio.BatteryState.Charging, -40);
+                FrameLoop.Run(30);
+                UserTap(picker.GetComponentsInChildren<SlotVehicleCell>().Single(c => c.SelectButton.gameObject.activeInHierarchy).SelectButton); // the one truck heard
+                FrameLoop.Run(30);
+                return at.PresentedViewController;
+            };
+            System.Func<Component, string, string> label = (owner, part) => owner.transform.Find(part).GetComponentInChildren<Cyvavio.UI.OverdriveText>().DisplayText;
+            System.Func<Component, string, UnityEngine.UI.Button> button = (owner, part) => owner.transform.Find(part).GetComponent<UnityEngine.UI.Button>();
+            var unlock = Assert.IsType<TruckUnlockModal>(pickTheIce(setup));
+            Assert.Equal(new[] { "cyvavioButton.cancel", "cyvavioButton.ok" }, new[] { label(unlock, "_CloseButton"), label(unlock, "_UnlockButton") });
+            UserTap(button(unlock, "_CloseButton"));
+            FrameLoop.Run(30);
+            Assert.Null(setup.PresentedViewController);
+            Assert.DoesNotContain(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest && m.vehicleSelectRequest.vehicleIds.Contains(ice));
+            // The host's vehicle picker connects the Groundshock for the host.
             var host = setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == 0);
             UserTap((Cyvavio.UI.OverdriveButton)typeof(MatchSetupSlotView).GetField("_VehicleButton", fields).GetValue(host));
             FrameLoop.Run(30);
@@ -1114,6 +1137,33 @@ namespace Cyvavio.Tests
             _engine.Deliver(lobby);
             FrameLoop.Run(30);
             Assert.True(((Cyvavio.UI.OverdriveButton)typeof(MatchSetup_ViewController).GetField("_CreateGameButton", fields).GetValue(setup)).gameObject.activeInHierarchy);
+
+            // The X52 Ice swapped in for the Groundshock: the modal again, whose Unlock goes back to game mode select.
+            UserTap(button(Assert.IsType<TruckUnlockModal>(pickTheIce(setup)), "_UnlockButton"));
+            FrameLoop.Run(60);
+            modes = Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController());
+
+            // The engine's profile: truck practice done. Race again, the host alone: the X52 Ice picked shows its pop-up on the
+            // UI root with its title and copy, whose OK closes it, and the car is requested; picked again, no pop-up.
+            _engine.Deliver(new FromEngineMessage { profileUpdatedCallback = new ProfileUpdatedCallback(9, "p-9", "ACE", 0, 250,
+                new ulong[0], new ushort[0], new ushort[0], new ushort[0], 0, new PlayerSettings(), 0, new uint[] { 15 }) });
+            UserTap(modes.GetComponentsInChildren<GameModeSelectCell>().Single(c => c.Label.text == "RACE").GetComponent<Cyvavio.UI.OverdriveButton>());
+            _engine.Deliver(PlayTests.LobbyUpdate(6, (0, 0, Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby)));
+            FrameLoop.Run(60);
+            UserTap(Assert.IsType<GameModeDetailVC>(openPlay.VisibleViewController()).GetComponentsInChildren<Cyvavio.UI.OverdriveButton>(true).Single(b => b.name == "_SelectButton"));
+            FrameLoop.Run(60);
+            setup = Assert.IsType<MatchSetup_ViewController>(Assert.IsType<GameV2_Storyboard>(openPlay.VisibleViewController()).VisibleViewController());
+            Assert.Null(pickTheIce(setup));
+            var popUp = Assert.Single(GameObject.FindGameObjectWithTag("RootCanvas").GetComponentsInChildren<X52IceConnected_PopUp>());
+            Assert.Equal(new[] { "truckUnlock.ice.title", "truckUnlock.ice.copy", "cyvavioButton.ok" }, new[] { "_TitleText", "_DisplayText", "_OkButton" }.Select(part => label(popUp, part)));
+            UserTap(button(popUp, "_OkButton"));
+            FrameLoop.Step();
+            Assert.True(popUp == null);
+            System.Func<ulong[]> requested = () => _engine.AllSent.Where(m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest).Select(m => m.vehicleSelectRequest.vehicleIds.Single()).ToArray();
+            Assert.Equal(ice, requested().Last());
+            pickTheIce(setup);
+            Assert.Empty(GameObject.FindGameObjectWithTag("RootCanvas").GetComponentsInChildren<X52IceConnected_PopUp>());
+            Assert.Equal(2, requested().Count(id => id == ice));
         }
 
         // The engine's lobby of the picked mode (lobby: its update for these players) with the host: the app has the engine
