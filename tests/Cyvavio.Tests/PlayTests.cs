@@ -1079,7 +1079,7 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
-        public void MatchSetupsVehiclePickerShowsTrucksAndDriveCarsAndItsTrucksLockedAlertCancelsAndALockedCommanderInThePlayerPickerShowsItsAlertWhoseOkLeavesThePickerOpen()
+        public void MatchSetupsVehiclePickerShowsTrucksAndDriveCarsWithTheX52IcesPopUpOnceAndItsTrucksLockedAlertCancelsAndALockedCommanderInThePlayerPickerShowsItsAlertWhoseOkLeavesThePickerOpen()
         {
             Tap(Part(SecondSystemHome(), "_HostButton"));
             Tap(Part(Shown<imf_PlayMode_ViewController>().GetComponentsInChildren<imf_PlayModeListViewCell>()[1], "_Button")); // open play
@@ -1087,13 +1087,19 @@ namespace Cyvavio.Tests
             HostedLobby(ToEngineMessage.Tag.createHostGame, 6);
             var setup = Shown<sb_MatchSetup_ViewController>();
 
-            // The host's picker, a Drive car and a truck heard: its Drive and Trucks buttons show each one's list, where it
-            // can be picked; the truck picked is asked for (the engine's content unlock on).
-            var cars = HostsCarPicker(setup, 3UL << 32 | 4, Truck);
+            // The host's picker, a Drive car and the X52 Ice heard: its Drive and Trucks buttons show each one's list, where it
+            // can be picked; the Ice picked (the engine's content unlock on) shows its pop-up, whose OK closes it, and is asked
+            // for; picked again, no pop-up.
+            const ulong ice = 17UL << 32 | 0x7605;
+            var cars = HostsCarPicker(setup, 3UL << 32 | 4, ice);
             Pickable(cars, "_DriveButton");
-            UserTap(Pickable(cars, "_TrucksButton"));
-            Assert.Equal(Truck, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest).vehicleSelectRequest.vehicleIds.Single());
-            FrameLoop.Run(30);
+            Tap(Pickable(cars, "_TrucksButton"));
+            var popUp = Assert.Single(GameObject.FindGameObjectWithTag("RootCanvas").GetComponentsInChildren<X52IceConnected_PopUp>());
+            Tap(Part(popUp, "_OkButton"));
+            Assert.True(popUp == null);
+            Assert.Equal(ice, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest).vehicleSelectRequest.vehicleIds.Single());
+            Tap(Pickable(HostsCarPicker(setup), "_TrucksButton"));
+            Assert.Empty(GameObject.FindGameObjectWithTag("RootCanvas").GetComponentsInChildren<X52IceConnected_PopUp>());
 
             // With it off (truck training not done): the trucks-locked alert, whose Cancel closes it over match setup.
             EngineToggles(("Content_Unlock", false));
