@@ -735,10 +735,11 @@ namespace Cyvavio.Tests
             return Assert.IsType<sb_VehicleSelect_View>(_nav.ForegroundView.GetSubview("vehicleselect"));
         }
 
-        // The picker's list that button shows: the select button of its one car that can be picked.
-        protected static OverdriveButton Pickable(sb_VehicleSelect_View cars, string listButton)
+        // The picker's list that button shows (or, with none, the one it opens on): the select button of its one car that
+        // can be picked.
+        protected static OverdriveButton Pickable(sb_VehicleSelect_View cars, string listButton = null)
         {
-            Tap(Field<OverdriveButton>(cars, listButton));
+            if (listButton != null) Tap(Field<OverdriveButton>(cars, listButton));
             return cars.GetComponentsInChildren<SlotVehicleCell>().Single(c => c.SelectButtonText.text == "slotVehicleSelect.select").SelectButton;
         }
 
@@ -917,12 +918,8 @@ namespace Cyvavio.Tests
             ConfigureOpensTheParadeModalWhoseCloseSendsItsConfig();
 
             // The host's car picked and connected, Create: the scan, whose bar's back goes to a match setup made anew.
-            Tap(Field<OverdriveButton>(setup.GetComponentsInChildren<MatchSetupSlotView>().Single(v => v.SlotId == 0), "_VehicleButton"));
             ulong groundshock = 8UL << 32 | 1;
-            AccountTests.Heard(groundshock, 3387, Cyvavio.BatteryState.Charging, -40);
-            FrameLoop.Run(30);
-            UserTap(Assert.IsType<sb_VehicleSelect_View>(_nav.ForegroundView.GetSubview("vehicleselect")).GetComponentsInChildren<SlotVehicleCell>()
-                .Single(c => c.SelectButtonText.text == "slotVehicleSelect.select").SelectButton);
+            UserTap(Pickable(HostsCarPicker(setup, groundshock)));
             Assert.Equal(groundshock, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest).vehicleSelectRequest.vehicleIds.Single());
             _engine.Deliver(PlayTests.Connected(me));
             _engine.Deliver(Lobby(groundshock));
@@ -969,11 +966,7 @@ namespace Cyvavio.Tests
             Assert.Null(_nav.ForegroundView.GetSubview("playerselect"));
 
             // The host's vehicle button: the picker lists the car the phone hears; picked, it is connected in the host's slot.
-            Tap(Field<OverdriveButton>(SlotView(0), "_VehicleButton"));
-            AccountTests.Heard(groundshock, 3387, Cyvavio.BatteryState.Charging, -40);
-            FrameLoop.Run(30);
-            UserTap(Assert.IsType<sb_VehicleSelect_View>(_nav.ForegroundView.GetSubview("vehicleselect")).GetComponentsInChildren<SlotVehicleCell>()
-                .Single(c => c.SelectButtonText.text == "slotVehicleSelect.select").SelectButton); // the one the phone hears
+            UserTap(Pickable(HostsCarPicker(setup, groundshock))); // the one the phone hears
             var car = _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest).vehicleSelectRequest;
             Assert.Equal(new[] { 0UL, groundshock }, new[] { car.slotId, car.vehicleIds.Single() });
             FrameLoop.Run(30);
