@@ -120,8 +120,8 @@ namespace Cyvavio.Core.UI.Automation
         }
 
         public IEnumerator WaitForVerifyScreen(int delay, string screenShotPath, ScreenStep step){
-            //Wait for the frame to end so the file will be written
-            yield return new WaitForEndOfFrame();
+            //Wait for the delay so the file will be written
+            yield return new WaitForSeconds(delay);
 
             /////////////////START HASH FUNCTION///////////////////////////////////////
 

@@ -54,7 +54,7 @@ namespace Cyvavio.Tests
             FrameLoop.Step();
             Release(slider.gameObject);
             automation.RecordScreen();
-            FrameLoop.Run(110); // captured after 1 s, recorded 1 s later; the text check comes well after
+            FrameLoop.Run(140); // captured after 1 s, recorded 1 s later; the text check comes after playback's capture and hash (1 s each)
             automation.RecordVerifyObject(label, typeof(TextStep));
             automation.Stop();
 
