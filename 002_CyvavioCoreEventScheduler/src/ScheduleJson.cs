@@ -154,10 +154,10 @@ namespace Cyvavio.Core.EventScheduler
        {
           // Reads EndTimeObj, so a repeating spec must have an end time or this throws.
           TimeSpan diff = eventSpecData.EndTime.Subtract(eventSpecData.StartTime);
-          // Truncates toward zero: a 10 hour span at 3 hours gives 3 instances at +0, +3 and +6,
-          // with none at +9. A span shorter than one period gives 0 instances, and a frequency of
-          // 0 makes the division infinite or NaN before the cast.
-          numEvents = (int)(diff.TotalHours / eventSpecData.FrequencyInHours);
+          // Counts every period that starts before the end time: a 10 hour span at 3 hours gives
+          // 4 instances at +0, +3, +6 and +9, a 9 hour span 3. A span shorter than one period gives
+          // 1 instance, and a frequency of 0 makes the division infinite or NaN before the cast.
+          numEvents = (int)Math.Ceiling(diff.TotalHours / eventSpecData.FrequencyInHours);
        }
        
        // Generate each repeated event 
