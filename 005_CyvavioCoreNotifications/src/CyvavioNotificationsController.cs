@@ -116,7 +116,7 @@ public static class CyvavioNotificationsController {
 			_CurrentlyLoadedScheduledNotifications.ScheduledNotifications.Add(new ScheduledNotificationsJson.ScheduledNotificationJson(notificationId, true, null));
 			ScheduledNotificationsJson.SaveData();
 
-			NotificationActivityEvent(notificationId, NotificationActivityTypes.NotificationScheduled, true);
+			if (NotificationActivityEvent != null) NotificationActivityEvent(notificationId, NotificationActivityTypes.NotificationScheduled, true);
 		}
 	}
 
@@ -133,7 +133,7 @@ public static class CyvavioNotificationsController {
 			_CurrentlyLoadedScheduledNotifications.ScheduledNotifications.Add(new ScheduledNotificationsJson.ScheduledNotificationJson(notificationId, true, null));
 			ScheduledNotificationsJson.SaveData();
 
-			NotificationActivityEvent(notificationId, NotificationActivityTypes.NotificationScheduled, true);
+			if (NotificationActivityEvent != null) NotificationActivityEvent(notificationId, NotificationActivityTypes.NotificationScheduled, true);
 		}
 	}
 
@@ -240,7 +240,7 @@ public static class CyvavioNotificationsController {
 				_CurrentlyLoadedScheduledNotifications.ReceivedNotifications.Add(new ScheduledNotificationsJson.ScheduledNotificationJson(notificationId, isLocal, payloadKeyValuePairs));
 				ScheduledNotificationsJson.SaveData();
 
-				NotificationActivityEvent(notificationId, NotificationActivityTypes.NotificationReceived, isLocal);
+				if (NotificationActivityEvent != null) NotificationActivityEvent(notificationId, NotificationActivityTypes.NotificationReceived, isLocal);
 			}
 		}
 		else {
@@ -252,7 +252,7 @@ public static class CyvavioNotificationsController {
 		_CurrentlyLoadedScheduledNotifications.RewardedNotifications.Add(new ScheduledNotificationsJson.ScheduledNotificationJson(notificationId, isLocal, payloadKeyValuePairs));
 		ScheduledNotificationsJson.SaveData();
 
-		NotificationActivityEvent(notificationId, NotificationActivityTypes.NotificationRewarded, isLocal);
+		if (NotificationActivityEvent != null) NotificationActivityEvent(notificationId, NotificationActivityTypes.NotificationRewarded, isLocal);
 	}
 
 	/// <summary>
@@ -263,6 +263,9 @@ public static class CyvavioNotificationsController {
 			DateTime firedDateTime = _CurrentlyLoadedScheduledNotifications.ScheduledNotifications[i].Date.GetAsDateTime();
 			DateTime determinedFireDateTime = new DateTime();
 			NotificationsSpecJson.NotificationSpecJson notifSpec = GetNotificationSpecFromList(_CurrentlyLoadedScheduledNotifications.ScheduledNotifications[i].Id);
+			if (notifSpec == null) {
+				continue;
+			}
 			if (notifSpec.FireOnDate) {
 				determinedFireDateTime = notifSpec.Date.GetAsDateTime();
 			}
@@ -278,7 +281,7 @@ public static class CyvavioNotificationsController {
 				// notification and hence may need a reward. The app can decide what should be done.
 				bool isReaction = true;
 				if ((DateTime.Now - determinedFireDateTime).TotalMinutes < 120) {
-					NotificationActivityEvent(notifSpec.Id, NotificationActivityTypes.NotificationReaction, isReaction);
+					if (NotificationActivityEvent != null) NotificationActivityEvent(notifSpec.Id, NotificationActivityTypes.NotificationReaction, isReaction);
 				}
 			}
 		}

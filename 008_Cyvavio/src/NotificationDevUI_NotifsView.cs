@@ -56,6 +56,9 @@ public class NotificationDevUI_NotifsView : MonoBehaviour
     }
     for (int index = 0; index < scheduledNotificationJsonList.Count; ++index)
     {
+      // An id that the loaded spec no longer lists (removed in a newer spec) gets no row.
+      if (CyvavioNotificationsController.GetNotificationSpecFromList(scheduledNotificationJsonList[index].Id) == null)
+        continue;
       // Only scheduled notifications get a selectable button; other views show info rows alone.
       if (this._State == NotificationDevUI_NotifsView.States.Scheduled)
       {
