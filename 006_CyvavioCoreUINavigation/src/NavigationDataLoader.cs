@@ -32,6 +32,9 @@ namespace Cyvavio.Core.UI.Navigation {
 			// Once objects are created, wire up
 			foreach(StoryboardGraphJsonObj.StoryBoardJsonObj sbObj in jsonObject.storyboards) {
 				NavigationStoryboard src = navigationMap[sbObj.identifier] as NavigationStoryboard;
+				if (src == null) {
+					continue;
+				}
 
 				// Reset node list
 				src.Nodes.Clear();
