@@ -212,6 +212,7 @@ namespace Cyvavio.Core.UI.Navigation
       RepeatedPop(() => { return true; });
       _CurrentStoryboard.NavigationStack.Reset();
       _RootStoryboard = _NavigationMap[identifier] as NavigationStoryboard;
+      _RootStoryboard.Parent = null;
       _CurrentStoryboard = _RootStoryboard;
       // Seeds the new root's stack with its Initial object.
       _CurrentStoryboard.GetPrefabName();
