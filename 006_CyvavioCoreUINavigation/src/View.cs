@@ -152,11 +152,11 @@ namespace Cyvavio.Core.UI.Navigation
 
     public void ClearGameObject()
     {
-      // This walks this view's own children, so the Content and Subviews containers are destroyed
-      // as well, not only the added content.
-      for (int i = 0; i < transform.childCount; i++)
+      // This walks the Content container's children, so only the added content is destroyed and
+      // the Content and Subviews containers stay.
+      for (int i = 0; _ViewControllerContainer != null && i < _ViewControllerContainer.childCount; i++)
       {
-        Destroy(transform.GetChild(i).gameObject);
+        Destroy(_ViewControllerContainer.GetChild(i).gameObject);
       }
     }
 
@@ -241,7 +241,7 @@ namespace Cyvavio.Core.UI.Navigation
         contentObject.transform.SetParent(_SubviewContainer);
         FillGameObject(contentObject);
         v = contentObject.GetComponent<View>();
-        v.AddGameObject(newView);
+        newView.transform.SetParent(contentObject.transform, false);
       }
       v.IsDynamicIn = true;
       v.Initialize(this.NavigationController);
