@@ -64,6 +64,7 @@ public class AccountData {
     }
     else
     {
+      _IsDateOfBirthAssigned = false;
       DateOfBirth = new DateTime();
     }
   }
