@@ -30,7 +30,7 @@ public class Acknowledgements_ViewController : Cyvavio.Core.UI.Navigation.ViewCo
 		base.OnLoad();
 
 		// The button handlers only change the index; the bounds come from interactable being set
-		// in OnAcknowledgementsButtonClick.
+		// here and in OnAcknowledgementsButtonClick.
 		LoadAcknowledgements();
 
 		_nextButton.onClick.AddListener( delegate
@@ -45,9 +45,9 @@ public class Acknowledgements_ViewController : Cyvavio.Core.UI.Navigation.ViewCo
 			OnAcknowledgementsButtonClick();
 		} );
 
-		// Only the previous button starts disabled; with a single section, next stays enabled
-		// until it is first clicked.
+		// The previous button starts disabled; next is enabled only when a second section exists.
 		_previousButton.interactable = false;
+		_nextButton.interactable = _sections.Count > 1;
 	}
 
 	private void LoadAcknowledgements()
