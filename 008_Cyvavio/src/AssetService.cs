@@ -237,8 +237,10 @@ public class AssetService : Cyvavio.IService {
 		var projectStatus = ProjectStatus.NotSynced;
 		if (updateMode == UpdateMode.Fetch) {
 			if (responseCode == ResponseCode.Success) {
-				var ramsProjectStatus = _RamsProjectStatusMap[projectName];
-				if (ramsProjectStatus.updateStatus == RamsProjectUpdateStatus.PendingCommit) {
+				RamsProjectStatus ramsProjectStatus;
+				if (!string.IsNullOrEmpty(projectName) &&
+				    _RamsProjectStatusMap.TryGetValue(projectName, out ramsProjectStatus) &&
+				    ramsProjectStatus.updateStatus == RamsProjectUpdateStatus.PendingCommit) {
 					projectStatus = ProjectStatus.HasChanges;
 				}
 				else {
