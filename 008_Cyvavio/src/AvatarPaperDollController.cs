@@ -188,17 +188,24 @@ public class AvatarPaperDollController : ViewController {
   public void UpdateEquipmentFullBody() {
 
     // Head id 0 means no helmet, so the head gear slot is hidden.
-    if (_CurrentAvatar.head != 0) {
-      DAS.Debug("AvatarPaperDollController.UpdateEquipmentFullBody" , "Head Image: " + AvatarData.GetAvatarBodyPart(EAvatarBodyPartType.Head , _CurrentAvatar.head).ImageName);
-      _Rig.HelmetImage = AvatarData.GetAvatarBodyPart(EAvatarBodyPartType.Head , _CurrentAvatar.head).ImageName;
+    var headPart = _CurrentAvatar.head != 0 ? AvatarData.GetAvatarBodyPart(EAvatarBodyPartType.Head , _CurrentAvatar.head) : null;
+    if (headPart != null) {
+      DAS.Debug("AvatarPaperDollController.UpdateEquipmentFullBody" , "Head Image: " + headPart.ImageName);
+      _Rig.HelmetImage = headPart.ImageName;
       _Rig.SetGearSlotVisibility(EAvatarBodyPartType.Head , true);
     }
     else {
       _Rig.SetGearSlotVisibility(EAvatarBodyPartType.Head , false);
     }
     // Chest and belt images need the gender suffix; the helmet image is used as is.
-    _Rig.ChestImage = SetBodyTypeSuffix(AvatarData.GetAvatarBodyPart(EAvatarBodyPartType.Chest , _CurrentAvatar.chest).ImageName);
-    _Rig.BeltImage = SetBodyTypeSuffix(AvatarData.GetAvatarBodyPart(EAvatarBodyPartType.Belt , _CurrentAvatar.belt).ImageName);
+    var chestPart = AvatarData.GetAvatarBodyPart(EAvatarBodyPartType.Chest , _CurrentAvatar.chest);
+    if (chestPart != null) {
+      _Rig.ChestImage = SetBodyTypeSuffix(chestPart.ImageName);
+    }
+    var beltPart = AvatarData.GetAvatarBodyPart(EAvatarBodyPartType.Belt , _CurrentAvatar.belt);
+    if (beltPart != null) {
+      _Rig.BeltImage = SetBodyTypeSuffix(beltPart.ImageName);
+    }
     _Rig.AvatarColorFullBody = GetAvatarColor(_CurrentAvatar);
 
   }
