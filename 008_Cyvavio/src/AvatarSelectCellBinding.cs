@@ -30,11 +30,9 @@ public class AvatarSelectCellBinding : ListViewCellBinding {
     // Cells show the bare character, with no gear, whatever the profile avatar is wearing.
     cell.paperDoll.HideAllGear();
 
-    // This only ever marks a cell as selected, never clears it, so the matching character is the
-    // only case handled here.
-    if( character.Id == profileAvatar.character ){
-       cell.SetIsSelected(true);
-    }
+    // A cell is marked as selected only when its character matches the profile avatar, and
+    // cleared otherwise.
+    cell.SetIsSelected( character.Id == profileAvatar.character );
 
     // Copies the index path into a local variable for the click closure below.
     IndexPath indexPathRef = indexPath;
