@@ -3150,7 +3150,7 @@ namespace BaseStation {
       }
       // The tag is compared first, so unions holding different members short-circuit before the
       // state is compared.
-      return _tag == other._tag && _state.Equals(other._state);
+      return _tag == other._tag && object.Equals(_state, other._state);
     }
     
     /// <summary>
