@@ -1007,7 +1007,7 @@ namespace BaseStation {
       if (System.Object.ReferenceEquals(p, null)) {
         return false;
       }
-      return this._tag == p._tag && this._state.Equals(p._state);
+      return this._tag == p._tag && System.Object.Equals(this._state, p._state);
     }
 
     /// <summary>
@@ -1019,7 +1019,7 @@ namespace BaseStation {
     public override int GetHashCode() {
       int hash_ = 17;
       hash_ = hash_ * 23 + _tag.GetHashCode();
-      hash_ = hash_ * 23 + _state.GetHashCode();
+      hash_ = hash_ * 23 + (_state == null ? 0 : _state.GetHashCode());
       return hash_;
     }
   };
