@@ -192,9 +192,9 @@ public class CampaignMissionData {
             return false;
         }
 
-        // Throws if this record's missionId is null, which can happen on a default-constructed
-        // instance.
-        return (_missionId.Equals(p._missionId) &&
+        // A null missionId, which can happen on a default-constructed instance, equals only
+        // another null missionId.
+        return (string.Equals(_missionId, p._missionId) &&
             ArrayEquals(_completedTasks, p._completedTasks));
         }
 
