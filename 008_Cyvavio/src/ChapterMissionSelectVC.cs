@@ -313,7 +313,7 @@ public class ChapterMissionSelectVC : ViewController
 
 		MissionData.CurrentMission = _SelectedCell.Mission;
 
-		// Disabled before the lobby call so repeated taps don't configure twice; it is not
+		// Disabled before the lobby call so repeated taps don't configure twice; it is
 		// re-enabled here on failure.
 		_ChallengeButton.interactable = false;
 		ApplicationServices.GameConfig = GameConfig.GetGameConfigForMission(_SelectedCell.Mission);
@@ -324,6 +324,10 @@ public class ChapterMissionSelectVC : ViewController
 			{
 				_Lobby.CurrentMission = _SelectedCell.Mission;
 				PerformSegueWithIdentifier("ChallengeV2_Push");
+			}
+			else
+			{
+				_ChallengeButton.interactable = true;
 			}
 		});
 	}
