@@ -22,6 +22,9 @@ public class ChapterSelectCellBinding : ListViewCellBinding
 	/// </summary>
 	private List<OverdriveButton> _ButtonToActivateAfterCutscene = new List<OverdriveButton>();
 
+	// Original character tint of each cell, kept so a reused cell can be shown unlocked again.
+	private Dictionary<ChapterSelectCell, Color> _CharactersColor = new Dictionary<ChapterSelectCell, Color>();
+
 	public List<OverdriveButton> ButtonToActivateAfterCutscene
 	{
 		get
@@ -58,6 +61,11 @@ public class ChapterSelectCellBinding : ListViewCellBinding
 		// Chapters up to and including the profile's current chapter are unlocked.
 		bool enabled = (int)indexPath.Item <= Cyvavio.ApplicationServices.ProfileService.GetLocalProfile().GetCurrentChapter();
 
+		if(!_CharactersColor.ContainsKey(chapterCell))
+		{
+			_CharactersColor[chapterCell] = chapterCell.Characters.color;
+		}
+
 		// Since the cell is its own scriptable object we have to handle the unavailable state here
 		if(!enabled)
 		{
@@ -69,6 +77,11 @@ public class ChapterSelectCellBinding : ListViewCellBinding
 		}
 		else
 		{
+			chapterCell.CellButton.interactable = true;
+			chapterCell.StaticBackground.SetActive(true);
+			chapterCell.StarImage.SetActive(true);
+			chapterCell.StarsCount.gameObject.SetActive(true);
+			chapterCell.Characters.color = _CharactersColor[chapterCell];
 			if(!_ButtonToActivateAfterCutscene.Contains(chapterCell.CellButton))
 			{
 				_ButtonToActivateAfterCutscene.Add(chapterCell.CellButton);
