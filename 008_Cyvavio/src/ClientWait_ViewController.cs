@@ -178,7 +178,7 @@ public class ClientWait_ViewController : ViewController, IPlayerListViewCell
 	protected override void DidTransitionIn ()
 	{
 		base.DidTransitionIn ();
-		StartCoroutine(ResetClientStateAfterDelay());
+		StartCoroutine("ResetClientStateAfterDelay");
 
 		var networkStatus = base.gameObject.GetComponent<NetworkStatus> ();
 		networkStatus.OnNetworkConnectionUpdate += HandleNetworkUpdate;
@@ -191,8 +191,8 @@ public class ClientWait_ViewController : ViewController, IPlayerListViewCell
 	}
 
 	protected override void WillTransitionOut(){
-		// Stopping by name reaches only coroutines started by name; the ones here are started from
-		// an IEnumerator.
+		// Stopping by name reaches only coroutines started by name; the reset coroutine is started
+		// by name.
 		StopCoroutine("ResetClientStateAfterDelay");
 		base.WillTransitionOut();
 		_HasTransitionedIn = false;
@@ -234,7 +234,7 @@ public class ClientWait_ViewController : ViewController, IPlayerListViewCell
 		}
 		
 		_Lobby.DestroyGame();
-		StartCoroutine(ResetClientStateAfterDelay());
+		StartCoroutine("ResetClientStateAfterDelay");
 	}
 	
 	private void UpdateUI() {
