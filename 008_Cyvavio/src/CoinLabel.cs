@@ -25,6 +25,10 @@ public class CoinLabel : Cyvavio.BaseBehaviour {
       _CoinCoroutine = StartCoroutine(AnimateCoinText(amount));
     }
     else {
+      if (_CoinCoroutine != null) {
+        StopCoroutine(_CoinCoroutine);
+        _CoinCoroutine = null;
+      }
       _CurrentAmount = amount;
       _TextLabel.text = prefix + "¢" + amount.ToString();
     }
