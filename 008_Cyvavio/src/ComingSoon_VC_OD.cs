@@ -15,8 +15,13 @@ public class ComingSoon_VC_OD : ViewController {
 			_BackButton = GetComponentInChildren<Button>();
 		}
 
-		// Adds a listener on every enable, so re-enabling stacks duplicate handlers.
-		_BackButton.onClick.AddListener(() => DismissViewController());
+		// Removes any previous registration first so re-enabling keeps a single handler.
+		_BackButton.onClick.RemoveListener(OnBackButtonClicked);
+		_BackButton.onClick.AddListener(OnBackButtonClicked);
+	}
+
+	private void OnBackButtonClicked() {
+		DismissViewController();
 	}
 
 	
