@@ -124,8 +124,8 @@ public class CrashCourseConfig : OpenPlayConfig {
         mutatorUIData = mutatorData.MutatorDataDict[MG.MutatorType.AICrashing];
         Cyvavio.ApplicationServices.GameService.SendSetMutatorState(mutatorUIData.mutatorData, true);
 
-        // The callback fires only from this group's response. If the base configuration fails,
-        // nothing is sent and the callback is never called.
+        // On success the callback fires from this group's response. If the base configuration fails,
+        // nothing is sent and the callback is passed false.
         GroupRequest grp = new GroupRequest(new List<Request>{
             new GameModeRequest(GameType.GetGameType(_GameDefinitionID)),
             new SetTeamModeRequest(false) // false == no teams
@@ -153,6 +153,8 @@ public class CrashCourseConfig : OpenPlayConfig {
         // Mode, team setting, commander add and removals all go as one group with one success
         // result.
         _Session.SendRequest(grp);
+      } else if (callback != null) {
+        callback(false);
       }
     });
   }

@@ -134,8 +134,8 @@ public class TrainingModuleConfig : OpenPlayConfig {
     base.ConfigureLobby((bool suc) => {
       // On Success
       if (suc) {
-        // The callback fires only from this group's response. If base setup fails, no request is
-        // sent and the callback is never invoked.
+        // On success the callback fires from this group's response. If base setup fails, no request
+        // is sent and the callback is passed false.
         GroupRequest grp = new GroupRequest(new List<Request>{
             new GameModeRequest(GameType.GetGameType(_GameDefinitionID)),
             new SetTeamModeRequest(false) // false == no teams
@@ -163,6 +163,8 @@ public class TrainingModuleConfig : OpenPlayConfig {
 
         // All requests are sent as one group, and the callback receives its single success flag.
         _Session.SendRequest(grp);
+      } else if (callback != null) {
+        callback(false);
       }
     });
   }
