@@ -40,13 +40,13 @@ public class CrashCourseSlideSelector_VC_OD: global::Cyvavio.Core.UI.Navigation.
             _SkullSlidesController.enabled = false;
 						// The practice button is hidden whenever either slides controller is
 						// assigned, so it only appears if the slides bring it back.
-						_PracticeButton.gameObject.SetActive( false );
+						if (_PracticeButton != null) _PracticeButton.gameObject.SetActive( false );
         }
 
         if (_GroundShockSlidesController != null)
         {
             _GroundShockSlidesController.enabled = false;
-						_PracticeButton.gameObject.SetActive( false );
+						if (_PracticeButton != null) _PracticeButton.gameObject.SetActive( false );
         }
         // Hide controllers initially.
         _GroundShockSlidesObject.SetActive( false );
