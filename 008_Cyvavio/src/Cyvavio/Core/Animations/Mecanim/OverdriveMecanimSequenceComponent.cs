@@ -29,6 +29,13 @@ namespace Cyvavio.Core.Animations.Mecanim {
       }
     }
 
+    void OnDestroy() {
+      if (GameManager.NavigationController != null) {
+        GameManager.NavigationController.OnTransitionStarted -= OnTransitionStarted;
+        GameManager.NavigationController.OnTransitionEnded -= OnTransitionEnded;
+      }
+    }
+
     void OnTransitionEnded(ViewController source, ViewController destination, NavigationDirection direction) {
       if (destination == GetComponent<ViewController>() &&
           UITransitionEvent == UITransitionEvents.DidTransitionIn) {
