@@ -43,14 +43,18 @@ namespace Cyvavio.Core.UI.UserFeedback {
           _TitleText.text = Localization.Get(_Args[TITLE_TEXT_KEY]);
         }
         else {
-          _TitleText.gameObject.SetActive(false);
+          if (_TitleText != null) {
+            _TitleText.gameObject.SetActive(false);
+          }
         }
 
         if (_BodyText != null && _Args.ContainsKey(BODY_TEXT_KEY)) {
           _BodyText.text = Localization.Get(_Args[BODY_TEXT_KEY]);
         }
         else {
-          _BodyText.gameObject.SetActive(false);
+          if (_BodyText != null) {
+            _BodyText.gameObject.SetActive(false);
+          }
         }
 
         if (_LeftButtonText != null && _Args.ContainsKey(LEFT_BUTTON_TEXT_KEY)) {
