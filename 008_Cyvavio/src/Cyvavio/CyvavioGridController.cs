@@ -33,6 +33,7 @@ namespace Cyvavio
         // When there is a featured cell it must be at index 0.
         if (hasFeatured)
         {
+          GridView.Featured.SetActive(true);
           AddChildToParent(gridCells[0], GridView.GetTransformFeatured());
         }
         else
