@@ -59,10 +59,10 @@ EXPORT int DriveEnginePluginIsInstantiated(void) { return 1; }
 
 /* There is no cloud data to load. */
 EXPORT int DriveEngineLoadData(void) { return 0; }
-/* A load asked for is counted: the host reports the engine's state as it loads (Loading, then LoadInit), and
- * takes the count (StandInTakeLoadDataRequests, end of file) to report a load asked for again later. */
+/* A load asked for is counted and started (1): the host reports the engine's state as it loads (Loading, then
+ * LoadInit), and takes the count (StandInTakeLoadDataRequests, end of file) to report a load asked for again later. */
 static int g_loadDataRequests = 0;
-EXPORT int DriveEngineLoadDataAsync(void) { pthread_mutex_lock(&g_lock); g_loadDataRequests++; pthread_mutex_unlock(&g_lock); return 0; }
+EXPORT int DriveEngineLoadDataAsync(void) { pthread_mutex_lock(&g_lock); g_loadDataRequests++; pthread_mutex_unlock(&g_lock); return 1; }
 
 /* No cars. */
 EXPORT int DriveEngineCanUseRealVehicles(void) { return 0; }

@@ -141,7 +141,14 @@ namespace Cyvavio
         _DriveEngineLoadRequest = new LoadDataAsyncRequest();
 
         DAS.Info("DriveEngine.LoadDataAsync", "Assigning new request");
-        DriveEngineLoadDataAsync();
+        var request = _DriveEngineLoadRequest;
+        if (!DriveEngineLoadDataAsync())
+        {
+          request.State = LoadDataAsyncRequest.States.Fail;
+          if (_DriveEngineLoadRequest == request)
+            _DriveEngineLoadRequest = null;
+          return request;
+        }
         return _DriveEngineLoadRequest;
       }
 
