@@ -183,7 +183,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface {
         return false;
       }
       return (_itemId.Equals(p._itemId) &&
-              _name.Equals(p._name) &&
+              String.Equals(_name, p._name) &&
               _itemType.Equals(p._itemType) &&
               _cost.Equals(p._cost));
     }
@@ -357,7 +357,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface {
       if (System.Object.ReferenceEquals(p, null)) {
         return false;
       }
-      return (_slotId.Equals(p._slotId) &&
+      return (String.Equals(_slotId, p._slotId) &&
               _item.Equals(p._item) &&
               _hasBeenPurchased.Equals(p._hasBeenPurchased));
     }
@@ -1222,7 +1222,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface {
         return false;
       }
       return (_success.Equals(p._success) &&
-              _slotId.Equals(p._slotId));
+              String.Equals(_slotId, p._slotId));
     }
 
     public override int GetHashCode() {
