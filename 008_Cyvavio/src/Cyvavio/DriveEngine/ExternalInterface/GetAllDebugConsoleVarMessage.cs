@@ -236,7 +236,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface
     public bool Equals(RunDebugConsoleFuncAckMessage p)
     {
       if (object.ReferenceEquals(p, null)) return false;
-      return _funcName.Equals(p._funcName) && _statusMessage.Equals(p._statusMessage) && _success.Equals(p._success);
+      return string.Equals(_funcName, p._funcName) && string.Equals(_statusMessage, p._statusMessage) && _success.Equals(p._success);
     }
     #endregion
 
@@ -493,8 +493,12 @@ namespace Cyvavio.DriveEngine.ExternalInterface
           if (varFunction != null)
           {
             byte[] varFunctionBuffer = System.Text.Encoding.UTF8.GetBytes(varFunction);
-            // The varFunction setter does not check length, so this byte cast keeps only the low 8
-            // bits of the encoded length.
+            // The varFunction setter does not check length, so the encoded length is checked here
+            // before the byte cast.
+            if (varFunctionBuffer.Length > 255)
+            {
+              throw new System.InvalidOperationException("varFunction string is too long. Must decode to less than or equal to 255 bytes.");
+            }
             writer.Write((byte)(varFunctionBuffer.Length));
             writer.Write(varFunctionBuffer);
           }
@@ -790,7 +794,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface
     public bool Equals(DebugConsoleVarAckMessage p)
     {
       if (object.ReferenceEquals(p, null)) return false;
-      return _varName.Equals(p._varName) && _statusMessage.Equals(p._statusMessage) && _varValue.Equals(p._varValue) && _success.Equals(p._success);
+      return string.Equals(_varName, p._varName) && string.Equals(_statusMessage, p._statusMessage) && _varValue.Equals(p._varValue) && _success.Equals(p._success);
     }
     #endregion
 
@@ -1027,7 +1031,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface
     {
       if (object.ReferenceEquals(p, null)) return false;
       // Double.Equals treats two NaN values as equal, unlike the == operator.
-      return _varName.Equals(p._varName) && _category.Equals(p._category) && _minValue.Equals(p._minValue) && _maxValue.Equals(p._maxValue) && _varValue.Equals(p._varValue);
+      return string.Equals(_varName, p._varName) && string.Equals(_category, p._category) && _minValue.Equals(p._minValue) && _maxValue.Equals(p._maxValue) && _varValue.Equals(p._varValue);
     }
     #endregion
 
