@@ -296,15 +296,15 @@ namespace Cyvavio.DriveEngine.ExternalInterface.MetaGame
       {
         return false;
       }
-      // A null armoryMovie or trait on this side makes Equals throw. After Unpack both are
+      // A null armoryMovie or trait compares equal only to null. After Unpack both are
       // non-null.
       return 
           (_vehicleAddOn.Equals(p._vehicleAddOn)) &&
           (_bayType.Equals(p._bayType)) &&
           (_activationDelay.Equals(p._activationDelay)) &&
           (_isAvailableInLoadout.Equals(p._isAvailableInLoadout)) &&
-          (_armoryMovie.Equals(p._armoryMovie)) &&
-          (_trait.Equals(p._trait)) &&
+          (string.Equals(_armoryMovie, p._armoryMovie)) &&
+          (string.Equals(_trait, p._trait)) &&
           (_itemPower.Equals(p._itemPower));
     }
 
