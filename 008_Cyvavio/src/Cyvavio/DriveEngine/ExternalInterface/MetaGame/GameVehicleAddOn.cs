@@ -395,14 +395,14 @@ _sellPrice.Equals(p._sellPrice) &&
 _level.Equals(p._level) && 
 _numSlotsUsed.Equals(p._numSlotsUsed) && 
 _addOnStyle.Equals(p._addOnStyle) && 
-_name.Equals(p._name) && 
-_localizedNameKey.Equals(p._localizedNameKey) && 
+string.Equals(_name, p._name) && 
+string.Equals(_localizedNameKey, p._localizedNameKey) && 
 _interactionStyle.Equals(p._interactionStyle) && 
-_image.Equals(p._image) && 
-_icon.Equals(p._icon) && 
-_schematic.Equals(p._schematic) && 
-_description.Equals(p._description) && 
-_localizedDescriptionKey.Equals(p._localizedDescriptionKey) && 
+string.Equals(_image, p._image) && 
+string.Equals(_icon, p._icon) && 
+string.Equals(_schematic, p._schematic) && 
+string.Equals(_description, p._description) && 
+string.Equals(_localizedDescriptionKey, p._localizedDescriptionKey) && 
 ArrayEquals(_eligibleVehicles, p._eligibleVehicles);
 }
 
