@@ -399,7 +399,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.MetaGame
       {
         return false;
       }
-      return (_gameTypeId.Equals(p._gameTypeId)) && (_minPlayers.Equals(p._minPlayers)) && (_name.Equals(p._name)) && (_scoreUnits.Equals(p._scoreUnits)) && ArrayEquals(_descriptionLines, p._descriptionLines) && ArrayEquals(_scoreValues, p._scoreValues);
+      return (_gameTypeId.Equals(p._gameTypeId)) && (_minPlayers.Equals(p._minPlayers)) && (string.Equals(_name, p._name)) && (string.Equals(_scoreUnits, p._scoreUnits)) && ArrayEquals(_descriptionLines, p._descriptionLines) && ArrayEquals(_scoreValues, p._scoreValues);
     }
 
     public override int GetHashCode()
@@ -869,7 +869,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.MetaGame
       {
         return false;
       }
-      return (_vehicleAddOn.Equals(p._vehicleAddOn)) && (_effectName.Equals(p._effectName)) && (_effectValue.Equals(p._effectValue));
+      return (_vehicleAddOn.Equals(p._vehicleAddOn)) && (string.Equals(_effectName, p._effectName)) && (string.Equals(_effectValue, p._effectValue));
     }
 
     public override int GetHashCode()
@@ -1405,7 +1405,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.MetaGame
       {
         return false;
       }
-      return (_id.Equals(p._id)) && (_name.Equals(p._name)) && (_image.Equals(p._image)) && ArrayEquals(_rewards, p._rewards);
+      return (_id.Equals(p._id)) && (string.Equals(_name, p._name)) && (string.Equals(_image, p._image)) && ArrayEquals(_rewards, p._rewards);
     }
 
     public override int GetHashCode()
