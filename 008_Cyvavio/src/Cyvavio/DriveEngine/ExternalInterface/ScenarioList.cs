@@ -65,6 +65,9 @@ namespace Cyvavio.DriveEngine.ExternalInterface {
         for (int i = 0; i < _filenames.Length; i++) {
           if (_filenames[i] != null) {
             var filenamesBytes = Encoding.UTF8.GetBytes(_filenames[i]);
+            if (filenamesBytes.Length > 255) {
+              throw new InvalidOperationException("filenames entry is too long. Its UTF-8 form must be less than or equal to 255 bytes.");
+            }
             writer.Write((byte)filenamesBytes.Length);
             writer.Write(filenamesBytes);
           } else {
