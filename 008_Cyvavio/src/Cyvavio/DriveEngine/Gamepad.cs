@@ -2150,8 +2150,8 @@ namespace Cyvavio.DriveEngine
             bool enabled = gamepadUpdated.enabled;
 
             DAS.Debug("Gamepad", "GamepadUpdateCallback enabled " + enabled);
-            // The flag is stored as received before listeners are told.
-            IsControllerDisabled = enabled;
+            // The inverse of the received flag is stored before listeners are told.
+            IsControllerDisabled = !enabled;
             ReceiveGamePadUpdateEvent();
         }
 
