@@ -393,7 +393,7 @@ return false;
 }
 return _playerId.Equals(p._playerId) && 
 ArrayEquals(_profileBuffer, p._profileBuffer) && 
-_deviceId.Equals(p._deviceId) && 
+string.Equals(_deviceId, p._deviceId) && 
 _playerType.Equals(p._playerType);
 }
 
