@@ -30,6 +30,7 @@ namespace Cyvavio.DriveEngine {
       IsDataRequestCompleted = false;
       _platformBase = new PlatformBase();
       BootstrapPlatform();
+      ReplaceEditorBuildPlatform();
     }
 
     /// <summary>
