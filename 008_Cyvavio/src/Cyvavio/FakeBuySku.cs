@@ -141,9 +141,9 @@ namespace Cyvavio {
             return false;
           }
           for (int i = 0; i < a1.Count; i++) {
-            // Compares entries with their own Equals, so a null entry in a1 throws a
-            // NullReferenceException instead of returning false.
-            if (!a1[i].Equals(a2[i])) {
+            // Compares entries with the default equality comparer, so null entries compare
+            // without throwing.
+            if (!EqualityComparer<T>.Default.Equals(a1[i], a2[i])) {
               return false;
             }
           }
