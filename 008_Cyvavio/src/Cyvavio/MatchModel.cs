@@ -70,6 +70,9 @@ namespace Cyvavio {
       public Cyvavio.DriveEngine.Core.PlayerType PlayerType {
         get {
           PlayerData slotPlayer = ApplicationServices.PlayerService.GetPlayer (GamePlayerData.GamePlayerId);
+          if (slotPlayer == null) {
+            return Cyvavio.DriveEngine.Core.PlayerType.AI;
+          }
           // Host and remote players both map to RC. Any other type logs a warning and falls back
           // to AI.
           switch (slotPlayer.PlayerType) {
