@@ -244,6 +244,8 @@ namespace Cyvavio.Models {
         // DiscoveredVehicleIds. The event still fires on every update.
         if ( !Vehicles.ContainsKey ( uuId ) ) {
           Vehicles[ uuId ] = vehicle; // strictly adding
+        }
+        if ( !DiscoveredVehicleIds.Contains( uuId ) ) {
           DiscoveredVehicleIds.Add( uuId );
         }
       }
