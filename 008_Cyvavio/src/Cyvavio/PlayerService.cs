@@ -531,9 +531,8 @@ namespace Cyvavio
             // Logs the old id, because MyPlayerId is only assigned further down.
             DAS.Debug("PlayerServiceUpdate", "my player id " + MyPlayerId);
 
-            // Only clears the local entry if something already sits under the new id. Otherwise
-            // the old id keeps a stale LocalPlayer entry alongside the new one.
-            if (PlayerDataDict.ContainsKey(myPlayerId))
+            // Clears the local entry under the old id, so LocalPlayer is listed under one id only.
+            if (PlayerDataDict.ContainsKey(LocalPlayer.GamePlayerId) && PlayerDataDict[LocalPlayer.GamePlayerId] == LocalPlayer)
             {
                 PlayerDataDict.Remove(LocalPlayer.GamePlayerId);
             }
