@@ -123,6 +123,10 @@ namespace Cyvavio.RequestService
 
     protected void HandleServerEvent(byte slotId, bool success)
     {
+      if (slotId != _RequestedSlotID)
+      {
+        return;
+      }
       _SlotID = slotId;
       if (OnNotify != null)
       {
