@@ -240,9 +240,9 @@ namespace Cyvavio.UI
 		{
 			base.SkinFont (linkedComponentObj);
 
-			// The font may have changed to or from the capital-only typeface, so the displayed
+			// The font may have changed to or from the capital-only typeface, so the stored
 			// text is run through again to reapply capitalisation.
-			SetLocalizedText (_DisplayText);
+			SetLocalizedText (m_Text);
 		}
 	}
 }
