@@ -70,6 +70,7 @@ public class DiscoverPlayersAndCommandersDataSource : DataSource
     base.OnDisable();
 
     StopAllCoroutines();
+    _WaitingForUpdate = false;
   }
 
   protected override void RegisterCallbacks()
