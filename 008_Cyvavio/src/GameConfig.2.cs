@@ -286,7 +286,7 @@ public class TakeoverConfig : OpenPlayConfig
     else
     {
       // Takeover settings are applied only after the base setup succeeds. On failure the caller's
-      // callback is never invoked from here.
+      // callback gets false.
       base.ConfigureLobby((success) => {
         if(success)
         {
@@ -304,6 +304,7 @@ public class TakeoverConfig : OpenPlayConfig
           }
           _Session.SendRequest(group);
         }
+        else if(callback != null) callback(false);
       });
     }
   } 
@@ -387,7 +388,7 @@ public class TruckPracticeConfig : OpenPlayConfig
 
   public override void ConfigureLobby(Action<bool> callback = null)
   {
-    // As in Takeover, nothing is sent and the callback is not invoked when the base configure
+    // As in Takeover, nothing is sent and the callback gets false when the base configure
     // fails.
     base.ConfigureLobby((suc) => 
     {
@@ -419,6 +420,7 @@ public class TruckPracticeConfig : OpenPlayConfig
         });
         _Session.SendRequest(grp);
       }
+      else if(callback != null) callback(false);
     }); 
   } 
 }
