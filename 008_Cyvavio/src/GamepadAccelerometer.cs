@@ -38,11 +38,13 @@ public class GamepadAccelerometer : GamepadComponent
     public override void OnComponentAdded()
     {
         base.OnComponentAdded();
+        _IsComponentActive = true;
     }
 
     public override void OnComponentRemoved()
     {
         base.OnComponentRemoved();
+        _IsComponentActive = false;
     }
 
     private void Update()
@@ -57,7 +59,7 @@ public class GamepadAccelerometer : GamepadComponent
 
     private void SetSteeringFromAccel()
     {
-        // Nothing in this class sets this flag, so steering runs only if it becomes true.
+        // This flag is true while the component is added, so steering runs only then.
         if (_IsComponentActive)
         {
             // Example: acceleration (0.5, 0, -0.866) gives Atan(0.5 / 0.866), about 0.52, which is
