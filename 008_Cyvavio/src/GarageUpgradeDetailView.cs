@@ -92,6 +92,8 @@ public class GarageUpgradeDetailView : ViewController
 
     private void SellItem()
     {
+        // Cleared first so a second tap during the close can't run the sale a second time.
+        sellButton.onClick.RemoveAllListeners();
         GameUpgradeGen2 upgrade = (GameUpgradeGen2) _displayObject;
         string vehicle_name = Vehicle.GetVehicleStringKey(vehicleID);
         DAS.Event("ui.garage.sell_upgrade", vehicle_name, new Dictionary<string, string>() { { "$data", upgrade.Name } });
