@@ -199,7 +199,7 @@ public class EquipDetailView : ViewController
     if (_displayObject is GameUpgradeGen2)
     {
       GameUpgradeGen2 targetUpgrade = (GameUpgradeGen2)_displayObject;
-      alreadyEquipped = prof.GetUpgradesForVehicle(vehicleID).Find(targetUpgrade.UpgradeDefId) != null;
+      alreadyEquipped = prof.GetUpgradesForVehicle(vehicleID)?.Find(targetUpgrade.UpgradeDefId) != null;
       // An equipped upgrade can always be unequipped. An unequipped upgrade is enabled only if one
       // more can fit.
       slotAvailable = alreadyEquipped || prof.CanEquipUpgrade(vehicleID, targetUpgrade, 1);

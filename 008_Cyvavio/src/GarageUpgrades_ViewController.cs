@@ -274,7 +274,7 @@ public class GarageUpgrades_ViewController : ViewController
         // Sums the slots used by every equipped upgrade. For example, upgrades using 1 and 2 slots
         // give 3.
         uint totalSlots = 0;
-        for (int i = 0; i < equippedAddons.Count; i++)
+        for (int i = 0; equippedAddons != null && i < equippedAddons.Count; i++)
         {
             GameUpgradeGen2 upgrade = GameUpgradeGen2.GetUpgrade(equippedAddons[i].id);
             totalSlots += upgrade.NumSlotsUsed;

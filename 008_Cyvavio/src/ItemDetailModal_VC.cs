@@ -301,7 +301,7 @@ public class ItemDetailModal_VC : ViewController {
 			else if (Item.itemType == ItemShopType.Upgrade) {
 				GameUpgradeGen2 gameUpgrade = GameUpgradeGen2.GetUpgrade(Item.itemId);
 
-				_IsEquipped = (equippedAddons.GetUpgradesForVehicle(GetVehicleIDForUpgrade(gameUpgrade)).Find(gameUpgrade.UpgradeDefId) != null);
+				_IsEquipped = (equippedAddons.GetUpgradesForVehicle(GetVehicleIDForUpgrade(gameUpgrade))?.Find(gameUpgrade.UpgradeDefId) != null);
 
 				// When a vehicle is selected, we need to enable swapping of an equipped upgrade to a player's other vehicle. 
 				// Upgrades that are unlocked only needs to be disabled if they are already equipped on this player's vehicle 

@@ -147,7 +147,7 @@ public class sb_GarageVehicleUpgrades_View : View
     uint numSlotsUsed = 0;
     // The count is the sum of each equipped upgrade's NumSlotsUsed; for example, upgrades using 1
     // and 2 slots give 3.
-    for (int i = 0; i < equippedUpgrades.Count; i++)
+    for (int i = 0; equippedUpgrades != null && i < equippedUpgrades.Count; i++)
     {
       var gameupgrade = GameUpgradeGen2.GetUpgrade(equippedUpgrades[i].id);
       numSlotsUsed += gameupgrade.NumSlotsUsed;
