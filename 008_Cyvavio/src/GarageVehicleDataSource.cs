@@ -162,7 +162,7 @@ public class GarageVehicleDataSource : DataSource
           }
           break;
         case VehicleTypes.AllCars:
-          isValid = !(vehicle.VehicleClass == MG.VehicleClass.Car);
+          isValid = (vehicle.VehicleClass == MG.VehicleClass.Car);
           break;
         case VehicleTypes.CarsDrivenBefore:
           List<byte> basekitVehicles = BaseKitService.BasekitVehicles;
