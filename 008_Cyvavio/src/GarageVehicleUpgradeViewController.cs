@@ -57,6 +57,9 @@ public class GarageVehicleUpgradeViewController : ViewController {
     }
   }
 
+  private GameObject _WeaponInfoGraphicObj;
+  private GameObject _WeaponInfoGestureObj;
+
   private byte _VehicleModelID;
   public byte VehicleModelID {
     set { 
@@ -99,8 +102,14 @@ public class GarageVehicleUpgradeViewController : ViewController {
     WeaponDescriptionText.text = _MyItem.ItemDescription;
     WeaponIconImage.SetSpriteFromKey(ImageLoaderHelper.GetItemImageResourceKey(_MyItem, ItemImageSize.Large));
     // weapon info
-    CreateWeaponInfoItem("ItemDetailAnimations/" + _MyItem.IconName, WeaponInfoGraphicRootObj.transform);
-    CreateWeaponInfoItem("ItemDetailAnimations/" + _MyItem.SchematicName, WeaponInfoGestureRootObj.transform);
+    if (_WeaponInfoGraphicObj != null) {
+      UnityEngine.Object.Destroy(_WeaponInfoGraphicObj);
+    }
+    if (_WeaponInfoGestureObj != null) {
+      UnityEngine.Object.Destroy(_WeaponInfoGestureObj);
+    }
+    _WeaponInfoGraphicObj = CreateWeaponInfoItem("ItemDetailAnimations/" + _MyItem.IconName, WeaponInfoGraphicRootObj.transform);
+    _WeaponInfoGestureObj = CreateWeaponInfoItem("ItemDetailAnimations/" + _MyItem.SchematicName, WeaponInfoGestureRootObj.transform);
     WeaponInfoGestureText.text = Localization.Get("itemGesture." + _MyItem.SchematicName);
     // Listeners are cleared first because this method runs again on every Back, which would
     // otherwise stack handlers.
