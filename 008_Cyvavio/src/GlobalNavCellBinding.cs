@@ -143,7 +143,13 @@ public class GlobalNavCellBinding : ListViewCellBinding
         if (_LootStashDataSource == null) {
           _LootStashDataSource = LootStash_DataSource.GetNumLootStashes;
         }
-        return _LootStashDataSource;
+        return () => {
+          int badge_count = _LootStashDataSource();
+
+          UpdateBadgeTotalCount(badgeType, badge_count);
+
+          return badge_count;
+        };
       }
       default: {
         break;
