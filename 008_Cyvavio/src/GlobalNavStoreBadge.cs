@@ -89,11 +89,10 @@ public class GlobalNavStoreBadge : MonoBehaviour
       _NewBadge.SetActive(false);
     }
 
-    // We should notify whoever is listening if there is a badge shown
-    if(_CountBadge.activeSelf || _SaleBadge.activeSelf || _NewBadge.activeSelf) {
-      if(OnBadgeCountUpdate != null) {
-        OnBadgeCountUpdate(GlobalNavCellBinding.BADGE_TYPE_STORE, Math.Max(badgeCount, 1));
-      }
+    // We should notify whoever is listening of the badge count, zero when no badge is shown
+    bool badgeShown = _CountBadge.activeSelf || _SaleBadge.activeSelf || _NewBadge.activeSelf;
+    if(OnBadgeCountUpdate != null) {
+      OnBadgeCountUpdate(GlobalNavCellBinding.BADGE_TYPE_STORE, badgeShown ? Math.Max(badgeCount, 1) : 0);
     }
   }
 }
