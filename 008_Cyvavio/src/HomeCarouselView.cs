@@ -330,9 +330,10 @@ public class HomeCarouselView : View {
           OnCellClicked(link);
       });
 
-      // Quest cells are not added to _RotatorList, so auto-scroll, snapping and view events count
-      // only the logos and local cells.
+      // Quest cells are added to _RotatorList too, so auto-scroll, snapping and view events count
+      // every cell shown.
       _ContentCells.Add(cell);
+      _RotatorList.Add(newCellGameObject);
     }
   }
 
@@ -476,10 +477,10 @@ public class HomeCarouselView : View {
       // Content moves left as the index grows. At x = -1500 with width 600, endPos is 2.5.
       // Math.Round rounds that to 2, so it snaps to -1200.
       float endPos = (localXPosition * -1.0f) / ((cellWidth));
-      float roundedEndPos = ((float)Math.Round(endPos)) * cellWidth * -1;
-      // This is not clamped to _RotatorList, so a drag past either end gives an index that
-      // snapScrollbar then reads.
-      _currentIndex = (int)Math.Round(endPos);
+      // The index is clamped to _RotatorList, so a drag past either end snaps to the first or
+      // last cell.
+      _currentIndex = Mathf.Clamp((int)Math.Round(endPos), 0, _RotatorList.Count - 1);
+      float roundedEndPos = _currentIndex * cellWidth * -1;
       StartCoroutine(snapScrollbar(roundedEndPos, .25f));
     }
   }
