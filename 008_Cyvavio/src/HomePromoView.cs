@@ -113,6 +113,10 @@ public class HomePromoView : View {
     View currentSubview = null;
 
     while (true) {
+      if (_CurrentIndex > _CarouselDataList.Count) {
+        _CurrentIndex = 0;
+      }
+
       bool hasSlides = _CarouselDataList.Count > 0;
 
       // With no slides and a logo already shown, the logo is kept rather than faded out and
@@ -362,7 +366,8 @@ public class HomePromoView : View {
 
   private void ClearSpritesFromMemory() {
     foreach (KeyValuePair<string, Sprite> kvp in _SpriteMap) {
-      // Only the sprites are destroyed here; their textures are not.
+      // Each sprite owns its texture, so both are destroyed here.
+      Destroy(kvp.Value.texture);
       Destroy(kvp.Value);
     }
 
