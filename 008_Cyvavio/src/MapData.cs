@@ -25,8 +25,10 @@ public class MapData {
 
     public void HandleUpdateMapFileListCallback(FromEngineMessage message) {
       MapData._mapFileList = message.updateMapFileList;
-      // Throws if no listener has been attached to MapFilesUpdated when a reply arrives.
-      MapData.MapFilesUpdated ();
+      // Notifies listeners attached to MapFilesUpdated, if any, when a reply arrives.
+      if (MapData.MapFilesUpdated != null) {
+        MapData.MapFilesUpdated ();
+      }
     }
 
     public void RefreshMapFileList() {
