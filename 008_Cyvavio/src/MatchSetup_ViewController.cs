@@ -1101,8 +1101,8 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
         else
         {
           _CreateGameButton.gameObject.SetActive(false);
-          // Game mode 14 needs at least 3 slots, with the drone on a truck. First throws if that
-          // mode has no drone slot.
+          // Game mode 14 needs at least 3 slots, with the drone on a truck. A missing drone slot
+          // counts as not yet on a truck.
           bool hasRequiredCommanders = _Match.GameModeID == 14;
           if (!_Match.LocalSlot.HasVehicle)
           {
@@ -1117,8 +1117,8 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
             bool needsTruck = false;
             if (hasRequiredCommanders)
             {
-              Slot drone = lobbySlots.First(s => s.IsDrone);
-              needsTruck = !drone.HasVehicle || !drone.Vehicle.IsTruck;
+              Slot drone = lobbySlots.FirstOrDefault(s => s.IsDrone);
+              needsTruck = drone == null || !drone.HasVehicle || !drone.Vehicle.IsTruck;
             }
             if (needsTruck)
             {
