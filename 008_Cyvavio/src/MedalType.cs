@@ -177,8 +177,8 @@ public class MedalType {
     MedalType g = new MedalType(m);
     DAS.Debug("MedalType.SetMedalType", g.ToString());
     MedalTypeDict[g.MedalId] = g;
-    // The dictionary replaces by id but this list does not, so it can hold stale duplicates for
-    // the same id.
+    // Like the dictionary, this list replaces by id, so it holds one entry per id.
+    MedalType.SortedMedalTypeList.RemoveAll(x => x.MedalId == g.MedalId);
     MedalType.SortedMedalTypeList.Add (g);
   }
 
