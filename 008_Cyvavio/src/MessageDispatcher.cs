@@ -129,8 +129,8 @@ public class MessageDispatcher<MessageType, OutMessageType, TagType> where Messa
 
       if (_callbacks.ContainsKey(tag))
       {
-          List<CallbackTuple> list = _callbacks[tag];
-          // Count is taken once, so callbacks subscribed during dispatch are not called for this
+          List<CallbackTuple> list = _callbacks[tag].ToList();
+          // The list is copied first, so callbacks subscribed during dispatch are not called for this
           // message.
           var length = list.Count;
           for (int i = 0; i < length; i++)
