@@ -172,11 +172,11 @@ namespace MetaGame{
       if (ReferenceEquals(p, null)) {
         return false;
       }
-      // This throws if this instance's key is null, for example on an object built with the
-      // parameterless constructor.
+      // A null key, for example on an object built with the parameterless constructor, is equal
+      // only to another null key.
       return
-        (_experimentKey.Equals(p._experimentKey)) &&
-        (_variationKey.Equals(p._variationKey));
+        (String.Equals(_experimentKey, p._experimentKey)) &&
+        (String.Equals(_variationKey, p._variationKey));
     }
 
     /// <summary>
