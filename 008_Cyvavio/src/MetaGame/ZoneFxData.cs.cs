@@ -163,10 +163,10 @@ namespace MetaGame{
       if (ReferenceEquals(p, null)) {
         return false;
       }
-      // Float Equals treats NaN as equal to NaN, unlike ==. A null _ItemName on this side throws.
+      // Float Equals treats NaN as equal to NaN, unlike ==. A null _ItemName equals only another null.
       return
         (_Cooldown.Equals(p._Cooldown)) &&
-        (_ItemName.Equals(p._ItemName)) &&
+        (String.Equals(_ItemName, p._ItemName)) &&
         (_InvulnerabilityDuration.Equals(p._InvulnerabilityDuration));
     }
 
@@ -325,7 +325,7 @@ namespace MetaGame{
       }
       return
         (_DisableDuration.Equals(p._DisableDuration)) &&
-        (_DisableSequence.Equals(p._DisableSequence));
+        (String.Equals(_DisableSequence, p._DisableSequence));
     }
 
     public override int GetHashCode() {
@@ -485,14 +485,14 @@ namespace MetaGame{
       }
       return
         (_tag == p._tag) &&
-        (_state.Equals(p._state));
+        (object.Equals(_state, p._state));
     }
 
     public override int GetHashCode() {
       unchecked {
         int hash = 17;
         hash = hash * 23 + _tag.GetHashCode();
-        hash = hash * 23 + _state.GetHashCode();
+        hash = hash * 23 + (_state == null ? 0 : _state.GetHashCode());
         return hash;
       }
     }
