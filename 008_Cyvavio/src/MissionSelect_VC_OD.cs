@@ -87,6 +87,20 @@ public class MissionSelect_VC_OD : ViewController {
       _MissionSelectCg.interactable = false;
       SceneDirector.Instance.OverlayDirector.EnqueueNewScene(scene);
       CampaignData.CutscenesDisplayed.Add(scene);
+      string nextMissionId = Cyvavio.ApplicationServices.ProfileService.GetLocalProfile().MissionData.NextMissionId;
+      if (nextMissionId == null || CampaignData.CutscenesDisplayed.Contains(nextMissionId))
+      {
+        SceneDirector.Instance.OverlayDirector.SceneEnded += PreStoryPopupEnded;
+      }
+    }
+  }
+
+  private void PreStoryPopupEnded()
+  {
+    SceneDirector.Instance.OverlayDirector.SceneEnded -= PreStoryPopupEnded;
+    if (_MissionSelectCg)
+    {
+      _MissionSelectCg.interactable = true;
     }
   }
   
