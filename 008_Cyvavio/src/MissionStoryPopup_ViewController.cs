@@ -33,7 +33,7 @@ public class MissionStoryPopup_ViewController : Cyvavio.Core.UI.Navigation.ViewC
       // transitions out instead of indexing beyond the list.
       ++_curLine;
       CutsceneData_Prototype thisCutscene = CutsceneData_Prototype.CutsceneWithId(_CurrentMission.cutsceneId);
-      if (_curLine >= thisCutscene.lines.Count)
+      if (thisCutscene == null || _curLine >= thisCutscene.lines.Count)
       {
         TransitionOut();
       } 
