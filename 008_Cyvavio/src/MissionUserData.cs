@@ -169,9 +169,9 @@ public class MissionUserData
       }
     }
 
-    // If nothing was unlocked, the index is -1 here, and this lookup runs before the fallback
-    // below.
-    if (CampaignData.CurrentCampaign.GetMissionWithIndex(nextMissionIndex).IsInBranchWithPrev) {
+    // If nothing was unlocked, the index is -1 here, so this lookup is skipped and the fallback
+    // below applies.
+    if (foundLastUnlockedMissionIndex && CampaignData.CurrentCampaign.GetMissionWithIndex(nextMissionIndex).IsInBranchWithPrev) {
       nextMissionIndex--;
     }
 
