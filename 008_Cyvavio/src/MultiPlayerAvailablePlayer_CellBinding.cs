@@ -24,9 +24,8 @@ public class MultiPlayerAvailablePlayer_CellBinding : ListViewCellBinding
     }
 
     String ConnectionStateString = info.ConnectionState.ToString();
-    // Drops the first 21 characters of the enum name so only the state part shows. Throws if
-    // ToString returns a shorter name.
-    ConnectionStateString = ConnectionStateString.Substring(21);
+    // Drops any qualifying prefix before the last '.' so only the state part shows.
+    ConnectionStateString = ConnectionStateString.Substring(ConnectionStateString.LastIndexOf('.') + 1);
 
     castCell.Title = info.PlayerName + "\n" + ConnectionStateString;
 
