@@ -98,6 +98,7 @@ public class Mutator {
     ret._DisplayOrder = mutatorData.displayOrder;
     ret._MutatorType = type;
     ret._Id = mutatorData.mutatorId;
+    ret._MutatorData = mutatorData.mutatorData;
     return ret;
   }
 
