@@ -134,8 +134,8 @@ public class NewGamePadBehaviour : ViewController
     // The score button is hidden for game definition 17u.
     ScoreButton.gameObject.SetActive(_CurrLobbyData.GameDefinitionId != 17u);
     // Input senders start only after setup, and each sends every 50 ms.
-    StartCoroutine(SendThrottleInput());
-    StartCoroutine(SendSteeringInput());
+    StartCoroutine("SendThrottleInput");
+    StartCoroutine("SendSteeringInput");
   }
 
   protected override void OnEnable()
@@ -188,6 +188,8 @@ public class NewGamePadBehaviour : ViewController
     StopAllCoroutines();
 
     PauseButton.onClick.RemoveAllListeners();
+    ScoreButton.onClick.RemoveAllListeners();
+    DevButton.onClick.RemoveAllListeners();
     _PauseView.ResumeButton.onClick.RemoveAllListeners();
     _PauseView.QuitButton.onClick.RemoveAllListeners();
     // The gamepad reference is cleared later, on the main dispatch, after this frame's handlers
@@ -587,10 +589,9 @@ public class NewGamePadBehaviour : ViewController
   {
     bool canResume = _LocalGamePad.PauseData.canResume;
 
-    // This stops every coroutine on this object, including the throttle and steering senders, the
-    // autoplay loops, flashes and the disable countdown. Only the senders are restarted, in
-    // ReceiveGameResumeEvent.
-    StopAllCoroutines();
+    // This stops the throttle and steering senders. They are restarted in ReceiveGameResumeEvent.
+    StopCoroutine("SendThrottleInput");
+    StopCoroutine("SendSteeringInput");
     // Both buttons start out visible, and each pause state below sets them again.
     _PauseView.ResumeButton.gameObject.SetActive(true);
     _PauseView.QuitButton.gameObject.SetActive(true);
@@ -787,8 +788,8 @@ public class NewGamePadBehaviour : ViewController
     // Hitting Resume button does not restart coroutines for some reason.
     if(gameObject.activeInHierarchy)
     {
-        StartCoroutine(SendThrottleInput());
-        StartCoroutine(SendSteeringInput());
+        StartCoroutine("SendThrottleInput");
+        StartCoroutine("SendSteeringInput");
     }
   }
 
