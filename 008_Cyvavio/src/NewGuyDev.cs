@@ -353,7 +353,7 @@ public class NewGuyDev : BaseBehaviour {
 
         // The signature title lists only primitive and string parameters and their one-dimensional
         // arrays. Other parameter types are left out of the title.
-        if (paramlist[i].ParameterType.IsValueType &&
+        if ((paramlist[i].ParameterType.IsValueType || paramlist[i].ParameterType == typeof(string)) &&
             _TypeMap.ContainsKey(pTypeName)) {
 
           funcName += _TypeMap[pTypeName] + " " +
@@ -403,6 +403,7 @@ public class NewGuyDev : BaseBehaviour {
       }
 
       //bind the call fucntion button to invoke the DevMethod
+      _CallFunction.onClick.RemoveAllListeners();
       _CallFunction.onClick.AddListener(() => {
 
         string line = string.Empty;
@@ -411,7 +412,7 @@ public class NewGuyDev : BaseBehaviour {
         for (int i = 0; i < paramlist.Length; ++i) {
           string pTypeName = paramlist[i].ParameterType.Name;
 
-          if (paramlist[i].ParameterType.IsValueType &&
+          if ((paramlist[i].ParameterType.IsValueType || paramlist[i].ParameterType == typeof(string)) &&
               _TypeMap.ContainsKey(pTypeName)) {
             line += _TypeMap[pTypeName] + " " +
             paramlist[i].Name +
