@@ -109,11 +109,19 @@ public class NextPrevViewController : ViewController {
     // set the initial button states
     _PrevButton.gameObject.SetActive(false);
     // Runs before slide 0 is marked as seen, so the delay applies to the first slide as well.
-    DisplayButton(_NextButton);
+    if (_SlideList.Count > 1) {
+      DisplayButton(_NextButton);
+    }
+    else {
+      _NextButton.gameObject.SetActive(false);
+    }
     _SlideHasBeenSeenList[_CurrentSlideIndex] = true;
 
     _ContinueButton.gameObject.SetActive(false);
     _ContinueButton.interactable = false;
+    if (_SlideList.Count <= 1) {
+      DisplayButton(_ContinueButton);
+    }
     _CloseButton.gameObject.SetActive(showCloseButton != CloseButtonType.ALWAYS_HIDE);
 
 
@@ -204,6 +212,7 @@ public class NextPrevViewController : ViewController {
 
     // A zero-length step places the incoming slide off screen at once. The old slide then leaves
     // and the new one comes in, one after the other.
+    _SlideSequence = DG.Tweening.DOTween.Sequence();
     _SlideSequence.Append( slideToCenter.transform.DOLocalMoveX(xTarget_ToCenter, 0f));
     _SlideSequence.Append( _CurrentSlide.transform.DOLocalMoveX(xTarget_Current, AnimationDuration).SetEase(Ease.InOutSine));
     _SlideSequence.Append( slideToCenter.transform.DOLocalMoveX(0f, AnimationDuration).SetEase(Ease.InOutSine));
