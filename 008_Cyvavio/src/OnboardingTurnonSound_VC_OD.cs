@@ -125,6 +125,7 @@ public class OnboardingTurnonSound_VC_OD : ViewController {
     _PlayHeadImage.gameObject.SetActive(true);
     // A zero-length move snaps the playhead to the left edge first. The linear move then sweeps
     // 1940 units in 3 s.
+    _playheadSequence = DOTween.Sequence();
     _playheadSequence.Append(_PlayHeadImage.transform.DOLocalMoveX(-970f, 0.0f));
     _playheadSequence.Append(_PlayHeadImage.transform.DOLocalMoveX(970f, _duration).SetEase(Ease.Linear));
   }
