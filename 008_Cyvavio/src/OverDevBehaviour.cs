@@ -1362,11 +1362,13 @@ public class OverDevBehaviour : ViewController {
 			return;
 		}
 
-		// The view unsubscribes before rebuilding the game. It stays unsubscribed until the next
-		// OnEnable, so the screen stops refreshing until then.
+		// The view unsubscribes while the game is rebuilt, then subscribes again and refreshes
+		// the screen.
 		UnRegisterEventCallbacks();
 		Lobby.DestroyGame ();
 		Lobby.CreateHostGame();
+		RegisterEventCallbacks();
+		UpdateUI();
 	}
 
 	/// <summary>
