@@ -130,7 +130,8 @@ public class OverDriveNavigationBar : NavigationBar {
       // Training uses the display-data name. Only non-tournament, non-training games show mutator
       // icons.
       if (Cyvavio.ApplicationServices.GameConfig != null && Cyvavio.ApplicationServices.GameConfig.Match.IsTraining) {
-        typeName = Localization.Get(GameModeUIData.GameTypeDataDict[gameType.GameTypeId].Name).ToUpper();
+        var trainingTypeId = GameModeUIData.GameTypeDataDict.ContainsKey(gameType.GameTypeId) ? gameType.GameTypeId : uiGameType.GameTypeId;
+        typeName = Localization.Get(GameModeUIData.GameTypeDataDict[trainingTypeId].Name).ToUpper();
       } else {
         typeName = Localization.Get(gameType.Name).ToUpper();        
         addTolerance = true;
