@@ -13,6 +13,8 @@ public class OverdriveTabSystem : MonoBehaviour
 
 	private bool _IsInitialized = false;
 
+	private bool _InitializeCalled = false;
+
 	public bool IsInitialized{
 		get{ return _IsInitialized; }
 	}
@@ -42,7 +44,7 @@ public class OverdriveTabSystem : MonoBehaviour
 	{
 		// Tabs placed in the scene start on the first tab; tabs built through Initialize are
 		// selected there instead.
-		if( _Tabs.Count > 0 )
+		if( _Tabs.Count > 0 && !_InitializeCalled )
 		{
 			InitializeTabs ();
 			StartCoroutine( SetInitalTabSelected( 0 ) );
@@ -56,6 +58,7 @@ public class OverdriveTabSystem : MonoBehaviour
 
 	public void Initialize( List<TabSpecification> tabSpecifications, int selected )
 	{
+		_InitializeCalled = true;
 		// Tabs are appended after any already in the list, yet the display text is written by the
 		// loop index, so this expects the list to start empty.
 		for( int index=0; index < tabSpecifications.Count; index++ )
