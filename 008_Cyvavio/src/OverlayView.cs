@@ -124,10 +124,11 @@ public class OverlayView : View {
 
     _View.InitializeWithChapter(chapter);
 
+    if (_TimeTriggerCoroutine != null) {
+      StopCoroutine(_TimeTriggerCoroutine);
+      _TimeTriggerCoroutine = null;
+    }
     if (chapter.DismissTrigger == OverlayChapter.DismissTriggerType.Time) {
-      if (_TimeTriggerCoroutine != null) {
-        StopCoroutine(_TimeTriggerCoroutine);
-      }
       // Only one timer runs at a time; a running one is stopped before a new one starts.
       _TimeTriggerCoroutine = StartCoroutine(TimeTriggerCoroutine(chapter.DurationSeconds));
     }
