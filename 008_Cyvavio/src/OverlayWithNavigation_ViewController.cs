@@ -26,8 +26,8 @@ public class OverlayWithNavigation_ViewController : Overlay_ViewController
 		// The garage data block flag is set on every dismissal, even when NavSegueName is empty
 		// and no navigation happens.
 		SceneDirector.Instance.OnboardingDirector.GarageDataBlock = true;
-        // An empty NavSegueName turns off every navigation type, including PREFAB and EXIT, which
-        // do not use the segue name.
+        // An empty NavSegueName turns off every navigation type, including EXIT, which
+        // does not use the segue name.
         if (NavSegueName != string.Empty)
         {
             var currentView = SceneDirector.Instance.CurrentVisibleView;
@@ -41,9 +41,8 @@ public class OverlayWithNavigation_ViewController : Overlay_ViewController
                     break;
                 case navType.PREFAB:
                 {
-                    // PREFAB loads a prefab by this component's GameObject name, not by
-                    // NavSegueName.
-                    GameObject instance = PrefabLoader.Instance.InstantiatePrefab(name);
+                    // PREFAB loads a prefab by NavSegueName.
+                    GameObject instance = PrefabLoader.Instance.InstantiatePrefab(NavSegueName);
 		                Cyvavio.Core.UI.Navigation.ViewController vc = instance.GetComponent<Cyvavio.Core.UI.Navigation.ViewController>();
 		                
 		                if (vc != null)
