@@ -51,8 +51,9 @@ public class ParadeCellBinding : ListViewCellBinding {
   }
   public override void OnUnbindListViewCell(ListViewCell listCell, IndexPath indexPath) {
     ParadeListViewCell cell = listCell as ParadeListViewCell;
-    // Only button listeners are cleared here.
+    // Button and input listeners are cleared here.
     cell.cellButton.onClick.RemoveAllListeners();
+    cell.settingInput.onValueChanged.RemoveAllListeners();
   }
 
   public event Action<object, IndexPath> DidSelectItemCell;
