@@ -98,7 +98,7 @@ public class ParadeUIData {
   private static float ParseFloat(string text)
   {
     try {
-      return float.Parse(text);
+      return float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
     }
     catch {
       return 0.0f;
