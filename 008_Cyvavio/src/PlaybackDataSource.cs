@@ -11,8 +11,21 @@ public class PlaybackDataSource : DataSource
   {
     base.OnLoad();
     DAS.Debug("PlaybackDataSource", "OnLoad");
-    // The lambda is never removed, so each OnLoad adds another subscription to the static event.
-    PlaybackService.PlaybackListUpdated += () => { DataDidUpdate(); };
+    // Only the most recently loaded data source stays subscribed to the static event. The cast
+    // skips Unity's null for a destroyed source, whose handler must still be removed.
+    if ((object)subscribedSource != null)
+    {
+      PlaybackService.PlaybackListUpdated -= subscribedSource.HandlePlaybackListUpdated;
+    }
+    subscribedSource = this;
+    PlaybackService.PlaybackListUpdated += HandlePlaybackListUpdated;
+  }
+
+  private static PlaybackDataSource subscribedSource;
+
+  private void HandlePlaybackListUpdated()
+  {
+    DataDidUpdate();
   }
 
   public void RefreshData()
