@@ -143,24 +143,33 @@ public partial class PlayerListController_ViewController : Cyvavio.Core.UI.Navig
   }
 
   /// <summary>
-  /// Each list is skipped when it or its cell binding is null. Calling this twice adds each handler
-  /// twice, since C# events allow duplicate subscriptions.
+  /// Each list is skipped when it or its cell binding is null. Each handler is removed before it is
+  /// added, so calling this twice leaves a single subscription.
   /// </summary>
   private void RegisterPlayerList() {
     if (_JoinedPlayerListView != null && _JoinedPlayerListView.CellBinding != null) {
       JoinedPlayerCellBinding cellBinding = (JoinedPlayerCellBinding)_JoinedPlayerListView.CellBinding;
+      cellBinding.DidSelectPlayerCell -= ReceivedDidSelectPlayerCell;
+      cellBinding.DidPressRemove -= ReceivedDidPressRemovePlayer;
+      cellBinding.DidPressTeamSwap -= ReceivedDidPressSwapTeams;
       cellBinding.DidSelectPlayerCell += ReceivedDidSelectPlayerCell;
       cellBinding.DidPressRemove += ReceivedDidPressRemovePlayer;
       cellBinding.DidPressTeamSwap += ReceivedDidPressSwapTeams;
     }
     if (_TeamOneJoinedPlayerListView != null && _TeamOneJoinedPlayerListView.CellBinding != null) {
       JoinedPlayerCellBinding cellBinding = (JoinedPlayerCellBinding)_TeamOneJoinedPlayerListView.CellBinding;
+      cellBinding.DidSelectPlayerCell -= ReceivedDidSelectPlayerCell;
+      cellBinding.DidPressRemove -= ReceivedDidPressRemovePlayer;
+      cellBinding.DidPressTeamSwap -= ReceivedDidPressSwapTeams;
       cellBinding.DidSelectPlayerCell += ReceivedDidSelectPlayerCell;
       cellBinding.DidPressRemove += ReceivedDidPressRemovePlayer;
       cellBinding.DidPressTeamSwap += ReceivedDidPressSwapTeams;
     }
     if (_TeamTwoJoinedPlayerListView != null && _TeamTwoJoinedPlayerListView.CellBinding != null) {
       JoinedPlayerCellBinding cellBinding = (JoinedPlayerCellBinding)_TeamTwoJoinedPlayerListView.CellBinding;
+      cellBinding.DidSelectPlayerCell -= ReceivedDidSelectPlayerCell;
+      cellBinding.DidPressRemove -= ReceivedDidPressRemovePlayer;
+      cellBinding.DidPressTeamSwap -= ReceivedDidPressSwapTeams;
       cellBinding.DidSelectPlayerCell += ReceivedDidSelectPlayerCell;
       cellBinding.DidPressRemove += ReceivedDidPressRemovePlayer;
       cellBinding.DidPressTeamSwap += ReceivedDidPressSwapTeams;
