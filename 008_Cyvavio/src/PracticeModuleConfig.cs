@@ -56,7 +56,7 @@ public class PracticeModuleConfig : OpenPlayConfig {
     base.ConfigureLobby((bool suc) => {
       // On Success
       if (suc) {
-        // When base setup fails, no request is sent and the callback is never called.
+        // When base setup fails, no request is sent and the callback receives false.
         GroupRequest grp = new GroupRequest(new List<Request>{
             new GameModeRequest(GameType.GetGameType(_GameDefinitionID)),
             new SetTeamModeRequest(false) // false == no teams
@@ -82,6 +82,8 @@ public class PracticeModuleConfig : OpenPlayConfig {
         });
 
         _Session.SendRequest(grp);
+      } else if (callback != null) {
+        callback(false);
       }
     });
   }
