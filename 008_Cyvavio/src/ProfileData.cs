@@ -94,7 +94,7 @@ public class ProfileData
 
   // Determines if an item can be added to the vehicle inventory (max size is 10)
   public bool VehicleItemInventoryIsFull(byte vehicleTypeId) {
-    return VehicleItemInventoryWillExceedMax(vehicleTypeId, 0);
+    return VehicleItemInventoryWillExceedMax(vehicleTypeId, 1);
   }
 
   public bool VehicleItemInventoryWillExceedMax(byte vehicleTypeId, int value) {
@@ -543,6 +543,7 @@ public class ProfileEquippedAddons {
     GameUpgradeGen2 upgrade = GameUpgradeGen2.GetUpgrade(upgradeId);
     if (upgrade == null) {
       DAS.Error("ProfileEquippedAddons.CanEquipUpgrade", "upgrade doesn't exist: " + upgradeId);
+      return false;
     }
 
     return CanEquipUpgrade(vehicleId, upgrade, count);
