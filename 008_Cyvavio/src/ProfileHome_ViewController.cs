@@ -209,7 +209,7 @@ public class ProfileHome_ViewController : ViewController {
       // The email goes into the message at the moment the alert is created.
       _ResendActivationEmailAlertView = AlertView.CreateInstance("profileScreen.resendAlert.title", string.Format(Localization.Get("profileScreen.resendAlert.message"), ApplicationServices.AccountService.GetCurrentAccount().Email));
       _ResendActivationEmailAlertView.SetButtonOne("profileScreen.resendAlert.button1", ResendActivationEmail);
-      _ResendActivationEmailAlertView.SetCancelButton("profileScreen.resendAlert.button2", DismissViewController);
+      _ResendActivationEmailAlertView.SetCancelButton("profileScreen.resendAlert.button2", DismissActivationPopup);
       _ResendActivationEmailAlertView.ShowAlertView(this.gameObject);
     }
   }
