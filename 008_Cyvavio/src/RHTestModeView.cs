@@ -841,6 +841,9 @@ public class RHTestModeView : ViewController {
         // The slider values are handed back before the view is dismissed, so they can be restored
         // later through SetRHTestModeViewData.
         OverDev.RHTestModeViewCacheData(RHTestModeGameCountSlider.value, RHTestModeGameLengthSlider.value);
+        if(LocalGamePad != null) {
+            UnregisterEventCallbacks();
+        }
         DismissViewController();
     }
 
