@@ -42,6 +42,7 @@ public class ReadyGate_Component : MonoBehaviour {
   /// </summary>
   public void SendReady() {
     GameService.SendReadyForGenericReadyGate();
+    _PassReadyMessageReceived = false;
     _AttemptToAdvance = AdvanceThroughGateIfAllReady();
     StartCoroutine(_AttemptToAdvance);
   }
@@ -52,6 +53,10 @@ public class ReadyGate_Component : MonoBehaviour {
     if( PlayerService.isLocalPlayerHost() && PlayerService.GetNumRemotePlayers()>0 ) {
       Invoke("StartCountDownPhase", READY_SYNC_TIMEOUT);
     }else {
+      if (_AttemptToAdvance != null) {
+        StopCoroutine(_AttemptToAdvance);
+        _AttemptToAdvance = null;
+      }
       ReadyGatePassed();
     }
   }
