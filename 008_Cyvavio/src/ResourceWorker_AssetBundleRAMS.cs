@@ -58,8 +58,12 @@ public class ResourceWorker_AssetBundleRAMS : ResourceWorker
 				resourceObject.FileLocation = string.Empty;
 				return null;
 			}
-			// This synchronous load does not check the loading-status table, so it can run while
-			// LoadAsync is still loading the same bundle.
+			// This synchronous load is skipped while LoadAsync is still loading the same bundle.
+			if (_AssetBundleLoadingStatusDictionary.ContainsKey(bundlePath) && _AssetBundleLoadingStatusDictionary[bundlePath])
+			{
+				DAS.Warn(this + ".HandleLoadRequest", "Bundle is still loading asynchronously: " + bundlePath);
+				return null;
+			}
 			resourceObject.AssetBundle = AssetBundle.LoadFromFile(bundlePath);
 			if (resourceObject.AssetBundle == null)
 			{
