@@ -64,17 +64,21 @@ public class ResourceWorker_RawWWW : ResourceWorker
 	{
 		if (resourceObject.Asset != null)
 		{
-			// Anything not a plain texture is assumed to be a Sprite; an AudioClip from LoadAsync
-			// would fail this cast.
+			// Plain textures and other assets such as an AudioClip from LoadAsync are destroyed
+			// directly; a Sprite has its texture destroyed.
 			if (resourceObject.Asset.GetType() == typeof(Texture) || resourceObject.Asset.GetType() == typeof(Texture2D))
 			{
 				Object.Destroy(resourceObject.Asset);
 			}
-			else
+			else if (resourceObject.Asset is Sprite)
 			{
 				// The sprite's texture was created by this worker, so destroying it frees the
 				// image memory behind the sprite.
 				Object.Destroy(((Sprite)resourceObject.Asset).texture);
+			}
+			else
+			{
+				Object.Destroy(resourceObject.Asset);
 			}
 			resourceObject.Asset = null;
 		}
