@@ -217,8 +217,8 @@ public class ResultVersus_ViewController : Cyvavio.Core.UI.Navigation.ViewContro
     base.DidTransitionIn();
     DAS.Info("ResultVersus_ViewController.DidTransitionIn", string.Empty);
 
-    // From() tweens each element from the given offset or zero alpha back to its current state,
-    // and the rising delays stagger the entry.
+    // From() tweens the other elements from the given offset or zero alpha back to their current
+    // state, the button fades up to full alpha, and the rising delays stagger the entry.
     _PlayerWinnerText.DOFade(0f, 0.25f).From().SetDelay(0.2f);
     _PlayerRankText.rectTransform.DOAnchorPos(new Vector2(0, -100), 0.25f).From(true).SetEase(Ease.OutQuart).SetDelay(0.4f);
     _PlayerRankText.DOFade(0f, 0.25f).From().SetDelay(0.4f);
@@ -230,7 +230,7 @@ public class ResultVersus_ViewController : Cyvavio.Core.UI.Navigation.ViewContro
     _OpponentOneAvatarController.Avatar.gameObject.transform.DOAnchorPos(new Vector2(0, -30), 0.5f).From(true).SetDelay(1.2f);
     _OpponentTwoAvatarController.Avatar.gameObject.transform.DOAnchorPos(new Vector2(0, -30), 0.5f).From(true).SetDelay(1.3f);
     _OpponentThreeAvatarController.Avatar.gameObject.transform.DOAnchorPos(new Vector2(0, -30), 0.5f).From(true).SetDelay(1.4f);
-    _ContinueButton.GetComponent<CanvasGroup>().DOFade(0f, 0.5f).From().SetDelay(1.6f);
+    _ContinueButton.GetComponent<CanvasGroup>().DOFade(1f, 0.5f).SetDelay(1.6f);
 
     MatchOutroVO();
   }
