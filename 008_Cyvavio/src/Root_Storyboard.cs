@@ -58,7 +58,7 @@ public class Root_Storyboard : Cyvavio.UI.Storyboard
 		Cyvavio.UI.StoryboardNode node2 = new Cyvavio.UI.StoryboardNode("TrainingSb", Cyvavio.ViewName.TrainingStoryboard);
 		node2.NavigationBarHidden = true;
 		node2.AddSegueDescription(new Cyvavio.UI.StoryboardSegueDescription("Exit_PlayMode_Pop", "PlayMode", Cyvavio.UI.NavigationSegueDirection.Reverse, Cyvavio.UI.SegueAnimationTransition.AnimationType.Slide));
-		node2.AddSegueDescription(new Cyvavio.UI.StoryboardSegueDescription("Exit_Home_Pop", "TrainingSb", Cyvavio.UI.NavigationSegueDirection.Reverse, Cyvavio.UI.SegueAnimationTransition.AnimationType.Slide));
+		node2.AddSegueDescription(new Cyvavio.UI.StoryboardSegueDescription("Exit_Home_Pop", "Home", Cyvavio.UI.NavigationSegueDirection.Reverse, Cyvavio.UI.SegueAnimationTransition.AnimationType.Slide));
 
 		AddStoryboardNode(node2);
 
@@ -94,7 +94,7 @@ public class Root_Storyboard : Cyvavio.UI.Storyboard
 
 		Cyvavio.UI.StoryboardNode node7 = new Cyvavio.UI.StoryboardNode("GarageSb", Cyvavio.ViewName.GarageStoryboard);
 		node7.AddSegueDescription(new Cyvavio.UI.StoryboardSegueDescription("Exit_Home_Pop", "Home", Cyvavio.UI.NavigationSegueDirection.Forward, Cyvavio.UI.SegueAnimationTransition.AnimationType.Slide));
-		node7.UnwindSegueIdentifier = "Pop";
+		node7.UnwindSegueIdentifier = "Exit_Home_Pop";
 		node7.NavigationBarHidden = true;
 
 		AddStoryboardNode(node7);
