@@ -4,6 +4,8 @@ using Cyvavio.Core.UI;
 
 public class ScenarioDataSource : DataSource {
 
+	private static ScenarioDataSource current;
+
 	public ScenarioDataSource() {
 	}
 
@@ -12,9 +14,15 @@ public class ScenarioDataSource : DataSource {
 		base.OnLoad();
 
 		DAS.Debug("ScenarioDataSource", "OnLoad");
-		// A handler is added on every load and never removed. Repeated loads therefore report each
-		// update more than once.
-		ScenarioService.ScenarioListUpdated += () => this.DataDidUpdate();
+		// A single handler, never added twice, forwards updates to the most recently loaded source.
+		current = this;
+		ScenarioService.ScenarioListUpdated -= ForwardUpdate;
+		ScenarioService.ScenarioListUpdated += ForwardUpdate;
+	}
+
+	private static void ForwardUpdate()
+	{
+		if (current != null) current.DataDidUpdate();
 	}
 
 	public void RefreshData()
