@@ -178,13 +178,15 @@ public class SdkPlaybackSequencePanel : SdkPanel
   }
 
   /// <summary>
-  /// Fills slots in list order; more tokens than slots would index past _SequenceSlots and throw.
+  /// Fills slots in list order; tokens beyond the number of slots are not shown.
   /// </summary>
   protected void UpdateLoadedSequences()
   {
     var i = 0;
     foreach(_PlaybackToken token in _TokenLists[_VehicleDropdown.Dropdown.value])
     {
+      if (i >= _SequenceSlots.Length)
+        break;
       _SequenceSlots[i].SetToken(token);
       i++;
     }
