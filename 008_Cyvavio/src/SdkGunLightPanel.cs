@@ -38,15 +38,12 @@ public class SdkGunLightPanel : SdkPanel
   }
 
   /// <summary>
-  /// Runs on each OnEnable and adds another listener each time, so one click can send the command
-  /// more than once after re-enabling.
+  /// Runs on each OnEnable; the listener is removed before it is added so it is registered only once.
   /// </summary>
   private void SetupUi()
   {
-    _SendMessageButton.onClick.AddListener(() =>
-    {
-      SendLightCommand();
-    });
+    _SendMessageButton.onClick.RemoveListener(SendLightCommand);
+    _SendMessageButton.onClick.AddListener(SendLightCommand);
   }
 
   private void SendLightCommand()

@@ -31,14 +31,12 @@ public class SdkTailLightPanel : SdkPanel
   }
 
   /// <summary>
-  /// A new listener is added on each enable, so duplicate sends follow repeated activation.
+  /// The send listener is registered once, even across repeated activation.
   /// </summary>
   private void SetupUi()
   {
-    _SendMessageButton.onClick.AddListener(() =>
-    {
-      SendLightCommand();
-    });
+    _SendMessageButton.onClick.RemoveListener(SendLightCommand);
+    _SendMessageButton.onClick.AddListener(SendLightCommand);
   }
 
   private void SendLightCommand()
