@@ -44,14 +44,12 @@ public class SdkTopLightPanel : SdkPanel
   }
 
   /// <summary>
-  /// The listener is re-added on each OnEnable, so one click may send several identical messages.
+  /// The listener is re-registered on each OnEnable, replacing any earlier registration.
   /// </summary>
   private void SetupUi()
   {
-    _SendMessageButton.onClick.AddListener(() =>
-    {
-      SendLightCommand();
-    });
+    _SendMessageButton.onClick.RemoveListener(SendLightCommand);
+    _SendMessageButton.onClick.AddListener(SendLightCommand);
   }
 
   private void SendLightCommand()
