@@ -49,14 +49,12 @@ public class SdkTopLightRgbPanel : SdkPanel
   }
 
   /// <summary>
-  /// Every enable adds another listener, so clicks after re-enabling send duplicates.
+  /// Runs on every enable; the listener is removed before it is added so it is registered only once.
   /// </summary>
   private void SetupUi()
   {
-    _SendMessageButton.onClick.AddListener(() =>
-    {
-      SendLightCommand();
-    });
+    _SendMessageButton.onClick.RemoveListener(SendLightCommand);
+    _SendMessageButton.onClick.AddListener(SendLightCommand);
   }
 
   private void SendLightCommand()
