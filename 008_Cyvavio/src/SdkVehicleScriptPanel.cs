@@ -160,6 +160,9 @@ public class SdkVehicleScriptPanel : SdkPanel {
   /// </summary>
   private void CreateScriptFromConfig() {
     int scriptIndex = _ScriptListDropdown.value;
+    if (scriptIndex == INVALID_SCRIPT_SELECTION) {
+      return;
+    }
     string scriptName = _AvailableScriptNames[scriptIndex];
 
     // Also consumes a fresh token for this script.
