@@ -38,8 +38,7 @@ public class SdkWorldDataPanel : SdkPanel {
     }
     _InitializedUI = true;
 
-    // Only two fields exist; a reply listing more than two cars throws IndexOutOfRangeException on
-    // the third.
+    // Only two fields exist; cars past the second in a reply are not shown.
     _MessageFields = new Text[]{_CarZeroMessageField, _CarOneMessageField};
 
     DAS.Info("GamepadInputVC_OD", "Send Start Game");
@@ -108,6 +107,9 @@ public class SdkWorldDataPanel : SdkPanel {
         case BaseStation.WorldMessageContents.Tag.worldVehiclePoses:
           BaseStation.WorldVehiclePose[] carPositions = bsMsg.messageContents.worldVehiclePoses.worldVehiclePoses;
           foreach (BaseStation.WorldVehiclePose car in carPositions) {
+            if (carIndex >= _MessageFields.Length) {
+              break;
+            }
             // The id is shown in hex here, for example 26 shows as 1A, but decimal in the
             // parameter reply.
             _MessageFields[carIndex].text = "Car: " + car.mfgId.ToString("X")
@@ -120,6 +122,9 @@ public class SdkWorldDataPanel : SdkPanel {
         case BaseStation.WorldMessageContents.Tag.worldVehicleParams:
           BaseStation.WorldVehicleData[] carData = bsMsg.messageContents.worldVehicleParams.worldVehicleData;
           foreach (BaseStation.WorldVehicleData vehicle in carData) {
+            if (carIndex >= _MessageFields.Length) {
+              break;
+            }
             _MessageFields[carIndex].text = "Car: " + vehicle.mfgId
                                           + "\r\nType: " + vehicle.vehicleTypeName
                                           + "\r\nHeight: " + vehicle.height
