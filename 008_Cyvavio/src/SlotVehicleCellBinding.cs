@@ -241,6 +241,7 @@ public class SlotVehicleCellBinding : ListViewCellBinding
   public override void OnUnbindListViewCell(ListViewCell listCell, IndexPath indexPath)
   {
     SlotVehicleCell cell = listCell as SlotVehicleCell;
+    _VehicleImages.Remove((int)indexPath.Item);
     cell.SelectButton.onClick.RemoveAllListeners();
   }
 }
