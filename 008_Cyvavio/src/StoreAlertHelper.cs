@@ -28,12 +28,18 @@ public class StoreAlertHelper : MonoBehaviour
     }
 
     /// <summary>
-    /// The message argument is already localized text, and GetStoreAlertDescription passes it
-    /// through Localization.Get a second time.
+    /// The message is already localized text, so the description is built here rather than
+    /// through GetStoreAlertDescription, which would pass it through Localization.Get again.
     /// </summary>
     public AlertDescription GetApplePayConfirmationAlertDescription()
     {
-        return GetStoreAlertDescription("apple.pay.confirmation.title", Localization.Get("apple.pay.confirmation.message") + " " + Localization.Get("store.emailCartConfirmation.backToBattle"));
+        return new AlertDescription
+        {
+            ButtonFlags = AlertButtonFlag.OK,
+
+            Title = Localization.Get("apple.pay.confirmation.title"),
+            Message = Localization.Get("apple.pay.confirmation.message") + " " + Localization.Get("store.emailCartConfirmation.backToBattle")
+        };
     }
 
     /// <summary>
