@@ -481,14 +481,13 @@ public class StoreService : IService {
   }
 
   /// <summary>
-  /// Rebuilds the line list in CurrentCartOrdering order, so a line whose sku is not in the
-  /// ordering is dropped. SKUs the engine returns that are new locally are appended first, but only
-  /// when the ordering is shorter than the engine's list. Example: ordering [A, B, C] and engine
-  /// lines [A, D] skips the append (3 is not less than 2), so D is left out of CartItems.
+  /// Rebuilds the line list in CurrentCartOrdering order. SKUs the engine returns that are new
+  /// locally are appended to the ordering first, so every engine line is kept. Example: ordering
+  /// [A, B, C] and engine lines [A, D] appends D, giving CartItems [A, D].
   /// </summary>
   private List<CartItem> SortCartList(CartItem[] cartItems) {
     var sortedCartItems = new List<CartItem>();
-    if (CurrentCartOrdering.Count < cartItems.Length) {
+    if (cartItems.Any(c => !CurrentCartOrdering.Contains(c.sku))) {
       foreach (var cartItem in cartItems) {
         if (!CurrentCartOrdering.Contains(cartItem.sku)) {
           CurrentCartOrdering.Add(cartItem.sku);
