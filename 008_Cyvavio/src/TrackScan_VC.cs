@@ -862,6 +862,7 @@ public class TrackScan_VC : ViewController
       // Setting _Phase directly instead of calling SetTrackScanPhase keeps the current view on
       // screen while the cancel request is in flight, and makes repeated taps send just one
       // request.
+      TrackScanPhase previousPhase = _Phase;
       _Phase = TrackScanPhase.Rescanning;
 
       _StopScanningSoundEffect();
@@ -879,6 +880,7 @@ public class TrackScan_VC : ViewController
           {
             // On failure the buttons are re-enabled and the pending flag cleared, so the user can
             // try again.
+            _Phase = previousPhase;
             _ReScanButton.interactable = true;
             _BeginMatchButton.interactable = true;
             _PendingScan = false;
