@@ -36,9 +36,9 @@ public class TrainingCellBinding : ListViewCellBinding
 
   public override void OnUnbindListViewCell(ListViewCell listCell, IndexPath indexPath)
   {
-    var cell = listCell as AvatarColorListCell;
+    var cell = listCell as TrainingModuleCell;
 
-    if(cell != null && cell.cellButton != null)
-      cell.cellButton.onClick.RemoveAllListeners();
+    if(cell != null && cell.Button != null)
+      cell.Button.onClick.RemoveAllListeners();
   }
 }
