@@ -24,7 +24,9 @@ public class sb_TrainingComplete_View : View {
       // Cleared before removal so a later CheckShowPopUp on the list sees null and adds no further
       // completion view.
       sb_Training_ViewController._sTrainingModulesCompletedCache = null;
+      sb_NavBar _Navbar = (Parent.GetSubview("navbar") as sb_NavBar);
       Parent.RemoveSubview(this, null);
+      _Navbar.ShowBackButton();
       });
     }))();
   }
