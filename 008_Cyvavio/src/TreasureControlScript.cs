@@ -19,6 +19,7 @@ public class TreasureControlScript : MainThreadBehaviour
     GameLobbyData currLobbyData;
     Dictionary<uint, GamePlayerResultData> ResultsCloneData;
     GamePlayerResultData LocalPlayerResults;
+    bool prizeGranted;
 
   protected override void Awake()
   {
@@ -128,13 +129,14 @@ public class TreasureControlScript : MainThreadBehaviour
     string prizeName;
     string prizeImageName;
     object prize = GetRandomPrizeWithInfo(out prizeName, out prizeImageName);
-    // Only this prize is added to the inventory.
-    if (prize is GameUpgradeGen2)
+    // Only this prize is added to the inventory, and only for the first pick.
+    if (!prizeGranted && prize is GameUpgradeGen2)
     {
       Cyvavio.ApplicationServices.ProfileService.AddUpgradeToInventory(((GameUpgradeGen2)prize).UpgradeDefId);
-    }else{
+    }else if (!prizeGranted){
       Cyvavio.ApplicationServices.ProfileService.AddItemToInventory(((GameItem)prize).ItemType);
     }
+    prizeGranted = true;
     
     RevealPrizeInBox(box, prizeName, prizeImageName);
 
