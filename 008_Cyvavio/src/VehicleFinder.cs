@@ -44,6 +44,7 @@ public class VehicleFinder : Cyvavio.BaseBehaviour {
     base.UnregisterCallbacks();
 
     _LobbyPool.StopDiscoveringVehicles();
+    _WaitingForUpdate = false;
 
     _LobbyPool.ContentsChangedEvent -= this.ReceivedVehiclePoolContentsChangedEvent;
     _LobbyPool.VehicleChangedEvent -= this.HandleVehicleChangedEvent;
