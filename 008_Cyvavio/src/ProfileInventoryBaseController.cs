@@ -47,9 +47,15 @@ public class ProfileInventoryBaseController : MainThreadBehaviour, QualeLia.Qual
 
   // De Init
 
+  private void OnEnable() {
+    // Start does the first subscribe; later enables restore it and catch up on missed updates.
+    if (SortedItemList != null) {
+      ApplicationServices.ProfileService.OnLocalProfileUpdated += ReceiveProfileUpdateEvent;
+      ProfileUpdated();
+    }
+  }
+
   private void OnDisable() {
-    // Unsubscribing on disable while subscribing only in Start means a re-enabled view no longer
-    // receives profile updates.
     ApplicationServices.ProfileService.OnLocalProfileUpdated -= ReceiveProfileUpdateEvent;
   }
 

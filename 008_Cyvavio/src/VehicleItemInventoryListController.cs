@@ -50,6 +50,17 @@ public class VehicleItemInventoryListController : MainThreadBehaviour, QualeLia.
     Cyvavio.ApplicationServices.ProfileService.OnLocalProfileUpdated += ReceiveProfileUpdateEvent;
   }
 
+  void OnEnable()
+  {
+    // Start does the first subscribe; later enables restore it and catch up on missed updates.
+    if (SortedItems != null)
+    {
+      Cyvavio.ApplicationServices.ProfileService.OnLocalProfileUpdated += ReceiveProfileUpdateEvent;
+      SetupMetaData();
+      m_ListView.ReloadData();
+    }
+  }
+
   void OnDisable()
   {
     Cyvavio.ApplicationServices.ProfileService.OnLocalProfileUpdated -= ReceiveProfileUpdateEvent;
