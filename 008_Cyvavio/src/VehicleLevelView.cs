@@ -94,6 +94,8 @@ public class VehicleLevelView : View {
     }
     else
     {
+      _LevelProgressNText.gameObject.SetActive(true);
+      _LevelProgressDText.gameObject.SetActive(true);
       _LevelProgressNText.text = _SetDisplayNumber(vehicleXP - currentLevelXP);
       _LevelProgressDText.text = " / " + _SetDisplayNumber(nextLevelXP - currentLevelXP);
     }
