@@ -203,6 +203,7 @@ public class VehicleSelect_ViewController  : ViewController
     protected override void WillTransitionOut()
     {
         base.WillTransitionOut();
+        _PlayerForegroundVC._gameModePanel.MutatorsButton.onClick.RemoveListener(ShowMutatorModal);
         _VehiclePool.StopDiscoveringVehicles();
         if (_BluetoothPopupCoroutine != null)
                    StopCoroutine(_BluetoothPopupCoroutine);
@@ -299,12 +300,9 @@ public class VehicleSelect_ViewController  : ViewController
         if (!Context.Lobby.IsTournamentGame)
         {
             _PlayerForegroundVC._gameModePanel.SetMutatorPanelState(GameMode_Panel.GameModePanelMutatorState.Full);
-            // A listener is added on every DidTransitionIn and never removed, so repeated entries
-            // open the mutator modal more than once per click.
-            _PlayerForegroundVC._gameModePanel.MutatorsButton.onClick.AddListener(() =>
-            {
-                ShowMutatorModal();
-            });
+            // The shared player list's button outlives this controller, so the listener is
+            // removed again in WillTransitionOut.
+            _PlayerForegroundVC._gameModePanel.MutatorsButton.onClick.AddListener(ShowMutatorModal);
         }
 
         // network: do not show bluetooth warning to clients. Host informs them if needed.
@@ -619,8 +617,8 @@ public class VehicleSelect_ViewController  : ViewController
             _PlayerForegroundVC.ReloadPlayerList();
         }
 
-        // _Lobby.LocalPlayer is read here without a null check whenever team play is on.
-        if(_Lobby.IsTeamPlayEnabled)
+        // _Lobby.LocalPlayer is read here only once it is known and team play is on.
+        if(_Lobby.IsTeamPlayEnabled && _Lobby.LocalPlayer != null)
         {
             DAS.SetGlobal("$group", string.Format("{0}", _Lobby.LocalPlayer.PlayerTeam.TeamId));
         }
@@ -1156,9 +1154,8 @@ public class VehicleSelect_ViewController  : ViewController
         {
             var playerData = slotPlayer.Value;
             Vehicle vehicle;
-            // The lookup here passes SlotId, while _DetermineCurrentViewPhaseState looks vehicles
-            // up by GamePlayerId.
-            if (_VehiclePool.TryGetVehicleForPlayer(playerData.SlotId, out vehicle))
+            // The lookup here passes GamePlayerId, as _DetermineCurrentViewPhaseState does.
+            if (_VehiclePool.TryGetVehicleForPlayer(playerData.GamePlayerId, out vehicle))
             {
                 if (vehicle.IsCompatibleWithCurrentFirmware())
                 {
@@ -1481,10 +1478,11 @@ public class VehicleSelect_ViewController  : ViewController
         {
             _PendingFirmwareUpdates.Remove(vehicleId);
         }
+        _VehiclePool.TryGetVehicle(vehicleId, out vehicle);
         GamePlayerData gamePlayer;
         Vehicle commandVehicle;
-        // vehicle is never assigned in this method, so this reconnect branch does not run; only
-        // the pending-entry removal and the updating recount take effect.
+        // The reconnect runs only for a car that is not connected and whose player is neither a
+        // commander nor the host.
         if ((vehicle != null) &&
             (vehicle.ConnectionState != Cyvavio.ConnectionState.Connected) &&
             _VehiclePool.TryGetPlayerForVehicle(vehicleId, out gamePlayer) &&
