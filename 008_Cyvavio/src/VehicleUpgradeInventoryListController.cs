@@ -47,6 +47,15 @@ public class VehicleUpgradeInventoryListController : MainThreadBehaviour, QualeL
     Cyvavio.ApplicationServices.ProfileService.OnLocalProfileUpdated += ReceiveProfileUpdateEvent;
   }
 
+  void OnEnable()
+  {
+    if (SortedUpgrades != null)
+    {
+      Cyvavio.ApplicationServices.ProfileService.OnLocalProfileUpdated += ReceiveProfileUpdateEvent;
+      ReceiveProfileUpdateEvent();
+    }
+  }
+
   void OnDisable()
   {
     Cyvavio.ApplicationServices.ProfileService.OnLocalProfileUpdated -= ReceiveProfileUpdateEvent;
