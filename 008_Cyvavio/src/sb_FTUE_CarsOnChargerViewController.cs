@@ -167,6 +167,8 @@ public class sb_FTUE_CarsOnChargerViewController : ViewController {
     _HeaderText.text = "#ftue.promptCharge.putCarsOnCharger";
 #if UNITY_IOS || ANDROID
     Cyvavio.ApplicationServices.EmotionService.PostCasterEmotionEvent(Cyvavio.DriveEngine.EmotionService.CasterEmotionEvent.OnboardingDiscoverHardwareStart01, false, null, TransitionInAudioCallback);
+#else
+    TransitionInAudioCallback();
 #endif
   }
 
