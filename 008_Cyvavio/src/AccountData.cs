@@ -57,7 +57,7 @@ public class AccountData {
   {
     DateTime date;
     //format yyyy-mm-dd
-    if(DateTime.TryParse(dobString, out date))
+    if(DateTime.TryParse(dobString, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out date))
     {
       _IsDateOfBirthAssigned = true;
       DateOfBirth = date;

@@ -99,7 +99,7 @@ public class AccountService : Cyvavio.IService
     ToEngineMessage message = new ToEngineMessage();
     // The date of birth is sent as year-month-day with zero padding, so 9 March 2001 becomes
     // "2001-03-09".
-    string dateOfBirth = data.DOB.ToString("yyyy-MM-dd");
+    string dateOfBirth = data.DOB.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
     message.createAccount = new CreateAccount(data.DriverName, data.Password, dateOfBirth, data.Email, data.ProfileId, data.migrateGuestAccount, data.signupForMailingList);
     ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(message);
   }

@@ -77,7 +77,7 @@ public class OnboardingProfileCreationNewDriver_ViewController : ViewController 
 
   private void TranstionToNext() {
     // Saved and aged as yyyy-MM-dd.
-    string dob = DatePickerField.date.ToString("yyyy-MM-dd");
+    string dob = DatePickerField.date.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
     DAS.Event("app.age_gate.age", string.Format("{0}", AgeInYears(dob)));
     Cyvavio.ApplicationServices.ProfileService.GetLocalProfile().SetName(DriverNameInputField.text);
     Cyvavio.ApplicationServices.ProfileService.SetName(DriverNameInputField.text);
@@ -101,7 +101,7 @@ public class OnboardingProfileCreationNewDriver_ViewController : ViewController 
 
     DateTime birthday;
     // A date that fails to parse yields age 0.
-    if (!DateTime.TryParse(dateOfBirth, out birthday)) {
+    if (!DateTime.TryParse(dateOfBirth, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out birthday)) {
       return 0;
     }
     DateTime zeroTime = new DateTime(1, 1, 1);

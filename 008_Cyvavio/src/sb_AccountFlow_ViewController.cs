@@ -436,7 +436,7 @@ public partial class sb_AccountFlow_ViewController : ViewController {
     ApplicationServices.ProfileService.GetLocalProfile().SetName(driverName);
     ApplicationServices.ProfileService.SetName(driverName);
 
-    ApplicationServices.AccountService.SetDateOfBirth(dob.ToString("yyyy-MM-dd"));
+    ApplicationServices.AccountService.SetDateOfBirth(dob.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture));
     SceneDirector.Instance.HasPassedFTUE = true;
   }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.UI;
@@ -72,7 +73,7 @@ public class sb_FTUE_CreateViewController : ViewController {
   // is valid, transition past FTUE
   void TranstionToNext()
   {
-    string birthday = DatePickerField.date.ToString ("yyyy-MM-dd");
+    string birthday = DatePickerField.date.ToString ("yyyy-MM-dd", CultureInfo.InvariantCulture);
     DAS.Event ("app.age_gate.age", string.Format ("{0}", AgeInYears (birthday)));
     Cyvavio.ApplicationServices.ProfileService.GetLocalProfile().SetName(DriverNameInputField.text);
     Cyvavio.ApplicationServices.ProfileService.SetName(DriverNameInputField.text);
@@ -96,7 +97,7 @@ public class sb_FTUE_CreateViewController : ViewController {
   int AgeInYears(string dateOfBirth)
   {
     DateTime birthDate;
-    if (!DateTime.TryParse (dateOfBirth, out birthDate))
+    if (!DateTime.TryParse (dateOfBirth, CultureInfo.InvariantCulture, DateTimeStyles.None, out birthDate))
     {
       return 0;
     }
