@@ -489,6 +489,10 @@ public class sb_FTUE_Firmware_View : FTUEBaseModule {
         _Car1FoundOnCharger = true;
         ShowOnCharger(SelectedBasekitCar1.ModelId, true);
       }
+      else {
+        _Car1FoundOnCharger = false;
+        ShowOnCharger(SelectedBasekitCar1.ModelId, false);
+      }
     }
     else {
       _Car1FoundOnCharger = false;
@@ -504,6 +508,10 @@ public class sb_FTUE_Firmware_View : FTUEBaseModule {
                   string.Format("{0:X}", SelectedBasekitCar2.UuId));
         _Car2FoundOnCharger = true;
         ShowOnCharger(SelectedBasekitCar2.ModelId, true);
+      }
+      else {
+        _Car2FoundOnCharger = false;
+        ShowOnCharger(SelectedBasekitCar2.ModelId, false);
       }
     }
     else {
