@@ -125,9 +125,6 @@ public class sb_FTUE_LoginViewController : OverdriveViewController {
       SpinnerPanel.gameObject.SetActive(false);
       LoginButton.gameObject.SetActive(true);
       Navbar.ShowBackButton();
-      NavigationController.ShowAlert(alertDescription, delegate (AlertView av, AlertButtonFlag result) {
-        HandleLoginAlertCancelButtonPressed();
-      });
     }
   }
   

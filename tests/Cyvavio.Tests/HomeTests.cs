@@ -459,7 +459,7 @@ namespace Cyvavio.Tests
                 {
                     var ok = alert.GetComponentsInChildren<Button>().Single(b => b.name == "_OKButton");
                     Assert.Equal("OK", ok.GetComponentInChildren<Text>().text); // the default alert's own label
-                    UserTap(ok); // its alert, shown twice
+                    UserTap(ok); // its alert
                 }
                 FrameLoop.Run(30); // the alerts fade out
                 UserTap(login.Navbar.GetComponentInChildren<Button>()); // its back button
