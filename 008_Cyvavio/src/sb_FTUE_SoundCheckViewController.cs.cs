@@ -42,8 +42,8 @@ public class sb_FTUE_SoundCheckViewController : ViewController {
 
   protected override void WillTransitionIn() {
     base.WillTransitionIn();
-    // One sequence is shared by every replay. Each animatePlayhead call appends two more tweens to
-    // it, so a replay queues behind earlier sweeps that haven't finished.
+    // Each animatePlayhead call replaces this with a fresh sequence, killing any sweep that
+    // hasn't finished.
     _playheadSequence = DOTween.Sequence();
 
     // initial state
@@ -104,6 +104,8 @@ public class sb_FTUE_SoundCheckViewController : ViewController {
   // animate the playhead
   private void animatePlayhead(float _duration) {
     _PlayHeadImage.gameObject.SetActive(true);
+    _playheadSequence.Kill();
+    _playheadSequence = DOTween.Sequence();
 
     // The zero-duration move snaps the playhead to the left edge, and the linear move then sweeps
     // it from -970 to 970 local X.
