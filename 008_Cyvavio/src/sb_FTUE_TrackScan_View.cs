@@ -406,6 +406,7 @@ public class sb_FTUE_TrackScan_View : FTUEBaseModule {
       // ReadyToScan's view is shown again below.
       _CurrentView.SetActive(false);
       SetTrackScanPhase(TrackScanPhase.ReadyToScan);
+      _CurrentView.SetActive(true);
     } else {
       _CancelScanButton.interactable = true;
     }
