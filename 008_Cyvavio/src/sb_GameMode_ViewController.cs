@@ -163,6 +163,7 @@ public class sb_GameMode_ViewController : ViewController {
   void OnTakeoverSlidesClosed(ViewController viewController)
   {
     CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.HasSeenTakeoverNux, 1);
+    _MaskRootObj.SetActive(false);
     viewController.OnViewLeft -= OnTakeoverSlidesClosed;
     NavigateToGameDetails( GameType.GetGameType(14) );
   }
