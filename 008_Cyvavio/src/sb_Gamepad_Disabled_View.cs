@@ -58,6 +58,7 @@ public class sb_Gamepad_Disabled_View : View {
 
     _IsDisabled = true;
     _Duration = duration;
+    _ElapsedDuration = 0.0f;
     DisabledHealthBarComp.FillAmount = 0.0f;
     DisabledHealthBarShield.fillAmount = 0;
     PlayerData data = Cyvavio.ApplicationServices.PlayerService.GetPlayer(opponent.GamePlayerId);
