@@ -43,6 +43,8 @@ public class sb_GarageTruckUpgrade_ViewController : ViewController {
   private GameItem _MyItem;
   private uint _PointsAvailable;
   private byte _VehicleModelID;
+  private GameObject _WeaponInfoGraphicObj;
+  private GameObject _WeaponInfoGestureObj;
 
   public GameItem MyItem {
     set { _MyItem = value; }
@@ -91,10 +93,16 @@ public class sb_GarageTruckUpgrade_ViewController : ViewController {
     WeaponDescriptionText.text = _MyItem.ItemDescription;
     WeaponIconImage.SetSpriteFromKey(ImageLoaderHelper.GetItemImageResourceKey(_MyItem, ItemImageSize.Large));
 
-    // Both info graphics are instantiated on each call and never destroyed, so every return from
-    // the power-up page adds more copies.
-    CreateWeaponInfoItem("ItemDetailAnimations/" + _MyItem.IconName, WeaponInfoGraphicRootObj.transform);
-    CreateWeaponInfoItem("ItemDetailAnimations/" + _MyItem.SchematicName, WeaponInfoGestureRootObj.transform);
+    // Both info graphics are instantiated on each call; the copies from the previous call are
+    // destroyed first.
+    if (_WeaponInfoGraphicObj != null) {
+      Object.Destroy(_WeaponInfoGraphicObj);
+    }
+    if (_WeaponInfoGestureObj != null) {
+      Object.Destroy(_WeaponInfoGestureObj);
+    }
+    _WeaponInfoGraphicObj = CreateWeaponInfoItem("ItemDetailAnimations/" + _MyItem.IconName, WeaponInfoGraphicRootObj.transform);
+    _WeaponInfoGestureObj = CreateWeaponInfoItem("ItemDetailAnimations/" + _MyItem.SchematicName, WeaponInfoGestureRootObj.transform);
 
     WeaponInfoGestureText.text = Localization.Get("itemGesture." + _MyItem.SchematicName);
 
