@@ -579,7 +579,9 @@ public class Home_ViewController : ViewController {
   private IEnumerator DownloadFromWeb(string url) {
     WWW www = new WWW(url);
     yield return www;
-    FileUtil.CacheImageToDisk(url, www.bytes);
+    if (string.IsNullOrEmpty(www.error)) {
+      FileUtil.CacheImageToDisk(url, www.bytes);
+    }
   }
 
   /// <summary>

@@ -143,8 +143,11 @@ using System.Collections;
       WWW www = new WWW(url);
       yield return www;
        
-      // Bytes are cached without any check for a download error.
-      FileUtil.CacheImageToDisk(url, www.bytes);
+      // Bytes are cached only when the download reports no error.
+      if( string.IsNullOrEmpty(www.error) )
+      {
+        FileUtil.CacheImageToDisk(url, www.bytes);
+      }
     }
       
     private void UpdateStoreBadge()
