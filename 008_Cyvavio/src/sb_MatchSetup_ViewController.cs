@@ -1000,13 +1000,14 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
 
             var hasTrainGun = _Match.GameModeID == 14;
             var hasMonsterVault = _Match.GameModeID == 43;
+            var droneSlot = slotList.FirstOrDefault(s => s.IsDrone);
             if (!_Match.LocalSlot.HasVehicle) {
               _StatusText.text = "#matchSetup.feedbackVehicle";
             } else if ((hasTrainGun && slotList.Count < 3) ||
                        (hasMonsterVault && slotList.Count < 3)) {
               _StatusText.text = "#matchSetup.feedbackCommanders";
-            } else if (hasTrainGun && ((slotList.First(s => s.IsDrone).HasVehicle == false) ||
-                       (slotList.First(s => s.IsDrone).Vehicle.IsTruck == false))) {
+            } else if (hasTrainGun && (droneSlot == null || (droneSlot.HasVehicle == false) ||
+                       (droneSlot.Vehicle.IsTruck == false))) {
               _StatusText.text = "#matchSetup.feedbackTruck";
             } else {
               _StatusText.text = "#matchSetup.feedbackPlayer";
