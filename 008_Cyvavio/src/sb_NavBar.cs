@@ -211,7 +211,7 @@ public class sb_NavBar : Cyvavio.Core.UI.Navigation.View
       else
       {
         gameTitleText = Localization.Get(currGameType.Name).ToUpper();
-        hideSubtitle = false;
+        hideSubtitle = true;
       }
 
       //Some gametypes do not display difficulty strings. figure this out after subtitle is set
