@@ -35,6 +35,8 @@ namespace Cyvavio.Tests
             var ten = new ScheduledNotificationsJson.ScheduledNotificationJson(10, true, new List<ScheduledNotificationsJson.PayloadKeyValuePairJson>());
             ten.Date = new NotificationsSpecJson.NotificationDateJson(DateTime.Now.AddHours(-4));
             lastSession.ScheduledNotifications.Add(ten);
+            // 12 was scheduled by an older spec that listed it; this one no longer does.
+            lastSession.ScheduledNotifications.Add(new ScheduledNotificationsJson.ScheduledNotificationJson(12, true, null));
             File.WriteAllText(scheduled, JsonUtility.ToJson(lastSession, true));
 
             CyvavioNotificationsController.Initialize(spec, scheduled, key => { _Localized.Add(key); return key.ToUpper(); });
@@ -51,7 +53,7 @@ namespace Cyvavio.Tests
             Assert.Empty(CyvavioNotificationsController.GetNotifsToReward());
 
             var onDisk = JsonUtility.FromJson<ScheduledNotificationsJson>(File.ReadAllText(scheduled));
-            Assert.Equal(new[] { 10, 9 }, onDisk.ScheduledNotifications.ConvertAll(n => n.Id));
+            Assert.Equal(new[] { 10, 12, 9 }, onDisk.ScheduledNotifications.ConvertAll(n => n.Id));
             Assert.Equal(10, Assert.Single(onDisk.ReceivedNotifications).Id);
             Assert.Equal(10, Assert.Single(onDisk.RewardedNotifications).Id);
         }
