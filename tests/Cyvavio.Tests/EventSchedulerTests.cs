@@ -62,6 +62,10 @@ namespace Cyvavio.Tests
             spec.EndTime = spec.StartTime.AddDays(3);
             ScheduleController.ScheduleEvents(spec); // the first is due at once, two wait for their timers
             Assert.Equal("daily_race_0", Fired(_Fired));
+            // A repeating event whose window is shorter than its period still fires once.
+            var weekly = new ScheduleJson.EventSpecObj { EventId = "weekly_cup", Repeat = true, FrequencyInHours = 168, StartTime = spec.StartTime, EndTime = spec.EndTime };
+            ScheduleController.ScheduleEvents(weekly);
+            Assert.Equal("daily_race_0,weekly_cup_0", Fired(_Fired));
             ScheduleController.RemoveScheduledEventByInstanceId("daily_race_2");
 
             ScheduleController.RemoveAllEventsByEventId("daily_race");
