@@ -218,6 +218,9 @@ namespace Cyvavio.Tests
             var panel = Panel<SdkVehicleScriptPanel>("Scripts");
             var scripts = Part<Dropdown>(panel, "_ScriptListDropdown");
             Assert.Equal(new[] { "Select A Vehicle Script", "stopAtPosition" }, scripts.options.Select(o => o.text));
+            _engine.Sent.Clear();
+            UserTap(Part<Button>(panel, "_CreateScriptButton")); // no script picked yet: nothing to create
+            Assert.Empty(_engine.Sent);
 
             scripts.value = 1;
             var cars = panel.GetComponentsInChildren<SdkVehicleSelectionElement>();
