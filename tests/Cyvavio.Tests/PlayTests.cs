@@ -863,6 +863,12 @@ namespace Cyvavio.Tests
             Assert.True(on.enabled);
             Tap(Part(mutators, "_closeButton"));
             Tap(Part(detail, "_SelectButton"));
+            // The engine's lobby carries it on: match setup's bar shows its icon on the blade.
+            _engine.Deliver(PlayTests.WithMutators(PlayTests.LobbyUpdate(6, (0, ApplicationServices.PlayerService.MyPlayerId, ClientLobbyState.InLobby)), MG.MutatorType.NoWeapons));
+            FrameLoop.Run(30);
+            var strip = Assert.IsType<sb_NavBar>(_nav.ForegroundView.GetSubview("navbar")).Mutators;
+            Assert.True(strip.activeSelf);
+            Assert.Equal(1, strip.transform.childCount);
 
             // A truck picked (truck training not done): the trucks-locked alert, whose OK goes back to the mode grid.
             Tap(Part(TrucksLocked(HostsCarPicker(Shown<sb_MatchSetup_ViewController>(), Truck)), "_OKButton"));
