@@ -1019,6 +1019,38 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void ATrainingGameTheEngineEndsOnACrashDuringTheTrackScanShowsItsAlertWhoseOkGoesHome()
+        {
+            var home = BootPlayerToHome();
+            Press(home, "_OpenPlayButton");
+            Press(home.NavigationController.VisibleViewController(), "_TrainingButton");
+            var training = Assert.IsType<TrainingModule_VC>(SceneDirector.Instance.CurrentVisibleView);
+            FrameLoop.Step();
+            UserTap(training.GetComponentsInChildren<TrainingModuleCell>()[0].Button);
+            // The engine's lobby for the basics module, then its opponent seated, each with a connected car.
+            var me = ApplicationServices.PlayerService.MyPlayerId;
+            var inLobby = Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby;
+            _engine.Deliver(PlayTests.LobbyUpdate(19, (0, me, inLobby)));
+            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, (uint)_engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId));
+            _engine.Deliver(PlayTests.Connected(me));
+            _engine.Deliver(PlayTests.Connected(1));
+            var lobby = PlayTests.LobbyUpdate(19, (0, me, inLobby), (1, 1, inLobby));
+            lobby.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1, 8UL << 32 | 2 };
+            lobby.gameLobbyUpdate.connectionStates = new[] { Cyvavio.DriveEngine.VehicleConnectionState.Connected, Cyvavio.DriveEngine.VehicleConnectionState.Connected };
+            _engine.Deliver(lobby);
+            FrameLoop.Run(60);
+            var game = Assert.IsType<GameV2_Storyboard>(training.Storyboard.VisibleViewController());
+            Press(Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController()), "_CreateGameButton");
+            var scan = Assert.IsType<TrackScan_VC>(game.VisibleViewController());
+
+            _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateCrashed) });
+            var alert = Assert.Single(scan.GetComponentsInChildren<Cyvavio.Core.UI.Navigation.AlertView>());
+            UserTap(Assert.Single(alert.GetComponentsInChildren<UnityEngine.UI.Button>()));
+            FrameLoop.Run(60);
+            Assert.IsType<Home_ViewController>(SceneDirector.Instance.CurrentVisibleView);
+        }
+
+        [Fact]
         public void FromHomeTheHostPicksARaceAndItsGoalThenACommanderAndItsCarInMatchSetupsSlotPickersAndCreatesTheGameOnceConnected()
         {
             var home = BootPlayerToHome(); // on the start data: the engine's modes and cars, a new player's profile and its cars' data
