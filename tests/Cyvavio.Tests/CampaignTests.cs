@@ -1018,6 +1018,15 @@ namespace Cyvavio.Tests
             Assert.Null(TrainingModule_VC._sTrainingModulesCompletedCache);
         }
 
+        /// <summary>The engine's lobby of the player (slot 0) and player 1, both in the state given, on a connected Skull and Groundshock.</summary>
+        static FromEngineMessage SkullAndGroundshockConnected(uint gameType, byte me, Cyvavio.DriveEngine.GameService.ClientLobbyState state)
+        {
+            var lobby = PlayTests.LobbyUpdate(gameType, (0, me, state), (1, 1, state));
+            lobby.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1, 8UL << 32 | 2 };
+            lobby.gameLobbyUpdate.connectionStates = new[] { Cyvavio.DriveEngine.VehicleConnectionState.Connected, Cyvavio.DriveEngine.VehicleConnectionState.Connected };
+            return lobby;
+        }
+
         [Fact]
         public void ATrainingGameTheEngineEndsOnACrashDuringTheTrackScanShowsItsAlertWhoseOkGoesHome()
         {
@@ -1034,10 +1043,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, (uint)_engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId));
             _engine.Deliver(PlayTests.Connected(me));
             _engine.Deliver(PlayTests.Connected(1));
-            var lobby = PlayTests.LobbyUpdate(19, (0, me, inLobby), (1, 1, inLobby));
-            lobby.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1, 8UL << 32 | 2 };
-            lobby.gameLobbyUpdate.connectionStates = new[] { Cyvavio.DriveEngine.VehicleConnectionState.Connected, Cyvavio.DriveEngine.VehicleConnectionState.Connected };
-            _engine.Deliver(lobby);
+            _engine.Deliver(SkullAndGroundshockConnected(19, me, inLobby));
             FrameLoop.Run(60);
             var game = Assert.IsType<GameV2_Storyboard>(training.Storyboard.VisibleViewController());
             Press(Assert.IsType<MatchSetup_ViewController>(game.VisibleViewController()), "_CreateGameButton");
@@ -1408,9 +1414,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(PlayTests.Connected(me));
             _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Remote, 0));
             _engine.Deliver(PlayTests.Connected(1));
-            var lobby = PlayTests.LobbyUpdate(6, (0, me, ready), (1, 1, ready));
-            lobby.gameLobbyUpdate.vehicleIds = new[] { 9UL << 32 | 1, 8UL << 32 | 2 };
-            lobby.gameLobbyUpdate.connectionStates = new[] { Cyvavio.DriveEngine.VehicleConnectionState.Connected, Cyvavio.DriveEngine.VehicleConnectionState.Connected };
+            var lobby = SkullAndGroundshockConnected(6, me, ready);
             _engine.Deliver(lobby);
             FrameLoop.Run(60);
             UserTap(Assert.IsType<GameModeDetailVC>(openPlay.VisibleViewController()).GetComponentsInChildren<Cyvavio.UI.OverdriveButton>(true).Single(b => b.name == "_SelectButton"));
