@@ -11,21 +11,18 @@ public class PlaybackDataSource : DataSource
   {
     base.OnLoad();
     DAS.Debug("PlaybackDataSource", "OnLoad");
-    // Only the most recently loaded data source stays subscribed to the static event. The cast
-    // skips Unity's null for a destroyed source, whose handler must still be removed.
-    if ((object)subscribedSource != null)
-    {
-      PlaybackService.PlaybackListUpdated -= subscribedSource.HandlePlaybackListUpdated;
-    }
-    subscribedSource = this;
-    PlaybackService.PlaybackListUpdated += HandlePlaybackListUpdated;
+    // A single handler, never added twice, forwards updates to the most recently loaded source,
+    // as in ScenarioDataSource.
+    current = this;
+    PlaybackService.PlaybackListUpdated -= ForwardUpdate;
+    PlaybackService.PlaybackListUpdated += ForwardUpdate;
   }
 
-  private static PlaybackDataSource subscribedSource;
+  private static PlaybackDataSource current;
 
-  private void HandlePlaybackListUpdated()
+  private static void ForwardUpdate()
   {
-    DataDidUpdate();
+    if (current != null) current.DataDidUpdate();
   }
 
   public void RefreshData()
