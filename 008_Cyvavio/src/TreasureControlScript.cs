@@ -130,13 +130,16 @@ public class TreasureControlScript : MainThreadBehaviour
     string prizeImageName;
     object prize = GetRandomPrizeWithInfo(out prizeName, out prizeImageName);
     // Only this prize is added to the inventory, and only for the first pick.
-    if (!prizeGranted && prize is GameUpgradeGen2)
+    if (!prizeGranted)
     {
-      Cyvavio.ApplicationServices.ProfileService.AddUpgradeToInventory(((GameUpgradeGen2)prize).UpgradeDefId);
-    }else if (!prizeGranted){
-      Cyvavio.ApplicationServices.ProfileService.AddItemToInventory(((GameItem)prize).ItemType);
+      if (prize is GameUpgradeGen2)
+      {
+        Cyvavio.ApplicationServices.ProfileService.AddUpgradeToInventory(((GameUpgradeGen2)prize).UpgradeDefId);
+      }else{
+        Cyvavio.ApplicationServices.ProfileService.AddItemToInventory(((GameItem)prize).ItemType);
+      }
+      prizeGranted = true;
     }
-    prizeGranted = true;
     
     RevealPrizeInBox(box, prizeName, prizeImageName);
 
