@@ -106,6 +106,15 @@ public class AppSettings_ViewController : Cyvavio.Core.UI.Navigation.ViewControl
 
     _region = ApplicationServices.GetCurrentLocale();
 
+    // The controls show the stored values before the listeners are added, so showing them fires no
+    // handler. Stored volumes are 0 to 100 and sliders are 0 to 1, so 75 becomes 0.75.
+    ProfileData profileData = ApplicationServices.ProfileService.GetLocalProfile();
+    _musicSlider.value = (float)GameAudioClient.VolumeMusic / 100f;
+    _voiceSlider.value = (float)GameAudioClient.VolumeVoice / 100f;
+    _vibrationToggle.isOn = VibrationHelper.IsEnabled();
+    _fireAssistToggle.isOn = profileData.PlayerSettings.fireAssistEnabled;
+    _dataToggle.isOn = DataReportingHelper.IsEnabled();
+
     _musicSlider.onValueChanged.AddListener(OnMusicVolumeChanged);
     _voiceSlider.onValueChanged.AddListener(OnVoiceVolumeChanged);
 
@@ -164,18 +173,8 @@ public class AppSettings_ViewController : Cyvavio.Core.UI.Navigation.ViewControl
     UpdatePageVisibility();
   }
 
-  /// <summary>
-  /// Refreshes controls from stored values each time the view appears, so changes made elsewhere
-  /// show up; assigning values here also fires the change listeners.
-  /// </summary>
   protected override void WillTransitionIn()
   {
-    ProfileData profileData = ApplicationServices.ProfileService.GetLocalProfile();
-    // Stored volumes are 0 to 100 and sliders are 0 to 1, so 75 becomes 0.75.
-    _musicSlider.value = (float)GameAudioClient.VolumeMusic / 100f;
-    _voiceSlider.value = (float)GameAudioClient.VolumeVoice / 100f;
-    _vibrationToggle.isOn = VibrationHelper.IsEnabled();
-    _fireAssistToggle.isOn = profileData.PlayerSettings.fireAssistEnabled;
     _versionLabel.text = string.Format(Localization.Get("settingsScreen.appVersion"), ApplicationServices.GetAppDisplayVersion());
 
     string deviceID = ApplicationServices.GetDeviceID();
@@ -183,8 +182,6 @@ public class AppSettings_ViewController : Cyvavio.Core.UI.Navigation.ViewControl
     // 18 characters long or Substring throws.
     deviceID = deviceID.Substring(0, 1) + deviceID.Substring(8, 10);
     _deviceIdLabel.text = string.Format(Localization.Get("settingsScreen.deviceId"), deviceID);
-
-    _dataToggle.isOn = DataReportingHelper.IsEnabled();
   }
 
   /// <summary>

@@ -86,6 +86,16 @@ public class sb_Settings_ViewController : ViewController {
 
         DAS.Event("ui.settings", "");
         _region = ApplicationServices.GetCurrentLocale();
+
+        ProfileData localProfile = ApplicationServices.ProfileService.GetLocalProfile();
+
+        // Values are assigned before the listeners are attached, so setting them fires no handler.
+        _musicSlider.value = Cyvavio.Audio.GameAudioClient.VolumeMusic / 100f;
+        _voiceSlider.value = Cyvavio.Audio.GameAudioClient.VolumeVoice / 100f;
+        _vibrationToggle.isOn = VibrationHelper.IsEnabled();
+        _fireAssistToggle.isOn = localProfile.PlayerSettings.fireAssistEnabled;
+        _speedAssistToggle.isOn = localProfile.PlayerSettings.hyperSpeedEnabled;
+        _dataToggle.isOn = DataReportingHelper.IsEnabled();
         _musicSlider.onValueChanged.AddListener(OnMusicVolumeChanged);
         _voiceSlider.onValueChanged.AddListener(OnVoiceVolumeChanged);
         // The data toggle gets its listener only where the locale shows data collection. Elsewhere
@@ -136,27 +146,15 @@ public class sb_Settings_ViewController : ViewController {
 
         _ContentPacksButton.gameObject.SetActive(true);
 
-        // This runs before the slider and toggle values are set below, so the Home page is already
-        // active when they change.
+        // This runs after the slider and toggle values are set above.
         UpdatePageVisibility();
 
-        ProfileData localProfile = ApplicationServices.ProfileService.GetLocalProfile();
-
-        // Values are assigned after the listeners are attached. Any value that differs from the
-        // control's current one fires its handler, which writes the setting back and logs a toggle
-        // event.
-        _musicSlider.value = Cyvavio.Audio.GameAudioClient.VolumeMusic / 100f;
-        _voiceSlider.value = Cyvavio.Audio.GameAudioClient.VolumeVoice / 100f;
-        _vibrationToggle.isOn = VibrationHelper.IsEnabled();
-        _fireAssistToggle.isOn = localProfile.PlayerSettings.fireAssistEnabled;
-        _speedAssistToggle.isOn = localProfile.PlayerSettings.hyperSpeedEnabled;
         _versionLabel.text = string.Format(Localization.Get("settingsScreen.appVersion"), ApplicationServices.GetAppDisplayVersion());
         string deviceid = ApplicationServices.GetDeviceID();
         // This keeps character 0 plus the 10 characters from index 8, an 11-character label. The
         // device ID must be at least 18 characters long, or Substring throws.
         deviceid = deviceid.Substring(0, 1) + deviceid.Substring(8, 10);
         _deviceIdLabel.text = string.Format(Localization.Get("settingsScreen.deviceId"), deviceid);
-        _dataToggle.isOn = DataReportingHelper.IsEnabled();
     }
 
     protected override void WillTransitionOut()
