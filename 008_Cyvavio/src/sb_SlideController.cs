@@ -109,12 +109,17 @@ public class sb_SlideController : ViewController {
 
         // nav buttons initial state
         _PrevButton.gameObject.SetActive(false);
-        DisplayButton (_NextButton);
+        _ContinueButton.gameObject.SetActive(false);
+        _ContinueButton.interactable = false;
+        if (_SlideList.Count > 1) {
+            DisplayButton (_NextButton);
+        } else {
+            _NextButton.gameObject.SetActive(false);
+            DisplayButton (_ContinueButton);
+        }
         // The first slide is marked seen after DisplayButton runs, so its Next button still waits
         // ButtonAppearanceDelay when the delay is non-zero.
         _SlideHasBeenSeenList [_CurrentSlideIndex] = true;
-        _ContinueButton.gameObject.SetActive(false);
-        _ContinueButton.interactable = false;
 
         // init close button 
         _CloseButton.gameObject.SetActive (showCloseButton != CloseButtonType.ALWAYS_HIDE);
@@ -214,6 +219,7 @@ public class sb_SlideController : ViewController {
 		float xTargetOrigin = xTargetDest * -1;
 		// Appended tweens run one after another. The old slide leaves fully before the new one
 		// enters, so a move takes twice AnimationDuration.
+		_SlideSequence = DOTween.Sequence ();
 		_SlideSequence.Append (newSlide.transform.DOLocalMoveX (xTargetOrigin, 0f, false));
 		_SlideSequence.Append (_CurrentSlide.transform.DOLocalMoveX(xTargetDest, AnimationDuration, false).SetEase(Ease.OutCubic));
 		_SlideSequence.Append (newSlide.transform.DOLocalMoveX(0, AnimationDuration, false).SetEase(Ease.OutCubic));
