@@ -756,6 +756,7 @@ public class sb_TrackScan_ViewController : ViewController {
     // game is restarted, and on failure the buttons and pending flag are restored so the user can
     // try again.
     if (_Phase != TrackScanPhase.Rescanning) {
+      TrackScanPhase previousPhase = _Phase;
       _Phase = TrackScanPhase.Rescanning;
       _StopScanningSoundEffect();
       CancelScanRequest cancelScan = new CancelScanRequest((Response res, bool suc) => {
@@ -766,6 +767,7 @@ public class sb_TrackScan_ViewController : ViewController {
           _ReScanButton.interactable = true;
           _BeginMatchButton.interactable = true;
           _PendingScan = false;
+          _Phase = previousPhase;
         }
       });
       GameManager.RequestSession.SendRequest(cancelScan);
