@@ -91,6 +91,9 @@ public class sb_TruckPracticeFTUEView : ViewController {
   }
 
   private void OnCloseModal() {
+    if (OnCloseEvent != null) {
+      OnCloseEvent(this);
+    }
     NavigationController.DismissModal();
   }
 } 
