@@ -55,6 +55,7 @@ namespace Cyvavio.Core.UI.Components {
 
       // Get the path to themes json and create/update it
       string path = ThemesJson.GetThemesJsonPath();
+      Directory.CreateDirectory(Path.GetDirectoryName(path));
 
       // Create an object that contains a list of our id's in a serializable way
       ThemesJson.IdListObj themesListObj = new IdListObj();
@@ -100,8 +101,8 @@ namespace Cyvavio.Core.UI.Components {
 
       // Get the components directory path and check if it exists, create it if not
       string componentsFilePath = ThemesJson.GetComponentsJsonPath();
-      // The theme and skin list files are written into ThemeSystem without creating that folder,
-      // so only the components folder is guaranteed to exist here.
+      // The ThemeSystem folder is created before the list files are written; the components
+      // folder is created here if it is missing.
       if (!Directory.Exists(componentsFilePath)) {
         Directory.CreateDirectory(componentsFilePath);
       }
