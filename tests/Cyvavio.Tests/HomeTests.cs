@@ -147,6 +147,34 @@ namespace Cyvavio.Tests
             Assert.Equal(75, CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.AudioVolumeMusic, 0));
         }
 
+        [Fact]
+        public void SettingsOpenedFromHomeShowTheStoredValuesAndSendNothingUntilThePlayerTaps()
+        {
+            var home = BootToHome(onThisEngine: true);
+            var nav = home.NavigationController;
+            System.Func<int> settingsSent = () => _engine.AllSent.Count(m => m.GetTag() == ToEngineMessage.Tag.sendPlayerSettings);
+            System.Func<int> toggleSounds = () => _engine.AllSent.Count(m => m.GetTag() == ToEngineMessage.Tag.audioMessageUnion
+                && m.audioMessageUnion.GetTag() == AudioMessageUnion.Tag.postAudioEvent && m.audioMessageUnion.postAudioEvent.audioEvent == Cyvavio.AudioMetaData.GameEvent.GenericEvent.Play__Sfx_Ui__Selecttiny);
+            int sounds = toggleSounds();
+            UserTap(Part<Button>(home, "_SettingsButton"));
+            FrameLoop.Run(60);
+            var settings = Assert.IsType<AppSettings_ViewController>(nav.VisibleViewController());
+            Assert.True(Part<Toggle>(settings, "_vibrationToggle").isOn); // a new player's vibration is on
+            Assert.Equal(sounds, toggleSounds()); // no toggle was tapped
+            Assert.Equal(0, settingsSent());
+
+            Part<Toggle>(settings, "_fireAssistToggle").OnPointerClick(null); // the player's tap
+            Assert.Equal(1, settingsSent());
+            UserTap(nav.NavigationBar.BackButton);
+            FrameLoop.Run(60);
+            home = Assert.IsType<Home_ViewController>(nav.VisibleViewController());
+            UserTap(Part<Button>(home, "_SettingsButton"));
+            FrameLoop.Run(60);
+            settings = Assert.IsType<AppSettings_ViewController>(nav.VisibleViewController()); // made anew
+            Assert.True(Part<Toggle>(settings, "_fireAssistToggle").isOn);
+            Assert.Equal(1, settingsSent());
+        }
+
         // The app's boot scene, as the player starts it; on this test's engine side, or on the engine stand-in.
         static void Boot(bool onThisEngine = false)
         {
