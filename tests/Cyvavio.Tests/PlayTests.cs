@@ -1001,6 +1001,21 @@ namespace Cyvavio.Tests
             FrameLoop.Run(120);
             var navBar = (sb_NavBar)_nav.ForegroundView.GetSubview("navbar");
             Assert.True(navBar.BackButtonHidden);
+
+            // Rescan resets the game; the engine silent, the request fails after its ten seconds and Rescan is back, whose
+            // second tap resets it again; the engine resets and scans anew.
+            var rescan = Part(scan, "_ReScanButton");
+            UserTap(rescan);
+            var deadline = System.DateTime.Now.AddSeconds(20);
+            while (!rescan.interactable && System.DateTime.Now < deadline) { System.Threading.Thread.Sleep(100); FrameLoop.Run(1); }
+            _engine.Sent.Clear();
+            UserTap(rescan);
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.resetGame);
+            _engine.Deliver(Lobby(groundshock, skull));
+            Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.startGame);
+            _engine.Deliver(scanning);
+            _engine.Deliver(new FromEngineMessage { preGameStateUpdated = new PreGameStateUpdated(BaseStation.PreGameState.ScanningTrack) });
+            FrameLoop.Run(120);
             _engine.Sent.Clear();
             UserTap(Part(scan, "_CancelButton"));
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.resetGame);
