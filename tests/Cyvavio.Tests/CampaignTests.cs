@@ -1342,9 +1342,11 @@ namespace Cyvavio.Tests
             // Each in the game storyboard's Modal Container, over its screen. Practice tapped in the frame its step
             // shows, within its fade-in, is refused under the input blocker; tapped after the fade, it goes on. The
             // engine pausing the game within the first's fade-in (its car dropped) closes it; its resume shows one.
+            // The second is closed instead by its slides' own Continue (their one slide has no Next): the game resumes as
+            // on Practice.
             var nav = practice.NavigationController;
             var container = game.transform.Find("Modal Container");
-            void Step(string modal, int seconds, bool dropped = false)
+            void Step(string modal, int seconds, bool dropped = false, bool bySlides = false)
             {
                 for (int frame = 0; frame < 60 * seconds && nav.Modal != modal; frame++) FrameLoop.Run(1);
                 if (dropped) {
@@ -1358,15 +1360,20 @@ namespace Cyvavio.Tests
                 Assert.True(nav.ModalView.transform.IsChildOf(container));
                 Assert.Contains("input blocker", Assert.ThrowsAny<Xunit.Sdk.XunitException>(() => UserTap(part(nav.ModalView, "_PracticeButton"))).Message);
                 FrameLoop.Run(30);
-                UserTap(part(nav.ModalView, "_PracticeButton"));
+                System.Func<int> resumes = () => _engine.AllSent.Count(m => m.GetTag() == ToEngineMessage.Tag.resumeGame);
+                int resumed = resumes();
+                var slides = nav.ModalView.GetComponentInChildren<sb_SlideController>(); // the set shown for the car
+                UserTap(bySlides ? part(slides, "_ContinueButton") : part(nav.ModalView, "_PracticeButton"));
                 FrameLoop.Run(30);
+                Assert.Equal(0, container.childCount);
+                Assert.Equal(resumed + 1, resumes());
                 if (dropped) { // the engine's resume that Practice asked for shows no step again
                     _engine.Deliver(new FromEngineMessage { gameResumed = new GameResumed(me) });
                     Assert.Equal(0, container.childCount);
                 }
             }
             Step("truckpractice1_modal", 30, dropped: true);
-            Step("truckpractice2_modal", 20);
+            Step("truckpractice2_modal", 20, bySlides: true);
             _engine.Deliver(new FromEngineMessage { rageModeMeterUpdated = new RageModeMeterUpdated(me, true, 0.1f, 1f) });
             Step("truckpractice3_modal", 1);
             _engine.Deliver(new FromEngineMessage { rageModeItemControlUpdated = new RageModeItemControlUpdated(me, true, 0.2f, 1f) });
