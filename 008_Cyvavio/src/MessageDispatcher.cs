@@ -130,8 +130,8 @@ public class MessageDispatcher<MessageType, OutMessageType, TagType> where Messa
       if (_callbacks.ContainsKey(tag))
       {
           List<CallbackTuple> list = _callbacks[tag].ToList();
-          // The list is copied first, so callbacks subscribed during dispatch are not called for this
-          // message.
+          // The list is copied first, so callbacks subscribed or unsubscribed during dispatch leave
+          // this message's callers as they were.
           var length = list.Count;
           for (int i = 0; i < length; i++)
           {

@@ -487,11 +487,9 @@ public class StoreService : IService {
   /// </summary>
   private List<CartItem> SortCartList(CartItem[] cartItems) {
     var sortedCartItems = new List<CartItem>();
-    if (cartItems.Any(c => !CurrentCartOrdering.Contains(c.sku))) {
-      foreach (var cartItem in cartItems) {
-        if (!CurrentCartOrdering.Contains(cartItem.sku)) {
-          CurrentCartOrdering.Add(cartItem.sku);
-        }
+    foreach (var cartItem in cartItems) {
+      if (!CurrentCartOrdering.Contains(cartItem.sku)) {
+        CurrentCartOrdering.Add(cartItem.sku);
       }
     }
 

@@ -42,8 +42,8 @@ public class sb_FTUE_SoundCheckViewController : ViewController {
 
   protected override void WillTransitionIn() {
     base.WillTransitionIn();
-    // Each animatePlayhead call replaces this with a fresh sequence, killing any sweep that
-    // hasn't finished.
+    // Each animatePlayhead call replaces this with a fresh sequence; Try Again shows only once a
+    // sweep has finished.
     _playheadSequence = DOTween.Sequence();
 
     // initial state
@@ -104,7 +104,6 @@ public class sb_FTUE_SoundCheckViewController : ViewController {
   // animate the playhead
   private void animatePlayhead(float _duration) {
     _PlayHeadImage.gameObject.SetActive(true);
-    _playheadSequence.Kill();
     _playheadSequence = DOTween.Sequence();
 
     // The zero-duration move snaps the playhead to the left edge, and the linear move then sweeps

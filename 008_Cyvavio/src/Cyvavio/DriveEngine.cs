@@ -145,8 +145,7 @@ namespace Cyvavio
         if (!DriveEngineLoadDataAsync())
         {
           request.State = LoadDataAsyncRequest.States.Fail;
-          if (_DriveEngineLoadRequest == request)
-            _DriveEngineLoadRequest = null;
+          _DriveEngineLoadRequest = null;
           return request;
         }
         return _DriveEngineLoadRequest;
