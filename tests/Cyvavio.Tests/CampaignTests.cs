@@ -1149,11 +1149,9 @@ namespace Cyvavio.Tests
                 return at.PresentedViewController;
             };
             System.Func<Component, string, string> label = (owner, part) => owner.transform.Find(part).GetComponentInChildren<Cyvavio.UI.OverdriveText>().DisplayText;
-            System.Func<Component, string, UnityEngine.UI.Button> button = (owner, part) => owner.transform.Find(part).GetComponent<UnityEngine.UI.Button>();
             var unlock = Assert.IsType<TruckUnlockModal>(pickTheIce(setup));
             Assert.Equal(new[] { "cyvavioButton.cancel", "cyvavioButton.ok" }, new[] { label(unlock, "_CloseButton"), label(unlock, "_UnlockButton") });
-            UserTap(button(unlock, "_CloseButton"));
-            FrameLoop.Run(30);
+            Press(unlock, "_CloseButton");
             Assert.Null(setup.PresentedViewController);
             Assert.DoesNotContain(_engine.AllSent, m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest && m.vehicleSelectRequest.vehicleIds.Contains(ice));
             // The host's vehicle picker connects the Groundshock for the host.
@@ -1177,8 +1175,7 @@ namespace Cyvavio.Tests
             Assert.True(((Cyvavio.UI.OverdriveButton)typeof(MatchSetup_ViewController).GetField("_CreateGameButton", fields).GetValue(setup)).gameObject.activeInHierarchy);
 
             // The X52 Ice swapped in for the Groundshock: the modal again, whose Unlock goes back to game mode select.
-            UserTap(button(Assert.IsType<TruckUnlockModal>(pickTheIce(setup)), "_UnlockButton"));
-            FrameLoop.Run(60);
+            Press(Assert.IsType<TruckUnlockModal>(pickTheIce(setup)), "_UnlockButton");
             modes = Assert.IsType<GameModeSelectVC>(openPlay.VisibleViewController());
 
             // The engine's profile: truck practice done. Race again, the host alone: the X52 Ice picked shows its pop-up on the
@@ -1194,8 +1191,7 @@ namespace Cyvavio.Tests
             Assert.Null(pickTheIce(setup));
             var popUp = Assert.Single(GameObject.FindGameObjectWithTag("RootCanvas").GetComponentsInChildren<X52IceConnected_PopUp>());
             Assert.Equal(new[] { "truckUnlock.ice.title", "truckUnlock.ice.copy", "cyvavioButton.ok" }, new[] { "_TitleText", "_DisplayText", "_OkButton" }.Select(part => label(popUp, part)));
-            UserTap(button(popUp, "_OkButton"));
-            FrameLoop.Step();
+            Press(popUp, "_OkButton");
             Assert.True(popUp == null);
             System.Func<ulong[]> requested = () => _engine.AllSent.Where(m => m.GetTag() == ToEngineMessage.Tag.vehicleSelectRequest).Select(m => m.vehicleSelectRequest.vehicleIds.Single()).ToArray();
             Assert.Equal(ice, requested().Last());
