@@ -76,7 +76,7 @@ EXPORT void NativeSetUnityGLContextInitialized(void) {}
 /* ---------------------------------------------------------------------------------------
  * Paths (Cyvavio/DriveEngine/Platform.cs, Cyvavio/Bridge/MetaGameServices.cs)
  * The engine's resources (basestation/config/...) are the app's Resources folder beside this
- * library (the build copies 008_Cyvavio/Resources there): a resource's path when it is there, else
+ * library (the build copies Cyvavio/Resources there): a resource's path when it is there, else
  * the empty string; the other places answer the empty string.
  * ------------------------------------------------------------------------------------- */
 

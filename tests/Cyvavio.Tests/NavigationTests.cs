@@ -12,7 +12,7 @@ using Xunit;
 namespace Cyvavio.Tests
 {
     /// <summary>
-    /// 006 as it stands: its own storyboard graph and screens, in a Resources folder of the test's own
+    /// The navigation library as it stands: its own storyboard graph and screens, in a Resources folder of the test's own
     /// (the app's graph and screens join it elsewhere).
     /// </summary>
     public class NavigationTests : PlayerTest, IDisposable
