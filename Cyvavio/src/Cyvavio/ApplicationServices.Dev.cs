@@ -4,7 +4,7 @@ using UnityEngine;
 namespace Cyvavio {
   /// <summary>
   /// What the developer settings screens ask of the app besides its version, device id and test
-  /// crashes (ApplicationServices.home.cs): recovering the vehicles' Bluetooth link.
+  /// crashes (ApplicationServices.Diagnostics.cs): recovering the vehicles' Bluetooth link.
   /// </summary>
   public static partial class ApplicationServices {
     /// <summary>Has the vehicle services drop the vehicles they lost, so discovery finds them anew.</summary>

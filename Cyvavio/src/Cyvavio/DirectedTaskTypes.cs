@@ -1,5 +1,5 @@
 // The kinds of directed-task events and their modifiers, read and written as one byte by
-// DirectedTaskPrimaryEvent and DirectedTaskEventModifier (TracksData.cs). No file of the project
+// DirectedTaskPrimaryEvent and DirectedTaskEventModifier (DirectedTaskEvent.cs). No file of the project
 // holds them; written from their callers, with the members the callers name. Their wire values
 // come from the engine's data, which is not here, so they are numbered in order.
 public enum DirectedTaskPrimaryType : byte
