@@ -955,7 +955,7 @@ namespace Cyvavio {
     }
     
     ///
-    /// A call to Pause the game. Uses a voting system, a majority of players need to Pause before the game Pauses - bugzilla #592
+    /// A call to Pause the game. Uses a voting system, a majority of players need to Pause before the game Pauses
     ///
     ///
     public void SendPause(uint playerId) {
