@@ -21,7 +21,7 @@ namespace UnityEngine.UI
         public bool raycastTarget { get; set; } = true;
         public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
         public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>(); } }
-        public RectTransform rectTransform { get { return gameObject.AddComponent<RectTransform>() as RectTransform; } }
+        public RectTransform rectTransform { get { return gameObject.AddComponent<RectTransform>(); } }
         public int depth { get { return transform.GetSiblingIndex(); } }
         public virtual void SetAllDirty() { }
         public virtual void SetLayoutDirty() { }

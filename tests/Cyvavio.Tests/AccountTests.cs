@@ -76,13 +76,13 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { accountCreatedCallback = new AccountCreatedCallback("u-3", false, 7) });
             var reply = Assert.Single(created);
             Assert.False(reply.success);
-            Assert.Equal(7, (int)reply.errorCode);
+            Assert.Equal(7, reply.errorCode);
         }
 
         [Fact]
         public void SavedAccountListShowsTheEngineAccountsAndATapPicksTheUserId()
         {
-            var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/AccountSavedAccountList"));
+            var go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/AccountSavedAccountList"));
             FrameLoop.Step();
             var list = go.GetComponent<ListView>();
             var source = go.GetComponent<AccountSavedAccountList_DataSource>();
@@ -111,7 +111,7 @@ namespace Cyvavio.Tests
         {
             string path;
             Assert.True(new Cyvavio.AppResources.PrefabCache().TryGetPath("Account_Storyboard_OD", out path));
-            var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(path));
+            var go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(path));
             FrameLoop.Run(5);
             return go.GetComponent<Cyvavio.UI.Storyboard>();
         }
@@ -189,7 +189,7 @@ namespace Cyvavio.Tests
         {
             string path;
             if (!new Cyvavio.AppResources.PrefabCache().TryGetPath(name, out path)) path = "UIPrefabs/" + name;
-            var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(path));
+            var go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(path));
             var storyboard = go.GetComponent<Cyvavio.UI.Storyboard>();
             if (node != null) storyboard.SetAlternativeInitalNode(node);
             FrameLoop.Run(5);
@@ -407,7 +407,7 @@ namespace Cyvavio.Tests
             var nav = BootPlayerToHome().NavigationController;
             foreach (var button in new[] { "_SettingsButton", "_devButton", "FTUEButton" })
             {
-                UserTap(Part<UnityEngine.UI.Button>((Component)nav.VisibleViewController(), button));
+                UserTap(Part<UnityEngine.UI.Button>(nav.VisibleViewController(), button));
                 FrameLoop.Run(60);
             }
             var storyboard = Assert.IsType<FTUE_Storyboard>(nav.VisibleViewController());

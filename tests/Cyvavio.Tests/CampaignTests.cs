@@ -22,7 +22,7 @@ namespace Cyvavio.Tests
 
         ScenarioView OpenScenarioView()
         {
-            var presenter = (ViewController)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/_DesignPrefabs/Storyboard_Design_Prefabs/View 1_Design")).GetComponent<ViewController>();
+            var presenter = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/_DesignPrefabs/Storyboard_Design_Prefabs/View 1_Design")).GetComponent<ViewController>();
             var view = (ScenarioView)presenter.PresentModalViewController(Resources.Load<GameObject>("UIPrefabs/Dev/ScenarioView"));
             FrameLoop.Run(30);
             return view;
@@ -875,7 +875,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(TournamentLobby(5, 7, (0, me, ready)));
             FrameLoop.Run(60);
             _engine.Deliver(TournamentLobby(3, 7, (0, me, ready)));
-            var commander = (uint)_engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId;
+            var commander = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId;
             _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, commander));
             _engine.Deliver(PlayTests.Connected(1));
             var lobby = TournamentLobby(3, 7, (0, me, ready), (1, 1, ready));
@@ -990,7 +990,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(Lobby((0, me, inLobby)));
             _engine.Deliver(Lobby((0, me, inLobby))); // the module's game type selected
             // The engine seats the module's opponent.
-            var opponent = (uint)_engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId;
+            var opponent = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId;
             _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, opponent));
             _engine.Deliver(Lobby((0, me, inLobby), (1, 1, inLobby)));
             FrameLoop.Run(30);
@@ -1040,7 +1040,7 @@ namespace Cyvavio.Tests
             var me = ApplicationServices.PlayerService.MyPlayerId;
             var inLobby = Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby;
             _engine.Deliver(PlayTests.LobbyUpdate(19, (0, me, inLobby)));
-            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, (uint)_engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId));
+            _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId));
             _engine.Deliver(PlayTests.Connected(me));
             _engine.Deliver(PlayTests.Connected(1));
             _engine.Deliver(SkullAndGroundshockConnected(19, me, inLobby));
@@ -1079,7 +1079,7 @@ namespace Cyvavio.Tests
             Assert.False(buttons.Single(b => b.name == "_DecreaseScoreButton").interactable); // a new player's race opens on its lowest goal: a step up
             UserTap(buttons.Single(b => b.name == "_IncreaseScoreButton"));
             var select = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.selectGameType).selectGameType;
-            Assert.Equal(new[] { 6, 5 }, new[] { (int)select.gameTypeId, (int)select.valueToReach });
+            Assert.Equal(new[] { 6, 5 }, new[] { (int)select.gameTypeId, select.valueToReach });
             UserTap(buttons.Single(b => b.name == "_SelectButton"));
             FrameLoop.Run(60);
             var game = Assert.IsType<GameV2_Storyboard>(openPlay.VisibleViewController());
@@ -1209,7 +1209,7 @@ namespace Cyvavio.Tests
             var inLobby = Cyvavio.DriveEngine.GameService.ClientLobbyState.InLobby;
             _engine.Deliver(lobby(new[] { ((byte)0, me, inLobby) }));
             var seat = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI;
-            Assert.Equal(commanderId, (uint)seat.commanderId);
+            Assert.Equal(commanderId, seat.commanderId);
             _engine.Deliver(PlayTests.NewPlayer(1, type, commanderId));
             _engine.Deliver(PlayTests.Connected(1));
             _engine.Deliver(lobby(new[] { ((byte)0, me, inLobby), (seat.slotId, (byte)1, inLobby) }));
@@ -1548,7 +1548,7 @@ namespace Cyvavio.Tests
             FrameLoop.Run(60);
             _engine.Deliver(Lobby((0, me, ready, groundshock)));
             var campaign = Assert.IsType<sb_Campaign_ViewController>(nav.NavigationView.ViewController);
-            var commander = (uint)_engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId;
+            var commander = _engine.Sent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId;
             _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, commander));
             _engine.Deliver(PlayTests.Connected(1));
             _engine.Deliver(Lobby((0, me, ready, groundshock), (1, 1, ready, 0)));
@@ -1734,7 +1734,7 @@ namespace Cyvavio.Tests
             UserTap(modules[0].Button);
             HostedLobby(ToEngineMessage.Tag.createHostGame, 19);
             byte me = ApplicationServices.PlayerService.MyPlayerId;
-            var opponent = (uint)_engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId;
+            var opponent = _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.setSlotAI).setSlotAI.commanderId;
             _engine.Deliver(PlayTests.NewPlayer(1, Cyvavio.DriveEngine.GamePlayerType.Ai, opponent));
             _engine.Deliver(PlayTests.Connected(me));
             _engine.Deliver(PlayTests.Connected(1));

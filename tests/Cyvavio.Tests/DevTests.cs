@@ -441,7 +441,7 @@ namespace Cyvavio.Tests
             var nav = home.NavigationController;
             UserTap(Part<Button>(home, "_SettingsButton"));
             FrameLoop.Run(60);
-            UserTap(Part<Button>((Component)nav.VisibleViewController(), "_devButton"));
+            UserTap(Part<Button>(nav.VisibleViewController(), "_devButton"));
             FrameLoop.Run(60);
             return Assert.IsType<AppSettingsDev_ViewController>(nav.VisibleViewController());
         }
@@ -480,7 +480,7 @@ namespace Cyvavio.Tests
         Cyvavio.Dev.SoundBoard_Root_ViewController OpenSoundBoard()
         {
             var nav = OpenAppSettingsDev().NavigationController;
-            UserTap(Part<Button>((Component)nav.VisibleViewController(), "DevSettingsButton"));
+            UserTap(Part<Button>(nav.VisibleViewController(), "DevSettingsButton"));
             FrameLoop.Run(60);
             var settings = Assert.IsType<Cyvavio.Dev.AppSettings_Dev_ViewController>(nav.VisibleViewController());
             UserTap(Part<Button>(settings, "SoundBoardButton"));
@@ -523,7 +523,7 @@ namespace Cyvavio.Tests
             try
             {
                 var nav = OpenAppSettingsDev().NavigationController;
-                UserTap(Part<Button>((Component)nav.VisibleViewController(), "DevSettingsButton"));
+                UserTap(Part<Button>(nav.VisibleViewController(), "DevSettingsButton"));
                 FrameLoop.Run(60);
                 var settings = Assert.IsType<Cyvavio.Dev.AppSettings_Dev_ViewController>(nav.VisibleViewController());
                 UserTap(Part<Button>(settings, "CarPoolButton"));
@@ -581,7 +581,7 @@ namespace Cyvavio.Tests
                     FrameLoop.Run(60);
                     var screen = nav.VisibleViewController();
                     Assert.IsType(b.screen, screen);
-                    Assert.Equal(b.lists, screen.GetComponentsInChildren<Cyvavio.Core.UI.ListView>().Select(l => (int)l.Count));
+                    Assert.Equal(b.lists, screen.GetComponentsInChildren<Cyvavio.Core.UI.ListView>().Select(l => l.Count));
                     UserTap(nav.NavigationBar.BackButton); // one step back: the boards list, over the dev settings still
                     FrameLoop.Run(60);
                     Assert.Same(board, nav.VisibleViewController());
@@ -985,7 +985,7 @@ namespace Cyvavio.Tests
             StandInSetDevFeaturesEnabled(1);
             var home = BootToHome();
             Press(home, "_SettingsButton");
-            Press((Component)home.NavigationController.VisibleViewController(), "_devButton");
+            Press(home.NavigationController.VisibleViewController(), "_devButton");
             var screen = Assert.IsType<AppSettingsDev_ViewController>(home.NavigationController.VisibleViewController());
             UserTap(screen.transform.Find("OverDevHomeButton").GetComponent<Button>());
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestMapFileUpdateAll);

@@ -302,7 +302,7 @@ namespace Cyvavio.Tests
             // "Continue" the next time: acknowledged.
             home.PerformSegueWithIdentifier("NotificationPrompt_Push");
             FrameLoop.Run(60);
-            UserTap(Part<Button>((Component)nav.VisibleViewController(), "_ContinueButton"));
+            UserTap(Part<Button>(nav.VisibleViewController(), "_ContinueButton"));
             FrameLoop.Run(60);
             Assert.IsType<Home_ViewController>(nav.VisibleViewController());
             Assert.Equal(1, PlayerPrefs.GetInt(NotificationPrompt_ViewController.ACKNOWLEDGED_PROMPT));

@@ -161,7 +161,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void RecordedGamesComeFromTheEngineAndAPickedOneIsPlayedBack()
         {
-            var presenter = (ViewController)Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/_DesignPrefabs/Storyboard_Design_Prefabs/View 1_Design")).GetComponent<ViewController>();
+            var presenter = Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/_DesignPrefabs/Storyboard_Design_Prefabs/View 1_Design")).GetComponent<ViewController>();
             var view = (PlaybackView)presenter.PresentModalViewController(Resources.Load<GameObject>("UIPrefabs/Dev/PlaybackView"));
             FrameLoop.Run(30);
             Assert.Contains(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.requestPlaybackList);

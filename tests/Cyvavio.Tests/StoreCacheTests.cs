@@ -89,7 +89,7 @@ namespace Cyvavio.Tests
 
             // The item shop presents its detail modal prefab and initializes it for buying.
             _engine.Deliver(Coins(40));
-            var modal = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/ItemDetailModal_VC"))).GetComponent<ItemDetailModal_VC>();
+            var modal = Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/ItemDetailModal_VC")).GetComponent<ItemDetailModal_VC>();
             modal.Initialize(item, ItemAction.Buy, 0);
             Assert.NotNull(Field<Transform>(modal, "_CardContainerTransform").GetComponentInChildren<ItemCard_View>());
             Assert.False(Field<OverdriveButton>(modal, "_BuyButton").interactable);
@@ -107,7 +107,7 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { vehicleDataUpdated = new VehicleDataUpdated(9, 5000, 6, 4000, 6000, 3, 1200, 0, 4) });
             _engine.Deliver(new FromEngineMessage { vehicleUpgradesUpdated = new VehicleUpgradesUpdated(9, new Upgrade[0]) });
             var item = new ItemShopItem(7, "boost", ItemShopType.Upgrade, 250);
-            var modal = ((GameObject)Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/ItemDetailModal_VC"))).GetComponent<ItemDetailModal_VC>();
+            var modal = Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/ItemDetailModal_VC")).GetComponent<ItemDetailModal_VC>();
             var equip = Field<OverdriveButton>(modal, "_EquipButton");
 
             modal.Initialize(item, ItemAction.Equip, 9);

@@ -107,7 +107,7 @@ namespace Cyvavio.Tests
             var home = BootPlayerToHome();
             engine.Deliver(PlayTests.NewPlayer(0, Cyvavio.DriveEngine.GamePlayerType.Host, 200));
             Tap(home, "_OpenPlayButton");
-            Tap((Component)home.NavigationController.VisibleViewController(), "_OpenPlayButton");
+            Tap(home.NavigationController.VisibleViewController(), "_OpenPlayButton");
             var openPlay = Assert.IsType<OpenPlayV2_Storyboard>(home.NavigationController.VisibleViewController());
             if (devRow.ContainsKey(mode))
             {

@@ -16,7 +16,7 @@ namespace Cyvavio.Tests
         {
             string path;
             Assert.True(new PrefabCache().TryGetPath("Sub-StoryboardNavCntr 1_Design", out path));
-            var go = (GameObject)Object.Instantiate(Resources.Load<GameObject>(path));
+            var go = Object.Instantiate(Resources.Load<GameObject>(path));
             FrameLoop.Step();
             return go.GetComponent<SubStoryboard1_Design>();
         }
@@ -153,7 +153,7 @@ namespace Cyvavio.Tests
         [Fact]
         public void ListViewBindsOneCellPerItemOfItsDataSource()
         {
-            var go = (GameObject)Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/ExListView"));
+            var go = Object.Instantiate(Resources.Load<GameObject>("UIPrefabs/ExListView"));
             FrameLoop.Step();
             var list = go.GetComponent<ListView>();
             Assert.Equal(20, list.Count);
