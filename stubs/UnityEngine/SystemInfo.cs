@@ -1,4 +1,4 @@
-// Stand-ins for the device facts the gamepad and dev screens read (SystemInfo, Screen.currentResolution),
+// Stand-ins for the device facts the app reads (SystemInfo, Screen.currentResolution),
 // taken from the machine this runs on; no graphics device is here, so its name is the one Unity reports
 // without one.
 namespace UnityEngine
