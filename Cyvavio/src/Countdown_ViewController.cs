@@ -64,9 +64,9 @@ public class Countdown_ViewController : ViewController {
 
     // Tour modes show the game type name; other modes show the goal with its value. With no game
     // type the text stays as it is.
-    if (_GameType != null && _GameType.GameTypeId != (uint)GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE &&
-        _GameType.GameTypeId != (uint)GameType.GAME_DEFINITION_ID_CRASHCOURSE &&
-        _GameType.GameTypeId != (uint)GameType.GAME_DEFINITION_ID_PRACTICE_MODE) {
+    if (_GameType != null && _GameType.GameTypeId != GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE &&
+        _GameType.GameTypeId != GameType.GAME_DEFINITION_ID_CRASHCOURSE &&
+        _GameType.GameTypeId != GameType.GAME_DEFINITION_ID_PRACTICE_MODE) {
       _GameInfoText.text = TextHelper.GameGoalString(_GameType, goalValue, true).ToUpper();
     } else if (_GameType != null) {
       _GameInfoText.text = Localization.Get(_GameType.Name);

@@ -95,7 +95,7 @@ public class GameModeDetailVC : ViewController
     SetGameType(GameMode);
 
     //disable mutators for mutator warehouse
-    if (GameMode.GameTypeId == (uint)GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE)
+    if (GameMode.GameTypeId == GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE)
     {
       DisableMutatorsUI();
     }
@@ -133,7 +133,7 @@ public class GameModeDetailVC : ViewController
 
     //-Timed Mode
     //-Reconfigure mutator button to use Parade modal, init parade
-    if (GameMode.GameTypeId == (uint)GameType.GAME_DEFINITION_ID_PARADE)
+    if (GameMode.GameTypeId == GameType.GAME_DEFINITION_ID_PARADE)
     {
       // Timed mode swaps the modifiers button from the mutator modal to the parade modal; every
       // listener is removed first.
@@ -267,7 +267,7 @@ public class GameModeDetailVC : ViewController
 
   private void EvaluateAboutButtonDisplay()
   {
-    if (GameMode.GameTypeId == (uint)GameType.GAME_DEFINITION_ID_TAKEOVER)
+    if (GameMode.GameTypeId == GameType.GAME_DEFINITION_ID_TAKEOVER)
     {
       _AboutButton.gameObject.SetActive(true);
       // Remove before add so repeated transitions keep one listener.

@@ -71,7 +71,7 @@ public partial class GameModeSelectVC : Cyvavio.Core.UI.Navigation.ViewControlle
   private void DevSelectParadeMode()
   {
     ClearMutators();
-    _GameMode = GameType.GetGameType((uint)GameType.GAME_DEFINITION_ID_PARADE);
+    _GameMode = GameType.GetGameType(GameType.GAME_DEFINITION_ID_PARADE);
     NavigateToGameDetails(_GameMode);
   }
 
@@ -79,7 +79,7 @@ public partial class GameModeSelectVC : Cyvavio.Core.UI.Navigation.ViewControlle
   private void DevSelectSDKMode()
   {
     ClearMutators();
-    _GameMode = GameType.GetGameType((uint)GameType.GAME_DEFINITION_ID_SDK);
+    _GameMode = GameType.GetGameType(GameType.GAME_DEFINITION_ID_SDK);
     NavigateToGameDetails(_GameMode);
   }
 
@@ -87,7 +87,7 @@ public partial class GameModeSelectVC : Cyvavio.Core.UI.Navigation.ViewControlle
   private void DevSelectTakeOver()
   {
     ClearMutators();
-    _GameMode = GameType.GetGameType((uint)GameType.GAME_DEFINITION_ID_TAKEOVER);
+    _GameMode = GameType.GetGameType(GameType.GAME_DEFINITION_ID_TAKEOVER);
     PerformSegueWithIdentifier("Push");
   }
 
@@ -95,7 +95,7 @@ public partial class GameModeSelectVC : Cyvavio.Core.UI.Navigation.ViewControlle
   private void DevSelectPracticeMode()
   {
     ClearMutators();
-    _GameMode = GameType.GetGameType((uint)GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE);
+    _GameMode = GameType.GetGameType(GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE);
     PerformSegueWithIdentifier("Push");
   }
 
@@ -103,14 +103,14 @@ public partial class GameModeSelectVC : Cyvavio.Core.UI.Navigation.ViewControlle
   private void DevSelectCrashCourse()
   {
     ClearMutators();
-    _GameMode = GameType.GetGameType((uint)GameType.GAME_DEFINITION_ID_CRASHCOURSE);
+    _GameMode = GameType.GetGameType(GameType.GAME_DEFINITION_ID_CRASHCOURSE);
     NavigateToGameDetails(_GameMode);
   }
 
   [DevButton("Complete TruckPractice")]
   private void DevSetTruckPracticeCompleted()
   {
-    ApplicationServices.ProfileService.AddTrainingModuleAsCompleted((uint)GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE);
+    ApplicationServices.ProfileService.AddTrainingModuleAsCompleted(GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE);
   }
 
   [DevButton("Pure Race")]
@@ -126,7 +126,7 @@ public partial class GameModeSelectVC : Cyvavio.Core.UI.Navigation.ViewControlle
 
     ApplicationServices.GameService.SendSetMutatorState(GameUIData.mutatorData, true);
 
-    _GameMode = GameType.GetGameType((uint)GameType.GAME_DEFINITION_ID_PURERACE);
+    _GameMode = GameType.GetGameType(GameType.GAME_DEFINITION_ID_PURERACE);
     NavigateToGameDetails(_GameMode);
   }
 
@@ -165,13 +165,13 @@ public partial class GameModeSelectVC : Cyvavio.Core.UI.Navigation.ViewControlle
   {
     // Practice completion is read before branching so the Takeover checks below use the current
     // profile state.
-    bool isTakeDetectComplete = ApplicationServices.ProfileService.GetLocalProfile().IsTrainingModuleCompleted((uint)GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE);
+    bool isTakeDetectComplete = ApplicationServices.ProfileService.GetLocalProfile().IsTrainingModuleCompleted(GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE);
     // A locked mode only logs; nothing is presented and no navigation happens.
     if (isLocked)
     {
       DAS.Info("GameModeSelect_ViewController.ReceivedDidSelectGameType.GameModeIsLocked", Localization.Get(gameMode.Name));
     }
-    else if (gameMode.GameTypeId == (uint)GameType.GAME_DEFINITION_ID_TAKEOVER && !isTakeDetectComplete)
+    else if (gameMode.GameTypeId == GameType.GAME_DEFINITION_ID_TAKEOVER && !isTakeDetectComplete)
     {
       //display NUXTruckDetect modal with slides
       GameObject truckDetectObj = UnityEngine.Object.Instantiate(_TakeDetectNuxPrefab);
@@ -183,7 +183,7 @@ public partial class GameModeSelectVC : Cyvavio.Core.UI.Navigation.ViewControlle
 
       PresentModalViewController(vc);
     }
-    else if (gameMode.GameTypeId == (uint)GameType.GAME_DEFINITION_ID_TAKEOVER && (!CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.HasSeenTakeoverNux) || CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.HasSeenTakeoverNux, 0) == 0))
+    else if (gameMode.GameTypeId == GameType.GAME_DEFINITION_ID_TAKEOVER && (!CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.HasSeenTakeoverNux) || CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.HasSeenTakeoverNux, 0) == 0))
     {
       // present takeover slides
       GameObject obj = UnityEngine.Object.Instantiate(_TakeoverNuxPrefab);
@@ -241,7 +241,7 @@ public partial class GameModeSelectVC : Cyvavio.Core.UI.Navigation.ViewControlle
   {
     CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.HasSeenTakeoverNux, 1);
     viewController.OnDisabledEvent -= OnTakeoverSlidesClosed;
-    NavigateToGameDetails(GameType.GetGameType((uint)GameType.GAME_DEFINITION_ID_TAKEOVER));
+    NavigateToGameDetails(GameType.GetGameType(GameType.GAME_DEFINITION_ID_TAKEOVER));
   }
 
   private void OnTruckDetectPracticeButton(TruckDetect_ViewController vc)
@@ -259,13 +259,13 @@ public partial class GameModeSelectVC : Cyvavio.Core.UI.Navigation.ViewControlle
     {
       //create the alert modal
       AlertView alertViewInstance = AlertView.CreateInstance("lobbyTeardown.lobbyTooBig.title", "lobbyTeardown.hostDisband.message");
-      alertViewInstance.SetButtonOne("cyvavioButton.confirm", () => NavigateToGameDetails(GameType.GetGameType((uint)GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE)));
+      alertViewInstance.SetButtonOne("cyvavioButton.confirm", () => NavigateToGameDetails(GameType.GetGameType(GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE)));
       alertViewInstance.SetCancelButton("cyvavioButton.cancel", null);
       alertViewInstance.ShowAlertView(gameObject);
     }
     else
     {
-      NavigateToGameDetails(GameType.GetGameType((uint)GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE));
+      NavigateToGameDetails(GameType.GetGameType(GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE));
     }
   }
 

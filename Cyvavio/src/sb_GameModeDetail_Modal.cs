@@ -126,7 +126,7 @@ public class sb_GameModeDetail_Modal : ViewController {
 
         // Parade data is loaded and sent to the game service as soon as a Parade mode is shown,
         // before any Select.
-        if( GameMode.GameTypeId ==(uint)GameType.GAME_DEFINITION_ID_PARADE ) {
+        if( GameMode.GameTypeId ==GameType.GAME_DEFINITION_ID_PARADE ) {
             InitParadeData();
         }
 
@@ -169,7 +169,7 @@ public class sb_GameModeDetail_Modal : ViewController {
     }
 
     private void EvaluateAboutButtonDisplay() {
-        if( GameMode.GameTypeId ==(uint)GameType.GAME_DEFINITION_ID_TAKEOVER ) {
+        if( GameMode.GameTypeId ==GameType.GAME_DEFINITION_ID_TAKEOVER ) {
             _AboutButton.gameObject.SetActive( true );
             // The listener is added each time SetGameType runs for a takeover mode, so repeated
             // calls stack handlers.
