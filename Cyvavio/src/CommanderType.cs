@@ -350,7 +350,7 @@ public class CommanderType
             var modelIds = Cyvavio.Models.VehiclePool.ModelIds;
             foreach (var modelId in modelIds)
             {
-                var vehicleType = Cyvavio.Models.Vehicle.GetVehicleType((byte)modelId);
+                var vehicleType = Cyvavio.Models.Vehicle.GetVehicleType(modelId);
 
                 if (vehicleType.vehicleClass == vehicleClass && allowedVehicels.Contains(vehicleType.name))
                 {

@@ -98,7 +98,7 @@ public class CrashCourseConfig : OpenPlayConfig {
       // Both are required: the host must have an OverDrive vehicle, and the default crash-course
       // commander must have any vehicle.
       bool hostSelected = Match.Slots.Any(s => s.IsHost && s.HasVehicle && s.Vehicle.IsOverDrive);
-      bool commanderSelected = Match.Slots.Any(s => s.IsCommander && s.CommanderID == (uint)CommanderType.COMMANDER_CRASHCOURSE_DEFAULT && s.HasVehicle);
+      bool commanderSelected = Match.Slots.Any(s => s.IsCommander && s.CommanderID == CommanderType.COMMANDER_CRASHCOURSE_DEFAULT && s.HasVehicle);
       return hostSelected && commanderSelected;
     }
   }
@@ -137,16 +137,16 @@ public class CrashCourseConfig : OpenPlayConfig {
           });
 
         // Add a commander only if one isn't already present.
-        if (!Match.Slots.Any(s => s.IsCommander && s.CommanderID == (uint)CommanderType.COMMANDER_CRASHCOURSE_DEFAULT)) {
+        if (!Match.Slots.Any(s => s.IsCommander && s.CommanderID == CommanderType.COMMANDER_CRASHCOURSE_DEFAULT)) {
           // Skipping this when the commander is present avoids adding a duplicate.
-          grp.AddRequest(new AddCommanderRequest((uint)CommanderType.COMMANDER_CRASHCOURSE_DEFAULT));
+          grp.AddRequest(new AddCommanderRequest(CommanderType.COMMANDER_CRASHCOURSE_DEFAULT));
         }
 
         // If any human players or commanders other than the one provided are present, remove them.
         Match.Slots.Where(s => s.IsPlayer && !s.IsHost).ToList().ForEach(s => {
           grp.AddRequest(new RemoveSlotRequest(s.SlotID));
         });
-        Match.Slots.Where(s => s.IsCommander && s.CommanderID != (uint)CommanderType.COMMANDER_CRASHCOURSE_DEFAULT).ToList().ForEach(s => {
+        Match.Slots.Where(s => s.IsCommander && s.CommanderID != CommanderType.COMMANDER_CRASHCOURSE_DEFAULT).ToList().ForEach(s => {
           grp.AddRequest(new RemoveSlotRequest(s.SlotID));
         });
 

@@ -23,7 +23,7 @@ public class MutatorCellBinding : ListViewCellBinding {
 
     
     MutatorListViewCell cell = listCell as MutatorListViewCell;
-    MutatorUIData inputMutator = (MutatorUIData)mutator as MutatorUIData;
+    MutatorUIData inputMutator = (MutatorUIData)mutator;
 
     cell.mutatorName.text = Localization.Get(inputMutator.mutatorNameKey);
     cell.mutatorDescription.text = Localization.Get(inputMutator.mutatorDescriptionKey);

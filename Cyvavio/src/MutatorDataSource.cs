@@ -109,7 +109,7 @@ public class MutatorDataSource : DataSource {
   /// </param>
   public override object ObjectAtIndexPath(IndexPath indexPath) {
     // Indexes the list directly, so Item must be below NumberOfItems.
-    return _mutatorDataList[(int)indexPath.Item] as object;
+    return _mutatorDataList[(int)indexPath.Item];
   }
 
   #endregion

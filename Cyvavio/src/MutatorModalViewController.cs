@@ -69,7 +69,7 @@ public class MutatorModalViewController : ViewController {
 
     DAS.Event("lobby.open_play.toggle_mutator", cell.mutatorName.text, context);
 
-    MutatorUIData data = (MutatorUIData)mutator as MutatorUIData;
+    MutatorUIData data = (MutatorUIData)mutator;
 
 
     // The toggle flips locally at once. The lobby's mutator state changes only through this

@@ -20,7 +20,7 @@ public class ParadeCellBinding : ListViewCellBinding {
     }
 
     ParadeListViewCell cell = listCell as ParadeListViewCell;
-    ParadeUIData inputParade = (ParadeUIData)paradeSetting as ParadeUIData;
+    ParadeUIData inputParade = (ParadeUIData)paradeSetting;
 
     cell.settingName.text = inputParade.paradeNameKey;
     cell.settingDescription.text = inputParade.paradeDescriptionKey;

@@ -68,16 +68,16 @@ public class PracticeModuleConfig : OpenPlayConfig {
           });
 
         // Add the correct commander only if one isn't already present.
-        if (!Match.Slots.Any(s => s.IsCommander && s.CommanderID == (uint)_Training.Opponent)) {
+        if (!Match.Slots.Any(s => s.IsCommander && s.CommanderID == _Training.Opponent)) {
           // The opponent is added only if missing, so reconfiguring does not duplicate it.
-          grp.AddRequest(new AddCommanderRequest((uint)_Training.Opponent));
+          grp.AddRequest(new AddCommanderRequest(_Training.Opponent));
         }
 
         // If any human players or commanders other than the one provided are present, remove them.
         Match.Slots.Where(s => s.IsPlayer && !s.IsHost).ToList().ForEach(s => {
           grp.AddRequest(new RemoveSlotRequest(s.SlotID));
         });
-        Match.Slots.Where(s => s.IsCommander && s.CommanderID != (uint)_Training.Opponent).ToList().ForEach(s => {
+        Match.Slots.Where(s => s.IsCommander && s.CommanderID != _Training.Opponent).ToList().ForEach(s => {
           grp.AddRequest(new RemoveSlotRequest(s.SlotID));
         });
 

@@ -46,7 +46,7 @@ public class ResultsVC : ViewController
 	{
 		base.DidTransitionIn();
 
-		ResultsPlaceView placeView = _PlaceView as ResultsPlaceView;
+		ResultsPlaceView placeView = _PlaceView;
 
 		GameType gameType = GameType.GetGameType(_Match.GameModeID);
 		GamePlayerData localPlayerData = _Match.LocalSlot.GamePlayerData;

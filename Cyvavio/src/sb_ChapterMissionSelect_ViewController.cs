@@ -148,7 +148,7 @@ public class sb_ChapterMissionSelect_ViewController : ViewController {
     _CommanderName.text = cell.CommanderName;
 
     // clean stars from board
-    Transform selectedStarsParent = _StarsEarnedComponent.transform as Transform;
+    Transform selectedStarsParent = _StarsEarnedComponent.transform;
 
     // The one stars widget moves under the selected cell at 23 units up, with scale reset after
     // reparenting.

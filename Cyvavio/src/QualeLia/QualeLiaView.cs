@@ -30,7 +30,7 @@ namespace QualeLia
         return;
       }
       ScrollRect scrollRect = GetComponentInChildren<ScrollRect>();
-      Transform content = (scrollRect != null && scrollRect.content != null) ? (Transform)scrollRect.content : transform;
+      Transform content = (scrollRect != null && scrollRect.content != null) ? scrollRect.content : transform;
       int rows = dataSource.GetNumberOfRowsForListView(this);
       for (int row = 0; row < rows; row++)
       {

@@ -2016,9 +2016,9 @@ namespace Cyvavio.DriveEngine
             // 1. For example, with slices at 0.33 and 0.66, a Percent of 0.5 gives 0.66 and 0.8
             // gives 1.
             if (Energy.Percent <= Energy.MaxFirstSlice) {
-                Energy.RelativeMaxFillAmount = (float) Energy.MaxFirstSlice;
+                Energy.RelativeMaxFillAmount = Energy.MaxFirstSlice;
             } else if (Energy.Percent <= Energy.MaxSecondSlice) {
-                Energy.RelativeMaxFillAmount = (float) Energy.MaxSecondSlice;
+                Energy.RelativeMaxFillAmount = Energy.MaxSecondSlice;
             } else {
                 Energy.RelativeMaxFillAmount = 1;
             }          
