@@ -354,7 +354,7 @@ public class GameLobbyData
     }
 
     /// <summary>
-    /// Returns true early when player data is missing, the player type is not 0, or more than two
+    /// Returns true early when player data is missing, the player type is not Host, or more than two
     /// players are seated. Otherwise true if any commander prefers this game definition; false if
     /// commanders exist and none prefer it; true if there are no commanders.
     /// </summary>
@@ -376,7 +376,7 @@ public class GameLobbyData
        {
            return true;
        }
-       if (playerData.PlayerType != (byte)0)
+       if (playerData.PlayerType != Cyvavio.DriveEngine.GamePlayerType.Host)
        {
            return true;
        }
@@ -433,7 +433,7 @@ public class GameLobbyData
         {
             return true;
         }
-        if (playerData.PlayerType != (byte)0)
+        if (playerData.PlayerType != Cyvavio.DriveEngine.GamePlayerType.Host)
         {
             return true;
         }

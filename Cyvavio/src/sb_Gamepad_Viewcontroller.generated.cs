@@ -41,7 +41,7 @@ public class sb_Gamepad_ViewController : OverdriveViewController {
     // Dev-only takeover request, sent only when the lobby's game definition is 14.
     uint gameDefinitionId = SceneDirector.Instance.Context.Lobby.LobbyData.GameDefinitionId;
 
-    if (gameDefinitionId == 14) { // Takeover's GameDefinitionId
+    if (gameDefinitionId == GameType.GAME_DEFINITION_ID_TAKEOVER) {
       Cyvavio.ApplicationServices.GameService.SendRequestDevTakeover(SceneDirector.Instance.Context.Lobby.LobbyData.LocalPlayer.GamePlayerId);
     }
 
