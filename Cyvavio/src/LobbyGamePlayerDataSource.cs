@@ -86,7 +86,7 @@ public class LobbyGamePlayerDataSource : DataSource {
       if (data.PlayerTeam.TeamId == _teamID || !_teamList)
         _SortedPlayerData.Add(data);
     }
-    // Remove any players no longer in the player service (MOJO-16340, MOJO-15338)
+    // Remove any players no longer in the player service
     _SortedPlayerData.RemoveAll(gp => PlayerService.GetPlayer(gp.GamePlayerId) == null);
 
     // Rows follow slot order.
