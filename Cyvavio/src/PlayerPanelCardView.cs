@@ -5,7 +5,6 @@ using UnityEngine.UI;
 /// <summary>
 /// One player's card in the versus columns (Versus_SubVC): the slot's player name, set flush to
 /// the side of the column the card sits in (left column left, right column right).
-/// Written from its caller, Versus_SubVC.
 /// </summary>
 public class PlayerPanelCardView : MonoBehaviour
 {
