@@ -261,7 +261,7 @@ public class Lobby {
 
   public void SetCommander(uint commanderId, byte slotId, GamePlayerType playerType = GamePlayerType.Ai) {
     if (NO_PLAYER_ID == slotId) {
-      // NO_PLAYER_ID stands for Slot.FIRST.
+      // NO_PLAYER_ID stands for the first slot.
       slotId = 0;
     }
     ApplicationServices.GameService.SendSetSlotAI(commanderId, slotId, playerType);
