@@ -1,7 +1,6 @@
 // The app side of the audio engine in the DriveEngine plug-in, as GameAudioClient calls it: it posts
 // events, music states and parameters to the engine as AudioMessageUnion messages and hands each
-// AudioCallback the engine sends back to the handler registered for its callback id. No file of the
-// project holds it; written from its caller (GameAudioClient.cs) and the Multiplexer messages.
+// AudioCallback the engine sends back to the handler registered for its callback id.
 using System.Collections.Generic;
 using Cyvavio.AudioEngine.Multiplexer;
 using Cyvavio.AudioMetaData;

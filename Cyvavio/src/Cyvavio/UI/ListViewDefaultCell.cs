@@ -1,7 +1,6 @@
 // The plain list cell that the developer lists (the sound board, the item list) bind: a title, a
 // background that shows whether the cell is selected, a button over the whole cell and an optional
-// thumbnail. No file of the project holds it; written from its callers (Cyvavio/Dev/*_CellBinding.cs,
-// SoundboardCommanderVO.cs), which set only these members.
+// thumbnail.
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.Core.UI;

@@ -1,7 +1,6 @@
 // The Cyvavio.AudioEngine.Multiplexer messages that the engine message unions carry (FromEngineMessage,
-// PlayerMessage, AudioMessageUnion, the base-station unions). No file of the project holds them; they
-// are written like the area's other CLAD messages (AudioCallbackDuration.cs beside this file), with
-// the fields that the audio enums of Cyvavio.AudioMetaData and this namespace name.
+// PlayerMessage, AudioMessageUnion, the base-station unions), laid out like the area's other CLAD
+// messages (AudioCallbackDuration.cs beside this file).
 using System;
 using System.IO;
 
