@@ -256,7 +256,7 @@ namespace Cyvavio.Dev {
     protected override void DidTransitionIn() {
       base.DidTransitionIn();
 
-      // EDIT-49473 - Force unhide the nav bar and back button
+      // Force unhide the nav bar and back button
       NavigationController.NavigationBarHidden = false;
       NavigationController.NavigationBar.BackButtonHidden = false;
     }
