@@ -4,8 +4,6 @@ using UnityEngine.UI;
 using Cyvavio.UI;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.Core.UI;
-using Cyvavio.Core.UI.Navigation;
 
 namespace Cyvavio.Dev {
   /// <summary>
