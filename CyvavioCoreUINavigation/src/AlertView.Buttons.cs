@@ -21,7 +21,7 @@ namespace Cyvavio.Core.UI.Navigation
         Debug.LogError("AlertView.CreateInstance: no prefab " + AlertViewPrefabPath);
         return null;
       }
-      GameObject instance = (GameObject)Instantiate(prefab);
+      GameObject instance = Instantiate(prefab);
       AlertView alert = instance.GetComponent<AlertView>();
       alert.Title = title;
       alert.Message = message;

@@ -16,7 +16,7 @@ namespace Cyvavio.Core.UI.Navigation
         Debug.LogError("NavigationController.PrefabInstanceAtStackPrefabListIndex: " + name + " lists no prefab at " + index);
         return null;
       }
-      GameObject instance = (GameObject)Instantiate(_StackPrefabList[index]);
+      GameObject instance = Instantiate(_StackPrefabList[index]);
       return instance.GetComponent<ViewController>();
     }
   }

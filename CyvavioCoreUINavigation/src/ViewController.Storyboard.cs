@@ -134,7 +134,7 @@ namespace Cyvavio.Core.UI.Navigation
         Debug.LogError("ViewController.PresentModalViewController: null prefab");
         return null;
       }
-      GameObject instance = (GameObject)Instantiate(prefab);
+      GameObject instance = Instantiate(prefab);
       ViewController vc = instance.GetComponent<ViewController>();
       if (vc == null)
       {

@@ -71,7 +71,7 @@ namespace Cyvavio.Core.UI
       get
       {
         ScrollRect scrollRect = ScrollRect;
-        return (scrollRect != null && scrollRect.content != null) ? (Transform)scrollRect.content : transform;
+        return (scrollRect != null && scrollRect.content != null) ? scrollRect.content : transform;
       }
     }
 
@@ -110,7 +110,7 @@ namespace Cyvavio.Core.UI
         ListViewCell cell = binding != null ? binding.CreateCellInstanceForIndexPath(indexPath) : null;
         if (cell == null && CellPrefab != null)
         {
-          cell = ((GameObject)Instantiate(CellPrefab)).GetComponent<ListViewCell>();
+          cell = Instantiate(CellPrefab).GetComponent<ListViewCell>();
         }
         if (cell == null)
         {

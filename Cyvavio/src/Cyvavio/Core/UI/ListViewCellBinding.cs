@@ -90,7 +90,7 @@ namespace Cyvavio.Core.UI
     {
       if (_ListView == null || _ListView.CellPrefab == null)
         return null;
-      GameObject instance = (GameObject)Instantiate(_ListView.CellPrefab);
+      GameObject instance = Instantiate(_ListView.CellPrefab);
       return instance.GetComponent<ListViewCell>();
     }
   }
