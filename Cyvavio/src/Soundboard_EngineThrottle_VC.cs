@@ -190,10 +190,10 @@ public class Soundboard_EngineThrottle_VC : ViewController
 
     // ColorBlock is a struct, so it must be copied, changed and assigned back; editing colors in
     // place would have no effect.
-    ColorBlock colors = ((Selectable)_StartStopButton).colors;
+    ColorBlock colors = _StartStopButton.colors;
     colors.highlightedColor = clear;
     colors.normalColor = clear;
-    ((Selectable)_StartStopButton).colors = colors;
+    _StartStopButton.colors = colors;
     SendThrottleModeMsg(_mode);
   }
 
@@ -221,10 +221,10 @@ public class Soundboard_EngineThrottle_VC : ViewController
     // Every press flips the state and sends Enter or Exit, so the button colour and the engine's
     // multi-curve state stay paired only as long as every press is delivered.
     _LongCurveEnabled = !_LongCurveEnabled;
-    ColorBlock colors = ((Selectable)_LongCurveButton).colors;
+    ColorBlock colors = _LongCurveButton.colors;
     colors.normalColor = !_LongCurveEnabled ? Color.white : Color.red;
     colors.highlightedColor = !_LongCurveEnabled ? Color.white : Color.red;
-    ((Selectable)_LongCurveButton).colors = colors;
+    _LongCurveButton.colors = colors;
     SendActionMessage(!_LongCurveEnabled ? ThrottleAction.ExitMultiCurve : ThrottleAction.EnterMultiCurve);
   }
 
@@ -236,10 +236,10 @@ public class Soundboard_EngineThrottle_VC : ViewController
   private void OnTractorBeam()
   {
     _TractorBeamEnabeld = !_TractorBeamEnabeld;
-    ColorBlock colors = ((Selectable)_UseWeaponButton).colors;
+    ColorBlock colors = _UseWeaponButton.colors;
     colors.normalColor = !_TractorBeamEnabeld ? Color.white : Color.red;
     colors.highlightedColor = !_TractorBeamEnabeld ? Color.white : Color.red;
-    ((Selectable)_UseWeaponButton).colors = colors;
+    _UseWeaponButton.colors = colors;
     SendActionMessage(!_TractorBeamEnabeld ? ThrottleAction.Weapon_Stop : ThrottleAction.Weapon_Start);
   }
 
@@ -260,10 +260,10 @@ public class Soundboard_EngineThrottle_VC : ViewController
     // While the brake is on, the slider is disabled and reset to 0.
     _ThrottleSlider.enabled = !_BrakeEnabled;
     _BrakeButtonLabel.text = !_BrakeEnabled ? "Brake OFF" : "Brake ON";
-    ColorBlock colors = ((Selectable)_BrakeButton).colors;
+    ColorBlock colors = _BrakeButton.colors;
     colors.normalColor = !_BrakeEnabled ? Color.white : Color.red;
     colors.highlightedColor = !_BrakeEnabled ? Color.white : Color.red;
-    ((Selectable)_BrakeButton).colors = colors;
+    _BrakeButton.colors = colors;
     // Setting the slider value fires OnThrottleChanged, so a zero throttle message is sent before
     // the brake message.
     _ThrottleSlider.value = 0.0f;
@@ -307,7 +307,7 @@ public class Soundboard_EngineThrottle_VC : ViewController
   private void SetThrottleSpeed(float speed)
   {
     // The label shows three decimals; for example 0.5 is shown as "0.500".
-    _ThrottleValueLabel.text = string.Format("{0:0.000}", (object)speed);
+    _ThrottleValueLabel.text = string.Format("{0:0.000}", speed);
     ToEngineMessage aMessage = new ToEngineMessage();
     aMessage.soundboardMessageUnion = new SoundboardMessageUnion();
     aMessage.soundboardMessageUnion.throttleSetSpeedMessage = new ThrottleSetSpeedMessage(speed);

@@ -3,7 +3,6 @@ using Cyvavio.UI;
 using Cyvavio.Core.UI;
 using System;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Cyvavio.Dev
@@ -28,14 +27,14 @@ namespace Cyvavio.Dev
       // Cells are reused, so old listeners are cleared first; otherwise one press would fire the
       // actions of earlier bindings.
       viewDefaultCell.CellButton.onClick.RemoveAllListeners();
-      viewDefaultCell.CellButton.onClick.AddListener((UnityAction)(() =>
+      viewDefaultCell.CellButton.onClick.AddListener(() =>
       {
         // The action is read when the button is pressed, so an action assigned after binding still
         // takes effect.
         if (DidPressCellAction == null)
           return;
         DidPressCellAction(enumEvent, idxPath);
-      }));
+      });
     }
 
     public override void OnUnbindListViewCell(ListViewCell cell, IndexPath indexPath)

@@ -26,9 +26,9 @@ namespace Cyvavio.Dev
       set
       {
         _EnumType = value;
-        _EnumEventList = (List<object>)null;
+        _EnumEventList = null;
         // A type that is not an enum makes Enum.GetValues throw; a null type throws as well.
-        _EnumEventList = new List<object>((IEnumerable<object>)System.Enum.GetValues(_EnumType).Cast<object>().ToList<object>());
+        _EnumEventList = new List<object>(System.Enum.GetValues(_EnumType).Cast<object>().ToList<object>());
         // Listeners are notified on every set, even when the type has not changed.
         DataDidUpdate();
       }
@@ -45,7 +45,7 @@ namespace Cyvavio.Dev
     public override object ObjectAtIndexPath(IndexPath indexPath)
     {
       if (_EnumEventList == null)
-        return (object)null;
+        return null;
       return _EnumEventList[(int)indexPath.Item];
     }
   }

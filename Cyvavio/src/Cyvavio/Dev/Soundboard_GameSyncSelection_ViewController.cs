@@ -64,7 +64,7 @@ namespace Cyvavio.Dev
           Debug.LogWarning("Select " + groupName + " " + stateIdx);
 
           // Create Game Sync Group State Select
-          Soundboard_GameSyncStateSelect_ViewController stateSelectVC = Instantiate(_StateSelectVC) as Soundboard_GameSyncStateSelect_ViewController;
+          Soundboard_GameSyncStateSelect_ViewController stateSelectVC = Instantiate(_StateSelectVC);
           // The picked index is written back to the data source, which refreshes the row for the
           // captured group name.
           stateSelectVC.DidUpdateStateIndex = (int idx) => {

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvavio.UI;
@@ -20,19 +19,19 @@ namespace Cyvavio.Dev
     private void Start()
     {
       // Each list is optional. A missing one is skipped, and the other is still set up.
-      if ((UnityEngine.Object)_UIEventList != (UnityEngine.Object)null)
+      if (_UIEventList != null)
       {
         (_UIEventList.DataSource as Soundboard_Enum_DataSource).EnumType = typeof(GameEvent.GenericEvent);
-        (_UIEventList.CellBinding as Soundboard_Enum_CellBinding).DidPressCellAction = (Action<object, IndexPath>)((enumEvent, idxPath) =>
+        (_UIEventList.CellBinding as Soundboard_Enum_CellBinding).DidPressCellAction = (enumEvent, idxPath) =>
         {
           _UIEventList.SelectItemAtIndexPath(idxPath);
           Audio.GameAudioClient.PostUIEvent((GameEvent.GenericEvent)enumEvent);
-        });
+        };
       }
-      if (!((UnityEngine.Object)_MusicStateList != (UnityEngine.Object)null))
+      if (!(_MusicStateList != null))
         return;
       (_MusicStateList.DataSource as Soundboard_Enum_DataSource).EnumType = typeof(GameState.Musicstate);
-      (_MusicStateList.CellBinding as Soundboard_Enum_CellBinding).DidPressCellAction = (Action<object, IndexPath>)((enumEvent, idxPath) =>
+      (_MusicStateList.CellBinding as Soundboard_Enum_CellBinding).DidPressCellAction = (enumEvent, idxPath) =>
       {
         GameState.Musicstate aMusicstate = (GameState.Musicstate)enumEvent;
         // The Musicstate value whose underlying number is 0 is sent as Silent.
@@ -41,7 +40,7 @@ namespace Cyvavio.Dev
         _MusicStateList.SelectItemAtIndexPath(idxPath);
         // false and 0U are passed unchanged to SetMusicState.
         Audio.GameAudioClient.SetMusicState(aMusicstate, false, 0U);
-      });
+      };
     }
   }
 }

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Cyvavio.UI;
 using Cyvavio.Core.UI;
 using Cyvavio.Core.UI.Navigation;
 
@@ -73,14 +72,14 @@ namespace Cyvavio.Dev
     private void _SetEnumType()
     {
       // Nothing happens until the list, its data source and the enum type all exist.
-      if (!((UnityEngine.Object)this._VoList != (UnityEngine.Object)null) || !((UnityEngine.Object)this._VoList.DataSource != (UnityEngine.Object)null) || this._VoEmotionEnumType == null)
+      if (!(this._VoList != null) || !(this._VoList.DataSource != null) || this._VoEmotionEnumType == null)
         return;
       (this._VoList.DataSource as Soundboard_Enum_DataSource).EnumType = this._VoEmotionEnumType;
     }
 
     private void Start()
     {
-      if ((UnityEngine.Object)this._GameSyncVC != (UnityEngine.Object)null)
+      if (this._GameSyncVC != null)
       {
         // A fresh copy of the serialized prefab is created and placed in the right part of the
         // view, from 0.6 to 1 across and from 0 to 0.8 down.
@@ -90,9 +89,9 @@ namespace Cyvavio.Dev
         component.anchorMin = new Vector2(0.6f, 0.0f);
         component.anchorMax = new Vector2(1f, 0.8f);
       }
-      if ((UnityEngine.Object)this._VoList != (UnityEngine.Object)null)
+      if (this._VoList != null)
       {
-        (this._VoList.CellBinding as Soundboard_Enum_CellBinding).DidPressCellAction = (Action<object, IndexPath>)((enumEvent, idxPath) =>
+        (this._VoList.CellBinding as Soundboard_Enum_CellBinding).DidPressCellAction = (enumEvent, idxPath) =>
         {
           this._VoList.SelectItemAtIndexPath(idxPath);
           this._SelectedEnumEvent = enumEvent;
@@ -101,10 +100,10 @@ namespace Cyvavio.Dev
           if (enumEvent == null || this._CurrentButtonState == Soundboard_VO_ViewController.PlayButtonState.Stop)
             return;
           this.SetPlayStopButtonState(Soundboard_VO_ViewController.PlayButtonState.Play);
-        });
+        };
       }
       this._SetEnumType();
-      if (!((UnityEngine.Object)this._PlayStopButton != (UnityEngine.Object)null))
+      if (!(this._PlayStopButton != null))
         return;
       this._PlayStopButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.DidPressPlayStopButton));
       this.SetPlayStopButtonState(this._CurrentButtonState);
@@ -118,7 +117,7 @@ namespace Cyvavio.Dev
           // Play needs both a handler and a selected item. A press in Inactive does nothing.
           if (this.PlayVOAction == null || this._SelectedEnumEvent == null)
             break;
-          this.PlayVOAction((object)this._SelectedEnumEvent);
+          this.PlayVOAction(this._SelectedEnumEvent);
           break;
         case Soundboard_VO_ViewController.PlayButtonState.Stop:
           if (this.StopVOAction == null)

@@ -4,7 +4,6 @@ using Cyvavio.UI;
 using Cyvavio.Core.UI;
 using System;
 using UnityEngine;
-using UnityEngine.Events;
 
 namespace Cyvavio.Dev
 {
@@ -28,12 +27,12 @@ namespace Cyvavio.Dev
       IndexPath idxPath = indexPath;
       // Clears the listeners left from earlier bindings of this reused cell.
       viewDefaultCell.CellButton.onClick.RemoveAllListeners();
-      viewDefaultCell.CellButton.onClick.AddListener((UnityAction) (() =>
+      viewDefaultCell.CellButton.onClick.AddListener(() =>
       {
         if (DidPressCellAction == null)
           return;
         DidPressCellAction(aVehicle, idxPath);
-      }));
+      });
     }
 
     public override void OnUnbindListViewCell(ListViewCell cell, IndexPath indexPath)

@@ -1,7 +1,6 @@
 using Cyvavio.Models;
 using Cyvavio.UI;
 using Cyvavio.Core.UI;
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,10 +17,10 @@ namespace Cyvavio.Dev
     protected override void OnLoad()
     {
       base.OnLoad();
-      this._VehicleList = new List<Vehicle>((IEnumerable<Vehicle>)VehiclePool.PlaceholderVehicles.Values);
+      this._VehicleList = new List<Vehicle>(VehiclePool.PlaceholderVehicles.Values);
       // ModelIds are compared as ints in reverse order, so 12 comes before 3. Equal ids can end up
       // in any order.
-      this._VehicleList.Sort((Comparison<Vehicle>)((a, b) => ((int)b.ModelId).CompareTo((int)a.ModelId)));
+      this._VehicleList.Sort((a, b) => ((int)b.ModelId).CompareTo((int)a.ModelId));
     }
 
     public override uint NumberOfItems(uint section)
@@ -32,7 +31,7 @@ namespace Cyvavio.Dev
 
     public override object ObjectAtIndexPath(IndexPath indexPath)
     {
-      return (object)this._VehicleList[(int)indexPath.Item];
+      return this._VehicleList[(int)indexPath.Item];
     }
   }
 }
