@@ -14,7 +14,7 @@ public class EventSystemDragHelper : MonoBehaviour {
   private void Awake() {
     // For example, a 2160 px wide screen doubles the threshold and a 540 px one halves it; the int
     // cast truncates.
-    float widthScale = (float)Screen.width / (float)1080;
+    float widthScale = (float)Screen.width / 1080;
     _EventSystem.pixelDragThreshold = (int)(_EventSystem.pixelDragThreshold * widthScale);
   }
 }

@@ -207,7 +207,7 @@ public class NextPrevViewController : ViewController {
 
     // Example: with a width of 1080 and dir -1, the old slide goes to -1080 and the new slide
     // starts at 1080.
-    float xTarget_Current = _CanvasWidth * (float)dir;
+    float xTarget_Current = _CanvasWidth * dir;
     float xTarget_ToCenter = xTarget_Current * -1f;
 
     // A zero-length step places the incoming slide off screen at once. The old slide then leaves

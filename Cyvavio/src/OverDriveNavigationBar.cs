@@ -104,7 +104,7 @@ public class OverDriveNavigationBar : NavigationBar {
   private void SetBlade(GameLobbyData lobbyData) {
     // Two types are resolved: the raw one drives names and checks, and the UI one drives goal
     // text, colour and icon.
-    GameType gameType = GameType.GetGameType((uint)lobbyData.GameDefinitionId);
+    GameType gameType = GameType.GetGameType(lobbyData.GameDefinitionId);
     if (gameType == null) {
       return;
     }

@@ -539,11 +539,11 @@ public class OverdriveImage : CyvavioImage
                 // We assume the atlas box pitch matches the child container box pitch, so that
                 // neighboring images still expand into their own boxes after this /*super hacky*/
                 // adjustment--so we also don't need to change position.
-                var spriteRatioW = ((float) nativeSize.Value.x) / ((float) nativeMaxSize.Value.x);
+                var spriteRatioW = nativeSize.Value.x / nativeMaxSize.Value.x;
                 // Height-to-width ratio of this sprite, so the child keeps its aspect. Example:
                 // native 50x100 in an atlas of max width 200 under a 400-wide parent gives ratio
                 // 0.25, child width 100, height 200.
-                var spriteRatioH = ((float) nativeSize.Value.y) / ((float) nativeSize.Value.x);
+                var spriteRatioH = nativeSize.Value.y / nativeSize.Value.x;
                 var childSizeDelta = childRect.sizeDelta;
                 var parentSizeDelta = this.rectTransform.sizeDelta;
                 childSizeDelta.x = parentSizeDelta.x * spriteRatioW;

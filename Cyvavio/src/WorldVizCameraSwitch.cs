@@ -32,7 +32,7 @@ public class WorldVizCameraSwitch : MonoBehaviour
         bool wasEnabled = !WorldVizCameraBSScene.enabled;
         // Screen width in inches, with under 6 counted as small. For example, 1920 px at 400 dpi
         // is 4.8. A dpi of 0 gives infinity, so the large layout is used.
-        float width = (float)Screen.width / (float)Screen.dpi;
+        float width = (float)Screen.width / Screen.dpi;
         bool isSmallScreen = width < 6.0f;
 
         if (wasEnabled)

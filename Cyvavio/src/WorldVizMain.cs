@@ -55,10 +55,10 @@ public class WorldVizMain : MonoBehaviour {
         if(SystemInfo.graphicsDeviceVersion.StartsWith("OpenGL"))
         {
             DAS.Info("WorldVizMain.Start", "Initializing WorldViz with " + SystemInfo.graphicsDeviceVersion);
-            float width = (float)Screen.width;
+            float width = Screen.width;
             // The text viewport starts at full width and half height; for example, 1920x1080 gives
             // 1920x540.
-            float height = (float)Screen.height * 0.5f;
+            float height = Screen.height * 0.5f;
 
             retVal = UnityInitWorldViz(width, height);
             if(retVal)

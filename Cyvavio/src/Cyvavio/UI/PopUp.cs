@@ -49,7 +49,7 @@ namespace Cyvavio.UI
       // The cached prefab is deactivated before cloning, so every copy starts hidden until Show
       // runs.
       popUpTemp.SetActive(false);
-      var newPopUp = UnityEngine.Object.Instantiate(popUpTemp) as GameObject;
+      var newPopUp = UnityEngine.Object.Instantiate(popUpTemp);
       // Needs a GameObject tagged "RootCanvas" in the scene. Passing false keeps the prefab's
       // local layout, and last sibling draws it above earlier popups.
       var rootCanvasUI = GameObject.FindGameObjectWithTag("RootCanvas");
