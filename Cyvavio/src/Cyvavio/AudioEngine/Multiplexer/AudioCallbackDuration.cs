@@ -91,8 +91,8 @@ public class AudioCallbackDuration {
     Pack( writer );
   }
   public void Pack(BinaryWriter writer) {
-    writer.Write( (float)_duration );
-    writer.Write( (float)_estimatedDuration );
+    writer.Write( _duration );
+    writer.Write( _estimatedDuration );
     writer.Write( _audioNodeId );
     writer.Write( _isStreaming );
   } // Pack()
@@ -228,7 +228,7 @@ public class AudioCallbackMarker {
       _identifier = reader.ReadUInt32();
       _position = reader.ReadUInt32();
     {
-      int count = (int)(reader.ReadByte());
+      int count = reader.ReadByte();
       byte[] bytes = reader.ReadBytes( count );
       // A zero count produces "", so a label packed as null unpacks as an empty string.
       _labelTitle = Encoding.UTF8.GetString( bytes );

@@ -793,9 +793,9 @@ namespace Cyvavio.DriveEngine.Audio {
 			}
 			// Floats are written as 4-byte IEEE single precision in little-endian order. NaN and
 			// infinities pass through unchanged.
-			writer.Write( (float)_rtpcValue );
+			writer.Write( _rtpcValue );
 			writer.Write( _gameObjectId );
-			writer.Write( (float)_duration_ms );
+			writer.Write( _duration_ms );
 		}
 		
 		/// <summary>

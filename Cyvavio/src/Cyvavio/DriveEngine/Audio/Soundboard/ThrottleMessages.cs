@@ -375,7 +375,7 @@ namespace Cyvavio.DriveEngine.Audio.Soundboard {
       Pack(writer);
     }
     public void Pack(System.IO.BinaryWriter writer) {
-      writer.Write((float)_speed);
+      writer.Write(_speed);
     }
     /// <summary>
     /// This is one 4-byte single.
@@ -516,10 +516,10 @@ namespace Cyvavio.DriveEngine.Audio.Soundboard {
     /// has no padding.
     /// </summary>
     public void Pack(System.IO.BinaryWriter writer) {
-      writer.Write((float)_Rpm);
-      writer.Write((float)_Throttle);
+      writer.Write(_Rpm);
+      writer.Write(_Throttle);
       writer.Write(_Gear);
-      writer.Write((float)_Velocity);
+      writer.Write(_Velocity);
     }
     /// <summary>
     /// This is a fixed byte count and is not computed from the fields. It must change together with
@@ -643,8 +643,8 @@ namespace Cyvavio.DriveEngine.Audio.Soundboard {
     /// Must stay in the same order as Unpack.
     /// </summary>
     public void Pack(System.IO.BinaryWriter writer) {
-      writer.Write((float)_WindResistancePerVelocity);
-      writer.Write((float)_FrictionResistance);
+      writer.Write(_WindResistancePerVelocity);
+      writer.Write(_FrictionResistance);
     }
     /// <summary>
     /// Two floats at 4 bytes each make 8 bytes.
@@ -759,8 +759,8 @@ namespace Cyvavio.DriveEngine.Audio.Soundboard {
       Pack(writer);
     }
     public void Pack(System.IO.BinaryWriter writer) {
-      writer.Write((float)_Throttle);
-      writer.Write((float)_Brake);
+      writer.Write(_Throttle);
+      writer.Write(_Brake);
     }
     /// <summary>
     /// Two floats at 4 bytes each make 8 bytes.
