@@ -50,8 +50,7 @@ namespace Cyvavio.Core.Notifications {
 				// ArgumentOutOfRangeException; the year must be 1-9999, the month 1-12 and the day
 				// valid for that month. The result has an unspecified Kind and is compared against
 				// local DateTime.Now.
-				DateTime dt = new DateTime (DateYear, DateMonth, DateDay, DateHour, DateMinute, 0);
-				return dt;
+				return new DateTime (DateYear, DateMonth, DateDay, DateHour, DateMinute, 0);
 			}		
 		}
 

@@ -14,8 +14,7 @@ namespace Cyvavio.Core.UI.Components {
       // Passing the component type to the GameObject constructor adds the component at once, so
       // Awake and LoadAll run before Create returns.
       GameObject go = new GameObject("ThemeSystem", new Type[] { typeof(ThemeSystem) });
-      var c = go.GetComponent<ThemeSystem>();
-      return c;
+      return go.GetComponent<ThemeSystem>();
     }
 
     protected virtual void Initialize() {

@@ -62,8 +62,7 @@ public class StoryboardGraphJsonObj
   public static StoryboardGraphJsonObj Create(string jsonString)
   {
     // JsonUtility fills only public fields of [Serializable] types, and it uses no constructor.
-    StoryboardGraphJsonObj loadJson = JsonUtility.FromJson<StoryboardGraphJsonObj>( jsonString );
-    return loadJson;
+    return JsonUtility.FromJson<StoryboardGraphJsonObj>( jsonString );
   }
 
 }

@@ -85,8 +85,7 @@ namespace Cyvavio.Core.UI.Navigation
     {
       // Unlike the other paths, this reads the CanvasGroup from the controller itself rather than
       // from its View.
-      Animation destAnimation = new FadeAnimation(dest.GetComponent<CanvasGroup>(), 0f, 1f);
-      return destAnimation;
+      return new FadeAnimation(dest.GetComponent<CanvasGroup>(), 0f, 1f);
     }
   }
 }
