@@ -47,7 +47,7 @@ public class AccountLogin_ViewController : ViewController
     base.ViewDidLoad();
     this.LoginButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnLoginButtonPressed));
     this.ForgotPasswordButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnForgotPasswordButtonPressed));
-    ((UnityEngine.UI.Button) this.SavedDriversButton).onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnSavedDriversButtonPressed));
+    this.SavedDriversButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnSavedDriversButtonPressed));
     this.ErrorText.text = string.Empty;
     this.DriverNameInputField.onValueChanged.AddListener(new UnityEngine.Events.UnityAction<string>(this.DriverNameSelected));
     this.PasswordInputField.onValueChanged.AddListener(new UnityEngine.Events.UnityAction<string>(this.PasswordSelected));
@@ -62,11 +62,11 @@ public class AccountLogin_ViewController : ViewController
   protected override void UnregisterCallbacks()
   {
     ApplicationServices.AccountService.OnAccountLoginCallback -= new System.Action<AccountLoginCallback>(this.HandleAccountLoginCallback);
-    ((UnityEngine.Events.UnityEventBase) this.DriverNameInputField.onValueChanged).RemoveAllListeners();
-    ((UnityEngine.Events.UnityEventBase) this.PasswordInputField.onValueChanged).RemoveAllListeners();
-    ((UnityEngine.Events.UnityEventBase) this.LoginButton.onClick).RemoveAllListeners();
-    ((UnityEngine.Events.UnityEventBase) this.ForgotPasswordButton.onClick).RemoveAllListeners();
-    ((UnityEngine.Events.UnityEventBase) ((UnityEngine.UI.Button) this.SavedDriversButton).onClick).RemoveAllListeners();
+    this.DriverNameInputField.onValueChanged.RemoveAllListeners();
+    this.PasswordInputField.onValueChanged.RemoveAllListeners();
+    this.LoginButton.onClick.RemoveAllListeners();
+    this.ForgotPasswordButton.onClick.RemoveAllListeners();
+    this.SavedDriversButton.onClick.RemoveAllListeners();
   }
 
   private void DriverNameSelected(string s)
@@ -98,7 +98,7 @@ public class AccountLogin_ViewController : ViewController
     else
     {
       ApplicationServices.AccountService.LoginWithUsernameAndPassword(accountName, password);
-      ((Component) this.LoginButton).gameObject.SetActive(false);
+      this.LoginButton.gameObject.SetActive(false);
       this.SpinnerPanel.gameObject.SetActive(true);
       this.NavigationController.NavigationBar.BackButtonHidden = true;
     }
@@ -132,10 +132,10 @@ public class AccountLogin_ViewController : ViewController
       this.ErrorText.text = Localization.Get("account.loginScreen.errorMessage");
       // Negative error codes are treated as connection failures and get a plain OK alert;
       // non-negative codes get the credentials alert.
-      if ((int) callback.errorCode < 0)
+      if (callback.errorCode < 0)
       {
         this.LoginErrorAlertView = AlertView.CreateInstance("account.connectionErrorAlertView.title", "account.connectionErrorAlertView.message");
-        this.LoginErrorAlertView.SetButtonOne("cyvavioButton.ok", (System.Action) (() => {}));
+        this.LoginErrorAlertView.SetButtonOne("cyvavioButton.ok", () => {});
       }
       else
       {
@@ -144,7 +144,7 @@ public class AccountLogin_ViewController : ViewController
       }
       // Failure restores the login button, spinner and back button so the user can retry.
       this.SpinnerPanel.gameObject.SetActive(false);
-      ((Component) this.LoginButton).gameObject.SetActive(true);
+      this.LoginButton.gameObject.SetActive(true);
       this.NavigationController.NavigationBar.BackButtonHidden = false;
       this.LoginErrorAlertView.ShowAlertView(this.gameObject);
     }
@@ -166,9 +166,9 @@ public class AccountLogin_ViewController : ViewController
 
   private void HandleLoginAlertCancelButtonPressed()
   {
-    if ((UnityEngine.Object) this.LoginErrorAlertView != (UnityEngine.Object) null)
-      this.LoginErrorAlertView = (AlertView) null;
+    if (this.LoginErrorAlertView != null)
+      this.LoginErrorAlertView = null;
     ApplicationServices.AccountService.SyncProfileData(ApplicationServices.AccountService.GetCurrentAccount().UserId);
-    ((Component) this.LoginButton).gameObject.SetActive(true);
+    this.LoginButton.gameObject.SetActive(true);
   }
 }

@@ -54,14 +54,14 @@ public class AccountNameCheck : ViewController
   {
     base.ViewDidLoad();
     this.NameSuggestionContainer.SetActive(false);
-    ((Component) this.ContinueButton).gameObject.SetActive(false);
-    this.DriverNameInputField.onSubmit += (OverdriveInputField.SubmitEventHandler) (value => this.OnInputFieldSubmit(value));
-    this.DriverNameInputField.onValueChanged.AddListener((UnityEngine.Events.UnityAction<string>) (value => this.OnDriverNameValueChanged(value)));
-    this.NameSuggestionButton1.onClick.AddListener((UnityEngine.Events.UnityAction) (() => this.OnSuggestionButtonPressed(0)));
-    this.NameSuggestionButton2.onClick.AddListener((UnityEngine.Events.UnityAction) (() => this.OnSuggestionButtonPressed(1)));
-    this.NameSuggestionButton3.onClick.AddListener((UnityEngine.Events.UnityAction) (() => this.OnSuggestionButtonPressed(2)));
-    this.NameSuggestionButton4.onClick.AddListener((UnityEngine.Events.UnityAction) (() => this.OnSuggestionButtonPressed(3)));
-    ((UnityEngine.UI.Button) this.ContinueButton).onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnContinueButtonPressed));
+    this.ContinueButton.gameObject.SetActive(false);
+    this.DriverNameInputField.onSubmit += value => this.OnInputFieldSubmit(value);
+    this.DriverNameInputField.onValueChanged.AddListener(value => this.OnDriverNameValueChanged(value));
+    this.NameSuggestionButton1.onClick.AddListener(() => this.OnSuggestionButtonPressed(0));
+    this.NameSuggestionButton2.onClick.AddListener(() => this.OnSuggestionButtonPressed(1));
+    this.NameSuggestionButton3.onClick.AddListener(() => this.OnSuggestionButtonPressed(2));
+    this.NameSuggestionButton4.onClick.AddListener(() => this.OnSuggestionButtonPressed(3));
+    this.ContinueButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnContinueButtonPressed));
     // Coming back to this screen restores a name already stored in the creation data.
     if (string.IsNullOrEmpty(ApplicationServices.AccountService.GetCurrentAccountCreationData().DriverName))
       return;
@@ -82,13 +82,13 @@ public class AccountNameCheck : ViewController
     if (name.Length < 3 || name.Length > 12 || (string.IsNullOrEmpty(name) || name.Trim().Length == 0))
     {
       this.StatusText.text = Localization.Get("account.nameCheckScreen.userNameHintText");
-      ((Graphic) this.StatusText).color = AccountNameCheck.COLOR_ERROR;
-      ((Component) this.ContinueButton).gameObject.SetActive(false);
+      this.StatusText.color = AccountNameCheck.COLOR_ERROR;
+      this.ContinueButton.gameObject.SetActive(false);
     }
     else
     {
       DAS.Info("AccountNameCheck::OnCheckNamePressed", "Checking name: " + name);
-      ((Graphic) this.StatusText).color = AccountNameCheck.COLOR_SUCCESS;
+      this.StatusText.color = AccountNameCheck.COLOR_SUCCESS;
       this.StatusText.text = Localization.Get("account.nameCheckScreen.checkingAvailabilityText");
       ApplicationServices.AccountService.CheckNameAvailability(name);
     }
@@ -96,7 +96,7 @@ public class AccountNameCheck : ViewController
 
   private void OnDriverNameValueChanged(string name)
   {
-    ((Component) this.ContinueButton).gameObject.SetActive(false);
+    this.ContinueButton.gameObject.SetActive(false);
     // Lower-case input is rewritten to upper case, which fires this handler again; only the
     // upper-case pass records the name and schedules a check.
     if (name != name.ToUpper())
@@ -123,20 +123,20 @@ public class AccountNameCheck : ViewController
     if (success && available)
     {
       this.StatusText.text = Localization.Get("account.nameCheckScreen.nameAvailableText");
-      ((Graphic) this.StatusText).color = AccountNameCheck.COLOR_SUCCESS;
-      ((Component) this.ContinueButton).gameObject.SetActive(true);
+      this.StatusText.color = AccountNameCheck.COLOR_SUCCESS;
+      this.ContinueButton.gameObject.SetActive(true);
     }
     else if (success)
     {
       this.StatusText.text = Localization.Get("account.nameCheckScreen.nameUnavailableText");
-      ((Graphic) this.StatusText).color = AccountNameCheck.COLOR_ERROR;
-      ((Component) this.ContinueButton).gameObject.SetActive(false);
+      this.StatusText.color = AccountNameCheck.COLOR_ERROR;
+      this.ContinueButton.gameObject.SetActive(false);
     }
     else
     {
       this.StatusText.text = Localization.Get("general.networkUnavailable");
-      ((Graphic) this.StatusText).color = AccountNameCheck.COLOR_ERROR;
-      ((Component) this.ContinueButton).gameObject.SetActive(false);
+      this.StatusText.color = AccountNameCheck.COLOR_ERROR;
+      this.ContinueButton.gameObject.SetActive(false);
     }
   }
 
@@ -146,7 +146,7 @@ public class AccountNameCheck : ViewController
     // by index.
     if (suggestions.Length < 4)
     {
-      DAS.Warn((object) "HandleOnNameSuggestionsCallback", ("We should be getting at least 4 suggestions, but we got" + suggestions.Length));
+      DAS.Warn("HandleOnNameSuggestionsCallback", "We should be getting at least 4 suggestions, but we got" + suggestions.Length);
     }
     else
     {
@@ -178,9 +178,9 @@ public class AccountNameCheck : ViewController
     // A picked suggestion is shown as available and enables Continue without a fresh availability
     // check.
     this.StatusText.text = Localization.Get("account.nameCheckScreen.nameAvailableText");
-    ((Graphic) this.StatusText).color = AccountNameCheck.COLOR_SUCCESS;
+    this.StatusText.color = AccountNameCheck.COLOR_SUCCESS;
     this.NameSuggestionContainer.gameObject.SetActive(false);
-    ((Component) this.ContinueButton).gameObject.SetActive(true);
+    this.ContinueButton.gameObject.SetActive(true);
   }
 
   private void OnContinueButtonPressed()

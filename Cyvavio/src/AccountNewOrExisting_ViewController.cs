@@ -29,18 +29,18 @@ public class AccountNewOrExisting_ViewController : ViewController
     base.ViewDidLoad();
     this._CurrentPaperDoll.ConfigureAvatar(ApplicationServices.ProfileService.GetLocalProfile().GetAvatarPaperDollData(), AvatarPaperDollController.AvatarRigType.FullBody);
     // Fixed appearance values shown as the preview for a fresh account.
-    this._NewDefaultPaperDoll.ConfigureAvatar(new AvatarPaperDoll((ushort) 28, (ushort) 3, (ushort) 3, (ushort) 1, (ushort) 1, (ushort) 15, (ushort) 15), AvatarPaperDollController.AvatarRigType.FullBody);
-    this.DescriptionText.text = string.Format(Localization.Get("account.newOrExistingScreen.descriptionText"), (object) ApplicationServices.ProfileService.GetLocalProfile().GetName());
+    this._NewDefaultPaperDoll.ConfigureAvatar(new AvatarPaperDoll(28, 3, 3, 1, 1, 15, 15), AvatarPaperDollController.AvatarRigType.FullBody);
+    this.DescriptionText.text = string.Format(Localization.Get("account.newOrExistingScreen.descriptionText"), ApplicationServices.ProfileService.GetLocalProfile().GetName());
     this.CurrentDriverName.text = ApplicationServices.ProfileService.GetLocalProfile().GetName();
-    this.UseExistingButton.TextLabel = string.Format(Localization.Get("account.newOrExistingScreen.useGuestButtonText"), (object) ApplicationServices.ProfileService.GetLocalProfile().GetName());
-    ((UnityEngine.UI.Button) this.UseExistingButton).onClick.AddListener(new UnityEngine.Events.UnityAction(this.UseExistingButtonPressed));
-    ((UnityEngine.UI.Button) this.NewAccountButton).onClick.AddListener(new UnityEngine.Events.UnityAction(this.NewAccountButtonPressed));
+    this.UseExistingButton.TextLabel = string.Format(Localization.Get("account.newOrExistingScreen.useGuestButtonText"), ApplicationServices.ProfileService.GetLocalProfile().GetName());
+    this.UseExistingButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.UseExistingButtonPressed));
+    this.NewAccountButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.NewAccountButtonPressed));
   }
 
   protected override void UnregisterCallbacks()
   {
-    ((UnityEngine.Events.UnityEventBase) ((UnityEngine.UI.Button) this.UseExistingButton).onClick).RemoveAllListeners();
-    ((UnityEngine.Events.UnityEventBase) ((UnityEngine.UI.Button) this.NewAccountButton).onClick).RemoveAllListeners();
+    this.UseExistingButton.onClick.RemoveAllListeners();
+    this.NewAccountButton.onClick.RemoveAllListeners();
   }
 
   private void UseExistingButtonPressed()

@@ -21,13 +21,13 @@ public class AccountSavedAccountList_CellBinding : ListViewCellBinding
       str = Localization.Get("username.guest");
     savedAccountListItemCell.DriverName.text = str.ToUpper();
     savedAccountListItemCell.DriverCoins.text = savedAccount.coins.ToString();
-    ((UnityEngine.Events.UnityEventBase) savedAccountListItemCell.CellButton.onClick).RemoveAllListeners();
-    savedAccountListItemCell.CellButton.onClick.AddListener((UnityEngine.Events.UnityAction) (() =>
+    savedAccountListItemCell.CellButton.onClick.RemoveAllListeners();
+    savedAccountListItemCell.CellButton.onClick.AddListener(() =>
     {
       // Taps before the owning screen sets the action are ignored.
       if (this.DidPressCellAction == null)
         return;
       this.DidPressCellAction(savedAccount.userId);
-    }));
+    });
   }
 }

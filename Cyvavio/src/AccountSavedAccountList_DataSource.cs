@@ -19,6 +19,6 @@ public class AccountSavedAccountList_DataSource : DataSource
   {
     // No range check: the index must be below SavedAccounts.Count.
     int index = (int) indexPath.Item;
-    return (object) this.SavedAccounts[index];
+    return this.SavedAccounts[index];
   }
 }

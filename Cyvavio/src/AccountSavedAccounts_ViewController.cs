@@ -38,23 +38,23 @@ public class AccountSavedAccounts_ViewController : ViewController
 
   private void HandleOnSavedAccountsCallback(SavedAccount[] savedAccounts)
   {
-    this.dataSource.SavedAccounts = new List<SavedAccount>((IEnumerable<SavedAccount>) savedAccounts);
+    this.dataSource.SavedAccounts = new List<SavedAccount>(savedAccounts);
     this.ReloadList();
   }
 
   private void ReloadList()
   {
     this.savedAccountsListView.ReloadData();
-    (this.savedAccountsListView.CellBinding as AccountSavedAccountList_CellBinding).DidPressCellAction = (System.Action<string>) (accountId =>
+    (this.savedAccountsListView.CellBinding as AccountSavedAccountList_CellBinding).DidPressCellAction = accountId =>
     {
       // Each tap adds another handler; the unsubscribe in UnregisterCallbacks removes only one
       // copy per call.
       ApplicationServices.AccountService.OnAccountDataUpdated += new System.Action(this.HandleOnAccountDataUpdated);
       ApplicationServices.AccountService.LoginWithUserId(accountId);
       this.SpinnerPanel.gameObject.SetActive(true);
-      if ((UnityEngine.Object) this.NavigationController != (UnityEngine.Object) null && (UnityEngine.Object) this.NavigationController.NavigationBar != (UnityEngine.Object) null)
+      if (this.NavigationController != null && this.NavigationController.NavigationBar != null)
         this.NavigationController.NavigationBar.BackButtonHidden = true;
-    });
+    };
   }
 
   private void HandleOnAccountDataUpdated()
@@ -69,7 +69,7 @@ public class AccountSavedAccounts_ViewController : ViewController
   private void HandleOnProfileUpdated()
   {
     this.SpinnerPanel.gameObject.SetActive(false);
-    if ((UnityEngine.Object) this.NavigationController != (UnityEngine.Object) null && (UnityEngine.Object) this.NavigationController.NavigationBar != (UnityEngine.Object) null)
+    if (this.NavigationController != null && this.NavigationController.NavigationBar != null)
       this.NavigationController.NavigationBar.BackButtonHidden = false;
     GameAudioClient.PostUIEvent(GameEvent.GenericEvent.Play__Sfx_Ui__Select_Secondary);
     this.PerformSegueWithIdentifier("DriverSwitch_Sucess_Pop");

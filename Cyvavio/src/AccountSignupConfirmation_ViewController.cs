@@ -46,24 +46,24 @@ public class AccountSignupConfirmation_ViewController : ViewController
     if (ApplicationServices.AccountService.GetCurrentAccountCreationData().IsUnder13())
     {
       this.EmailTitleText.text = Localization.Get("account.signupConfirmationScreen.parentEmailTitle");
-      ((Component) this.KeepMeUpdatedToggle).gameObject.SetActive(false);
-      ((Component) this.PolicyTermsToggle).gameObject.SetActive(false);
+      this.KeepMeUpdatedToggle.gameObject.SetActive(false);
+      this.PolicyTermsToggle.gameObject.SetActive(false);
     }
     else
     {
       this.EmailTitleText.text = Localization.Get("account.signupConfirmationScreen.emailTitle");
-      ((Component) this.KeepMeUpdatedToggle).gameObject.SetActive(true);
-      ((Component) this.PolicyTermsToggle).gameObject.SetActive(true);
+      this.KeepMeUpdatedToggle.gameObject.SetActive(true);
+      this.PolicyTermsToggle.gameObject.SetActive(true);
       // Others must tick the policy and terms toggle; Create stays hidden until it is on.
       this.PolicyTermsToggle.isOn = false;
       this.PolicyTermsToggle.onValueChanged.AddListener(new UnityEngine.Events.UnityAction<bool>(this.OnPolicyTermsToggleChanged));
-      ((Component) this.CreateAccountButton).gameObject.SetActive(false);
+      this.CreateAccountButton.gameObject.SetActive(false);
     }
-    ((UnityEngine.UI.Button) this.CreateAccountButton).onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnCreateAccountButtonPressed));
+    this.CreateAccountButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnCreateAccountButtonPressed));
     this.PrivacyPolicyButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnPrivacyPolicyButtonPressed));
     this.TermsOfServiceButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnTermsOfServiceButtonPressed));
     this.SpinnerPanel.gameObject.SetActive(false);
-    if (!((UnityEngine.Object) this.NavigationController != (UnityEngine.Object) null) || !((UnityEngine.Object) this.NavigationController.NavigationBar != (UnityEngine.Object) null))
+    if (!(this.NavigationController != null) || !(this.NavigationController.NavigationBar != null))
       return;
     this.NavigationController.NavigationBar.BackButtonHidden = false;
   }
@@ -82,14 +82,14 @@ public class AccountSignupConfirmation_ViewController : ViewController
   {
     // A hidden toggle counts as off, so under-13 sign-ups never join the mailing list whatever its
     // saved state.
-    bool flag = ((Component) this.KeepMeUpdatedToggle).gameObject.activeInHierarchy && this.KeepMeUpdatedToggle.isOn;
-    DAS.Info("AccountSignupConfirmation_ViewController::OnCreateAccountButtonPressed", "Is toggle on: " + (object) flag);
+    bool flag = this.KeepMeUpdatedToggle.gameObject.activeInHierarchy && this.KeepMeUpdatedToggle.isOn;
+    DAS.Info("AccountSignupConfirmation_ViewController::OnCreateAccountButtonPressed", "Is toggle on: " + flag);
     ApplicationServices.AccountService.GetCurrentAccountCreationData().signupForMailingList = flag;
     ApplicationServices.AccountService.CreateAccount(ApplicationServices.AccountService.GetCurrentAccountCreationData());
     // Spinner and hidden back button hold the screen until the creation callback; both are
     // restored on any result.
     this.SpinnerPanel.gameObject.SetActive(true);
-    if (!((UnityEngine.Object) this.NavigationController != (UnityEngine.Object) null) || !((UnityEngine.Object) this.NavigationController.NavigationBar != (UnityEngine.Object) null))
+    if (!(this.NavigationController != null) || !(this.NavigationController.NavigationBar != null))
       return;
     this.NavigationController.NavigationBar.BackButtonHidden = true;
   }
@@ -103,7 +103,7 @@ public class AccountSignupConfirmation_ViewController : ViewController
 
   private void HandleAccountCreationCallback(AccountCreatedCallback callback)
   {
-    DAS.Debug("AccountSignupConfirmation_ViewController::HandleAccountCreationCallback", "Callback success " + (object) callback.success);
+    DAS.Debug("AccountSignupConfirmation_ViewController::HandleAccountCreationCallback", "Callback success " + callback.success);
     this.SpinnerPanel.gameObject.SetActive(false);
     // Unlike the press handler, this does not check NavigationController or its bar for null
     // first.
@@ -117,7 +117,7 @@ public class AccountSignupConfirmation_ViewController : ViewController
     {
       // Negative error codes are connection failures and just dismiss the alert; any other failure
       // is reported as a taken name and pops back to name entry.
-      if ((int) callback.errorCode < 0)
+      if (callback.errorCode < 0)
       {
         this.alertView = AlertView.CreateInstance("account.connectionErrorAlertView.title", "account.connectionErrorAlertView.message");
         this.alertView.SetButtonOne("cyvavioButton.ok", new System.Action(this.OnConnectionErrorAlertOkButtonPressed));
@@ -133,7 +133,7 @@ public class AccountSignupConfirmation_ViewController : ViewController
 
   private void OnConnectionErrorAlertOkButtonPressed()
   {
-    if (!((UnityEngine.Object) this.alertView != (UnityEngine.Object) null))
+    if (!(this.alertView != null))
       return;
     this.alertView.DismissAlertView();
   }
@@ -150,6 +150,6 @@ public class AccountSignupConfirmation_ViewController : ViewController
 
   private void OnPolicyTermsToggleChanged(bool newValue)
   {
-    ((Component) this.CreateAccountButton).gameObject.SetActive(newValue);
+    this.CreateAccountButton.gameObject.SetActive(newValue);
   }
 }
