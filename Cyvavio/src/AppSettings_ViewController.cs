@@ -229,8 +229,8 @@ public class AppSettings_ViewController : Cyvavio.Core.UI.Navigation.ViewControl
         AssetService assetService = ApplicationServices.AssetService;
 
         int downloadingProjectCount = assetService.GetDownloadingCountForProjects(projectNames);
-        float sizeOnDisk = (float)assetService.GetSizeOnDiskForProjects(projectNames);
-        float sizeOnServer = (float)assetService.GetSizeOnServerForProjects(projectNames);
+        float sizeOnDisk = assetService.GetSizeOnDiskForProjects(projectNames);
+        float sizeOnServer = assetService.GetSizeOnServerForProjects(projectNames);
         // Fraction of pack bytes already on disk, e.g. 30 of 120 gives 0.25; a zero server size
         // gives NaN or infinity.
         float progress = sizeOnDisk / sizeOnServer;

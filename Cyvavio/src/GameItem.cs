@@ -125,17 +125,17 @@ public class GameItem {
         {
             Cyvavio.ApplicationServices.ProfileService.SendItemNoLongerNew(this.ItemType);
         }
-        ((UnityEngine.UI.Text)itemNameText).text = this.ItemName.ToUpper();
-        ((UnityEngine.UI.Text)itemDescriptionText).text = this.ItemDescription;
+        itemNameText.text = this.ItemName.ToUpper();
+        itemDescriptionText.text = this.ItemDescription;
         // Only bay type 1 is labeled weapon; every other value, including 2 and 3, gets the
         // special label.
         var bayType = (BayType == 1) ? "garage.itemDetail.weapon" : "garage.itemDetail.special";
 
-        ((UnityEngine.UI.Text)itemClassText).text = string.Format("{0} {1} {2} {3}", Localization.Get("garage.itemDetail.level"), this.Level, Localization.Get("itemClass." + this.AddOnStyle), Localization.Get(bayType));
+        itemClassText.text = string.Format("{0} {1} {2} {3}", Localization.Get("garage.itemDetail.level"), this.Level, Localization.Get("itemClass." + this.AddOnStyle), Localization.Get(bayType));
         itemImageSprite.SetSpriteFromKey(ImageLoaderHelper.GetItemImageResourceKey(this, ItemImageSize.Large));
         targetingImageSprite.SetSpriteFromKey(ImageLoaderHelper.GetItemDetailImageResourceKey(IconName));
         gestureImageSprite.SetSpriteFromKey(ImageLoaderHelper.GetItemDetailImageResourceKey(SchematicName));
-        ((UnityEngine.UI.Text)gestureText).text = Localization.Get("itemGesture." + SchematicName);
+        gestureText.text = Localization.Get("itemGesture." + SchematicName);
 
         // Only the first eligible vehicle's logo is shown; an empty array throws here.
         vehicleLogoSprite.SetSpriteFromKey(Cyvavio.Bridge.MetaGameServices.GetVehicleLogoResourceKey(this.EligibleVehicles[0]));

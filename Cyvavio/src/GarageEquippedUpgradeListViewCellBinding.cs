@@ -34,7 +34,7 @@ public class GarageEquippedUpgradeListViewCellBinding : ListViewCellBinding
         {
             // Shows the first NumSlotsUsed icons: with 2 slots used and 4 icons, icons 0 and 1
             // show.
-            upgradeCell.WeightIcons[i].gameObject.SetActive(i < (long)((ulong)numSlotsUsed));
+            upgradeCell.WeightIcons[i].gameObject.SetActive(i < numSlotsUsed);
         }
         IndexPath indexPathRef = indexPath;
         // The listener added here is removed only by the unbind method, which must run before the

@@ -284,13 +284,12 @@ public class GarageItems_ViewController : ViewController
         uint numSpecialWells = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemBayCapacity(VehicleID, 2u);
         for (int j = 0; j < _EquippedWeaponsSlots.Count; j++)
         {
-            // The capacity is widened through long so the int index can be compared with the uint
-            // without a sign issue.
-            SetSlotEmpty(_EquippedWeaponsSlots[j], j >= (long)((ulong)numWeaponWells));
+            // The int index and the uint capacity are compared as long, so there is no sign issue.
+            SetSlotEmpty(_EquippedWeaponsSlots[j], j >= numWeaponWells);
         }
         for (int k = 0; k < _EquippedSpecialsSlots.Count; k++)
         {
-            SetSlotEmpty(_EquippedSpecialsSlots[k], k >= (long)((ulong)numSpecialWells));
+            SetSlotEmpty(_EquippedSpecialsSlots[k], k >= numSpecialWells);
         }
         _EquippedSpecials = new List<GameItem>();
         _EquippedWeapons = new List<GameItem>();

@@ -42,7 +42,7 @@ public class TreasureControlScript : MainThreadBehaviour
     foreach (GameObject ob in GameObject.FindGameObjectsWithTag("TreasureBox"))
     {
       TreasureBoxScript script = ob.GetComponent<TreasureBoxScript>();
-      if ((bool)script)
+      if (script)
       {
         treasureScripts.Add(script);
         script.button.onClick.AddListener(delegate { TreasureBoxClicked(); });

@@ -1498,7 +1498,7 @@ public class VehicleSelect_ViewController  : ViewController
         // leaves the back button hidden while any other car still updates.
         var vehicles = _VehiclePool.VehicleList();
         int updatedCount = vehicles.Where(v => v.FirmwareUpdating).Count();
-        _IsUpdatingFirmware = (int) updatedCount > 0;
+        _IsUpdatingFirmware = updatedCount > 0;
         SetUIDirty();
     }
 
