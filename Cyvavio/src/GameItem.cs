@@ -129,7 +129,7 @@ public class GameItem {
         itemDescriptionText.text = this.ItemDescription;
         // Only bay type 1 is labeled weapon; every other value, including 2 and 3, gets the
         // special label.
-        var bayType = (BayType == 1) ? "garage.itemDetail.weapon" : "garage.itemDetail.special";
+        var bayType = (BayType == ATTACK_BAY_TYPE) ? "garage.itemDetail.weapon" : "garage.itemDetail.special";
 
         itemClassText.text = string.Format("{0} {1} {2} {3}", Localization.Get("garage.itemDetail.level"), this.Level, Localization.Get("itemClass." + this.AddOnStyle), Localization.Get(bayType));
         itemImageSprite.SetSpriteFromKey(ImageLoaderHelper.GetItemImageResourceKey(this, ItemImageSize.Large));

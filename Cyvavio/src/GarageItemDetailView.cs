@@ -68,7 +68,7 @@ public class GarageItemDetailView : ViewController
 
     // In bay 1, an equipped item with the same AddOnStyle is swapped out, so one item per style is
     // kept there.
-    if (gameItem.BayType == 1)
+    if (gameItem.BayType == GameItem.ATTACK_BAY_TYPE)
     {
       var gameItems = profile.EquippedAddons.GetItemsForBay(vehicleID, gameItem.BayType);
       foreach (GameItem tempItem in gameItems)
@@ -165,7 +165,7 @@ public class GarageItemDetailView : ViewController
     itemNameLabel.text = gi.ItemName.ToUpper();
     itemDescriptionLabel.text = gi.ItemDescription;
     // Bay 1 items are labelled as weapons; every other bay as special.
-    string itemType = gi.BayType == 1 ? "garage.itemDetail.weapon" : "garage.itemDetail.special";
+    string itemType = gi.BayType == GameItem.ATTACK_BAY_TYPE ? "garage.itemDetail.weapon" : "garage.itemDetail.special";
     itemClassLabel.text = string.Format("{0} {1} {2} {3}", Localization.Get("garage.itemDetail.level"), gi.Level, Localization.Get("itemClass." + gi.AddOnStyle), Localization.Get(itemType));
     itemImage.SetSpriteFromKey(Cyvavio.UI.ImageLoaderHelper.GetItemImageResourceKey(gi, Cyvavio.UI.ItemImageSize.Large));
 

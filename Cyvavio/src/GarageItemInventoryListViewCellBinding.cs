@@ -34,7 +34,7 @@ public class GarageItemInventoryListViewCellBinding : ListViewCellBinding
             GameItem gameItem = (GameItem)itemObj;
             itemName = gameItem.ItemName;
             // Bay type 1 marks a weapon item; any other bay type gets the support colour.
-            isWeaponItem = gameItem.BayType == 1;
+            isWeaponItem = gameItem.BayType == GameItem.ATTACK_BAY_TYPE;
             ProfileData profile = ApplicationServices.ProfileService.GetLocalProfile();
             isNewItem = profile.NewItemSet.Contains((int)gameItem.ItemType);
             // Equipped means the vehicle's addon list holds this item type with a count above

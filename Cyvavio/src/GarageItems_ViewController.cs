@@ -100,8 +100,8 @@ public class GarageItems_ViewController : ViewController
         // index 1 the support grid with bay type 2.
         uint[] itemTypeArr = new uint[]
         {
-            1u,
-            2u
+            GameItem.ATTACK_BAY_TYPE,
+            GameItem.SUPPORT_BAY_TYPE
         };
         UnityEngine.Color[] itemColorArr = new UnityEngine.Color[]
         {
@@ -136,7 +136,7 @@ public class GarageItems_ViewController : ViewController
         _EquippedWeaponsSlots.Clear();
         for (int k = 0; k < _itemSlots.Length; k++)
         {
-            if (_itemSlots[k].bayType == 1u)
+            if (_itemSlots[k].bayType == GameItem.ATTACK_BAY_TYPE)
             {
                 _EquippedWeaponsSlots.Add(_itemSlots[k]);
             }
@@ -280,8 +280,8 @@ public class GarageItems_ViewController : ViewController
     {
         // Capacity per bay type; slots at or past it are shown locked. With a capacity of 2, slots
         // 0 and 1 are open and 2 and 3 locked.
-        uint numWeaponWells = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemBayCapacity(VehicleID, 1u);
-        uint numSpecialWells = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemBayCapacity(VehicleID, 2u);
+        uint numWeaponWells = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemBayCapacity(VehicleID, GameItem.ATTACK_BAY_TYPE);
+        uint numSpecialWells = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemBayCapacity(VehicleID, GameItem.SUPPORT_BAY_TYPE);
         for (int j = 0; j < _EquippedWeaponsSlots.Count; j++)
         {
             // The int index and the uint capacity are compared as long, so there is no sign issue.
@@ -298,7 +298,7 @@ public class GarageItems_ViewController : ViewController
         for (uint j = 0u; j < _EquippedData.NumberOfItems(0u); j += 1u)
         {
             GameItem item = _EquippedData.ObjectAtIndexPath(new IndexPath(0u, j)) as GameItem;
-            if (item.BayType == 1u)
+            if (item.BayType == GameItem.ATTACK_BAY_TYPE)
             {
                 _EquippedWeapons.Add(item);
             }

@@ -434,17 +434,17 @@ public class GarageVehicleDetail_ViewController : ViewController {
           GarageVehicleDetail_TruckItemElement truckItemElement = TruckUpgradeElementGameObject.GetComponent<GarageVehicleDetail_TruckItemElement>();
 
           // place it into the right parent element
-          if (upgrade.BayType == 1)
+          if (upgrade.BayType == GameItem.ATTACK_BAY_TYPE)
           {
             // top
             TruckUpgradeElementGameObject.transform.SetParent(truckView.TopBayRootGameObj.transform);
           }
-          else if (upgrade.BayType == 2)
+          else if (upgrade.BayType == GameItem.SUPPORT_BAY_TYPE)
           {
             // bottom
             TruckUpgradeElementGameObject.transform.SetParent(truckView.BottomBayRootGameObj.transform);
           }
-          else if (upgrade.BayType == 3)
+          else if (upgrade.BayType == GameItem.SPECIAL_ABILITY_TYPE)
           {
             // special
             TruckUpgradeElementGameObject.transform.SetParent(truckView.SpecialBayRootGameObj.transform);

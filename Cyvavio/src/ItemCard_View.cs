@@ -221,7 +221,7 @@ public class ItemCard_View : Cyvavio.Core.UI.Navigation.View {
     TintableWeaponsDiagram.SetSpriteFromKey("Icons/ui_icon_" + gameItem.IconName);
     TintableWeaponsDiagram.color = attackStartColor;
     // Bay type 1 selects the weapon icon; any other value shows the special icon.
-    ItemTypeImage.SetSpriteFromKey("Icons/ui_icon_mode_" + (gameItem.BayType == 1 ? "weapon" : "special"));
+    ItemTypeImage.SetSpriteFromKey("Icons/ui_icon_mode_" + (gameItem.BayType == GameItem.ATTACK_BAY_TYPE ? "weapon" : "special"));
 
     ItemName.text = gameItem.ItemName;
     ItemType.text = Localization.Get("itemClass." + gameItem.AddOnStyle.ToString());

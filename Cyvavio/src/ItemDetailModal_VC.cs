@@ -154,7 +154,7 @@ public class ItemDetailModal_VC : ViewController {
 		GameItem itemToUnequip = null;
 		// Only bay type 1 replaces an equipped item of the same add-on style; the first match
 		// found is the one swapped out.
-		if (item.BayType == 1u) {
+		if (item.BayType == GameItem.ATTACK_BAY_TYPE) {
 			foreach (GameItem itemForBay in profileData.EquippedAddons.GetItemsForBay(GetVehicleIDForItem(item), item.BayType)) {
 				if (itemForBay.AddOnStyle == item.AddOnStyle) {
 					itemToUnequip = itemForBay;

@@ -79,7 +79,7 @@ public class sb_GarageVehicleItems_View : View
     // The three arrays are indexed together: entry 0 is the weapon grid with bay 1, entry 1 the
     // support grid with bay 2.
     GridLayoutGroup[] gridLayouts = {_WeaponItemGrid, _SpecialItemGrid};
-    uint[] bayTypes = {1u, 2u};
+    uint[] bayTypes = {GameItem.ATTACK_BAY_TYPE, GameItem.SUPPORT_BAY_TYPE};
     Color[] colors = {WeaponItemColor, SupportItemColor};
 
     // Creates four slots per bay type, eight in all, each time the view transitions in.
@@ -107,7 +107,7 @@ public class sb_GarageVehicleItems_View : View
     _EquippedWeaponsSlots.Clear();
     for (int i = 0; i < items.Length; ++i)
     {
-      if (items[i].bayType == 1u)
+      if (items[i].bayType == GameItem.ATTACK_BAY_TYPE)
       {
         _EquippedWeaponsSlots.Add(items[i]);
       }
@@ -263,8 +263,8 @@ public class sb_GarageVehicleItems_View : View
   {
     // Capacities are per bay type; with a weapon capacity of 2, slots 0 and 1 are open and slots 2
     // and 3 show as locked.
-    uint weaponCapacity = Cyvavio.ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemBayCapacity(VehicleID, 1u);
-    uint supportCapacity = Cyvavio.ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemBayCapacity(VehicleID, 2u);
+    uint weaponCapacity = Cyvavio.ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemBayCapacity(VehicleID, GameItem.ATTACK_BAY_TYPE);
+    uint supportCapacity = Cyvavio.ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemBayCapacity(VehicleID, GameItem.SUPPORT_BAY_TYPE);
 
     GameItem item;
 
@@ -298,7 +298,7 @@ public class sb_GarageVehicleItems_View : View
     {
       item = _EquippedData.ObjectAtIndexPath(new IndexPath(0, i)) as GameItem;
 
-      if (item.BayType == 1u)
+      if (item.BayType == GameItem.ATTACK_BAY_TYPE)
       {
         _EquippedWeapons.Add(item);
       }
@@ -362,7 +362,7 @@ public class sb_GarageVehicleItems_View : View
     {
       slot.infoButton.onClick.AddListener(() =>
                                           {
-                                            bool weapon = slot.bayType == 1u;
+                                            bool weapon = slot.bayType == GameItem.ATTACK_BAY_TYPE;
                                             OnSelectedOnboardingLockedSlot(weapon);
                                           });
     }    
