@@ -79,14 +79,13 @@ public class OnboardingDirector : BaseBehaviour
 	}
 
 	/// <summary>
-	/// Uses &gt;= against the same numbers as FINAL_ONBOARDING_RANK (5) and
-	/// FINAL_ONBOARDING_MISSION (4), so rank 5 or mission 4 already counts as past; changing those
-	/// constants does not change this check.
+	/// Uses &gt;= against FINAL_ONBOARDING_RANK (5) and FINAL_ONBOARDING_MISSION (4), so rank 5 or
+	/// mission 4 already counts as past.
 	/// </summary>
 	public bool IsPastFinalRankOrFinalMission()
 	{
 		ProfileData localProfile = ApplicationServices.ProfileService.GetLocalProfile();
-		return localProfile.GetRank() >= 5u || localProfile.GetCurrentMission() >= 4;
+		return localProfile.GetRank() >= FINAL_ONBOARDING_RANK || localProfile.GetCurrentMission() >= FINAL_ONBOARDING_MISSION;
 	}
 
 	public HashSet<byte> RestrictedCarpool
@@ -223,7 +222,7 @@ public class OnboardingDirector : BaseBehaviour
 		uint rank = ApplicationServices.ProfileService.GetLocalProfile().GetRank();
 		// Strictly greater than 5, unlike IsPastFinalRankOrFinalMission, so a rank-5 profile still
 		// walks the mission switch below.
-		if (rank > 5u || flag2)
+		if (rank > FINAL_ONBOARDING_RANK || flag2)
 		{
 			CurrentPhase = OnboardingPhase.Complete;
 			base.enabled = false;
