@@ -15,11 +15,11 @@ public class AccountSavedAccountList_CellBinding : ListViewCellBinding
   {
     AccountSavedAccountList_ItemCell savedAccountListItemCell = (AccountSavedAccountList_ItemCell) listCell;
     SavedAccount savedAccount = (SavedAccount) this._DataSource.ObjectAtIndexPath(indexPath);
-    string str = savedAccount.accountName;
+    string driverName = savedAccount.accountName;
     // The stored "GUEST" name is replaced by the localized guest label in any letter case.
-    if (str.ToUpper() == "GUEST")
-      str = Localization.Get("username.guest");
-    savedAccountListItemCell.DriverName.text = str.ToUpper();
+    if (driverName.ToUpper() == "GUEST")
+      driverName = Localization.Get("username.guest");
+    savedAccountListItemCell.DriverName.text = driverName.ToUpper();
     savedAccountListItemCell.DriverCoins.text = savedAccount.coins.ToString();
     savedAccountListItemCell.CellButton.onClick.RemoveAllListeners();
     savedAccountListItemCell.CellButton.onClick.AddListener(() =>

@@ -82,9 +82,9 @@ public class AccountSignupConfirmation_ViewController : ViewController
   {
     // A hidden toggle counts as off, so under-13 sign-ups never join the mailing list whatever its
     // saved state.
-    bool flag = this.KeepMeUpdatedToggle.gameObject.activeInHierarchy && this.KeepMeUpdatedToggle.isOn;
-    DAS.Info("AccountSignupConfirmation_ViewController::OnCreateAccountButtonPressed", "Is toggle on: " + flag);
-    ApplicationServices.AccountService.GetCurrentAccountCreationData().signupForMailingList = flag;
+    bool signupForMailingList = this.KeepMeUpdatedToggle.gameObject.activeInHierarchy && this.KeepMeUpdatedToggle.isOn;
+    DAS.Info("AccountSignupConfirmation_ViewController::OnCreateAccountButtonPressed", "Is toggle on: " + signupForMailingList);
+    ApplicationServices.AccountService.GetCurrentAccountCreationData().signupForMailingList = signupForMailingList;
     ApplicationServices.AccountService.CreateAccount(ApplicationServices.AccountService.GetCurrentAccountCreationData());
     // Spinner and hidden back button hold the screen until the creation callback; both are
     // restored on any result.

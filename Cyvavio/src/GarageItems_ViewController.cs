@@ -378,8 +378,8 @@ public class GarageItems_ViewController : ViewController
     {
         ItemDetailModal_VC detailModal = PresentModalViewController(_ItemDetailModalPrefab) as ItemDetailModal_VC;
         GameItem gameItem = (GameItem)item;
-        ItemShopItem item2 = new ItemShopItem(gameItem.ItemType, gameItem.ItemName, default(ItemShopType), 0u);
-        detailModal.Initialize(item2, ItemAction.Equip, Vehicle.ModelId, true);
+        ItemShopItem shopItem = new ItemShopItem(gameItem.ItemType, gameItem.ItemName, default(ItemShopType), 0u);
+        detailModal.Initialize(shopItem, ItemAction.Equip, Vehicle.ModelId, true);
         detailModal.OnCloseButtonPressed += delegate
         {
             detailModal.DismissViewController();

@@ -18,9 +18,9 @@ public class OnboardingDirector : BaseBehaviour
 			// Reports Complete for any non-tournament game and for a lobby where the local player
 			// is missing or not host; the stored phase is kept and returns once those conditions
 			// clear.
-			bool flag = !Context.Lobby.IsTournamentGame;
-			bool flag2 = Context.Lobby.DoesLobbyExist && (Context.Lobby.LocalPlayer == null || !Context.Lobby.LocalPlayer.IsHost());
-			if (flag2 || flag)
+			bool notTournamentGame = !Context.Lobby.IsTournamentGame;
+			bool notLobbyHost = Context.Lobby.DoesLobbyExist && (Context.Lobby.LocalPlayer == null || !Context.Lobby.LocalPlayer.IsHost());
+			if (notLobbyHost || notTournamentGame)
 			{
 				return OnboardingPhase.Complete;
 			}
@@ -94,13 +94,13 @@ public class OnboardingDirector : BaseBehaviour
 		{
 			// Built fresh on each read, so callers may modify the returned set without affecting
 			// later reads; outside the restricted window it is empty.
-			HashSet<byte> hashSet = new HashSet<byte>();
+			HashSet<byte> vehicleTypeIds = new HashSet<byte>();
 			if (IsRestrictedVechicleSelectCarpool)
 			{
-				hashSet.Add(9);
-				hashSet.Add(8);
+				vehicleTypeIds.Add(9);
+				vehicleTypeIds.Add(8);
 			}
-			return hashSet;
+			return vehicleTypeIds;
 		}
 	}
 
@@ -218,11 +218,11 @@ public class OnboardingDirector : BaseBehaviour
 		CurrentPhase = OnboardingPhase.FTUE;
 		GarageDataBlock = false;
 
-		bool flag2 = Context.Lobby.DoesLobbyExist && (Context.Lobby.LocalPlayer == null || !Context.Lobby.LocalPlayer.IsHost());
+		bool notLobbyHost = Context.Lobby.DoesLobbyExist && (Context.Lobby.LocalPlayer == null || !Context.Lobby.LocalPlayer.IsHost());
 		uint rank = ApplicationServices.ProfileService.GetLocalProfile().GetRank();
 		// Strictly greater than 5, unlike IsPastFinalRankOrFinalMission, so a rank-5 profile still
 		// walks the mission switch below.
-		if (rank > FINAL_ONBOARDING_RANK || flag2)
+		if (rank > FINAL_ONBOARDING_RANK || notLobbyHost)
 		{
 			CurrentPhase = OnboardingPhase.Complete;
 			base.enabled = false;
@@ -286,15 +286,15 @@ public class OnboardingDirector : BaseBehaviour
 		{
 			return;
 		}
-		string text = "onboardingScene_VehicleSelect";
-		string text2 = SceneDirector.Instance.OverlayDirector.Situation_Commander_Current();
+		string sceneName = "onboardingScene_VehicleSelect";
+		string commanderSituation = SceneDirector.Instance.OverlayDirector.Situation_Commander_Current();
 		// The key includes the current commander situation, so each situation shows its own
 		// vehicle-select prompt once per session of this component.
-		text = text + "_" + text2;
-		if (!_seenSceneSet.Contains(text))
+		sceneName = sceneName + "_" + commanderSituation;
+		if (!_seenSceneSet.Contains(sceneName))
 		{
-			SceneDirector.Instance.OverlayDirector.StartNewScene(text);
-			_seenSceneSet.Add(text);
+			SceneDirector.Instance.OverlayDirector.StartNewScene(sceneName);
+			_seenSceneSet.Add(sceneName);
 		}
 	}
 
@@ -344,20 +344,20 @@ public class OnboardingDirector : BaseBehaviour
 		}
 		// Vehicle types 8 and 9 are the same IDs kept in RestrictedCarpool; a Rank of 0 is treated
 		// as the winning result.
-		bool flag = ApplicationServices.GameConfig.Match.LocalSlot.VehicleTypeID == 8 || ApplicationServices.GameConfig.Match.LocalSlot.VehicleTypeID == 9;
+		bool restrictedCarpoolVehicle = ApplicationServices.GameConfig.Match.LocalSlot.VehicleTypeID == 8 || ApplicationServices.GameConfig.Match.LocalSlot.VehicleTypeID == 9;
 		GamePlayerResultData result = ApplicationServices.GameService.CurrentLobbyData.LocalPlayer.Result;
-		if (flag && result.Rank == 0)
+		if (restrictedCarpoolVehicle && result.Rank == 0)
 		{
 			DAS.Event("onboarding.results", "onboardingScene_GarageVisit_CrashBot_Player_Win");
-			string text = SceneDirector.Instance.OverlayDirector.Situation_Commander_Current();
-			if (text == "CrashBot" && !_HaveBeatCrashbotInTournament)
+			string commanderSituation = SceneDirector.Instance.OverlayDirector.Situation_Commander_Current();
+			if (commanderSituation == "CrashBot" && !_HaveBeatCrashbotInTournament)
 			{
 				_HaveBeatCrashbotInTournament = true;
-				string text2 = "onboardingScene_GarageVisit_CrashBot_Player_Win";
-				if (!_seenSceneSet.Contains(text2))
+				string sceneName = "onboardingScene_GarageVisit_CrashBot_Player_Win";
+				if (!_seenSceneSet.Contains(sceneName))
 				{
-					SceneDirector.Instance.OverlayDirector.StartNewScene(text2);
-					_seenSceneSet.Add(text2);
+					SceneDirector.Instance.OverlayDirector.StartNewScene(sceneName);
+					_seenSceneSet.Add(sceneName);
 				}
 			}
 		}

@@ -99,9 +99,9 @@ public class sb_AccountConfirmation_ViewController : ViewController
     {
         // The mailing-list choice counts only while its toggle is shown; for players under 13 the
         // toggle is hidden, so a leftover "on" state is ignored and the flag is false.
-        bool flag = KeepMeUpdatedToggle.gameObject.activeInHierarchy && KeepMeUpdatedToggle.isOn;
-        DAS.Info("AccountSignupConfirmation_ViewController::OnCreateAccountButtonPressed", "Is toggle on: " + flag);
-        ApplicationServices.AccountService.GetCurrentAccountCreationData().signupForMailingList = flag;
+        bool signupForMailingList = KeepMeUpdatedToggle.gameObject.activeInHierarchy && KeepMeUpdatedToggle.isOn;
+        DAS.Info("AccountSignupConfirmation_ViewController::OnCreateAccountButtonPressed", "Is toggle on: " + signupForMailingList);
+        ApplicationServices.AccountService.GetCurrentAccountCreationData().signupForMailingList = signupForMailingList;
         ApplicationServices.AccountService.CreateAccount(ApplicationServices.AccountService.GetCurrentAccountCreationData());
         // The spinner and hidden back button block further taps until
         // HandleAccountCreationCallback restores them.
@@ -465,8 +465,8 @@ public class sb_AccountForgotPassword_ViewController : ViewController
                 description.Title = Localization.Get("account.forgotPasswordScreen.errorAlert.title");
                 description.Message = Localization.Get("account.forgotPasswordScreen.errorAlert.message");
             }
-            AlertView view2 = NavigationController.ShowAlert(description, null);
-            view2.SetOKText(Localization.Get("cyvavioButton.ok"));
+            AlertView view = NavigationController.ShowAlert(description, null);
+            view.SetOKText(Localization.Get("cyvavioButton.ok"));
         }
     }
 }
