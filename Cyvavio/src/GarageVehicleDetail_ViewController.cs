@@ -298,14 +298,12 @@ public class GarageVehicleDetail_ViewController : ViewController {
       // shown now.
       CyvavioBadgeManager.RegisterBadgeSource("GarageUpgrade", delegate()
       {
-        int newUpgrades = GarageBadgeHelper.GetNumNewUpgradesForVehicle(VehicleModelID);
-        return newUpgrades;
+        return GarageBadgeHelper.GetNumNewUpgradesForVehicle(VehicleModelID);
       });
 
       CyvavioBadgeManager.RegisterBadgeSource("GarageItem", delegate()
       {
-        int newItems = GarageBadgeHelper.GetNumNewItemsForVehicle(VehicleModelID);
-        return newItems;
+        return GarageBadgeHelper.GetNumNewItemsForVehicle(VehicleModelID);
       });
 
       // These listeners are added on every populate and never removed here, so repeated calls add

@@ -53,8 +53,7 @@ public class LootDropStarModule : Cyvavio.Core.UI.Navigation.View
   private Tween FadeIn(Image img)
   {
     // A 0.01 s fade makes the star appear almost at once.
-    Tween t = img.DOFade(1, 0.01f);
-    return t;
+    return img.DOFade(1, 0.01f);
   }
 
 }

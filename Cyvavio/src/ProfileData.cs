@@ -72,8 +72,7 @@ public class ProfileData
     // label.
     if (Name.ToUpper() == "GUEST")
     {
-      string loc = Localization.Get("username.guest");
-      return loc;
+      return Localization.Get("username.guest");
     }
     return Name.ToUpper();
   }

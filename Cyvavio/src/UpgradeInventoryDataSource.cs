@@ -109,8 +109,7 @@ public class UpgradeInventoryDataSource : DataSource
       //Order primarily by add-on slot
       if (x.AddOnStyle != y.AddOnStyle)
       {
-        uint y0 = x.AddOnStyle;
-        return y0.CompareTo(y.AddOnStyle);
+        return x.AddOnStyle.CompareTo(y.AddOnStyle);
       }
       //Then by level
       return x.Level.CompareTo(y.Level);

@@ -21,13 +21,11 @@ public class sb_GarageVehicleDetailsCar_ViewController : sb_GarageVehicleDetails
     // Sources close over _VehicleModelID and are unregistered on exit so badges stop reading a
     // view that has left.
     CyvavioBadgeManager.RegisterBadgeSource("GarageUpgrade", () => {
-      int numNew = GarageBadgeHelper.GetNumNewUpgradesForVehicle(_VehicleModelID);
-      return numNew;
+      return GarageBadgeHelper.GetNumNewUpgradesForVehicle(_VehicleModelID);
     });
 
     CyvavioBadgeManager.RegisterBadgeSource("GarageItem", () => {
-      int numNew = GarageBadgeHelper.GetNumNewItemsForVehicle(_VehicleModelID);
-      return numNew;
+      return GarageBadgeHelper.GetNumNewItemsForVehicle(_VehicleModelID);
     });
   }
 
