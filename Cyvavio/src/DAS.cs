@@ -81,11 +81,11 @@ public static class DAS {
     }
   }
 
-  /// <summary>The same event without extra data (callers leave the data out).</summary>
+  /// <summary>The same event without extra data.</summary>
   public static void EventWithFunnelIdAsGroup(string eventName, string eventValue) {
     EventWithFunnelIdAsGroup(eventName, eventValue, null);
   }
 
-  /// <summary>A debug line with the source alone (the dev screens log so).</summary>
+  /// <summary>A debug line with the source alone.</summary>
   public static void Debug(object source) { Debug(source, string.Empty); }
 }

@@ -1,7 +1,7 @@
 /// <summary>
 /// What the action button of an item detail modal does for the shown item: nothing, buy it,
-/// equip it, or go to the garage. Written from its callers (ItemDetailModal_VC, sb_CardDetail_Modal,
-/// the shop and garage screens).
+/// equip it, or go to the garage. ItemDetailModal_VC, sb_CardDetail_Modal and the shop and garage
+/// screens use it.
 /// </summary>
 public enum ItemAction {
   None,
