@@ -272,7 +272,7 @@ public class GarageItems_ViewController : ViewController
             return x.Level.CompareTo(y.Level);
         });
         List<ItemShopItem> list = (from gItem in items
-                                   select new ItemShopItem(gItem.ItemType, gItem.ItemName, default(ItemShopType), 0u)).ToList<ItemShopItem>();
+                                   select new ItemShopItem(gItem.ItemType, gItem.ItemName, ItemShopType.Item, 0u)).ToList<ItemShopItem>();
         (ItemListView.DataSource as CardItemDataSource).Items = list;
         ItemListView.ReloadData();
     }
@@ -378,7 +378,7 @@ public class GarageItems_ViewController : ViewController
     {
         ItemDetailModal_VC detailModal = PresentModalViewController(_ItemDetailModalPrefab) as ItemDetailModal_VC;
         GameItem gameItem = (GameItem)item;
-        ItemShopItem shopItem = new ItemShopItem(gameItem.ItemType, gameItem.ItemName, default(ItemShopType), 0u);
+        ItemShopItem shopItem = new ItemShopItem(gameItem.ItemType, gameItem.ItemName, ItemShopType.Item, 0u);
         detailModal.Initialize(shopItem, ItemAction.Equip, Vehicle.ModelId, true);
         detailModal.OnCloseButtonPressed += delegate
         {
