@@ -233,7 +233,7 @@ public class ProfileData
     else 
     {
       // Only star types of 4 or less are added up, so larger values are left out of the total.
-      uint starCount = (uint)CommanderStarsDict.Values.Select(e => e).Where(e => (int)e.StarType <= 4).Select(e => (uint)e.StarType).Aggregate(0u, (n, e) => n+e);
+      uint starCount = CommanderStarsDict.Values.Select(e => e).Where(e => (int)e.StarType <= 4).Select(e => (uint)e.StarType).Aggregate(0u, (n, e) => n+e);
       return starCount;
     }
   }
@@ -258,7 +258,7 @@ public class ProfileData
     else 
     {
       // Every commander adds three to the maximum, whatever it has earned.
-      uint starCount = (uint)CommanderStarsDict.Values.Select(e => e).Select(e => 3u).Aggregate(0u, (n, e) => n + e);
+      uint starCount = CommanderStarsDict.Values.Select(e => e).Select(e => 3u).Aggregate(0u, (n, e) => n + e);
       return starCount;
     }
   }
