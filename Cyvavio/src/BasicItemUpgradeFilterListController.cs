@@ -34,11 +34,11 @@ public class BasicItemUpgradeFilterListController : ProfileInventoryBaseControll
 
     // Basic Config
     string itemName = item.ItemName;
-    // TryGetValue leaves c at 0 for items the profile lacks, so unowned entries show as "0x -
+    // TryGetValue leaves count at 0 for items the profile lacks, so unowned entries show as "0x -
     // name".
-    int c = 0;
-    ApplicationServices.ProfileService.GetLocalProfile().ItemInventoryCountDict.TryGetValue(item.ItemType, out c);
-    cell.Title = c + "x - " +  itemName;
+    int count = 0;
+    ApplicationServices.ProfileService.GetLocalProfile().ItemInventoryCountDict.TryGetValue(item.ItemType, out count);
+    cell.Title = count + "x - " +  itemName;
     cell.BackgroundColor   = new UnityEngine.Color(1, .6f, .6f,1);
 
     return cell;

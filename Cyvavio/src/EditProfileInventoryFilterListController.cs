@@ -42,9 +42,9 @@ public class EditProfileInventoryFilterListController : ProfileInventoryBaseCont
 
     // Basic Config
     string itemName = item.ItemName;
-    int c = 0;
-    ApplicationServices.ProfileService.GetLocalProfile().ItemInventoryCountDict.TryGetValue(item.ItemType, out c);
-    cell.Title = c + "x - " +  itemName;
+    int count = 0;
+    ApplicationServices.ProfileService.GetLocalProfile().ItemInventoryCountDict.TryGetValue(item.ItemType, out count);
+    cell.Title = count + "x - " +  itemName;
     cell.BackgroundColor   = new UnityEngine.Color(1, .6f, .6f,1);
     cell.SetThumbnailImage(item.ImageName);
 
