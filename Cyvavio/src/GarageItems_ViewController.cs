@@ -100,8 +100,8 @@ public class GarageItems_ViewController : ViewController
         // index 1 the support grid with bay type 2.
         uint[] itemTypeArr = new uint[]
         {
-            1u,
-            2u
+            GameItem.ATTACK_BAY_TYPE,
+            GameItem.SUPPORT_BAY_TYPE
         };
         UnityEngine.Color[] itemColorArr = new UnityEngine.Color[]
         {
@@ -136,7 +136,7 @@ public class GarageItems_ViewController : ViewController
         _EquippedWeaponsSlots.Clear();
         for (int k = 0; k < _itemSlots.Length; k++)
         {
-            if (_itemSlots[k].bayType == 1u)
+            if (_itemSlots[k].bayType == GameItem.ATTACK_BAY_TYPE)
             {
                 _EquippedWeaponsSlots.Add(_itemSlots[k]);
             }
@@ -272,7 +272,7 @@ public class GarageItems_ViewController : ViewController
             return x.Level.CompareTo(y.Level);
         });
         List<ItemShopItem> list = (from gItem in items
-                                   select new ItemShopItem(gItem.ItemType, gItem.ItemName, default(ItemShopType), 0u)).ToList<ItemShopItem>();
+                                   select new ItemShopItem(gItem.ItemType, gItem.ItemName, ItemShopType.Item, 0u)).ToList<ItemShopItem>();
         (ItemListView.DataSource as CardItemDataSource).Items = list;
         ItemListView.ReloadData();
     }
@@ -280,17 +280,16 @@ public class GarageItems_ViewController : ViewController
     {
         // Capacity per bay type; slots at or past it are shown locked. With a capacity of 2, slots
         // 0 and 1 are open and 2 and 3 locked.
-        uint numWeaponWells = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemBayCapacity(VehicleID, 1u);
-        uint numSpecialWells = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemBayCapacity(VehicleID, 2u);
+        uint numWeaponWells = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemBayCapacity(VehicleID, GameItem.ATTACK_BAY_TYPE);
+        uint numSpecialWells = ApplicationServices.ProfileService.GetLocalProfile().EquippedAddons.GetItemBayCapacity(VehicleID, GameItem.SUPPORT_BAY_TYPE);
         for (int j = 0; j < _EquippedWeaponsSlots.Count; j++)
         {
-            // The capacity is widened through long so the int index can be compared with the uint
-            // without a sign issue.
-            SetSlotEmpty(_EquippedWeaponsSlots[j], j >= (long)((ulong)numWeaponWells));
+            // The int index and the uint capacity are compared as long, so there is no sign issue.
+            SetSlotEmpty(_EquippedWeaponsSlots[j], j >= numWeaponWells);
         }
         for (int k = 0; k < _EquippedSpecialsSlots.Count; k++)
         {
-            SetSlotEmpty(_EquippedSpecialsSlots[k], k >= (long)((ulong)numSpecialWells));
+            SetSlotEmpty(_EquippedSpecialsSlots[k], k >= numSpecialWells);
         }
         _EquippedSpecials = new List<GameItem>();
         _EquippedWeapons = new List<GameItem>();
@@ -299,7 +298,7 @@ public class GarageItems_ViewController : ViewController
         for (uint j = 0u; j < _EquippedData.NumberOfItems(0u); j += 1u)
         {
             GameItem item = _EquippedData.ObjectAtIndexPath(new IndexPath(0u, j)) as GameItem;
-            if (item.BayType == 1u)
+            if (item.BayType == GameItem.ATTACK_BAY_TYPE)
             {
                 _EquippedWeapons.Add(item);
             }
@@ -379,8 +378,8 @@ public class GarageItems_ViewController : ViewController
     {
         ItemDetailModal_VC detailModal = PresentModalViewController(_ItemDetailModalPrefab) as ItemDetailModal_VC;
         GameItem gameItem = (GameItem)item;
-        ItemShopItem item2 = new ItemShopItem(gameItem.ItemType, gameItem.ItemName, default(ItemShopType), 0u);
-        detailModal.Initialize(item2, ItemAction.Equip, Vehicle.ModelId, true);
+        ItemShopItem shopItem = new ItemShopItem(gameItem.ItemType, gameItem.ItemName, ItemShopType.Item, 0u);
+        detailModal.Initialize(shopItem, ItemAction.Equip, Vehicle.ModelId, true);
         detailModal.OnCloseButtonPressed += delegate
         {
             detailModal.DismissViewController();
