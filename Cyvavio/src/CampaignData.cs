@@ -65,46 +65,46 @@ public class CampaignData {
         mission.missionSelectScrollPos = missionObject.GetField("mission_select_scroll_pos").f;
         switch (gameType) {
         case "race":
-          mission.GameType = GameType.GetGameType(6);
+          mission.GameType = GameType.GetGameType(GameType.GAME_DEFINITION_ID_RACE);
           break;
         case "battle":
-          mission.GameType = GameType.GetGameType(1);
+          mission.GameType = GameType.GetGameType(GameType.GAME_DEFINITION_ID_BATTLE);
           break;
         case "onboarding_battle_cam":
-          mission.GameType = GameType.GetGameType(4);
+          mission.GameType = GameType.GetGameType(GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_CAM);
           break;
         case "onboarding_battle_brick":
-          mission.GameType = GameType.GetGameType(3);
+          mission.GameType = GameType.GetGameType(GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_BRICK);
           break;
         case "tag":
-          mission.GameType = GameType.GetGameType(43);
+          mission.GameType = GameType.GetGameType(GameType.GAME_DEFINITION_ID_KOTH);
           break;
         case "time_trial":
-          mission.GameType = GameType.GetGameType(38);
+          mission.GameType = GameType.GetGameType(GameType.GAME_DEFINITION_ID_TIME_TRIAL);
           break;
         case "tutorial":
-          mission.GameType = GameType.GetGameType(19);
+          mission.GameType = GameType.GetGameType(GameType.GAME_DEFINITION_ID_TUTORIAL);
           break;
         case "crashcourse":
-          mission.GameType = GameType.GetGameType(16);
+          mission.GameType = GameType.GetGameType(GameType.GAME_DEFINITION_ID_CRASHCOURSE);
           break;
         case "mainframe_koth_cutscene":
-          mission.GameType = GameType.GetGameType(7);
+          mission.GameType = GameType.GetGameType(GameType.GAME_DEFINITION_ID_MAINFRAME_KOTH_CUTSCENE);
           break;
         case "apollo_battle_cutscene":
-          mission.GameType = GameType.GetGameType(8);
+          mission.GameType = GameType.GetGameType(GameType.GAME_DEFINITION_ID_APPOLO_BATTLE_CUTSCENE);
           break;
         case "breach_battle_cutscene":
-          mission.GameType = GameType.GetGameType(9);
+          mission.GameType = GameType.GetGameType(GameType.GAME_DEFINITION_ID_BREACH_BATTLE_CUTSCENE);
           break;
         case "gaston_race_cutscene":
-          mission.GameType = GameType.GetGameType(10);
+          mission.GameType = GameType.GetGameType(GameType.GAME_DEFINITION_ID_GASTON_RACE_CUTSCENE);
           break;
         case "sniper_koth_cutscene":
-          mission.GameType = GameType.GetGameType(11);
+          mission.GameType = GameType.GetGameType(GameType.GAME_DEFINITION_ID_SNIPER_KOTH_CUTSCENE);
           break;
         case "vice_battle_cutscene":
-          mission.GameType = GameType.GetGameType(12);
+          mission.GameType = GameType.GetGameType(GameType.GAME_DEFINITION_ID_VICE_BATTLE_CUTSCENE);
           break;
         default:
           DAS.Warn("CampaignData.ParseJson", "Unknown GameType " + gameType);

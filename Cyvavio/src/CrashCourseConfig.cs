@@ -11,7 +11,7 @@ public class CrashCourseConfig : OpenPlayConfig {
 
   public CrashCourseConfig() {}
 
-  protected override uint _GameDefinitionID { get { return 16; } }
+  protected override uint _GameDefinitionID { get { return GameType.GAME_DEFINITION_ID_CRASHCOURSE; } }
   
   public override bool CanEnableTeams {
     get { return false; }

@@ -84,32 +84,32 @@ public class DisabledView_PrototypeCampaign : Cyvavio.Core.UI.Navigation.View
     // leave no scoreboard, and UpdateScoreDisplay then returns early.
     switch (gameLobby.GameDefinitionId)
     {
-      case 6:
-      case 10:
+      case GameType.GAME_DEFINITION_ID_RACE:
+      case GameType.GAME_DEFINITION_ID_GASTON_RACE_CUTSCENE:
         scoreButtonGameObject = PrefabLoader.Instance.InstantiatePrefab("RaceScoreModule");
         currentScoreDisplay = scoreButtonGameObject.GetComponent<RaceScoreButtonDisplay>();
         break;
 
-      case 1:
-      case 3:
-      case 4:
-      case 8:
-      case 9:
-      case 12:
-      case 14:
-      case 15:
+      case GameType.GAME_DEFINITION_ID_BATTLE:
+      case GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_BRICK:
+      case GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_CAM:
+      case GameType.GAME_DEFINITION_ID_APPOLO_BATTLE_CUTSCENE:
+      case GameType.GAME_DEFINITION_ID_BREACH_BATTLE_CUTSCENE:
+      case GameType.GAME_DEFINITION_ID_VICE_BATTLE_CUTSCENE:
+      case GameType.GAME_DEFINITION_ID_TAKEOVER:
+      case GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE:
         scoreButtonGameObject = PrefabLoader.Instance.InstantiatePrefab("BattleScoreModule");
         currentScoreDisplay = scoreButtonGameObject.GetComponent<BattleScoreButtonDisplay>();
         break;
 
-      case 7:
-      case 11:
-      case 43:
+      case GameType.GAME_DEFINITION_ID_MAINFRAME_KOTH_CUTSCENE:
+      case GameType.GAME_DEFINITION_ID_SNIPER_KOTH_CUTSCENE:
+      case GameType.GAME_DEFINITION_ID_KOTH:
         scoreButtonGameObject = PrefabLoader.Instance.InstantiatePrefab("KOTHScoreModule");
         currentScoreDisplay = scoreButtonGameObject.GetComponent<KothScoreButtonDisplay>();
         break;
 
-      case 38:
+      case GameType.GAME_DEFINITION_ID_TIME_TRIAL:
         scoreButtonGameObject = PrefabLoader.Instance.InstantiatePrefab("TimeTrialScoreModule");
         currentScoreDisplay = scoreButtonGameObject.GetComponent<TimeTrialScoreButtonDisplay>();
         break;
@@ -148,23 +148,23 @@ public class DisabledView_PrototypeCampaign : Cyvavio.Core.UI.Navigation.View
     // Ids 14 and 15 get a battle board there but no rank update here.
     switch (gameDefinitionId)
     {
-      case 6:
-      case 10:
+      case GameType.GAME_DEFINITION_ID_RACE:
+      case GameType.GAME_DEFINITION_ID_GASTON_RACE_CUTSCENE:
         ((RaceScoreButtonDisplay)currentScoreDisplay).UpdateRankDisplay(statisticRank);
         break;
 
-      case 1:
-      case 3:
-      case 4:
-      case 8:
-      case 9:
-      case 12:
+      case GameType.GAME_DEFINITION_ID_BATTLE:
+      case GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_BRICK:
+      case GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_CAM:
+      case GameType.GAME_DEFINITION_ID_APPOLO_BATTLE_CUTSCENE:
+      case GameType.GAME_DEFINITION_ID_BREACH_BATTLE_CUTSCENE:
+      case GameType.GAME_DEFINITION_ID_VICE_BATTLE_CUTSCENE:
         ((BattleScoreButtonDisplay)currentScoreDisplay).UpdateRankDisplay(statisticRank);
         break;
 
-      case 7:
-      case 11:
-      case 43:
+      case GameType.GAME_DEFINITION_ID_MAINFRAME_KOTH_CUTSCENE:
+      case GameType.GAME_DEFINITION_ID_SNIPER_KOTH_CUTSCENE:
+      case GameType.GAME_DEFINITION_ID_KOTH:
         float pointsPerSecond = ((TagScoreData)gamepad.ScoreData).scorePerSecond;
         bool isKing = false;
         // The player counts as king whenever they are earning points right now.
@@ -175,7 +175,7 @@ public class DisabledView_PrototypeCampaign : Cyvavio.Core.UI.Navigation.View
         ((KothScoreButtonDisplay)currentScoreDisplay).UpdateIsKingDisplay(isKing);
         break;
 
-      case 38:
+      case GameType.GAME_DEFINITION_ID_TIME_TRIAL:
         float currentTime = ((TimeTrialScoreData)gamepad.ScoreData).totalTime;
         string displayTime = Cyvavio.UI.TextHelper.TimeStringWithTenths(currentTime);
         ((TimeTrialScoreButtonDisplay)currentScoreDisplay).UpdateTimeDisplay(displayTime);

@@ -50,25 +50,25 @@ public class DisabledView_PrototypeCampaign_Dev : View {
     // Game definition IDs choose the score prefab. These groupings must match the casts in
     // UpdateScoreDisplay.
     switch (lobby.GameDefinitionId) {
-    case 6:
+    case GameType.GAME_DEFINITION_ID_RACE:
       currentScoreGameObject = PrefabLoader.Instance.InstantiatePrefab("RaceScoreModule");
       currentScoreDisplay = currentScoreGameObject.GetComponent<RaceScoreButtonDisplay>();
 
       break;
-    case 1:
-    case 3:
-    case 4:
-    case 14:
-    case 15:
+    case GameType.GAME_DEFINITION_ID_BATTLE:
+    case GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_BRICK:
+    case GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_CAM:
+    case GameType.GAME_DEFINITION_ID_TAKEOVER:
+    case GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE:
       currentScoreGameObject = PrefabLoader.Instance.InstantiatePrefab("BattleScoreModule");
       currentScoreDisplay = currentScoreGameObject.GetComponent<BattleScoreButtonDisplay>();
       break;
-    case 7:
-    case 43:
+    case GameType.GAME_DEFINITION_ID_MAINFRAME_KOTH_CUTSCENE:
+    case GameType.GAME_DEFINITION_ID_KOTH:
       currentScoreGameObject = PrefabLoader.Instance.InstantiatePrefab("KOTHScoreModule");
       currentScoreDisplay = currentScoreGameObject.GetComponent<KothScoreButtonDisplay>();
       break;
-    case 38:
+    case GameType.GAME_DEFINITION_ID_TIME_TRIAL:
       currentScoreGameObject = PrefabLoader.Instance.InstantiatePrefab("TimeTrialScoreModule");
       currentScoreDisplay = currentScoreGameObject.GetComponent<TimeTrialScoreButtonDisplay>();
       break;
@@ -102,18 +102,18 @@ public class DisabledView_PrototypeCampaign_Dev : View {
     var definitionId = ApplicationServices.GameService.CurrentLobbyData.GameDefinitionId;
 
     switch (definitionId) {
-    case 6:
+    case GameType.GAME_DEFINITION_ID_RACE:
       ((RaceScoreButtonDisplay)currentScoreDisplay).UpdateRankDisplay(rank);
       break;
-    case 1:
-    case 3:
-    case 4:
-    case 14:
-    case 15:
+    case GameType.GAME_DEFINITION_ID_BATTLE:
+    case GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_BRICK:
+    case GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_CAM:
+    case GameType.GAME_DEFINITION_ID_TAKEOVER:
+    case GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE:
       ((BattleScoreButtonDisplay)currentScoreDisplay).UpdateRankDisplay(rank);
       break;
-    case 7:
-    case 43:
+    case GameType.GAME_DEFINITION_ID_MAINFRAME_KOTH_CUTSCENE:
+    case GameType.GAME_DEFINITION_ID_KOTH:
       // The car counts as king whenever it is gaining score, meaning scorePerSecond is above zero.
       var scorePerSecond = ((TagScoreData)gamepad.ScoreData).scorePerSecond;
       var isKingCar = false;
@@ -122,7 +122,7 @@ public class DisabledView_PrototypeCampaign_Dev : View {
       }
       ((KothScoreButtonDisplay)currentScoreDisplay).UpdateIsKingDisplay(isKingCar);
       break;
-    case 38:
+    case GameType.GAME_DEFINITION_ID_TIME_TRIAL:
       // WARNING: This will not display properly when we have cars near each other as displayed value changes when passing another car
       var time = ((TimeTrialScoreData)gamepad.ScoreData).totalTime;
       var formattedTime = TextHelper.TimeStringWithTenths(time);

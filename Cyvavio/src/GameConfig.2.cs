@@ -148,7 +148,7 @@ public class TimeTrialConfig : OpenPlayConfig
 {
   const uint MAX_PLAYERS = 2;
 
-  protected override uint _GameDefinitionID { get { return 38; } }
+  protected override uint _GameDefinitionID { get { return GameType.GAME_DEFINITION_ID_TIME_TRIAL; } }
 
   public override bool CanEnableTeams { get { return false; } }
 
@@ -185,7 +185,7 @@ public class TimeTrialConfig : OpenPlayConfig
 /// </summary>
 public class KingOfTheHillConfig : OpenPlayConfig
 {
-  protected override uint _GameDefinitionID { get { return 43; } }
+  protected override uint _GameDefinitionID { get { return GameType.GAME_DEFINITION_ID_KOTH; } }
 
   public override bool IsValid 
   { 
@@ -204,7 +204,7 @@ public class KingOfTheHillConfig : OpenPlayConfig
 /// </summary>
 public class TakeoverConfig : OpenPlayConfig
 {
-  protected override uint _GameDefinitionID { get { return 14; } }
+  protected override uint _GameDefinitionID { get { return GameType.GAME_DEFINITION_ID_TAKEOVER; } }
 
   public override bool CanEnableTeams { get { return false; } }
 
@@ -315,7 +315,7 @@ public class TakeoverConfig : OpenPlayConfig
 /// </summary>
 public class TruckPracticeConfig : OpenPlayConfig
 {
-  protected override uint _GameDefinitionID { get { return 15; } }
+  protected override uint _GameDefinitionID { get { return GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE; } }
 
   public override bool CanEnableTeams { get { return false; } }
 

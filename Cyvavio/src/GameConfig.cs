@@ -28,7 +28,7 @@ public abstract class GameConfig {
 	public abstract bool CanEnableTeams { get; }
 	public abstract bool ShouldShowVersusPanel { get; }
 	public virtual bool ShouldShowVersusVS { get { return ShouldShowVersusPanel; } }
-	public virtual bool CanBalanceCars { get { return _GameDefinitionID != 18; } } /*CR11342*/
+	public virtual bool CanBalanceCars { get { return _GameDefinitionID != GameType.GAME_DEFINITION_ID_PURERACE; } } /*CR11342*/
 
 	/// <summary>
 	/// Base set is every Drive, OverDrive and Truck type. Subclasses narrow it per slot.
@@ -354,15 +354,15 @@ public abstract class GameConfig {
 
 	public static GameConfig GetGameConfigForGameMode(uint gameModeID) {
 		switch (gameModeID) {
-			case 14:
+			case GameType.GAME_DEFINITION_ID_TAKEOVER:
 				return new TakeoverConfig();
-			case 38:
+			case GameType.GAME_DEFINITION_ID_TIME_TRIAL:
 				return new TimeTrialConfig();
-			case 43:
+			case GameType.GAME_DEFINITION_ID_KOTH:
 				return new KingOfTheHillConfig();
-			case 15:
+			case GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE:
 				return new TruckPracticeConfig();
-			case 16:
+			case GameType.GAME_DEFINITION_ID_CRASHCOURSE:
 				return new CrashCourseConfig();
 		}
 
@@ -393,16 +393,16 @@ public abstract class GameConfig {
     uint gameId = training.GameDefId;
     // Ids 15 and 16 map the same way as in GetGameConfigForGameMode.
     switch (gameId) {
-      case 15:
+      case GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE:
         return new TruckPracticeConfig();
-      case 16:
+      case GameType.GAME_DEFINITION_ID_CRASHCOURSE:
         return new CrashCourseConfig();
-      case 17:
+      case GameType.GAME_DEFINITION_ID_PRACTICE_MODE:
         return new PracticeModuleConfig(training);
-      case 18:
-      case 19:
-      case 3:
-      case 4:
+      case GameType.GAME_DEFINITION_ID_PURERACE:
+      case GameType.GAME_DEFINITION_ID_TUTORIAL:
+      case GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_BRICK:
+      case GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_CAM:
         return new TrainingModuleConfig(training);
     }
     GameConfig cfg = new OpenPlayConfig();

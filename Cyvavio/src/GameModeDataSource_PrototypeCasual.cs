@@ -19,11 +19,11 @@ public class GameModeDataSource_PrototypeCasual : DataSource
     _GameModeFilter = new List<uint>();
 
     // The list keeps the order of GameType.GetGameTypes(), not the order of this filter.
-    _GameModeFilter.Add(1);
-    _GameModeFilter.Add(6);
-    _GameModeFilter.Add(43);
-    _GameModeFilter.Add(38);
-    _GameModeFilter.Add(14);
+    _GameModeFilter.Add(GameType.GAME_DEFINITION_ID_BATTLE);
+    _GameModeFilter.Add(GameType.GAME_DEFINITION_ID_RACE);
+    _GameModeFilter.Add(GameType.GAME_DEFINITION_ID_KOTH);
+    _GameModeFilter.Add(GameType.GAME_DEFINITION_ID_TIME_TRIAL);
+    _GameModeFilter.Add(GameType.GAME_DEFINITION_ID_TAKEOVER);
 
     foreach (GameType gameType in GameType.GetGameTypes().Values)
     {
@@ -34,8 +34,8 @@ public class GameModeDataSource_PrototypeCasual : DataSource
     // With dev features on, these modes go after the filtered ones without checking the filter.
     if (DriveEngineContext.sInstance.AreDevFeaturesEnabled())
     {
-      uint[] extras = { 13, 
-                        15
+      uint[] extras = { GameType.GAME_DEFINITION_ID_PARADE, 
+                        GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE
     };
       foreach (uint x in extras)
       {

@@ -41,7 +41,7 @@ public class GameModeGridController : CyvavioGridController
     foreach (GameType mode in gameMode.GameModes)
     {
       // Mode id 15 is never given a standard cell.
-      if( mode.GameTypeId == 15u )
+      if( mode.GameTypeId == GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE )
       {
         continue;
       }

@@ -27,19 +27,19 @@ public class GameMode_CellBinding : ListViewCellBinding
     // cell.
     switch (gameType.GameTypeId)
     {
-      case 1:
+      case GameType.GAME_DEFINITION_ID_BATTLE:
         gameModeCell.TopImage.SetSpriteFromKey("Icons/ui_gameMode_Battle");
         break;
-      case 6:
+      case GameType.GAME_DEFINITION_ID_RACE:
         gameModeCell.TopImage.SetSpriteFromKey("Icons/ui_gameMode_Race");
         break;
-      case 43:
+      case GameType.GAME_DEFINITION_ID_KOTH:
         gameModeCell.TopImage.SetSpriteFromKey("Icons/ui_gameMode_KOTH");
         break;
-      case 38:
+      case GameType.GAME_DEFINITION_ID_TIME_TRIAL:
         gameModeCell.TopImage.SetSpriteFromKey("Icons/ui_gameMode_TimeTrial");
         break;
-      case 13:
+      case GameType.GAME_DEFINITION_ID_PARADE:
         gameModeCell.TopImage.SetSpriteFromKey("Icons/ui_gameMode_Parade");
         break;
      default:

@@ -156,7 +156,7 @@ public class Lobby {
       ApplicationServices.GameService.SendSetLootInsteadOfCoins();
     }
 
-    bool supportItemsEnabled = !ApplicationServices.ContentUnlockService.IsGameModeLocked(6u);
+    bool supportItemsEnabled = !ApplicationServices.ContentUnlockService.IsGameModeLocked(GameType.GAME_DEFINITION_ID_RACE);
     ApplicationServices.GameService.SendSetSupportItemsEnabled(supportItemsEnabled);
 
     bool powerZonesEnabled = ApplicationServices.ContentUnlockService.IsFXZUnlocked();
@@ -401,7 +401,7 @@ public class Lobby {
     DestroyGame();
     CreateHostGame();
     _VehiclePool.StartDiscoveringVehicles();
-    ApplicationServices.GameService.SendSelectGameType(6u, 5);
+    ApplicationServices.GameService.SendSelectGameType(GameType.GAME_DEFINITION_ID_RACE, 5);
 
     List<Vehicle> VehicleList = _VehiclePool.VehicleList();
     // The first vehicle goes to the local player and the second to a random AI. With fewer than

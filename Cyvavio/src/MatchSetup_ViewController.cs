@@ -780,7 +780,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
       bool IsTruckUnlocked = ApplicationServices.ProfileService.GetLocalProfile().IsTrainingModuleCompleted(15);
 
       // Unlock Truck
-      if (_Match.GameModeID != 15 && _Match.GameModeID != 17 && !IsTruckUnlocked)
+      if (_Match.GameModeID != GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE && _Match.GameModeID != GameType.GAME_DEFINITION_ID_PRACTICE_MODE && !IsTruckUnlocked)
       {
         DAS.Event("MatchSetup.TruckUnlock", "ModalDisplayed");
         TruckUnlockModal TruckUnlockModal = PresentModalViewController(_TruckUnlockPrefab) as TruckUnlockModal;
@@ -1103,7 +1103,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
           _CreateGameButton.gameObject.SetActive(false);
           // Game mode 14 needs at least 3 slots, with the drone on a truck. A missing drone slot
           // counts as not yet on a truck.
-          bool hasRequiredCommanders = _Match.GameModeID == 14;
+          bool hasRequiredCommanders = _Match.GameModeID == GameType.GAME_DEFINITION_ID_TAKEOVER;
           if (!_Match.LocalSlot.HasVehicle)
           {
             _StatusText.text = "#matchSetup.feedbackVehicle";

@@ -132,7 +132,7 @@ public class NewGamePadBehaviour : ViewController
     ApplicationServices.GameService.SendStartGame();
 
     // The score button is hidden for game definition 17u.
-    ScoreButton.gameObject.SetActive(_CurrLobbyData.GameDefinitionId != 17u);
+    ScoreButton.gameObject.SetActive(_CurrLobbyData.GameDefinitionId != GameType.GAME_DEFINITION_ID_PRACTICE_MODE);
     // Input senders start only after setup, and each sends every 50 ms.
     StartCoroutine("SendThrottleInput");
     StartCoroutine("SendSteeringInput");
@@ -797,7 +797,7 @@ public class NewGamePadBehaviour : ViewController
   {
     DAS.Debug("NewGamePadBehaviour", "Received race goal reached event");
     // The goal text is shown only for game definition 6u.
-    if (_CurrLobbyData.GameDefinitionId == 6u)
+    if (_CurrLobbyData.GameDefinitionId == GameType.GAME_DEFINITION_ID_RACE)
     {
       StatusText.text = "Status: GOAL REACHED!";
     }

@@ -26,16 +26,16 @@ public class OpenPlayLockedGameModeModalView : ViewController
 		// Only ids 1, 6, 43 and 38 get an icon; any other id leaves the image as it was.
 		switch (gameType.GameTypeId)
 		{
-			case 1:
+			case GameType.GAME_DEFINITION_ID_BATTLE:
 				_GameModeImage.SetSpriteFromKey("Icons/ui_gameMode_Battle", null);
 				break;
-			case 6:
+			case GameType.GAME_DEFINITION_ID_RACE:
 				_GameModeImage.SetSpriteFromKey("Icons/ui_gameMode_Race", null);
 				break;
-			case 43:
+			case GameType.GAME_DEFINITION_ID_KOTH:
 				_GameModeImage.SetSpriteFromKey("Icons/ui_gameMode_KOTH", null);
 				break;
-			case 38:
+			case GameType.GAME_DEFINITION_ID_TIME_TRIAL:
 				_GameModeImage.SetSpriteFromKey("Icons/ui_gameMode_TimeTrial", null);
 				break;
 		}

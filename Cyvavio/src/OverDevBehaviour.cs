@@ -439,7 +439,7 @@ public class OverDevBehaviour : ViewController {
 
 			// This resets the game type every time the view is enabled, which overrides any game
 			// mode chosen earlier.
-			Lobby.SetGameType (6, 5); // quick play
+			Lobby.SetGameType (GameType.GAME_DEFINITION_ID_RACE, 5); // quick play
 		}
 	}
 
@@ -921,7 +921,7 @@ public class OverDevBehaviour : ViewController {
 		foreach (GameType type in GameTypes.Values) {
 			GameType gameType = type;
 			// add the game type as a main category if it doesnt have scores listed - potential issue if category has values
-            if (gameType.ScoreValues.Length == 0 && gameType.GameTypeId != 19u)
+            if (gameType.ScoreValues.Length == 0 && gameType.GameTypeId != GameType.GAME_DEFINITION_ID_TUTORIAL)
             {
                 // instantiate the item
 				GameObject displayObject = GameObject.Instantiate<GameObject> (OverlayData.ListObject);

@@ -5,6 +5,6 @@ using UnityEngine;
 /// </summary>
 public class PracticeModeConfig : OpenPlayConfig {
 
-  protected override uint _GameDefinitionID { get { return 17; } }
+  protected override uint _GameDefinitionID { get { return GameType.GAME_DEFINITION_ID_PRACTICE_MODE; } }
   public override bool ShouldAnnounceWinner { get { return false; } }
 }

@@ -143,8 +143,8 @@ public class TrackScan_VC : ViewController
     if (_Match.IsHost)
     {
       // Onboarding check
-      if ((_Match.GameModeID == 16)
-      || (_Match.GameModeID == 19))
+      if ((_Match.GameModeID == GameType.GAME_DEFINITION_ID_CRASHCOURSE)
+      || (_Match.GameModeID == GameType.GAME_DEFINITION_ID_TUTORIAL))
       {
         SetTrackScanPhase(TrackScanPhase.Onboarding);
       }
@@ -684,7 +684,7 @@ public class TrackScan_VC : ViewController
     // Mode 20 segues to a separate countdown target; every other mode uses the default push.
     switch (match.GameModeID)
     {
-      case 20:
+      case GameType.GAME_DEFINITION_ID_SDK:
         {
           PerformSegueWithIdentifier("Push_Sdk");
         }

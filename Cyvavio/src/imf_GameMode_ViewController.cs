@@ -28,14 +28,14 @@ public class imf_GameMode_ViewController : ViewController
     [DevButton("Parade Mode")]
     private void DevSelectParadeMode()
     {
-        HandleGameModeSelected(13u);
+        HandleGameModeSelected(GameType.GAME_DEFINITION_ID_PARADE);
     }
 
     [DevButton("SDK Mode")]
     private void DevSelectSDKMode()
     {
         ClearMutators();
-        AppServices.GameConfig = GameConfig.GetGameConfigForGameMode(20u);
+        AppServices.GameConfig = GameConfig.GetGameConfigForGameMode(GameType.GAME_DEFINITION_ID_SDK);
         AppServices.GameConfig.Session = GameManager.RequestSession;
         AppServices.GameConfig.ConfigureLobby((bool success) =>
         {

@@ -507,7 +507,7 @@ public abstract class sb_BaseGamepad_View : View {
 	/// the game type id is 38.
 	/// </summary>
 	protected IEnumerator StartAllCountdownsIfClientsReady() {
-		bool isTimeTrial = (_Lobby != null) && (_Lobby.GetGameType ().GameTypeId == 38u);
+		bool isTimeTrial = (_Lobby != null) && (_Lobby.GetGameType ().GameTypeId == GameType.GAME_DEFINITION_ID_TIME_TRIAL);
 		bool immediateCountdown = _CountdownStartMessageReceived || isTimeTrial;
 		if (!immediateCountdown) {
 			yield return new WaitForSeconds (COUNTDOWN_SYNC_TIMEOUT);
@@ -588,25 +588,25 @@ public abstract class sb_BaseGamepad_View : View {
 		string challengeName;
 		byte maxParams = 1;
 		switch (mode.GameTypeId) {
-			case 1:
-			case 3:
-			case 4:
-			case 8:
-			case 9:
-			case 12:
+			case GameType.GAME_DEFINITION_ID_BATTLE:
+			case GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_BRICK:
+			case GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_CAM:
+			case GameType.GAME_DEFINITION_ID_APPOLO_BATTLE_CUTSCENE:
+			case GameType.GAME_DEFINITION_ID_BREACH_BATTLE_CUTSCENE:
+			case GameType.GAME_DEFINITION_ID_VICE_BATTLE_CUTSCENE:
 				challengeName = "Battle";
 				break;
-			case 6:
-			case 10:
-			case 18:
+			case GameType.GAME_DEFINITION_ID_RACE:
+			case GameType.GAME_DEFINITION_ID_GASTON_RACE_CUTSCENE:
+			case GameType.GAME_DEFINITION_ID_PURERACE:
 				challengeName = "Race";
 				break;
-			case 7:
-			case 11:
-			case 43:
+			case GameType.GAME_DEFINITION_ID_MAINFRAME_KOTH_CUTSCENE:
+			case GameType.GAME_DEFINITION_ID_SNIPER_KOTH_CUTSCENE:
+			case GameType.GAME_DEFINITION_ID_KOTH:
 				challengeName = "KingOfTheHill";
 				break;
-			case 14:
+			case GameType.GAME_DEFINITION_ID_TAKEOVER:
 				challengeName = "TakeOver";
 				break;
 			default:

@@ -68,9 +68,9 @@ public class sb_Countdown_ViewController : Cyvavio.Core.UI.Navigation.ViewContro
     // Types 15, 16 and 17 show only their localized name instead of a goal string; a null game
     // type leaves the text as it is.
     if (_GameType != null && 
-        _GameType.GameTypeId != 15 &&
-        _GameType.GameTypeId != 16 &&
-        _GameType.GameTypeId != 17)
+        _GameType.GameTypeId != GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE &&
+        _GameType.GameTypeId != GameType.GAME_DEFINITION_ID_CRASHCOURSE &&
+        _GameType.GameTypeId != GameType.GAME_DEFINITION_ID_PRACTICE_MODE)
     {
       _GameInfoText.text = TextHelper.GameGoalString(_GameType, pointsRequired, true).ToUpper();
     }

@@ -91,7 +91,7 @@ public class sb_GameModeDetail_ViewController : ViewController {
     // SetGameType runs before the type 15 check and the mutator refresh, since it may replace
     // GameMode and rewire the mutators button for type 13.
     SetGameType(GameMode);
-    if (GameMode.GameTypeId == 15)
+    if (GameMode.GameTypeId == GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE)
       DisableMutatorsUI();
     // Badges are rebuilt here and again whenever the mutator modal is dismissed.
     UpdateMutatorDisplay();
@@ -133,7 +133,7 @@ public class sb_GameModeDetail_ViewController : ViewController {
     _DescriptionText.text = Localization.Get(GameMode.GetDescription());
     // Type 13 swaps the mutators action for the parade config modal and loads and sends the parade
     // settings at once.
-    if (GameMode.GameTypeId == 13) {
+    if (GameMode.GameTypeId == GameType.GAME_DEFINITION_ID_PARADE) {
       _MutatorsButton.onClick.RemoveAllListeners();
       _MutatorsButton.onClick.AddListener(SetModifiersParade);
       InitParadeData();
@@ -228,7 +228,7 @@ public class sb_GameModeDetail_ViewController : ViewController {
 
   private void EvaluateAboutButtonDisplay() {
     // Only type 14 shows the about button; its listener is added on each call.
-    if (GameMode.GameTypeId == 14) {
+    if (GameMode.GameTypeId == GameType.GAME_DEFINITION_ID_TAKEOVER) {
       _AboutButton.gameObject.SetActive(true);
       _AboutButton.onClick.AddListener(ShowTakeoverSlides);
     }

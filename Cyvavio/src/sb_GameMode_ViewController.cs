@@ -34,34 +34,34 @@ public class sb_GameMode_ViewController : ViewController {
   [DevButton("Parade Mode")]
   void DevSelectParadeMode() {
     ClearMutators();
-    _GameMode = GameType.GetGameType( 13 );
+    _GameMode = GameType.GetGameType( GameType.GAME_DEFINITION_ID_PARADE );
     NavigateToGameDetails( _GameMode );
   }
   [DevButton("SDK Mode")]
   void DevSelectSDKMode() {
     ClearMutators();
-    _GameMode = GameType.GetGameType(20);
+    _GameMode = GameType.GetGameType(GameType.GAME_DEFINITION_ID_SDK);
     NavigateToGameDetails(_GameMode);
   }
 
   [DevButton( "Takeover" )]
   void DevSelectTakeOver() {
     ClearMutators();
-    _GameMode = GameType.GetGameType( 14 );
+    _GameMode = GameType.GetGameType( GameType.GAME_DEFINITION_ID_TAKEOVER );
     NavigationController.Segue("gamemodedetail");
   }
 
   [DevButton( "Practice Mode" )]
   void DevSelectPracticeMode() {
     ClearMutators();
-    _GameMode = GameType.GetGameType(15);
+    _GameMode = GameType.GetGameType(GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE);
     NavigationController.Segue("gamemodedetail");
   }
 
   [DevButton( "CrashCourse" )]
   void DevSelectCrashCourse() {
     ClearMutators();
-    _GameMode = GameType.GetGameType( 16 );
+    _GameMode = GameType.GetGameType( GameType.GAME_DEFINITION_ID_CRASHCOURSE );
     NavigateToGameDetails( _GameMode );
   }
 
@@ -73,7 +73,7 @@ public class sb_GameMode_ViewController : ViewController {
   [DevButton( "Pure Race" )]
   void DevSelectPureRaceMode() {
     ClearMutators();
-    _GameMode = GameType.GetGameType( 18 );
+    _GameMode = GameType.GetGameType( GameType.GAME_DEFINITION_ID_PURERACE );
     NavigateToGameDetails( _GameMode );
   }
 
@@ -124,7 +124,7 @@ public class sb_GameMode_ViewController : ViewController {
     if( isLocked ) {
       DAS.Info( "GameModeSelect_ViewController.ReceivedDidSelectGameType.GameModeIsLocked", Localization.Get( gameMode.Name ) );
     }
-    else if( gameMode.GameTypeId == 14 && !hasCompletedTruckPractice ) {
+    else if( gameMode.GameTypeId == GameType.GAME_DEFINITION_ID_TAKEOVER && !hasCompletedTruckPractice ) {
       var truckDetectModal = NavigationController.PresentModal("truckdetect") as sb_TruckDetect_Modal;
       truckDetectModal.OnPracticeEvent += OnTruckDetectPracticeButton;
       truckDetectModal.OnLearnMoreEvent += OnTruckDetectLearnMoreButton;
@@ -132,7 +132,7 @@ public class sb_GameMode_ViewController : ViewController {
     else {
       // A missing pref or a stored 0 both count as not seen, so the intro slides show before
       // details.
-      if (gameMode.GameTypeId == 14 && (!CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.HasSeenTakeoverNux) || CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.HasSeenTakeoverNux, 0) == 0)) {
+      if (gameMode.GameTypeId == GameType.GAME_DEFINITION_ID_TAKEOVER && (!CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.HasSeenTakeoverNux) || CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.HasSeenTakeoverNux, 0) == 0)) {
       _MaskRootObj.SetActive(true);
       ViewController viewController = NavigationController.PresentModal("takeover_slides");
       viewController.OnViewLeft += OnTakeoverSlidesClosed;
@@ -165,7 +165,7 @@ public class sb_GameMode_ViewController : ViewController {
     CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.HasSeenTakeoverNux, 1);
     _MaskRootObj.SetActive(false);
     viewController.OnViewLeft -= OnTakeoverSlidesClosed;
-    NavigateToGameDetails( GameType.GetGameType(14) );
+    NavigateToGameDetails( GameType.GetGameType(GameType.GAME_DEFINITION_ID_TAKEOVER) );
   }
 
   private void OnTruckDetectPracticeButton( sb_TruckDetect_Modal vc ) {
@@ -182,14 +182,14 @@ public class sb_GameMode_ViewController : ViewController {
       desc.ButtonFlags = AlertButtonFlag.OK | AlertButtonFlag.Cancel;
       var alert = NavigationController.ShowAlert( desc, (view, result) => {
         if( result == AlertButtonFlag.OK ) {
-          NavigateToGameDetails( GameType.GetGameType( 15 ) );
+          NavigateToGameDetails( GameType.GetGameType( GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE ) );
         }
       } );
       alert.SetOKText( Localization.Get( "cyvavioButton.confirm" ) );
       alert.SetCancelText( Localization.Get( "cyvavioButton.cancel" ) );
     }
     else {
-      NavigateToGameDetails( GameType.GetGameType( 15 ) );
+      NavigateToGameDetails( GameType.GetGameType( GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE ) );
     }
   }
 

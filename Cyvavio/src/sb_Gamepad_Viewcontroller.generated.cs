@@ -156,44 +156,44 @@ public class sb_Gamepad_ViewController : OverdriveViewController {
     uint gameDefinitionId = SceneDirector.Instance.Context.Lobby.LobbyData.GameDefinitionId;
     switch (gameDefinitionId) {
 
-      case 6:
-      case 10:
-      case 13:
-      case 16:
-      case 18:
-      case 19:
-      case 20:
+      case GameType.GAME_DEFINITION_ID_RACE:
+      case GameType.GAME_DEFINITION_ID_GASTON_RACE_CUTSCENE:
+      case GameType.GAME_DEFINITION_ID_PARADE:
+      case GameType.GAME_DEFINITION_ID_CRASHCOURSE:
+      case GameType.GAME_DEFINITION_ID_PURERACE:
+      case GameType.GAME_DEFINITION_ID_TUTORIAL:
+      case GameType.GAME_DEFINITION_ID_SDK:
         gamepadView = View.AddSubview("race_gamepad", null) as sb_BaseGamepad_View;
         break;
 
-      case 1:
-      case 3:
-      case 4:
-      case 8:
-      case 9:
-      case 12:
+      case GameType.GAME_DEFINITION_ID_BATTLE:
+      case GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_BRICK:
+      case GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_CAM:
+      case GameType.GAME_DEFINITION_ID_APPOLO_BATTLE_CUTSCENE:
+      case GameType.GAME_DEFINITION_ID_BREACH_BATTLE_CUTSCENE:
+      case GameType.GAME_DEFINITION_ID_VICE_BATTLE_CUTSCENE:
         gamepadView = View.AddSubview("battle_gamepad", null) as sb_BaseGamepad_View;
         break;
 
-      case 17:        
+      case GameType.GAME_DEFINITION_ID_PRACTICE_MODE:        
         gamepadView = View.AddSubview("practice_gamepad", null) as sb_BaseGamepad_View;
         break;
 
-      case 7:
-      case 11:
-      case 43:
+      case GameType.GAME_DEFINITION_ID_MAINFRAME_KOTH_CUTSCENE:
+      case GameType.GAME_DEFINITION_ID_SNIPER_KOTH_CUTSCENE:
+      case GameType.GAME_DEFINITION_ID_KOTH:
         gamepadView = View.AddSubview("koth_gamepad", null) as sb_BaseGamepad_View;
         break;
 
-      case 14:        
+      case GameType.GAME_DEFINITION_ID_TAKEOVER:        
         gamepadView = View.AddSubview("takeover_gamepad", null) as sb_BaseGamepad_View;
         break;
 
-      case 38:        
+      case GameType.GAME_DEFINITION_ID_TIME_TRIAL:        
         gamepadView = View.AddSubview("timetrial_gamepad", null) as sb_BaseGamepad_View;
         break;
 
-      case 15:        
+      case GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE:        
         gamepadView = View.AddSubview("truckpractice_gamepad", null) as sb_BaseGamepad_View;
         break;
 

@@ -80,7 +80,7 @@ public class sb_Home_ViewController : OverdriveViewController
             {
                 if (success)
                 {
-                    AppServices.GameConfig = GameConfig.GetGameConfigForGameMode(13u);
+                    AppServices.GameConfig = GameConfig.GetGameConfigForGameMode(GameType.GAME_DEFINITION_ID_PARADE);
                     AppServices.GameConfig.Session = GameManager.RequestSession;
                     AppServices.GameConfig.ConfigureLobby((bool success2) =>
                     {

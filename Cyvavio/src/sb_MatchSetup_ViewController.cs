@@ -154,7 +154,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
 
         navbar.OnParadeModalDisplayed = () => {
           var pm = NavigationController.PresentModal("paradeconfig") as sb_ParadeModalView;
-          pm.gameMode = GameType.GetGameType(13);
+          pm.gameMode = GameType.GetGameType(GameType.GAME_DEFINITION_ID_PARADE);
           pm.paradeConfig = pc;
         };
       }
@@ -252,7 +252,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
 
         Cyvavio.ApplicationServices.EmotionService.PostPublicAddressEmotionEvent(Cyvavio.DriveEngine.EmotionService.PublicAddressEmotionEvent.ChooseYourVehicle);
 
-        if (FeatureGate.IsFeatureEnabled(FeatureType.Content_Unlock) && _Match.IsHost && _Match.GameModeID == 14) {
+        if (FeatureGate.IsFeatureEnabled(FeatureType.Content_Unlock) && _Match.IsHost && _Match.GameModeID == GameType.GAME_DEFINITION_ID_TAKEOVER) {
           // The takeover slides show only while the saved flag is missing or 0; the flag is set
           // once the modal closes.
           if (!CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.HasSeenTakeoverNux) || CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.HasSeenTakeoverNux, 0) == 0) {
@@ -663,8 +663,8 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
         var truckTrainingDone = Cyvavio.ApplicationServices.ProfileService.GetLocalProfile().IsTrainingModuleCompleted(15);
         // Trucks are allowed in game modes 15 and 17, after training module 15, or when
         // Content_Unlock is on.
-        if (_Match.GameModeID != 15 &&
-            _Match.GameModeID != 17 &&
+        if (_Match.GameModeID != GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE &&
+            _Match.GameModeID != GameType.GAME_DEFINITION_ID_PRACTICE_MODE &&
             !truckTrainingDone &&
             !FeatureGate.IsFeatureEnabled(FeatureType.Content_Unlock)) {
          DAS.Event("MatchSetup.TruckUnlock", "ModalDisplayed", null);
@@ -998,8 +998,8 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
           } else {
             _CreateGameButton.gameObject.SetActive(false);
 
-            var hasTrainGun = _Match.GameModeID == 14;
-            var hasMonsterVault = _Match.GameModeID == 43;
+            var hasTrainGun = _Match.GameModeID == GameType.GAME_DEFINITION_ID_TAKEOVER;
+            var hasMonsterVault = _Match.GameModeID == GameType.GAME_DEFINITION_ID_KOTH;
             var droneSlot = slotList.FirstOrDefault(s => s.IsDrone);
             if (!_Match.LocalSlot.HasVehicle) {
               _StatusText.text = "#matchSetup.feedbackVehicle";

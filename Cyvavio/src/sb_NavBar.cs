@@ -189,7 +189,7 @@ public class sb_NavBar : Cyvavio.Core.UI.Navigation.View
     if (SceneDirector.Instance.Context.Lobby.IsTournamentGame)
     {
       //TOURNAMENT games will not display difficulty string
-      if (currGameType.GameTypeId == 19)
+      if (currGameType.GameTypeId == GameType.GAME_DEFINITION_ID_TUTORIAL)
       {
         //build or die has only one tournament game type
         gameTitleText = Localization.Get(currGameType.Name).ToUpper();
@@ -215,7 +215,7 @@ public class sb_NavBar : Cyvavio.Core.UI.Navigation.View
       }
 
       //Some gametypes do not display difficulty strings. figure this out after subtitle is set
-      if (currGameType.GameTypeId == 15 || currGameType.GameTypeId == 16 || currGameType.GameTypeId == 19 || currGameType.GameTypeId == 4 || currGameType.GameTypeId == 3 || currGameType.GameTypeId == 17)
+      if (currGameType.GameTypeId == GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE || currGameType.GameTypeId == GameType.GAME_DEFINITION_ID_CRASHCOURSE || currGameType.GameTypeId == GameType.GAME_DEFINITION_ID_TUTORIAL || currGameType.GameTypeId == GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_CAM || currGameType.GameTypeId == GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_BRICK || currGameType.GameTypeId == GameType.GAME_DEFINITION_ID_PRACTICE_MODE)
       {
         _SubtitleText.gameObject.SetActive(false);
       }
@@ -293,12 +293,12 @@ public class sb_NavBar : Cyvavio.Core.UI.Navigation.View
         if (match.IsHost)
         {
           // Only display the configure button if the view enables it
-          _BladeView.ConfigureButton.gameObject.SetActive(_BladeConfigure.AllowConfigure && match.GameModeID != 17 && !ApplicationServices.CampaignService.IsCampaignGame);
+          _BladeView.ConfigureButton.gameObject.SetActive(_BladeConfigure.AllowConfigure && match.GameModeID != GameType.GAME_DEFINITION_ID_PRACTICE_MODE && !ApplicationServices.CampaignService.IsCampaignGame);
           // Clear first because SetBlade runs on every lobby update and would otherwise stack
           // click handlers.
           _BladeView.ConfigureButton.onClick.RemoveAllListeners();
           _BladeView.ConfigureButton.onClick.AddListener(() => {
-            if (match.GameModeID == 13)
+            if (match.GameModeID == GameType.GAME_DEFINITION_ID_PARADE)
             {
               if (OnParadeModalDisplayed != null)
               {

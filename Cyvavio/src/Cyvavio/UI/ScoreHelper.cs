@@ -15,9 +15,9 @@ namespace Cyvavio.UI
       var shouldCheckForTeam = true;
       switch (lobby.GameDefinitionId)
       {
-        case 6:
-        case 10:
-        case 38:
+        case GameType.GAME_DEFINITION_ID_RACE:
+        case GameType.GAME_DEFINITION_ID_GASTON_RACE_CUTSCENE:
+        case GameType.GAME_DEFINITION_ID_TIME_TRIAL:
           shouldCheckForTeam = false;
           break;
       }
