@@ -339,7 +339,7 @@ public abstract class GameConfig {
 		foreach (Slot slot in slots) {
 			if (slot.VehicleTypeID != 0) {
 				bool isInvalid = !GetAllowedVehiclesForSlot(slot).Contains(slot.VehicleTypeID);
-				bool trainingCompleted = ApplicationServices.ProfileService.GetLocalProfile().IsTrainingModuleCompleted(15);
+				bool trainingCompleted = ApplicationServices.ProfileService.GetLocalProfile().IsTrainingModuleCompleted(GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE);
 				// Players keep trucks only after training module 15 is completed.
 				bool invalidTruck = slot.IsPlayer && slot.Vehicle.IsTruck && !trainingCompleted;
 				if (isInvalid || invalidTruck) {

@@ -777,7 +777,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
     Vehicle vehicle = Vehicle.VehicleForUuId(vehicleId);
     if (vehicle.VehicleClass == VehicleClass.Truck)
     {
-      bool IsTruckUnlocked = ApplicationServices.ProfileService.GetLocalProfile().IsTrainingModuleCompleted(15);
+      bool IsTruckUnlocked = ApplicationServices.ProfileService.GetLocalProfile().IsTrainingModuleCompleted(GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE);
 
       // Unlock Truck
       if (_Match.GameModeID != GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE && _Match.GameModeID != GameType.GAME_DEFINITION_ID_PRACTICE_MODE && !IsTruckUnlocked)

@@ -82,7 +82,7 @@ public class ProfileService : Cyvavio.IService
       // use it as an int in the future
       CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.HasPassedTruckNux, 0);
       // the flag means the track laying training module has already been played
-      Cyvavio.ApplicationServices.ProfileService.AddTrainingModuleAsCompleted(15u);
+      Cyvavio.ApplicationServices.ProfileService.AddTrainingModuleAsCompleted(GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE);
     }
   }
 

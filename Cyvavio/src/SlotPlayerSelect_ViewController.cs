@@ -110,7 +110,7 @@ public class SlotPlayerSelect_ViewController : global::Cyvavio.Core.UI.Navigatio
     _SuperTruckersButton.onClick.AddListener(OnSuperTruckersButton);
     // Truck commanders need both the game config permission and training module 15 completed on
     // the local profile.
-    _TruckCommandersAllowed = ApplicationServices.GameConfig.AllowedPlayerTypes.Contains(SlotPlayerType.TruckCommander) && ApplicationServices.ProfileService.GetLocalProfile().IsTrainingModuleCompleted(15);
+    _TruckCommandersAllowed = ApplicationServices.GameConfig.AllowedPlayerTypes.Contains(SlotPlayerType.TruckCommander) && ApplicationServices.ProfileService.GetLocalProfile().IsTrainingModuleCompleted(GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE);
     _CommandersAllowed = ApplicationServices.GameConfig.AllowedPlayerTypes.Contains(SlotPlayerType.Commander);
     _SuperTruckersButton.interactable = _TruckCommandersAllowed;
     _CommandersButton.interactable = _CommandersAllowed;

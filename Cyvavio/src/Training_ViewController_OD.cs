@@ -115,29 +115,29 @@ public class sb_Training_ViewController : ViewController {
     // The same three cache values drive both the view added here and the commentator name below;
     // keep the two mappings matching.
     if (_sTrainingModulesCompletedCache != null) {
-      if (_sTrainingModulesCompletedCache == 19u) {
+      if (_sTrainingModulesCompletedCache == GameType.GAME_DEFINITION_ID_TUTORIAL) {
         NavigationController.ForegroundView.
           AddSubview("training_basics_complete_view", null, true);
       }
-      else if (_sTrainingModulesCompletedCache == 4u) {
+      else if (_sTrainingModulesCompletedCache == GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_CAM) {
         NavigationController.ForegroundView.
           AddSubview("training_weapons_complete_view", null, true);
 
       }
-      else if (_sTrainingModulesCompletedCache == 3u) {
+      else if (_sTrainingModulesCompletedCache == GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_BRICK) {
         NavigationController.ForegroundView.
           AddSubview("training_specials_complete_view", null, true);
       }
     }
 
     string TriggerTainingName = null;
-    if (_sTrainingModulesCompletedCache != null && _sTrainingModulesCompletedCache == 19u) {
+    if (_sTrainingModulesCompletedCache != null && _sTrainingModulesCompletedCache == GameType.GAME_DEFINITION_ID_TUTORIAL) {
       TriggerTainingName = "CrashBot";
     }
-    else if (_sTrainingModulesCompletedCache != null && _sTrainingModulesCompletedCache == 4u) {
+    else if (_sTrainingModulesCompletedCache != null && _sTrainingModulesCompletedCache == GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_CAM) {
       TriggerTainingName = "Cam";
     }
-    else if (_sTrainingModulesCompletedCache != null && _sTrainingModulesCompletedCache == 3u) {
+    else if (_sTrainingModulesCompletedCache != null && _sTrainingModulesCompletedCache == GameType.GAME_DEFINITION_ID_ONBOARDING_BATTLE_BRICK) {
       TriggerTainingName = "Brick";
     }
 
@@ -158,7 +158,7 @@ public class sb_Training_ViewController : ViewController {
 
     // Any non-null value except 17 hides the nav bar back button, including values with no
     // completion view; ClosePopUp brings it back.
-    if (_sTrainingModulesCompletedCache != null && _sTrainingModulesCompletedCache != 17u) {
+    if (_sTrainingModulesCompletedCache != null && _sTrainingModulesCompletedCache != GameType.GAME_DEFINITION_ID_PRACTICE_MODE) {
       sb_NavBar _Navbar = (NavigationController.ForegroundView.GetSubview("navbar") as sb_NavBar);
       _Navbar.HideBackButton();
     }

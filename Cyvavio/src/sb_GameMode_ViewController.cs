@@ -67,7 +67,7 @@ public class sb_GameMode_ViewController : ViewController {
 
   [DevButton( "Complete TruckPractice" )]
   void DevSetTruckPracticeCompleted() {
-    ApplicationServices.ProfileService.AddTrainingModuleAsCompleted(15);
+    ApplicationServices.ProfileService.AddTrainingModuleAsCompleted(GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE);
   }
 
   [DevButton( "Pure Race" )]
@@ -120,7 +120,7 @@ public class sb_GameMode_ViewController : ViewController {
   void DidSelectGameType(GameType gameMode, GameModeCellUI cell, bool isLocked) {
     // Type 14 needs training module 15 completed first; otherwise the truck detect modal offers
     // practice or the store.
-    var hasCompletedTruckPractice = ApplicationServices.ProfileService.GetLocalProfile().IsTrainingModuleCompleted( 15 );
+    var hasCompletedTruckPractice = ApplicationServices.ProfileService.GetLocalProfile().IsTrainingModuleCompleted( GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE );
     if( isLocked ) {
       DAS.Info( "GameModeSelect_ViewController.ReceivedDidSelectGameType.GameModeIsLocked", Localization.Get( gameMode.Name ) );
     }

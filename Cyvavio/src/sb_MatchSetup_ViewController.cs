@@ -660,7 +660,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
 
       var vehicle = Vehicle.VehicleForUuId(vehicleId);
       if (vehicle.VehicleClass == VehicleClass.Truck) {
-        var truckTrainingDone = Cyvavio.ApplicationServices.ProfileService.GetLocalProfile().IsTrainingModuleCompleted(15);
+        var truckTrainingDone = Cyvavio.ApplicationServices.ProfileService.GetLocalProfile().IsTrainingModuleCompleted(GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE);
         // Trucks are allowed in game modes 15 and 17, after training module 15, or when
         // Content_Unlock is on.
         if (_Match.GameModeID != GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE &&

@@ -177,7 +177,7 @@ public class sb_TruckPracticeGamepadView : sb_BaseGamepad_View {
   /// This records training module 15 in the profile before the completion modal is shown.
   /// </summary>
   private void Phase3Complete() {
-    ApplicationServices.ProfileService.AddTrainingModuleAsCompleted(15u);
+    ApplicationServices.ProfileService.AddTrainingModuleAsCompleted(GameType.GAME_DEFINITION_ID_TRUCK_PRACTICE);
     _CurrentTruckOnboardingPhase = TruckOnboardingPhase.Complete;
     ShowTrainingCompleteOverlay();
   }
