@@ -684,7 +684,7 @@ public class TrackScan_VC : ViewController
     // Mode 20 segues to a separate countdown target; every other mode uses the default push.
     switch (match.GameModeID)
     {
-      case 20:
+      case GameType.GAME_DEFINITION_ID_SDK:
         {
           PerformSegueWithIdentifier("Push_Sdk");
         }
