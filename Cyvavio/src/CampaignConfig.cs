@@ -25,7 +25,7 @@ public class CampaignConfig : GameConfig {
 		get { return true; }
 	}
 
-	//CR9629 - Disable RHF Gimmick Cars Outside of RHF missions
+	// Disable RHF Gimmick Cars Outside of RHF missions
 	public override bool IsHumansOnly {
 		get {
 			return true;
@@ -36,7 +36,7 @@ public class CampaignConfig : GameConfig {
 		get { return false; }
 	}
 
-	//CR9683 - Disable changing cars during mission 
+	// Disable changing cars during mission 
 	public override bool CanModifyPlayerForSlot(byte slotid) {
 		Slot slot = Match.GetSlot(slotid);
 		if (slot != null) {
@@ -45,7 +45,7 @@ public class CampaignConfig : GameConfig {
 		return true;
 	}
 
-	//CR9615 - Only show human and commander slots
+	// Only show human and commander slots
 	public override List<SlotPlayerType> AllowedPlayerTypes {
 		get {
 			List<SlotPlayerType> types = new List<SlotPlayerType>();
@@ -63,7 +63,7 @@ public class CampaignConfig : GameConfig {
 		get { return true; }
 	}
 
-	//CR12415 - For single token games we don't want an open slot (don't let people claim "No_Vehicle"
+	// For single token games we don't want an open slot (don't let people claim "No_Vehicle"
 	public override int UnoccupiedSlotIndex {
 		get {
 			return 0;

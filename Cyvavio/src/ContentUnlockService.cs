@@ -53,7 +53,6 @@ public class ContentUnlockService : IService {
 		return true;
 	}
 
-	//CR9754
 	public bool IsOpenPlayLocked() {
 		return false;
 	}

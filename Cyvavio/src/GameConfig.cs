@@ -28,7 +28,7 @@ public abstract class GameConfig {
 	public abstract bool CanEnableTeams { get; }
 	public abstract bool ShouldShowVersusPanel { get; }
 	public virtual bool ShouldShowVersusVS { get { return ShouldShowVersusPanel; } }
-	public virtual bool CanBalanceCars { get { return _GameDefinitionID != GameType.GAME_DEFINITION_ID_PURERACE; } } /*CR11342*/
+	public virtual bool CanBalanceCars { get { return _GameDefinitionID != GameType.GAME_DEFINITION_ID_PURERACE; } }
 
 	/// <summary>
 	/// Base set is every Drive, OverDrive and Truck type. Subclasses narrow it per slot.
@@ -80,7 +80,6 @@ public abstract class GameConfig {
 				// The host hides this truck until the local player has seen it. Non-hosts still
 				// list it as unrestricted.
 				if (id == 17) { // Ice truck blow up truck
-					//CR14598
 					if (!CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.HasSeenx52Ice) || CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.HasSeenx52Ice, 0) == 0) {
 						if (Match.IsHost) {
 							types.Add(id, RestrictionTypes.Hide);

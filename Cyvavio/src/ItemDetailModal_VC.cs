@@ -281,7 +281,7 @@ public class ItemDetailModal_VC : ViewController {
 
 				// When a vehicle is selected, we need to enable swapping of an equipped add-on to a player's other vehicle. 
 				// Add-ons that are unlocked only needs to be disabled if they are already equipped on this player's vehicle 
-				// and they don't have another option for swapping. FORGE-7298 & FORGE-7615
+				// and they don't have another option for swapping.
 				equipButtonActive = !_IsEquipped || itemsForBay.Count > 1;
 
 				if (_IsEquipped) {
@@ -305,7 +305,7 @@ public class ItemDetailModal_VC : ViewController {
 
 				// When a vehicle is selected, we need to enable swapping of an equipped upgrade to a player's other vehicle. 
 				// Upgrades that are unlocked only needs to be disabled if they are already equipped on this player's vehicle 
-				// and they don't have another option for swapping. FORGE-7298 & FORGE-7615
+				// and they don't have another option for swapping.
 				equipButtonActive = _IsEquipped || equippedAddons.CanEquipUpgrade(GetVehicleIDForUpgrade(gameUpgrade), gameUpgrade, 1);
 
 				if (_IsEquipped) {
