@@ -134,7 +134,7 @@ public class ConsoleVarMenu : MonoBehaviour
 
   public static void CallConsoleFunction(string functionName, string inputText)
   {
-    ConsoleVarMenu.NativeCyvavioUtilConsoleCallFunction(functionName, inputText, 0U, (StringBuilder) null);
+    ConsoleVarMenu.NativeCyvavioUtilConsoleCallFunction(functionName, inputText, 0U, null);
   }
 
   public static void SetVarWithString(string varName, string inString)
@@ -180,7 +180,7 @@ public class ConsoleVarMenu : MonoBehaviour
     // Every local var is treated as a signed integer; a var with range exactly 0 to 1 becomes a
     // toggle button instead of a slider and text field.
     bool flag3 = flag1 && minValue == 0 && maxValue == 1;
-    ConsoleVarMenu.ConsoleVarEntry consoleVarEntry = new ConsoleVarMenu.ConsoleVarEntry(inName, categoryName, (double) minValue, (double) maxValue, flag3, flag1, flag2, cvarInt);
+    ConsoleVarMenu.ConsoleVarEntry consoleVarEntry = new ConsoleVarMenu.ConsoleVarEntry(inName, categoryName, minValue, maxValue, flag3, flag1, flag2, cvarInt);
     // Hidden vars are listed only while ShowHiddenOptions is nonzero; all the layout tuning vars
     // are registered as hidden.
     if (isHiddenVar)
@@ -211,11 +211,11 @@ public class ConsoleVarMenu : MonoBehaviour
     uint index1 = (uint) ((long) num1 + (long) num2 + (long) num3);
     // A count-only check means a change in membership with the same total keeps the old entries.
     // Toggling ShowHiddenOptions changes the total, which forces a rebuild.
-    if (this._consoleMenuEntries == null || (long) index1 != (long) this._consoleMenuEntries.Length)
+    if (this._consoleMenuEntries == null || index1 != this._consoleMenuEntries.Length)
     {
       this._consoleMenuEntries = new ConsoleVarMenu.IConsoleVarMenuEntry[(long) index1];
       int index2 = 0;
-      for (int index3 = 0; (long) index3 < (long) num1; ++index3)
+      for (int index3 = 0; index3 < num1; ++index3)
       {
         int outNamesLength;
         IntPtr outName;
@@ -231,22 +231,22 @@ public class ConsoleVarMenu : MonoBehaviour
         Marshal.Copy(outName, destination1, 0, outNamesLength);
         byte[] destination2 = new byte[outCategoriesLength];
         Marshal.Copy(outCategory, destination2, 0, outCategoriesLength);
-        this._consoleMenuEntries[index2++] = (ConsoleVarMenu.IConsoleVarMenuEntry) new ConsoleVarMenu.ConsoleVarEntry(ConsoleVarMenu.MarshalledByteArrayToString(destination1), ConsoleVarMenu.MarshalledByteArrayToString(destination2), outMinValue, outMaxValue, (int) outIsToggleable != 0, (int) outIsIntegerType != 0, (int) outIsSignedType != 0, (ConsoleVarMenu.CVarInt) null);
+        this._consoleMenuEntries[index2++] = new ConsoleVarMenu.ConsoleVarEntry(ConsoleVarMenu.MarshalledByteArrayToString(destination1), ConsoleVarMenu.MarshalledByteArrayToString(destination2), outMinValue, outMaxValue, outIsToggleable != 0, outIsIntegerType != 0, outIsSignedType != 0, null);
       }
       for (int index3 = 0; index3 < ConsoleVarMenu._localDotNetVars.Count; ++index3)
       {
         ConsoleVarMenu.ConsoleVarEntry dotNetVar = ConsoleVarMenu._localDotNetVars[index3];
-        this._consoleMenuEntries[index2++] = (ConsoleVarMenu.IConsoleVarMenuEntry) dotNetVar;
+        this._consoleMenuEntries[index2++] = dotNetVar;
       }
       if (flag)
       {
         for (int index3 = 0; index3 < ConsoleVarMenu._hiddenDotNetVars.Count; ++index3)
         {
           ConsoleVarMenu.ConsoleVarEntry hiddenDotNetVar = ConsoleVarMenu._hiddenDotNetVars[index3];
-          this._consoleMenuEntries[index2++] = (ConsoleVarMenu.IConsoleVarMenuEntry) hiddenDotNetVar;
+          this._consoleMenuEntries[index2++] = hiddenDotNetVar;
         }
       }
-      for (int index3 = 0; (long) index3 < (long) num2; ++index3)
+      for (int index3 = 0; index3 < num2; ++index3)
       {
         int outNamesSize;
         IntPtr outName;
@@ -261,13 +261,13 @@ public class ConsoleVarMenu : MonoBehaviour
         Marshal.Copy(outCategory, destination2, 0, outCategoriesSize);
         byte[] destination3 = new byte[outSignaturesSize];
         Marshal.Copy(outSignature, destination3, 0, outSignaturesSize);
-        this._consoleMenuEntries[index2++] = (ConsoleVarMenu.IConsoleVarMenuEntry) new ConsoleVarMenu.ConsoleFuncEntry(ConsoleVarMenu.MarshalledByteArrayToString(destination1), ConsoleVarMenu.MarshalledByteArrayToString(destination2), ConsoleVarMenu.MarshalledByteArrayToString(destination3));
+        this._consoleMenuEntries[index2++] = new ConsoleVarMenu.ConsoleFuncEntry(ConsoleVarMenu.MarshalledByteArrayToString(destination1), ConsoleVarMenu.MarshalledByteArrayToString(destination2), ConsoleVarMenu.MarshalledByteArrayToString(destination3));
       }
       // Sorting groups entries by category, so the category count below and the header drawing in
       // DrawConsoleVarWindow only need to compare each entry with the previous one.
       Array.Sort<ConsoleVarMenu.IConsoleVarMenuEntry>(this._consoleMenuEntries);
       this._numCategories = 0;
-      string str = (string) null;
+      string str = null;
       for (int index3 = 0; index3 < this._consoleMenuEntries.Length; ++index3)
       {
         ConsoleVarMenu.IConsoleVarMenuEntry consoleMenuEntry = this._consoleMenuEntries[index3];
@@ -289,7 +289,7 @@ public class ConsoleVarMenu : MonoBehaviour
   private void Start()
   {
     Button componentInParent = this.GetComponentInParent<Button>();
-    if ((UnityEngine.Object) componentInParent == (UnityEngine.Object) null)
+    if (componentInParent == null)
     {
       DAS.Error("ConsoleVarMenu.BadParent", "This script can only be assigned to buttons");
     }
@@ -299,7 +299,7 @@ public class ConsoleVarMenu : MonoBehaviour
       // Expects a sibling named BlockingPanel next to the button's parent; it is enabled while the
       // overlay is open.
       this._blockingImage = parent.FindChild("BlockingPanel").gameObject.GetComponent<OverdriveImage>();
-      componentInParent.onClick.AddListener((UnityEngine.Events.UnityAction) (() => this.OnClick()));
+      componentInParent.onClick.AddListener(() => this.OnClick());
     }
   }
 
@@ -323,13 +323,13 @@ public class ConsoleVarMenu : MonoBehaviour
     int num3 = 40;
     int num4 = Screen.width - 2 * num1;
     int num5 = Screen.height - 2 * num2 - num3;
-    int num6 = (int) ((double) num5 * 0.300000011920929);
+    int num6 = (int) (num5 * 0.300000011920929);
     int num7 = (num4 - 2 * num1) / 2;
     int num8 = num5 - num6;
     int num9 = num7 + 2 * num1;
-    this._consoleVarWindowRect = new Rect((float) num1, (float) num2, (float) num4, (float) num8);
-    this._outputWindowRect = new Rect((float) num1, (float) (num2 + num8), (float) num7, (float) num6);
-    this._filterWindowRect = new Rect((float) num9, (float) (num2 + num8), (float) num7, (float) num6);
+    this._consoleVarWindowRect = new Rect(num1, num2, num4, num8);
+    this._outputWindowRect = new Rect(num1, num2 + num8, num7, num6);
+    this._filterWindowRect = new Rect(num9, num2 + num8, num7, num6);
     this._isOpen = true;
     this._blockingImage.enabled = true;
   }
@@ -390,7 +390,7 @@ public class ConsoleVarMenu : MonoBehaviour
     int num2 = num1;
     if (num2 > 0)
     {
-      string[] array = ((IEnumerable<string>) strArray).Skip<string>(num2).ToArray<string>();
+      string[] array = strArray.Skip<string>(num2).ToArray<string>();
       string str = string.Join(Environment.NewLine, array);
       return str;
     }
@@ -405,15 +405,15 @@ public class ConsoleVarMenu : MonoBehaviour
     float num2 = this._outputWindowRect.height - 25f;
     int x = 3;
     float height = num2;
-    Rect position = new Rect((float) x, 20f, (float) width, height);
-    this._scrollPositionOutputWindow = GUI.BeginScrollView(position, this._scrollPositionOutputWindow, new Rect(0.0f, 0.0f, (float) width1, 2760f));
+    Rect position = new Rect(x, 20f, width, height);
+    this._scrollPositionOutputWindow = GUI.BeginScrollView(position, this._scrollPositionOutputWindow, new Rect(0.0f, 0.0f, width1, 2760f));
     bool flag1 = Event.current.type == EventType.MouseDown;
     EventType type = Event.current.type;
     // The event type is changed before the text area draws and restored after, so a mouse press
     // scrolls or focuses the pane rather than being taken by the text area for editing.
     if (flag1)
       Event.current.type = EventType.DragUpdated;
-    this._outputWindowText = GUI.TextArea(new Rect(0.0f, 0.0f, (float) width1, 2760f), this._outputWindowText, this._guiStyleTextArea);
+    this._outputWindowText = GUI.TextArea(new Rect(0.0f, 0.0f, width1, 2760f), this._outputWindowText, this._guiStyleTextArea);
     if (flag1 && Event.current.type == EventType.DragUpdated)
       Event.current.type = type;
     GUI.EndScrollView();
@@ -432,13 +432,13 @@ public class ConsoleVarMenu : MonoBehaviour
     int num = ConsoleVarMenu.k_ConsoleVarFontSize.Value + ConsoleVarMenu.k_ItemHeightOffset.Value;
     int x = 3;
     int height = num;
-    Rect position1 = new Rect((float) x, 20f, (float) width, (float) height);
+    Rect position1 = new Rect(x, 20f, width, height);
     this._filterWindowText = GUI.TextField(position1, this._filterWindowText, this._guiStyleTextField);
     // The filter cache is keyed on the old filter text, so it is cleared whenever the text
     // changes.
     if (GUI.changed)
       this._shouldShowEntry.Clear();
-    Rect position2 = new Rect(3f, 20f + (float) num + 1f, (float) width, (float) num);
+    Rect position2 = new Rect(3f, 20f + num + 1f, width, num);
     if (GUI.Button(position2, "Clear", this._guiStyleButton))
     {
       this._filterWindowText = string.Empty;
@@ -453,7 +453,7 @@ public class ConsoleVarMenu : MonoBehaviour
 
   private static int CalculateClampedWidth(int screenWidth, int minWidth, float desiredRatio, ref float extraRatioWidthUsed)
   {
-    int num1 = (int) ((double) screenWidth * (double) desiredRatio);
+    int num1 = (int) (screenWidth * (double) desiredRatio);
     int num2 = num1 <= minWidth ? minWidth : num1;
     if (ConsoleVarMenu.k_ConsoleVarWidthsUsePercentOnly.Value > 0)
       return num1;
@@ -461,7 +461,7 @@ public class ConsoleVarMenu : MonoBehaviour
       return minWidth;
     if (num2 > num1)
     {
-      float num3 = (float) num2 / (float) screenWidth;
+      float num3 = (float) num2 / screenWidth;
       extraRatioWidthUsed += num3 - desiredRatio;
     }
     return num2;
@@ -489,22 +489,22 @@ public class ConsoleVarMenu : MonoBehaviour
     int num3 = num2;
     int num4 = num1 / 2 + ConsoleVarMenu.k_ExtraSliderOffsetY.Value;
     float extraRatioWidthUsed = 0.0f;
-    int num5 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_CategoryIndentMin.Value, 0.01f * (float) ConsoleVarMenu.k_CategoryIndentPercent.Value, ref extraRatioWidthUsed);
-    int num6 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_VarNameIndentMin.Value, 0.01f * (float) ConsoleVarMenu.k_VarNameIndentPercent.Value, ref extraRatioWidthUsed);
-    int num7 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ItemSpacingXMin.Value, 0.01f * (float) ConsoleVarMenu.k_ItemSpacingXPercent.Value, ref extraRatioWidthUsed);
-    int num8 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ConsoleVarNameWidthMin.Value, 0.01f * (float) ConsoleVarMenu.k_ConsoleVarNameWidthPercent.Value, ref extraRatioWidthUsed);
+    int num5 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_CategoryIndentMin.Value, 0.01f * ConsoleVarMenu.k_CategoryIndentPercent.Value, ref extraRatioWidthUsed);
+    int num6 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_VarNameIndentMin.Value, 0.01f * ConsoleVarMenu.k_VarNameIndentPercent.Value, ref extraRatioWidthUsed);
+    int num7 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ItemSpacingXMin.Value, 0.01f * ConsoleVarMenu.k_ItemSpacingXPercent.Value, ref extraRatioWidthUsed);
+    int num8 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ConsoleVarNameWidthMin.Value, 0.01f * ConsoleVarMenu.k_ConsoleVarNameWidthPercent.Value, ref extraRatioWidthUsed);
     // Three quarters of the overflow from the leading columns is taken from the slider and
     // function-text ratios; the remainder, plus any new overflow, is taken from the toggle and
     // call columns.
     float num9 = extraRatioWidthUsed * 0.75f;
-    float desiredRatio1 = 0.01f * (float) ConsoleVarMenu.k_ConsoleSliderWidthPercent.Value - num9;
-    float desiredRatio2 = 0.01f * (float) ConsoleVarMenu.k_ConsoleFuncTextWidthPercent.Value - num9;
+    float desiredRatio1 = 0.01f * ConsoleVarMenu.k_ConsoleSliderWidthPercent.Value - num9;
+    float desiredRatio2 = 0.01f * ConsoleVarMenu.k_ConsoleFuncTextWidthPercent.Value - num9;
     float extraRatioWidthUsed1 = extraRatioWidthUsed - num9;
     int num10 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ConsoleSliderWidthMin.Value, desiredRatio1, ref extraRatioWidthUsed1);
     int num11 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ConsoleFuncTextWidthMin.Value, desiredRatio2, ref extraRatioWidthUsed1);
-    double num12 = (double) ConsoleVarMenu.k_ConsoleFuncCallWidthPercent.Value * 0.00999999977648258 - (double) extraRatioWidthUsed1;
-    float desiredRatio3 = 0.01f * (float) ConsoleVarMenu.k_ConsoleToggleAndNumberWidthPercent.Value - extraRatioWidthUsed1;
-    float desiredRatio4 = 0.01f * (float) ConsoleVarMenu.k_ConsoleToggleAndNumberWidthPercent.Value - extraRatioWidthUsed1;
+    double num12 = ConsoleVarMenu.k_ConsoleFuncCallWidthPercent.Value * 0.00999999977648258 - (double) extraRatioWidthUsed1;
+    float desiredRatio3 = 0.01f * ConsoleVarMenu.k_ConsoleToggleAndNumberWidthPercent.Value - extraRatioWidthUsed1;
+    float desiredRatio4 = 0.01f * ConsoleVarMenu.k_ConsoleToggleAndNumberWidthPercent.Value - extraRatioWidthUsed1;
     int num13 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ConsoleToggleAndNumberWidthMin.Value, desiredRatio3, ref extraRatioWidthUsed1);
     int num14 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ConsoleToggleAndNumberWidthMin.Value, desiredRatio4, ref extraRatioWidthUsed1);
     int num15 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ConsoleFuncCallWidthMin.Value, (float) num12, ref extraRatioWidthUsed1);
@@ -515,20 +515,20 @@ public class ConsoleVarMenu : MonoBehaviour
     int num20 = num19 + num11 + num7;
     int num21 = 0;
     int width1 = num6 >= ConsoleVarMenu.k_ResetButtonWidth.Value ? ConsoleVarMenu.k_ResetButtonWidth.Value : num6;
-    float num22 = (float) (num17 + num13) + 16f;
+    float num22 = (num17 + num13) + 16f;
     int num23 = Math.Max(width, (int) num22) - 16;
     // The content height reserves one row per entry, one per category header and one for the Load,
     // Save and Reset row; filtered-out rows still count.
     int num24 = (this._consoleMenuEntries.Length + this._numCategories + 1) * num2;
     int x = 3;
     float num25 = this._consoleVarWindowRect.height - 25f;
-    Rect position1 = new Rect((float) x, 20f, (float) width, num25);
-    this._scrollPosition = GUI.BeginScrollView(position1, this._scrollPosition, new Rect(0.0f, 0.0f, (float) num23, (float) num24));
+    Rect position1 = new Rect(x, 20f, width, num25);
+    this._scrollPosition = GUI.BeginScrollView(position1, this._scrollPosition, new Rect(0.0f, 0.0f, num23, num24));
     // Values are refreshed only for rows inside the visible band, and only on Repaint, to limit
     // native calls per frame.
     int num26 = (int) this._scrollPosition.y - num1;
-    int num27 = (int) ((double) this._scrollPosition.y + (double) position1.height);
-    string str1 = (string) null;
+    int num27 = (int) (this._scrollPosition.y + (double) position1.height);
+    string str1 = null;
     int num28 = 0;
     for (int index = 0; index < this._consoleMenuEntries.Length; ++index)
     {
@@ -547,13 +547,13 @@ public class ConsoleVarMenu : MonoBehaviour
         if (flag2 && Event.current.type == EventType.Repaint)
           consoleMenuEntry.RefreshValues();
         if (flag1)
-          GUI.Box(new Rect((float) num5, (float) (num28 - num2), (float) num8, (float) num1), consoleMenuEntry._categoryName, this._guiStyleBox);
-        GUI.Label(new Rect((float) num6, (float) num28, (float) num8, (float) num1), consoleMenuEntry._name, this._guiStyleLabel);
+          GUI.Box(new Rect(num5, num28 - num2, num8, num1), consoleMenuEntry._categoryName, this._guiStyleBox);
+        GUI.Label(new Rect(num6, num28, num8, num1), consoleMenuEntry._name, this._guiStyleLabel);
         if (consoleMenuEntry is ConsoleVarMenu.ConsoleVarEntry consoleVarEntry)
         {
           if (consoleVarEntry._isToggleable)
           {
-            if (GUI.Button(new Rect((float) num18, (float) num28, (float) num13, (float) num1), consoleVarEntry._valueString, this._guiStyleButton))
+            if (GUI.Button(new Rect(num18, num28, num13, num1), consoleVarEntry._valueString, this._guiStyleButton))
               consoleVarEntry.Toggle();
           }
           else
@@ -561,9 +561,9 @@ public class ConsoleVarMenu : MonoBehaviour
             if (consoleVarEntry._useSlider)
             {
               float sliderValue = consoleVarEntry._sliderValue;
-              Rect position2 = new Rect((float) num16, (float) (num28 + num4), (float) num10, (float) num3);
+              Rect position2 = new Rect(num16, num28 + num4, num10, num3);
               consoleVarEntry._sliderValue = GUI.HorizontalSlider(position2, consoleVarEntry._sliderValue, consoleVarEntry._minSliderValue, consoleVarEntry._maxSliderValue, this._guiStyleHorizontalSlider, this._guiStyleHorizontalSliderThumb);
-              if ((double) sliderValue != (double) consoleVarEntry._sliderValue)
+              if ((double) sliderValue != consoleVarEntry._sliderValue)
               {
                 consoleVarEntry.UpdateFromSlider();
                 // A slider change blocks touch-drag scrolling until all touches lift, so dragging
@@ -572,21 +572,21 @@ public class ConsoleVarMenu : MonoBehaviour
               }
             }
             string valueString = consoleVarEntry._valueString;
-            Rect position3 = new Rect((float) num18, (float) num28, (float) num14, (float) num1);
+            Rect position3 = new Rect(num18, num28, num14, num1);
             consoleVarEntry._valueString = GUI.TextField(position3, consoleVarEntry._valueString, this._guiStyleTextField);
             // An emptied field is not sent, so clearing it to retype does not set the var.
             if (valueString != consoleVarEntry._valueString && consoleVarEntry._valueString != string.Empty)
               consoleVarEntry.UpdateFromTextField();
           }
           // The reset button is drawn only while the value differs from its default.
-          if (!consoleVarEntry._isDefaultValue && GUI.Button(new Rect((float) num21, (float) num28, (float) width1, (float) num1), !consoleVarEntry._isDefaultValue ? "*" : " ", this._guiStyleButton))
+          if (!consoleVarEntry._isDefaultValue && GUI.Button(new Rect(num21, num28, width1, num1), !consoleVarEntry._isDefaultValue ? "*" : " ", this._guiStyleButton))
             consoleVarEntry.ResetToDefault();
         }
         else if (consoleMenuEntry is ConsoleVarMenu.ConsoleFuncEntry consoleFuncEntry)
         {
           if (consoleFuncEntry.TakesArgs())
-            consoleFuncEntry._inputText = GUI.TextField(new Rect((float) num19, (float) num28, (float) num11, (float) num1), consoleFuncEntry._inputText, this._guiStyleTextField);
-          if (GUI.Button(new Rect((float) num20, (float) num28, (float) num15, (float) num1), "Call", this._guiStyleButton))
+            consoleFuncEntry._inputText = GUI.TextField(new Rect(num19, num28, num11, num1), consoleFuncEntry._inputText, this._guiStyleTextField);
+          if (GUI.Button(new Rect(num20, num28, num15, num1), "Call", this._guiStyleButton))
           {
             this._outputWindowText = this.TrimOldOutput(this._outputWindowText) + "> " + consoleFuncEntry._name + " (" + consoleFuncEntry._inputText + "):\n" + consoleFuncEntry.CallFunction() + "\n";
             // A function may change vars, so all values are reloaded after each call.
@@ -594,7 +594,7 @@ public class ConsoleVarMenu : MonoBehaviour
             int length = this._outputWindowText.Split(Environment.NewLine.ToCharArray()).Length;
             // Scrolls the output so that about NumLinesToFocus lines remain visible at the bottom.
             if (length > ConsoleVarMenu.k_OutputNumLinesToFocus.Value)
-              this._scrollPositionOutputWindow.y = (float) (length - ConsoleVarMenu.k_OutputNumLinesToFocus.Value) * (float) this._guiStyleTextArea.lineHeight;
+              this._scrollPositionOutputWindow.y = (length - ConsoleVarMenu.k_OutputNumLinesToFocus.Value) * (float) this._guiStyleTextArea.lineHeight;
             else
               this._scrollPositionOutputWindow.y = 0.0f;
           }
@@ -608,16 +608,16 @@ public class ConsoleVarMenu : MonoBehaviour
     int x1 = 10;
     int x2 = x1 + 10 + width2;
     int x3 = x2 + 10 + width3;
-    Rect position4 = new Rect((float) x1, (float) num28, (float) width2, (float) num1);
+    Rect position4 = new Rect(x1, num28, width2, num1);
     if (GUI.Button(position4, "Load All", this._guiStyleButton))
     {
       ConsoleVarMenu.NativeCyvavioUtilConsoleLoadVars();
       this.RefreshAllVars();
     }
-    Rect position5 = new Rect((float) x2, (float) num28, (float) width3, (float) num1);
+    Rect position5 = new Rect(x2, num28, width3, num1);
     if (GUI.Button(position5, "Save All", this._guiStyleButton))
       ConsoleVarMenu.NativeCyvavioUtilConsoleSaveVars();
-    Rect position6 = new Rect((float) x3, (float) num28, (float) width4, (float) num1);
+    Rect position6 = new Rect(x3, num28, width4, num1);
     if (GUI.Button(position6, "Reset All", this._guiStyleButton))
       this.ResetAllVarsToDefault();
     GUI.EndScrollView();
@@ -794,20 +794,20 @@ public class ConsoleVarMenu : MonoBehaviour
       {
         if (this._isSignedType)
         {
-          this._valueAsInt64 = this._localCVar == null ? ConsoleVarMenu.NativeCyvavioUtilConsoleGetVarValueAsInt64(this._name) : (long) this._localCVar.Value;
+          this._valueAsInt64 = this._localCVar == null ? ConsoleVarMenu.NativeCyvavioUtilConsoleGetVarValueAsInt64(this._name) : this._localCVar.Value;
           this._valueAsUInt64 = (ulong) this._valueAsInt64;
-          this._valueAsDouble = (double) this._valueAsInt64;
+          this._valueAsDouble = this._valueAsInt64;
         }
         else
         {
           this._valueAsUInt64 = this._localCVar == null ? ConsoleVarMenu.NativeCyvavioUtilConsoleGetVarValueAsUInt64(this._name) : (ulong) this._localCVar.Value;
           this._valueAsInt64 = (long) this._valueAsUInt64;
-          this._valueAsDouble = (double) this._valueAsUInt64;
+          this._valueAsDouble = this._valueAsUInt64;
         }
       }
       else
       {
-        this._valueAsDouble = this._localCVar == null ? ConsoleVarMenu.NativeCyvavioUtilConsoleGetVarValueAsDouble(this._name) : (double) this._localCVar.Value;
+        this._valueAsDouble = this._localCVar == null ? ConsoleVarMenu.NativeCyvavioUtilConsoleGetVarValueAsDouble(this._name) : this._localCVar.Value;
         this._valueAsInt64 = (long) this._valueAsDouble;
         this._valueAsUInt64 = (ulong) this._valueAsDouble;
       }
