@@ -260,8 +260,8 @@ public class AccountService : Cyvavio.IService
     DAS.Info("AccountService.HandleForgorPasswordCallback", "success: " + ((message.forgotPasswordCallback.success) ? ("true") : ("false")) + " code: " + message.forgotPasswordCallback.errorCode);
     if (OnForgotPasswordCallback != null)
     {
-      // The error code is cast to int, so listeners get the numeric value rather than the enum.
-      OnForgotPasswordCallback(message.forgotPasswordCallback.success, (int)message.forgotPasswordCallback.errorCode);
+      // Listeners get the error code widened to an int.
+      OnForgotPasswordCallback(message.forgotPasswordCallback.success, message.forgotPasswordCallback.errorCode);
     }
   }
 

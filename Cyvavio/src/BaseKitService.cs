@@ -39,13 +39,13 @@ public class BaseKitService
 
       if (CurrentSku == overdriveSku)
       {
-        list.Add((byte)8);
-        list.Add((byte)9);
+        list.Add(8);
+        list.Add(9);
       }
       else if (CurrentSku == foxtrotSku)
       {
-        list.Add((byte)19);
-        list.Add((byte)18);
+        list.Add(19);
+        list.Add(18);
       }
 
       return list;

@@ -340,7 +340,7 @@ public class CampaignService : IService {
 			// unlocked one (the same object, not equal data). That mission must also have had zero
 			// stars before, and at least one task must have been completed in this game.
 			if (ApplicationServices.CampaignService.CurrentCampaign.LastUnlockedMission.StarsEarned == 0 
-				&& (object)ApplicationServices.CampaignService.CurrentCampaign.LastUnlockedMission == (object)ApplicationServices.CampaignService.CurrentCampaign.CurrentMission
+				&& ApplicationServices.CampaignService.CurrentCampaign.LastUnlockedMission == ApplicationServices.CampaignService.CurrentCampaign.CurrentMission
 				&& _TasksCompleted.Count > 0) {
 				commanderUnlocked = true;
 			}
@@ -407,7 +407,7 @@ public class CampaignService : IService {
 	}
 
 	private void CheckForZFXUnlock(CampaignMission mission) {
-		if((object)mission == (object)ApplicationServices.ContentUnlockService.FXZUnlockMission) {
+		if(mission == ApplicationServices.ContentUnlockService.FXZUnlockMission) {
 			DAS.Event("game.powerzone.unlock", mission.CommanderId.ToString(), null);
 			CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.JustUnlockedFXZ, 1);
 

@@ -43,15 +43,15 @@ public class NotificationDevUI_NotifsView : MonoBehaviour
       case NotificationDevUI_NotifsView.States.Scheduled:
         scheduledNotificationJsonList = CyvavioNotificationsController.CurrentlyLoadedScheduledNotifications.ScheduledNotifications;
         // E.g. 3 scheduled entries with 40-high buttons and 100-high info give 3*40+100 = 220.
-        this._ScrollingContentTF.sizeDelta = new Vector2(this._ButtonTemplateGameObj.GetComponent<RectTransform>().sizeDelta.x, this._ButtonTemplateGameObj.GetComponent<RectTransform>().sizeDelta.y * (float) scheduledNotificationJsonList.Count + this._InfoTemplateGameObj.GetComponent<RectTransform>().sizeDelta.y);
+        this._ScrollingContentTF.sizeDelta = new Vector2(this._ButtonTemplateGameObj.GetComponent<RectTransform>().sizeDelta.x, this._ButtonTemplateGameObj.GetComponent<RectTransform>().sizeDelta.y * scheduledNotificationJsonList.Count + this._InfoTemplateGameObj.GetComponent<RectTransform>().sizeDelta.y);
         break;
       case NotificationDevUI_NotifsView.States.Received:
         scheduledNotificationJsonList = CyvavioNotificationsController.CurrentlyLoadedScheduledNotifications.ReceivedNotifications;
-        this._ScrollingContentTF.sizeDelta = new Vector2(this._InfoTemplateGameObj.GetComponent<RectTransform>().sizeDelta.x, this._InfoTemplateGameObj.GetComponent<RectTransform>().sizeDelta.y * (float) scheduledNotificationJsonList.Count);
+        this._ScrollingContentTF.sizeDelta = new Vector2(this._InfoTemplateGameObj.GetComponent<RectTransform>().sizeDelta.x, this._InfoTemplateGameObj.GetComponent<RectTransform>().sizeDelta.y * scheduledNotificationJsonList.Count);
         break;
       case NotificationDevUI_NotifsView.States.Rewarded:
         scheduledNotificationJsonList = CyvavioNotificationsController.CurrentlyLoadedScheduledNotifications.RewardedNotifications;
-        this._ScrollingContentTF.sizeDelta = new Vector2(this._InfoTemplateGameObj.GetComponent<RectTransform>().sizeDelta.x, this._InfoTemplateGameObj.GetComponent<RectTransform>().sizeDelta.y * (float) scheduledNotificationJsonList.Count);
+        this._ScrollingContentTF.sizeDelta = new Vector2(this._InfoTemplateGameObj.GetComponent<RectTransform>().sizeDelta.x, this._InfoTemplateGameObj.GetComponent<RectTransform>().sizeDelta.y * scheduledNotificationJsonList.Count);
         break;
     }
     for (int index = 0; index < scheduledNotificationJsonList.Count; ++index)
@@ -62,12 +62,12 @@ public class NotificationDevUI_NotifsView : MonoBehaviour
       // Only scheduled notifications get a selectable button; other views show info rows alone.
       if (this._State == NotificationDevUI_NotifsView.States.Scheduled)
       {
-        GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this._ButtonTemplateGameObj, (Transform) this._ScrollingContentTF, false);
+        GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this._ButtonTemplateGameObj, this._ScrollingContentTF, false);
         NotificationDevUI_ScheduledNotifButton component = gameObject.GetComponent<NotificationDevUI_ScheduledNotifButton>();
         component.Initailize(this, scheduledNotificationJsonList[index].Id);
         this._CreatedButtonObjs.Add(component);
       }
-      GameObject gameObject1 = UnityEngine.Object.Instantiate<GameObject>(this._InfoTemplateGameObj, (Transform) this._ScrollingContentTF, false);
+      GameObject gameObject1 = UnityEngine.Object.Instantiate<GameObject>(this._InfoTemplateGameObj, this._ScrollingContentTF, false);
       NotificationDevUI_ScheduledNotifInfo component1 = gameObject1.GetComponent<NotificationDevUI_ScheduledNotifInfo>();
       // In the Scheduled view only the first info row starts visible; selecting a button then
       // switches which one shows.
@@ -85,10 +85,10 @@ public class NotificationDevUI_NotifsView : MonoBehaviour
   private void DeInitialize()
   {
     for (int index = 0; index < this._CreatedButtonObjs.Count; ++index)
-      UnityEngine.Object.Destroy((UnityEngine.Object) this._CreatedButtonObjs[index].gameObject);
+      UnityEngine.Object.Destroy(this._CreatedButtonObjs[index].gameObject);
     this._CreatedButtonObjs.Clear();
     for (int index = 0; index < this._CreatedInfoObjs.Count; ++index)
-      UnityEngine.Object.Destroy((UnityEngine.Object) this._CreatedInfoObjs[index].gameObject);
+      UnityEngine.Object.Destroy(this._CreatedInfoObjs[index].gameObject);
     this._CreatedInfoObjs.Clear();
   }
 
@@ -124,7 +124,7 @@ public class NotificationDevUI_NotifsView : MonoBehaviour
     notificationSpec.SecondsInTheFutureToFire = seconds;
     notificationSpec.FireOnDate = false;
     CyvavioNotificationsController.CurrentlyLoadedNotificationsSpec.Notifications.Add(notificationSpec);
-    NotificationsSpecJson.SaveData((NotificationsSpecJson) null);
+    NotificationsSpecJson.SaveData(null);
     // Rebuilds the view so the new schedule is shown.
     this.Refresh();
   }

@@ -19,7 +19,7 @@ public class NotificationDevUI_ScheduledNotifButton : MonoBehaviour
   {
     this._ParentRef = parentRef;
     this._myId = myId;
-    this._MyText.text = "id: " + (object) CyvavioNotificationsController.GetNotificationSpecFromList(myId).Id;
+    this._MyText.text = "id: " + CyvavioNotificationsController.GetNotificationSpecFromList(myId).Id;
     // The listener is added on each call, so initializing the same button twice would fire the
     // callback twice per click.
     this._MyButton.onClick.AddListener(new UnityAction(this.OnMyButton));

@@ -1318,7 +1318,7 @@ public class OverDevBehaviour : ViewController {
         DAS.Debug("OverDevBehaviour", "Received Lobby Update Event");
         // A UI refresh happens when the lobby exists or when there is no failure reason. Failures
         // are left to ReceiveLobbyFailedEvent.
-        if ( Lobby.DoesLobbyExist || (byte)Lobby.LobbyData.FailedReason == 0)
+        if ( Lobby.DoesLobbyExist || Lobby.LobbyData.FailedReason == 0)
             UpdateUI();
 	}
 
@@ -1357,7 +1357,7 @@ public class OverDevBehaviour : ViewController {
             reason = Lobby.LobbyData.FailedReason;
         }
 		// A reason of zero means there is no failure, so the game is kept.
-		if ((byte)reason == 0)
+		if (reason == 0)
 		{
 			return;
 		}

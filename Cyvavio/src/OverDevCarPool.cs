@@ -87,7 +87,7 @@ public class OverDevCarPool : ViewController, QualeLiaViewDataSource, IGlobalDev
       var carPoolCell = cell.GetComponent<CarPoolCell>();
       carPoolCell.setName("Vehicle - " + counter);
       carPoolCell.setRSSI(-100);
-      var vehicleId = (ulong)13758215393799503872 + (ulong)counter;
+      var vehicleId = 13758215393799503872 + (ulong)counter;
       carPoolCell.setIdentifier(vehicleId, "<car type>");
       carPoolCell.setStatus(8521, "<status>");
     }
@@ -471,7 +471,7 @@ public class OverDevCarPool : ViewController, QualeLiaViewDataSource, IGlobalDev
       ViewModel.VehiclePool.FilterIds = new HashSet<ulong>(vehicleIds);
     }
 
-    var viewController = (ConnectionToolView)Instantiate(_ConnectionToolView);
+    var viewController = Instantiate(_ConnectionToolView);
     // Re-running OnEnable rebuilds the view data that OnDisable just discarded.
     viewController.Done = () => {
       OnEnable();  // Resync the pool with the firmware

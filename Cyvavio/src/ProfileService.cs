@@ -401,7 +401,7 @@ public class ProfileService : Cyvavio.IService
   /// </summary>
   public bool SwapUpgradeToVehicle(byte vehicleTypeId, Upgrade upgradeToEquip, Upgrade upgradeToUnequip)
   {
-    if (!LocalProfile.EquippedAddons.CanEquipUpgrade(vehicleTypeId, upgradeToEquip.id, (int)1))
+    if (!LocalProfile.EquippedAddons.CanEquipUpgrade(vehicleTypeId, upgradeToEquip.id, 1))
     {
       return false;
     }

@@ -140,7 +140,7 @@ public static string kEditorAssetBundlePath { get {
       }  
     }
 
-    AssetType rtnAsset = null as AssetType;
+    AssetType rtnAsset = null;
 
     if (resourceObject.Asset == null) {
       rtnAsset = _ResourceRequestHandler.MakeLoadRequest<AssetType>(resourceObject) as AssetType;

@@ -87,7 +87,7 @@ public class SceneDirector : MonoBehaviour {
       GameObject go = GameObject.FindWithTag("NewGuyDev");
       if (go == null) {
         GameObject newGuyDevPrefab = ResourceCache.sInstance.LoadAsset<GameObject>("CommonUI/NewGuyDev", false);
-        GameObject newGuyDev = (GameObject)Instantiate(newGuyDevPrefab);
+        GameObject newGuyDev = Instantiate(newGuyDevPrefab);
         // Context is set in Awake, which Unity runs during AddComponent, so it is already assigned
         // here.
         _SceneDirectorInstance.Context.NewGuyDev = newGuyDev.GetComponent<NewGuyDev>();

@@ -73,7 +73,7 @@ public class SdkPanelButton : MonoBehaviour
       // Non-persistent panels are built anew each show and destroyed on hide; persistent ones are
       // built once and then only toggled.
       SetUpUI();
-      _Panel = ((GameObject)Instantiate(_PanelPrefab)).GetComponent<SdkPanel>();
+      _Panel = Instantiate(_PanelPrefab).GetComponent<SdkPanel>();
       _Panel.transform.SetParent(_ParentPanel.transform);
       _Panel.transform.localScale = Vector3.one;
       (_Panel.transform as RectTransform).offsetMin = Vector2.zero;

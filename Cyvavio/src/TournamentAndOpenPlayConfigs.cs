@@ -122,7 +122,7 @@ public class OnboardingTournamentConfig : TournamentConfig
       List<byte> keys = retDict.Keys.ToList();
       foreach(byte key in keys)
       {
-        if(key == (byte)9 || key == (byte)8) retDict[key] = RestrictionTypes.None;
+        if(key == 9 || key == 8) retDict[key] = RestrictionTypes.None;
         else if (retDict[key] == RestrictionTypes.Disable) retDict[key] = RestrictionTypes.Hide;
       }
 

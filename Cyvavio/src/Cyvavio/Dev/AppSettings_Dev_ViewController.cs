@@ -83,7 +83,7 @@ namespace Cyvavio.Dev
     {
       DAS.Debug ("SettingsView.OnCarPoolButtonPressed");
       // The car-pool view is a fresh copy of the serialized prefab each time, presented modally.
-      GameObject view = Instantiate(CarPoolView) as GameObject;
+      GameObject view = Instantiate(CarPoolView);
       if (view != null) 
       {
         ViewController vc = view.GetComponent<ViewController>();
@@ -94,7 +94,7 @@ namespace Cyvavio.Dev
     {
       DAS.Debug ("SettingsView.OnSoundBoardButtonPressed");
       // The sound board is loaded by name; nothing is presented if loading returns null.
-      GameObject view = PrefabLoader.Instance.InstantiatePrefab ("SoundBoard_NavigationController") as GameObject;
+      GameObject view = PrefabLoader.Instance.InstantiatePrefab ("SoundBoard_NavigationController");
       if (view != null) 
       {
         ViewController vc = view.GetComponent<ViewController>();

@@ -23,9 +23,9 @@ namespace Cyvavio.Dev
       string schematicName = aGameItem.SchematicName;
       // Names longer than 8 characters lose their first 8 characters; shorter ones are shown
       // whole. For example, a 12-character name shows its last 4 characters.
-      if ((int)schematicName.Length > 8)
+      if (schematicName.Length > 8)
         schematicName = schematicName.Substring(8);
-      viewDefaultCell.Title = aGameItem.ItemName + " - L " + (object)aGameItem.Level + "\n" + schematicName;
+      viewDefaultCell.Title = aGameItem.ItemName + " - L " + aGameItem.Level + "\n" + schematicName;
       string itemImageResourceKey = ImageLoaderHelper.GetItemImageResourceKey(aGameItem, ItemImageSize.Medium);
       // "filenotfound" is the fallback sprite key used when the item image key cannot be loaded.
       viewDefaultCell.SetThumbnailSprite(itemImageResourceKey, "filenotfound");
@@ -34,12 +34,12 @@ namespace Cyvavio.Dev
       IndexPath idxPath = indexPath;
       // Cells are reused, so earlier click listeners are removed before a new one is added.
       viewDefaultCell.CellButton.onClick.RemoveAllListeners();
-      viewDefaultCell.CellButton.onClick.AddListener((UnityAction) (() =>
+      viewDefaultCell.CellButton.onClick.AddListener(() =>
       {
         if (DidPressCellAction == null)
           return;
         DidPressCellAction(aGameItem, idxPath);
-      }));
+      });
     }
 
     public override void OnUnbindListViewCell(ListViewCell cell, IndexPath indexPath)

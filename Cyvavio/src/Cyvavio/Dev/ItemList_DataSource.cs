@@ -29,9 +29,9 @@ namespace Cyvavio.Dev
     public override object ObjectAtIndexPath(IndexPath indexPath)
     {
       if (this._GameItems == null)
-        return (object) null;
+        return null;
       // The item index is not range checked, so an index at or beyond Count throws.
-      return (object)this._GameItems[(int)indexPath.Item];
+      return this._GameItems[(int)indexPath.Item];
     }
   }
 }

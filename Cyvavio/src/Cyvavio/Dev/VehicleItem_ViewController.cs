@@ -33,7 +33,7 @@ namespace Cyvavio.Dev
       // Loaded in Start and unloaded in OnUnload, so these two calls come in pairs with the view's
       // lifetime.
       AudioController.PostSoundboardActionMessage(ActionType.LoadSoundboard);
-      (this._ItemList.CellBinding as ItemList_CellBinding).DidPressCellAction = (Action<GameItem, IndexPath>) ((item, idxPath) =>
+      (this._ItemList.CellBinding as ItemList_CellBinding).DidPressCellAction = (item, idxPath) =>
       {
         this._ItemList.SelectItemAtIndexPath(idxPath);
         this._SelectedItem = item;
@@ -43,9 +43,9 @@ namespace Cyvavio.Dev
           return;
         this._EventList.DeselectItemAtIndexPath(this._SelectedEventIdxPath.Value);
         this._SelectedEventIdxPath = new IndexPath?();
-      });
+      };
       (this._EventList.DataSource as Soundboard_Enum_DataSource).EnumType = typeof (ItemEventType);
-      (this._EventList.CellBinding as Soundboard_Enum_CellBinding).DidPressCellAction = (Action<object, IndexPath>) ((enumEvent, idxPath) =>
+      (this._EventList.CellBinding as Soundboard_Enum_CellBinding).DidPressCellAction = (enumEvent, idxPath) =>
       {
         // Events are ignored until an item has been chosen.
         if (this._SelectedItem == null)
@@ -54,7 +54,7 @@ namespace Cyvavio.Dev
         this._SelectedEventIdxPath = new IndexPath?(idxPath);
         // The toggle is read at press time, so changing it only affects later presses.
         AudioController.PostSoundboardItemMessage((ItemEventType)enumEvent, this._SelectedItem.ItemType, this._AiToggle.isOn);
-      });
+      };
     }
 
     protected override void OnUnload()

@@ -560,7 +560,7 @@ namespace Cyvavio.RequestService
         if (Cyvavio.ApplicationServices.GameService.CurrentLobbyData != null)
         {
           return  (Cyvavio.ApplicationServices.GameService.CurrentLobbyData.GameDefinitionId == _GameType.GameTypeId || !_CheckGameType) &&
-                  ((long)Cyvavio.ApplicationServices.GameService.CurrentLobbyData.ValueToReach == _Score || !_CheckScore);
+                  (Cyvavio.ApplicationServices.GameService.CurrentLobbyData.ValueToReach == _Score || !_CheckScore);
         }
         return false;
       }
