@@ -359,7 +359,7 @@ writer.Write(_playerId);
     public void Pack(BinaryWriter writer)
     {
 writer.Write(_playerId);
-      writer.Write((Single)_totalTime);
+      writer.Write(_totalTime);
     }
 
     /// <summary>
@@ -1168,8 +1168,8 @@ writer.Write(_playerId);
       // BinaryWriter writes a bool as one byte, 0 or 1. ReadBoolean treats any nonzero byte as
       // true.
       writer.Write(_hasItemStarted);
-      writer.Write((Single)_meterDecreaseRateOfChange);
-      writer.Write((Single)_meterValue);
+      writer.Write(_meterDecreaseRateOfChange);
+      writer.Write(_meterValue);
     }
 
     /// <summary>

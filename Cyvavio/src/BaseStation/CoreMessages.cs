@@ -136,15 +136,15 @@ namespace BaseStation {
         public void Unpack(BinaryReader reader) {
             // Reads in exactly the order Pack writes: requestId, roadPieceId, xPos, yPos,
             // drivingInReverse. Any reordering on one side only shifts every later field.
-            _requestId = (ushort)reader.ReadUInt16();
-            _roadPieceId = (byte)reader.ReadByte();
-            _xPos = (float)reader.ReadSingle();
+            _requestId = reader.ReadUInt16();
+            _roadPieceId = reader.ReadByte();
+            _xPos = reader.ReadSingle();
             // BinaryReader reads multi-byte values little-endian. A peer sending big-endian data
             // would give scrambled numbers here, not an error.
-            _yPos = (float)reader.ReadSingle();
+            _yPos = reader.ReadSingle();
             // ReadBoolean treats any nonzero byte as true. Packing then writes 1, so a received 2
             // comes back out as 1.
-            _drivingInReverse = (bool)reader.ReadBoolean();
+            _drivingInReverse = reader.ReadBoolean();
         }
 
         /// <summary>
@@ -164,9 +164,9 @@ namespace BaseStation {
             // Layout is 2 + 1 + 4 + 4 + 1 = 12 bytes, which Size reports. Adding or resizing a
             // field means updating Size by hand.
             writer.Write(_requestId);
-            writer.Write((byte)_roadPieceId);
-            writer.Write((float)_xPos);
-            writer.Write((float)_yPos);
+            writer.Write(_roadPieceId);
+            writer.Write(_xPos);
+            writer.Write(_yPos);
             writer.Write(_drivingInReverse);
         }
 
@@ -429,15 +429,15 @@ namespace BaseStation {
         public void Unpack(BinaryReader reader) {
             // Reads in the same order as Pack writes: requestId, xPos, yPos, roadPieceIndex,
             // drivableSectionIndex, distanceAlongDrivableSection, lane.
-            _requestId = (ushort)reader.ReadUInt16();
-            _xPos = (float)reader.ReadSingle();
-            _yPos = (float)reader.ReadSingle();
-            _roadPieceIndex = (byte)reader.ReadByte();
-            _drivableSectionIndex = (ushort)reader.ReadUInt16();
-            _distanceAlongDrivableSection = (float)reader.ReadSingle();
+            _requestId = reader.ReadUInt16();
+            _xPos = reader.ReadSingle();
+            _yPos = reader.ReadSingle();
+            _roadPieceIndex = reader.ReadByte();
+            _drivableSectionIndex = reader.ReadUInt16();
+            _distanceAlongDrivableSection = reader.ReadSingle();
             // A stream that ends early throws EndOfStreamException. By then the fields read so far
             // have already been overwritten, so the object is left half updated.
-            _lane = (ushort)reader.ReadUInt16();
+            _lane = reader.ReadUInt16();
         }
 
         /// <summary>
@@ -455,11 +455,11 @@ namespace BaseStation {
             // Layout is 2 + 4 + 4 + 1 + 2 + 4 + 2 = 19 bytes. No padding is inserted, so the
             // 1-byte roadPieceIndex shifts every later field off 2- and 4-byte alignment.
             writer.Write(_requestId);
-            writer.Write((float)_xPos);
-            writer.Write((float)_yPos);
+            writer.Write(_xPos);
+            writer.Write(_yPos);
             writer.Write(_roadPieceIndex);
             writer.Write(_drivableSectionIndex);
-            writer.Write((float)_distanceAlongDrivableSection);
+            writer.Write(_distanceAlongDrivableSection);
             writer.Write(_lane);
         }
 
@@ -671,11 +671,11 @@ namespace BaseStation {
         /// </summary>
         public void Unpack(BinaryReader reader) {
             // Reads vehicleId, then speed, then acceleration, mirroring Pack.
-            _vehicleId = (byte)reader.ReadByte();
+            _vehicleId = reader.ReadByte();
             // Speed and acceleration are signed 16-bit values, so each is limited to -32768..32767
             // in the units their names give.
-            _speed_mm_per_sec = (short)reader.ReadInt16();
-            _accel_mm_per_sec2 = (short)reader.ReadInt16();
+            _speed_mm_per_sec = reader.ReadInt16();
+            _accel_mm_per_sec2 = reader.ReadInt16();
         }
 
         /// <summary>
@@ -894,10 +894,10 @@ namespace BaseStation {
         public void Unpack(BinaryReader reader) {
             // Reads vehicleId, laneCommand, then the horizontal speed, in the order Pack writes
             // them.
-            _vehicleId = (byte)reader.ReadByte();
+            _vehicleId = reader.ReadByte();
             // laneCommand is stored and sent as a raw byte, and no value range is checked here.
-            _laneCommand = (byte)reader.ReadByte();
-            _horiz_speed_mm_per_sec = (short)reader.ReadInt16();
+            _laneCommand = reader.ReadByte();
+            _horiz_speed_mm_per_sec = reader.ReadInt16();
         }
 
         /// <summary>
@@ -1103,9 +1103,9 @@ namespace BaseStation {
         /// </summary>
         public void Unpack(BinaryReader reader) {
             // Two single-byte fields are read in Pack order.
-            _vehicleId = (byte)reader.ReadByte();
+            _vehicleId = reader.ReadByte();
             // Any nonzero byte reads as true for isJumpPiece.
-            _isJumpPiece = (bool)reader.ReadBoolean();
+            _isJumpPiece = reader.ReadBoolean();
         }
 
         /// <summary>
@@ -1311,7 +1311,7 @@ namespace BaseStation {
         /// </summary>
         public void Unpack(BinaryReader reader) {
             // Reads the vehicle id, then the direction byte, in Pack order.
-            _vehicleId = (byte)reader.ReadByte();
+            _vehicleId = reader.ReadByte();
             // Casting a byte to the enum accepts any value, including ones the enum does not
             // define. Callers see such values unchanged.
             _drivingDirIntent = (ESdkDrivingDirIntent)reader.ReadByte();
@@ -1606,17 +1606,17 @@ namespace BaseStation {
         public void Unpack(BinaryReader reader) {
             // Reads in Pack order. Each colour channel comes as a start byte then an end byte,
             // red, then green, then blue, not as start RGB followed by end RGB.
-            _vehicleId = (byte)reader.ReadByte();
+            _vehicleId = reader.ReadByte();
             // Any byte becomes an effect value, whether or not the enum defines it.
             _effect = (ESdkLightEffect)reader.ReadByte();
-            _startRed = (byte)reader.ReadByte();
-            _endRed = (byte)reader.ReadByte();
-            _startGreen = (byte)reader.ReadByte();
-            _endGreen = (byte)reader.ReadByte();
-            _startBlue = (byte)reader.ReadByte();
-            _endBlue = (byte)reader.ReadByte();
+            _startRed = reader.ReadByte();
+            _endRed = reader.ReadByte();
+            _startGreen = reader.ReadByte();
+            _endGreen = reader.ReadByte();
+            _startBlue = reader.ReadByte();
+            _endBlue = reader.ReadByte();
             // cyclesPerMin is read last as an unsigned 16-bit little-endian value, 0..65535.
-            _cyclesPerMin = (ushort)reader.ReadUInt16();
+            _cyclesPerMin = reader.ReadUInt16();
         }
 
         /// <summary>

@@ -55,7 +55,7 @@ namespace BaseStation {
     }
     public void Pack(BinaryWriter writer) {
       writer.Write(_braking);
-      writer.Write((Single)_decelerationScalar);
+      writer.Write(_decelerationScalar);
     }
     /// <summary>
     /// 1 + 4 = 5 bytes.

@@ -43,7 +43,7 @@ namespace BaseStation {
       Pack(writer);
     }
     public void Pack(BinaryWriter writer) {
-      writer.Write((Single)_speed);
+      writer.Write(_speed);
     }
     /// <summary>
     /// Fixed at 4 bytes, the size of one Single.

@@ -65,8 +65,8 @@ namespace BaseStation {
       Pack(writer);
     }
     public void Pack(BinaryWriter writer) {
-      writer.Write((Single)_speedScalar);
-      writer.Write((Single)_accelScalar);
+      writer.Write(_speedScalar);
+      writer.Write(_accelScalar);
       writer.Write(_isActivelyUsed);
     }
     /// <summary>

@@ -62,8 +62,8 @@ namespace BaseStation {
       Pack(writer);
     }
     public void Pack(BinaryWriter writer) {
-      writer.Write((Single)_speed);
-      writer.Write((Single)_accel);
+      writer.Write(_speed);
+      writer.Write(_accel);
       writer.Write(_lane);
     }
     /// <summary>

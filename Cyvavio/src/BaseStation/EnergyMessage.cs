@@ -174,9 +174,9 @@ namespace BaseStation
         {
             // Writes in the same order Unpack reads; swapping any two lines silently swaps values
             // on the other side, since nothing on the wire labels the fields.
-            writer.Write((Single)_currentValuePct);
-            writer.Write((Single)_changeRatePctPerS);
-            writer.Write((Single)_nextUpdateInS);
+            writer.Write(_currentValuePct);
+            writer.Write(_changeRatePctPerS);
+            writer.Write(_nextUpdateInS);
             // Each Boolean is written as a single byte, 1 for true and 0 for false.
             writer.Write(_isReceivingDamage);
             writer.Write(_isInGracePeriod);

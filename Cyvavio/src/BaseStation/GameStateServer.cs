@@ -242,13 +242,13 @@ namespace BaseStation
             writer.Write(_playerId);
             writer.Write(_rank);
             writer.Write(_teamRank);
-            writer.Write((float)_teamScore);
+            writer.Write(_teamScore);
             writer.Write(_playerProgress);
             // Write array of individual items (variable length)
             if (_trackers != null) {
                 writer.Write((byte)_trackers.Length);
                 for ( int trackersIndex = 0 ; trackersIndex < _trackers.Length ; trackersIndex++ ) {
-                    writer.Write((float)_trackers[trackersIndex]);
+                    writer.Write(_trackers[trackersIndex]);
                 }
             } else {
                 writer.Write((byte)0);
@@ -505,7 +505,7 @@ namespace BaseStation
         {
             // Writes 2 bytes then 4 bytes, in the order Unpack reads them.
             writer.Write(_userId);
-            writer.Write((float)_scaledSpeed);
+            writer.Write(_scaledSpeed);
         }
 
         /// <summary>

@@ -107,7 +107,7 @@ public class InputControllerMessage {
     public void Pack(BinaryWriter writer) {
         writer.Write((Byte)_inputControllerMessageType);
         writer.Write(_shortValue);
-        writer.Write((Single)_floatValue1);
+        writer.Write(_floatValue1);
         writer.Write(_boolValue);
     }
 

@@ -123,8 +123,8 @@ public class ItemMessage {
         writer.Write((Byte)_itemMessageType);
         writer.Write(_itemId);
         writer.Write(_bayId);
-        writer.Write((Single)_cooldownVal);
-        writer.Write((Single)_cooldownRate);
+        writer.Write(_cooldownVal);
+        writer.Write(_cooldownRate);
     }
 
     /// <summary>

@@ -70,7 +70,7 @@ namespace BaseStation
       public void Unpack(BinaryReader reader)
       {
         // BinaryReader.ReadBoolean treats any nonzero byte as true, so only 0 decodes as false.
-        _active = (bool)reader.ReadBoolean();
+        _active = reader.ReadBoolean();
       }
 
       /// <summary>
@@ -84,7 +84,7 @@ namespace BaseStation
 
       public void Pack(BinaryWriter writer)
       {
-        writer.Write((bool)_active);
+        writer.Write(_active);
       }
 
       /// <summary>
@@ -248,7 +248,7 @@ namespace BaseStation
         // null name therefore no longer compares equal under Equals.
         _scriptName = System.Text.Encoding.UTF8.GetString(scriptName_bytestring);
         // BinaryReader reads the float as 4 little-endian bytes.
-        _elapsedTime = (float)reader.ReadSingle();
+        _elapsedTime = reader.ReadSingle();
       }
 
       public void Pack(Stream stream)
@@ -274,7 +274,7 @@ namespace BaseStation
           // Write 0 length string if no string is set
           writer.Write((byte)0);
         }
-        writer.Write((float)_elapsedTime);
+        writer.Write(_elapsedTime);
       }
 
       /// <summary>
@@ -980,7 +980,7 @@ namespace BaseStation
         int scriptContents_length = (int)reader.ReadUInt16();
         byte[] scriptContents_bytestring = reader.ReadBytes(scriptContents_length);
         _scriptContents = System.Text.Encoding.UTF8.GetString(scriptContents_bytestring);
-        _redirectOutput = (bool)reader.ReadBoolean();
+        _redirectOutput = reader.ReadBoolean();
       }
 
       public void Pack(Stream stream)
@@ -1013,7 +1013,7 @@ namespace BaseStation
           // Write 0 length string if no string is set
           writer.Write((ushort)0);
         }
-        writer.Write((bool)_redirectOutput);
+        writer.Write(_redirectOutput);
       }
 
       /// <summary>

@@ -124,8 +124,8 @@ namespace BaseStation
       writer.Write(_playerId);
       writer.Write(_meterAtLimit);
       writer.Write(_isMeterIncreasing);
-      writer.Write((float)_rateOfChange);
-      writer.Write((float)_meterValue);
+      writer.Write(_rateOfChange);
+      writer.Write(_meterValue);
     }
 
     /// <summary>
@@ -446,7 +446,7 @@ namespace BaseStation
     public void Pack(BinaryWriter writer)
     {
       writer.Write((byte)_reproducibilityType);
-      writer.Write((uint)_hashValue);
+      writer.Write(_hashValue);
     }
 
     /// <summary>
@@ -1160,8 +1160,8 @@ namespace BaseStation
     {
       writer.Write(_oldKing);
       writer.Write(_newKing);
-      writer.Write((float)_oldKingScore);
-      writer.Write((uint)_oldKingTeamScore);
+      writer.Write(_oldKingScore);
+      writer.Write(_oldKingTeamScore);
     }
 
     /// <summary>
@@ -1326,8 +1326,8 @@ namespace BaseStation
     public void Pack(BinaryWriter writer)
     {
       writer.Write(_playerId);
-      writer.Write((uint)_newVehicleModel);
-      writer.Write((float)_slowMoDuration);
+      writer.Write(_newVehicleModel);
+      writer.Write(_slowMoDuration);
     }
 
     /// <summary>

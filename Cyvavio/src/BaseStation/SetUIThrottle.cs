@@ -78,7 +78,7 @@ public class SetUIThrottle {
 
     public void Pack(BinaryWriter writer) {
         writer.Write(_playerId);
-        writer.Write((Single)_normalizedValue);
+        writer.Write(_normalizedValue);
     }
 
     /// <summary>

@@ -125,7 +125,7 @@ public class SpeedCurveGenerated {
         if (_horzCoord != null) {
             writer.Write((Byte)_horzCoord.Length);
             for (int i_horzCoord = 0; i_horzCoord < _horzCoord.Length; i_horzCoord++) {
-                writer.Write((Single)_horzCoord[i_horzCoord]);
+                writer.Write(_horzCoord[i_horzCoord]);
             }
         } else {
             writer.Write((Byte)0);
@@ -133,12 +133,12 @@ public class SpeedCurveGenerated {
         if (_vertCoord != null) {
             writer.Write((Byte)_vertCoord.Length);
             for (int i_vertCoord = 0; i_vertCoord < _vertCoord.Length; i_vertCoord++) {
-                writer.Write((Single)_vertCoord[i_vertCoord]);
+                writer.Write(_vertCoord[i_vertCoord]);
             }
         } else {
             writer.Write((Byte)0);
         }
-        writer.Write((Single)_dangerThrottle);
+        writer.Write(_dangerThrottle);
     }
 
     /// <summary>

@@ -62,7 +62,7 @@ public class WorldDataBroadcastRequest {
   }
 
   public void Pack(BinaryWriter writer) {
-    writer.Write((UInt16)_interval_ms);
+    writer.Write(_interval_ms);
   }
 
   public Int32 Size {

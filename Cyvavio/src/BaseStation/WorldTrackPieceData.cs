@@ -186,19 +186,19 @@ public class WorldTrackPieceData {
   }
 
   public void Pack(BinaryWriter writer) {
-    writer.Write((float)_centerOfRotation);
-    writer.Write((float)_length);
-    writer.Write((float)_width);
-    writer.Write((float)_minFlatDistance);
-    writer.Write((float)_worldX);
-    writer.Write((float)_worldY);
-    writer.Write((float)_worldRot);
-    writer.Write((UInt32)_heightLayerStart);
-    writer.Write((UInt32)_heightLayerEnd);
+    writer.Write(_centerOfRotation);
+    writer.Write(_length);
+    writer.Write(_width);
+    writer.Write(_minFlatDistance);
+    writer.Write(_worldX);
+    writer.Write(_worldY);
+    writer.Write(_worldRot);
+    writer.Write(_heightLayerStart);
+    writer.Write(_heightLayerEnd);
     // The cast truncates any enum value above 255, so that value would read back differently.
     writer.Write((byte)_trackPieceType);
     writer.Write((byte)_intersectionCode);
-    writer.Write((bool)_isReversed);
+    writer.Write(_isReversed);
   }
 
   public Int32 Size {

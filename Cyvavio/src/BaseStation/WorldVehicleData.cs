@@ -210,17 +210,17 @@ public class WorldVehicleData {
     else {
       writer.Write((byte)0);
     }
-    writer.Write((UInt64)_mfgId);
-    writer.Write((float)_length);
-    writer.Write((float)_halfWidth);
-    writer.Write((float)_offsetFromRear);
-    writer.Write((float)_height);
-    writer.Write((float)_trailerLength);
-    writer.Write((float)_trailerHitchOffsetFromTrailerFront);
-    writer.Write((float)_trailerHitchOffsetFromVehicleRear);
-    writer.Write((float)_oneOverTrailerHitchToRearAxle_minv);
-    writer.Write((byte)_vehicleId);
-    writer.Write((bool)_hasTrailer);
+    writer.Write(_mfgId);
+    writer.Write(_length);
+    writer.Write(_halfWidth);
+    writer.Write(_offsetFromRear);
+    writer.Write(_height);
+    writer.Write(_trailerLength);
+    writer.Write(_trailerHitchOffsetFromTrailerFront);
+    writer.Write(_trailerHitchOffsetFromVehicleRear);
+    writer.Write(_oneOverTrailerHitchToRearAxle_minv);
+    writer.Write(_vehicleId);
+    writer.Write(_hasTrailer);
   }
 
   public Int32 Size {

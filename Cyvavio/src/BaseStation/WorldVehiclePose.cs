@@ -139,13 +139,13 @@ public class WorldVehiclePose {
   }
 
   public void Pack(BinaryWriter writer) {
-    writer.Write((UInt64)_mfgId);
-    writer.Write((float)_worldX);
-    writer.Write((float)_worldY);
-    writer.Write((float)_worldRot_rad);
-    writer.Write((float)_hitchX);
-    writer.Write((float)_hitchY);
-    writer.Write((float)_trailerAngle_rad);
+    writer.Write(_mfgId);
+    writer.Write(_worldX);
+    writer.Write(_worldY);
+    writer.Write(_worldRot_rad);
+    writer.Write(_hitchX);
+    writer.Write(_hitchY);
+    writer.Write(_trailerAngle_rad);
   }
 
   public Int32 Size {

@@ -142,10 +142,10 @@ namespace Cyvavio {
         public void Pack(BinaryWriter writer) {
           writer.Write(_playerId);
           
-          // The float cast is a no-op here but keeps the written width at 4 bytes.
-          writer.Write((float)_energyPercent);
+          // The field is a float, so the written width is 4 bytes.
+          writer.Write(_energyPercent);
           
-          writer.Write((float)_velocityRatePercentPerSecond);
+          writer.Write(_velocityRatePercentPerSecond);
           
           writer.Write(_isReceivingDamage);
           
@@ -357,7 +357,7 @@ namespace Cyvavio {
           
           writer.Write(_itemId);
           
-          writer.Write((float)_duration);
+          writer.Write(_duration);
           
         }
         
@@ -879,9 +879,9 @@ namespace Cyvavio {
           
           writer.Write((byte)_itemActionState);
           
-          writer.Write((float)_cooldownVal);
+          writer.Write(_cooldownVal);
           
-          writer.Write((float)_cooldownRate);
+          writer.Write(_cooldownRate);
           
         }
         

@@ -63,7 +63,7 @@ namespace Cyvavio {
         }
         
         public void Pack(BinaryWriter writer) {
-          writer.Write((bool)_enabled);
+          writer.Write(_enabled);
         }
         
         /// <summary>
@@ -288,14 +288,14 @@ namespace Cyvavio {
         /// The fields are written as 4-byte floats, in the same order that Unpack reads them back.
         /// </summary>
         public void Pack(BinaryWriter writer) {
-          writer.Write((float)_speedPrimary);
-          writer.Write((float)_speedSecondary);
-          writer.Write((float)_vertAccel);
-          writer.Write((float)_lanePrimary);
-          writer.Write((float)_laneSecondary);
-          writer.Write((float)_horzSpeed);
-          writer.Write((float)_secondaryTrigger);
-          writer.Write((float)_secondaryDist);
+          writer.Write(_speedPrimary);
+          writer.Write(_speedSecondary);
+          writer.Write(_vertAccel);
+          writer.Write(_lanePrimary);
+          writer.Write(_laneSecondary);
+          writer.Write(_horzSpeed);
+          writer.Write(_secondaryTrigger);
+          writer.Write(_secondaryDist);
         }
         
         /// <summary>
@@ -428,7 +428,7 @@ namespace Cyvavio {
         }
         
         public void Pack(BinaryWriter writer) {
-          writer.Write((byte)_gamePlayerId);
+          writer.Write(_gamePlayerId);
         }
         
         public int Size {
@@ -539,7 +539,7 @@ namespace Cyvavio {
         }
         
         public void Pack(BinaryWriter writer) {
-          writer.Write((bool)_doSkipScan);
+          writer.Write(_doSkipScan);
         }
         
         public int Size {
@@ -650,7 +650,7 @@ namespace Cyvavio {
         }
         
         public void Pack(BinaryWriter writer) {
-          writer.Write((bool)_available);
+          writer.Write(_available);
         }
         
         public int Size {

@@ -34,7 +34,7 @@ namespace Cyvavio
               // The 255 cap matches the single count byte written by Pack. A larger array would
               // have its count truncated by the byte cast and could not be read back. Null is
               // allowed and is written as an empty list.
-              if(value != null && ((long)(value).LongLength) > 255L) {
+              if(value != null && value.LongLength > 255L) {
                 throw new System.ArgumentException("medals variable-length array is too long. Must be less than or equal to 255.", "value");
               }
               _medals = value;
@@ -189,7 +189,7 @@ namespace Cyvavio
             set {
               // The 65535 cap matches the UInt16 count written by Pack. A longer array would be
               // truncated by the cast and would desynchronise the reader.
-              if(value != null && ((long)(value).LongLength) > 65535L) {
+              if(value != null && value.LongLength > 65535L) {
                 throw new System.ArgumentException("avatarCharacter variable-length array is too long. Must be less than or equal to 65535.", "value");
               }
               _avatarCharacter = value;
@@ -200,7 +200,7 @@ namespace Cyvavio
               return _avatarBodyPart;
             }
             set {
-              if(value != null && ((long)(value).LongLength) > 65535L) {
+              if(value != null && value.LongLength > 65535L) {
                 throw new System.ArgumentException("avatarBodyPart variable-length array is too long. Must be less than or equal to 65535.", "value");
               }
               _avatarBodyPart = value;
@@ -361,7 +361,7 @@ namespace Cyvavio
             }
             set {
               // The limit is 255 because Pack writes the count as a single byte.
-              if(value != null && ((long)(value).LongLength) > 255L) {
+              if(value != null && value.LongLength > 255L) {
                 throw new System.ArgumentException("vehicles variable-length array is too long. Must be less than or equal to 255.", "value");
               }
               _vehicles = value;

@@ -204,7 +204,7 @@ public class QuestNotice {
     writer.Write(_force);
     writer.Write(_priority);
     // BinaryWriter stores the double as 8 bytes, matching ReadDouble and the 8 counted in Size.
-    writer.Write((double)_noticeTime);
+    writer.Write(_noticeTime);
     if (_guid != null) {
       byte[] guidArray = System.Text.Encoding.UTF8.GetBytes(_guid);
       // The cast keeps only the low 8 bits; the setter limit is what keeps the length within

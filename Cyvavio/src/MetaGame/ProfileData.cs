@@ -78,7 +78,7 @@ namespace MetaGame{
           // message.
           throw new ArgumentNullException("campaignData cannot be null.", "value");
         }
-        this._campaignData = (CampaignProfileData)value;
+        this._campaignData = value;
       }
     }
     public ContentUnlockData contentUnlockData {
@@ -87,7 +87,7 @@ namespace MetaGame{
         if (value == null) {
           throw new ArgumentNullException("contentUnlockData cannot be null.", "value");
         }
-        this._contentUnlockData = (ContentUnlockData)value;
+        this._contentUnlockData = value;
       }
     }
     public bool hyperSpeedEnabled {
@@ -122,8 +122,8 @@ namespace MetaGame{
 
     public void Unpack(BinaryReader reader)
     {
-      _hasSeenCalibration = (bool)(reader.ReadBoolean());
-      _creationDateSec = (Int64)(reader.ReadInt64());
+      _hasSeenCalibration = reader.ReadBoolean();
+      _creationDateSec = reader.ReadInt64();
       // The A/B test count is a UInt16 and each entry reads its own variable length, so the
       // entries must be read in sequence.
       Int32 arrayLength2 = reader.ReadUInt16();
@@ -135,7 +135,7 @@ namespace MetaGame{
       // side corrupts every field after the change.
       _campaignData = new CampaignProfileData(reader);
       _contentUnlockData = new ContentUnlockData(reader);
-      _hyperSpeedEnabled = (bool)(reader.ReadBoolean());
+      _hyperSpeedEnabled = reader.ReadBoolean();
     }
 
     public void Pack (Stream stream)
@@ -146,8 +146,8 @@ namespace MetaGame{
 
     public void Pack(BinaryWriter writer)
     {
-      writer.Write((bool)_hasSeenCalibration);
-      writer.Write((Int64)_creationDateSec);
+      writer.Write(_hasSeenCalibration);
+      writer.Write(_creationDateSec);
       if (_abTestData != null) {
         // array abTestData
         writer.Write((UInt16)_abTestData.Length);
@@ -166,7 +166,7 @@ namespace MetaGame{
       }
       _campaignData.Pack(writer);
       _contentUnlockData.Pack(writer);
-      writer.Write((bool)_hyperSpeedEnabled);
+      writer.Write(_hyperSpeedEnabled);
     }
 
     public int Size {
@@ -295,7 +295,7 @@ namespace ProfileDataMessages{
         if (value == null) {
           throw new ArgumentNullException("profileData cannot be null.", "value");
         }
-        this._profileData = (MetaGame.ProfileData)value;
+        this._profileData = value;
       }
     }
 

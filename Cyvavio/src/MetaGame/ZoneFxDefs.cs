@@ -77,13 +77,13 @@ namespace MetaGame{
 
     public void Unpack(BinaryReader reader)
     {
-      _Cooldown = (Single)(reader.ReadSingle());
+      _Cooldown = reader.ReadSingle();
       // The name sits between the two floats, so a wrong length byte shifts where
       // InvulnerabilityDuration is read from.
       int ItemNameLength = reader.ReadByte();
       var ItemNameBytes = reader.ReadBytes(ItemNameLength);
       _ItemName = System.Text.Encoding.UTF8.GetString(ItemNameBytes);
-      _InvulnerabilityDuration = (Single)(reader.ReadSingle());
+      _InvulnerabilityDuration = reader.ReadSingle();
     }
 
     public void Pack (Stream stream)
@@ -94,7 +94,7 @@ namespace MetaGame{
 
     public void Pack(BinaryWriter writer)
     {
-      writer.Write((Single)_Cooldown);
+      writer.Write(_Cooldown);
       if (_ItemName != null) {
         var ItemNameBytes = System.Text.Encoding.UTF8.GetBytes(_ItemName);
         writer.Write((byte)ItemNameBytes.Length);
@@ -103,7 +103,7 @@ namespace MetaGame{
       else {
         writer.Write((byte)0);
       }
-      writer.Write((Single)_InvulnerabilityDuration);
+      writer.Write(_InvulnerabilityDuration);
     }
 
     public int Size {
@@ -244,7 +244,7 @@ namespace MetaGame{
 
     public void Unpack(BinaryReader reader)
     {
-      _DisableDuration = (Single)(reader.ReadSingle());
+      _DisableDuration = reader.ReadSingle();
       int DisableSequenceLength = reader.ReadByte();
       var DisableSequenceBytes = reader.ReadBytes(DisableSequenceLength);
       _DisableSequence = System.Text.Encoding.UTF8.GetString(DisableSequenceBytes);
@@ -258,7 +258,7 @@ namespace MetaGame{
 
     public void Pack(BinaryWriter writer)
     {
-      writer.Write((Single)_DisableDuration);
+      writer.Write(_DisableDuration);
       if (_DisableSequence != null) {
         var DisableSequenceBytes = System.Text.Encoding.UTF8.GetBytes(_DisableSequence);
         writer.Write((byte)DisableSequenceBytes.Length);

@@ -495,7 +495,7 @@ public class SetUIThrottle
   public void Pack(System.IO.BinaryWriter writer)
   {
     writer.Write(_playerId);
-    writer.Write((float)_normalizedValue);
+    writer.Write(_normalizedValue);
   }
 
   // get byte count
@@ -676,7 +676,7 @@ public class SpeedCurveGenerated
     {
       writer.Write((byte)0);
     }
-    writer.Write((float)_dangerThrottle);
+    writer.Write(_dangerThrottle);
   }
 
   // get byte count

@@ -45,7 +45,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface {
     public void Unpack(BinaryReader reader) {
       // The length byte is read as 0..255, and the string is always built, so a zero length yields
       // an empty string, never null.
-      int folderLength = (byte)reader.ReadByte();
+      int folderLength = reader.ReadByte();
       byte[] folderBytes = reader.ReadBytes(folderLength);
       this._folder = Encoding.UTF8.GetString(folderBytes);
     }

@@ -35,7 +35,7 @@ public class EquipUpgradesToVehicleInventory {
   
   public byte  vehicleTypeId {
     get { return _vehicleTypeId; }
-    set { _vehicleTypeId = (byte)value; }
+    set { _vehicleTypeId = value; }
   }
   
   /// <summary>
@@ -67,7 +67,7 @@ public class EquipUpgradesToVehicleInventory {
   }
   
   public void Unpack(BinaryReader reader) {
-    _vehicleTypeId = (byte)reader.ReadByte();
+    _vehicleTypeId = reader.ReadByte();
     // The count is one byte, so at most 255 upgrades follow; Pack must use the same width.
     Int32 upgradesLength = (Int32)reader.ReadByte();
     _upgrades = new Upgrade[upgradesLength];

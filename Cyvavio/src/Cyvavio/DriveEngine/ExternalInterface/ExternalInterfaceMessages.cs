@@ -500,7 +500,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface {
       writer.Write(_playerId);
       // BinaryWriter writes a float as four little-endian bytes. That is why Size is 5 here: one
       // byte for the player id plus four for the value.
-      writer.Write((float)_value);
+      writer.Write(_value);
     }
     
     public int Size {

@@ -4,7 +4,7 @@ using System.IO;
 namespace Cyvavio.DriveEngine.ExternalInterface {
 public partial class FromEngineMessage {
   public void Pack(System.IO.BinaryWriter writer) {
-    writer.Write((byte)((Tag)GetTag()));
+    writer.Write((byte)GetTag());
     switch (GetTag()) {
       case Tag.Ping:
         if(Ping == null) {

@@ -348,14 +348,14 @@ namespace Cyvavio.DriveEngine.ExternalInterface {
     /// </summary>
     public void Pack(BinaryWriter writer) {
       writer.Write(_playerId);
-      writer.Write((float)_damageDealt);
-      writer.Write((float)_damageReceived);
+      writer.Write(_damageDealt);
+      writer.Write(_damageReceived);
       writer.Write(_deaths);
       writer.Write(_kills);
       writer.Write(_points);
       writer.Write(_rank);
       writer.Write(_teamRank);
-      writer.Write((float)_totalTimeInMatch);
+      writer.Write(_totalTimeInMatch);
       writer.Write(_laps);
       writer.Write(_starPoints);
       // A null array is written as a zero count with no elements. The reader then sees an empty
@@ -861,8 +861,8 @@ namespace Cyvavio.DriveEngine.ExternalInterface {
     public void Pack(BinaryWriter writer) {
       writer.Write(_playerId);
       writer.Write(_isIncreasing);
-      writer.Write((float)_rateOfChange);
-      writer.Write((float)_bsRageModeMeterValue);
+      writer.Write(_rateOfChange);
+      writer.Write(_bsRageModeMeterValue);
     }
     /// <summary>
     /// 1 + 1 + 4 + 4 = 10 bytes. This must change whenever a field is added to Pack.
@@ -1001,8 +1001,8 @@ namespace Cyvavio.DriveEngine.ExternalInterface {
     public void Pack(BinaryWriter writer) {
       writer.Write(_playerId);
       writer.Write(_hasItemBeenStarted);
-      writer.Write((float)_rateOfChangeForMeterDecrease);
-      writer.Write((float)_bsRageModeMeterValue);
+      writer.Write(_rateOfChangeForMeterDecrease);
+      writer.Write(_bsRageModeMeterValue);
     }
     /// <summary>
     /// 1 + 1 + 4 + 4 = 10 bytes, as in RageModeMeterUpdated.

@@ -894,7 +894,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface {
 		{
 			writer.Write(_playerId);
 			writer.Write(_newVehicleModelId);
-			writer.Write((float)_slowMoDuration);
+			writer.Write(_slowMoDuration);
 		}
 	
 		public int Size {

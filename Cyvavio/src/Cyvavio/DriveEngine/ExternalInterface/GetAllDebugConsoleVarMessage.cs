@@ -481,13 +481,13 @@ namespace Cyvavio.DriveEngine.ExternalInterface
           writer.Write((double)varDouble);
           break;
         case Tag.varUint:
-          writer.Write((ulong)varUint);
+          writer.Write(varUint);
           break;
         case Tag.varInt:
-          writer.Write((long)varInt);
+          writer.Write(varInt);
           break;
         case Tag.varBool:
-          writer.Write((byte)varBool);
+          writer.Write(varBool);
           break;
         case Tag.varFunction:
           if (varFunction != null)
@@ -967,8 +967,8 @@ namespace Cyvavio.DriveEngine.ExternalInterface
       {
         writer.Write((byte)0);
       }
-      writer.Write((double)_minValue);
-      writer.Write((double)_maxValue);
+      writer.Write(_minValue);
+      writer.Write(_maxValue);
       _varValue.Pack(writer);
     }
 

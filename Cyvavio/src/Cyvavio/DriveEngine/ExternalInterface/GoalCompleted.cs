@@ -98,8 +98,8 @@ namespace Cyvavio.DriveEngine.ExternalInterface
     {
       writer.Write(_playerId);
       writer.Write(_finalRank);
-      // The cast keeps the 4-byte float overload, so the field occupies exactly 4 bytes.
-      writer.Write((float)_displayValue);
+      // The field is a float, so it occupies exactly 4 bytes.
+      writer.Write(_displayValue);
     }
     
     public int Size

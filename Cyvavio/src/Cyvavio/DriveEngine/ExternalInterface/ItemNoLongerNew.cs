@@ -26,7 +26,7 @@ public class ItemNoLongerNew {
   
   public uint  itemId {
     get { return _itemId; }
-    set { _itemId = (uint)value; }
+    set { _itemId = value; }
   }
   
   
@@ -44,7 +44,7 @@ public class ItemNoLongerNew {
   
   public void Unpack(BinaryReader reader) {
     // Reads 4 bytes little-endian; a shorter stream makes the read throw.
-    _itemId = (uint)reader.ReadUInt32();
+    _itemId = reader.ReadUInt32();
     
   }
   

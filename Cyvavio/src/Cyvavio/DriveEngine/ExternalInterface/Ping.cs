@@ -82,7 +82,7 @@ public class Ping  {
 
   public void Pack(System.IO.BinaryWriter writer) {
     writer.Write(_counter);
-    writer.Write((double)_timeSent_ms);
+    writer.Write(_timeSent_ms);
     writer.Write(_isResponse);
   }
 

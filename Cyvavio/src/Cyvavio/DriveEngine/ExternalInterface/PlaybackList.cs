@@ -45,11 +45,11 @@ namespace Cyvavio.DriveEngine.ExternalInterface {
     public void Unpack(BinaryReader reader) {
       // The count and the array are always set, so unpacking replaces any previous contents, and
       // zero entries give an empty array, not null.
-      int directoryNamesLength = (byte)reader.ReadByte();
+      int directoryNamesLength = reader.ReadByte();
       this._directoryNames = new string[directoryNamesLength];
       for (int i = 0; i < directoryNamesLength; i++) {
         // The per-name length is a single byte, which bounds each name to 255 encoded bytes.
-        int directoryNamesLength2 = (byte)reader.ReadByte();
+        int directoryNamesLength2 = reader.ReadByte();
         byte[] directoryNamesBytes = reader.ReadBytes(directoryNamesLength2);
         this._directoryNames[i] = Encoding.UTF8.GetString(directoryNamesBytes);
       }

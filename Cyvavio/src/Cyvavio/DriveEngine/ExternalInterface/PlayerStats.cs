@@ -327,25 +327,25 @@ namespace Cyvavio.DriveEngine.ExternalInterface {
     /// Every field is always written, so the packed length never varies and always equals Size.
     /// </summary>
     public void Pack(System.IO.BinaryWriter writer) {
-      writer.Write((ulong)_kills);
-      writer.Write((ulong)_deaths);
-      writer.Write((ulong)_distanceDriven);
-      writer.Write((ulong)_wins);
-      writer.Write((ulong)_losses);
-      writer.Write((ulong)_gamesPlayed);
-      writer.Write((ulong)_shotsFired);
-      writer.Write((ulong)_shotsHit);
-      writer.Write((ulong)_shotsMissed);
-      writer.Write((ulong)_timePlayed);
-      writer.Write((ulong)_longestGamePlayed);
-      writer.Write((ulong)_damageReceived);
-      writer.Write((ulong)_damageShielded);
-      writer.Write((ulong)_damageDealt);
-        writer.Write((float)_efficiency);
-        writer.Write((float)_accuracy);
-        writer.Write((float)_averageDPS);
-        writer.Write((float)_winLossRatio);
-        writer.Write((float)_killDeathRatio);
+      writer.Write(_kills);
+      writer.Write(_deaths);
+      writer.Write(_distanceDriven);
+      writer.Write(_wins);
+      writer.Write(_losses);
+      writer.Write(_gamesPlayed);
+      writer.Write(_shotsFired);
+      writer.Write(_shotsHit);
+      writer.Write(_shotsMissed);
+      writer.Write(_timePlayed);
+      writer.Write(_longestGamePlayed);
+      writer.Write(_damageReceived);
+      writer.Write(_damageShielded);
+      writer.Write(_damageDealt);
+        writer.Write(_efficiency);
+        writer.Write(_accuracy);
+        writer.Write(_averageDPS);
+        writer.Write(_winLossRatio);
+        writer.Write(_killDeathRatio);
     }
 
     /// <summary>

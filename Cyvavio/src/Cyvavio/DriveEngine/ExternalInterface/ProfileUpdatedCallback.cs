@@ -298,7 +298,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface {
     }
 
     public void Pack(System.IO.BinaryWriter writer) {
-      writer.Write((ulong)_profileId);
+      writer.Write(_profileId);
       // Only the string's UTF-8 bytes are written, with no terminator; the length byte alone marks
       // the end.
       if (_profileUuid != null) {
@@ -319,8 +319,8 @@ namespace Cyvavio.DriveEngine.ExternalInterface {
       else {
         writer.Write((byte)0);
       }
-      writer.Write((ulong)_distanceInMM);
-      writer.Write((ulong)_coins);
+      writer.Write(_distanceInMM);
+      writer.Write(_coins);
       if (_vehiclesPlayed != null) {
         writer.Write((byte)_vehiclesPlayed.Length);
         for (int i = 0; i < _vehiclesPlayed.Length; i++) {
@@ -357,11 +357,11 @@ namespace Cyvavio.DriveEngine.ExternalInterface {
       else {
         writer.Write((byte)0);
       }
-      writer.Write((int)_gamesPlayed);
+      writer.Write(_gamesPlayed);
       // Settings are packed in line between gamesPlayed and hasSeenTraining, matching the order
       // Unpack reads.
       _playerSettings.Pack(writer);
-      writer.Write((byte)_hasSeenTraining);
+      writer.Write(_hasSeenTraining);
       if (_completedTrainingModules != null) {
         writer.Write((byte)_completedTrainingModules.Length);
         for (int i = 0; i < _completedTrainingModules.Length; i++) {

@@ -29,7 +29,7 @@ public class RemoveItemsFromVehicleInventory {
   
   public byte  vehicleTypeId {
     get { return _vehicleTypeId; }
-    set { _vehicleTypeId = (byte)value; }
+    set { _vehicleTypeId = value; }
   }
   
   public Item[]  items {
@@ -55,7 +55,7 @@ public class RemoveItemsFromVehicleInventory {
   }
   
   public void Unpack(BinaryReader reader) {
-    _vehicleTypeId = (byte)reader.ReadByte();
+    _vehicleTypeId = reader.ReadByte();
     // The count is a 2-byte little-endian ushort, unlike the 1-byte count used by the unequip
     // messages.
     Int32 itemsLength = (Int32)(reader.ReadUInt16());

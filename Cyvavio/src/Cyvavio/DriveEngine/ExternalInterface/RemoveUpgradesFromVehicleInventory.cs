@@ -29,7 +29,7 @@ public class RemoveUpgradesFromVehicleInventory {
   
   public byte  vehicleTypeId {
     get { return _vehicleTypeId; }
-    set { _vehicleTypeId = (byte)value; }
+    set { _vehicleTypeId = value; }
   }
   
   public Upgrade[]  upgrades {
@@ -54,7 +54,7 @@ public class RemoveUpgradesFromVehicleInventory {
   }
   
   public void Unpack(BinaryReader reader) {
-    _vehicleTypeId = (byte)reader.ReadByte();
+    _vehicleTypeId = reader.ReadByte();
     // The count is 2 bytes here, while the equip and unequip upgrade messages use a 1-byte count;
     // reader and writer must agree.
     Int32 upgradesLength = (Int32)(reader.ReadUInt16());

@@ -27,7 +27,7 @@ public class RequestVehicleUpgrades {
   
   public uint  vehicleTypeId {
     get { return _vehicleTypeId; }
-    set { _vehicleTypeId = (uint)value; }
+    set { _vehicleTypeId = value; }
   }
   
   
@@ -45,7 +45,7 @@ public class RequestVehicleUpgrades {
   
   public void Unpack(BinaryReader reader) {
     // Reads 4 bytes little-endian; the stream must hold at least that many or the read throws.
-    _vehicleTypeId = (uint)reader.ReadUInt32();
+    _vehicleTypeId = reader.ReadUInt32();
     
   }
   

@@ -44,12 +44,12 @@ namespace Cyvavio.DriveEngine.ExternalInterface {
     public void Unpack(BinaryReader reader) {
       // The count byte is read as 0..255, and the array is always allocated, so an empty message
       // unpacks to an empty array rather than null.
-      int filenamesLength = (byte)reader.ReadByte();
+      int filenamesLength = reader.ReadByte();
       this._filenames = new string[filenamesLength];
       for (int i = 0; i < filenamesLength; i++) {
         // Each entry has its own one-byte length prefix, so every name is at most 255 bytes on the
         // wire.
-        int filenamesLength2 = (byte)reader.ReadByte();
+        int filenamesLength2 = reader.ReadByte();
         byte[] filenamesBytes = reader.ReadBytes(filenamesLength2);
         this._filenames[i] = Encoding.UTF8.GetString(filenamesBytes);
       }

@@ -75,7 +75,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface
       // An enum value outside -128..127 would wrap in this cast and come back as a different
       // direction.
       writer.Write((sbyte)_steeringDecision);
-      writer.Write((float)_absSteeringValue);
+      writer.Write(_absSteeringValue);
     }
     
     public int Size {

@@ -63,7 +63,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface
     
     public void Pack(System.IO.BinaryWriter writer) {
       writer.Write(_playerId);
-      writer.Write((float)_value);
+      writer.Write(_value);
     }
     
     public int Size {

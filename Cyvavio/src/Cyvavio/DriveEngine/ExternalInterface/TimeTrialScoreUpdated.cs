@@ -127,12 +127,12 @@ namespace Cyvavio.DriveEngine.ExternalInterface
     public void Pack(BinaryWriter writer)
     {
       writer.Write(_playerId);
-      // The float cast selects the 4-byte Write overload. Writing a double would emit 8 bytes and
-      // break the layout.
-      writer.Write((float)_totalTime);
+      // The field is a float, so the 4-byte Write overload is used. Writing a double would emit 8
+      // bytes and break the layout.
+      writer.Write(_totalTime);
       writer.Write(_numLaps);
       writer.Write(_teamId);
-      writer.Write((float)_teamScore);
+      writer.Write(_teamScore);
     }
     
     public int Size

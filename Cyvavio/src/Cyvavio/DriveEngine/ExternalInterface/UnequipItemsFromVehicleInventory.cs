@@ -29,7 +29,7 @@ public class UnequipItemsFromVehicleInventory {
   
   public byte  vehicleTypeId {
     get { return _vehicleTypeId; }
-    set { _vehicleTypeId = (byte)value; }
+    set { _vehicleTypeId = value; }
   }
   
   public Item[]  items {
@@ -54,7 +54,7 @@ public class UnequipItemsFromVehicleInventory {
   }
   
   public void Unpack(BinaryReader reader) {
-    _vehicleTypeId = (byte)reader.ReadByte();
+    _vehicleTypeId = reader.ReadByte();
     // The count is one byte here, while the remove-items message uses two bytes.
     Int32 itemsLength = (Int32)reader.ReadByte();
     _items = new Item[itemsLength];

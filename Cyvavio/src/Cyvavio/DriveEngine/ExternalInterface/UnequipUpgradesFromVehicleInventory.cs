@@ -29,7 +29,7 @@ public class UnequipUpgradesFromVehicleInventory {
   
   public byte  vehicleTypeId {
     get { return _vehicleTypeId; }
-    set { _vehicleTypeId = (byte)value; }
+    set { _vehicleTypeId = value; }
   }
   
   public Upgrade[]  upgrades {
@@ -54,7 +54,7 @@ public class UnequipUpgradesFromVehicleInventory {
   }
   
   public void Unpack(BinaryReader reader) {
-    _vehicleTypeId = (byte)reader.ReadByte();
+    _vehicleTypeId = reader.ReadByte();
     // The count is one byte here, while the remove-upgrades message uses two bytes.
     Int32 upgradesLength = (Int32)reader.ReadByte();
     _upgrades = new Upgrade[upgradesLength];

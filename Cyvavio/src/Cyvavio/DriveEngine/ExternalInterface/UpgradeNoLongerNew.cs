@@ -26,7 +26,7 @@ public class UpgradeNoLongerNew {
   
   public uint  upgradeId {
     get { return _upgradeId; }
-    set { _upgradeId = (uint)value; }
+    set { _upgradeId = value; }
   }
   
   
@@ -44,7 +44,7 @@ public class UpgradeNoLongerNew {
   
   public void Unpack(BinaryReader reader) {
     // Reads 4 bytes little-endian; a shorter stream makes the read throw.
-    _upgradeId = (uint)reader.ReadUInt32();
+    _upgradeId = reader.ReadUInt32();
     
   }
   

@@ -105,7 +105,7 @@ namespace Cyvavio.Util.CyvavioLab {
         // Each string is one length byte followed by that many UTF-8 bytes. experiment_key comes
         // first and user_id second, matching Pack. The private field is set directly, and a
         // one-byte length never exceeds the setter's cap.
-        byte array_length = (byte)reader.ReadByte();
+        byte array_length = reader.ReadByte();
         // ReadBytes returns fewer bytes at end of stream instead of throwing, so a cut-off message
         // gives a shorter string. A missing length byte throws EndOfStreamException.
         byte[] array_elements_as_bytes = reader.ReadBytes(array_length);
@@ -113,7 +113,7 @@ namespace Cyvavio.Util.CyvavioLab {
         _experiment_key = System.Text.Encoding.UTF8.GetString(array_elements_as_bytes);
       }
         {
-        byte array_length = (byte)reader.ReadByte();
+        byte array_length = reader.ReadByte();
         byte[] array_elements_as_bytes = reader.ReadBytes(array_length);
         _user_id = System.Text.Encoding.UTF8.GetString(array_elements_as_bytes);
       }
@@ -323,7 +323,7 @@ namespace Cyvavio.Util.CyvavioLab {
         // byte is cast to AssignmentStatus as read.
         _status = ((AssignmentStatus)reader.ReadByte());
         {
-        byte array_length = (byte)reader.ReadByte();
+        byte array_length = reader.ReadByte();
         byte[] array_elements_as_bytes = reader.ReadBytes(array_length);
         _variation_key = System.Text.Encoding.UTF8.GetString(array_elements_as_bytes);
       }

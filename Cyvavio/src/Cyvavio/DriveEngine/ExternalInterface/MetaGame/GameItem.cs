@@ -182,7 +182,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.MetaGame
       _vehicleAddOn.Pack(writer);
       writer.Write(_bayType);
       // Both floats are written as 4-byte IEEE singles. activationDelay is not range-checked here.
-      writer.Write((float)_activationDelay);
+      writer.Write(_activationDelay);
       writer.Write(_isAvailableInLoadout);
       if (_armoryMovie != null) {
         byte[] __bytes0 = global::System.Text.Encoding.UTF8.GetBytes(_armoryMovie);
@@ -202,7 +202,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.MetaGame
       else {
         writer.Write((byte)0);
       }
-      writer.Write((float)_itemPower);
+      writer.Write(_itemPower);
     }
 
     ///<summary>
