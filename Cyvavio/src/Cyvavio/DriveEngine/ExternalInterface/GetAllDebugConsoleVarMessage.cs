@@ -478,7 +478,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface
       switch (GetTag())
       {
         case Tag.varDouble:
-          writer.Write((double)varDouble);
+          writer.Write(varDouble);
           break;
         case Tag.varUint:
           writer.Write(varUint);
