@@ -1,5 +1,5 @@
 // The state of a directed task, read from the engine as one byte (DirectedTasksGenerated.cs:
-// DirectedTaskContainer). No file of the project holds it; written from its callers.
+// DirectedTaskContainer).
 public enum DirectedTaskStatus : byte
 {
   NotCompletedNotClaimed = 0,

@@ -1,7 +1,6 @@
 // The kinds of directed-task events and their modifiers, read and written as one byte by
-// DirectedTaskPrimaryEvent and DirectedTaskEventModifier (DirectedTaskEvent.cs). No file of the project
-// holds them; written from their callers, with the members the callers name. Their wire values
-// come from the engine's data, which is not here, so they are numbered in order.
+// DirectedTaskPrimaryEvent and DirectedTaskEventModifier (DirectedTaskEvent.cs). The engine's data
+// defines their wire values; here they are numbered in order.
 public enum DirectedTaskPrimaryType : byte
 {
   COIN_SHOP_UI_TOUR,

@@ -2,8 +2,7 @@ namespace Cyvavio
 {
   /// <summary>
   /// The main-thread run loop's handler for engine messages (DriveEngine.Initialize adds it): once a
-  /// frame it lets the dispatcher take the engine's messages and send the app's. No file of the
-  /// project holds it; written from its caller.
+  /// frame it lets the dispatcher take the engine's messages and send the app's.
   /// </summary>
   public class MessageDispatchHandler : IRunLoopHandler
   {

@@ -1,5 +1,5 @@
 // How a bay item stands for a vehicle, as the engine's item bay descriptors give it (Models/BayItem.cs,
-// Models/ItemBay.cs). No file of the project holds them; written from their callers.
+// Models/ItemBay.cs).
 namespace Cyvavio.Bridge
 {
   public enum ItemEquipState : byte

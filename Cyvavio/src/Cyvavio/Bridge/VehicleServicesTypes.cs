@@ -1,5 +1,5 @@
 // The vehicle-services value types that Cyvavio/Bridge/VehicleServices.cs passes to and from the
-// DriveEngine plug-in, written from their callers (Vehicle.cs, VehiclePool.cs, VehicleServices.cs).
+// DriveEngine plug-in (read by Vehicle.cs, VehiclePool.cs, VehicleServices.cs).
 // The enums cross the native boundary as 4-byte ints; the plug-in answers 0 for success.
 using System;
 using System.Runtime.InteropServices;

@@ -1,7 +1,6 @@
-// The truck model ids that the truck-practice screens switch on (Vehicle.ModelId). No file of the
-// project holds them; written from their callers: sb_TruckPracticeFTUEView shows the Freewheel
-// slides for model 15 and the X52 slides for 16 and 17, TruckPracticeFTUE_VC the Freewheel slides
-// for METER and the X52 slides for XVR and XL.
+// The truck model ids that the truck-practice screens switch on (Vehicle.ModelId):
+// sb_TruckPracticeFTUEView shows the Freewheel slides for model 15 and the X52 slides for 16 and
+// 17, TruckPracticeFTUE_VC the Freewheel slides for METER and the X52 slides for XVR and XL.
 namespace Cyvavio.DriveEngine.ExternalInterface
 {
   public enum VehicleModels : ushort

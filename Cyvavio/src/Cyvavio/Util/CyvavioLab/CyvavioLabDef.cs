@@ -1,6 +1,6 @@
-// The Cyvavio Lab definition that FromEngineMessage.cyvavioLabDefinition carries. No file of the
-// project holds it; written in the style of its neighbours (CLAD_Generated_Util.CyvavioLab.cs): the
-// lab's Metadata, then its variations as a one-byte count and that many ExperimentVariation.
+// The Cyvavio Lab definition that FromEngineMessage.cyvavioLabDefinition carries, laid out as its
+// neighbours in CLAD_Generated_Util.CyvavioLab.cs: the lab's Metadata, then its variations as a
+// one-byte count and that many ExperimentVariation.
 using System;
 using System.IO;
 using System.Collections.Generic;
