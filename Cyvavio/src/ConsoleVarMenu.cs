@@ -387,12 +387,10 @@ public class ConsoleVarMenu : MonoBehaviour
   {
     string[] strArray = inString.Split(Environment.NewLine.ToCharArray());
     int num1 = strArray.Length <= 8 ? 0 : strArray.Length - 8;
-    int num2 = num1;
-    if (num2 > 0)
+    if (num1 > 0)
     {
-      string[] array = strArray.Skip<string>(num2).ToArray<string>();
-      string str = string.Join(Environment.NewLine, array);
-      return str;
+      string[] array = strArray.Skip<string>(num1).ToArray<string>();
+      return string.Join(Environment.NewLine, array);
     }
     return inString;
   }
@@ -402,9 +400,8 @@ public class ConsoleVarMenu : MonoBehaviour
     int width = (int) this._outputWindowRect.width - 6;
     int num1 = Math.Max(width, 700);
     int width1 = num1 - 16;
-    float num2 = this._outputWindowRect.height - 25f;
+    float height = this._outputWindowRect.height - 25f;
     int x = 3;
-    float height = num2;
     Rect position = new Rect(x, 20f, width, height);
     this._scrollPositionOutputWindow = GUI.BeginScrollView(position, this._scrollPositionOutputWindow, new Rect(0.0f, 0.0f, width1, 2760f));
     bool flag1 = Event.current.type == EventType.MouseDown;
@@ -431,8 +428,7 @@ public class ConsoleVarMenu : MonoBehaviour
     int width = (int) this._filterWindowRect.width - 6;
     int num = ConsoleVarMenu.k_ConsoleVarFontSize.Value + ConsoleVarMenu.k_ItemHeightOffset.Value;
     int x = 3;
-    int height = num;
-    Rect position1 = new Rect(x, 20f, width, height);
+    Rect position1 = new Rect(x, 20f, width, num);
     this._filterWindowText = GUI.TextField(position1, this._filterWindowText, this._guiStyleTextField);
     // The filter cache is keyed on the old filter text, so it is cleared whenever the text
     // changes.
@@ -535,9 +531,8 @@ public class ConsoleVarMenu : MonoBehaviour
       ConsoleVarMenu.IConsoleVarMenuEntry consoleMenuEntry = this._consoleMenuEntries[index];
       if (this.ShouldShowConsoleVar(consoleMenuEntry._categoryName, consoleMenuEntry._name))
       {
-        string str2 = consoleMenuEntry._categoryName;
         bool flag1 = false;
-        if (str1 == null || str1 != str2)
+        if (str1 == null || str1 != consoleMenuEntry._categoryName)
         {
           str1 = consoleMenuEntry._categoryName;
           flag1 = true;

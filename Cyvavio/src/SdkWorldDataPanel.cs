@@ -141,8 +141,7 @@ public class SdkWorldDataPanel : SdkPanel {
             // The distance difference is scaled by 100 and truncated, so pieces closer than 0.01
             // apart compare as equal: a difference of 0.005 gives 0. Array.Sort is unstable, so
             // the order of such pieces is not fixed.
-            int ret = (int)((x.minFlatDistance - y.minFlatDistance) * 100f);
-            return ret;
+            return (int)((x.minFlatDistance - y.minFlatDistance) * 100f);
           } );
 
           StringBuilder builder = new StringBuilder();

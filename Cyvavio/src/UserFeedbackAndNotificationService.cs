@@ -57,8 +57,7 @@ public static class UserFeedbackAndNotificationService
 
   public static UserFeedbackObj GetFeedbackToShow()
   {
-    UserFeedbackObj userFeedbackObj = UserFeedbackController.GetFeedbackToShow();
-    return userFeedbackObj;
+    return UserFeedbackController.GetFeedbackToShow();
   }
 
   public static void RequestNativeReview()

@@ -141,8 +141,7 @@ namespace Cyvavio.Bridge {
     // instead, we'll use this 'pascal string' format instead where the first 2 bytes are a ushort
     // of the length of the string and remaining bytes are UTF8 data
     private static byte[] PStringCreate() {
-      var pString = new byte[PStringDefaultLength];
-      return pString;
+      return new byte[PStringDefaultLength];
     }
 
     /// <summary>
