@@ -175,12 +175,12 @@ public class ConsoleVarMenu : MonoBehaviour
   private static ConsoleVarMenu.CVarInt CreateCVarInt(int defaultVal, string categoryName, string inName, int minValue, int maxValue, bool isHiddenVar = false)
   {
     ConsoleVarMenu.CVarInt cvarInt = new ConsoleVarMenu.CVarInt(defaultVal);
-    bool flag1 = true;
-    bool flag2 = true;
+    bool isIntegerType = true;
+    bool isSignedType = true;
     // Every local var is treated as a signed integer; a var with range exactly 0 to 1 becomes a
     // toggle button instead of a slider and text field.
-    bool flag3 = flag1 && minValue == 0 && maxValue == 1;
-    ConsoleVarMenu.ConsoleVarEntry consoleVarEntry = new ConsoleVarMenu.ConsoleVarEntry(inName, categoryName, minValue, maxValue, flag3, flag1, flag2, cvarInt);
+    bool isToggleable = isIntegerType && minValue == 0 && maxValue == 1;
+    ConsoleVarMenu.ConsoleVarEntry consoleVarEntry = new ConsoleVarMenu.ConsoleVarEntry(inName, categoryName, minValue, maxValue, isToggleable, isIntegerType, isSignedType, cvarInt);
     // Hidden vars are listed only while ShowHiddenOptions is nonzero; all the layout tuning vars
     // are registered as hidden.
     if (isHiddenVar)
@@ -204,18 +204,18 @@ public class ConsoleVarMenu : MonoBehaviour
 
   public void UpdateConsoleVarData()
   {
-    uint num1 = ConsoleVarMenu.NativeCyvavioUtilConsoleGetVarCount();
-    uint num2 = ConsoleVarMenu.NativeCyvavioUtilConsoleGetFunctionCount();
-    bool flag = ConsoleVarMenu.k_ShowHiddenConsoleOptions.Value != 0;
-    uint num3 = (uint) ((ConsoleVarMenu._localDotNetVars.Count + (flag ? ConsoleVarMenu._hiddenDotNetVars.Count : 0)));
-    uint index1 = (uint) ((long) num1 + (long) num2 + (long) num3);
+    uint varCount = ConsoleVarMenu.NativeCyvavioUtilConsoleGetVarCount();
+    uint funcCount = ConsoleVarMenu.NativeCyvavioUtilConsoleGetFunctionCount();
+    bool showHidden = ConsoleVarMenu.k_ShowHiddenConsoleOptions.Value != 0;
+    uint dotNetVarCount = (uint) ((ConsoleVarMenu._localDotNetVars.Count + (showHidden ? ConsoleVarMenu._hiddenDotNetVars.Count : 0)));
+    uint entryCount = (uint) ((long) varCount + (long) funcCount + (long) dotNetVarCount);
     // A count-only check means a change in membership with the same total keeps the old entries.
     // Toggling ShowHiddenOptions changes the total, which forces a rebuild.
-    if (this._consoleMenuEntries == null || index1 != this._consoleMenuEntries.Length)
+    if (this._consoleMenuEntries == null || entryCount != this._consoleMenuEntries.Length)
     {
-      this._consoleMenuEntries = new ConsoleVarMenu.IConsoleVarMenuEntry[(long) index1];
-      int index2 = 0;
-      for (int index3 = 0; index3 < num1; ++index3)
+      this._consoleMenuEntries = new ConsoleVarMenu.IConsoleVarMenuEntry[(long) entryCount];
+      int entryIndex = 0;
+      for (int i = 0; i < varCount; ++i)
       {
         int outNamesLength;
         IntPtr outName;
@@ -226,27 +226,27 @@ public class ConsoleVarMenu : MonoBehaviour
         byte outIsToggleable;
         byte outIsIntegerType;
         byte outIsSignedType;
-        ConsoleVarMenu.NativeCyvavioUtilConsoleGetVar(index3, out outNamesLength, out outName, out outCategoriesLength, out outCategory, out outMinValue, out outMaxValue, out outIsToggleable, out outIsIntegerType, out outIsSignedType);
-        byte[] destination1 = new byte[outNamesLength];
-        Marshal.Copy(outName, destination1, 0, outNamesLength);
-        byte[] destination2 = new byte[outCategoriesLength];
-        Marshal.Copy(outCategory, destination2, 0, outCategoriesLength);
-        this._consoleMenuEntries[index2++] = new ConsoleVarMenu.ConsoleVarEntry(ConsoleVarMenu.MarshalledByteArrayToString(destination1), ConsoleVarMenu.MarshalledByteArrayToString(destination2), outMinValue, outMaxValue, outIsToggleable != 0, outIsIntegerType != 0, outIsSignedType != 0, null);
+        ConsoleVarMenu.NativeCyvavioUtilConsoleGetVar(i, out outNamesLength, out outName, out outCategoriesLength, out outCategory, out outMinValue, out outMaxValue, out outIsToggleable, out outIsIntegerType, out outIsSignedType);
+        byte[] nameBytes = new byte[outNamesLength];
+        Marshal.Copy(outName, nameBytes, 0, outNamesLength);
+        byte[] categoryBytes = new byte[outCategoriesLength];
+        Marshal.Copy(outCategory, categoryBytes, 0, outCategoriesLength);
+        this._consoleMenuEntries[entryIndex++] = new ConsoleVarMenu.ConsoleVarEntry(ConsoleVarMenu.MarshalledByteArrayToString(nameBytes), ConsoleVarMenu.MarshalledByteArrayToString(categoryBytes), outMinValue, outMaxValue, outIsToggleable != 0, outIsIntegerType != 0, outIsSignedType != 0, null);
       }
-      for (int index3 = 0; index3 < ConsoleVarMenu._localDotNetVars.Count; ++index3)
+      for (int i = 0; i < ConsoleVarMenu._localDotNetVars.Count; ++i)
       {
-        ConsoleVarMenu.ConsoleVarEntry dotNetVar = ConsoleVarMenu._localDotNetVars[index3];
-        this._consoleMenuEntries[index2++] = dotNetVar;
+        ConsoleVarMenu.ConsoleVarEntry dotNetVar = ConsoleVarMenu._localDotNetVars[i];
+        this._consoleMenuEntries[entryIndex++] = dotNetVar;
       }
-      if (flag)
+      if (showHidden)
       {
-        for (int index3 = 0; index3 < ConsoleVarMenu._hiddenDotNetVars.Count; ++index3)
+        for (int i = 0; i < ConsoleVarMenu._hiddenDotNetVars.Count; ++i)
         {
-          ConsoleVarMenu.ConsoleVarEntry hiddenDotNetVar = ConsoleVarMenu._hiddenDotNetVars[index3];
-          this._consoleMenuEntries[index2++] = hiddenDotNetVar;
+          ConsoleVarMenu.ConsoleVarEntry hiddenDotNetVar = ConsoleVarMenu._hiddenDotNetVars[i];
+          this._consoleMenuEntries[entryIndex++] = hiddenDotNetVar;
         }
       }
-      for (int index3 = 0; index3 < num2; ++index3)
+      for (int i = 0; i < funcCount; ++i)
       {
         int outNamesSize;
         IntPtr outName;
@@ -254,36 +254,36 @@ public class ConsoleVarMenu : MonoBehaviour
         IntPtr outCategory;
         int outSignaturesSize;
         IntPtr outSignature;
-        ConsoleVarMenu.NativeCyvavioUtilConsoleGetFunction(index3, out outNamesSize, out outName, out outCategoriesSize, out outCategory, out outSignaturesSize, out outSignature);
-        byte[] destination1 = new byte[outNamesSize];
-        Marshal.Copy(outName, destination1, 0, outNamesSize);
-        byte[] destination2 = new byte[outCategoriesSize];
-        Marshal.Copy(outCategory, destination2, 0, outCategoriesSize);
-        byte[] destination3 = new byte[outSignaturesSize];
-        Marshal.Copy(outSignature, destination3, 0, outSignaturesSize);
-        this._consoleMenuEntries[index2++] = new ConsoleVarMenu.ConsoleFuncEntry(ConsoleVarMenu.MarshalledByteArrayToString(destination1), ConsoleVarMenu.MarshalledByteArrayToString(destination2), ConsoleVarMenu.MarshalledByteArrayToString(destination3));
+        ConsoleVarMenu.NativeCyvavioUtilConsoleGetFunction(i, out outNamesSize, out outName, out outCategoriesSize, out outCategory, out outSignaturesSize, out outSignature);
+        byte[] nameBytes = new byte[outNamesSize];
+        Marshal.Copy(outName, nameBytes, 0, outNamesSize);
+        byte[] categoryBytes = new byte[outCategoriesSize];
+        Marshal.Copy(outCategory, categoryBytes, 0, outCategoriesSize);
+        byte[] signatureBytes = new byte[outSignaturesSize];
+        Marshal.Copy(outSignature, signatureBytes, 0, outSignaturesSize);
+        this._consoleMenuEntries[entryIndex++] = new ConsoleVarMenu.ConsoleFuncEntry(ConsoleVarMenu.MarshalledByteArrayToString(nameBytes), ConsoleVarMenu.MarshalledByteArrayToString(categoryBytes), ConsoleVarMenu.MarshalledByteArrayToString(signatureBytes));
       }
       // Sorting groups entries by category, so the category count below and the header drawing in
       // DrawConsoleVarWindow only need to compare each entry with the previous one.
       Array.Sort<ConsoleVarMenu.IConsoleVarMenuEntry>(this._consoleMenuEntries);
       this._numCategories = 0;
-      string str = null;
-      for (int index3 = 0; index3 < this._consoleMenuEntries.Length; ++index3)
+      string lastCategory = null;
+      for (int i = 0; i < this._consoleMenuEntries.Length; ++i)
       {
-        ConsoleVarMenu.IConsoleVarMenuEntry consoleMenuEntry = this._consoleMenuEntries[index3];
-        if (str == null || str != consoleMenuEntry._categoryName)
+        ConsoleVarMenu.IConsoleVarMenuEntry consoleMenuEntry = this._consoleMenuEntries[i];
+        if (lastCategory == null || lastCategory != consoleMenuEntry._categoryName)
         {
-          str = consoleMenuEntry._categoryName;
+          lastCategory = consoleMenuEntry._categoryName;
           ++this._numCategories;
         }
       }
     }
-    for (int index2 = 0; index2 < this._consoleMenuEntries.Length; ++index2)
+    for (int entryIndex = 0; entryIndex < this._consoleMenuEntries.Length; ++entryIndex)
     {
-      ConsoleVarMenu.IConsoleVarMenuEntry consoleMenuEntry = this._consoleMenuEntries[index2];
+      ConsoleVarMenu.IConsoleVarMenuEntry consoleMenuEntry = this._consoleMenuEntries[entryIndex];
       consoleMenuEntry.RefreshValues();
     }
-    DAS.Info("ConsoleVarMenu.UpdateConsoleVarData", " _consoleMenuEntries.Length =  " + this._consoleMenuEntries.Length.ToString() + " (" + num1.ToString() + "C/CPP vars, " + num3.ToString() + " .Net vars " + num2.ToString() + " funcs in " + this._numCategories.ToString() + " categories)");
+    DAS.Info("ConsoleVarMenu.UpdateConsoleVarData", " _consoleMenuEntries.Length =  " + this._consoleMenuEntries.Length.ToString() + " (" + varCount.ToString() + "C/CPP vars, " + dotNetVarCount.ToString() + " .Net vars " + funcCount.ToString() + " funcs in " + this._numCategories.ToString() + " categories)");
   }
 
   private void Start()
@@ -318,18 +318,18 @@ public class ConsoleVarMenu : MonoBehaviour
     if (this._isOpen)
       return;
     this.UpdateConsoleVarData();
-    int num1 = 1;
-    int num2 = 1;
-    int num3 = 40;
-    int num4 = Screen.width - 2 * num1;
-    int num5 = Screen.height - 2 * num2 - num3;
-    int num6 = (int) (num5 * 0.300000011920929);
-    int num7 = (num4 - 2 * num1) / 2;
-    int num8 = num5 - num6;
-    int num9 = num7 + 2 * num1;
-    this._consoleVarWindowRect = new Rect(num1, num2, num4, num8);
-    this._outputWindowRect = new Rect(num1, num2 + num8, num7, num6);
-    this._filterWindowRect = new Rect(num9, num2 + num8, num7, num6);
+    int borderX = 1;
+    int borderY = 1;
+    int bottomMargin = 40;
+    int usableWidth = Screen.width - 2 * borderX;
+    int usableHeight = Screen.height - 2 * borderY - bottomMargin;
+    int lowerWindowHeight = (int) (usableHeight * 0.300000011920929);
+    int lowerWindowWidth = (usableWidth - 2 * borderX) / 2;
+    int varWindowHeight = usableHeight - lowerWindowHeight;
+    int filterWindowX = lowerWindowWidth + 2 * borderX;
+    this._consoleVarWindowRect = new Rect(borderX, borderY, usableWidth, varWindowHeight);
+    this._outputWindowRect = new Rect(borderX, borderY + varWindowHeight, lowerWindowWidth, lowerWindowHeight);
+    this._filterWindowRect = new Rect(filterWindowX, borderY + varWindowHeight, lowerWindowWidth, lowerWindowHeight);
     this._isOpen = true;
     this._blockingImage.enabled = true;
   }
@@ -386,10 +386,10 @@ public class ConsoleVarMenu : MonoBehaviour
   private string TrimOldOutput(string inString)
   {
     string[] strArray = inString.Split(Environment.NewLine.ToCharArray());
-    int num1 = strArray.Length <= 8 ? 0 : strArray.Length - 8;
-    if (num1 > 0)
+    int linesToDrop = strArray.Length <= 8 ? 0 : strArray.Length - 8;
+    if (linesToDrop > 0)
     {
-      string[] array = strArray.Skip<string>(num1).ToArray<string>();
+      string[] array = strArray.Skip<string>(linesToDrop).ToArray<string>();
       return string.Join(Environment.NewLine, array);
     }
     return inString;
@@ -398,26 +398,26 @@ public class ConsoleVarMenu : MonoBehaviour
   private void DrawOutputWindow(int windowID)
   {
     int width = (int) this._outputWindowRect.width - 6;
-    int num1 = Math.Max(width, 700);
-    int width1 = num1 - 16;
+    int contentWidth = Math.Max(width, 700);
+    int textAreaWidth = contentWidth - 16;
     float height = this._outputWindowRect.height - 25f;
     int x = 3;
     Rect position = new Rect(x, 20f, width, height);
-    this._scrollPositionOutputWindow = GUI.BeginScrollView(position, this._scrollPositionOutputWindow, new Rect(0.0f, 0.0f, width1, 2760f));
-    bool flag1 = Event.current.type == EventType.MouseDown;
-    EventType type = Event.current.type;
+    this._scrollPositionOutputWindow = GUI.BeginScrollView(position, this._scrollPositionOutputWindow, new Rect(0.0f, 0.0f, textAreaWidth, 2760f));
+    bool isMouseDown = Event.current.type == EventType.MouseDown;
+    EventType savedType = Event.current.type;
     // The event type is changed before the text area draws and restored after, so a mouse press
     // scrolls or focuses the pane rather than being taken by the text area for editing.
-    if (flag1)
+    if (isMouseDown)
       Event.current.type = EventType.DragUpdated;
-    this._outputWindowText = GUI.TextArea(new Rect(0.0f, 0.0f, width1, 2760f), this._outputWindowText, this._guiStyleTextArea);
-    if (flag1 && Event.current.type == EventType.DragUpdated)
-      Event.current.type = type;
+    this._outputWindowText = GUI.TextArea(new Rect(0.0f, 0.0f, textAreaWidth, 2760f), this._outputWindowText, this._guiStyleTextArea);
+    if (isMouseDown && Event.current.type == EventType.DragUpdated)
+      Event.current.type = savedType;
     GUI.EndScrollView();
     // Any real input event, or a GUI change, focuses this window and routes touch drags in Update
     // to the output pane.
-    bool flag2 = Event.current.type != EventType.Layout && Event.current.type != EventType.Repaint && Event.current.type != EventType.DragUpdated;
-    if (!GUI.changed && !flag2)
+    bool isInputEvent = Event.current.type != EventType.Layout && Event.current.type != EventType.Repaint && Event.current.type != EventType.DragUpdated;
+    if (!GUI.changed && !isInputEvent)
       return;
     GUI.FocusWindow(windowID);
     this._isMainWindowFocused = false;
@@ -426,22 +426,22 @@ public class ConsoleVarMenu : MonoBehaviour
   private void DrawFilterWindow(int windowID)
   {
     int width = (int) this._filterWindowRect.width - 6;
-    int num = ConsoleVarMenu.k_ConsoleVarFontSize.Value + ConsoleVarMenu.k_ItemHeightOffset.Value;
+    int rowHeight = ConsoleVarMenu.k_ConsoleVarFontSize.Value + ConsoleVarMenu.k_ItemHeightOffset.Value;
     int x = 3;
-    Rect position1 = new Rect(x, 20f, width, num);
-    this._filterWindowText = GUI.TextField(position1, this._filterWindowText, this._guiStyleTextField);
+    Rect fieldRect = new Rect(x, 20f, width, rowHeight);
+    this._filterWindowText = GUI.TextField(fieldRect, this._filterWindowText, this._guiStyleTextField);
     // The filter cache is keyed on the old filter text, so it is cleared whenever the text
     // changes.
     if (GUI.changed)
       this._shouldShowEntry.Clear();
-    Rect position2 = new Rect(3f, 20f + num + 1f, width, num);
-    if (GUI.Button(position2, "Clear", this._guiStyleButton))
+    Rect clearButtonRect = new Rect(3f, 20f + rowHeight + 1f, width, rowHeight);
+    if (GUI.Button(clearButtonRect, "Clear", this._guiStyleButton))
     {
       this._filterWindowText = string.Empty;
       this._shouldShowEntry.Clear();
     }
-    bool flag = Event.current.type != EventType.Layout && Event.current.type != EventType.Repaint && Event.current.type != EventType.DragUpdated;
-    if (!GUI.changed && !flag)
+    bool isInputEvent = Event.current.type != EventType.Layout && Event.current.type != EventType.Repaint && Event.current.type != EventType.DragUpdated;
+    if (!GUI.changed && !isInputEvent)
       return;
     GUI.FocusWindow(windowID);
     this._isMainWindowFocused = false;
@@ -449,106 +449,106 @@ public class ConsoleVarMenu : MonoBehaviour
 
   private static int CalculateClampedWidth(int screenWidth, int minWidth, float desiredRatio, ref float extraRatioWidthUsed)
   {
-    int num1 = (int) (screenWidth * (double) desiredRatio);
-    int num2 = num1 <= minWidth ? minWidth : num1;
+    int ratioWidth = (int) (screenWidth * (double) desiredRatio);
+    int clampedWidth = ratioWidth <= minWidth ? minWidth : ratioWidth;
     if (ConsoleVarMenu.k_ConsoleVarWidthsUsePercentOnly.Value > 0)
-      return num1;
+      return ratioWidth;
     if (ConsoleVarMenu.k_ConsoleVarWidthsUseMinWidthOnly.Value > 0)
       return minWidth;
-    if (num2 > num1)
+    if (clampedWidth > ratioWidth)
     {
-      float num3 = (float) num2 / screenWidth;
-      extraRatioWidthUsed += num3 - desiredRatio;
+      float usedRatio = (float) clampedWidth / screenWidth;
+      extraRatioWidthUsed += usedRatio - desiredRatio;
     }
-    return num2;
+    return clampedWidth;
   }
 
   private bool ShouldShowConsoleVar(string category, string name)
   {
-    string lowerInvariant = this._filterWindowText.ToLower();
-    if (lowerInvariant == string.Empty)
+    string filter = this._filterWindowText.ToLower();
+    if (filter == string.Empty)
       return true;
-    string str = "#%$&U";
-    bool flag = false;
-    if (this._shouldShowEntry.TryGetValue(category + str + name, out flag))
-      return flag;
-    bool local = category.ToLower().Contains(lowerInvariant) || name.ToLower().Contains(lowerInvariant);
-    this._shouldShowEntry[category + str + name] = local;
-    return local;
+    string keySeparator = "#%$&U";
+    bool cached = false;
+    if (this._shouldShowEntry.TryGetValue(category + keySeparator + name, out cached))
+      return cached;
+    bool matches = category.ToLower().Contains(filter) || name.ToLower().Contains(filter);
+    this._shouldShowEntry[category + keySeparator + name] = matches;
+    return matches;
   }
 
   private void DrawConsoleVarWindow(int windowID)
   {
     int width = (int) this._consoleVarWindowRect.width - 6;
-    int num1 = ConsoleVarMenu.k_ConsoleVarFontSize.Value + ConsoleVarMenu.k_ItemHeightOffset.Value;
-    int num2 = num1 + ConsoleVarMenu.k_ExtraVarSpacing.Value;
-    int num3 = num2;
-    int num4 = num1 / 2 + ConsoleVarMenu.k_ExtraSliderOffsetY.Value;
+    int itemHeight = ConsoleVarMenu.k_ConsoleVarFontSize.Value + ConsoleVarMenu.k_ItemHeightOffset.Value;
+    int rowHeight = itemHeight + ConsoleVarMenu.k_ExtraVarSpacing.Value;
+    int sliderHeight = rowHeight;
+    int sliderOffsetY = itemHeight / 2 + ConsoleVarMenu.k_ExtraSliderOffsetY.Value;
     float extraRatioWidthUsed = 0.0f;
-    int num5 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_CategoryIndentMin.Value, 0.01f * ConsoleVarMenu.k_CategoryIndentPercent.Value, ref extraRatioWidthUsed);
-    int num6 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_VarNameIndentMin.Value, 0.01f * ConsoleVarMenu.k_VarNameIndentPercent.Value, ref extraRatioWidthUsed);
-    int num7 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ItemSpacingXMin.Value, 0.01f * ConsoleVarMenu.k_ItemSpacingXPercent.Value, ref extraRatioWidthUsed);
-    int num8 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ConsoleVarNameWidthMin.Value, 0.01f * ConsoleVarMenu.k_ConsoleVarNameWidthPercent.Value, ref extraRatioWidthUsed);
+    int categoryX = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_CategoryIndentMin.Value, 0.01f * ConsoleVarMenu.k_CategoryIndentPercent.Value, ref extraRatioWidthUsed);
+    int varNameX = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_VarNameIndentMin.Value, 0.01f * ConsoleVarMenu.k_VarNameIndentPercent.Value, ref extraRatioWidthUsed);
+    int spacingX = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ItemSpacingXMin.Value, 0.01f * ConsoleVarMenu.k_ItemSpacingXPercent.Value, ref extraRatioWidthUsed);
+    int varNameWidth = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ConsoleVarNameWidthMin.Value, 0.01f * ConsoleVarMenu.k_ConsoleVarNameWidthPercent.Value, ref extraRatioWidthUsed);
     // Three quarters of the overflow from the leading columns is taken from the slider and
     // function-text ratios; the remainder, plus any new overflow, is taken from the toggle and
     // call columns.
-    float num9 = extraRatioWidthUsed * 0.75f;
-    float desiredRatio1 = 0.01f * ConsoleVarMenu.k_ConsoleSliderWidthPercent.Value - num9;
-    float desiredRatio2 = 0.01f * ConsoleVarMenu.k_ConsoleFuncTextWidthPercent.Value - num9;
-    float extraRatioWidthUsed1 = extraRatioWidthUsed - num9;
-    int num10 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ConsoleSliderWidthMin.Value, desiredRatio1, ref extraRatioWidthUsed1);
-    int num11 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ConsoleFuncTextWidthMin.Value, desiredRatio2, ref extraRatioWidthUsed1);
-    double num12 = ConsoleVarMenu.k_ConsoleFuncCallWidthPercent.Value * 0.00999999977648258 - (double) extraRatioWidthUsed1;
-    float desiredRatio3 = 0.01f * ConsoleVarMenu.k_ConsoleToggleAndNumberWidthPercent.Value - extraRatioWidthUsed1;
-    float desiredRatio4 = 0.01f * ConsoleVarMenu.k_ConsoleToggleAndNumberWidthPercent.Value - extraRatioWidthUsed1;
-    int num13 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ConsoleToggleAndNumberWidthMin.Value, desiredRatio3, ref extraRatioWidthUsed1);
-    int num14 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ConsoleToggleAndNumberWidthMin.Value, desiredRatio4, ref extraRatioWidthUsed1);
-    int num15 = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ConsoleFuncCallWidthMin.Value, (float) num12, ref extraRatioWidthUsed1);
-    int num16 = num6 + num8 + num7;
-    int num17 = num16 + num10 + num7;
-    int num18 = num17;
-    int num19 = num16;
-    int num20 = num19 + num11 + num7;
-    int num21 = 0;
-    int width1 = num6 >= ConsoleVarMenu.k_ResetButtonWidth.Value ? ConsoleVarMenu.k_ResetButtonWidth.Value : num6;
-    float num22 = (num17 + num13) + 16f;
-    int num23 = Math.Max(width, (int) num22) - 16;
+    float middleOverflow = extraRatioWidthUsed * 0.75f;
+    float sliderRatio = 0.01f * ConsoleVarMenu.k_ConsoleSliderWidthPercent.Value - middleOverflow;
+    float funcTextRatio = 0.01f * ConsoleVarMenu.k_ConsoleFuncTextWidthPercent.Value - middleOverflow;
+    float remainingOverflow = extraRatioWidthUsed - middleOverflow;
+    int sliderWidth = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ConsoleSliderWidthMin.Value, sliderRatio, ref remainingOverflow);
+    int funcTextWidth = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ConsoleFuncTextWidthMin.Value, funcTextRatio, ref remainingOverflow);
+    double funcCallRatio = ConsoleVarMenu.k_ConsoleFuncCallWidthPercent.Value * 0.00999999977648258 - (double) remainingOverflow;
+    float toggleRatio = 0.01f * ConsoleVarMenu.k_ConsoleToggleAndNumberWidthPercent.Value - remainingOverflow;
+    float valueFieldRatio = 0.01f * ConsoleVarMenu.k_ConsoleToggleAndNumberWidthPercent.Value - remainingOverflow;
+    int toggleWidth = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ConsoleToggleAndNumberWidthMin.Value, toggleRatio, ref remainingOverflow);
+    int valueFieldWidth = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ConsoleToggleAndNumberWidthMin.Value, valueFieldRatio, ref remainingOverflow);
+    int funcCallWidth = ConsoleVarMenu.CalculateClampedWidth(width, ConsoleVarMenu.k_ConsoleFuncCallWidthMin.Value, (float) funcCallRatio, ref remainingOverflow);
+    int sliderX = varNameX + varNameWidth + spacingX;
+    int valueColumnX = sliderX + sliderWidth + spacingX;
+    int valueX = valueColumnX;
+    int funcTextX = sliderX;
+    int funcCallX = funcTextX + funcTextWidth + spacingX;
+    int resetButtonX = 0;
+    int resetButtonWidth = varNameX >= ConsoleVarMenu.k_ResetButtonWidth.Value ? ConsoleVarMenu.k_ResetButtonWidth.Value : varNameX;
+    float neededWidth = (valueColumnX + toggleWidth) + 16f;
+    int contentWidth = Math.Max(width, (int) neededWidth) - 16;
     // The content height reserves one row per entry, one per category header and one for the Load,
     // Save and Reset row; filtered-out rows still count.
-    int num24 = (this._consoleMenuEntries.Length + this._numCategories + 1) * num2;
+    int contentHeight = (this._consoleMenuEntries.Length + this._numCategories + 1) * rowHeight;
     int x = 3;
-    float num25 = this._consoleVarWindowRect.height - 25f;
-    Rect position1 = new Rect(x, 20f, width, num25);
-    this._scrollPosition = GUI.BeginScrollView(position1, this._scrollPosition, new Rect(0.0f, 0.0f, num23, num24));
+    float viewHeight = this._consoleVarWindowRect.height - 25f;
+    Rect viewRect = new Rect(x, 20f, width, viewHeight);
+    this._scrollPosition = GUI.BeginScrollView(viewRect, this._scrollPosition, new Rect(0.0f, 0.0f, contentWidth, contentHeight));
     // Values are refreshed only for rows inside the visible band, and only on Repaint, to limit
     // native calls per frame.
-    int num26 = (int) this._scrollPosition.y - num1;
-    int num27 = (int) (this._scrollPosition.y + (double) position1.height);
-    string str1 = null;
-    int num28 = 0;
+    int visibleTop = (int) this._scrollPosition.y - itemHeight;
+    int visibleBottom = (int) (this._scrollPosition.y + (double) viewRect.height);
+    string lastCategory = null;
+    int rowY = 0;
     for (int index = 0; index < this._consoleMenuEntries.Length; ++index)
     {
       ConsoleVarMenu.IConsoleVarMenuEntry consoleMenuEntry = this._consoleMenuEntries[index];
       if (this.ShouldShowConsoleVar(consoleMenuEntry._categoryName, consoleMenuEntry._name))
       {
-        bool flag1 = false;
-        if (str1 == null || str1 != consoleMenuEntry._categoryName)
+        bool isNewCategory = false;
+        if (lastCategory == null || lastCategory != consoleMenuEntry._categoryName)
         {
-          str1 = consoleMenuEntry._categoryName;
-          flag1 = true;
-          num28 += num2;
+          lastCategory = consoleMenuEntry._categoryName;
+          isNewCategory = true;
+          rowY += rowHeight;
         }
-        bool flag2 = num28 > num26 && num28 < num27;
-        if (flag2 && Event.current.type == EventType.Repaint)
+        bool isVisible = rowY > visibleTop && rowY < visibleBottom;
+        if (isVisible && Event.current.type == EventType.Repaint)
           consoleMenuEntry.RefreshValues();
-        if (flag1)
-          GUI.Box(new Rect(num5, num28 - num2, num8, num1), consoleMenuEntry._categoryName, this._guiStyleBox);
-        GUI.Label(new Rect(num6, num28, num8, num1), consoleMenuEntry._name, this._guiStyleLabel);
+        if (isNewCategory)
+          GUI.Box(new Rect(categoryX, rowY - rowHeight, varNameWidth, itemHeight), consoleMenuEntry._categoryName, this._guiStyleBox);
+        GUI.Label(new Rect(varNameX, rowY, varNameWidth, itemHeight), consoleMenuEntry._name, this._guiStyleLabel);
         if (consoleMenuEntry is ConsoleVarMenu.ConsoleVarEntry consoleVarEntry)
         {
           if (consoleVarEntry._isToggleable)
           {
-            if (GUI.Button(new Rect(num18, num28, num13, num1), consoleVarEntry._valueString, this._guiStyleButton))
+            if (GUI.Button(new Rect(valueX, rowY, toggleWidth, itemHeight), consoleVarEntry._valueString, this._guiStyleButton))
               consoleVarEntry.Toggle();
           }
           else
@@ -556,8 +556,8 @@ public class ConsoleVarMenu : MonoBehaviour
             if (consoleVarEntry._useSlider)
             {
               float sliderValue = consoleVarEntry._sliderValue;
-              Rect position2 = new Rect(num16, num28 + num4, num10, num3);
-              consoleVarEntry._sliderValue = GUI.HorizontalSlider(position2, consoleVarEntry._sliderValue, consoleVarEntry._minSliderValue, consoleVarEntry._maxSliderValue, this._guiStyleHorizontalSlider, this._guiStyleHorizontalSliderThumb);
+              Rect sliderRect = new Rect(sliderX, rowY + sliderOffsetY, sliderWidth, sliderHeight);
+              consoleVarEntry._sliderValue = GUI.HorizontalSlider(sliderRect, consoleVarEntry._sliderValue, consoleVarEntry._minSliderValue, consoleVarEntry._maxSliderValue, this._guiStyleHorizontalSlider, this._guiStyleHorizontalSliderThumb);
               if ((double) sliderValue != consoleVarEntry._sliderValue)
               {
                 consoleVarEntry.UpdateFromSlider();
@@ -567,21 +567,21 @@ public class ConsoleVarMenu : MonoBehaviour
               }
             }
             string valueString = consoleVarEntry._valueString;
-            Rect position3 = new Rect(num18, num28, num14, num1);
-            consoleVarEntry._valueString = GUI.TextField(position3, consoleVarEntry._valueString, this._guiStyleTextField);
+            Rect valueFieldRect = new Rect(valueX, rowY, valueFieldWidth, itemHeight);
+            consoleVarEntry._valueString = GUI.TextField(valueFieldRect, consoleVarEntry._valueString, this._guiStyleTextField);
             // An emptied field is not sent, so clearing it to retype does not set the var.
             if (valueString != consoleVarEntry._valueString && consoleVarEntry._valueString != string.Empty)
               consoleVarEntry.UpdateFromTextField();
           }
           // The reset button is drawn only while the value differs from its default.
-          if (!consoleVarEntry._isDefaultValue && GUI.Button(new Rect(num21, num28, width1, num1), !consoleVarEntry._isDefaultValue ? "*" : " ", this._guiStyleButton))
+          if (!consoleVarEntry._isDefaultValue && GUI.Button(new Rect(resetButtonX, rowY, resetButtonWidth, itemHeight), !consoleVarEntry._isDefaultValue ? "*" : " ", this._guiStyleButton))
             consoleVarEntry.ResetToDefault();
         }
         else if (consoleMenuEntry is ConsoleVarMenu.ConsoleFuncEntry consoleFuncEntry)
         {
           if (consoleFuncEntry.TakesArgs())
-            consoleFuncEntry._inputText = GUI.TextField(new Rect(num19, num28, num11, num1), consoleFuncEntry._inputText, this._guiStyleTextField);
-          if (GUI.Button(new Rect(num20, num28, num15, num1), "Call", this._guiStyleButton))
+            consoleFuncEntry._inputText = GUI.TextField(new Rect(funcTextX, rowY, funcTextWidth, itemHeight), consoleFuncEntry._inputText, this._guiStyleTextField);
+          if (GUI.Button(new Rect(funcCallX, rowY, funcCallWidth, itemHeight), "Call", this._guiStyleButton))
           {
             this._outputWindowText = this.TrimOldOutput(this._outputWindowText) + "> " + consoleFuncEntry._name + " (" + consoleFuncEntry._inputText + "):\n" + consoleFuncEntry.CallFunction() + "\n";
             // A function may change vars, so all values are reloaded after each call.
@@ -594,31 +594,31 @@ public class ConsoleVarMenu : MonoBehaviour
               this._scrollPositionOutputWindow.y = 0.0f;
           }
         }
-        num28 += num2;
+        rowY += rowHeight;
       }
     }
-    int width2 = 200;
-    int width3 = 200;
-    int width4 = 200;
-    int x1 = 10;
-    int x2 = x1 + 10 + width2;
-    int x3 = x2 + 10 + width3;
-    Rect position4 = new Rect(x1, num28, width2, num1);
-    if (GUI.Button(position4, "Load All", this._guiStyleButton))
+    int loadWidth = 200;
+    int saveWidth = 200;
+    int resetAllWidth = 200;
+    int loadX = 10;
+    int saveX = loadX + 10 + loadWidth;
+    int resetAllX = saveX + 10 + saveWidth;
+    Rect loadRect = new Rect(loadX, rowY, loadWidth, itemHeight);
+    if (GUI.Button(loadRect, "Load All", this._guiStyleButton))
     {
       ConsoleVarMenu.NativeCyvavioUtilConsoleLoadVars();
       this.RefreshAllVars();
     }
-    Rect position5 = new Rect(x2, num28, width3, num1);
-    if (GUI.Button(position5, "Save All", this._guiStyleButton))
+    Rect saveRect = new Rect(saveX, rowY, saveWidth, itemHeight);
+    if (GUI.Button(saveRect, "Save All", this._guiStyleButton))
       ConsoleVarMenu.NativeCyvavioUtilConsoleSaveVars();
-    Rect position6 = new Rect(x3, num28, width4, num1);
-    if (GUI.Button(position6, "Reset All", this._guiStyleButton))
+    Rect resetAllRect = new Rect(resetAllX, rowY, resetAllWidth, itemHeight);
+    if (GUI.Button(resetAllRect, "Reset All", this._guiStyleButton))
       this.ResetAllVarsToDefault();
     GUI.EndScrollView();
     // Any real input event focuses this window and routes touch drags in Update to the var list.
-    bool flag = Event.current.type != EventType.Layout && Event.current.type != EventType.Repaint && Event.current.type != EventType.DragUpdated;
-    if (!GUI.changed && !flag)
+    bool isInputEvent = Event.current.type != EventType.Layout && Event.current.type != EventType.Repaint && Event.current.type != EventType.DragUpdated;
+    if (!GUI.changed && !isInputEvent)
       return;
     GUI.FocusWindow(windowID);
     this._isMainWindowFocused = true;
@@ -661,12 +661,12 @@ public class ConsoleVarMenu : MonoBehaviour
       {
         if (touch.phase != TouchPhase.Moved)
           return;
-        float num = touch.position.y - this._touchDragInitialPos.y;
-        float top = this._touchDragInitialScrollPos.y + num;
+        float dragDeltaY = touch.position.y - this._touchDragInitialPos.y;
+        float newScrollY = this._touchDragInitialScrollPos.y + dragDeltaY;
         if (this._touchDragIsOnMainWindow)
-          this._scrollPosition.y = top;
+          this._scrollPosition.y = newScrollY;
         else
-          this._scrollPositionOutputWindow.y = top;
+          this._scrollPositionOutputWindow.y = newScrollY;
       }
     }
   }
@@ -693,10 +693,10 @@ public class ConsoleVarMenu : MonoBehaviour
         ConsoleVarMenu.IConsoleVarMenuEntry consoleVarMenuEntry = obj as ConsoleVarMenu.IConsoleVarMenuEntry;
         if (consoleVarMenuEntry != null)
         {
-          int num = this._categoryName.CompareTo(consoleVarMenuEntry._categoryName);
-          if (num == 0)
+          int categoryOrder = this._categoryName.CompareTo(consoleVarMenuEntry._categoryName);
+          if (categoryOrder == 0)
             return this._name.CompareTo(consoleVarMenuEntry._name);
-          return num;
+          return categoryOrder;
         }
       }
       return 1;
@@ -839,7 +839,7 @@ public class ConsoleVarMenu : MonoBehaviour
 
     public void UpdateFromTextField()
     {
-      bool flag = true;
+      bool parsed = true;
       if (this._localCVar != null)
       {
         try
@@ -849,12 +849,12 @@ public class ConsoleVarMenu : MonoBehaviour
         catch (FormatException ex)
         {
           DAS.Debug("ConsoleVarMenu.UpdateFromTextField", "invalid characters: " + ex.ToString());
-          flag = false;
+          parsed = false;
         }
       }
       else
         ConsoleVarMenu.NativeCyvavioUtilConsoleSetValueWithString(this._name, this._valueString);
-      if (!flag)
+      if (!parsed)
         return;
       this.RefreshValues();
     }
