@@ -62,17 +62,17 @@ public class NotificationDevUI_NotifsView : MonoBehaviour
       // Only scheduled notifications get a selectable button; other views show info rows alone.
       if (this._State == NotificationDevUI_NotifsView.States.Scheduled)
       {
-        GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this._ButtonTemplateGameObj, this._ScrollingContentTF, false);
-        NotificationDevUI_ScheduledNotifButton component = gameObject.GetComponent<NotificationDevUI_ScheduledNotifButton>();
-        component.Initailize(this, scheduledNotificationJsonList[index].Id);
-        this._CreatedButtonObjs.Add(component);
+        GameObject buttonObject = UnityEngine.Object.Instantiate<GameObject>(this._ButtonTemplateGameObj, this._ScrollingContentTF, false);
+        NotificationDevUI_ScheduledNotifButton button = buttonObject.GetComponent<NotificationDevUI_ScheduledNotifButton>();
+        button.Initailize(this, scheduledNotificationJsonList[index].Id);
+        this._CreatedButtonObjs.Add(button);
       }
-      GameObject gameObject1 = UnityEngine.Object.Instantiate<GameObject>(this._InfoTemplateGameObj, this._ScrollingContentTF, false);
-      NotificationDevUI_ScheduledNotifInfo component1 = gameObject1.GetComponent<NotificationDevUI_ScheduledNotifInfo>();
+      GameObject infoObject = UnityEngine.Object.Instantiate<GameObject>(this._InfoTemplateGameObj, this._ScrollingContentTF, false);
+      NotificationDevUI_ScheduledNotifInfo info = infoObject.GetComponent<NotificationDevUI_ScheduledNotifInfo>();
       // In the Scheduled view only the first info row starts visible; selecting a button then
       // switches which one shows.
-      component1.Initialize(this, scheduledNotificationJsonList[index].Id, index == 0 || this._State != NotificationDevUI_NotifsView.States.Scheduled, scheduledNotificationJsonList[index].Date.GetAsDateTime());
-      this._CreatedInfoObjs.Add(component1);
+      info.Initialize(this, scheduledNotificationJsonList[index].Id, index == 0 || this._State != NotificationDevUI_NotifsView.States.Scheduled, scheduledNotificationJsonList[index].Date.GetAsDateTime());
+      this._CreatedInfoObjs.Add(info);
     }
     // Normalized (1,1) scrolls to the top-left so the list opens at its first entry.
     this._ScrollRect.normalizedPosition = Vector2.one;
