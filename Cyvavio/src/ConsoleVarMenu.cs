@@ -397,12 +397,12 @@ public class ConsoleVarMenu : MonoBehaviour
 
   private void DrawOutputWindow(int windowID)
   {
-    int width = (int) this._outputWindowRect.width - 6;
+    int width = (int) this._outputWindowRect.width - 2 * ConsoleVarMenu.k_InnerWindowBorderX;
     int contentWidth = Math.Max(width, 700);
-    int textAreaWidth = contentWidth - 16;
-    float height = this._outputWindowRect.height - 25f;
-    int x = 3;
-    Rect position = new Rect(x, 20f, width, height);
+    int textAreaWidth = contentWidth - ConsoleVarMenu.k_ScrollBarWidth;
+    float height = this._outputWindowRect.height - ConsoleVarMenu.k_ScrollAreaBorder;
+    int x = ConsoleVarMenu.k_InnerWindowBorderX;
+    Rect position = new Rect(x, ConsoleVarMenu.k_ScrollAreaHeader, width, height);
     this._scrollPositionOutputWindow = GUI.BeginScrollView(position, this._scrollPositionOutputWindow, new Rect(0.0f, 0.0f, textAreaWidth, 2760f));
     bool isMouseDown = Event.current.type == EventType.MouseDown;
     EventType savedType = Event.current.type;
@@ -425,16 +425,16 @@ public class ConsoleVarMenu : MonoBehaviour
 
   private void DrawFilterWindow(int windowID)
   {
-    int width = (int) this._filterWindowRect.width - 6;
+    int width = (int) this._filterWindowRect.width - 2 * ConsoleVarMenu.k_InnerWindowBorderX;
     int rowHeight = ConsoleVarMenu.k_ConsoleVarFontSize.Value + ConsoleVarMenu.k_ItemHeightOffset.Value;
-    int x = 3;
-    Rect fieldRect = new Rect(x, 20f, width, rowHeight);
+    int x = ConsoleVarMenu.k_InnerWindowBorderX;
+    Rect fieldRect = new Rect(x, ConsoleVarMenu.k_ScrollAreaHeader, width, rowHeight);
     this._filterWindowText = GUI.TextField(fieldRect, this._filterWindowText, this._guiStyleTextField);
     // The filter cache is keyed on the old filter text, so it is cleared whenever the text
     // changes.
     if (GUI.changed)
       this._shouldShowEntry.Clear();
-    Rect clearButtonRect = new Rect(3f, 20f + rowHeight + 1f, width, rowHeight);
+    Rect clearButtonRect = new Rect(ConsoleVarMenu.k_InnerWindowBorderX, (float) ConsoleVarMenu.k_ScrollAreaHeader + rowHeight + 1f, width, rowHeight);
     if (GUI.Button(clearButtonRect, "Clear", this._guiStyleButton))
     {
       this._filterWindowText = string.Empty;
@@ -479,7 +479,7 @@ public class ConsoleVarMenu : MonoBehaviour
 
   private void DrawConsoleVarWindow(int windowID)
   {
-    int width = (int) this._consoleVarWindowRect.width - 6;
+    int width = (int) this._consoleVarWindowRect.width - 2 * ConsoleVarMenu.k_InnerWindowBorderX;
     int itemHeight = ConsoleVarMenu.k_ConsoleVarFontSize.Value + ConsoleVarMenu.k_ItemHeightOffset.Value;
     int rowHeight = itemHeight + ConsoleVarMenu.k_ExtraVarSpacing.Value;
     int sliderHeight = rowHeight;
@@ -511,14 +511,14 @@ public class ConsoleVarMenu : MonoBehaviour
     int funcCallX = funcTextX + funcTextWidth + spacingX;
     int resetButtonX = 0;
     int resetButtonWidth = varNameX >= ConsoleVarMenu.k_ResetButtonWidth.Value ? ConsoleVarMenu.k_ResetButtonWidth.Value : varNameX;
-    float neededWidth = (valueColumnX + toggleWidth) + 16f;
-    int contentWidth = Math.Max(width, (int) neededWidth) - 16;
+    float neededWidth = (valueColumnX + toggleWidth) + (float) ConsoleVarMenu.k_ScrollBarWidth;
+    int contentWidth = Math.Max(width, (int) neededWidth) - ConsoleVarMenu.k_ScrollBarWidth;
     // The content height reserves one row per entry, one per category header and one for the Load,
     // Save and Reset row; filtered-out rows still count.
     int contentHeight = (this._consoleMenuEntries.Length + this._numCategories + 1) * rowHeight;
-    int x = 3;
-    float viewHeight = this._consoleVarWindowRect.height - 25f;
-    Rect viewRect = new Rect(x, 20f, width, viewHeight);
+    int x = ConsoleVarMenu.k_InnerWindowBorderX;
+    float viewHeight = this._consoleVarWindowRect.height - ConsoleVarMenu.k_ScrollAreaBorder;
+    Rect viewRect = new Rect(x, ConsoleVarMenu.k_ScrollAreaHeader, width, viewHeight);
     this._scrollPosition = GUI.BeginScrollView(viewRect, this._scrollPosition, new Rect(0.0f, 0.0f, contentWidth, contentHeight));
     // Values are refreshed only for rows inside the visible band, and only on Repaint, to limit
     // native calls per frame.
