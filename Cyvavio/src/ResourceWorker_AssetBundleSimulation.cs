@@ -43,24 +43,24 @@ public class ResourceWorker_AssetBundleSimulation : ResourceWorker
 
 	private string GetAssetName(ResourceCacheManifestScriptableObject.ResourceObject resourceObject)
 	{
-		return resourceObject.Key.Split('/')[1];
+		return resourceObject.Key.Split('/')[_kAssetNamePathIndex];
 	}
 
 	private string GetThemeId(ResourceCacheManifestScriptableObject.ResourceObject resourceObject)
 	{
-		if (resourceObject.Variants.Count <= 0)
+		if (resourceObject.Variants.Count <= _kThemeIdVariantIndex)
 		{
 			return string.Empty;
 		}
-		return resourceObject.Variants[0];
+		return resourceObject.Variants[_kThemeIdVariantIndex];
 	}
 
 	private string GetSkinId(ResourceCacheManifestScriptableObject.ResourceObject resourceObject)
 	{
-		if (resourceObject.Variants.Count <= 1)
+		if (resourceObject.Variants.Count <= _kSkinIdVariantIndex)
 		{
 			return string.Empty;
 		}
-		return resourceObject.Variants[1];
+		return resourceObject.Variants[_kSkinIdVariantIndex];
 	}
 }
