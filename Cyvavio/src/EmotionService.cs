@@ -112,7 +112,7 @@ public class EmotionService : Cyvavio.IService
         {"$data", string.Format("{0}", emotionEvent)}
       });
     Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage message = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
-    byte transactionId = 0;
+    byte transactionId = kInvalidCallbackId;
     if (callback != null)
     {
       transactionId = _StoreEmotionCallback(callback);
@@ -132,7 +132,7 @@ public class EmotionService : Cyvavio.IService
         {"$data", string.Format("{0}", emotionEvent)}
       });
     Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage message = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
-    byte transactionId = 0;
+    byte transactionId = kInvalidCallbackId;
     if (callback != null)
     {
       transactionId = _StoreEmotionCallback(callback);
@@ -149,7 +149,7 @@ public class EmotionService : Cyvavio.IService
   {
     DAS.Event("vo.pa", string.Format("{0}", emotionEvent), null);
     Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage message = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
-    byte transactionId = 0;
+    byte transactionId = kInvalidCallbackId;
     if (callback != null)
     {
       transactionId = _StoreEmotionCallback(callback);
@@ -166,7 +166,7 @@ public class EmotionService : Cyvavio.IService
   {
     DAS.Event("vo.caster", string.Format("{0}", emotionEvent), null);
     Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage message = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
-    byte transactionId = 0;
+    byte transactionId = kInvalidCallbackId;
     if (callback != null)
     {
       transactionId = _StoreEmotionCallback(callback);
