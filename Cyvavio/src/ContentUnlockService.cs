@@ -213,10 +213,10 @@ public class ContentUnlockService : IService {
 				// Rebuilds the list as ids joined by commas with no trailing comma, the same
 				// format the readers split.
 				gameBadgeString = string.Empty;
-				for (int test = 0; test < gameBadgeStringArray.Length; test ++) {
-					gameBadgeString += gameBadgeStringArray[test];
+				for (int i = 0; i < gameBadgeStringArray.Length; i ++) {
+					gameBadgeString += gameBadgeStringArray[i];
 
-					if (test < gameBadgeStringArray.Length - 1) {
+					if (i < gameBadgeStringArray.Length - 1) {
 						gameBadgeString += ",";	
 					}
 				}

@@ -485,9 +485,9 @@ namespace Cyvavio {
 
     public void SetPrototypeVehicleLineupEnabled(bool lineupEnabled) {
       Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage toSend = new Cyvavio.DriveEngine.ExternalInterface.ToEngineMessage();
-      Cyvavio.DriveEngine.ExternalInterface.SetPrototypeVehicleLineupEnabled toSetWhere = new Cyvavio.DriveEngine.ExternalInterface.SetPrototypeVehicleLineupEnabled();
-      toSetWhere.vehicleLineupEnabled = lineupEnabled;
-      toSend.setPrototypeVehicleLineupEnabled = toSetWhere;
+      Cyvavio.DriveEngine.ExternalInterface.SetPrototypeVehicleLineupEnabled setLineupEnabled = new Cyvavio.DriveEngine.ExternalInterface.SetPrototypeVehicleLineupEnabled();
+      setLineupEnabled.vehicleLineupEnabled = lineupEnabled;
+      toSend.setPrototypeVehicleLineupEnabled = setLineupEnabled;
       ExternalInterfaceMessageDispatcher.Dispatcher.SendMessage(toSend);
     }
     
