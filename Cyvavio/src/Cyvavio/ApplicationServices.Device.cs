@@ -15,7 +15,7 @@ namespace Cyvavio {
       return new RegionInfo(culture.TwoLetterISOLanguageName, RegionOf(culture.Name));
     }
 
-    /// <summary>Whether the device is on a Wi-Fi network; no phone is here, so it is on none.</summary>
+    /// <summary>Whether the device is on a Wi-Fi network; it reports none.</summary>
     public static bool IsWifiConnected() {
       return false;
     }

@@ -1,7 +1,7 @@
 namespace Cyvavio {
   /// <summary>
-  /// The device's radios as the multiplayer screens (client, host) and the dev info ask about them. No phone is here: the
-  /// device joins no Wi-Fi network, and the cars are reached through the DriveEngine plug-in, whose
+  /// The device's radios as the multiplayer screens (client, host) and the dev info ask about them: the
+  /// device reports no Wi-Fi network, and the cars are reached through the DriveEngine plug-in, whose
   /// Bluetooth side is always up.
   /// </summary>
   public static partial class ApplicationServices {
