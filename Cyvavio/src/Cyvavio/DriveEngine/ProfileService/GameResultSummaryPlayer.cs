@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using ByteCodec = System.Byte;
-using UlongCodec = System.UInt64;
 
 namespace Cyvavio.DriveEngine.ProfileService
 {
@@ -12,26 +10,26 @@ namespace Cyvavio.DriveEngine.ProfileService
     /// </summary>
     public class GameResultSummaryPlayer
     {
-        private UlongCodec _profileId;
-        private ByteCodec _commanderTypeId;
-        private ByteCodec _vehicleTypeId;
-        private ByteCodec _teamId;
-        private ByteCodec _rank;
+        private ulong _profileId;
+        private byte _commanderTypeId;
+        private byte _vehicleTypeId;
+        private byte _teamId;
+        private byte _rank;
         /// <summary>
         /// Score is a single byte, so only values 0..255 can be carried.
         /// </summary>
-        private ByteCodec _score;
+        private byte _score;
         /// <summary>
         /// isHost and isLocal are kept as raw bytes rather than bools. Any nonzero value
         /// round-trips as written, and Equals compares the exact byte.
         /// </summary>
-        private ByteCodec _isHost;
-        private ByteCodec _isLocal;
+        private byte _isHost;
+        private byte _isLocal;
 
         public GameResultSummaryPlayer() {
         }
 
-        public GameResultSummaryPlayer(UlongCodec profileId, ByteCodec commanderTypeId, ByteCodec vehicleTypeId, ByteCodec teamId, ByteCodec rank, ByteCodec score, ByteCodec isHost, ByteCodec isLocal)
+        public GameResultSummaryPlayer(ulong profileId, byte commanderTypeId, byte vehicleTypeId, byte teamId, byte rank, byte score, byte isHost, byte isLocal)
         {
             this.profileId = profileId;
             this.commanderTypeId = commanderTypeId;
@@ -51,47 +49,47 @@ namespace Cyvavio.DriveEngine.ProfileService
           Unpack(reader);
         }
 
-        public UlongCodec profileId {
+        public ulong profileId {
           get { return _profileId; }
           set { _profileId = value; }
         }
 
-        public ByteCodec commanderTypeId {
+        public byte commanderTypeId {
           get { return _commanderTypeId; }
           set { _commanderTypeId = value; }
         }
 
-        public ByteCodec vehicleTypeId {
+        public byte vehicleTypeId {
           get { return _vehicleTypeId; }
           set { _vehicleTypeId = value; }
         }
 
-        public ByteCodec teamId {
+        public byte teamId {
           get { return _teamId; }
           set { _teamId = value; }
         }
 
-        public ByteCodec rank {
+        public byte rank {
           get { return _rank; }
           set { _rank = value; }
         }
 
-        public ByteCodec score {
+        public byte score {
           get { return _score; }
           set { _score = value; }
         }
 
-        public ByteCodec isHost {
+        public byte isHost {
           get { return _isHost; }
           set { _isHost = value; }
         }
 
-        public ByteCodec isLocal {
+        public byte isLocal {
           get { return _isLocal; }
           set { _isLocal = value; }
         }
 
-        public GameResultSummaryPlayer Initialize(UlongCodec profileId, ByteCodec commanderTypeId, ByteCodec vehicleTypeId, ByteCodec teamId, ByteCodec rank, ByteCodec score, ByteCodec isHost, ByteCodec isLocal)
+        public GameResultSummaryPlayer Initialize(ulong profileId, byte commanderTypeId, byte vehicleTypeId, byte teamId, byte rank, byte score, byte isHost, byte isLocal)
         {
             this.profileId = profileId;
             this.commanderTypeId = commanderTypeId;

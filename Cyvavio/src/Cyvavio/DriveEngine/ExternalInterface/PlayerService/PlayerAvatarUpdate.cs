@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using ByteCodec = System.Byte;
 
 namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
 {
@@ -11,7 +10,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
     /// </summary>
     public class PlayerAvatarUpdate
     {
-        private ByteCodec _playerId;
+        private byte _playerId;
         private Cyvavio.DriveEngine.ExternalInterface.MetaGame.AvatarPaperDoll _avatar;
 
         /// <summary>
@@ -21,7 +20,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
           avatar = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.AvatarPaperDoll();
         }
 
-        public PlayerAvatarUpdate(ByteCodec playerId, Cyvavio.DriveEngine.ExternalInterface.MetaGame.AvatarPaperDoll avatar)
+        public PlayerAvatarUpdate(byte playerId, Cyvavio.DriveEngine.ExternalInterface.MetaGame.AvatarPaperDoll avatar)
         {
             this.playerId = playerId;
             this.avatar = avatar;
@@ -35,7 +34,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
           Unpack(reader);
         }
 
-        public ByteCodec playerId {
+        public byte playerId {
           get { return _playerId; }
           set { _playerId = value; }
         }
@@ -53,7 +52,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
           }
         }
 
-        public PlayerAvatarUpdate Initialize(ByteCodec playerId, Cyvavio.DriveEngine.ExternalInterface.MetaGame.AvatarPaperDoll avatar)
+        public PlayerAvatarUpdate Initialize(byte playerId, Cyvavio.DriveEngine.ExternalInterface.MetaGame.AvatarPaperDoll avatar)
         {
             this.playerId = playerId;
             this.avatar = avatar;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Cyvavio.DriveEngine.NetworkService;
-using ByteCodec = System.Byte;
 
 namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
 {
@@ -11,7 +10,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
     /// </summary>
     public class PlayerConnectRequest
     {
-        private ByteCodec _playerId;
+        private byte _playerId;
         /// <summary>
         /// ConnectionType comes from the network service namespace and goes on the wire as a single
         /// byte, so its values must fit in 0..255.
@@ -21,7 +20,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
         public PlayerConnectRequest() {
         }
 
-        public PlayerConnectRequest(ByteCodec playerId, ConnectionType preferredConnectionType)
+        public PlayerConnectRequest(byte playerId, ConnectionType preferredConnectionType)
         {
             this.playerId = playerId;
             this.preferredConnectionType = preferredConnectionType;
@@ -35,7 +34,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
           Unpack(reader);
         }
 
-        public ByteCodec playerId {
+        public byte playerId {
           get { return _playerId; }
           set { _playerId = value; }
         }
@@ -45,7 +44,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
           set { _preferredConnectionType = value; }
         }
 
-        public PlayerConnectRequest Initialize(ByteCodec playerId, ConnectionType preferredConnectionType)
+        public PlayerConnectRequest Initialize(byte playerId, ConnectionType preferredConnectionType)
         {
             this.playerId = playerId;
             this.preferredConnectionType = preferredConnectionType;

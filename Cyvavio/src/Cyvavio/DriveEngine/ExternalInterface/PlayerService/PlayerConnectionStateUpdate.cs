@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using ByteCodec = System.Byte;
 
 namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
 {
@@ -11,7 +10,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
     /// </summary>
     public class PlayerConnectionStateUpdate
     {
-        private ByteCodec _playerId;
+        private byte _playerId;
         private PlayerConnectionState _state;
         /// <summary>
         /// Despite the name, this holds ConnectionFlags, a different type from the ConnectionType
@@ -22,7 +21,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
         public PlayerConnectionStateUpdate() {
         }
 
-        public PlayerConnectionStateUpdate(ByteCodec playerId, PlayerConnectionState state, ConnectionFlags connectionType)
+        public PlayerConnectionStateUpdate(byte playerId, PlayerConnectionState state, ConnectionFlags connectionType)
         {
             this.playerId = playerId;
             this.state = state;
@@ -37,7 +36,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
           Unpack(reader);
         }
 
-        public ByteCodec playerId {
+        public byte playerId {
           get { return _playerId; }
           set { _playerId = value; }
         }
@@ -52,7 +51,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
           set { _connectionType = value; }
         }
 
-        public PlayerConnectionStateUpdate Initialize(ByteCodec playerId, PlayerConnectionState state, ConnectionFlags connectionType)
+        public PlayerConnectionStateUpdate Initialize(byte playerId, PlayerConnectionState state, ConnectionFlags connectionType)
         {
             this.playerId = playerId;
             this.state = state;

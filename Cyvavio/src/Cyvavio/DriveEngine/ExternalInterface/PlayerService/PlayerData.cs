@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using ByteCodec = System.Byte;
-using UintCodec = System.UInt32;
-using StringCodec = System.String;
 
 namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
 {
@@ -15,15 +12,15 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
     /// </summary>
     public class PlayerData
     {
-        private ByteCodec _playerId;
+        private byte _playerId;
         private GamePlayerType _gamePlayerType;
-        private UintCodec _commanderDefinitionId;
-        private StringCodec _name;
-        private StringCodec _bundleVersion;
-        private ByteCodec _appVersion;
-        private ByteCodec _contentVersion;
-        private StringCodec _group;
-        private ByteCodec _clientType;
+        private uint _commanderDefinitionId;
+        private string _name;
+        private string _bundleVersion;
+        private byte _appVersion;
+        private byte _contentVersion;
+        private string _group;
+        private byte _clientType;
         private Cyvavio.DriveEngine.ExternalInterface.MetaGame.AvatarPaperDoll _avatar;
 
         /// <summary>
@@ -34,7 +31,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
           avatar = new Cyvavio.DriveEngine.ExternalInterface.MetaGame.AvatarPaperDoll();
         }
 
-        public PlayerData(ByteCodec playerId, GamePlayerType gamePlayerType, UintCodec commanderDefinitionId, StringCodec name, StringCodec bundleVersion, ByteCodec appVersion, ByteCodec contentVersion, StringCodec group, ByteCodec clientType, Cyvavio.DriveEngine.ExternalInterface.MetaGame.AvatarPaperDoll avatar)
+        public PlayerData(byte playerId, GamePlayerType gamePlayerType, uint commanderDefinitionId, string name, string bundleVersion, byte appVersion, byte contentVersion, string group, byte clientType, Cyvavio.DriveEngine.ExternalInterface.MetaGame.AvatarPaperDoll avatar)
         {
             this.playerId = playerId;
             this.gamePlayerType = gamePlayerType;
@@ -60,7 +57,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
           Unpack(reader);
         }
 
-        public ByteCodec playerId {
+        public byte playerId {
           get { return _playerId; }
           set { _playerId = value; }
         }
@@ -70,12 +67,12 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
           set { _gamePlayerType = value; }
         }
 
-        public UintCodec commanderDefinitionId {
+        public uint commanderDefinitionId {
           get { return _commanderDefinitionId; }
           set { _commanderDefinitionId = value; }
         }
 
-        public StringCodec name {
+        public string name {
           get { return _name; }
           set {
             // Each string goes on the wire behind a single length byte, so its UTF-8 form must fit
@@ -87,7 +84,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
           }
         }
 
-        public StringCodec bundleVersion {
+        public string bundleVersion {
           get { return _bundleVersion; }
           set {
             if (!String.IsNullOrEmpty(value) && System.Text.Encoding.UTF8.GetByteCount(value) > 255) {
@@ -97,17 +94,17 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
           }
         }
 
-        public ByteCodec appVersion {
+        public byte appVersion {
           get { return _appVersion; }
           set { _appVersion = value; }
         }
 
-        public ByteCodec contentVersion {
+        public byte contentVersion {
           get { return _contentVersion; }
           set { _contentVersion = value; }
         }
 
-        public StringCodec group {
+        public string group {
           get { return _group; }
           set {
             if (!String.IsNullOrEmpty(value) && System.Text.Encoding.UTF8.GetByteCount(value) > 255) {
@@ -117,7 +114,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
           }
         }
 
-        public ByteCodec clientType {
+        public byte clientType {
           get { return _clientType; }
           set { _clientType = value; }
         }
@@ -138,7 +135,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
         /// Assigns through the property setters, so the same length and null checks apply as in the
         /// constructor, and returns this so calls can be chained.
         /// </summary>
-        public PlayerData Initialize(ByteCodec playerId, GamePlayerType gamePlayerType, UintCodec commanderDefinitionId, StringCodec name, StringCodec bundleVersion, ByteCodec appVersion, ByteCodec contentVersion, StringCodec group, ByteCodec clientType, Cyvavio.DriveEngine.ExternalInterface.MetaGame.AvatarPaperDoll avatar)
+        public PlayerData Initialize(byte playerId, GamePlayerType gamePlayerType, uint commanderDefinitionId, string name, string bundleVersion, byte appVersion, byte contentVersion, string group, byte clientType, Cyvavio.DriveEngine.ExternalInterface.MetaGame.AvatarPaperDoll avatar)
         {
             this.playerId = playerId;
             this.gamePlayerType = gamePlayerType;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using ByteCodec = System.Byte;
 
 namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
 {
@@ -10,7 +9,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
     /// </summary>
     public class PlayerId
     {
-        private ByteCodec _playerId;
+        private byte _playerId;
 
         public PlayerId() {
         }
@@ -18,7 +17,7 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
         /// <summary>
         /// Every byte value is accepted; no id is reserved.
         /// </summary>
-        public PlayerId(ByteCodec playerId)
+        public PlayerId(byte playerId)
         {
             this.playerId = playerId;
         }
@@ -31,12 +30,12 @@ namespace Cyvavio.DriveEngine.ExternalInterface.PlayerService
           Unpack(reader);
         }
 
-        public ByteCodec playerId {
+        public byte playerId {
           get { return _playerId; }
           set { _playerId = value; }
         }
 
-        public PlayerId Initialize(ByteCodec playerId)
+        public PlayerId Initialize(byte playerId)
         {
             this.playerId = playerId;
             return this;
