@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using Cyvavio.Core.UI;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.Core.UI;
 
 public class GameModeDetailPoints_ListViewCell : ListViewCell {
 

@@ -13,7 +13,6 @@ using System.Linq;
 using Cyvavio.DriveEngine;
 using Cyvavio.DriveEngine.ExternalInterface;
 using Cyvavio.Models;
-using Cyvavio.RequestService;
 using Cyvavio.Util.CyvavioLab;
 using Toggle = UnityEngine.UI.Toggle;
 using Cyvavio.Core.UI;

@@ -7,8 +7,6 @@ using Cyvavio.AudioMetaData.GameParameter;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
 using Cyvavio.Core.UI;
-using System.Collections.Generic;
-using System.Linq;
 
 /// <summary>
 /// Snapshot of a finished match for the results screens.

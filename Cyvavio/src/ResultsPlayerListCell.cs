@@ -4,7 +4,6 @@ using Cyvavio;
 using Cyvavio.Core.UI;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.Core.UI;
 using Cyvavio.Bridge;
 using Cyvavio.DriveEngine;
 

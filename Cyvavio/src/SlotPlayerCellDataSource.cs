@@ -10,7 +10,6 @@ using Cyvavio.DriveEngine.ExternalInterface.MetaGame;
 using Cyvavio.DriveEngine.Core;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.Core.UI;
 using Cyvavio;
 
 public class SlotPlayerCellDataSource : DataSource {

@@ -6,7 +6,6 @@ using Cyvavio.MatchService;
 using Cyvavio.RequestService;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.Core.UI;
 using DG.Tweening;
 using System.Collections.Generic;
 using System.Linq;

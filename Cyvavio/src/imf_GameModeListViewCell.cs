@@ -1,7 +1,6 @@
 using Cyvavio.Core.UI;
 using Cyvavio.UI;
 using Cyvavio.Core.UI.Navigation;
-using Cyvavio.Core.UI;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using Cyvavio.UI;
 using UnityEngine;
-using Cyvavio.UI;
 using UnityEngine.UI;
 using Cyvavio.Core.Utilities;
 
