@@ -39,21 +39,21 @@ public class BaseKitService
 
       if (CurrentSku == overdriveSku)
       {
-        list.Add(8);
-        list.Add(9);
+        list.Add(VehiclePool.MODEL_ID_GROUNDSHOCK);
+        list.Add(VehiclePool.MODEL_ID_SKULL);
       }
       else if (CurrentSku == foxtrotSku)
       {
-        list.Add(19);
-        list.Add(18);
+        list.Add(VehiclePool.MODEL_ID_DYNAMO);
+        list.Add(VehiclePool.MODEL_ID_MAMMOTH);
       }
 
       return list;
     }
   }
 
-  public static List<byte> FoxtrotVehicles = new List<byte>() { 19, 18 };
-  public static List<byte> OverdriveVehicles = new List<byte>() { 8, 9 };
+  public static List<byte> FoxtrotVehicles = new List<byte>() { VehiclePool.MODEL_ID_DYNAMO, VehiclePool.MODEL_ID_MAMMOTH };
+  public static List<byte> OverdriveVehicles = new List<byte>() { VehiclePool.MODEL_ID_GROUNDSHOCK, VehiclePool.MODEL_ID_SKULL };
 
   public class VehicleSorter : IComparer<byte>
   {

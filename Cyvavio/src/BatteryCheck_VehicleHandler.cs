@@ -77,8 +77,8 @@ public class BatteryCheck_VehicleHandler : View {
 
     // Model 8 drives the first module and model 9 the second; any car of that model on a charger
     // marks its module as charging.
-    List<Vehicle> groundshockVehicleList = vehicleList.FindAll(x => x.ModelId == 8);
-    List<Vehicle> skullVehicleList = vehicleList.FindAll(x => x.ModelId == 9);
+    List<Vehicle> groundshockVehicleList = vehicleList.FindAll(x => x.ModelId == VehiclePool.MODEL_ID_GROUNDSHOCK);
+    List<Vehicle> skullVehicleList = vehicleList.FindAll(x => x.ModelId == VehiclePool.MODEL_ID_SKULL);
 
     Vehicle groundshockVehicle = groundshockVehicleList.Find(x => x.IsOnCharger());
     if (groundshockVehicle != null)

@@ -48,7 +48,7 @@ public class CrashCourseConfig : OpenPlayConfig {
       foreach(var key in keys) {
         // Ids 8 and 9 always end up unrestricted, matching GetAllowedVehiclesForSlot. Other ids
         // that were Disable become Hide, and any other restriction is left as the base set it.
-        if (key == 9 || key == 8) {
+        if (key == Cyvavio.Models.VehiclePool.MODEL_ID_SKULL || key == Cyvavio.Models.VehiclePool.MODEL_ID_GROUNDSHOCK) {
           restricted[key] = GameConfig.RestrictionTypes.None;
         } else if (restricted[key] == GameConfig.RestrictionTypes.Disable) {
           restricted[key] = GameConfig.RestrictionTypes.Hide;
@@ -81,8 +81,8 @@ public class CrashCourseConfig : OpenPlayConfig {
   public override HashSet<byte> GetAllowedVehiclesForSlot(Slot slot) {
     // The slot is ignored, so every slot gets the same two ids.
     var list = new HashSet<byte>();
-    list.Add(8);
-    list.Add(9);
+    list.Add(Cyvavio.Models.VehiclePool.MODEL_ID_GROUNDSHOCK);
+    list.Add(Cyvavio.Models.VehiclePool.MODEL_ID_SKULL);
     return list;
   }
 

@@ -62,7 +62,7 @@ public class CrashCourseSlideSelector_VC_OD: global::Cyvavio.Core.UI.Navigation.
         // Skull slides, and every other model, including 8, gets the Groundshock slides.
         switch (Context.Lobby.LobbyData.LocalPlayer.Vehicle.ModelId)
         {
-        case 9:
+        case Cyvavio.Models.VehiclePool.MODEL_ID_SKULL:
         {
             // Show Skull Slides Object.
             if (_SkullSlidesController != null)
@@ -73,7 +73,7 @@ public class CrashCourseSlideSelector_VC_OD: global::Cyvavio.Core.UI.Navigation.
             _SkullSlidesObject.SetActive( true );
         }
             break;
-        case 8:
+        case Cyvavio.Models.VehiclePool.MODEL_ID_GROUNDSHOCK:
         {
             // Show Groundshock Slides Object.
             if (_GroundShockSlidesController != null)

@@ -64,12 +64,12 @@ public abstract class GameConfig {
 
 			foreach (byte id in Cyvavio.MatchService.Vehicle.OverDriveTypeIds) {
 				bool foxtrotEnabled = FeatureGate.IsFeatureEnabled(FeatureType.Foxtrot);
-				if (!foxtrotEnabled && (id == 18 || id == 19)) {
+				if (!foxtrotEnabled && (id == VehiclePool.MODEL_ID_MAMMOTH || id == VehiclePool.MODEL_ID_DYNAMO)) {
 					continue;
 				}
 
 				bool nukeGhostEnabled = FeatureGate.IsFeatureEnabled(FeatureType.Nuke_Ghost);
-				if (!nukeGhostEnabled && id == 20) {
+				if (!nukeGhostEnabled && id == VehiclePool.MODEL_ID_NUKE_PHANTOM) {
 					continue;
 				}
 
@@ -79,7 +79,7 @@ public abstract class GameConfig {
 			foreach (byte id in Cyvavio.MatchService.Vehicle.TruckTypeIds) {
 				// The host hides this truck until the local player has seen it. Non-hosts still
 				// list it as unrestricted.
-				if (id == 17) { // Ice truck blow up truck
+				if (id == VehiclePool.MODEL_ID_X52ICE) { // Ice truck blow up truck
 					if (!CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.HasSeenx52Ice) || CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.HasSeenx52Ice, 0) == 0) {
 						if (Match.IsHost) {
 							types.Add(id, RestrictionTypes.Hide);

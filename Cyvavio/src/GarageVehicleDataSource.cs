@@ -143,19 +143,19 @@ public class GarageVehicleDataSource : DataSource
         case VehicleTypes.OverDriveCars:
           isValid = Vehicle.IsOverDriveModelId(modelId) && !(vehicle.VehicleClass == MG.VehicleClass.Truck);
           // foxtrot
-          if (modelId == 19 || modelId == 18) {
+          if (modelId == VehiclePool.MODEL_ID_DYNAMO || modelId == VehiclePool.MODEL_ID_MAMMOTH) {
             if (!ApplicationServices.FeatureGate.IsFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Foxtrot)) {
               isValid = false;
             }
           }
           // nuke ghost
-          if (modelId == 20 && !ApplicationServices.FeatureGate.IsFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Nuke_Ghost)) {
+          if (modelId == VehiclePool.MODEL_ID_NUKE_PHANTOM && !ApplicationServices.FeatureGate.IsFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Nuke_Ghost)) {
             isValid = false;
           }
           break;
         case VehicleTypes.OverdriveTrucks:
           isValid = Vehicle.IsOverDriveModelId(modelId) && (vehicle.VehicleClass == MG.VehicleClass.Truck);
-          if (modelId == 17) {
+          if (modelId == VehiclePool.MODEL_ID_X52ICE) {
             // This one model replaces the truck check with "selected at least once", whatever its
             // class.
             isValid = driveTimes != 0;

@@ -78,7 +78,7 @@ public class Home_ViewController : ViewController {
   /// This is the PlaceholderVehicles index used when the garage detail opens. It only changes when
   /// a garagedetail link arrives.
   /// </summary>
-  private byte PushDestinationVehicleModelId = 8;
+  private byte PushDestinationVehicleModelId = VehiclePool.MODEL_ID_GROUNDSHOCK;
   private StoreCategory _DeepLinkStoreCategory = StoreCategory.StoreCategoryExpansionCars;
 
   [DevButton]

@@ -789,7 +789,7 @@ public class MatchSetup_ViewController : global::Cyvavio.Core.UI.Navigation.View
         return true;
       }
       // Ice Truck First Time Experience
-      else if (vehicle.ModelId == 17)
+      else if (vehicle.ModelId == VehiclePool.MODEL_ID_X52ICE)
       {
         // The first-time popup is shown once, tracked by a preference. It returns false, so the
         // connection still goes ahead.

@@ -97,8 +97,8 @@ public class OnboardingDirector : BaseBehaviour
 			HashSet<byte> vehicleTypeIds = new HashSet<byte>();
 			if (IsRestrictedVechicleSelectCarpool)
 			{
-				vehicleTypeIds.Add(9);
-				vehicleTypeIds.Add(8);
+				vehicleTypeIds.Add(Cyvavio.Models.VehiclePool.MODEL_ID_SKULL);
+				vehicleTypeIds.Add(Cyvavio.Models.VehiclePool.MODEL_ID_GROUNDSHOCK);
 			}
 			return vehicleTypeIds;
 		}
@@ -344,7 +344,7 @@ public class OnboardingDirector : BaseBehaviour
 		}
 		// Vehicle types 8 and 9 are the same IDs kept in RestrictedCarpool; a Rank of 0 is treated
 		// as the winning result.
-		bool restrictedCarpoolVehicle = ApplicationServices.GameConfig.Match.LocalSlot.VehicleTypeID == 8 || ApplicationServices.GameConfig.Match.LocalSlot.VehicleTypeID == 9;
+		bool restrictedCarpoolVehicle = ApplicationServices.GameConfig.Match.LocalSlot.VehicleTypeID == Cyvavio.Models.VehiclePool.MODEL_ID_GROUNDSHOCK || ApplicationServices.GameConfig.Match.LocalSlot.VehicleTypeID == Cyvavio.Models.VehiclePool.MODEL_ID_SKULL;
 		GamePlayerResultData result = ApplicationServices.GameService.CurrentLobbyData.LocalPlayer.Result;
 		if (restrictedCarpoolVehicle && result.Rank == 0)
 		{

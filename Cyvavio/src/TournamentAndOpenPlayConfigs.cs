@@ -122,7 +122,7 @@ public class OnboardingTournamentConfig : TournamentConfig
       List<byte> keys = retDict.Keys.ToList();
       foreach(byte key in keys)
       {
-        if(key == 9 || key == 8) retDict[key] = RestrictionTypes.None;
+        if(key == Cyvavio.Models.VehiclePool.MODEL_ID_SKULL || key == Cyvavio.Models.VehiclePool.MODEL_ID_GROUNDSHOCK) retDict[key] = RestrictionTypes.None;
         else if (retDict[key] == RestrictionTypes.Disable) retDict[key] = RestrictionTypes.Hide;
       }
 
@@ -137,7 +137,7 @@ public class OnboardingTournamentConfig : TournamentConfig
     if(_HasCompletedOnboarding || Cyvavio.ApplicationServices.FeatureGate.IsFeatureEnabled(Cyvavio.DriveEngine.FeatureType.Training_Module))
       return base.GetAllowedVehiclesForSlot(slot);
     // Must stay in line with the IDs left unrestricted in RestrictedVehicles.
-    return new HashSet<byte>() { 9, 8 };
+    return new HashSet<byte>() { Cyvavio.Models.VehiclePool.MODEL_ID_SKULL, Cyvavio.Models.VehiclePool.MODEL_ID_GROUNDSHOCK };
   }
 }
 

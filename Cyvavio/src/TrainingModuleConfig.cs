@@ -69,8 +69,8 @@ public class TrainingModuleConfig : OpenPlayConfig {
   public override HashSet<byte> GetAllowedVehiclesForSlot(Slot slot) {
     // The slot is ignored. Ids 8 and 9 are the same ones RestrictedVehicles leaves unrestricted.
     var list = new HashSet<byte>();
-    list.Add(8);
-    list.Add(9);
+    list.Add(Cyvavio.Models.VehiclePool.MODEL_ID_GROUNDSHOCK);
+    list.Add(Cyvavio.Models.VehiclePool.MODEL_ID_SKULL);
     return list;
   }
 
@@ -115,7 +115,7 @@ public class TrainingModuleConfig : OpenPlayConfig {
       foreach(var key in keys) {
         // Ids 8 and 9 are forced to None. Disable on any other id becomes Hide, and other values
         // are kept.
-        if (key == 9 || key == 8) {
+        if (key == Cyvavio.Models.VehiclePool.MODEL_ID_SKULL || key == Cyvavio.Models.VehiclePool.MODEL_ID_GROUNDSHOCK) {
           restricted[key] = GameConfig.RestrictionTypes.None;
         } else if (restricted[key] == GameConfig.RestrictionTypes.Disable) {
           restricted[key] = GameConfig.RestrictionTypes.Hide;

@@ -194,7 +194,7 @@ public class VehicleDataSource : DataSource {
     VehicleTypeIdDict[Mode].Sort(new BaseKitService.VehicleSorter(_VehicleFinder, Mode));
     
     var model = new Cyvavio.MatchService.Vehicle(vehicle.UuId);
-    if(model.TypeId == 17) {
+    if(model.TypeId == VehiclePool.MODEL_ID_X52ICE) {
       // immediately disable flagging to the Red X ice has been seen
       if(!CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.HasSeenx52Ice) || CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.HasSeenx52Ice, 0) == 0) {
         CyvavioPrefs.SetInt(CyvavioPrefs.Prefs.HasSeenx52Ice, 1);

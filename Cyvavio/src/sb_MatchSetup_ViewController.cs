@@ -682,7 +682,7 @@ public class sb_MatchSetup_ViewController : OverdriveViewController {
          return true;
 
         // special case to show unlock message for x-52 ice
-        }  else if (vehicle.ModelId == 17) {
+        }  else if (vehicle.ModelId == VehiclePool.MODEL_ID_X52ICE) {
 
           var firstRun = !CyvavioPrefs.HasKey(CyvavioPrefs.Prefs.HasUnlockedx52Ice) || CyvavioPrefs.GetInt(CyvavioPrefs.Prefs.HasUnlockedx52Ice,0) == 0;
           if (firstRun) {

@@ -185,7 +185,7 @@ public class sb_TruckDetect_Modal : ViewController {
   //Update the selected freewheel
   private void UpdateSelectedFreewheel(List<Vehicle> vehicleList) {
     var vehicles = vehicleList.FindAll(x => {
-      return (x.ModelId == 15 && !Cyvavio.Models.Vehicle.IsVirtual(x.UuId));
+      return (x.ModelId == VehiclePool.MODEL_ID_FREEWHEEL && !Cyvavio.Models.Vehicle.IsVirtual(x.UuId));
     });
 
     // Sorts by RSSI, strongest first, so the nearest truck of that model is picked. For example,
@@ -219,8 +219,8 @@ public class sb_TruckDetect_Modal : ViewController {
     var vehicles = vehicleList.FindAll(x => {
       // Model 16 is accepted even when virtual; only model 17 has to be physical.
       return (
-        x.ModelId == 16 ||
-        (x.ModelId == 17 && !Cyvavio.Models.Vehicle.IsVirtual(x.UuId)));
+        x.ModelId == VehiclePool.MODEL_ID_X52 ||
+        (x.ModelId == VehiclePool.MODEL_ID_X52ICE && !Cyvavio.Models.Vehicle.IsVirtual(x.UuId)));
     });
 
     vehicles.Sort((x, y) => {

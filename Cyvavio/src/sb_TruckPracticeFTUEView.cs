@@ -45,7 +45,7 @@ public class sb_TruckPracticeFTUEView : ViewController {
     var modelID = SceneDirector.Instance.Context.Lobby.LobbyData.LocalPlayer.Vehicle.ModelId;
     // Model 15 gets the Freewheel slides; 16, 17 and every other model get the X52 slides.
     switch (modelID) {
-      case 15:
+      case Cyvavio.Models.VehiclePool.MODEL_ID_FREEWHEEL:
         if (_FreewheelSlidesController != null) {
           _FreewheelSlidesController.enabled = true;
         }
@@ -53,8 +53,8 @@ public class sb_TruckPracticeFTUEView : ViewController {
         _FreewheelSlidesObject.SetActive(true);
         break;
 
-      case 16:
-      case 17:
+      case Cyvavio.Models.VehiclePool.MODEL_ID_X52:
+      case Cyvavio.Models.VehiclePool.MODEL_ID_X52ICE:
         if (_X52SlidesController != null) {
           _X52SlidesController.enabled = true;
         }

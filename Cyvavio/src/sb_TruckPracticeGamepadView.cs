@@ -243,7 +243,7 @@ public class sb_TruckPracticeGamepadView : sb_BaseGamepad_View {
       case TruckOnboardingPhase.Phase1:
         var vehicle = SceneDirector.Instance.Context.Lobby.LocalPlayer.Vehicle;
 
-        if (vehicle.ModelId == 15) {
+        if (vehicle.ModelId == Cyvavio.Models.VehiclePool.MODEL_ID_FREEWHEEL) {
           parentTransform = _VehicleView.BottomBayButton.transform;
         }
         else {

@@ -181,7 +181,7 @@ namespace Cyvavio.Models
     {
       bool rc = false;
       // Model ids 8 through 20 inclusive count as OverDrive.
-      if (modelId >= 8 && modelId <= 20)
+      if (modelId >= VehiclePool.MODEL_ID_OVERDRIVE_MIN && modelId <= VehiclePool.MODEL_ID_OVERDRIVE_MAX)
       {
         rc = true;
       }
