@@ -201,9 +201,24 @@ public class SlotVehicleCellDataSource : DataSource
   {
     // Index order must match SourceMode: Drive, OverDrive, Trucks. Mode is used directly as the
     // list index.
-    _VehicleTypeIds.Add(new List<uint>() { 1u, 2u, 3u, 4u, 5u, 6u, 7u });
-    _VehicleTypeIds.Add(new List<uint>() { 8u, 9u, 10u, 11u, 12u, 14u });
-    _VehicleTypeIds.Add(new List<uint>() { 15u, 16u, 17u });
+    _VehicleTypeIds.Add(new List<uint>() {
+      VehiclePool.MODEL_ID_KOURAI,
+      VehiclePool.MODEL_ID_BOSON,
+      VehiclePool.MODEL_ID_RHO,
+      VehiclePool.MODEL_ID_KATAL,
+      VehiclePool.MODEL_ID_CORAX,
+      VehiclePool.MODEL_ID_HADION,
+      VehiclePool.MODEL_ID_SPEKTRIX
+    });
+    _VehicleTypeIds.Add(new List<uint>() {
+      VehiclePool.MODEL_ID_GROUNDSHOCK,
+      VehiclePool.MODEL_ID_SKULL,
+      VehiclePool.MODEL_ID_THERMO,
+      VehiclePool.MODEL_ID_NUKE,
+      VehiclePool.MODEL_ID_GUARDIAN,
+      VehiclePool.MODEL_ID_BIGBANG
+    });
+    _VehicleTypeIds.Add(new List<uint>() { VehiclePool.MODEL_ID_FREEWHEEL, VehiclePool.MODEL_ID_X52, VehiclePool.MODEL_ID_X52ICE });
 
     foreach (List<uint> typeIds in _VehicleTypeIds)
     {

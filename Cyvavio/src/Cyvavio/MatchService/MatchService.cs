@@ -126,14 +126,32 @@ namespace Cyvavio.MatchService
       }
     }
 
-    private static readonly byte[] _DriveTypeIds = new byte[] { 1, 2, 3, 4, 5, 6, 7 };
+    private static readonly byte[] _DriveTypeIds = new byte[] {
+      VehiclePool.MODEL_ID_KOURAI,
+      VehiclePool.MODEL_ID_BOSON,
+      VehiclePool.MODEL_ID_RHO,
+      VehiclePool.MODEL_ID_KATAL,
+      VehiclePool.MODEL_ID_CORAX,
+      VehiclePool.MODEL_ID_HADION,
+      VehiclePool.MODEL_ID_SPEKTRIX
+    };
     /// <summary>
     /// Types 18 and 19 are both OverDrive and FoxTrot, so they report as cars and as FoxTrot at
     /// once.
     /// </summary>
-    private static readonly byte[] _OverDriveTypeIds = new byte[] { 8, 9, 10, 11, 12, 14, 18, 19, 20 };
-    private static readonly byte[] _TruckTypeIds = new byte[] { 15, 16, 17 };
-    private static readonly byte[] _FoxtrotTypeIds = new byte[] { 18, 19 };
+    private static readonly byte[] _OverDriveTypeIds = new byte[] {
+      VehiclePool.MODEL_ID_GROUNDSHOCK,
+      VehiclePool.MODEL_ID_SKULL,
+      VehiclePool.MODEL_ID_THERMO,
+      VehiclePool.MODEL_ID_NUKE,
+      VehiclePool.MODEL_ID_GUARDIAN,
+      VehiclePool.MODEL_ID_BIGBANG,
+      VehiclePool.MODEL_ID_MAMMOTH,
+      VehiclePool.MODEL_ID_DYNAMO,
+      VehiclePool.MODEL_ID_NUKE_PHANTOM
+    };
+    private static readonly byte[] _TruckTypeIds = new byte[] { VehiclePool.MODEL_ID_FREEWHEEL, VehiclePool.MODEL_ID_X52, VehiclePool.MODEL_ID_X52ICE };
+    private static readonly byte[] _FoxtrotTypeIds = new byte[] { VehiclePool.MODEL_ID_MAMMOTH, VehiclePool.MODEL_ID_DYNAMO };
   }
 
   public class Player
