@@ -101,8 +101,20 @@ public class SdkScriptConfigGenericElement : MonoBehaviour
     // The input field is active only for numeric types, so its visibility picks the parse path.
     if (_InputField.IsActive())
     {
-      // Input not parsable as the property type, such as empty text, throws.
-      newValue = Convert.ChangeType(_InputField.text, _PropertyInfo.PropertyType);
+      // Input not parsable as the property type, such as empty text or a value out of its range,
+      // leaves this parameter unchanged, and the other rows still apply.
+      try
+      {
+        newValue = Convert.ChangeType(_InputField.text, _PropertyInfo.PropertyType);
+      }
+      catch (FormatException)
+      {
+        return;
+      }
+      catch (OverflowException)
+      {
+        return;
+      }
     }
     else
     {

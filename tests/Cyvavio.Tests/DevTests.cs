@@ -243,6 +243,23 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void ScriptPanelCreatesAScriptWhenANumberFieldIsCleared()
+        {
+            var panel = Panel<SdkVehicleScriptPanel>("Scripts");
+            Part<Dropdown>(panel, "_ScriptListDropdown").value = 1;
+            panel.GetComponentsInChildren<SdkVehicleSelectionElement>()[1].IsSelected = true;
+            var fields = panel.GetComponentsInChildren<SdkScriptConfigGenericElement>();
+            fields.Single(e => Part<Text>(e, "_LabelText").text == "targetLane").GetComponentInChildren<InputField>().text = "";
+            fields.Single(e => Part<Text>(e, "_LabelText").text == "endRoadPieceIndex").GetComponentInChildren<InputField>().text = "2";
+            _engine.Sent.Clear();
+            UserTap(Part<Button>(panel, "_CreateScriptButton"));
+            var config = Assert.Single(SentSdk()).createScript.scriptConfig.stopAtPosition;
+            Assert.Equal(0, config.targetLane);
+            Assert.Equal(2, config.endRoadPieceIndex);
+            Assert.Equal(new byte[] { 1 }, config.controlledVehicles.vehicles);
+        }
+
+        [Fact]
         public void PlaybackPanelListsTheEnginesSequencesAndSendsThePickedOneToThePickedVehicle()
         {
             var panel = Panel<SdkPlaybackSequencePanel>("Playback");
