@@ -280,10 +280,8 @@ public partial class Medals_ViewController : ViewController {
 				_MedalViews[i].CaptionText.text = Localization.Get( medals[i].Type.Name );
 				_MedalViews[i].XPText.text = "+"+ (medals[i].Type.Reward * medals[i].Count);
 				
-				// Adds the reward once per medal type, while the caption above shows Reward times
-				// Count; with a Reward of 50 and a Count of 3, the text reads +150 but only 50 is
-				// added here.
-				_DeltaXP += (float)	medals[i].Type.Reward;
+				// Adds Reward times Count, as the XP text above shows it.
+				_DeltaXP += (float)	(medals[i].Type.Reward * medals[i].Count);
 			}
 		}
 		
