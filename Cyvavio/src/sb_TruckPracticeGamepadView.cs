@@ -192,7 +192,7 @@ public class sb_TruckPracticeGamepadView : sb_BaseGamepad_View {
 
   /// <summary>
   /// The overlay flag is set and the game is paused while a popup is up; the matching slides-closed
-  /// handler resumes it.
+  /// handler resumes it. Once training is complete, the completion modal is shown instead.
   /// </summary>
   private void ShowTruckNUX() {
     sb_TruckPracticeFTUEView ftueView;
@@ -212,6 +212,9 @@ public class sb_TruckPracticeGamepadView : sb_BaseGamepad_View {
         ftueView = NavigationController.PresentModal("truckpractice3_modal") as sb_TruckPracticeFTUEView;
         ftueView.OnCloseEvent += OnPhase3SlidesClosed;
         break;
+      case TruckOnboardingPhase.Complete:
+        ShowTrainingCompleteOverlay();
+        return;
     }
 
     _IsTrainingOverlayVisible = true;
@@ -316,6 +319,7 @@ public class sb_TruckPracticeGamepadView : sb_BaseGamepad_View {
       && _IsTrainingOverlayVisible) {
       NavigationController.DismissModal();
       _IsTrainingOverlayVisible = false;
+      _ShownTrainingCompleteModal = false;
       _ShouldShowTrainingOverlay = true;
     }
     base.PauseHandler();

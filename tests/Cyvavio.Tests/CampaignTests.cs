@@ -1378,6 +1378,13 @@ namespace Cyvavio.Tests
             Assert.Equal("truckpractice_complete", nav.Modal);
             Assert.Equal(1, container.childCount); // no step left over the gamepad
             Assert.Equal(15u, _engine.AllSent.Last(m => m.GetTag() == ToEngineMessage.Tag.addTrainingModuleAsCompleted).addTrainingModuleAsCompleted.trainingModuleID);
+            // The engine pausing the game under it (its car dropped) closes it; its resume shows it again.
+            _engine.Deliver(new FromEngineMessage { gamePaused = new GamePaused(me, me, me, false, GamePauseState.GamePauseStateVehicleDisconnected) });
+            FrameLoop.Run(30);
+            Assert.Equal(0, container.childCount);
+            _engine.Deliver(new FromEngineMessage { gameResumed = new GameResumed(me) });
+            FrameLoop.Run(30);
+            Assert.Equal("truckpractice_complete", nav.Modal);
 
             // Quit: the engine hears the player leave and says the player has left; Home.
             UserTap(part(nav.ModalView, "_QuitPracticeButton"));
