@@ -10,8 +10,8 @@ public class OnboardingProfileCreation_Storyboard : Storyboard {
     driverProfileCreation.NavigationBarBackButtonHidden = true;
     driverProfileCreation.NavigationBarHidden = true;
     // Segue targets are node names and must match the names given to the nodes declared below.
-    driverProfileCreation.AddSegueDescription(new StoryboardSegueDescription("Login_Push", "accountLoginSb"));
-    driverProfileCreation.AddSegueDescription(new StoryboardSegueDescription("NewDriver_Push", "newDriver"));
+    driverProfileCreation.AddSegueDescription(new StoryboardSegueDescription("LoginProfile_Push", "accountLoginSb"));
+    driverProfileCreation.AddSegueDescription(new StoryboardSegueDescription("CreateProfile_Push", "newDriver"));
 
     SetInitialNode(driverProfileCreation);
 
