@@ -24,8 +24,10 @@ public class OnboardingProfileCreation_Storyboard : Storyboard {
 
     StoryboardNode driverNewDriver = new StoryboardNode("newDriver", "OnboardingProfileCreationNewDriver_VC_OD");
     driverNewDriver.AddSegueDescription(new StoryboardSegueDescription("Pop", "ProfileCreationHome", NavigationSegueDirection.Reverse));
-    // Finishing the new-player step exits to home instead of returning here.
-    driverNewDriver.AddSegueDescription(new StoryboardExitSegueDescription("Home_Pop", "Exit_Home_Pop"));
+    // Finishing the new-player step (Welcome_Push, or Exit_Home_Pop where training is skipped)
+    // exits to home instead of returning here; this storyboard holds no welcome screen.
+    driverNewDriver.AddSegueDescription(new StoryboardExitSegueDescription("Welcome_Push", "Exit_Home_Pop"));
+    driverNewDriver.AddSegueDescription(new StoryboardExitSegueDescription("Exit_Home_Pop", "Exit_Home_Pop"));
     driverNewDriver.UnwindSegueIdentifier = "Pop";
 
     AddStoryboardNode(driverNewDriver);
