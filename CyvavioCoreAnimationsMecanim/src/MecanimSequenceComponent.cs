@@ -64,14 +64,31 @@ namespace Cyvavio.Core.Animations.Mecanim
             if (UnityEvent == UnityEvents.Disabled)
             {
                 StartSequence();
+                // Update does not run on a disabled component, so the sequence runs from a coroutine
+                // until the component is enabled again (none can start on an inactive game object).
+                if (gameObject.activeInHierarchy)
+                {
+                    StartCoroutine(RunSequenceWhileDisabled());
+                }
+            }
+        }
+
+        //Sequence the Animations while disabled
+        private System.Collections.IEnumerator RunSequenceWhileDisabled()
+        {
+            yield return null;
+            while (!enabled)
+            {
+                Update();
+                yield return null;
             }
         }
 
         //Sequence the Animations
         private void Update()
         {
-            // Update only runs while the component is enabled, so with the Disabled mode the timer
-            // does not advance after OnDisable.
+            // Update only runs while the component is enabled; with the Disabled mode
+            // RunSequenceWhileDisabled calls it after OnDisable.
             if (_StartSequence)
             {
                 // Timer is never reset, so delays count from the first start and a restart resumes

@@ -32,5 +32,26 @@ namespace Cyvavio.Tests
             Assert.Equal(new[] { Animator.StringToHash("In"), Animator.StringToHash("Out") }, recorder.Entered);
             Assert.True(seq.SequenceObjs[1].BeenTriggered);
         }
+
+        [Fact]
+        public void SequenceStartedByDisablingFiresWhileTheComponentIsDisabled()
+        {
+            var go = new GameObject("seq");
+            go.SetActive(false);
+            var animator = go.AddComponent<Animator>();
+            animator.runtimeAnimatorController = new RuntimeAnimatorController();
+            var recorder = ScriptableObject.CreateInstance<Recorder>();
+            animator.AddBehaviour(recorder);
+            var seq = go.AddComponent<MecanimSequenceComponent>();
+            seq.UnityEvent = MecanimSequenceComponent.UnityEvents.Disabled;
+            seq.SequenceObjs.Add(new MecanimSequenceComponent.SequenceObj { AnimatorTarget = animator, DelayInSeconds = 0.5f, TriggerToFire = "Out" });
+            go.SetActive(true);
+            FrameLoop.Run(30);
+            Assert.Empty(recorder.Entered);
+
+            seq.enabled = false; // OnDisable starts the sequence
+            FrameLoop.Run(30);
+            Assert.Equal(new[] { Animator.StringToHash("Out") }, recorder.Entered);
+        }
     }
 }
