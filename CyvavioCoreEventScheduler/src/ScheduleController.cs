@@ -162,8 +162,8 @@ namespace Cyvavio.Core.EventScheduler
         /// </summary>
         public static void RemoveScheduledEventByInstanceId(string instanceId)
        {
-            // Leaves the instance in the per-EventId lists, so a later RemoveAllEventsByEventId
-            // meets ids already gone; it removes those instances again without looking them up.
+            // Leaves the instance in the per-EventId lists, which RemoveAllEventsByEventId does not
+            // read.
             _CurrentlyLoadedSchedule.Events.RemoveAll( e => e.InstanceId == instanceId );
             _EventInstanceIdToEventSpecDictionary.Remove( instanceId );
             ScheduleJson.SaveData();
@@ -177,9 +177,9 @@ namespace Cyvavio.Core.EventScheduler
        /// </summary>
        public static void RemoveAllEventsByEventId(string eventId)
        {
-            // Throws KeyNotFoundException for an EventId with no entry, including events loaded
-            // from disk rather than scheduled in this session.
-            List<ScheduleJson.EventInstanceObj> allScheduledEvents = _EventIdToEventSpecDictionary[eventId];
+            // Taken from the schedule itself, which also holds the events loaded from disk that
+            // the lookup maps never got.
+            List<ScheduleJson.EventInstanceObj> allScheduledEvents = GetAllScheduledEventsForEventId(eventId);
             
             for ( int i = 0; i < allScheduledEvents.Count; i++ )
             {

@@ -74,6 +74,23 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void EventsLoadedFromTheLastSessionCanBeCancelledByTheirEventId()
+        {
+            // The last session saved two daily races still ahead; the app starts again with that schedule.
+            string path = TempFile("schedule.json");
+            var saved = new ScheduleJson();
+            saved.Events.Add(new ScheduleJson.EventInstanceObj { EventId = "daily_race", InstanceId = "daily_race_1", Time = Now.AddHours(23) });
+            saved.Events.Add(new ScheduleJson.EventInstanceObj { EventId = "daily_race", InstanceId = "daily_race_2", Time = Now.AddHours(47) });
+            File.WriteAllText(path, JsonUtility.ToJson(saved, true));
+            ScheduleController.Initialize(path, false);
+            ScheduleController.Start();
+
+            ScheduleController.RemoveAllEventsByEventId("daily_race");
+            Assert.Empty(ScheduleController.GetAllScheduledEvents());
+            Assert.DoesNotContain("daily_race", File.ReadAllText(path));
+        }
+
+        [Fact]
         public void AnEventScheduledBetweenInitializeAndStartFiresOnce()
         {
             ScheduleController.OnScheduledEvent += e => Thread.Sleep(200); // a listener that saves what it got
