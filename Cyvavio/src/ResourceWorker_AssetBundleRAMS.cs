@@ -41,8 +41,9 @@ public class ResourceWorker_AssetBundleRAMS : ResourceWorker
 		string assetName = resourceObject.Key.Split('/')[1];
 		string bundlePath = string.Empty;
 		// GetBundlePath is called again on every lookup; in Network mode it can raise
-		// FailedToGetRamsPathEvent each time the path is empty.
-		if (_NameToAssetBundleDictionary.ContainsKey(GetBundlePath(projName, resourceObject)))
+		// FailedToGetRamsPathEvent each time the path is empty. A null path (not on disk) is
+		// looked up as empty so that it reaches the empty-path check below.
+		if (_NameToAssetBundleDictionary.ContainsKey(GetBundlePath(projName, resourceObject) ?? string.Empty))
 		{
 			resourceObject.AssetBundle = _NameToAssetBundleDictionary[GetBundlePath(projName, resourceObject)];
 			_NameToAssetBundleRefCountDictionary[GetBundlePath(projName, resourceObject)]++;
@@ -98,7 +99,7 @@ public class ResourceWorker_AssetBundleRAMS : ResourceWorker
 		resourceObject.RefCount = 0;
 		string projName = resourceObject.Key.Split('/')[0];
 		DAS.Debug(this + ".HandleUnloadRequest", "Attempting to unload asset bundle: " + GetBundlePath(projName, resourceObject));
-		if (_NameToAssetBundleRefCountDictionary.ContainsKey(GetBundlePath(projName, resourceObject)))
+		if (_NameToAssetBundleRefCountDictionary.ContainsKey(GetBundlePath(projName, resourceObject) ?? string.Empty))
 		{
 			_NameToAssetBundleRefCountDictionary[GetBundlePath(projName, resourceObject)]--;
 			// At zero the bundle is unloaded with all its loaded objects, which also destroys
@@ -119,7 +120,7 @@ public class ResourceWorker_AssetBundleRAMS : ResourceWorker
 	/// </summary>
 	public void HandleForceLoadBundleRequest(string assetBundleName, System.Guid requestID, ResourceCache.ForceLoadBundleResponseEventHandler responseCallback)
 	{
-		if (!_NameToAssetBundleDictionary.ContainsKey(GetBundlePath(assetBundleName)))
+		if (!_NameToAssetBundleDictionary.ContainsKey(GetBundlePath(assetBundleName) ?? string.Empty))
 		{
 			ResourceCache.sInstance.StartCoroutine(ForceLoadAsync(assetBundleName, requestID, responseCallback));
 		}
@@ -131,7 +132,7 @@ public class ResourceWorker_AssetBundleRAMS : ResourceWorker
 
 	public void HandleForceUnloadBundleRequest(string assetBundleName, System.Guid requestID)
 	{
-		if (_NameToAssetBundleDictionary.ContainsKey(GetBundlePath(assetBundleName)))
+		if (_NameToAssetBundleDictionary.ContainsKey(GetBundlePath(assetBundleName) ?? string.Empty))
 		{
 			// Drops the bundle regardless of its count, so resources still pointing at it keep a
 			// reference to an unloaded bundle.
@@ -151,12 +152,12 @@ public class ResourceWorker_AssetBundleRAMS : ResourceWorker
 		string projName = resourceObject.Key.Split('/')[0];
 		string assetName = resourceObject.Key.Split('/')[1];
 		string bundlePath = string.Empty;
-		if (_NameToAssetBundleDictionary.ContainsKey(GetBundlePath(projName, resourceObject)))
+		if (_NameToAssetBundleDictionary.ContainsKey(GetBundlePath(projName, resourceObject) ?? string.Empty))
 		{
 			resourceObject.AssetBundle = _NameToAssetBundleDictionary[GetBundlePath(projName, resourceObject)];
 			_NameToAssetBundleRefCountDictionary[GetBundlePath(projName, resourceObject)]++;
 		}
-		else if (_AssetBundleLoadingStatusDictionary.ContainsKey(GetBundlePath(projName, resourceObject)) && _AssetBundleLoadingStatusDictionary[GetBundlePath(projName, resourceObject)])
+		else if (_AssetBundleLoadingStatusDictionary.ContainsKey(GetBundlePath(projName, resourceObject) ?? string.Empty) && _AssetBundleLoadingStatusDictionary[GetBundlePath(projName, resourceObject)])
 		{
 			while (_AssetBundleLoadingStatusDictionary[GetBundlePath(projName, resourceObject)])
 			{
@@ -168,6 +169,15 @@ public class ResourceWorker_AssetBundleRAMS : ResourceWorker
 		else
 		{
 			bundlePath = GetBundlePath(projName, resourceObject);
+			if (string.IsNullOrEmpty(bundlePath))
+			{
+				DAS.Warn(this + ".LoadAsync", "Failed to get bundle path for: " + resourceObject.Key);
+				resourceObject.AssetBundle = null;
+				resourceObject.Asset = null;
+				resourceObject.FileLocation = string.Empty;
+				responseCallback?.Invoke(resourceObject, requestID);
+				yield break;
+			}
 			AssetBundleCreateRequest bundleLoadRequest = AssetBundle.LoadFromFileAsync(bundlePath);
 			// Mark the path as loading before the first yield so requests arriving during the load
 			// take the waiting branch above.
