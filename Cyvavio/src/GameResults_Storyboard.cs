@@ -47,6 +47,9 @@ public class GameResults_Storyboard : Storyboard {
 		results.AddSegueDescription(new StoryboardSegueDescription("Reward_Push", "RewardNodeKey", NavigationSegueDirection.Forward, SegueAnimationTransition.AnimationType.Fade));
 		results.AddSegueDescription(new StoryboardSegueDescription("Share_Push", "ComingSoonNodeKey", NavigationSegueDirection.Forward, SegueAnimationTransition.AnimationType.Slide));
 
+		// Share's coming-soon screen keeps the navigation bar, whose back returns to results.
+		var comingSoon = new StoryboardNode("ComingSoonNodeKey", "ComingSoon_VC_OD");
+
 		var reward = new StoryboardNode("RewardNodeKey", "Reward_VC_OD");
 		reward.NavigationBarHidden = true;
 		reward.NavigationBarBackButtonHidden = true;
@@ -75,6 +78,7 @@ public class GameResults_Storyboard : Storyboard {
 		AddStoryboardNode(medals);
 		AddStoryboardNode(lootDrop);
 		AddStoryboardNode(reward);
+		AddStoryboardNode(comingSoon);
 		AddStoryboardNode(msgSurface);
 		AddStoryboardNode(garageSb);
 	}

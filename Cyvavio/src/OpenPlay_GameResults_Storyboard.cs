@@ -63,8 +63,10 @@ public class OpenPlay_GameResults_Storyboard : Storyboard
     // "Exit_Rematch_Pop", to its own transition.
     resultNode.AddSegueDescription(new StoryboardExitSegueDescription("Exit_Rematch_Pop", "Exit_Rematch_Pop"));
     resultNode.AddSegueDescription(new StoryboardSegueDescription("Reward_Push", rewardNodeKey, NavigationSegueDirection.Forward, SegueAnimationTransition.AnimationType.Fade));
-    // Share goes to the coming-soon key, but that node is never created or added here.
     resultNode.AddSegueDescription(new StoryboardSegueDescription("Share_Push", comingSoonNodeKey, NavigationSegueDirection.Forward, SegueAnimationTransition.AnimationType.Slide));
+
+    // Share's coming-soon screen keeps the navigation bar, whose back returns to results.
+    StoryboardNode comingSoonNode = new StoryboardNode(comingSoonNodeKey, "ComingSoon_VC_OD");
 
     StoryboardNode rewardNode = new StoryboardNode(rewardNodeKey, "Reward_VC_OD");
     rewardNode.NavigationBarHidden = true;
@@ -97,6 +99,7 @@ public class OpenPlay_GameResults_Storyboard : Storyboard
     AddStoryboardNode(medalNode);
     AddStoryboardNode(lootDropNode);
     AddStoryboardNode(rewardNode);
+    AddStoryboardNode(comingSoonNode);
     AddStoryboardNode(messagingNode);
     AddStoryboardNode(garageNode);
   }

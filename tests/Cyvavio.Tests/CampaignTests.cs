@@ -347,7 +347,15 @@ namespace Cyvavio.Tests
             _engine.Deliver(new FromEngineMessage { gameCompleted = PlayTests.Finished(0, 0, 25) });
             _engine.Deliver(new FromEngineMessage { gameEndStateUpdated = new GameEndStateUpdated(GameEndState.GameEndStateNormal) });
             FrameLoop.Run(60);
-            Assert.IsType<GameResults_Storyboard>(tournament.VisibleViewController());
+            var results = Assert.IsType<GameResults_Storyboard>(tournament.VisibleViewController());
+
+            // Past the versus and the medals, the results' share shows the coming-soon screen.
+            UserTap(Assert.IsType<ResultVersus_ViewController>(results.VisibleViewController()).GetComponentInChildren<UnityEngine.UI.Button>()); // Continue
+            Assert.True(FrameLoop.RunUntil(() => results.VisibleViewController() is Results_ViewController, 900));
+            FrameLoop.Run(30);
+            UserTap((UnityEngine.UI.Button)typeof(Results_ViewController).GetField("ShareButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(results.VisibleViewController()));
+            FrameLoop.Run(60);
+            Assert.IsType<ComingSoon_VC_OD>(results.VisibleViewController());
         }
 
         [Fact]

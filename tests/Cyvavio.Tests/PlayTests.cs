@@ -519,7 +519,13 @@ namespace Cyvavio.Tests
             UserTap(Assert.IsType<ResultVersus_ViewController>(results.VisibleViewController()).GetComponentInChildren<UnityEngine.UI.Button>()); // Continue
             Assert.True(FrameLoop.RunUntil(() => results.VisibleViewController() is Results_ViewController, 900)); // after the medals
             FrameLoop.Run(30); // its transition ends
-            UserTap(results.VisibleViewController().transform.Find("_ButtonsContainer/_ContinueButton").GetComponent<UnityEngine.UI.Button>());
+            // Share shows the coming-soon screen, whose bar's back returns to the results.
+            UserTap((UnityEngine.UI.Button)typeof(Results_ViewController).GetField("ShareButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(results.VisibleViewController()));
+            FrameLoop.Run(60);
+            Assert.IsType<ComingSoon_VC_OD>(results.VisibleViewController());
+            UserTap(results.NavigationBar.BackButton);
+            FrameLoop.Run(60);
+            UserTap(Assert.IsType<Results_ViewController>(results.VisibleViewController()).transform.Find("_ButtonsContainer/_ContinueButton").GetComponent<UnityEngine.UI.Button>());
             FrameLoop.Run(60);
             Assert.IsType<ClientWait_ViewController>(client.VisibleViewController());
             TakenIn();
