@@ -47,7 +47,7 @@ public class StoreHome_ViewController : ViewController
   private AlertView _AlertView;
 
   /// <summary>
-  /// Set only by the review-cart button. Until then OnCartUpdated ignores cart results, so adds
+  /// Set only by the review-cart button. Until then OnCartUpdated pushes no review screen, so adds
   /// made while browsing never trigger the segue.
   /// </summary>
   private bool didClickReviewCartButton;
@@ -168,9 +168,9 @@ public class StoreHome_ViewController : ViewController
 
   private void OnCartUpdated(bool success, int errorCode, string errorMessage)
   {
-    // Cart results matter here only after the user asked to review the cart and no Apple Pay
-    // checkout is in flight.
-    if (isApplePay || !didClickReviewCartButton)
+    // Cart results are handled here only when no Apple Pay checkout is in flight; the review
+    // screen is pushed only after the user asked to review the cart.
+    if (isApplePay)
     {
       return;
     }

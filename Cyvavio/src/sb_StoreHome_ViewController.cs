@@ -131,8 +131,8 @@ public class sb_StoreHome_ViewController : ViewController
   private void OnCartUpdated(bool success, int errorCode, string errorMessage)
   {
     // During one-click Apple Pay the cart refresh is handled by OnApplePayCompleted. Without a
-    // review-cart press there is nothing for this screen to do.
-    if (isApplePay || !didClickReviewCartButton)
+    // review-cart press the cart is refreshed here, but no review screen is pushed.
+    if (isApplePay)
     {
       // Do not update UI in this case, because it's taken care of in apple pay callback
       return;

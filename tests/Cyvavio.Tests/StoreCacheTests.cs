@@ -306,6 +306,43 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void TheStoreKeepsTheCartsAdditionsThroughAOneClickApplePay()
+        {
+            using (StoreCountry())
+            {
+                ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Store, true);
+                ApplicationServices.FeatureGate.SetFeatureEnabled(FeatureType.Apple_Pay, true);
+                _engine.Deliver(new FromEngineMessage { paymentCapabilitiesCallback = new PaymentCapabilitiesCallback(true) }); // the device pays with Apple Pay
+                var boost = new StoreItem("boost", "Boost", "", "", "", "$4.99", "$4.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, false, new ushort[0]);
+                _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost }) });
+                new GameObject("RootUI_Scene").AddComponent<SceneLoader>();
+                FrameLoop.Run(30);
+                var root = SceneDirector.Instance.RootNavigationController;
+                UserTap(Field<OverdriveButton>(Assert.IsType<Home_ViewController>(root.VisibleViewController()), "_StoreButton"));
+                FrameLoop.Run(60);
+                var storeHome = Assert.IsType<StoreHome_ViewController>(Assert.IsType<Store_Storyboard>(root.VisibleViewController()).VisibleViewController());
+
+                // The boost added to the cart, then bought at once with Apple Pay: the engine completes it, and the store
+                // session it restores brings an empty cart; the confirmation's Continue.
+                var cell = Assert.Single(storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>());
+                UserTap(cell.AddToCartButton);
+                UserTap(cell.ApplePayButton);
+                Assert.Equal("boost", _engine.Sent.Last().oneClickApplePayCheckout.sku);
+                _engine.Deliver(new FromEngineMessage { applePayCompletedCallback = new ApplePayCompletedCallback(true, 0, "") });
+                Assert.Equal(ToEngineMessage.Tag.restoreStoreSession, _engine.Sent.Last().GetTag());
+                _engine.Deliver(new FromEngineMessage { cartUpdated = new CartUpdated(true, 0, "", new CartItem[0], "0") });
+                FrameLoop.Run(30);
+                UserTap(Assert.Single(Object.FindObjectOfType<Cyvavio.Core.UI.Navigation.AlertView>().GetComponentsInChildren<UnityEngine.UI.Button>()));
+                FrameLoop.Run(30);
+
+                // The cart still holds the added boost, which Review cart sends.
+                UserTap(storeHome.ReviewCartButton);
+                var sent = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.addMultipleCartItems).addMultipleCartItems;
+                Assert.Equal("boost", Assert.Single(sent.cartItemUpdates).sku);
+            }
+        }
+
+        [Fact]
         public void HomesStoreButtonOpensTheStoreWhoseCartGoesToTheSummaryAndCheckoutStaysUnpaidUntilAPageIsReturned()
         {
             using (StoreCountry())

@@ -187,6 +187,42 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void TheSecondSystemsStoreKeepsTheCartsAdditionsThroughAOneClickApplePay()
+        {
+            using (StoreCountry())
+            {
+                Application.persistentDataPath = System.IO.Path.GetDirectoryName(TempFile("x")); // a clean machine
+                StandInSetDevFeaturesEnabled(1);
+                BootPlayerToHome(("Apple_Pay", true));
+                var nav = HomesDevRowLoadNewStoryboardSystem().NavigationController;
+                _engine.Deliver(new FromEngineMessage { paymentCapabilitiesCallback = new PaymentCapabilitiesCallback(true) }); // the device pays with Apple Pay
+                var boost = new StoreItem("boost", "Boost", "", "", "", "$4.99", "$4.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, true, new ushort[] { 4 });
+                _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost, TrackPack() }) });
+
+                // The boost added to the cart, then bought at once with Apple Pay: the engine completes it, and the store
+                // session it restores brings an empty cart.
+                WaffleMenuCellTapped(nav, "Store");
+                var storeHome = Assert.IsType<sb_StoreHome_ViewController>(nav.NavigationView.ViewController);
+                var cell = Assert.Single(storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>());
+                UserTap(cell.AddToCartButton);
+                UserTap(cell.ApplePayButton);
+                Assert.Equal("boost", _engine.Sent.Last().oneClickApplePayCheckout.sku);
+                _engine.Deliver(new FromEngineMessage { applePayCompletedCallback = new ApplePayCompletedCallback(true, 0, "") });
+                Assert.Equal(ToEngineMessage.Tag.restoreStoreSession, _engine.Sent.Last().GetTag());
+                _engine.Deliver(new FromEngineMessage { cartUpdated = new CartUpdated(true, 0, "", new CartItem[0], "0") });
+                FrameLoop.Run(30);
+                UserTap(Assert.Single(nav.ForegroundView.GetSubviews().OfType<Cyvavio.Core.UI.Navigation.AlertView>()).GetComponentsInChildren<UnityEngine.UI.Button>().Single(b => b.name == "_OKButton"));
+                FrameLoop.Run(30);
+
+                // The cart still holds the added boost, which Review cart sends.
+                Assert.Equal("1", storeHome.ReviewCartButtonQuantityText.text);
+                UserTap(storeHome.ReviewCartButton);
+                var sent = Assert.Single(_engine.Sent, m => m.GetTag() == ToEngineMessage.Tag.addMultipleCartItems).addMultipleCartItems;
+                Assert.Equal("boost", Assert.Single(sent.cartItemUpdates).sku);
+            }
+        }
+
+        [Fact]
         public void LeavingTheSecondSystemsStoreBeforeItsCatalogLeavesHomeWithNoAlert()
         {
             using (StoreCountry())
