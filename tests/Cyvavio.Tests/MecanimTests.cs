@@ -12,19 +12,25 @@ namespace Cyvavio.Tests
             public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { Entered.Add(stateInfo.fullPathHash); }
         }
 
-        [Fact]
-        public void SequenceFiresEachTriggerOnceAfterItsDelay()
+        // A sequence on an inactive object whose animator records the states it enters.
+        static MecanimSequenceComponent InactiveSequence(out Animator animator, out Recorder recorder)
         {
             var go = new GameObject("seq");
             go.SetActive(false);
-            var animator = go.AddComponent<Animator>();
+            animator = go.AddComponent<Animator>();
             animator.runtimeAnimatorController = new RuntimeAnimatorController();
-            var recorder = ScriptableObject.CreateInstance<Recorder>();
+            recorder = ScriptableObject.CreateInstance<Recorder>();
             animator.AddBehaviour(recorder);
-            var seq = go.AddComponent<MecanimSequenceComponent>();
+            return go.AddComponent<MecanimSequenceComponent>();
+        }
+
+        [Fact]
+        public void SequenceFiresEachTriggerOnceAfterItsDelay()
+        {
+            var seq = InactiveSequence(out var animator, out var recorder);
             seq.SequenceObjs.Add(new MecanimSequenceComponent.SequenceObj { AnimatorTarget = animator, DelayInSeconds = 0f, TriggerToFire = "In" });
             seq.SequenceObjs.Add(new MecanimSequenceComponent.SequenceObj { AnimatorTarget = animator, DelayInSeconds = 1f, TriggerToFire = "Out" });
-            go.SetActive(true); // OnEnable starts the sequence
+            seq.gameObject.SetActive(true); // OnEnable starts the sequence
 
             FrameLoop.Step();
             Assert.Equal(new[] { Animator.StringToHash("In") }, recorder.Entered);
@@ -36,16 +42,10 @@ namespace Cyvavio.Tests
         [Fact]
         public void SequenceStartedByDisablingFiresWhileTheComponentIsDisabled()
         {
-            var go = new GameObject("seq");
-            go.SetActive(false);
-            var animator = go.AddComponent<Animator>();
-            animator.runtimeAnimatorController = new RuntimeAnimatorController();
-            var recorder = ScriptableObject.CreateInstance<Recorder>();
-            animator.AddBehaviour(recorder);
-            var seq = go.AddComponent<MecanimSequenceComponent>();
+            var seq = InactiveSequence(out var animator, out var recorder);
             seq.UnityEvent = MecanimSequenceComponent.UnityEvents.Disabled;
             seq.SequenceObjs.Add(new MecanimSequenceComponent.SequenceObj { AnimatorTarget = animator, DelayInSeconds = 0.5f, TriggerToFire = "Out" });
-            go.SetActive(true);
+            seq.gameObject.SetActive(true);
             FrameLoop.Run(30);
             Assert.Empty(recorder.Entered);
 
