@@ -322,15 +322,9 @@ namespace Cyvavio.Tests
                 FrameLoop.Run(60);
                 var storeHome = Assert.IsType<StoreHome_ViewController>(Assert.IsType<Store_Storyboard>(root.VisibleViewController()).VisibleViewController());
 
-                // The boost added to the cart, then bought at once with Apple Pay: the engine completes it, and the store
-                // session it restores brings an empty cart; the confirmation's Continue.
+                // The boost added to the cart, then bought at once with Apple Pay; the confirmation's Continue.
                 var cell = Assert.Single(storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>());
-                UserTap(cell.AddToCartButton);
-                UserTap(cell.ApplePayButton);
-                Assert.Equal("boost", _engine.Sent.Last().oneClickApplePayCheckout.sku);
-                _engine.Deliver(new FromEngineMessage { applePayCompletedCallback = new ApplePayCompletedCallback(true, 0, "") });
-                Assert.Equal(ToEngineMessage.Tag.restoreStoreSession, _engine.Sent.Last().GetTag());
-                _engine.Deliver(new FromEngineMessage { cartUpdated = new CartUpdated(true, 0, "", new CartItem[0], "0") });
+                StoreCatalogTests.AddedThenBoughtAtOnceWithApplePay(_engine, cell);
                 FrameLoop.Run(30);
                 UserTap(Assert.Single(Object.FindObjectOfType<Cyvavio.Core.UI.Navigation.AlertView>().GetComponentsInChildren<UnityEngine.UI.Button>()));
                 FrameLoop.Run(30);

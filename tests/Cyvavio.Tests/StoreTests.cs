@@ -186,6 +186,18 @@ namespace Cyvavio.Tests
             }
         }
 
+        // The cell's item added to the cart, then bought at once with Apple Pay: the engine completes it, and the store
+        // session it restores brings an empty cart.
+        internal static void AddedThenBoughtAtOnceWithApplePay(EngineSide engine, StoreItem_Cell cell)
+        {
+            UserTap(cell.AddToCartButton);
+            UserTap(cell.ApplePayButton);
+            Assert.Equal("boost", engine.Sent.Last().oneClickApplePayCheckout.sku);
+            engine.Deliver(new FromEngineMessage { applePayCompletedCallback = new ApplePayCompletedCallback(true, 0, "") });
+            Assert.Equal(ToEngineMessage.Tag.restoreStoreSession, engine.Sent.Last().GetTag());
+            engine.Deliver(new FromEngineMessage { cartUpdated = new CartUpdated(true, 0, "", new CartItem[0], "0") });
+        }
+
         [Fact]
         public void TheSecondSystemsStoreKeepsTheCartsAdditionsThroughAOneClickApplePay()
         {
@@ -199,17 +211,11 @@ namespace Cyvavio.Tests
                 var boost = new StoreItem("boost", "Boost", "", "", "", "$4.99", "$4.99", true, StoreCategory.StoreCategoryExpansionCars, "cars", "", 3, true, new ushort[] { 4 });
                 _engine.Deliver(new FromEngineMessage { storeUpdated = new StoreUpdated(true, "", new[] { boost, TrackPack() }) });
 
-                // The boost added to the cart, then bought at once with Apple Pay: the engine completes it, and the store
-                // session it restores brings an empty cart.
+                // The boost added to the cart, then bought at once with Apple Pay.
                 WaffleMenuCellTapped(nav, "Store");
                 var storeHome = Assert.IsType<sb_StoreHome_ViewController>(nav.NavigationView.ViewController);
                 var cell = Assert.Single(storeHome.StoreTabView.GetComponentsInChildren<StoreItem_Cell>());
-                UserTap(cell.AddToCartButton);
-                UserTap(cell.ApplePayButton);
-                Assert.Equal("boost", _engine.Sent.Last().oneClickApplePayCheckout.sku);
-                _engine.Deliver(new FromEngineMessage { applePayCompletedCallback = new ApplePayCompletedCallback(true, 0, "") });
-                Assert.Equal(ToEngineMessage.Tag.restoreStoreSession, _engine.Sent.Last().GetTag());
-                _engine.Deliver(new FromEngineMessage { cartUpdated = new CartUpdated(true, 0, "", new CartItem[0], "0") });
+                StoreCatalogTests.AddedThenBoughtAtOnceWithApplePay(_engine, cell);
                 FrameLoop.Run(30);
                 UserTap(Assert.Single(nav.ForegroundView.GetSubviews().OfType<Cyvavio.Core.UI.Navigation.AlertView>()).GetComponentsInChildren<UnityEngine.UI.Button>().Single(b => b.name == "_OKButton"));
                 FrameLoop.Run(30);
