@@ -41,9 +41,8 @@ public class ResourceWorker_AssetBundleRAMS : ResourceWorker
 		string assetName = resourceObject.Key.Split('/')[1];
 		string bundlePath = string.Empty;
 		// GetBundlePath is called again on every lookup; in Network mode it can raise
-		// FailedToGetRamsPathEvent each time the path is empty. A null path (not on disk) is
-		// looked up as empty so that it reaches the empty-path check below.
-		if (_NameToAssetBundleDictionary.ContainsKey(GetBundlePath(projName, resourceObject) ?? string.Empty))
+		// FailedToGetRamsPathEvent each time the path is empty.
+		if (_NameToAssetBundleDictionary.ContainsKey(GetBundlePath(projName, resourceObject)))
 		{
 			resourceObject.AssetBundle = _NameToAssetBundleDictionary[GetBundlePath(projName, resourceObject)];
 			_NameToAssetBundleRefCountDictionary[GetBundlePath(projName, resourceObject)]++;
@@ -99,7 +98,7 @@ public class ResourceWorker_AssetBundleRAMS : ResourceWorker
 		resourceObject.RefCount = 0;
 		string projName = resourceObject.Key.Split('/')[0];
 		DAS.Debug(this + ".HandleUnloadRequest", "Attempting to unload asset bundle: " + GetBundlePath(projName, resourceObject));
-		if (_NameToAssetBundleRefCountDictionary.ContainsKey(GetBundlePath(projName, resourceObject) ?? string.Empty))
+		if (_NameToAssetBundleRefCountDictionary.ContainsKey(GetBundlePath(projName, resourceObject)))
 		{
 			_NameToAssetBundleRefCountDictionary[GetBundlePath(projName, resourceObject)]--;
 			// At zero the bundle is unloaded with all its loaded objects, which also destroys
@@ -120,7 +119,7 @@ public class ResourceWorker_AssetBundleRAMS : ResourceWorker
 	/// </summary>
 	public void HandleForceLoadBundleRequest(string assetBundleName, System.Guid requestID, ResourceCache.ForceLoadBundleResponseEventHandler responseCallback)
 	{
-		if (!_NameToAssetBundleDictionary.ContainsKey(GetBundlePath(assetBundleName) ?? string.Empty))
+		if (!_NameToAssetBundleDictionary.ContainsKey(GetBundlePath(assetBundleName)))
 		{
 			ResourceCache.sInstance.StartCoroutine(ForceLoadAsync(assetBundleName, requestID, responseCallback));
 		}
@@ -132,7 +131,7 @@ public class ResourceWorker_AssetBundleRAMS : ResourceWorker
 
 	public void HandleForceUnloadBundleRequest(string assetBundleName, System.Guid requestID)
 	{
-		if (_NameToAssetBundleDictionary.ContainsKey(GetBundlePath(assetBundleName) ?? string.Empty))
+		if (_NameToAssetBundleDictionary.ContainsKey(GetBundlePath(assetBundleName)))
 		{
 			// Drops the bundle regardless of its count, so resources still pointing at it keep a
 			// reference to an unloaded bundle.
@@ -152,12 +151,12 @@ public class ResourceWorker_AssetBundleRAMS : ResourceWorker
 		string projName = resourceObject.Key.Split('/')[0];
 		string assetName = resourceObject.Key.Split('/')[1];
 		string bundlePath = string.Empty;
-		if (_NameToAssetBundleDictionary.ContainsKey(GetBundlePath(projName, resourceObject) ?? string.Empty))
+		if (_NameToAssetBundleDictionary.ContainsKey(GetBundlePath(projName, resourceObject)))
 		{
 			resourceObject.AssetBundle = _NameToAssetBundleDictionary[GetBundlePath(projName, resourceObject)];
 			_NameToAssetBundleRefCountDictionary[GetBundlePath(projName, resourceObject)]++;
 		}
-		else if (_AssetBundleLoadingStatusDictionary.ContainsKey(GetBundlePath(projName, resourceObject) ?? string.Empty) && _AssetBundleLoadingStatusDictionary[GetBundlePath(projName, resourceObject)])
+		else if (_AssetBundleLoadingStatusDictionary.ContainsKey(GetBundlePath(projName, resourceObject)) && _AssetBundleLoadingStatusDictionary[GetBundlePath(projName, resourceObject)])
 		{
 			while (_AssetBundleLoadingStatusDictionary[GetBundlePath(projName, resourceObject)])
 			{
@@ -267,7 +266,8 @@ public class ResourceWorker_AssetBundleRAMS : ResourceWorker
 		{
 			FailedToGetRamsPathEvent?.Invoke(projectRelativePath);
 		}
-		return result;
+		// A bundle not found (not on disk) answers an empty path, which no lookup holds.
+		return result ?? string.Empty;
 	}
 
 	private void UpdateAssetBundleLoadingStatus(string assetBundleName, bool status)
