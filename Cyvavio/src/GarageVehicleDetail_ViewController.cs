@@ -197,14 +197,19 @@ public class GarageVehicleDetail_ViewController : ViewController {
 
     List<Vehicle> nearbyVehicles = new List<Vehicle>();
 
-    // Inside vehicle select, Vehicle is replaced by the pool's entry for the storyboard's ID, and
-    // the nearby list holds every pooled vehicle of the same model.
+    // Inside vehicle select, Vehicle is replaced by the pool's entry for the storyboard's ID when
+    // the pool holds it (a placeholder the list shows is not in the pool), and the nearby list
+    // holds every pooled vehicle of the same model.
     if (Storyboard is Garage_VehicleSelect_Storyboard)
     {
       Garage_VehicleSelect_Storyboard storyboard = (Garage_VehicleSelect_Storyboard)Storyboard;
       LobbyVehicleDataSource dataSource = storyboard.VehicleDataSource;
       vehicleID = storyboard.VehicleId;
-      dataSource.VehiclePool.TryGetVehicle(vehicleID, out Vehicle);
+      Vehicle pooledVehicle;
+      if (dataSource.VehiclePool.TryGetVehicle(vehicleID, out pooledVehicle))
+      {
+        Vehicle = pooledVehicle;
+      }
       nearbyVehicles = dataSource.VehiclePool.VehiclesForModelId(Vehicle.ModelId);
     }
     GameManager.CurrentGarageVehicle = Vehicle;
