@@ -108,7 +108,7 @@ public class NewGuyDev : BaseBehaviour {
   };
 
 
-  private Dictionary<System.Reflection.MemberInfo, Text> _VariableUIDict = new Dictionary<MemberInfo, Text>();
+  private Dictionary<(object, System.Reflection.MemberInfo), Text> _VariableUIDict = new Dictionary<(object, MemberInfo), Text>();
   
   //DevButtonAttribute.DevState
   float _DevSize {
@@ -470,9 +470,9 @@ public class NewGuyDev : BaseBehaviour {
 
     Text valueText = ButtonObj.GetComponentInChildren<Text>();
     valueText.text = title;
-    // Add throws if the same MemberInfo is already a key. Keys are MemberInfo only, so two
-    // registered instances of one type would share a key.
-    _VariableUIDict.Add(member, valueText);
+    // Keys pair the object with its member, so two registered instances of one type each keep
+    // their own label.
+    _VariableUIDict.Add((obj, member), valueText);
 
   }
 
@@ -489,8 +489,8 @@ public class NewGuyDev : BaseBehaviour {
     // the value they had when added.
     foreach (object obj in GetRegisteredObjects()) {
       foreach (DevMemberInfo info in GetDevVariablesWatched(obj)) {
-        if (_VariableUIDict.ContainsKey(info.Info)) {
-          _VariableUIDict[info.Info].text = GetVariableValue(info.Info, obj);
+        if (_VariableUIDict.ContainsKey((obj, info.Info))) {
+          _VariableUIDict[(obj, info.Info)].text = GetVariableValue(info.Info, obj);
         }
       }
     }
