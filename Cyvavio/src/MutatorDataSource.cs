@@ -43,7 +43,7 @@ public class MutatorDataSource : DataSource {
     GameService.OnGameLobbyDataUpdated -= UpdateData;
   }
 
-  private void UpdateData() {
+  public void UpdateData() {
     DAS.Debug("MutatorDataSource.UpdateData", "Available mutators data updated");
     _mutatorDataList.Clear();
 

@@ -35,10 +35,12 @@ public class MutatorModalViewController : ViewController {
     
 
     // The header is the upper-cased mode name plus the feature name. The select handler and the
-    // data source's game mode are attached on every transition in.
+    // data source's game mode are attached on every transition in; the list, built before the mode
+    // was known, is rebuilt for it.
     _gameModeText.text = Localization.Get(gameMode.Name).ToUpper() + " " + Localization.Get("mutators.feature.name");
     (_mutatorListView.CellBinding as MutatorCellBinding).DidSelectItemCell += ReceivedDidSelectMutatorCell;
     (_mutatorListView.DataSource as MutatorDataSource).gameMode = gameMode;
+    (_mutatorListView.DataSource as MutatorDataSource).UpdateData();
 
     _closeButton.onClick.AddListener(() => {
       DismissViewController();     

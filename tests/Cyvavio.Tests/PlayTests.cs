@@ -380,6 +380,21 @@ namespace Cyvavio.Tests
         }
 
         [Fact]
+        public void BattlesMutatorsModalLeavesOutTheMutatorBattleIgnores()
+        {
+            // The mutators file has battle ignore no weapons: its modal lists balance cars alone.
+            TrackMapTests.TrackScanFromHome(_engine, GameType.GAME_DEFINITION_ID_BATTLE, (detail, lobby) =>
+            {
+                UserTap(detail.GetComponentsInChildren<OverdriveButton>(true).Single(b => b.name == "_MutatorsButton"));
+                FrameLoop.Run(30);
+                var modal = Assert.IsType<MutatorModalViewController>(detail.PresentedViewController);
+                Assert.Equal(new[] { "mutators.balanceCars.name" }, modal.GetComponentsInChildren<MutatorListViewCell>().Select(c => c.mutatorName.text));
+                UserTap(modal.GetComponentsInChildren<OverdriveButton>(true).Single(b => b.name == "_closeButton"));
+                FrameLoop.Run(30);
+            });
+        }
+
+        [Fact]
         public void ThePlayerScreenSeatsAPickedCommanderInTheFirstOpenSlot()
         {
             Cyvavio.Core.UI.Components.ThemeSystem.Create();
