@@ -102,6 +102,7 @@ public class sb_TruckPracticeGamepadView : sb_BaseGamepad_View {
   private void OnPhase1SlidesClosed(sb_TruckPracticeFTUEView vc) {
     DAS.Debug("TruckPracticeGamepadVC_OD", "1st set of Training Slides Closed");
     vc.OnCloseEvent -= this.OnPhase1SlidesClosed;
+    _IsTrainingOverlayVisible = false;
     OnPhase1Trigger();
     ConfigureCTA();
     _LocalGamepad.SendResume();
@@ -130,6 +131,7 @@ public class sb_TruckPracticeGamepadView : sb_BaseGamepad_View {
   private void OnPhase2SlidesClosed(sb_TruckPracticeFTUEView vc) {
     DAS.Debug("TruckPracticeGamepadVC_OD", "2nd set of Training Slides Closed");
     vc.OnCloseEvent -= this.OnPhase2SlidesClosed;
+    _IsTrainingOverlayVisible = false;
     ConfigureCTA();
     SceneDirector.Instance.Context.Lobby.LocalPlayer.Gamepad.SendResume();
   }
@@ -159,6 +161,7 @@ public class sb_TruckPracticeGamepadView : sb_BaseGamepad_View {
   private void OnPhase3SlidesClosed(sb_TruckPracticeFTUEView vc) {
     DAS.Debug("TruckPracticeGamepadVC_OD", "3rd set of Training Slides Closed");
     vc.OnCloseEvent -= this.OnPhase3SlidesClosed;
+    _IsTrainingOverlayVisible = false;
     ConfigureCTA();
     SceneDirector.Instance.Context.Lobby.LocalPlayer.Gamepad.SendResume();
   }

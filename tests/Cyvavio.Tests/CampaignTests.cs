@@ -1371,7 +1371,10 @@ namespace Cyvavio.Tests
                 FrameLoop.Run(30);
                 Assert.Equal(0, container.childCount);
                 Assert.Equal(resumed + 1, resumes());
-                if (dropped) { // the engine's resume that Practice asked for shows no step again
+                if (dropped) { // the engine's resume that Practice asked for, and a drop later in play and its resume, show no step again
+                    _engine.Deliver(new FromEngineMessage { gameResumed = new GameResumed(me) });
+                    FrameLoop.Run(30);
+                    _engine.Deliver(new FromEngineMessage { gamePaused = new GamePaused(me, me, me, false, GamePauseState.GamePauseStateVehicleDisconnected) });
                     _engine.Deliver(new FromEngineMessage { gameResumed = new GameResumed(me) });
                     Assert.Equal(0, container.childCount);
                 }
