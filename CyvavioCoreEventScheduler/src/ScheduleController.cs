@@ -310,10 +310,10 @@ namespace Cyvavio.Core.EventScheduler
         /// </summary>
         private static void AddTimer( ScheduleJson.EventInstanceObj eventData )
         {
-            // A delay of more than about 49.7 days, the limit for a Timer period in milliseconds,
-            // makes the Timer constructor throw.
+            // A delay of more than about 49.7 days (0xfffffffe ms, the most a Timer due time takes)
+            // gets no timer: the instance stays in the schedule for a later run's Start to arm or fire.
             var msUntilEvent = (long)eventData.Time.Subtract(DateTime.Now).TotalMilliseconds;
-            if ( msUntilEvent > 0 )
+            if ( msUntilEvent > 0 && msUntilEvent <= 0xfffffffe )
             {            
                 LogIfEnabled("ScheduleController.AddTimer: " + eventData.InstanceId );         
                 // Period -1 makes a one-shot timer. The callback runs on a thread-pool thread, so
@@ -324,7 +324,7 @@ namespace Cyvavio.Core.EventScheduler
                 // entries are never removed from this list.
                 _ActiveTimers.Add( eventTimer );
             }
-            else
+            else if ( msUntilEvent <= 0 )
             {
                 // An instance with zero or negative delay fires at once rather than getting a
                 // timer.

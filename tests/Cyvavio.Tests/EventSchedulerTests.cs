@@ -103,5 +103,21 @@ namespace Cyvavio.Tests
             Thread.Sleep(500);
             Assert.Equal("rate_us_0", Fired(_Fired));
         }
+
+        [Fact]
+        public void EventsSixtyDaysAheadWaitInTheScheduleAndTheStartCompletes()
+        {
+            // Scheduled before the controller is ready, as the feedback controller does, and once started: both further
+            // ahead than the longest delay a timer takes (about 49.7 days), so they wait for a later run's start.
+            string path = TempFile("schedule.json");
+            ScheduleController.ScheduleEvents(new ScheduleJson.EventSpecObj { EventId = "rate_us", StartTime = Now.AddDays(60) });
+            ScheduleController.Initialize(path, false);
+            ScheduleController.Start();
+            ScheduleController.ScheduleEvents(new ScheduleJson.EventSpecObj { EventId = "season_end", StartTime = Now.AddDays(60) });
+
+            Assert.Equal(new[] { "rate_us_0", "season_end_0" }, ScheduleController.GetAllScheduledEvents().ConvertAll(e => e.InstanceId));
+            Assert.Contains("season_end_0", File.ReadAllText(path));
+            Assert.Equal("", Fired(_Fired));
+        }
     }
 }
