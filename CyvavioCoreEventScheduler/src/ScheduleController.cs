@@ -20,6 +20,8 @@ namespace Cyvavio.Core.EventScheduler
         private static List<Timer>                _ActiveTimers                         = new List<Timer>();
         private static Dictionary<string, ScheduleJson.EventInstanceObj> _EventInstanceIdToEventSpecDictionary = new Dictionary<string, ScheduleJson.EventInstanceObj>();
         private static Dictionary<string, List<ScheduleJson.EventInstanceObj>> _EventIdToEventSpecDictionary = new Dictionary<string, List<ScheduleJson.EventInstanceObj>>();
+        // Held around the schedule, its maps and its file, which the timers' callbacks change from thread-pool threads
+        private static readonly object            _ScheduleLock                         = new object();
       
         // Public Accessors
 
@@ -86,14 +88,17 @@ namespace Cyvavio.Core.EventScheduler
          {             
              if ( _IsInitialized )
              {            
-                 // Queued specs are added with addTimer false because SetUpEventTimers below
-                 // covers every event, including these.
-                 ScheduleQueuedEvents();  // schedule anything queued up
-                 // Runs before timers are set so overdue events fire once at startup instead of
-                 // each getting a zero-delay timer.
-                 FirePendingEvents(); // fire off any expired events from last session
-                 SetUpEventTimers();    //for any timer events in the future, set up the timer to raise an event at the right time
-                 _IsStarted = true;
+                 lock ( _ScheduleLock )
+                 {
+                     // Queued specs are added with addTimer false because SetUpEventTimers below
+                     // covers every event, including these.
+                     ScheduleQueuedEvents();  // schedule anything queued up
+                     // Runs before timers are set so overdue events fire once at startup instead of
+                     // each getting a zero-delay timer.
+                     FirePendingEvents(); // fire off any expired events from last session
+                     SetUpEventTimers();    //for any timer events in the future, set up the timer to raise an event at the right time
+                     _IsStarted = true;
+                 }
              }
              else
              {
@@ -108,50 +113,53 @@ namespace Cyvavio.Core.EventScheduler
         public static void ScheduleEvents(ScheduleJson.EventSpecObj eventSpecData, bool addTimer=true)
         {      
         
-          // A null schedule means Initialize has not loaded yet, so the spec is kept until Start
-          // runs.
-          if ( _CurrentlyLoadedSchedule != null )
+            lock ( _ScheduleLock )
             {
-                LogIfEnabled("ScheduleController.ScheduleEvents: EventId: " + eventSpecData.EventId + " addTimer: " + addTimer);
+              // A null schedule means Initialize has not loaded yet, so the spec is kept until Start
+              // runs.
+              if ( _CurrentlyLoadedSchedule != null )
+                {
+                    LogIfEnabled("ScheduleController.ScheduleEvents: EventId: " + eventSpecData.EventId + " addTimer: " + addTimer);
             
-                // Generate 1 or potentially multiple event instances from an event spec
-                 List<ScheduleJson.EventInstanceObj> newEventInstances = ScheduleJson.GenerateEventInstancesFromSpec(eventSpecData);
+                    // Generate 1 or potentially multiple event instances from an event spec
+                     List<ScheduleJson.EventInstanceObj> newEventInstances = ScheduleJson.GenerateEventInstancesFromSpec(eventSpecData);
 
-                // Add to currently running schedule, and save it, generate dictionary caches as we go
-                _CurrentlyLoadedSchedule.Events.AddRange(newEventInstances);
+                    // Add to currently running schedule, and save it, generate dictionary caches as we go
+                    _CurrentlyLoadedSchedule.Events.AddRange(newEventInstances);
                  
-                for ( int i = 0; i < newEventInstances.Count; i++ )
-                {
-                    // Dictionary.Add throws on a duplicate instance id, which happens after this
-                    // list already took the instances through AddRange.
-                    _EventInstanceIdToEventSpecDictionary.Add( newEventInstances[i].InstanceId , newEventInstances[i] );
-                    if ( !_EventIdToEventSpecDictionary.ContainsKey( newEventInstances[i].EventId ) )
-                        {
-                            _EventIdToEventSpecDictionary.Add( newEventInstances[i].EventId , new List<ScheduleJson.EventInstanceObj>( new [] { newEventInstances[i] } ) );
-                        }
-                        else
-                        {
-                            _EventIdToEventSpecDictionary[newEventInstances[i].EventId].Add( newEventInstances[i] );
-                        }
-                }
-    
-                // Saves the whole schedule on every call; with no argument SaveData uses
-                // _CurrentlyLoadedSchedule.
-                ScheduleJson.SaveData();
-                
-                //set up timers if so desired (queued events pass false, and events scheduled before Start get theirs from Start)
-                if ( addTimer && _IsStarted )
-                {
-                    foreach ( ScheduleJson.EventInstanceObj newEventInstance in newEventInstances )
+                    for ( int i = 0; i < newEventInstances.Count; i++ )
                     {
-                        AddTimer( newEventInstance );
+                        // Dictionary.Add throws on a duplicate instance id, which happens after this
+                        // list already took the instances through AddRange.
+                        _EventInstanceIdToEventSpecDictionary.Add( newEventInstances[i].InstanceId , newEventInstances[i] );
+                        if ( !_EventIdToEventSpecDictionary.ContainsKey( newEventInstances[i].EventId ) )
+                            {
+                                _EventIdToEventSpecDictionary.Add( newEventInstances[i].EventId , new List<ScheduleJson.EventInstanceObj>( new [] { newEventInstances[i] } ) );
+                            }
+                            else
+                            {
+                                _EventIdToEventSpecDictionary[newEventInstances[i].EventId].Add( newEventInstances[i] );
+                            }
+                    }
+    
+                    // Saves the whole schedule on every call; with no argument SaveData uses
+                    // _CurrentlyLoadedSchedule.
+                    ScheduleJson.SaveData();
+                
+                    //set up timers if so desired (queued events pass false, and events scheduled before Start get theirs from Start)
+                    if ( addTimer && _IsStarted )
+                    {
+                        foreach ( ScheduleJson.EventInstanceObj newEventInstance in newEventInstances )
+                        {
+                            AddTimer( newEventInstance );
+                        }
                     }
                 }
-            }
-            else // will queue this up to save as soon as initialize is ready (only to be called automatcially by EventScheduler constructor)
-            {
-               _QueuedEventsToSchedule.Add(eventSpecData);
-               LogIfEnabled("ScheduleController.ScheduleEvents: EventId: " + eventSpecData.EventId + " Was Queued!");
+                else // will queue this up to save as soon as initialize is ready (only to be called automatcially by EventScheduler constructor)
+                {
+                   _QueuedEventsToSchedule.Add(eventSpecData);
+                   LogIfEnabled("ScheduleController.ScheduleEvents: EventId: " + eventSpecData.EventId + " Was Queued!");
+                }
             }
        }
 
@@ -162,11 +170,14 @@ namespace Cyvavio.Core.EventScheduler
         /// </summary>
         public static void RemoveScheduledEventByInstanceId(string instanceId)
        {
-            // Leaves the instance in the per-EventId lists, which RemoveAllEventsByEventId does not
-            // read.
-            _CurrentlyLoadedSchedule.Events.RemoveAll( e => e.InstanceId == instanceId );
-            _EventInstanceIdToEventSpecDictionary.Remove( instanceId );
-            ScheduleJson.SaveData();
+            lock ( _ScheduleLock )
+            {
+                // Leaves the instance in the per-EventId lists, which RemoveAllEventsByEventId does not
+                // read.
+                _CurrentlyLoadedSchedule.Events.RemoveAll( e => e.InstanceId == instanceId );
+                _EventInstanceIdToEventSpecDictionary.Remove( instanceId );
+                ScheduleJson.SaveData();
+            }
        }
        
        
@@ -177,19 +188,22 @@ namespace Cyvavio.Core.EventScheduler
        /// </summary>
        public static void RemoveAllEventsByEventId(string eventId)
        {
-            // Taken from the schedule itself, which also holds the events loaded from disk that
-            // the lookup maps never got.
-            List<ScheduleJson.EventInstanceObj> allScheduledEvents = GetAllScheduledEventsForEventId(eventId);
-            
-            for ( int i = 0; i < allScheduledEvents.Count; i++ )
+            lock ( _ScheduleLock )
             {
-                // Any timers already running for these instances stay active; OnEventTimer then
-                // finds no match and does nothing.
-                _CurrentlyLoadedSchedule.Events.Remove( allScheduledEvents[i] );
-                _EventInstanceIdToEventSpecDictionary.Remove( allScheduledEvents[i].InstanceId  );
+                // Taken from the schedule itself, which also holds the events loaded from disk that
+                // the lookup maps never got.
+                List<ScheduleJson.EventInstanceObj> allScheduledEvents = GetAllScheduledEventsForEventId(eventId);
+            
+                for ( int i = 0; i < allScheduledEvents.Count; i++ )
+                {
+                    // Any timers already running for these instances stay active; OnEventTimer then
+                    // finds no match and does nothing.
+                    _CurrentlyLoadedSchedule.Events.Remove( allScheduledEvents[i] );
+                    _EventInstanceIdToEventSpecDictionary.Remove( allScheduledEvents[i].InstanceId  );
+                }
+                _EventIdToEventSpecDictionary.Remove( eventId );
+                ScheduleJson.SaveData();
             }
-            _EventIdToEventSpecDictionary.Remove( eventId );
-            ScheduleJson.SaveData();
        }
        
        
@@ -201,12 +215,15 @@ namespace Cyvavio.Core.EventScheduler
        {
             if ( _IsInitialized )
             {
-                // Replaces the schedule object, so lists returned earlier by GetAllScheduledEvents
-                // no longer reflect it.
-                _CurrentlyLoadedSchedule = new ScheduleJson();
-                _EventInstanceIdToEventSpecDictionary.Clear();
-                _EventIdToEventSpecDictionary.Clear();
-                ScheduleJson.SaveData();
+                lock ( _ScheduleLock )
+                {
+                    // Replaces the schedule object, so lists returned earlier by GetAllScheduledEvents
+                    // no longer reflect it.
+                    _CurrentlyLoadedSchedule = new ScheduleJson();
+                    _EventInstanceIdToEventSpecDictionary.Clear();
+                    _EventIdToEventSpecDictionary.Clear();
+                    ScheduleJson.SaveData();
+                }
             }
             else
             {
@@ -230,7 +247,10 @@ namespace Cyvavio.Core.EventScheduler
        /// </summary>
        public static List<ScheduleJson.EventInstanceObj> GetAllScheduledEventsForEventId(string eventId)
        {   
-           return _CurrentlyLoadedSchedule.Events.Where(e => e.EventId == eventId).ToList();   
+           lock ( _ScheduleLock )
+           {
+               return _CurrentlyLoadedSchedule.Events.Where(e => e.EventId == eventId).ToList();   
+           }
        }
        
        // If logging is on, log the statement, if disabled nothing happens
@@ -317,8 +337,8 @@ namespace Cyvavio.Core.EventScheduler
             {            
                 LogIfEnabled("ScheduleController.AddTimer: " + eventData.InstanceId );         
                 // Period -1 makes a one-shot timer. The callback runs on a thread-pool thread, so
-                // listeners are not on Unity's main thread and this list is changed from another
-                // thread with no lock.
+                // listeners are not on Unity's main thread; it takes _ScheduleLock before it reads or
+                // changes the schedule.
                 Timer eventTimer = new Timer(new TimerCallback(OnEventTimer), eventData.InstanceId, msUntilEvent, -1 );      
                 // Keeping the Timer referenced stops it being garbage collected before it fires;
                 // entries are never removed from this list.
@@ -353,14 +373,17 @@ namespace Cyvavio.Core.EventScheduler
         /// </summary>
         private static void OnEventTimer(object instanceId)
         {
-            for ( int i = 0; i < _CurrentlyLoadedSchedule.Events.Count; i++ )
+            lock ( _ScheduleLock )
             {
-                // Matching by id means a removed or replaced instance raises nothing when its
-                // timer goes off.
-                if ( _CurrentlyLoadedSchedule.Events[i].InstanceId == (string)instanceId )
+                for ( int i = 0; i < _CurrentlyLoadedSchedule.Events.Count; i++ )
                 {
-                    RaiseScheduledEvent( _CurrentlyLoadedSchedule.Events[i] );    
-                    break;
+                    // Matching by id means a removed or replaced instance raises nothing when its
+                    // timer goes off.
+                    if ( _CurrentlyLoadedSchedule.Events[i].InstanceId == (string)instanceId )
+                    {
+                        RaiseScheduledEvent( _CurrentlyLoadedSchedule.Events[i] );    
+                        break;
+                    }
                 }
             }
         }
